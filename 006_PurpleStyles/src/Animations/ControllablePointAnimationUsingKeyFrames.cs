@@ -1,0 +1,69 @@
+using System;
+using System.Windows;
+using System.Windows.Media.Animation;
+
+namespace PurpleStyles.Animations
+{
+    /// <summary>
+    /// Key-frame point animation that plays instantly while global animations are disabled.
+    /// </summary>
+    public class ControllablePointAnimationUsingKeyFrames : PointAnimationUsingKeyFrames, IControllableAnimation
+    {
+        public ControllablePointAnimationUsingKeyFrames()
+        {
+            Initialize();
+        }
+
+        public Duration OriginalDuration { get; set; }
+
+        /// <summary>
+        /// Hides the base property; assignments through a base-type reference skip
+        /// OriginalDuration.
+        /// </summary>
+        public new Duration Duration
+        {
+            get => base.Duration;
+            set
+            {
+                // Frozen instances cannot change, so the value is ignored.
+                if (IsFrozen) return;
+
+                OriginalDuration = value;
+                base.Duration = ControllableAnimationHelper.GlobalAnimationsEnabled
+                    ? value
+                    : new Duration(TimeSpan.Zero);
+            }
+        }
+
+        public void UpdateDurationFromGlobal()
+        {
+            if (IsFrozen) return;
+
+            if (!ControllableAnimationHelper.GlobalAnimationsEnabled)
+            {
+                base.Duration = new Duration(TimeSpan.Zero);
+            }
+            else
+            {
+                // Automatic or Forever durations are not restored once zeroed.
+                if (OriginalDuration.HasTimeSpan)
+                {
+                    base.Duration = OriginalDuration;
+                }
+            }
+        }
+
+        protected override Freezable CreateInstanceCore()
+        {
+            return new ControllablePointAnimationUsingKeyFrames();
+        }
+
+        private void Initialize()
+        {
+            // Capture first; UpdateDurationFromGlobal may set base.Duration to zero.
+            OriginalDuration = Duration;
+            ControllableAnimationHelper.RegisterInstance(this);
+            UpdateDurationFromGlobal();
+        }
+    }
+}

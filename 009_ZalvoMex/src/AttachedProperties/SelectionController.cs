@@ -1,0 +1,44 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ZalvoMex.AttachedProperties
+{
+    /// <summary>
+    ///     ItemClick 이벤트 및 ItemSelect 기능을 처리하기 위한 SelectionController
+    /// </summary>
+    public static partial class SelectionController
+    {
+        #region Events
+
+        // ReSharper disable once InconsistentNaming
+
+        /// <inheritdoc cref="ItemClickEvent" />
+        /// <summary>
+        ///     ItemClick 이벤트 라우팅
+        /// </summary>
+        public static readonly RoutedEvent ItemClickEvent = EventManager.RegisterRoutedEvent("ItemClick", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(SelectionController));
+
+        #endregion
+
+        /// <summary>
+        /// Static, so one mouse-down element is shared across every control that uses this
+        /// controller. It stays referenced until it is replaced or cleared.
+        /// </summary>
+        private static DependencyObject _mouseDownObject;
+
+        /// <summary>
+        ///     ItemsControl 하위 항목들에 대해 ItemClick 이벤트를 처리할 것인지 여부
+        /// </summary>
+        public static readonly DependencyProperty UseItemClickProperty = DependencyProperty.RegisterAttached("UseItemClick", typeof(bool), typeof(SelectionController), new PropertyMetadata(false, OnUseItemClickChanged));
+
+        /// <summary>
+        ///     ItemsControl 하위 항목들에 대해 Selected 상태를 정의하고 선택에 따른 처리를 제공할 것인지 여부
+        /// </summary>
+        public static readonly DependencyProperty UseItemSelectableProperty = DependencyProperty.RegisterAttached("UseItemSelectable", typeof(bool), typeof(SelectionController), new PropertyMetadata(false));
+
+        /// <summary>
+        /// UseItemSelectableProperty 와 함께 이벤트 처리를 담당하는 핸들러 활성 여부
+        /// </summary>
+        public static readonly DependencyProperty UseSelectionControllerProperty = DependencyProperty.RegisterAttached("UseSelectionController", typeof(bool), typeof(SelectionController), new PropertyMetadata(false, OnUseSelectionControllerPropertyChanged));
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows;
+using Formula.Data.Game;
+
+namespace ZalvoMex.Controls
+{
+    public enum AccountTypeConverterParameters
+    {
+        Normal,
+        Streaming,
+        ThirdPartyWaiting,
+    }
+}

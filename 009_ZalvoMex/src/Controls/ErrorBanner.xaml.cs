@@ -1,0 +1,15 @@
+using System.Windows;
+using System.Windows.Controls;
+using ZalvoMex.Services.Platform;
+using ZalvoMex.Services.WebService;
+using Purple;
+
+namespace ZalvoMex.Controls
+{
+    /// <summary>
+    /// Interaction logic for ErrorBanner.xaml
+    /// </summary>
+    public partial class ErrorBanner : UserControl
+    {
+    }
+}

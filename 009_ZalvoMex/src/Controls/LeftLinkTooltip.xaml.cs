@@ -1,0 +1,59 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace ZalvoMex.Controls
+{
+    /// <summary>
+    /// LeftLinkTooltip.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class LeftLinkTooltip : UserControl
+    {
+        #region Dependency Properties
+
+        public static readonly DependencyProperty MessageProperty =
+            DependencyProperty.Register(
+                nameof(Message),
+                typeof(string),
+                typeof(LeftLinkTooltip));
+
+        public static readonly DependencyProperty LinkTextProperty =
+            DependencyProperty.Register(
+                nameof(LinkText),
+                typeof(string),
+                typeof(LeftLinkTooltip));
+
+        public static readonly DependencyProperty LinkClickCommandProperty =
+            DependencyProperty.Register(
+                nameof(LinkClickCommand),
+                typeof(ICommand),
+                typeof(LeftLinkTooltip));
+
+        public static readonly DependencyProperty IsExternalLinkProperty =
+            DependencyProperty.Register(
+                nameof(IsExternalLink),
+                typeof(bool),
+                typeof(LeftLinkTooltip));
+
+        public static readonly DependencyProperty ShowWarningIconProperty =
+            DependencyProperty.Register(
+                nameof(ShowWarningIcon),
+                typeof(bool),
+                typeof(LeftLinkTooltip));
+
+        public static readonly DependencyProperty TooltipBackgroundProperty =
+            DependencyProperty.Register(
+                nameof(TooltipBackground),
+                typeof(Brush),
+                typeof(LeftLinkTooltip));
+
+        public static readonly DependencyProperty TooltipForegroundProperty =
+            DependencyProperty.Register(
+                nameof(TooltipForeground),
+                typeof(Brush),
+                typeof(LeftLinkTooltip));
+
+        #endregion
+    }
+}

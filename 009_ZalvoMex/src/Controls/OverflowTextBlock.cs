@@ -1,0 +1,15 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace ZalvoMex.Controls
+{
+    public partial class OverflowTextBlock : TextBlock
+    {
+        public static readonly DependencyProperty IsOverflowProperty
+            = DependencyProperty.Register(
+                nameof(IsOverflow),
+                typeof(bool),
+                typeof(OverflowTextBlock),
+                new PropertyMetadata(false));
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ZalvoMex.Core
+{
+    public class AppBootstrapper
+    {
+        private static readonly Type[] _cachedTypes;
+    }
+}

@@ -1,0 +1,11 @@
+namespace ZalvoMex.Core.Enums
+{
+    public enum AppShellPhase
+    {
+        Splash,
+        SignIn,
+        Main,
+        Guide,
+        Logout,
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZalvoMex.Core.Enums
+{
+    public static class BrowserContextName
+    {
+        public static readonly string Home;
+
+        public static readonly string Popup;
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZalvoMex.Core.Enums
+{
+    public enum DimmingArea
+    {
+        Native,
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZalvoMex.Core.Enums
+{
+    public enum EditingState
+    {
+        Normal,
+        Edit,
+        Error,
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZalvoMex.Core.Enums
+{
+    public enum ExitType
+    {
+        None,
+        Restart,
+        RestartWithSignIn,
+        Reinstall,
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZalvoMex.Core.Enums
+{
+    public enum IsInternetCafe
+    {
+        False,
+        True,
+        Error,
+    }
+}

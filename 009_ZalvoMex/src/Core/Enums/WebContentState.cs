@@ -1,0 +1,11 @@
+namespace ZalvoMex.Core.Enums
+{
+    public enum WebContentState
+    {
+        Valid,
+        Invalid,
+        Loading,
+        Loaded,
+        Timeout,
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using ZalvoMex.Models.GameUsers;
+
+namespace ZalvoMex.Events
+{
+    public class GameUserEventArgs : EventArgs
+    {
+        private readonly GameUser _gameUser;
+    }
+}

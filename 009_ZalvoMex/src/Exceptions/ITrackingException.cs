@@ -1,0 +1,9 @@
+namespace ZalvoMex.Exceptions
+{
+    public interface ITrackingException
+    {
+        string TrackingId { get; }
+
+        bool EnableTrackingLog { get; }
+    }
+}

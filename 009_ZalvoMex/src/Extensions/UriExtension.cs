@@ -1,0 +1,7 @@
+namespace ZalvoMex.Extensions
+{
+    public static class UriExtension
+    {
+        private const string LogDParamKey = "pfrm";
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZalvoMex.Handlers
+{
+    public partial class AppsFlyerHandlerManager : IAppsFlyerHandlerManager
+    {
+        private IAppsFlyerHandler _appsFlyerHandler;
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZalvoMex.Infrastructure.Dialogs
+{
+    public interface IDismissibleDialogWindow
+    {
+        bool HasDismissButton { get; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using MvvmDialogs;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Infrastructure.Dialogs;
+using ZalvoMex.Services;
+using MvvmDialogs.FrameworkDialogs;
+using ZalvoMex.Models;
+
+namespace ZalvoMex.Messages
+{
+    public class DialogInteractionMessage : DialogContent
+    {
+        /// <summary>
+        /// Called with the dialog result; null means it was dismissed without a choice.
+        /// </summary>
+        private readonly Action<bool?> _onResult = null;
+    }
+}

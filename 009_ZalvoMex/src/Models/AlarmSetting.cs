@@ -1,0 +1,16 @@
+using Formula.Core;
+using Formula.Core.Logging;
+using Formula.Domain;
+
+namespace ZalvoMex.Models
+{
+    public class AlarmSetting : SettingObject
+    {
+        /// <summary>
+        /// None until a value is loaded or set.
+        /// </summary>
+        private AlarmPosition _alarmPosition = AlarmPosition.None;
+        private bool _useAlarm = false;
+
+    }
+}

@@ -1,0 +1,13 @@
+using Formula.Core;
+using Formula.Core.Logging;
+
+namespace ZalvoMex.Models
+{
+    public class ControllerSetting : SettingObject
+    {
+        /// <summary>
+        /// Off by default.
+        /// </summary>
+        private bool _isEnableInputMapping;
+    }
+}

@@ -1,0 +1,11 @@
+using Formula.Data.Game;
+
+namespace ZalvoMex.Models {
+    /// <summary>
+    /// Pairs the menu that started an entry with the game it targets.
+    /// </summary>
+    public class EntryFlow {
+        private readonly NavigationBarMenu _navigationBarMenu;
+        private readonly GameInfo _gameInfo;
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using ReactiveUI;
+
+namespace ZalvoMex.Models.GameCard {
+    public partial class CardItem : ReactiveObject, IEquatable<CardItem> {
+        /// <summary>
+        /// Card type decides how the card is shown.
+        /// </summary>
+        private CardItemType _cardItemType;
+        private string _imageUri;
+        private string _title;
+    }
+
+    /// <summary>
+    /// Card kinds; EndOfService marks a game whose service has ended.
+    /// </summary>
+    public enum CardItemType {
+        Game,
+        Error,
+        Store,
+        EndOfService
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZalvoMex.Models {
+    /// <summary>
+    /// Load state for game data shown in a view.
+    /// </summary>
+    public enum GameDataStatus {
+        Loading,
+        Error,
+        Success
+    }
+}

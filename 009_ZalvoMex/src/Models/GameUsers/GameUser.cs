@@ -1,0 +1,71 @@
+namespace ZalvoMex.Models.GameUsers
+{
+    using System;
+    using System.Runtime.CompilerServices;
+
+    using DynamicData;
+
+    using Formula.Data.Game;
+    using Formula.Data.GameServices;
+    using Formula.Services.Platform.Services;
+    using Formula.View.Core.ReactiveUI;
+
+    using ZalvoMex.Services;
+    using ZalvoMex.Services.SignIn;
+
+    using ReactiveUI;
+
+    /// <summary>
+    /// Observable state for one game account: its character, running process, play status and
+    /// policy result; the lock guards changes made from more than one thread.
+    /// </summary>
+    public class GameUser : ReactiveObject
+    {
+        private readonly object _lock = new object();
+
+        private CloudSyncDisplayStatus _cloudSyncDisplayStatus;
+
+        private PolicyValidator.DeficientPolicy _deficientPolicy;
+
+        private string _displayServiceStatus;
+
+        private DateTime _executedAt;
+
+        private string _gameId;
+
+        private GameUserCharacter _gameUserCharacter;
+
+        private bool _hasDeficientPolicy;
+
+        private bool _isRunningProcess;
+
+        private bool _isStreaming;
+
+        private GameServiceStatus _serviceStatus;
+
+        private readonly BuildId _buildId;
+
+        private GamePlayingStatus _playingStatus;
+
+        private IPurpleUser _purpleUser;
+
+        private GameServiceStatus _serviceStatusWithPolicy;
+
+        /// <summary>
+        /// Captured once when the instance is built, so it records creation time rather than
+        /// sign-in or launch time.
+        /// </summary>
+        private readonly DateTime _createdAt = DateTime.Now;
+
+        /// <summary>
+        /// Null while no game process is attached to this user.
+        /// </summary>
+        private int? _processId;
+
+        private bool _isSelected;
+
+        private string _displayName;
+
+        private readonly string _userId;
+    }
+}

@@ -1,0 +1,29 @@
+using Formula.Domain;
+using ReactiveUI;
+
+namespace ZalvoMex.Models {
+    /// <summary>
+    /// Launcher wide settings such as language, install path, auto run and close behaviour.
+    /// </summary>
+    public class GeneralSetting : SettingObject {
+        /// <summary>
+        /// Folder name kept under this constant, separate from the current install path.
+        /// </summary>
+        private const string LegacyCompanyFolderName = "PRIRAVIO";
+        private AppLanguage _appLanguage;
+        private bool _cancelUpdatingGame;
+        private CloseButtonAppBehavior _closeButtonAppBehavior;
+        private string _gameInstallPath;
+        private bool _needClearCache;
+        private bool _needClearStorage;
+        private bool _runPurpleOn;
+        /// <summary>
+        /// Key combination kept as a string.
+        /// </summary>
+        private string _shortcutBossKey;
+        private StartGameAppBehavior _startGameAppBehavior;
+        private bool _useAutoRun;
+        private bool _useAutoRunGame;
+        private DownloadSpeedUnit _gameDownloadSpeedUnit;
+    }
+}

@@ -1,0 +1,24 @@
+using System.Windows.Media.Imaging;
+using Formula.Data.Game;
+
+namespace ZalvoMex.Models {
+    /// <summary>
+    /// Home menu item for one game group with logo images.
+    /// </summary>
+    public class PurpleHomeMenuItem : PurpleBadgedMenuItem {
+        /// <summary>
+        /// Static, so one default logo image is shared by all home items.
+        /// </summary>
+        private static BitmapImage _defaultGameLogoImage;
+        private GameGroupType _gameGroupType;
+        private GroupId _groupId;
+        
+        private string _gameLogo;
+        private string _gameCode;
+        
+        private BitmapImage _gameLogoImage;
+        
+        private string _gameOrderLogo;
+        private BitmapImage _gameOrderLogoImage;
+    }
+}

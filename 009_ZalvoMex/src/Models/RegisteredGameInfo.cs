@@ -1,0 +1,9 @@
+namespace ZalvoMex.Models {
+    /// <summary>
+    /// Game id with a streaming flag.
+    /// </summary>
+    public class RegisteredGameInfo {
+        private string _id;
+        private bool _isStreaming;
+    }
+}

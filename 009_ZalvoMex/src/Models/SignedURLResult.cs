@@ -1,0 +1,13 @@
+using Formula.Services.Platform.Services;
+
+namespace ZalvoMex.Models {
+    /// <summary>
+    /// Signed URL, or an error code with a message when it fails.
+    /// </summary>
+    public class SignedUrlResult {
+        private readonly bool _isSuccess;
+        private readonly string _signedUrl;
+        private readonly SignedUrlErrorCode _errorCode;
+        private readonly string _errorMessage;
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace ZalvoMex.Models
+{
+    /// <summary>
+    /// 상단 배너 항목
+    /// </summary>
+    public class TopBannerItem : IEquatable<TopBannerItem>
+    {
+        #region Fields
+
+        /// <summary>
+        /// These fields are mutable on an IEquatable type; do not change them while the item sits
+        /// in a hashed collection.
+        /// </summary>
+        private string _id;
+        private string _imageUrl;
+        private bool _isNew;
+        private bool _isVisible;
+        private string _linkUrl;
+
+        #endregion Fields
+    }
+}

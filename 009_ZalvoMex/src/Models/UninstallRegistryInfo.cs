@@ -1,0 +1,14 @@
+using Formula.Core.Types;
+
+namespace ZalvoMex.Models {
+    /// <summary>
+    /// Registry details for uninstalling, including subkey and binary type.
+    /// </summary>
+    public class UninstallRegistryInfo {
+        private string _subKey;
+        private BinaryType _archType;
+        private string _windowsInstallerValueName;
+        private string _uninstallStringValueName;
+        private string _installSource;
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZalvoMex.Models {
+    /// <summary>
+    /// Where an update center entry stands.
+    /// </summary>
+    public enum UpdateCenterItemType {
+        Working,
+        Pending,
+        Updatable
+    }
+}

@@ -1,0 +1,11 @@
+namespace ZalvoMex.Models {
+    /// <summary>
+    /// Update task status; DisableWorking is separate from Working.
+    /// </summary>
+    public enum UpdateTaskStatus {
+        None,
+        Working,
+        DisableWorking,
+        Error
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace ZalvoMex.Models {
+    /// <summary>
+    /// Sync token with nickname and creation time.
+    /// </summary>
+    public class UserSession {
+        private string _syncToken;
+        private string _nickname;
+        private DateTime _createTime;
+    }
+}

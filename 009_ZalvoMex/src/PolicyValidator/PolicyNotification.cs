@@ -1,0 +1,17 @@
+namespace ZalvoMex.PolicyValidator
+{
+    /// <summary>
+    /// Text and target shown to the user for one deficient policy; only the url may change after
+    /// construction.
+    /// </summary>
+    public class PolicyNotification
+    {
+        private readonly DeficientPolicyResolutionType _resolutionType;
+
+        private readonly string _title;
+
+        private readonly string _message;
+
+        private string _url;
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZalvoMex.PolicyValidator
+{
+    /// <summary>
+    /// Outcome of one validation: the failed policy and an optional message.
+    /// </summary>
+    public class PolicyValidationResult
+    {
+        private readonly DeficientPolicy _deficientPolicy;
+
+        private readonly string _message;
+    }
+}

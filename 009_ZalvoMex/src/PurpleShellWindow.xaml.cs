@@ -1,0 +1,14 @@
+using System.Windows;
+using System.Windows.Controls;
+using Formula.Services.Log.Handlers;
+  using ZalvoMex.Utils;
+using ZalvoMex.Views.Bases;
+
+namespace ZalvoMex
+{
+    
+    public partial class PurpleShellWindow : PurpleShellBase
+    {
+        
+    }
+}

@@ -1,0 +1,23 @@
+using Formula.Services.Log.Handlers;
+using ZalvoMex.Services.Menu;
+using ZalvoMex.Services.WebService;
+using Formula.Agents.Extensions;
+using static Formula.Core.Extensions.ProcessExtensions;
+
+namespace ZalvoMex.Services.Agent
+{
+    /// <summary>
+    /// 퍼플톡 수신 인터페이스
+    /// </summary>
+    public interface IPurpleTalkReceiver
+    {
+        /// <summary>
+        /// The count arrives as a string.
+        /// </summary>
+        void SetChattingAlarmCount(string count);
+
+        void GetToken(string arg);
+
+        void GoTo(string url);
+    }
+}

@@ -1,0 +1,23 @@
+using Formula.Agents.Models;
+using Formula.Domain;
+using Formula.Services.Platform.Data.NicoTalkTool;
+
+namespace ZalvoMex.Services.Agent
+{
+    /// <summary>
+    /// 퍼플 톡 송신자 인터페이스
+    /// </summary>
+    public interface IPurpleTalkSender : IPurpleBoxSender
+    {
+        PurpleBoxCommonMessage GetPurpleTalkSettingCommonMessage(PurpleTalkSettingCommand purpleTalkSettingCommand);
+
+        void SetPushNotifyState(bool pushNotifyState);
+
+        void SetPushPosition(AlarmPosition alarmPosition);
+
+        /// <summary>
+        /// Turns the given object into a message string.
+        /// </summary>
+        string GetCommonMessageString(object info);
+    }
+}

@@ -1,0 +1,22 @@
+using Formula.Services.Log.Handlers;
+using ZalvoMex.Models;
+using System.Collections.Concurrent;
+
+namespace ZalvoMex.Services.Game
+{
+    /// <summary>
+    /// 게임 그룹 로딩 상태를 스레드 안전하게 관찰하기 위한 추적기입니다.
+    /// </summary>
+    public sealed class GameGroupLoadStateTracker
+    {
+        /// <summary>
+        /// Tracks load state per game group across threads.
+        /// </summary>
+        private readonly ILogHandler _logHandler;
+        private readonly object _lock;
+        /// <summary>
+        /// Keyed by group id string; a group with no entry has not been loaded.
+        /// </summary>
+        private readonly ConcurrentDictionary<string, GameGroupLoadState> _states;
+    }
+}

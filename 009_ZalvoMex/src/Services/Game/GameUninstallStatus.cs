@@ -1,0 +1,13 @@
+namespace ZalvoMex.Services.Game
+{
+    /// <summary>
+    /// Stages reported during an uninstall.
+    /// </summary>
+    public enum GameUninstallStatus
+    {
+        Uninstalling,
+        Error,
+        Success,
+        UninstallScriptExecuting
+    }
+}

@@ -1,0 +1,15 @@
+using ZalvoMex.Models;
+using ZalvoMex.Services.Scan.Left.Base.Models;
+
+namespace ZalvoMex.Services.GameJobs
+{
+    /// <summary>
+    /// Holds the arguments, executable info and manifest needed to launch a game.
+    /// </summary>
+    public class GameExecuteContext : GameJobContext
+    {
+        private readonly GameArgumentsInfo _gameArgumentsInfo;
+        private readonly GameExeFileInfo _gameExeFileInfo;
+        private readonly Formula.Services.Platform.Data.AppConfigPurpleDataResult _manifest;
+    }
+}

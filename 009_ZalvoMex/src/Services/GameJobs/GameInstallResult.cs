@@ -1,0 +1,12 @@
+using ZalvoMex.Models;
+
+namespace ZalvoMex.Services.GameJobs
+{
+    /// <summary>
+    /// Install result that carries the options it was started with.
+    /// </summary>
+    public class GameInstallResult : GameStateResult
+    {
+        private readonly GameInstallationOptions _gameInstallationOptions;
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZalvoMex.Services
+{
+    using System.Threading.Tasks;
+
+    public interface IAdvertisementService
+    {
+        Task ShowWhenAvailableAsync();
+    }
+}

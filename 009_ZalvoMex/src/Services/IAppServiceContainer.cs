@@ -1,0 +1,23 @@
+namespace ZalvoMex.Services
+{
+    using Formula.Services.Platform.Services;
+
+    using ZalvoMex.Handlers;
+
+    public interface IAppServiceContainer
+    {
+        IPurpleOnApiService PurpleOnApiService { get; }
+
+        IMobilePushHandler MobilePushHandler { get; }
+
+        IPurpleWorksApiService PurpleWorksApiService { get; }
+
+        IPurpleConsoleContentService PurpleConsoleContentService { get; }
+
+        IPartnersGameDataManager PartnersGameDataManager { get; }
+
+        void Update(ApiGate apiGate, string userGuid);
+
+        void Cleanup();
+    }
+}

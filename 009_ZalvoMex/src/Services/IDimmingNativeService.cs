@@ -1,0 +1,12 @@
+namespace ZalvoMex.Services
+{
+    using ZalvoMex.Core.Enums;
+    using ZalvoMex.Handlers;
+
+    public interface IDimmingNativeService
+    {
+        DimmingController GetController(DimmingArea area);
+
+        bool GetIsDimmed();
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+
+using Formula.Modules.Input.GamePad;
+using Formula.Services.Log;
+using Formula.Services.Log.Handlers;
+using ZalvoMex.Diagnostics.Logging;
+using ZalvoMex.Managers;
+using ZalvoMex.Models;
+using ZalvoMex.Services.Setting;
+using ZalvoMex.Services.WebService;
+
+namespace ZalvoMex.Services
+{
+    /// <summary>
+    /// Contract for the gamepad service; it is IDisposable, so the owner must dispose it when done.
+    /// </summary>
+    public interface IGamePadService : IDisposable
+    {
+        event EventHandler GamePadStatusChanged;
+        bool IsOccuredLoadError { get; }
+        bool IsEnable { get; }
+        void Start();
+        /// <summary>
+        /// Returns the gamepad count as an int after updating it.
+        /// </summary>
+        int UpdateGamePadCount();
+    }
+}

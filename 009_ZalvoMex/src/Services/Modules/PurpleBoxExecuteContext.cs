@@ -1,0 +1,16 @@
+using ZalvoMex.Events;
+using ZalvoMex.Models;
+
+namespace ZalvoMex.Services.Modules
+{
+    /// <summary>
+    /// Run options for PurpleBox with an extra option string.
+    /// </summary>
+    public class PurpleBoxExecuteContext : ModuleExecuteContext
+    {
+        /// <summary>
+        /// Passed as a launch option; it may be null.
+        /// </summary>
+        private string _option;
+    }
+}

@@ -1,0 +1,21 @@
+using Formula.Data.Game;
+using Formula.Services.Platform.Data.AppConfig;
+using Formula.Services.Platform.Services;
+
+namespace ZalvoMex.Services
+{
+    /// <summary>
+    /// PackageRequirementFileInfo 클래스
+    /// </summary>
+    public sealed class PackageRequirementFileInfo
+    {
+        /// <summary>
+        /// File path and name of a package requirement.
+        /// </summary>
+        private readonly string _filePath;
+
+        private readonly PackageRequirement _packageRequirement;
+
+        private readonly string _fileName;
+    }
+}

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using Formula.Domain;
+
+namespace ZalvoMex.Services
+{
+    /// <summary> 지역 설정 관련 서비스 인터페이스 </summary>
+    public interface IRegionSettingService
+    {
+        /// <summary>
+        /// Resolves the locale for a config URI from the content region settings.
+        /// </summary>
+        Locale GetLocale(string configUri);
+        /// <summary>
+        /// Replaces the stored region settings with the given dictionary.
+        /// </summary>
+        void UpdateDictionary(Dictionary<string, Dictionary<Locale, Locale>> dictionary);
+    }
+
+    public partial class RegionSettingService : IRegionSettingService
+    {
+        /// <summary>
+        /// Maps a string key to a locale-to-locale table; it holds whatever UpdateDictionary last
+        /// stored.
+        /// </summary>
+        private Dictionary<string, Dictionary<Locale, Locale>> _contentRegionSettingDictionary;
+    }
+}

@@ -1,0 +1,23 @@
+using Microsoft.Win32;
+using Formula.Services.Log.Handlers;
+
+namespace ZalvoMex.Services.RequiredPackages
+{
+    /// <summary>
+    /// Reads the runtime's installed version from its update-client registry entry.
+    /// </summary>
+    public class WebView2Service(ILogHandler logHandler) : IWebView2Service
+    {
+        #region Const Fields
+        /// <summary>
+        /// Registry path under which the runtime client key is looked up.
+        /// </summary>
+        const string RegistryPath = @"SOFTWARE\Microsoft\EdgeUpdate\Clients";
+        const string WebView2Key = "{F3017226-FE2A-4295-8BDF-00C3A9A7E4C5}";
+        /// <summary>
+        /// Value name that holds the version.
+        /// </summary>
+        const string VersionKey = "pv";
+        #endregion
+    }
+}

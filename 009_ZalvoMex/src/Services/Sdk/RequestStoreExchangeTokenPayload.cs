@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+
+namespace ZalvoMex.Services.Sdk
+{
+    /// <summary>
+    /// Request payload carrying a client id for a store exchange token.
+    /// </summary>
+    public class RequestStoreExchangeTokenPayload
+    {
+        #region Private fields
+        private string _clientId;
+        #endregion
+    }
+}

@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+
+namespace ZalvoMex.Services.Sdk
+{
+    /// <summary>
+    /// Response payload for a store exchange token; _token is only meaningful when _isSuccess is
+    /// true.
+    /// </summary>
+    public class ResponseStoreExchangeTokenPayload
+    {
+        #region Private fields
+        private string _token;
+        private string _message;
+        private bool _isSuccess;
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+using Formula.Services.Platform.Data.Authentication;
+using System.Threading.Tasks;
+
+namespace ZalvoMex.Services.SignIn
+{
+    /// <summary>
+    /// Signs out and resets authentication state.
+    /// </summary>
+    public interface IAuthenticateService
+    {
+        Task SignOutAsync();
+        void Reset();
+    }
+}

@@ -1,0 +1,13 @@
+using Formula.Services.Platform.Data.Login;
+using ZalvoMex.Models;
+
+namespace ZalvoMex.Services.SignIn
+{
+    /// <summary>
+    /// Sign-in result that also carries the user session.
+    /// </summary>
+    public class SessionSecretSignInResult : SignInResult
+    {
+        private UserSession _userSession;
+    }
+}

@@ -1,0 +1,12 @@
+using Formula.Services.Platform.Sts.Data;
+
+namespace ZalvoMex.Services.SignIn
+{
+    public class UserKick
+    {
+        /// <summary>
+        /// Null when no kick reason is known.
+        /// </summary>
+        private readonly KickReason? _kickReason;
+    }
+}

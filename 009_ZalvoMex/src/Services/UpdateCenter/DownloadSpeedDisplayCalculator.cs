@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace ZalvoMex.Services.UpdateCenter
+{
+    /// <summary>
+    /// Smooths the shown download speed over recent samples.
+    /// </summary>
+    public class DownloadSpeedDisplayCalculator : IDownloadSpeedDisplayCalculator
+    {
+        /// <summary>
+        /// Keeps only the last three samples; for example 90, 120 and 150 bytes per second give an
+        /// average of 120.
+        /// </summary>
+        private const int MaxHistoryCount = 3;
+        private readonly Queue<double> _recentSamples;
+    }
+}

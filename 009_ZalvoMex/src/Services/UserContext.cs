@@ -1,0 +1,72 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using Formula.View.Core;
+using Formula.Core;
+using Formula.Core.Handlers;
+using Formula.Domain;
+using Formula.Services.Platform.Data;
+using Formula.Services.Platform.Dto.NcId.Common;
+using Formula.View.Core.Win32.Shell;
+using JetBrains.Annotations;
+using ZalvoMex.Common;
+using ZalvoMex.Managers;
+using ZalvoMex.Models;
+using ZalvoMex.Services.Network;
+using ZalvoMex.Services.SignIn;
+using ZalvoMex.Utility.Extensions;
+using ReactiveUI;
+using static Formula.Core.Extensions.TaskExtensions;
+using ZalvoMex.Events;
+using ZalvoMex.Services.Agent;
+
+namespace ZalvoMex.Services
+{
+    /// <summary>
+    /// 사용자 컨텍스트를 관리하는 클래스입니다.
+    /// </summary>
+    public static class UserContext
+    {
+        /// <summary>
+        /// Serializes access to the static user state across async callers; a plain lock cannot be
+        /// held across an await.
+        /// </summary>
+        private static readonly AsyncLock _asyncLock = new AsyncLock();
+
+        private static IActivationProcessor<MainUser> _processor;
+
+        private static IAppServiceContainer _appServiceContainer = null;
+
+        private static ISubUserController _subUserController = null;
+
+        private static IUserSettingContext _userSettingContext = null;
+
+        private static IAppConfigurationService _appConfigurationService = null;
+
+        private static IGameDataService _gameDataService = null;
+
+        private static ICorePropertyHandler _corePropertyHandler = null;
+
+        private static IPurpleZoneAgentService _purpleZoneAgentService;
+
+        /// <summary>
+        /// Flags tracking whether the user state changed and whether pending changes were replayed.
+        /// </summary>
+        private static bool isChanged;
+
+        private static bool isReplayCompleted;
+
+        private static bool isReplayed;
+
+        private static MainUser mainUser;
+
+        private static ObservableCollection<SubUser> subUsers;
+
+        /// <summary>
+        /// MainUser,Subuser 가 변경될 때 발생됩니다. 하지만 로그인/로그아웃시점에는 발생되지 않습니다.
+        /// </summary>
+        private static EventHandler<MainUserUpdatedEventArgs> updated;
+
+
+    }
+}

@@ -1,0 +1,43 @@
+using Formula.Core.Extensions;
+using Formula.Services.Log.Handlers;
+using JetBrains.Annotations;
+using ZalvoMex.Models;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics.CodeAnalysis;
+using System.Threading.Tasks;
+using ZalvoMex.Common;
+using ZalvoMex.Services.Network;
+
+namespace ZalvoMex.Services
+{
+    /// <summary>
+    /// UserInfoService
+    /// 사용자 정보 서비스 입니다.
+    /// </summary>
+    public abstract class UserInfoService : IUserInfoService
+    {
+        private readonly ILogHandler _logHandler;
+
+        private readonly UserInfoRepository _userInfoRepository;
+
+        /// <summary>
+        /// Implementations keep user info: get all, find by filter, add or update with a session,
+        /// delete one or all.
+        /// </summary>
+        public abstract System.Threading.Tasks.Task<IList<UserInfo>> GetAllAsync();
+
+        public abstract System.Threading.Tasks.Task<UserInfo> GetOneAsync([JetBrains.Annotations.NotNull] Func<UserInfo, bool> filter);
+
+        public abstract System.Threading.Tasks.Task AddOrUpdateAsync([JetBrains.Annotations.NotNull] UserInfo userInfo, [JetBrains.Annotations.NotNull] UserSession currentSession);
+
+        public abstract System.Threading.Tasks.Task DeleteOneAsync([JetBrains.Annotations.NotNull] UserInfo userInfo);
+
+        public abstract System.Threading.Tasks.Task DeleteAllAsync();
+
+        /// <summary>
+        /// Frees cached state held by the implementation.
+        /// </summary>
+        public abstract void Cleanup();
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows.Input;
+
+using Formula.Data.Game;
+using Formula.Domain;
+using Formula.Services.Log.Handlers;
+using Formula.Services.Platform;
+using Formula.Services.Platform.Dialog;
+using ZalvoMex.Core.Diagnostics.Guards;
+using ZalvoMex.Core.Domain.Services;
+using ZalvoMex.Core.Domain.Services.Generic;
+using ZalvoMex.Core.Enums;
+using ZalvoMex.Handlers;
+using ZalvoMex.Managers;
+using ZalvoMex.Models.GameCard;
+using ZalvoMex.Properties;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.Event;
+using ZalvoMex.Services.Game;
+using ZalvoMex.Services.PurpleApp;
+using ZalvoMex.Services.Setting;
+using ZalvoMex.Services.SignIn;
+using ZalvoMex.Utilities;
+
+using Formula.Services.Platform.Game;
+using Formula.View.Core;
+using ZalvoMex.Core.Configs;
+using ZalvoMex.Services.Dialog;
+using ZalvoMex.Services.WebService;
+
+namespace ZalvoMex.ViewModels.Bases
+{
+    /// <summary>
+    /// Base class for game card lists; each subclass supplies the games in its own order.
+    /// </summary>
+    public abstract class GameCardViewModelBase : CALVENIXViewModelBase
+    {
+        /// <summary>
+        /// Dependencies wrapped in Lazy so they are resolved on first use.
+        /// </summary>
+        private readonly Lazy<LanguageChangedHandler> _languageChangedHandler;
+        private readonly Lazy<ILogHandler> _logHandler;
+        private readonly Lazy<INavigationViewContext> _navigationViewContext;
+        private readonly Lazy<IMyGameService> _myGameService;
+        private readonly Lazy<IGameInfoManager> _gameInfoManager;
+
+        //: 카드 목록을 바인딩 하기 위한 사본
+        private readonly ObservableCollection<CardItem> _cardItems;
+
+        //: 카드 보기 ↔ 간편 보기
+        private readonly ICommand _toggleViewModeCommand;
+
+        //: 카드 정렬 설정 화면 전환
+        private readonly ICommand _orderSettingCommand;
+
+        //: 여러 게임그룹을 가지는 어플리케이션 아이디
+        private string _instanceName;
+
+        //: 게임카드 갱신 여부
+        private bool _isCardUpdating;
+
+        //: 파트너스 API 통신 여부
+        private bool _isPartnersApiSuccessful;
+
+        /// <summary>
+        /// Games in display order; each subclass must provide this sequence.
+        /// </summary>
+        protected abstract IEnumerable<GameGroupInfo> OrderedGames { get; }
+    }
+}

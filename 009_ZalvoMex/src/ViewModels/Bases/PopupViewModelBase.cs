@@ -1,0 +1,23 @@
+using Formula.Core;
+using ZalvoMex.Services.Analytics;
+using Formula.Services.Log.Handlers;
+using Formula.Utilities;
+using Formula.View.Core;
+using ZalvoMex.Models;
+
+namespace ZalvoMex.ViewModels.Bases
+{
+    public abstract class PopupViewModelBase : CALVENIXViewModelBase
+    {
+        public PopupViewModelBase(
+            ILogHandlerProvider logHandlerProvider)
+        {
+            // Every popup logs under the AlarmViewModel name, whatever the subclass.
+            _logHandler = logHandlerProvider.CreateLogHandler(nameof(AlarmViewModel));
+        }
+
+        private bool _needSetBackground;
+
+        private readonly ILogHandler _logHandler;
+    }
+}

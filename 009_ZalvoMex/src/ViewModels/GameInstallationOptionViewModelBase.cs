@@ -1,0 +1,48 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Formula.Data.Game;
+using Formula.View.Core;
+using ZalvoMex.Models;
+using ZalvoMex.Services.Install;
+
+namespace ZalvoMex.ViewModels
+{
+    /// <summary>
+    /// 게임 설치 위치 사용자를 입력 받기 위한 뷰모델입니다.
+    /// </summary>
+    public abstract class GameInstallationOptionViewModelBase : CALVENIXViewModelBase
+    {
+        /// <summary>
+        /// The folder the game installs into; the download folder is kept apart from it.
+        /// </summary>
+        private string _installPath;
+        private string _downloadFolder;
+        /// <summary>
+        /// Free space in bytes at the install path, compared with the size the game needs.
+        /// </summary>
+        private long _availableDiskSize;
+        private Action<GameInstallationOptions> _confirmInstallationHandler;
+        private string _gameId;
+
+        private readonly ICommand copyPathCommand;
+        private readonly ICommand confirmCommand;
+        private readonly ICommand cancelCommand;
+
+        private GameInfo _gameInfo;
+        private readonly INavigateService _navigateService;
+        private readonly IGameInstallService _gameInstallService;
+
+        /// <summary>
+        /// Derived types set the game and the handler that receives the chosen options before the
+        /// view is used.
+        /// </summary>
+        public abstract void Initialize(GameInfo gameInfo, Action<GameInstallationOptions> confirmInstallationHandler);
+
+        /// <summary>
+        /// Runs when the user confirms; it is async so checks may finish before the handler is
+        /// called.
+        /// </summary>
+        protected abstract Task OnConfirmAsync();
+    }
+}

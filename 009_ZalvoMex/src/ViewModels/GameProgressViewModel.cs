@@ -1,0 +1,176 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Windows.Input;
+using DynamicData.Binding;
+using Formula.Data.Game;
+using Formula.Services.Platform.Services;
+using Formula.Services.Log.Handlers;
+using Formula.View.Core;
+using ZalvoMex.Handlers;
+using ZalvoMex.Managers;
+using ZalvoMex.Models;
+using ZalvoMex.Models.GameUsers;
+using ZalvoMex.PolicyValidator;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Game;
+using ZalvoMex.Services.Install;
+using ZalvoMex.Services.UpdateCenter;
+using ZalvoMex.Services.WebService;
+using Formula.Data.GameServices;
+
+namespace ZalvoMex.ViewModels
+{
+    public class GameProgressViewModel : CALVENIXViewModelBase
+    {
+        /// <summary>
+        /// Lets the first status settle for this many seconds before it is shown, so brief states
+        /// do not flicker.
+        /// </summary>
+        private const int InitialGracePeriodSeconds = 3;
+
+        private readonly ICloudFileSyncController _cloudFileSyncController;
+        private readonly IGameCharacterManager _gameCharacterManager;
+        private readonly IGameChecker _gameChecker;
+        private readonly IGameContentsController _gameContentsController;
+        private readonly IGameContext _gameContext;
+        private readonly IGameInfoManager _gameInfoManager;
+        private readonly GameMaintenanceMonitor _gameMaintenanceMonitor;
+        private readonly IGamePlayManager _gamePlayManager;
+        private readonly IGameRequestService _gameRequestService;
+        private readonly IGameServiceStatusProvider _gameServiceStatusProvider;
+        private readonly IGameUserCharacterHandler _gameUserCharacterHandler;
+        private readonly IGameUserContext _gameUserContext;
+        private readonly IIdentificationService _identificationService;
+        private readonly LanguageChangedHandler _languageChangedHandler;
+        private readonly ILogDHandler _logDHandler;
+        private readonly ILogHandler _logHandler;
+        private readonly IMyGameService _myGameService;
+        private readonly IProgressContextManager _progressContextManager;
+        private readonly IReservedInstallationService _reservedInstallationService;
+        private readonly SelfUpdateContext _selfUpdateContext;
+        private readonly IUpdateCenterTaskHandler _updateCenterTaskHandler;
+        private readonly IUserSettingContext _userSettingContext;
+        private readonly IWebContentsController _webContentsController;
+
+        private bool _canUninstall;
+
+        private CloudSyncDisplayStatus _cloudSyncDisplayStatus;
+
+        /// <summary>
+        /// Builds are split into live, QA, user test and development lists; the selected build
+        /// comes from one of them.
+        /// </summary>
+        private IObservableCollection<SelectableItem<GameInfo>> _developmentBuild;
+
+        private IObservableCollection<SelectableItem<GameInfo>> _gameBuild;
+
+        private GameInfo _gameInfo;
+
+        private GameServiceStatus _gameServiceStatus;
+
+        /// <summary>
+        /// Subscription to service status changes; dispose it when the game changes or the view
+        /// closes so old status updates stop arriving.
+        /// </summary>
+        private IDisposable _gameServiceStatusDisposable;
+
+        private GameSetting _gameSetting;
+
+        /// <summary>
+        /// Becomes true after the grace period; the started flag keeps the timer from starting
+        /// twice.
+        /// </summary>
+        private bool _isInitialGracePeriodElapsed;
+
+        private bool _isInitialGraceTimerStarted;
+
+        private bool _isInstalled;
+
+        private bool _isOpenMultiPlay;
+        /// <summary>
+        /// Set while a build switch is in progress so its own change events are not handled again.
+        /// </summary>
+        private bool _isSelectedGameBuildChanging;
+
+        private bool _isSupportCloudSaving;
+
+        private bool _isUpdating;
+
+        private IObservableCollection<SelectableItem<GameInfo>> _liveBuild;
+
+        private GameGroupLoadState _loadState;
+
+        private GameUser _mainGameUser;
+
+        /// <summary>
+        /// Time left until maintenance ends, shown only when the maintenance flag is set.
+        /// </summary>
+        private TimeSpan _maintenanceRemainingTime;
+
+        /// <summary>
+        /// Upper bound on multiplayer accounts; adding one is refused once this count is reached.
+        /// </summary>
+        private int _multiplayAccountMaxCount;
+
+        private PlayStatus _playStatus;
+
+        private IProgressContext _progressContext;
+
+        private IObservableCollection<SelectableItem<GameInfo>> _qaBuild;
+
+        /// <summary>
+        /// Set when the game service subscription has to be set up again for a new game.
+        /// </summary>
+        private bool _resetGameSubscription;
+
+        private SelectableItem<GameInfo> _selectedGameBuild;
+
+        private bool _showGameBuildList;
+
+        private bool _showGameRatingTitle;
+
+        private bool _showMaintenanceTime;
+
+        private IUpdateStatusContext _updateStatusContext;
+
+        private IObservableCollection<SelectableItem<GameInfo>> _userTestBuild;
+
+        private readonly ICommand addAccountCommand;
+
+        /// <summary>
+        /// Kept though unused, so the analyzer warning is suppressed.
+        /// </summary>
+        [SuppressMessage("ReSharper", "UnusedMember.Local")]
+        private ICommand selectPriorityCommand;
+
+        private ICommand activateAutoUpdateCommand;
+
+        private readonly ICommand markAsSelfServiceGameCommand;
+
+        private readonly ICommand connectWebContentCommand;
+
+        private readonly ICommand editCommand;
+
+        private readonly ICommand cloudBackupCommand;
+
+        private readonly ICommand cloudLoadCommand;
+
+        private readonly ICommand activateCloudBackupAutoTransferCommand;
+
+        private readonly ICommand cloudBackupSettingCommand;
+
+        private readonly ICommand inquiryCommand;
+
+        private readonly ICommand cancelReservedInstallationCommand;
+
+        private readonly ICommand resetPlayStatusCommand;
+
+        private readonly ICommand selfServiceHelpCommand;
+
+        private readonly ICommand cloudSyncSettingCommand;
+
+        private readonly ICommand gameDetailCommand;
+
+        private GroupId groupId;
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Windows.Input;
+using Formula.Core;
+using Formula.Services.Log.Handlers;
+using ZalvoMex.Handlers;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Dialog;
+using ZalvoMex.Services.Game;
+using ZalvoMex.Services.Menu;
+using ZalvoMex.Services.WebService;
+using ZalvoMex.ViewModels.Bases;
+
+namespace ZalvoMex.ViewModels
+{
+    /// <summary>
+    /// Main window shell handling logout, refresh, dimming and message boxes.
+    /// </summary>
+    public class MainShellViewModel : PurpleShellViewModelBase
+    {
+        /// <summary>
+        /// Logout that takes longer than this many seconds is given up.
+        /// </summary>
+        private const int LogoutTimeoutSeconds = 10;
+        /// <summary>
+        /// Refresh requests closer together than this many seconds are not repeated.
+        /// </summary>
+        private const int RefreshIntervalSeconds = 3;
+
+        private readonly Lazy<AppManager> _appManager;
+        /// <summary>
+        /// Serializes async steps such as logout and refresh; the plain lock is for synchronous
+        /// sections only.
+        /// </summary>
+        private readonly AsyncLock _asyncLock = new AsyncLock();
+        private readonly Lazy<IChangeAccountHandler> _changeAccountHandler;
+        private readonly Lazy<ZalvoMex.Cef.ChromiumWebBrowserManager> _chromiumWebBrowserManager;
+        private readonly Lazy<IDialogMessageService> _dialogMessageService;
+        private readonly Lazy<IDimmingNativeService> _dimmingNativeService;
+        private readonly Lazy<IGameDataService> _gameDataService;
+        private readonly Lazy<IGameRequestService> _gameRequestService;
+        private readonly object _lock = new object();
+        private readonly Lazy<ILogHandler> _logHandler;
+        private readonly Lazy<IMenuController> _menuController;
+        private readonly Lazy<INavigationViewContext> _navigationViewContext;
+        private readonly Lazy<INotificationService> _notificationService;
+        private readonly Lazy<UpdateServiceStarter> _updateServiceStarter;
+        private readonly Lazy<IWebContentsController> _webContentsController;
+        private readonly Lazy<IWindowsNotificationService> _windowsNotificationService;
+        private ZalvoMex.Cef.WebBrowserContext _browserContext;
+
+        private bool _isAdornerVisible;
+
+        /// <summary>
+        /// Once closed, late callbacks must not touch the shell.
+        /// </summary>
+        private bool _isClosed;
+        private bool _isCommandBarEnabled;
+
+        private bool _isCommandBarVisible;
+
+        /// <summary>
+        /// Guards against a second logout starting while one is running.
+        /// </summary>
+        private bool _isLoggingOut;
+
+        private bool _isNativeDimmed;
+
+        private bool _isRefreshing;
+
+        private bool _isWebCommandBarEnabled;
+
+        private bool _isWebNavigationBarEnabled;
+
+        /// <summary>
+        /// Counts open message boxes so dimming lasts until the last one closes.
+        /// </summary>
+        private int _numberOfShowingMessageBoxes;
+
+        private ICommand policyDetailCommand;
+
+        private ICommand cookiePolicyCommand;
+
+        private ICommand privacyPolicyCommand;
+
+        /// <summary>
+        /// Kept for launching from outside; suppressed as unused here.
+        /// </summary>
+        [SuppressMessage("ReSharper", "UnusedMember.Local")]
+        private readonly ICommand launchGamecommand;
+
+        [SuppressMessage("ReSharper", "UnusedMember.Local")]
+        private readonly ICommand launchGameInfocommand;
+    }
+}

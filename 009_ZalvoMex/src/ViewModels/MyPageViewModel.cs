@@ -1,0 +1,76 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Reactive;
+using System.Reactive.Subjects;
+using System.Windows.Input;
+using Formula.View.Core;
+using MvvmDialogs;
+using ZalvoMex.Cef;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.WebService;
+
+namespace ZalvoMex.ViewModels
+{
+    /// <summary>
+    /// Suppressed for the whole class because many commands are used only by the view.
+    /// </summary>
+    [SuppressMessage("ReSharper", "UnusedMember.Local")]
+    public class MyPageViewModel : CALVENIXViewModelBase
+    {
+        /// <summary>
+        /// The coupon box popup opens at 480 by 720.
+        /// </summary>
+        private const int CouponBoxPopupWidth = 480;
+        private const int CouponBoxPopupHeight = 720;
+        /// <summary>
+        /// Shown until the coin balance loads or when it cannot be read.
+        /// </summary>
+        private const string DefaultCoinBalance = "-";
+
+        private readonly ChromiumWebBrowserManager _chromiumWebBrowserManager;
+        /// <summary>
+        /// Each push asks for a coin refresh; grouping requests avoids repeated calls.
+        /// </summary>
+        private readonly Subject<Unit> _coinRefreshRequests = new Subject<Unit>();
+        private readonly IDialogService _dialogService;
+        private readonly Formula.Services.Log.Handlers.ILogHandler _logHandler;
+        private readonly IMainUserInfoService _mainUserInfoService;
+        private readonly INavigationViewContext _navigationViewContext;
+        private readonly IPurpleBoxService _purpleBoxService;
+        private readonly IWebContentsController _webContentsController;
+
+        private string _coinBalance;
+
+        private bool _hasPurpleId;
+
+        private bool _hasPurpleProfileNickName;
+
+        private string _purpleProfileId;
+
+        private string _purpleProfileNickName;
+
+        private System.Windows.Media.Imaging.BitmapImage _purpleProfileThumbnail;
+
+        private ICommand loginCommand;
+
+        private ICommand logoutCommand;
+
+        private ICommand customerSupportCommand;
+
+        private ICommand couponCommand;
+
+        private ICommand purplePiCommand;
+
+        private readonly AccountListViewModel accountListViewModel;
+
+        private ICommand copyPurpleIdCommand;
+
+        private ICommand attendEventCommand;
+
+        private ICommand foundDeclarationCommand;
+
+        private ICommand foundWithdrawalCommand;
+
+        private ICommand purpleCenterCommand;
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Windows;
+using Formula.View.Core.Extensions;
+using ZalvoMex.Infrastructure.Attributes;
+using ZalvoMex.ViewModels;
+using ZalvoMex.Views.Bases;
+using ZalvoMex.Views.Interfaces;
+using DependencyObjectExtensions = WPFLocalizeExtension.Extensions.DependencyObjectExtensions;
+using FrameworkElementExtensions = WPFLocalizeExtension.Extensions.FrameworkElementExtensions;
+using ToggleButtonExtensions = Formula.View.Core.Extensions.ToggleButtonExtensions;
+
+namespace ZalvoMex.Views
+{
+    /// <summary>
+    /// GameSettingView.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class GameSettingView : GameSettingViewBase, IViewMouseEvent
+    {
+        /// <summary>
+        /// Registered as an attached property, so it can be set in markup on any element, not only
+        /// on this view; the default is null until something assigns a status context.
+        /// </summary>
+        public static readonly DependencyProperty UpdateStatusContextProperty =
+            DependencyProperty.RegisterAttached(
+                nameof(UpdateStatusContext),
+                typeof(IGameSettingUpdateStatusContext),
+                typeof(GameSettingView),
+                new PropertyMetadata(default(IGameSettingUpdateStatusContext)));
+
+        /// <summary>
+        /// Holds one handler for quick off, so the same delegate can later be detached.
+        /// </summary>
+        private Action _quickOffHandler;
+    }
+}

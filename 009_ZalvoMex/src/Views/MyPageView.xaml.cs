@@ -1,0 +1,27 @@
+using System.Reactive;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
+using System.Windows;
+using System.Windows.Controls;
+using Akavache;
+using DynamicData.Binding;
+using Formula.View.Core;
+using Formula.View.Core.Extensions;
+using Formula.View.Core.Helpers;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Infrastructure.Attributes;
+using ZalvoMex.Properties;
+using ZalvoMex.Services;
+using ZalvoMex.ViewModels;
+using ZalvoMex.Views.Bases;
+using ZalvoMex.Views.Interfaces;
+
+namespace ZalvoMex.Views
+{
+    /// <summary>
+    /// MyPageView.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class MyPageView : MyPageViewBase, IViewMouseEvent
+    {
+    }
+}

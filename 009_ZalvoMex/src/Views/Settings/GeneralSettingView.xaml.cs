@@ -1,0 +1,21 @@
+using System.Reactive.Disposables;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using ZalvoMex.Extensions;
+using ZalvoMex.Services;
+using ZalvoMex.Utilities;
+using ZalvoMex.ViewModels.Settings;
+using ZalvoMex.Views.Bases;
+using ZalvoMex.Views.Modals;
+using ReactiveUI;
+
+namespace ZalvoMex.Views.Settings
+{
+    /// <summary>
+    /// GeneralSettingView.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class GeneralSettingView : GeneralSettingViewBase
+    {
+    }
+}

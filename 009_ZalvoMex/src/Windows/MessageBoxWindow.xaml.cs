@@ -1,0 +1,46 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Formula;
+using ZalvoMex.Behaviours;
+using ZalvoMex.Data.LocalStorage.Models;
+using ZalvoMex.Services;
+using ZalvoMex.ViewModels;
+using PurpleStyles;
+using ReactiveUI;
+using Reactive = System.Reactive.Unit;
+
+namespace ZalvoMex.Windows {
+    /// <summary>
+    /// MessageBoxWindow.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class MessageBoxWindow : Bases.MessageBoxWindowBase {
+
+        public MessageBoxWindow(MessageBoxViewModel viewModel)
+            : base(Reactive.Default, null, null) {
+
+            this.InitializeComponent();
+
+            this.ViewModel = viewModel;
+
+            // Report button appears only in debug mode or when there is extra detail text;
+            // ViewModel must be non-null here.
+            this.ErrorReportButton.Visibility = AppSettings.IsDebugMode || !String.IsNullOrEmpty(this.ViewModel.MoreMessage) ? Visibility.Visible : Visibility.Collapsed;
+
+            // Lets the borderless box be dragged anywhere; DragMove throws if called without the
+            // left button down, hence the check.
+            this.MouseMove += (sender, e) => {
+                if (e.LeftButton == MouseButtonState.Pressed) this.DragMove();
+            };
+
+        }
+
+        private void ErrorReportButton_OnClick(object sender, RoutedEventArgs e) {
+            this.ViewModel.Activator.StartTask(async () => {
+                await this.ViewModel.ShowMemoAsync();
+            });
+        }
+
+    }
+}
