@@ -5,17 +5,10 @@ using System.Windows;
 using Formula.Domain;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
-using Formula.Storage;
-using Formula.Updaters.CALVENIX;
 using ZalvoMex.Models;
-using ZalvoMex.Models.EventArgs;
-using ZalvoMex.Models.Metrics;
 using ZalvoMex.Services;
-using ZalvoMex.Tasks;
 using ZalvoMex.Views;
-using ZalvoMex.Views.Bases;
 using Splat;
-using Formula.Services.Platform.Security;
 
 namespace ZalvoMex
 {

@@ -6,5 +6,5 @@ public class LicenseManager {
     private LicenseValidator _validator;
     private LicenseStore _store;
     private LicenseSession _session;
-    private Timer _timer;
+    private System.Threading.Timer _timer;
     public static readonly LicenseManager Instance; }

@@ -11,5 +11,11 @@ namespace ZalvoMex.Cef
         private readonly string _name;
         private readonly bool _isPopup;
         private readonly BrowserPlatform _platform;
+
+        public bool Equals(WebBrowserKey other) => other != null && _name == other._name && _isPopup == other._isPopup && _platform == other._platform;
+
+        public override bool Equals(object obj) => Equals(obj as WebBrowserKey);
+
+        public override int GetHashCode() => (_name, _isPopup, _platform).GetHashCode();
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Formula.Core;
-using Formula.Data.Farm;
 using Formula.Data.Game;
 
 namespace ZalvoMex.Managers

@@ -1,8 +1,5 @@
-using Formula.Core.Logging;
 using Formula.Domain;
-using ZalvoMex.Helpers;
 using ZalvoMex.Services;
-using Microsoft.WindowsAPICodePack.Shell;
 
 namespace ZalvoMex.Messages
 {
@@ -13,5 +10,11 @@ namespace ZalvoMex.Messages
         /// Writable, so handlers can set the error after construction.
         /// </summary>
         private string _error = null;
+
+        /// <inheritdoc />
+        public bool IsSuccess => string.IsNullOrEmpty(_error);
+
+        /// <inheritdoc />
+        public string Error { get => _error; set => _error = value; }
     }
 }

@@ -1,5 +1,4 @@
 using Formula.Core;
-using Formula.Core.Logging;
 using Formula.Domain;
 
 namespace ZalvoMex.Models

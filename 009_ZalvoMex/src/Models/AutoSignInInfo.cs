@@ -1,4 +1,3 @@
-using Formula.Core.Logging;
 using Formula.Domain;
 
 namespace ZalvoMex.Models

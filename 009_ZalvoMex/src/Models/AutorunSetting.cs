@@ -1,6 +1,5 @@
 using System.Web;
 using Formula.Data.Game;
-using Formula.Data.Shell;
 
 namespace ZalvoMex.Models
 {

@@ -1,5 +1,4 @@
 using Formula.Core;
-using Formula.Core.Logging;
 
 namespace ZalvoMex.Models
 {

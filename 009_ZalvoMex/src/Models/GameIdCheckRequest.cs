@@ -17,5 +17,7 @@ namespace ZalvoMex.Models
         private readonly GameInfo _gameInfo;
         
         #endregion Fields
+
+        public GroupId GroupId => _groupId;
     }
 }

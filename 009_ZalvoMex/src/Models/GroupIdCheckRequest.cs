@@ -15,5 +15,7 @@ namespace ZalvoMex.Models
         private readonly GroupId _groupId;
         
         #endregion Fields
+
+        public GroupId GroupId => _groupId;
     }
 }

@@ -4,16 +4,7 @@ using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Log.Models;
 using Formula.Services.Platform;
-using Formula.Services.Platform.Data.Partners;
-using Formula.Updaters.MyGameEnter;
-using ZalvoMex.Controls.Contents.Viewmodel;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.Modules.Processers;
-using ZalvoMex.Services.Modules.Processers.Models;
-using ZalvoMex.Services.Modules.Processers.Process;
-using ZalvoMex.Services.Modules.Processers.Validators.DropCreateClient;
-using ZalvoMex.UI;
-using ZalvoMex.Views.PopUp.CommonError;
 using ReactiveUI;
 
 namespace ZalvoMex.Models

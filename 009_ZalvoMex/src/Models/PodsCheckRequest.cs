@@ -19,5 +19,10 @@ namespace ZalvoMex.Models
     {
         private readonly GamePods _gamePod;
         private readonly string _gamePath;
+
+        /// <summary>
+        /// A pods request names no group: the pod stands for it.
+        /// </summary>
+        public GroupId GroupId => null;
     }
 }

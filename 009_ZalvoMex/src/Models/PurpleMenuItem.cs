@@ -33,5 +33,14 @@ namespace ZalvoMex.Models {
         /// Type the menu item leads to.
         /// </summary>
         private Type _type;
+
+        public bool IsDragging { get => _isDragging; set => this.RaiseAndSetIfChanged(ref _isDragging, value); }
+        public bool IsSelectable { get => _isSelectable; set => this.RaiseAndSetIfChanged(ref _isSelectable, value); }
+        public bool IsSelectionEnable { get => _isSelectionEnable; set => this.RaiseAndSetIfChanged(ref _isSelectionEnable, value); }
+
+        /// <summary>
+        /// Menu items are the same item when their ids match.
+        /// </summary>
+        public bool Equals(PurpleMenuItem other) => other != null && _id == other._id;
     }
 }

@@ -20,5 +20,11 @@ namespace ZalvoMex.Models
         private string _linkUrl;
 
         #endregion Fields
+
+        public bool Equals(TopBannerItem other) => other != null && _id == other._id && _imageUrl == other._imageUrl && _isNew == other._isNew && _isVisible == other._isVisible && _linkUrl == other._linkUrl;
+
+        public override bool Equals(object obj) => Equals(obj as TopBannerItem);
+
+        public override int GetHashCode() => (_id, _imageUrl, _isNew, _isVisible, _linkUrl).GetHashCode();
     }
 }

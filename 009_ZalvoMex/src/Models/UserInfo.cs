@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Formula.Core.Extensions;
-using Formula.Core.Helpers;
 using Formula.Domain;
 using Formula.Services.Platform.Data;
-using DialogMessage = ZalvoMex.Services.UI.SignIn.DialogMessage;
 
 namespace ZalvoMex.Models {
     public partial class UserInfo : IEquatable<UserInfo>, ISignInInfo {
@@ -44,5 +41,10 @@ namespace ZalvoMex.Models {
         /// Minimum age, checked against the user's age.
         /// </summary>
         private int _minimumAge;
+
+        /// <summary>
+        /// The same user when the user ids match.
+        /// </summary>
+        public bool Equals(UserInfo other) => other != null && _userId == other._userId;
     }
 }

@@ -5,7 +5,6 @@ namespace ZalvoMex.PolicyValidator
     using System.Threading.Tasks;
 
     using Formula.Data.Game;
-    using Formula.Services.Platform.Data.MobileWeb.Response;
 
     using ZalvoMex.Models;
 

@@ -2,7 +2,6 @@ namespace ZalvoMex.PolicyValidator
 {
     using System.Threading.Tasks;
 
-    using Formula.Services.Platform.Data.MobileWeb.Response;
 
     /// <summary>
     /// Prefetch may start shared requests early; ValidateAsync is called only when CanValidate

@@ -5,7 +5,6 @@ namespace ZalvoMex.Services
 
     using Formula.Data.Game;
     using Formula.Services.Log.Handlers;
-    using Formula.Services.Log.Logging;
 
     using Newtonsoft.Json;
 
@@ -14,12 +13,10 @@ namespace ZalvoMex.Services
     using ZalvoMex.Models;
 
     using Formula.Core;
-    using Formula.Core.Helpers;
 
     using ZalvoMex.Core.Enums;
     using ZalvoMex.Extensions;
     using ZalvoMex.Infrastructure;
-    using ZalvoMex.Infrastructure.Extensions;
 
     /// <summary>
     /// Aggregates general, alarm, controller and autorun settings plus per-build game settings.

@@ -1,4 +1,3 @@
-using Formula.Services.Platform.Enums;
 using ZalvoMex.Models;
 
 namespace ZalvoMex.Services

@@ -7,13 +7,9 @@ using Formula.Data.Game;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform;
-using ZalvoMex.Core.Constants;
 using ZalvoMex.Core.Enums;
-using ZalvoMex.Diagnostics.Logging;
 using ZalvoMex.Managers;
 using ZalvoMex.Services.Agent;
-using ZalvoMex.UserControls;
-using ZalvoMex.Views.Containers;
 using PurpleAgentRemote.NetStandard;
 
 namespace ZalvoMex.Services

@@ -2,13 +2,10 @@ using System;
 using System.Threading.Tasks;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Extensions;
-using ZalvoMex.Views.Containers;
 using ZalvoMex.Services.Menu;
-using ZalvoMex.Services.Platform;
 using ZalvoMex.Models;
 using ZalvoMex.Managers;
 using Formula.Data.Game;
-using ZalvoMex.Services.Platform.Chat;
 
 namespace ZalvoMex.Services
 {

@@ -1,12 +1,9 @@
 using System;
 
-using Formula.Modules.Input.GamePad;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
-using ZalvoMex.Diagnostics.Logging;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
-using ZalvoMex.Services.Setting;
 using ZalvoMex.Services.WebService;
 
 namespace ZalvoMex.Services

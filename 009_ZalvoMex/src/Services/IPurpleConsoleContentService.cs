@@ -1,5 +1,6 @@
 using Formula.Domain;
 using Formula.Services.Platform.Data.Contents;
+using ZalvoMex.Models;
 using System.Threading.Tasks;
 
 namespace ZalvoMex.Services

@@ -1,6 +1,4 @@
-using Formula.Storage;
 using JetBrains.Annotations;
-using Formula.Services.Platform.Data.Notification;
 
 namespace ZalvoMex.Services
 {

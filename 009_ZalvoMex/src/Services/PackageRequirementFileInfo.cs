@@ -1,5 +1,4 @@
 using Formula.Data.Game;
-using Formula.Services.Platform.Data.AppConfig;
 using Formula.Services.Platform.Services;
 
 namespace ZalvoMex.Services

@@ -1,10 +1,3 @@
-using Formula.Data.Game;
-using Formula.Domain;
-using Formula.Services.Audit.Models;
-using Formula.Services.Log.DataStorage.DataModels;
-using Formula.Services.Platform.Data;
-
-
 namespace ZalvoMex.Services
 {
     /// <summary>

@@ -1,9 +1,5 @@
 using Formula.Services.Platform.Data;
-using Formula.Services.Platform.Data.AppConfig;
-using Formula.Services.Platform.Dto;
-using Formula.Services.Platform.Dto.NcId;
 using Formula.Services.Platform.Services;
-using Formula.Core.Collections.Extensions;
 
 namespace ZalvoMex.Services
 {

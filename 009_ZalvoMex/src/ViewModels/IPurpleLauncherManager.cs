@@ -1,6 +1,5 @@
 using System.Runtime;
 using Newtonsoft.Json;
-using ZalvoMex.Core.Util;
 using ZalvoMex.Messages;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Agent;

@@ -1,6 +1,6 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
-using Formula.Infrastructure.Logging;
 
 namespace ZalvoMex.Views
 {
@@ -9,5 +9,24 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class SplashPlaceholder : UserControl
     {
+        /// <summary>
+        /// The placeholder the shell shows last; DestorySplash hides it.
+        /// </summary>
+        private static SplashPlaceholder _current;
+
+        public SplashPlaceholder()
+        {
+            _current = this;
+        }
+
+        /// <summary>
+        /// Hides the splash placeholder shown by the shell, if any.
+        /// </summary>
+        public static void DestorySplash()
+        {
+            var current = _current;
+            _current = null;
+            current?.Dispatcher.BeginInvoke(new Action(() => current.Visibility = Visibility.Collapsed));
+        }
     }
 }

@@ -11,5 +11,9 @@ namespace ZalvoMex.Controls.Cache
         /// Stores images in a cache directory of the app's own.
         /// </summary>
         Dedicated,
+        /// <summary>
+        /// No file cache is used.
+        /// </summary>
+        None,
     }
 }

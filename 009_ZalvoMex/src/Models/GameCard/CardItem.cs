@@ -9,6 +9,8 @@ namespace ZalvoMex.Models.GameCard {
         private CardItemType _cardItemType;
         private string _imageUri;
         private string _title;
+
+        public bool Equals(CardItem other) => other != null && _cardItemType == other._cardItemType && _imageUri == other._imageUri && _title == other._title;
     }
 
     /// <summary>

@@ -8,7 +8,6 @@ namespace ZalvoMex.Models.GameUsers
     using Formula.Data.Game;
     using Formula.Data.GameServices;
     using Formula.Services.Platform.Services;
-    using Formula.View.Core.ReactiveUI;
 
     using ZalvoMex.Services;
     using ZalvoMex.Services.SignIn;

@@ -6,7 +6,6 @@ namespace ZalvoMex.Models.GameUsers
     using DynamicData;
 
     using Formula.Data.Game;
-    using Formula.Data.Info;
 
     using ZalvoMex.Services.SignIn;
 

@@ -1,19 +1,3 @@
-using Formula.Agents.Extensions;
-using Formula.Agents.Interfaces;
-using Formula.Agents.Models;
-using Formula.Core.Extensions;
-using Formula.Services.Log.Handlers;
-using Microsoft.Win32;
-using ZalvoMex.Common;
-using ZalvoMex.Common.AgentCommand;
-using ZalvoMex.Models;
-using ZalvoMex.Services.Modules;
-using ZalvoMex.UI.InGameBrowser.Prints;
-using ZalvoMex.Utility.Printer;
-using ZalvoMex.Utility.TempFileStreamer;
-using PrintDialog = System.Windows.Controls.PrintDialog;
-using static Formula.Core.Extensions.ProcessExtensions;
-
 namespace ZalvoMex.Services.Agent
 {
     /// <summary>

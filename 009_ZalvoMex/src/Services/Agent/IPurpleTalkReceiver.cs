@@ -1,8 +1,6 @@
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Services.Menu;
 using ZalvoMex.Services.WebService;
-using Formula.Agents.Extensions;
-using static Formula.Core.Extensions.ProcessExtensions;
 
 namespace ZalvoMex.Services.Agent
 {

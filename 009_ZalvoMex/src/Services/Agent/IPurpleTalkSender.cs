@@ -1,6 +1,5 @@
 using Formula.Agents.Models;
 using Formula.Domain;
-using Formula.Services.Platform.Data.NicoTalkTool;
 
 namespace ZalvoMex.Services.Agent
 {

@@ -2,7 +2,6 @@ using Formula.Data.Game;
 using Formula.Updaters.Data;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
-using ZalvoMex.Models.Updates;
 using System.Threading.Tasks;
 
 namespace ZalvoMex.Services.Game

@@ -1,4 +1,3 @@
-using Formula.Data.Common.Game;
 using Formula.Data.Game;
 using System.Threading.Tasks;
 

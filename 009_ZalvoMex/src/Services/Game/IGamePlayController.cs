@@ -4,7 +4,6 @@ using Formula.States.Configuration;
 using Formula.Updaters.Data;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
-using ZalvoMex.Models.Updates;
 using ZalvoMex.Services.GameJobs;
 using System;
 using System.Threading.Tasks;

@@ -1,9 +1,7 @@
-using Formula.Data.Common.Game;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
-using ZalvoMex.Models.Updates;
 using System.Threading.Tasks;
 
 namespace ZalvoMex.Services.Game

@@ -1,5 +1,4 @@
 using Formula.Agents.PurpleOn.Models;
-using Formula.Data.Common.Game;
 using Formula.Data.Game;
 using Formula.Updaters.Data;
 using ZalvoMex.Models;

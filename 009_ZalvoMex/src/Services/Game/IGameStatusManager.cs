@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
-using ZalvoMex.Managers.Purple;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
 using ZalvoMex.Services.GameJobs;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Formula.Core.Types;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
-using ZalvoMex.Helpers;
 using ZalvoMex.Models;
 using ZalvoMex.Services.SelfUpdate;
 using ReactiveUI;

@@ -1,5 +1,4 @@
 using ZalvoMex.Models;
-using ZalvoMex.Services.Scan.Left.Base.Models;
 
 namespace ZalvoMex.Services.GameJobs
 {

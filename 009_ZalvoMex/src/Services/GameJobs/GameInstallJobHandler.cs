@@ -1,18 +1,8 @@
 using System;
 using System.Threading.Tasks;
-using Formula.Core;
-using Formula.Data.Game;
-using Formula.Data.GameServices;
-using Formula.Install.Executor;
-using Formula.Services.Log.Handlers;
 using Formula.States.Configuration;
 using ZalvoMex.Models;
 using ZalvoMex.Models.Install;
-using ZalvoMex.Services.Game;
-using ZalvoMex.Services.UpdateCenter;
-using ZalvoMex.Services.UpdateCenter.Models;
-using ZalvoMex.Services.UpdateSystem;
-using ZalvoMex.Services.UpdateSystem.Models;
 
 namespace ZalvoMex.Services.GameJobs
 {

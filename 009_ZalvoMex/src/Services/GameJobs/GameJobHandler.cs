@@ -1,16 +1,8 @@
 using System;
 using System.Threading.Tasks;
-using Formula.Behaviors;
-using Formula.Core.Extensions;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
-using Formula.Infrastructure.LogD;
-using Formula.Services.Log.Handlers;
-using Formula.Services.Log.Models.Logis.Params;
 using ZalvoMex.Models;
-using ZalvoMex.Services.Game;
-using ZalvoMex.Services.UpdateCenter;
-using ZalvoMex.Services.UpdateSystem;
 
 namespace ZalvoMex.Services.GameJobs
 {

@@ -2,7 +2,6 @@ using System;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
 using Formula.Updaters.Data;
-using ZalvoMex.Helpers;
 using Formula.States.Data;
 using Formula.Agents.PurpleOn.Models;
 

@@ -1,13 +1,3 @@
-using Formula.Data.Game;
-using Formula.Data.GameServices;
-using Formula.Services.Log;
-using Formula.Services.Log.Models.Logis.Params;
-using ZalvoMex.Services.Log;
-using ZalvoMex.Services.Logging;
-using Formula.Data.Game.Constants.Gds;
-using Formula.Data.GameServices.Constants;
-using ZalvoMex.Services.GameChecker;
-
 namespace ZalvoMex.Services.GameJobs
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Formula.Domain.Notices.PushMessages.Context;
 using ZalvoMex.Events;
 
 namespace ZalvoMex.Services.Notifications

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using ZalvoMex.Events;
 using Formula.Core;
 using Formula.Data.Game;
-using Formula.Data.Purple;
 using System.Windows.Controls;
 
 namespace ZalvoMex.Services.SelfUpdate

@@ -1,4 +1,3 @@
-using Formula.Services.Platform.Data.Authentication;
 using System.Threading.Tasks;
 
 namespace ZalvoMex.Services.SignIn

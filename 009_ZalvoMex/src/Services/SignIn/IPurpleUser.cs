@@ -2,14 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Formula.Data.Models;
-using Formula.Data.Page;
-using Formula.Services.Platform.Api.Models;
 using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Services;
-using FormulaAPIService.Games.Server.SubModel;
-using AchieveClashApi.Service;
-using ZalvoMex.Services.Managers;
-using FormulaAPIService.GameInformation.Server;
 
 namespace ZalvoMex.Services.SignIn
 {

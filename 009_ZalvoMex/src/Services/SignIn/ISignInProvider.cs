@@ -1,7 +1,5 @@
 using Formula.Data.Models;
 using System.Threading.Tasks;
-using FormulaAPIService.Games.Server.SubModel;
-using ZalvoMex.Services.Infrastructure;
 
 namespace ZalvoMex.Services.SignIn
 {

@@ -1,5 +1,4 @@
 using Formula.Core.Extensions;
-using Formula.Data.Login;
 using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Data.Login;
 using Formula.Services.Platform.Services;

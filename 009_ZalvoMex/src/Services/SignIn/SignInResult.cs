@@ -1,4 +1,3 @@
-using Formula.Packages;
 using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Data.Login;
 
@@ -12,5 +11,10 @@ namespace ZalvoMex.Services.SignIn
         private readonly LoginResult _loginResult;
         private bool _isCanceled;
         private readonly string _message;
+
+        /// <summary>
+        /// Succeeds when a login result came back and the sign-in was not cancelled.
+        /// </summary>
+        public bool IsSuccess => _loginResult != null && !_isCanceled;
     }
 }

@@ -10,5 +10,7 @@ namespace ZalvoMex.Services.SignIn
         private readonly string _session;
         private readonly string _errorMessage;
         private readonly int _errorCode;
+
+        public bool IsSuccess => !string.IsNullOrEmpty(_session);
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using ZalvoMex.Models;
-using ZalvoMex.ViewModels.Bases;
 
 namespace ZalvoMex.Services.Update
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Media.Imaging;
-using Formula.Data.Lake;
 using Formula.Data.Game;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;

@@ -1,11 +1,8 @@
 using System.Reactive.Subjects;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using CefSharp;
-using Formula.Services.Platform.Data.GameServices;
 using ZalvoMex.Cef;
 using ZalvoMex.Core.Enums;
-using ZalvoMex.Models.Web;
 
 namespace ZalvoMex.Services.WebService
 {

@@ -1,0 +1,9 @@
+namespace Formula.Agents.Models
+{
+    /// <summary>
+    /// Result of an action the agent ran.
+    /// </summary>
+    public class ActionResult
+    {
+    }
+}

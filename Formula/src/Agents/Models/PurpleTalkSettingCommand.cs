@@ -1,0 +1,9 @@
+namespace Formula.Agents.Models
+{
+    /// <summary>
+    /// Setting command sent to PurpleTalk.
+    /// </summary>
+    public class PurpleTalkSettingCommand
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Agents.PurpleOn.Models
+{
+    /// <summary>
+    /// Game control request received from Purple On.
+    /// </summary>
+    public class GameControlRequest
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Agents.PurpleOn.Models
+{
+    /// <summary>
+    /// Code of a Purple On response.
+    /// </summary>
+    public enum PurpleOnResponseCode
+    {
+    }
+}

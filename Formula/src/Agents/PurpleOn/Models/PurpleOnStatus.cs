@@ -1,0 +1,9 @@
+namespace Formula.Agents.PurpleOn.Models
+{
+    /// <summary>
+    /// State of Purple On.
+    /// </summary>
+    public enum PurpleOnStatus
+    {
+    }
+}

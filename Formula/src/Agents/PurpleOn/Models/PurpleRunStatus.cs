@@ -1,0 +1,9 @@
+namespace Formula.Agents.PurpleOn.Models
+{
+    /// <summary>
+    /// Run state of Purple reported to Purple On.
+    /// </summary>
+    public enum PurpleRunStatus
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Core.Handlers
+{
+    /// <summary>
+    /// Handles failures met while reading device information.
+    /// </summary>
+    public interface IDeviceInfoExceptionHandler
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Core
+{
+    /// <summary>
+    /// The service network the launcher runs against (chosen by --service-network).
+    /// </summary>
+    public enum ServiceNetwork
+    {
+    }
+}

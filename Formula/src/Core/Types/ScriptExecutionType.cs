@@ -1,0 +1,9 @@
+namespace Formula.Core.Types
+{
+    /// <summary>
+    /// The point at which a Purple script runs.
+    /// </summary>
+    public enum ScriptExecutionType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Core.Types
+{
+    /// <summary>
+    /// A Windows version, as a game requires it.
+    /// </summary>
+    public enum WindowsVersion
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Data.Game
+{
+    /// <summary>
+    /// Kind of a game group.
+    /// </summary>
+    public enum GameGroupType
+    {
+    }
+}

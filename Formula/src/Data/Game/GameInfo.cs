@@ -1,0 +1,9 @@
+namespace Formula.Data.Game
+{
+    /// <summary>
+    /// Data of one game build.
+    /// </summary>
+    public class GameInfo
+    {
+    }
+}

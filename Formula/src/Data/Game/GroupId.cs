@@ -1,0 +1,9 @@
+namespace Formula.Data.Game
+{
+    /// <summary>
+    /// Identifier of a game group.
+    /// </summary>
+    public class GroupId
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Data.Game
+{
+    /// <summary>
+    /// Maintenance status of a game by policy.
+    /// </summary>
+    public enum PolicyMaintenanceStatus
+    {
+    }
+}

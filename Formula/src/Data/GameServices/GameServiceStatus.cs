@@ -1,0 +1,9 @@
+namespace Formula.Data.GameServices
+{
+    /// <summary>
+    /// Service status of a game (installing, updating, playable, ...).
+    /// </summary>
+    public enum GameServiceStatus
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Data.Models
+{
+    /// <summary>
+    /// Roles a user may hold.
+    /// </summary>
+    public enum MyRoles
+    {
+    }
+}

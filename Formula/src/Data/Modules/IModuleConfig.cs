@@ -1,0 +1,9 @@
+namespace Formula.Data.Modules
+{
+    /// <summary>
+    /// Configuration of a module.
+    /// </summary>
+    public interface IModuleConfig
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Data.Modules
+{
+    /// <summary>
+    /// Modules the launcher runs.
+    /// </summary>
+    public enum ModulePods
+    {
+    }
+}

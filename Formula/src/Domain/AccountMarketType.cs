@@ -1,0 +1,9 @@
+namespace Formula.Domain
+{
+    /// <summary>
+    /// Market an account belongs to.
+    /// </summary>
+    public enum AccountMarketType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Domain
+{
+    /// <summary>
+    /// Company that issues an account.
+    /// </summary>
+    public enum CompanyCode
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Domain
+{
+    /// <summary>
+    /// A setting whose values may be missing.
+    /// </summary>
+    public interface INullableSetting
+    {
+    }
+}

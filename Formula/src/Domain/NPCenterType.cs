@@ -1,0 +1,9 @@
+namespace Formula.Domain
+{
+    /// <summary>
+    /// Account center a user belongs to.
+    /// </summary>
+    public enum NPCenterType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Domain
+{
+    /// <summary>
+    /// Publisher of a game or module.
+    /// </summary>
+    public enum PublisherType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Domain
+{
+    /// <summary>
+    /// A keyboard shortcut.
+    /// </summary>
+    public class ShortcutKey
+    {
+    }
+}

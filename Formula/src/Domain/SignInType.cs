@@ -1,0 +1,9 @@
+namespace Formula.Domain
+{
+    /// <summary>
+    /// Way a user signs in.
+    /// </summary>
+    public enum SignInType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Domain
+{
+    /// <summary>
+    /// What the launcher does when a game starts.
+    /// </summary>
+    public enum StartGameAppBehavior
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Log.Models
+{
+    /// <summary>
+    /// Parameters of a custom MAP log.
+    /// </summary>
+    public class MapCustomParams
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Purple custom fields of the app configuration.
+    /// </summary>
+    public class AppConfigPurpleDataResult
+    {
+    }
+}

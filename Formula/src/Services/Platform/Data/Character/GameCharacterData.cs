@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data.Character
+{
+    /// <summary>
+    /// Character of a game user.
+    /// </summary>
+    public class GameCharacterData
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Count of unread chat messages.
+    /// </summary>
+    public class ChatUnreadMessageCountResponse
+    {
+    }
+}

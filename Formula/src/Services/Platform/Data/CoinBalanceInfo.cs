@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Coin balance of a currency group.
+    /// </summary>
+    public class CoinBalanceInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data.Contents
+{
+    /// <summary>
+    /// Codes of the recommended games.
+    /// </summary>
+    public class RecommendGameCodeInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data.Contents
+{
+    /// <summary>
+    /// Configuration of one set of terms.
+    /// </summary>
+    public class TermsConfig
+    {
+    }
+}

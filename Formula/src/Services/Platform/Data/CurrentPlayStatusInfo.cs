@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Current play status of a game.
+    /// </summary>
+    public class CurrentPlayStatusInfo
+    {
+    }
+}

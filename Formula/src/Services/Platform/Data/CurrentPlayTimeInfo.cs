@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Current play time of a game.
+    /// </summary>
+    public class CurrentPlayTimeInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Context of a failed platform call.
+    /// </summary>
+    public class ErrorResultContext
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Roles the user holds for an app.
+    /// </summary>
+    public class GetRolesResult
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Result of a platform call.
+    /// </summary>
+    public interface IResult
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Internet cafe multi-charge state of a game.
+    /// </summary>
+    public class InternetCafeMultiChargeInfo
+    {
+    }
+}

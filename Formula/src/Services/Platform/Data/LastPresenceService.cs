@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// A service the user was last present in.
+    /// </summary>
+    public class LastPresenceService
+    {
+    }
+}

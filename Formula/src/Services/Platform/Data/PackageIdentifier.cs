@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Identifies a game package the user owns.
+    /// </summary>
+    public class PackageIdentifier
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data.PurpleConsole.KeySets
+{
+    /// <summary>
+    /// Tooltip of a game build.
+    /// </summary>
+    public class GameBuildTooltipOperator
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data.PurpleConsole.Response
+{
+    /// <summary>
+    /// A game reserved for installation.
+    /// </summary>
+    public class ReservedInstallationGameInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Kind of terms the user consents to.
+    /// </summary>
+    public enum TermsType
+    {
+    }
+}

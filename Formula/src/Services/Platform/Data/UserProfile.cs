@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// Profile of the signed-in user.
+    /// </summary>
+    public class UserProfile
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Data
+{
+    /// <summary>
+    /// State of a user profile.
+    /// </summary>
+    public enum UserProfileState
+    {
+    }
+}

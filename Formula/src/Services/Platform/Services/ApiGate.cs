@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Services
+{
+    /// <summary>
+    /// Gate to the platform API.
+    /// </summary>
+    public class ApiGate
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Services
+{
+    /// <summary>
+    /// Build permission API.
+    /// </summary>
+    public interface IBuildPermissionApiService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Services
+{
+    /// <summary>
+    /// Game character API.
+    /// </summary>
+    public interface IGameCharacterDataService
+    {
+    }
+}

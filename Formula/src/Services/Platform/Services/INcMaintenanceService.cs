@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Services
+{
+    /// <summary>
+    /// Maintenance API.
+    /// </summary>
+    public interface INcMaintenanceService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Services
+{
+    /// <summary>
+    /// Purple Works API.
+    /// </summary>
+    public interface IPurpleWorksApiService
+    {
+    }
+}

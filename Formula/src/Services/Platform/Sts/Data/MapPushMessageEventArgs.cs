@@ -1,0 +1,10 @@
+using System;
+namespace Formula.Services.Platform.Sts.Data
+{
+    /// <summary>
+    /// Data of a push message received from the server.
+    /// </summary>
+    public class MapPushMessageEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+namespace Formula.Services.Platform.Sts.Data
+{
+    /// <summary>
+    /// Data of the server notice that a play ended.
+    /// </summary>
+    public class NotifyPlayEndedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Services.Platform.Sts
+{
+    /// <summary>
+    /// Why the session was signed out by the server.
+    /// </summary>
+    public enum KickReason
+    {
+    }
+}

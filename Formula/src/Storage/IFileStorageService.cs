@@ -1,0 +1,9 @@
+namespace Formula.Storage
+{
+    /// <summary>
+    /// Stores the launcher's data in files.
+    /// </summary>
+    public interface IFileStorageService
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Formula.Updaters.Data
+{
+    /// <summary>
+    /// How a game is executed.
+    /// </summary>
+    public class GameExecutionInfo
+    {
+    }
+}

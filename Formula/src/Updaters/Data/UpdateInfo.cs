@@ -1,0 +1,9 @@
+namespace Formula.Updaters.Data
+{
+    /// <summary>
+    /// Update information of a game.
+    /// </summary>
+    public class UpdateInfo
+    {
+    }
+}

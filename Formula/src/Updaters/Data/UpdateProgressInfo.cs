@@ -1,0 +1,9 @@
+namespace Formula.Updaters.Data
+{
+    /// <summary>
+    /// Progress of an update.
+    /// </summary>
+    public class UpdateProgressInfo
+    {
+    }
+}
