@@ -37,7 +37,7 @@ namespace Formula.Services.Lime
 
         internal LimeGate(LimeApiServiceInfo limeApiServiceInfo, bool allowProxy = false) {
             if (limeApiServiceInfo == null) throw new ArgumentNullException(nameof(limeApiServiceInfo));
-            _latencyLogHandler = new LatencyLogHandler(LatencyType.HttpRequest);
+            _latencyLogHandler = new LatencyLogHandler(LatencyType.LimeGate);
 
             Version = limeApiServiceInfo.Version;
 			Host = new Uri(limeApiServiceInfo.HostWithProtocol);

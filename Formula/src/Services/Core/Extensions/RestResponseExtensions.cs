@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using RestSharp;
 
-namespace Formula.Services.Core
+namespace Formula.Services.Core.Extensions
 {
     /// <summary>
     /// Extensions of RestSharp's responses.
