@@ -7,7 +7,6 @@ using Formula.Core.Extensions;
 using Formula.Core.Handlers;
 using Formula.Infrastructure.Logis.Core.Models;
 using Formula.Services.Core;
-using Formula.Services.Core.Extensions;
 using RestSharp;
 
 namespace Formula.Infrastructure.Logis.Core

@@ -13,7 +13,7 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
     /// </summary>
     public class ApiGateDefinition : LogisCategoryDefinitionBase<ApiGatePayload>
     {
-        public ApiGateDefinition() : base(LogisDefinitionCategory.APIGate)
+        public ApiGateDefinition() : base(LogisDefinitionCategory.ApiGate)
         {
             // The slot order of SetLogisLogData is positional, so swapping two same-typed
             // arguments compiles but files values under the wrong fields.

@@ -1,7 +1,6 @@
 using Formula.Core;
 using Formula.Core.Extensions;
 using Formula.Infrastructure.Logis.Models.Bases;
-using Formula.Infrastructure.Logis.Models.Internals;
 using Formula.Services.Log.Models.Logis;
 using Formula.Services.Log.Models.Logis.Payloads;
 using System;

@@ -1,5 +1,5 @@
 using Formula.Infrastructure.Logis.Models.Bases;
-using Formula.Infrastructure.Logis.Services;
+using Formula.Core.Extensions;
 using Formula.Services.Log.Models.Logis;
 using Formula.Services.Log.Models.Logis.Payloads;
 
@@ -366,6 +366,22 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             string text2 = payload?.ActionUserId;
 
             SetLogisLogData(ref log, text6: text1, text7: text2);
+        }
+
+        /// <summary>
+        /// Column form of the base SetLogisLogData: numberN is numeric slot N, enumV1 the fourth numeric
+        /// slot, and textN the N-th text slot in the base method's order (the six data texts, then the
+        /// room texts, the target game keys and the target texts), so text6 is the last data text and
+        /// text7 the room name. Omitted columns are cleared, as in the base method.
+        /// </summary>
+        private void SetLogisLogData(ref LogisLogBase log,
+            long? number1 = null, long? number2 = null, long? number3 = null, long? enumV1 = null,
+            string text1 = null, string text2 = null, string text3 = null, string text4 = null, string text5 = null,
+            string text6 = null, string text7 = null, string text8 = null, string text9 = null, string text15 = null)
+        {
+            base.SetLogisLogData(ref log, number1, number2, number3, enumV1,
+                text1, text2, text3, text4, text5, text6,
+                roomName: text7, roomType: text8, roomEnter: text9, targetString1: text15);
         }
     }
 }

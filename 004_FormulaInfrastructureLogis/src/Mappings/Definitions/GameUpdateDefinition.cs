@@ -12,7 +12,7 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
     /// </summary>
     public class GameUpdateDefinition : LogisCategoryDefinitionBase<GameUpdatePayload>
     {
-        public GameUpdateDefinition() : base(LogisDefinitionCategory.UpdateGame)
+        public GameUpdateDefinition() : base(LogisDefinitionCategory.GameUpdate)
         {
             // Each key is bound to exactly one handler; keys not registered here are not mapped by
             // this definition.
@@ -304,6 +304,22 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
                 gameId: payload?.GameId,
                 appGroupCode: payload?.AppGroupCode,
                 redirection: payload?.ReInstall.ToInt()); 
+        }
+
+        /// <summary>
+        /// Named form of the base SetLogisLogData: versions, reinstall flag and tiny-update mode take the
+        /// four numeric slots; disk, network, server and request details the six data texts; the game id
+        /// the room name, as in the other categories, and the app group the room information. The target
+        /// fields and the room type and entry are left to the speed and total setters above.
+        /// </summary>
+        private void SetLogisLogData(ref LogisLogBase log,
+            long? gameUpdateVersion = null, long? gameLocalVersion = null, long? redirection = null, long? gameDepth = null,
+            string gameMedia = null, string gameMediaType = null, string gameSpeed = null, string gameType = null,
+            string gameServer = null, string updateRequestType = null, string gameId = null, string appGroupCode = null)
+        {
+            base.SetLogisLogData(ref log, gameUpdateVersion, gameLocalVersion, redirection, gameDepth,
+                gameMedia, gameMediaType, gameSpeed, gameType, gameServer, updateRequestType,
+                roomName: gameId, roomInformation: appGroupCode);
         }
     }
 }

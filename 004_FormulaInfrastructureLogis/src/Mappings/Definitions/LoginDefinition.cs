@@ -1,6 +1,5 @@
 using Formula.Core.Extensions;
 using Formula.Infrastructure.Logis.Models.Bases;
-using Formula.Infrastructure.Logis.Models.Logs;
 using Formula.Services.Log.Models.Logis;
 using Formula.Services.Log.Models.Logis.Payloads;
 using System;
@@ -15,7 +14,7 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
     public class LoginDefinition : LogisCategoryDefinitionBase<LoginPayload>
     {
         public LoginDefinition()
-            : base(LogisDefinitionCategory.Auth)
+            : base(LogisDefinitionCategory.Login)
         {
             // Each key must be registered once with the handler whose slot layout matches it. A
             // key that is not registered here gets no mapping from this definition.
