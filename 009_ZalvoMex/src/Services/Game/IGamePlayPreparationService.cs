@@ -6,7 +6,6 @@ using ZalvoMex.Models.GameUsers;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Formula.Infrastructure.Logis.Loggers;
 using ZalvoMex.Services.Dialog;
 
 namespace ZalvoMex.Services.Game
