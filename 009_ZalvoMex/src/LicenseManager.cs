@@ -1,3 +1,5 @@
+using System.Threading;
+
 /// <summary>
 /// Only one shared instance is exposed. Its parts are held together with a timer.
 /// </summary>
@@ -6,5 +8,5 @@ public class LicenseManager {
     private LicenseValidator _validator;
     private LicenseStore _store;
     private LicenseSession _session;
-    private System.Threading.Timer _timer;
+    private Timer _timer;
     public static readonly LicenseManager Instance; }
