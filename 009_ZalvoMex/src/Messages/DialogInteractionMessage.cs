@@ -1,9 +1,7 @@
 using System;
-using MvvmDialogs;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Infrastructure.Dialogs;
 using ZalvoMex.Services;
-using MvvmDialogs.FrameworkDialogs;
 using ZalvoMex.Models;
 
 namespace ZalvoMex.Messages

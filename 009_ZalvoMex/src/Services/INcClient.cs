@@ -2,7 +2,6 @@ using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Data.Login;
 using Formula.Services.Platform.Data.PurpleConsole.Response;
 using Formula.Services.Platform.Services;
-using Formula.Services.Platform.Sts;
 using Formula.Services.Platform.Sts.Data;
 using ZalvoMex.Models;
 using ZalvoMex.PolicyValidator;
@@ -38,6 +37,8 @@ namespace ZalvoMex.Services
 
         IPurpleConsoleApiService PurpleConsoleApiService { get; }
 
+        IBuildPermissionApiService BuildPermissionApiService { get; }
+
         /// <summary>
         /// Returns an empty string rather than a token when none can be obtained.
         /// </summary>
@@ -47,6 +48,13 @@ namespace ZalvoMex.Services
         /// Checks the user's roles for the app; roles are given as a params array.
         /// </summary>
         Task<bool> HasRoleAsync(string appId, params MyRoles[] roles);
+
+        /// <summary>
+        /// Checks the user's maintenance roles, which belong to no one app.
+        /// </summary>
+        Task<bool> GetHasMaintenanceRoleAsync(MyRoles[] maintenanceRoles);
+
+        Task<bool> HasDgtRoleAsync();
 
         /// <summary>
         /// Raised with the reason when the sign-in session is kicked.
@@ -118,5 +126,10 @@ namespace ZalvoMex.Services
         /// Balance is queried per currency group id.
         /// </summary>
         Task<CoinBalanceInfo> GetCoinBalanceAsync(int currencyGroupId);
+
+        /// <summary>
+        /// Balance of the user's own coin, whose currency group the client knows.
+        /// </summary>
+        Task<CoinBalanceInfo> GetCoinBalanceAsync();
     }
 }

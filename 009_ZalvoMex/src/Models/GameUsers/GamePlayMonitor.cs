@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
+using System.Threading.Tasks;
 using DynamicData;
 using DynamicData.Binding;
 using Formula.Services.Log.Handlers;
@@ -57,5 +59,96 @@ namespace ZalvoMex.Models.GameUsers {
         /// </summary>
         private ReadOnlyObservableCollection<PlayingGameUser> _gameUsers;
         private EventHandler<GameUserEventArgs> _gameUserEventHandler;
+
+        public GamePlayMonitor(Lazy<IGameUserContext> lazyGameUserContext, ILogHandler logHandler, IPurpleZoneAgentService purpleZoneAgentService, Lazy<IGameServiceStatusProvider> lazyGameServiceStatusProvider, IGameInfoManager gameInfoManager) {
+            _lazyGameUserContext = lazyGameUserContext;
+            _logHandler = logHandler;
+            _purpleZoneAgentService = purpleZoneAgentService;
+            _lazyGameServiceStatusProvider = lazyGameServiceStatusProvider;
+            _gameInfoManager = gameInfoManager;
+            _gracePeriodSecond = GracePeriodSecond;
+            _intervalSecond = InternalSecond;
+            _disposable = new CompositeDisposable();
+        }
+
+        /// <summary>
+        /// Raised once for a user whose game the agent no longer sees running.
+        /// </summary>
+        public event EventHandler<GameUserEventArgs> GameUserMonitoringStopped {
+            add => _gameUserEventHandler += value;
+            remove => _gameUserEventHandler -= value;
+        }
+
+        /// <summary>
+        /// Game users whose status is Playing; null until the first start.
+        /// </summary>
+        public ReadOnlyObservableCollection<PlayingGameUser> PlayingUsers => _gameUsers;
+
+        public bool IsAnyPlayingGame => _gameUsers != null && _gameUsers.Any(user => user.IsPlaying);
+
+        /// <summary>
+        /// A playing user whose game the agent no longer sees is exiting until its status leaves
+        /// Playing.
+        /// </summary>
+        public GamePlayingStatus GetPlayingStatus(string gameId) {
+            var users = _gameUsers?.Where(user => user.GameUser.GameId == gameId).ToList() ?? new List<PlayingGameUser>();
+            if (users.Any(user => user.IsPlaying)) {
+                return GamePlayingStatus.Playing;
+            }
+            return users.Count > 0 ? GamePlayingStatus.Exiting : GamePlayingStatus.None;
+        }
+
+        public Task StartAsync(double gracePeriodSecond, double intervalSecond) {
+            _gracePeriodSecond = gracePeriodSecond;
+            _intervalSecond = intervalSecond;
+            if (!_ready) {
+                _disposable.Add(_lazyGameUserContext.Value.GetGameUsersChangeSetObservable()
+                    .AutoRefresh(user => user.PlayingStatus)
+                    .Filter(user => user.PlayingStatus == GamePlayingStatus.Playing)
+                    .Transform(user => new PlayingGameUser(user))
+                    .Bind(out _gameUsers)
+                    .Subscribe());
+                _disposable.Add(Observable.Timer(TimeSpan.FromSeconds(_gracePeriodSecond), TimeSpan.FromSeconds(_intervalSecond))
+                    .Select(_ => Observable.FromAsync(CheckPlayingUsersAsync))
+                    .Concat()
+                    .Subscribe());
+                _ready = true;
+            }
+            return Task.CompletedTask;
+        }
+
+        public Task StopAsync() {
+            _disposable.Dispose();
+            _disposable = new CompositeDisposable();
+            _ready = false;
+            return Task.CompletedTask;
+        }
+
+        public void Dispose() {
+            if (_disposed) {
+                return;
+            }
+            _disposed = true;
+            _disposable.Dispose();
+        }
+
+        /// <summary>
+        /// Asks the agent whether each playing user's game still runs; a failed check is logged
+        /// and the next interval tries again.
+        /// </summary>
+        private async Task CheckPlayingUsersAsync() {
+            try {
+                foreach (var playingUser in _gameUsers.Where(user => user.IsPlaying).ToList()) {
+                    var gameUser = playingUser.GameUser;
+                    if (!await _purpleZoneAgentService.CheckRunGameAsync(gameUser.GameId, gameUser.UserId)) {
+                        playingUser.IsPlaying = false;
+                        _logHandler.Debug($"Game {gameUser.GameId} of user {gameUser.UserId} is no longer running.");
+                        _gameUserEventHandler?.Invoke(this, new GameUserEventArgs(gameUser));
+                    }
+                }
+            } catch (Exception ex) {
+                _logHandler.WriteError($"Checking the running games failed: {ex}");
+            }
+        }
     }
 }

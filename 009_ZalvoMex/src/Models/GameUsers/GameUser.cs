@@ -66,5 +66,25 @@ namespace ZalvoMex.Models.GameUsers
         private string _displayName;
 
         private readonly string _userId;
+
+        public GameUser(BuildId buildId, string userId)
+        {
+            _buildId = buildId;
+            _userId = userId;
+        }
+
+        public string UserId => _userId;
+
+        public string GameId
+        {
+            get => _gameId;
+            set => this.RaiseAndSetIfChanged(ref _gameId, value);
+        }
+
+        public GamePlayingStatus PlayingStatus
+        {
+            get => _playingStatus;
+            set => this.RaiseAndSetIfChanged(ref _playingStatus, value);
+        }
     }
 }

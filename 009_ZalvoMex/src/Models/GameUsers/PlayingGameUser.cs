@@ -18,5 +18,23 @@ namespace ZalvoMex.Models.GameUsers
         private readonly GameUser _gameUser;
 
         private bool _isPlaying;
+
+        public PlayingGameUser(GameUser gameUser)
+        {
+            _gameUser = gameUser;
+            _startedAt = DateTime.Now;
+            _isPlaying = true;
+        }
+
+        public GameUser GameUser => _gameUser;
+
+        /// <summary>
+        /// False once the game is no longer seen running.
+        /// </summary>
+        public bool IsPlaying
+        {
+            get => _isPlaying;
+            set => this.RaiseAndSetIfChanged(ref _isPlaying, value);
+        }
     }
 }

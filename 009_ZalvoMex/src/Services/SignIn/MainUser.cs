@@ -2,11 +2,12 @@ using Formula.Core.Extensions;
 using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Data.Login;
 using Formula.Services.Platform.Services;
-using Formula.Services.Platform.Sts;
 using Formula.Services.Platform.Sts.Data;
 using ZalvoMex.Models;
 using ZalvoMex.Services.WebService;
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace ZalvoMex.Services.SignIn
 {
@@ -28,5 +29,31 @@ namespace ZalvoMex.Services.SignIn
         private EventHandler _sessionExpired;
         private EventHandler<MapPushMessageEventArgs> _mapPushMessageReceived;
         private EventHandler<NotifyPlayEndedEventArgs> _playEnded;
+
+        public MainUser(INcClient ncClient, UserInfo userInfo, IMainUserInfoService mainUserInfoService, bool isStaySignedIn)
+            : base(ncClient, userInfo)
+        {
+            _ncClient = ncClient;
+            _mainUserInfoService = mainUserInfoService;
+            _isStaySignedIn = isStaySignedIn;
+        }
+
+        public override Task<IEnumerable<LastPresenceService>> GetLastPresenceServicesAsync() => _ncClient.GetLastPresenceServicesAsync();
+
+        public override Task<string> GetPushTokenAsync(string appId) => _ncClient.GetPushTokenAsync(appId);
+
+        public override Task RefreshUpdateKeyAsync() => _ncClient.RefreshUpdateKeyAsync();
+
+        /// <summary>
+        /// A user who stays signed in has the renewed session saved, so the next start signs in
+        /// with it.
+        /// </summary>
+        protected override async void OnUserSessionUpdated(object sender, LoginResult e)
+        {
+            if (_isStaySignedIn)
+            {
+                await _mainUserInfoService.AddOrUpdateAsync(Info, _ncClient.GetApiGateUserSession());
+            }
+        }
     }
 }

@@ -5,5 +5,9 @@ namespace Formula.Data.Models
     /// </summary>
     public enum MyRoles
     {
+        Admin,
+        GM,
+        GA,
+        CBTInternetCafe
     }
 }

@@ -1,4 +1,4 @@
-namespace Formula.Services.Platform.Sts
+namespace Formula.Services.Platform.Sts.Data
 {
     /// <summary>
     /// Why the session was signed out by the server.
