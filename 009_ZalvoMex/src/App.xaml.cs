@@ -1,10 +1,15 @@
 using System;
+using System.Net;
 using System.Net.Http.Headers;
 using System.Reactive.Disposables;
+using System.Threading.Tasks;
 using System.Windows;
 using Formula.Domain;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
+using ZalvoMex.Core;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Infrastructure.IPC;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Views;
@@ -29,6 +34,36 @@ namespace ZalvoMex
 
         private bool _isDisposed;
         private ILogHandler _mLogHandler;
+
+        /// <summary>
+        /// Starts the program: error handlers, command line, connection limit, services, and the
+        /// single instance. The shell windows are not in the build yet, so the start ends here.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            PurpleLogConfigurator.Configure(AppDomain.CurrentDomain.BaseDirectory);
+            _mLogHandler = new PurpleLogHandler("Purple");
+            var unhandledExceptionHandler = new UnhandledExceptionHandler(_mLogHandler);
+            DispatcherUnhandledException += (sender, args) => unhandledExceptionHandler.Handle(args.Exception);
+            AppDomain.CurrentDomain.UnhandledException += (sender, args) => unhandledExceptionHandler.Handle(args.ExceptionObject as Exception);
+            TaskScheduler.UnobservedTaskException += (sender, args) => unhandledExceptionHandler.Handle(args.Exception);
+
+            var executingOptions = new AppCommandLine().Parse(e.Args);
+            ServicePointManager.DefaultConnectionLimit = DefaultMaxConnectionsPerClient;
+            AppBootstrapper.RegisterServices(_mLogHandler, executingOptions);
+
+            // The pipe is the single instance: a later start hands its arguments to the one that
+            // holds it, and ends.
+            var ipcService = Locator.Current.GetService<IIpcService>();
+            ipcService.StartIpcServer();
+            if (!ipcService.IsStarted)
+            {
+                var activate = new IpcCommand(IpcCommandType.Activate, string.Join(" ", e.Args), executingOptions.PushCommand);
+                _mLogHandler.Debug($"Earlier instance activated: {IpcServer.Send(null, activate, WaitForPreviousInstanceTimeoutMilliseconds)}");
+                Shutdown();
+            }
+        }
 
         #region Properties
 

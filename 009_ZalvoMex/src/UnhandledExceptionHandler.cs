@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Threading;
 using System.Windows;
 using ReactiveUI;
 using Splat;
@@ -6,9 +8,7 @@ using Formula.Core;
 using Formula.Services.Log.Handlers;
 using Formula.Storage;
 using Formula.View.Core;
-using Formula.View.Core.ViewModels;
 using ZalvoMex.Services;
-using ZalvoMex.ViewModels.AppShell;
 
 namespace ZalvoMex
 {
@@ -28,5 +28,31 @@ namespace ZalvoMex
         /// </summary>
         private static int _isHandlingError;
         private readonly ILogHandler _logHandler;
+
+        public UnhandledExceptionHandler(ILogHandler logHandler)
+        {
+            _logHandler = logHandler;
+        }
+
+        /// <summary>
+        /// Logs <paramref name="exception"/> and appends it to the fatal log beside the program. An
+        /// error raised while another is being handled is not handled again.
+        /// </summary>
+        public void Handle(Exception exception)
+        {
+            if (Interlocked.Exchange(ref _isHandlingError, 1) == 1)
+                return;
+
+            try
+            {
+                _logHandler.WriteError($"Unhandled exception: {exception}");
+                File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FatalErrorLogFileName),
+                    $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff} {exception}{Environment.NewLine}");
+            }
+            finally
+            {
+                Interlocked.Exchange(ref _isHandlingError, 0);
+            }
+        }
     }
 }

@@ -18,5 +18,9 @@ namespace ZalvoMex.Infrastructure
             @"^[\p{L}\p{N}\p{Pd}\.\+=\ ]*$",
             RegexOptions.Compiled | RegexOptions.ExplicitCapture | RegexOptions.CultureInvariant);
 
+        public static bool IsValid(string value)
+        {
+            return value.Length <= MaxValueLength && _safeValue.IsMatch(value);
+        }
     }
 }

@@ -18,6 +18,41 @@ namespace ZalvoMex.Services
 
         private IpcServer _ipcServer;
 
+        public IpcService(IIpcCommandHandler ipcCommandHandler, ILogHandler logHandler)
+        {
+            _ipcCommandHandler = ipcCommandHandler;
+            _logHandler = logHandler;
+            _syncRoot = new object();
+        }
+
+        /// <summary>
+        /// False when an earlier instance holds the pipe.
+        /// </summary>
         public bool IsStarted { get; private set; }
+
+        /// <inheritdoc />
+        public void StartIpcServer()
+        {
+            lock (_syncRoot)
+            {
+                if (IsStarted)
+                    return;
+
+                var ipcServer = new IpcServer(_logHandler, _ipcCommandHandler.HandleAsync);
+                IsStarted = ipcServer.Start();
+                _ipcServer = IsStarted ? ipcServer : null;
+            }
+        }
+
+        /// <inheritdoc />
+        public void StopIpcServer()
+        {
+            lock (_syncRoot)
+            {
+                _ipcServer?.Dispose();
+                _ipcServer = null;
+                IsStarted = false;
+            }
+        }
     }
 }
