@@ -111,6 +111,7 @@ namespace CalteVik.Stomp
             if (IsConnecting || (_webSocket?.IsAlive ?? false)) return false;
 
             IsConnecting = true;
+            var accepted = false;
             try
             {
                 // Drops handlers and disposes any previous socket and timer so stale events cannot
@@ -138,7 +139,7 @@ namespace CalteVik.Stomp
 
                 // Waits for the STOMP CONNECTED frame, not just the socket opening, so success
                 // means the broker accepted the login.
-                await _connectionTaskCompletionSource.Task.ConfigureAwait(false);
+                accepted = await _connectionTaskCompletionSource.Task.ConfigureAwait(false);
             }
             catch (Exception exception)
             {
@@ -147,9 +148,9 @@ namespace CalteVik.Stomp
 
             // Reset on both success and failure paths so a later ConnectAsync is not blocked.
             IsConnecting = false;
-            // The result comes from the socket state, so a CONNECTED frame followed by an
-            // immediate close still reports false.
-            return IsConnected;
+            // The result needs both the broker's CONNECTED and a live socket, so an ERROR reply
+            // or a CONNECTED frame followed by an immediate close reports false.
+            return accepted && IsConnected;
         }
 
         /// <summary>

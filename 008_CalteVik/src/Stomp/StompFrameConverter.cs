@@ -61,7 +61,7 @@ namespace CalteVik.Stomp
 
             // TrimEnd strips the trailing NUL and newlines but also any trailing whitespace in the
             // body.
-            frame.Body = reader.ReadToEnd().TrimEnd();
+            frame.Body = reader.ReadToEnd().TrimEnd('\0', '\r', '\n', '\t', ' ');
 
             return frame;
         }
