@@ -274,6 +274,7 @@ namespace YetiAgentRemote.NetStandard
             }
 
             _webSocket.Send(message);
+            RaiseMessageSent(message);
         }
 
         public void RequestMessage(int id, object data = null)

@@ -25,7 +25,8 @@ namespace Security.Tests
             using (var connected = new ManualResetEventSlim())
             using (var disconnected = new ManualResetEventSlim())
             {
-                string answer = null;
+                string answer = null, sent = null;
+                remote.MessageSent += (s, e) => sent = e.Message;
                 remote.Connected += (s, e) => connected.Set();
                 remote.Disconnected += (s, e) => disconnected.Set();
                 remote.MessageReceived += (s, e) => answer = e.Message;
@@ -35,6 +36,7 @@ namespace Security.Tests
 
                 remote.RequestMessage(7, new GameMeta { AppId = "app-1", ProcessId = 42 });
                 Assert.True(SpinWait.SpinUntil(() => answer != null, Timeout));
+                Assert.Equal(answer, sent);
                 var json = JObject.Parse(answer);
                 Assert.Equal(7, (int)json["id"]);
                 Assert.Equal("app-1", (string)json["data"]["appId"]);
