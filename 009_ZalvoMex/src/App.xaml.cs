@@ -54,10 +54,10 @@ namespace ZalvoMex
             AppBootstrapper.RegisterServices(_mLogHandler, executingOptions);
 
             // The pipe is the single instance: a later start hands its arguments to the one that
-            // holds it, and ends.
+            // holds it, and ends, unless more launchers are allowed.
             var ipcService = Locator.Current.GetService<IIpcService>();
             ipcService.StartIpcServer();
-            if (!ipcService.IsStarted)
+            if (!ipcService.IsStarted && !executingOptions.AllowMultiLauncher)
             {
                 var activate = new IpcCommand(IpcCommandType.Activate, string.Join(" ", e.Args), executingOptions.PushCommand);
                 _mLogHandler.Debug($"Earlier instance activated: {IpcServer.Send(null, activate, WaitForPreviousInstanceTimeoutMilliseconds)}");
