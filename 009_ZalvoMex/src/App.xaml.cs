@@ -1,3 +1,5 @@
+using Formula.Storage;
+using ZalvoMex.Views.Bases;
 using System;
 using System.Net;
 using System.Net.Http.Headers;

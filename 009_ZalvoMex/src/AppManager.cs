@@ -1,3 +1,13 @@
+using System.Threading.Tasks;
+using System.Windows;
+using AutoMapper;
+using Formula.Core.Handlers;
+using Formula.Domain;
+using Formula.Storage;
+using ZalvoMex.Models;
+using ZalvoMex.Services.Agent;
+using ZalvoMex.Views;
+using Task = System.Threading.Tasks.Task;
 using System;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Services;

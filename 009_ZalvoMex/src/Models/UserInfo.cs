@@ -1,3 +1,5 @@
+using Formula.Core.Extensions;
+using Formula.Core.Helpers;
 using System;
 using System.Collections.Generic;
 using Formula.Domain;

@@ -1,3 +1,4 @@
+using Formula.Services.Platform.Sts;
 using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Data.Login;
 using Formula.Services.Platform.Data.PurpleConsole.Response;

@@ -1,3 +1,4 @@
+using Formula.Storage;
 using JetBrains.Annotations;
 
 namespace ZalvoMex.Services

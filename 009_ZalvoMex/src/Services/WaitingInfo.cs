@@ -1,3 +1,7 @@
+using Formula.Data.Game;
+using Formula.Domain;
+using Formula.Services.Platform.Data;
+
 namespace ZalvoMex.Services
 {
     /// <summary>

@@ -1,3 +1,11 @@
+using Formula.Agents.Models;
+using Formula.Core.Extensions;
+using Formula.Services.Log.Handlers;
+using Microsoft.Win32;
+using ZalvoMex.Models;
+using ZalvoMex.Services.Modules;
+using PrintDialog = System.Windows.Controls.PrintDialog;
+
 namespace ZalvoMex.Services.Agent
 {
     /// <summary>

@@ -1,3 +1,11 @@
+using Formula.Core;
+using Formula.Data.Game;
+using Formula.Data.GameServices;
+using Formula.Install.Executor;
+using Formula.Services.Log.Handlers;
+using ZalvoMex.Services.Game;
+using ZalvoMex.Services.UpdateCenter;
+using ZalvoMex.Services.UpdateSystem;
 using System;
 using System.Threading.Tasks;
 using Formula.States.Configuration;

@@ -1,3 +1,10 @@
+using Formula.Core.Extensions;
+using Formula.Infrastructure.LogD;
+using Formula.Services.Log.Handlers;
+using Formula.Services.Log.Models.Logis.Params;
+using ZalvoMex.Services.Game;
+using ZalvoMex.Services.UpdateCenter;
+using ZalvoMex.Services.UpdateSystem;
 using System;
 using System.Threading.Tasks;
 using Formula.Data.Game;

@@ -1,3 +1,9 @@
+using Formula.Data.Game;
+using Formula.Data.GameServices;
+using Formula.Services.Log;
+using Formula.Services.Log.Models.Logis.Params;
+using ZalvoMex.Services.Logging;
+
 namespace ZalvoMex.Services.GameJobs
 {
     /// <summary>

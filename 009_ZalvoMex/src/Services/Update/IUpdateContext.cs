@@ -1,3 +1,4 @@
+using ZalvoMex.ViewModels.Bases;
 using System;
 using ZalvoMex.Models;
 
