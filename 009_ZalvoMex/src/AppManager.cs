@@ -35,6 +35,7 @@ namespace ZalvoMex
         private readonly Lazy<IModuleService> _moduleService = new Lazy<IModuleService>(() => Locator.Current.GetService<IModuleService>());
         private readonly Lazy<INotificationService> _notificationService = new Lazy<INotificationService>(() => Locator.Current.GetService<INotificationService>());
         private readonly Lazy<IRestartSignInInfoService> _restartSignInInfoService = new Lazy<IRestartSignInInfoService>(() => Locator.Current.GetService<IRestartSignInInfoService>());
+        private readonly Lazy<Services.Agent.IPurpleZoneAgentService> _purpleZoneAgentService = new Lazy<Services.Agent.IPurpleZoneAgentService>(() => Locator.Current.GetService<Services.Agent.IPurpleZoneAgentService>());
         private readonly Lazy<ILogHandler> _logHandler = new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>());
         /// <summary>
         ///     CorePropertyHandlerService 프로퍼티 스값을 변경할 시 발생

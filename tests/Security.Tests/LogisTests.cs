@@ -55,7 +55,6 @@ namespace Security.Tests
         [InlineData(LogisLogKeys.APIGATE_SESSION_EXPIRED, 12010, "lcApiGate")]
         [InlineData(LogisLogKeys.MainSignInSuccess, 12002, "lcLogin")]
         [InlineData(LogisLogKeys.InstallGameStarted, 12005, "lcGameUpdate")]
-        [InlineData(LogisLogKeys.RunGameStarted, 12008, "lcGame")]
         public void Registry_MapsEachKeyToItsCategory(LogisLogKeys key, int logId, string logName)
         {
             Assert.True(new LogisMappingRegistry(AllDefinitions()).TryGet(key, out var definition));

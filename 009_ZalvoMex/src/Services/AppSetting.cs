@@ -13,6 +13,7 @@ namespace ZalvoMex.Services
     using ZalvoMex.Models;
 
     using Formula.Core;
+    using Formula.Core.Helpers;
 
     using ZalvoMex.Core.Enums;
     using ZalvoMex.Extensions;
