@@ -1,5 +1,5 @@
 using System;
-using Formula.Data.Managers;
+using System.Collections.Generic;
 
 namespace ZalvoMex.Managers
 {
@@ -29,5 +29,43 @@ namespace ZalvoMex.Managers
     {
         private readonly T _manager;
         private readonly Action<T> _initializeAction;
+
+        public ManagerInitializer(T manager, Action<T> initializeAction)
+        {
+            _manager = manager;
+            _initializeAction = initializeAction;
+        }
+
+        public void Initialize() => _initializeAction(_manager);
+    }
+
+    /// <summary>
+    /// Keeps the initializers of the managers that factories made, and runs them all again on Reload.
+    /// </summary>
+    public class ManagerReloadHandler : IManagerReloadHandler
+    {
+        private readonly List<IManagerInitializer> _initializers = new List<IManagerInitializer>();
+
+        public void Add(IManagerInitializer initializer)
+        {
+            lock (_initializers)
+            {
+                _initializers.Add(initializer);
+            }
+        }
+
+        public void Reload()
+        {
+            IManagerInitializer[] initializers;
+            lock (_initializers)
+            {
+                initializers = _initializers.ToArray();
+            }
+
+            foreach (var initializer in initializers)
+            {
+                initializer.Initialize();
+            }
+        }
     }
 }

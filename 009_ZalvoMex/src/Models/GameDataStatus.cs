@@ -5,6 +5,10 @@ namespace ZalvoMex.Models {
     public enum GameDataStatus {
         Loading,
         Error,
-        Success
+        Success,
+        Idle,
+        Pending,
+        Loaded,
+        NetworkError
     }
 }

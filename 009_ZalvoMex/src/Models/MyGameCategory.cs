@@ -11,7 +11,9 @@ namespace ZalvoMex.Models {
     public enum MyGameCategory {
         InstalledGames,
         PurchasedGames,
-        GamesInTesting
+        GamesInTesting,
+        PlayGames,
+        TestingGames
     }
 
     /// <summary>

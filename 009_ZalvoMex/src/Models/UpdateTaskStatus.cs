@@ -6,6 +6,11 @@ namespace ZalvoMex.Models {
         None,
         Working,
         DisableWorking,
-        Error
+        Error,
+        Pending,
+        Preprocessing,
+        Processing,
+        Resuming,
+        Pausing
     }
 }

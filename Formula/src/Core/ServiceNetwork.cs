@@ -5,5 +5,7 @@ namespace Formula.Core
     /// </summary>
     public enum ServiceNetwork
     {
+        Live,
+        Qa,
     }
 }

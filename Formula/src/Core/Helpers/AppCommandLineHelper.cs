@@ -14,7 +14,7 @@ namespace Formula.Core.Helpers
         /// </summary>
         public T GetOptions(string[] args)
         {
-            using (var parser = new Parser(settings => settings.IgnoreUnknownArguments = true))
+            using (var parser = new Parser(settings => { settings.IgnoreUnknownArguments = true; settings.CaseInsensitiveEnumValues = true; }))
             {
                 return parser.ParseArguments<T>(args ?? Environment.GetCommandLineArgs().Skip(1).ToArray())
                              .MapResult(options => options, errors => new T());

@@ -5,5 +5,6 @@ namespace Formula.Data.GameServices
     /// </summary>
     public enum GameServiceStatus
     {
+        None,
     }
 }

@@ -5,5 +5,12 @@ namespace Formula.Data.Modules
     /// </summary>
     public enum ModulePods
     {
+        PurpleZone,
+        PurpleBox,
+        PurpleOn,
+        CALVENIX,
+        PurpleMobile,
+        PurpleAdb,
+        PurpleNote,
     }
 }

@@ -1,0 +1,9 @@
+namespace ZalvoMex.Handlers
+{
+    /// <summary>
+    /// Applies the app's language.
+    /// </summary>
+    public interface IAppLanguageController
+    {
+    }
+}

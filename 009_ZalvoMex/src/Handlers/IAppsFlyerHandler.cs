@@ -1,0 +1,9 @@
+namespace ZalvoMex.Handlers
+{
+    /// <summary>
+    /// Sends attribution events to AppsFlyer.
+    /// </summary>
+    public interface IAppsFlyerHandler
+    {
+    }
+}
