@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using Formula.Core;
 using Formula.Services.Log.Handlers;
 using Splat;
 using Xunit;
@@ -24,6 +25,15 @@ namespace Security.Tests
         public void CommandLineReachesExecutingOptions(string[] args, string gameDetail)
         {
             Assert.Equal(gameDetail, new AppCommandLine().Parse(args).GameDetail);
+        }
+
+        [Fact]
+        public void EnumOptionsReachExecutingOptions()
+        {
+            var options = new AppCommandLine().Parse(new[] { "--game-id", "TL", "--service-network", "qa", "--account-company-code", "none", "--account-market-type", "None" });
+
+            Assert.Equal("TL", options.GameId);
+            Assert.Equal(ServiceNetwork.Qa, options.ServiceNetwork);
         }
 
         [Fact]

@@ -48,5 +48,11 @@ namespace ZalvoMex.Models {
         /// The same user when the user ids match.
         /// </summary>
         public bool Equals(UserInfo other) => other != null && _userId == other._userId;
+
+        public string UserId => _userId;
+
+        public string Country => _country;
+
+        public int Age => _age;
     }
 }

@@ -5,5 +5,8 @@ namespace Formula.Data.Game
     /// </summary>
     public class GameInfo
     {
+        public string GameId { get; set; }
+
+        public string AppGroupCode { get; set; }
     }
 }
