@@ -5,7 +5,6 @@ using ZalvoMex.Services;
 using CommandLine;
 using System;
 using System.Linq;
-using Formula.Core.Logging;
 
 namespace ZalvoMex.Helpers
 {
@@ -108,5 +107,23 @@ namespace ZalvoMex.Helpers
                 .Where(x=> !_excludedRestartOptions.Contains(x.Key))
                 .Where(x => !(x.Value || BoolArguments.Contains(x.Key)))
                 .ToDictionary(x => x.Key, x => x.Value));
+
+        /// <summary>
+        /// Options written with true or false after them (ExecutingOptions reads them as bool?);
+        /// like the options that take a value, a restart does not copy them.
+        /// </summary>
+        private static readonly HashSet<string> BoolArguments = new HashSet<string>
+        {
+            ExecutingOptionNames.LabZone
+        };
+
+        /// <summary>
+        /// The flags of this start's command line that a restart of the launcher passes on as they
+        /// are; values, unknown options and --restart-sign-in are left behind.
+        /// </summary>
+        public static string[] GetRestartArguments(IEnumerable<string> args)
+        {
+            return args.Where(_restartOptions.Value.ContainsKey).ToArray();
+        }
     }
 }

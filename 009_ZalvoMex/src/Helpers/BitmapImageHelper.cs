@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using Formula.Core.Logging;
 using ZalvoMex.Natives;
 using ZalvoMex.Properties;
 using Resources = ZalvoMex.Properties.Resources;
@@ -24,5 +23,22 @@ namespace ZalvoMex.Helpers
         /// published reference is visible to every thread.
         /// </summary>
         private static volatile Dispatcher _loaderDispatcher = null;
+
+        /// <summary>
+        /// The image at <paramref name="uri"/>, decoded once and frozen so that any thread can use it.
+        /// </summary>
+        public static BitmapImage Load(string uri)
+        {
+            return _cachedBitmapImages.GetOrAdd(new Uri(uri, UriKind.RelativeOrAbsolute), key =>
+            {
+                var image = new BitmapImage();
+                image.BeginInit();
+                image.CacheOption = BitmapCacheOption.OnLoad;
+                image.UriSource = key;
+                image.EndInit();
+                image.Freeze();
+                return image;
+            });
+        }
     }
 }

@@ -1,3 +1,7 @@
+using System.ComponentModel;
+using Formula.Core.Extensions;
+using ZalvoMex.Models;
+
 namespace ZalvoMex.Helpers
 {
     public static class FileSizeHelper
@@ -7,5 +11,17 @@ namespace ZalvoMex.Helpers
         /// </summary>
         private const int TenBit = 1024;
         private const string DefaultStringFormat = "F2"; // 소숫점 2번째자리까지
+
+        /// <summary>
+        /// <paramref name="bytes"/> in <paramref name="unit"/> with the unit's label; bit units count
+        /// eight to a byte.
+        /// </summary>
+        public static string ToSizeString(long bytes, SizeUnit unit)
+        {
+            bool bits = unit == SizeUnit.KiloBit || unit == SizeUnit.MegaBit;
+            bool mega = unit == SizeUnit.MegaBit || unit == SizeUnit.MegaByte;
+            double value = bytes * (bits ? 8d : 1d) / (mega ? TenBit * TenBit : TenBit);
+            return $"{value.ToString(DefaultStringFormat)} {unit.GetAttribute<DescriptionAttribute>().Description}";
+        }
     }
 }

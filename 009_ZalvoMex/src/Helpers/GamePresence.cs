@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows;
-using Formula.Core.Logging;
 using Formula.Data.Game;
 
 namespace ZalvoMex.Helpers
@@ -20,5 +19,47 @@ namespace ZalvoMex.Helpers
         /// disposing it releases ownership. The dictionary is not thread-safe.
         /// </summary>
         private static readonly Dictionary<string, System.Threading.Mutex> _presences = new Dictionary<string, System.Threading.Mutex>();
+
+        /// <summary>
+        /// Takes ownership of <paramref name="key"/>; false when an owner holds it already.
+        /// </summary>
+        public static bool Register(string key)
+        {
+            var mutex = new System.Threading.Mutex(true, key, out bool createdNew);
+            if (!createdNew)
+            {
+                mutex.Dispose();
+                return false;
+            }
+            _presences[key] = mutex;
+            return true;
+        }
+
+        /// <summary>
+        /// Gives up the ownership of <paramref name="key"/> that Register took, on the thread that
+        /// took it.
+        /// </summary>
+        public static void Unregister(string key)
+        {
+            if (_presences.TryGetValue(key, out var mutex))
+            {
+                _presences.Remove(key);
+                mutex.ReleaseMutex();
+                mutex.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Whether a process owns <paramref name="key"/>.
+        /// </summary>
+        public static bool IsPresent(string key)
+        {
+            if (!System.Threading.Mutex.TryOpenExisting(key, out var mutex))
+            {
+                return false;
+            }
+            mutex.Dispose();
+            return true;
+        }
     }
 }

@@ -1,10 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Management;
 using System.Windows;
 using System.Windows.Shell;
 using Formula.Core;
 using Formula.Core.Extensions;
-using Formula.Core.Logging;
-using Formula.Core.Win32;
 using Formula.Data.Game;
 using ZalvoMex.Extensions;
 using ZalvoMex.Helpers.Proxy;
@@ -15,7 +17,6 @@ using ZalvoMex.Natives;
 using ZalvoMex.Properties;
 using ZalvoMex.Services;
 using ZalvoMex.ViewModels;
-using Microsoft.Win32.TaskScheduler;
 using Formula.Core.Handlers;
 using ZalvoMex.Handlers;
 using File = System.IO.File;
@@ -29,5 +30,18 @@ namespace ZalvoMex.Helpers
         /// </summary>
         private const string CommandLine = "CommandLine";
         private const string ProcessId = "ProcessId";
+
+        /// <summary>
+        /// The command line of each running process named <paramref name="processName"/> (with its
+        /// extension), by process id, as WMI reports them.
+        /// </summary>
+        public static Dictionary<int, string> GetCommandLines(string processName)
+        {
+            using (var searcher = new ManagementObjectSearcher($"SELECT {ProcessId}, {CommandLine} FROM Win32_Process WHERE Name = '{processName}'"))
+            using (var results = searcher.Get())
+            {
+                return results.Cast<ManagementBaseObject>().ToDictionary(x => Convert.ToInt32(x[ProcessId]), x => x[CommandLine] as string);
+            }
+        }
     }
 }

@@ -1,3 +1,7 @@
+using System.Windows;
+using System.Windows.Interop;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Natives;
 
@@ -20,5 +24,23 @@ namespace ZalvoMex.Helpers
 
         /// <summary> 시스템 랜더링 성능 테스트 결과 </summary>
         private static RenderTier? _renderTier;
+
+        /// <summary>
+        /// Reads the render tier once and sets the process's rendering, software or hardware, with
+        /// the frame rate that goes with it; later calls do nothing.
+        /// </summary>
+        public static void Initialize(ILogHandler logHandler, bool useSoftwareRendering)
+        {
+            if (_isInitialized)
+            {
+                return;
+            }
+            _logHandler = logHandler;
+            _renderTier = (RenderTier)RenderCapability.Tier;
+            RenderOptions.ProcessRenderMode = useSoftwareRendering ? RenderMode.SoftwareOnly : RenderMode.Default;
+            Timeline.DesiredFrameRateProperty.OverrideMetadata(typeof(Timeline), new FrameworkPropertyMetadata { DefaultValue = useSoftwareRendering ? SoftwareRenderingFrameRate : HardwareRenderingFrameRate });
+            _logHandler.Debug($"Render tier {_renderTier}, software rendering {useSoftwareRendering}");
+            _isInitialized = true;
+        }
     }
 }

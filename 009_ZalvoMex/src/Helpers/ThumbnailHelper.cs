@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Reactive.Disposables;
 using System.Windows.Media.Imaging;
-using Formula.Core.Logging;
 using Formula.Data.Game;
 using ZalvoMex.Managers;
 using ZalvoMex.Properties;
@@ -15,5 +14,10 @@ namespace ZalvoMex.Helpers
         /// Loaded once during static initialisation; BitmapImageHelper must be usable by then.
         /// </summary>
         private static readonly BitmapImage _defaultUserThumbnail = BitmapImageHelper.Load(_defaultUserThumbnailPath);
+
+        /// <summary>
+        /// Shown for a user who has no thumbnail of their own.
+        /// </summary>
+        public static BitmapImage DefaultUserThumbnail => _defaultUserThumbnail;
     }
 }

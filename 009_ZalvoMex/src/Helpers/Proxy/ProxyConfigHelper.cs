@@ -1,6 +1,6 @@
 using System;
+using System.ComponentModel;
 using System.Runtime.InteropServices;
-using Formula.Core.Logging;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Messages;
@@ -20,6 +20,7 @@ namespace ZalvoMex.Helpers.Proxy
         PreConfigWithNoAutoProxy = 4
     }
 
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
     internal struct InternetProxyInfo
     {
         public InternetOpenType AccessType;
@@ -44,5 +45,27 @@ namespace ZalvoMex.Helpers.Proxy
             uint dwOption,
             IntPtr lpBuffer,
             ref int lpdwBufferLength);
+
+        /// <summary>
+        /// The proxy settings of the system, as WinINet holds them.
+        /// </summary>
+        public static InternetProxyInfo GetProxyInfo()
+        {
+            int length = 0;
+            InternetQueryOption(IntPtr.Zero, InternetOptionProxy, IntPtr.Zero, ref length);
+            IntPtr buffer = Marshal.AllocHGlobal(length);
+            try
+            {
+                if (!InternetQueryOption(IntPtr.Zero, InternetOptionProxy, buffer, ref length))
+                {
+                    throw new Win32Exception();
+                }
+                return Marshal.PtrToStructure<InternetProxyInfo>(buffer);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
+        }
     }
 }
