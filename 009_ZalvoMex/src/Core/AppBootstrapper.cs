@@ -3,6 +3,7 @@ using Formula.Services.Log.Handlers;
 using Splat;
 using ZalvoMex.Handlers;
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Managers;
 using ZalvoMex.Services;
 
 namespace ZalvoMex.Core
@@ -25,6 +26,17 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IIpcCommandHandler>(ipcCommandHandler);
             locator.RegisterConstant<IIpcService>(new IpcService(ipcCommandHandler, logHandler));
             locator.RegisterConstant(AppManager.Default);
+
+            // Groundwork (issue 10): reload handler, scheduling, L10N, region settings, dimming, AppsFlyer, Purple data.
+            // The code names no timer intervals; these are the launcher's own choice.
+            var managerReloadHandler = new ManagerReloadHandler();
+            locator.RegisterConstant<IManagerReloadHandler>(managerReloadHandler);
+            locator.RegisterConstant<ISchedulingService>(new SchedulingService(logHandler, TimeSpan.FromMinutes(1), TimeSpan.FromHours(1), TimeSpan.FromMinutes(5)));
+            locator.RegisterConstant<IL10NService>(new L10NService());
+            locator.RegisterConstant<IRegionSettingService>(new RegionSettingService());
+            locator.RegisterConstant<IDimmingNativeService>(new DimmingNativeService());
+            locator.RegisterConstant<IAppsFlyerHandlerManager>(new AppsFlyerHandlerManager(new AppsFlyerHandler()));
+            locator.RegisterConstant<IPurpleDataManager>(new PurpleDataManagerFactory(managerReloadHandler).Create());
         }
     }
 }

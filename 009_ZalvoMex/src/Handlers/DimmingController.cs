@@ -5,5 +5,6 @@ namespace ZalvoMex.Handlers
     /// </summary>
     public class DimmingController
     {
+        public bool IsDimmed { get; set; }
     }
 }

@@ -1,15 +1,11 @@
 using Formula.Core.Extensions;
-using Formula.Domain.Core;
 using Formula.Infrastructure.LogD;
-using Formula.Managers;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Extensions;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
-using ZalvoMex.Services.Platform;
-using ZalvoMex.Services.Session;
 
 namespace ZalvoMex.Handlers
 {
@@ -26,5 +22,10 @@ namespace ZalvoMex.Handlers
         private readonly IGameInfoManager _gameInfoManager;
 
         #endregion Fields
+
+        public LogPropsBuildHandler(IGameInfoManager gameInfoManager)
+        {
+            _gameInfoManager = gameInfoManager;
+        }
     }
 }

@@ -1,7 +1,7 @@
 using System;
-using Formula.Data.Managers;
 using Formula.Data.Models;
 using Formula.Services.Log.Handlers;
+using Splat;
 using ZalvoMex.Services.Game;
 
 namespace ZalvoMex.Managers
@@ -27,5 +27,21 @@ namespace ZalvoMex.Managers
     {
         private readonly Lazy<IGameInfoService> _lazyGameInfoService;
         private readonly IManagerReloadHandler _managerReloadHandler;
+
+        public PurpleDataManagerFactory(IManagerReloadHandler managerReloadHandler)
+        {
+            _lazyGameInfoService = new Lazy<IGameInfoService>(() => Locator.Current.GetService<IGameInfoService>());
+            _managerReloadHandler = managerReloadHandler;
+        }
+
+        /// <summary>
+        /// Makes the manager and registers its initializer, so that a reload clears what it keeps.
+        /// </summary>
+        public IPurpleDataManager Create()
+        {
+            var manager = new PurpleDataManager();
+            _managerReloadHandler.Add(new ManagerInitializer<IPurpleDataManager>(manager, purpleDataManager => purpleDataManager.Clear()));
+            return manager;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Formula.Domain;
 
 namespace ZalvoMex.Services
@@ -23,5 +24,26 @@ namespace ZalvoMex.Services
         /// stored.
         /// </summary>
         private Dictionary<string, Dictionary<Locale, Locale>> _contentRegionSettingDictionary;
+
+        /// <summary>
+        /// The content locale that the settings of the config URI give for the launcher's culture;
+        /// that culture's own locale when they give none.
+        /// </summary>
+        public Locale GetLocale(string configUri)
+        {
+            var locale = new Locale(CultureInfo.CurrentUICulture.Name);
+            var dictionary = _contentRegionSettingDictionary;
+            return configUri != null
+                && dictionary != null
+                && dictionary.TryGetValue(configUri, out var locales)
+                && locales.TryGetValue(locale, out var contentLocale)
+                    ? contentLocale
+                    : locale;
+        }
+
+        public void UpdateDictionary(Dictionary<string, Dictionary<Locale, Locale>> dictionary)
+        {
+            _contentRegionSettingDictionary = dictionary;
+        }
     }
 }

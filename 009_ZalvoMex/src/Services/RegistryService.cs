@@ -1,8 +1,9 @@
 using Formula.Core.Extensions;
 using Formula.Services.Log.Handlers;
+using System.Globalization;
 using System.Linq.Expressions;
+using Microsoft.Win32;
 using ZalvoMex.Models;
-using Formula.Core.Diagnostics;
 using Formula.Storage;
 
 namespace ZalvoMex.Services
@@ -36,5 +37,45 @@ namespace ZalvoMex.Services
         private const string InternalReport = "InternalReport";
 
         private const string InstallerType = "InstallerType";
+
+        private static readonly string KeyPath = $@"{Software}\{RegistryRoot}";
+
+        /// <summary>
+        /// Reads a value of the launcher's key of the current user, as text; null when it is not set.
+        /// </summary>
+        public static string GetValue(string name)
+        {
+            using (var key = Registry.CurrentUser.OpenSubKey(KeyPath))
+            {
+                return key?.GetValue(name)?.ToString();
+            }
+        }
+
+        public static void SetValue(string name, object value)
+        {
+            using (var key = Registry.CurrentUser.CreateSubKey(KeyPath))
+            {
+                key.SetValue(name, value);
+            }
+        }
+
+        /// <summary>
+        /// The language chosen in the installer, stored as an LCID; null when it is not set.
+        /// </summary>
+        public static CultureInfo GetInstallerLanguage()
+        {
+            if (!int.TryParse(GetValue(InstallerLanguage), out var lcid))
+            {
+                return null;
+            }
+
+            return lcid == SpanishTraditionalSortLcid ? new CultureInfo("es-ES") : new CultureInfo(lcid);
+        }
+
+        public static string GetShortcuts() => GetValue(Shortcuts);
+
+        public static string GetInternalReport() => GetValue(InternalReport);
+
+        public static string GetInstallerType() => GetValue(InstallerType);
     }
 }
