@@ -1,8 +1,15 @@
 using System;
+using System.IO;
+using AutoMapper;
+using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
+using Formula.Storage;
 using Splat;
+using ZalvoMex.Common.Shared;
 using ZalvoMex.Handlers;
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Managers;
+using ZalvoMex.Models;
 using ZalvoMex.Services;
 
 namespace ZalvoMex.Core
@@ -25,6 +32,28 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IIpcCommandHandler>(ipcCommandHandler);
             locator.RegisterConstant<IIpcService>(new IpcService(ipcCommandHandler, logHandler));
             locator.RegisterConstant(AppManager.Default);
+
+            // Settings, configuration and file storage: the data folder keeps the settings, the
+            // configuration files stand beside the program.
+            var fileStorageService = new FileStorageService(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Purple"));
+            locator.RegisterConstant<IFileStorageService>(fileStorageService);
+            locator.RegisterConstant<IAppConfigurationService>(new AppConfigurationService(AppDomain.CurrentDomain.BaseDirectory));
+            locator.RegisterConstant<IFileConfigurationService>(new FileConfigurationService(new FileConfigReader(AppDomain.CurrentDomain.BaseDirectory), logHandler));
+            var appSettingMapping = new AppSettingMappingBuilder()
+                .Add(SettingDefaultValue.General)
+                .Add(SettingDefaultValue.Alarm)
+                .Add(SettingDefaultValue.Game)
+                .Add(SettingDefaultValue.User)
+                .Add(SettingDefaultValue.UserGameGroup)
+                .Add(SettingDefaultValue.Controller)
+                .Build();
+            var mapper = new MapperConfiguration(config =>
+            {
+                foreach (var settingType in appSettingMapping.SettingTypes)
+                    config.CreateMap(settingType, settingType);
+            }).CreateMapper();
+            locator.RegisterConstant(new AppSettingService(appSettingMapping, fileStorageService, logHandler, mapper));
+            locator.RegisterConstant(new AppSetting(new ExtendedManager<BuildId, GameSetting>(), new AutorunSetting()));
         }
     }
 }

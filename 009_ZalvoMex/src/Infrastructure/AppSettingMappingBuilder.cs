@@ -18,5 +18,25 @@ namespace ZalvoMex.Infrastructure
         private readonly IDictionary<Type, SettingObject> _appSettingConfig;
         //<SettingType, <PropertyName, Handler>>
         private readonly IDictionary<Type, IDictionary<string, IPropertyHandler>> _settingPropertyHandlers;
+
+        public AppSettingMappingBuilder()
+        {
+            _appSettingConfig = new Dictionary<Type, SettingObject>();
+            _settingPropertyHandlers = new Dictionary<Type, IDictionary<string, IPropertyHandler>>();
+        }
+
+        /// <summary>
+        /// Maps the setting type to its default instance and to the handlers of its properties (none
+        /// yet).
+        /// </summary>
+        public AppSettingMappingBuilder Add<TSetting>(TSetting defaultValue)
+            where TSetting : SettingObject
+        {
+            _appSettingConfig[typeof(TSetting)] = defaultValue;
+            _settingPropertyHandlers[typeof(TSetting)] = new SettingPropertyHandlerBuilder<TSetting>().Build();
+            return this;
+        }
+
+        public AppSettingMapping Build() => new AppSettingMapping(_appSettingConfig, _settingPropertyHandlers);
     }
 }

@@ -1,4 +1,5 @@
 using Formula.Core;
+using Formula.Domain;
 using ZalvoMex.Models;
 using System;
 
@@ -12,8 +13,8 @@ namespace ZalvoMex.Infrastructure
         /// </summary>
         public static readonly GeneralSetting General = new GeneralSetting
         {
-            DefaultDrive = Environment.GetLogicalDrives()[0],
-            LanguageType = LanguageType.English,
+            GameInstallPath = Environment.GetLogicalDrives()[0],
+            AppLanguage = AppLanguage.English,
         };
     }
 }

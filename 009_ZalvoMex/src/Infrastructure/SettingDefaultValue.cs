@@ -1,6 +1,5 @@
 using Formula.Core;
 using Formula.Core.Extensions;
-using Formula.Core.Logging;
 using Formula.Data.Game;
 using Formula.Domain;
 using ZalvoMex.Models;
@@ -16,8 +15,8 @@ namespace ZalvoMex.Infrastructure
         /// </summary>
         public static readonly GeneralSetting General = new GeneralSetting
         {
-            DefaultDrive = Environment.GetLogicalDrives()[0],
-            LanguageType = LanguageType.English,
+            GameInstallPath = Environment.GetLogicalDrives()[0],
+            AppLanguage = AppLanguage.English,
         };
 
         /// <summary>

@@ -16,5 +16,12 @@ namespace ZalvoMex.Infrastructure
         /// Handlers for TSource, keyed by property name.
         /// </summary>
         private readonly IDictionary<string, IPropertyHandler> _propertyHandlers = null;
+
+        public SettingPropertyHandlerBuilder()
+        {
+            _propertyHandlers = new Dictionary<string, IPropertyHandler>();
+        }
+
+        public IDictionary<string, IPropertyHandler> Build() => _propertyHandlers;
     }
 }

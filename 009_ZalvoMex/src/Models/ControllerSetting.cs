@@ -1,4 +1,6 @@
 using Formula.Core;
+using System.Runtime.Serialization;
+using ReactiveUI;
 
 namespace ZalvoMex.Models
 {
@@ -8,5 +10,8 @@ namespace ZalvoMex.Models
         /// Off by default.
         /// </summary>
         private bool _isEnableInputMapping;
+
+        [DataMember]
+        public bool IsEnableInputMapping { get => _isEnableInputMapping; set => this.RaiseAndSetIfChanged(ref _isEnableInputMapping, value); }
     }
 }

@@ -1,4 +1,5 @@
 using Formula.Domain;
+using System.Runtime.Serialization;
 using ReactiveUI;
 
 namespace ZalvoMex.Models {
@@ -25,5 +26,11 @@ namespace ZalvoMex.Models {
         private bool _useAutoRun;
         private bool _useAutoRunGame;
         private DownloadSpeedUnit _gameDownloadSpeedUnit;
+
+        [DataMember]
+        public AppLanguage AppLanguage { get => _appLanguage; set => this.RaiseAndSetIfChanged(ref _appLanguage, value); }
+
+        [DataMember]
+        public string GameInstallPath { get => _gameInstallPath; set => this.RaiseAndSetIfChanged(ref _gameInstallPath, value); }
     }
 }

@@ -8,6 +8,8 @@ namespace ZalvoMex.Services
 
     using Newtonsoft.Json;
 
+    using Splat;
+
     using ZalvoMex.Handlers;
     using ZalvoMex.Managers;
     using ZalvoMex.Models;
@@ -41,5 +43,18 @@ namespace ZalvoMex.Services
         private IsInternetCafe _isInternetCafe;
 
         private readonly AutorunSetting _autorunSetting;
+
+        public AppSetting(IExtendedManager<BuildId, GameSetting> gameSettingManager, AutorunSetting autorunSetting)
+        {
+            _appSettingService = new Lazy<AppSettingService>(() => Locator.Current.GetService<AppSettingService>());
+            _gameSettingHandler = new Lazy<GameSettingHandler>(() => Locator.Current.GetService<GameSettingHandler>());
+            _gameInfoManager = new Lazy<IGameInfoManager>(() => Locator.Current.GetService<IGameInfoManager>());
+            _gameSettingManager = gameSettingManager;
+            _autorunSetting = autorunSetting;
+        }
+
+        public GeneralSetting GeneralSetting => _generalSetting ?? (_generalSetting = _appSettingService.Value.GetSetting<GeneralSetting>());
+
+        public AlarmSetting AlarmSetting => _alarmSetting ?? (_alarmSetting = _appSettingService.Value.GetSetting<AlarmSetting>());
     }
 }

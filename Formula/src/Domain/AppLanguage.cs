@@ -5,5 +5,6 @@ namespace Formula.Domain
     /// </summary>
     public enum AppLanguage
     {
+        English,
     }
 }

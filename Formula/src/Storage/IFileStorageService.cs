@@ -5,5 +5,11 @@ namespace Formula.Storage
     /// </summary>
     public interface IFileStorageService
     {
+        /// <summary>
+        /// The text stored under the key, or null when nothing is.
+        /// </summary>
+        string Get(string key);
+
+        void Set(string key, string value);
     }
 }
