@@ -3,7 +3,6 @@ namespace ZalvoMex.Services
     using System;
 
     using Formula.Data.Game;
-    using Formula.Services.Log.Logging;
     using Formula.Services.Log.Handlers;
 
     using ZalvoMex.Models;
@@ -12,7 +11,6 @@ namespace ZalvoMex.Services
     using ZalvoMex.Managers;
     using ZalvoMex.Services.Dialog;
     using ZalvoMex.Services.Game;
-    using ZalvoMex.UI.ViewModels;
 
     using ZalvoMex.Core.Enums;
 
@@ -45,5 +43,17 @@ namespace ZalvoMex.Services
         private bool _isProcessingGameClosed;
 
         private EventHandler<EventArgs> _gameClosedHandler;
+
+        public AppSettingProcessor(AppManager appManager, AppSetting appSetting, IDialogMessageService dialogMessageService, ILogHandler logHandler, ISystemTrayService systemTrayService, IGameUserContext gameUserContext, IGamePlayMonitor gamePlayMonitor, IGameInfoManager gameInfoManager)
+        {
+            _appManager = appManager;
+            _appSetting = appSetting;
+            _dialogMessageService = dialogMessageService;
+            _logHandler = logHandler;
+            _systemTrayService = systemTrayService;
+            _gameUserContext = gameUserContext;
+            _gamePlayMonitor = gamePlayMonitor;
+            _gameInfoManager = gameInfoManager;
+        }
     }
 }
