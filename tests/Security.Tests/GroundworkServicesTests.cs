@@ -1,9 +1,19 @@
 using System;
+using System.IO;
+using System.Linq;
+using Formula.Data.Game;
 using System.Threading;
 using Formula.Services.Log.Handlers;
+using LogisLogServer;
+using Newtonsoft.Json.Linq;
 using NSubstitute;
+using Splat;
 using Xunit;
+using ZalvoMex.Core;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Models;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Logging;
 
 namespace Security.Tests
 {
@@ -30,6 +40,35 @@ namespace Security.Tests
             Assert.Equal("desktop", RegistryService.GetShortcuts());
             Assert.Equal("1", RegistryService.GetInternalReport());
             Assert.Equal("web", RegistryService.GetInstallerType());
+        }
+
+        [Fact]
+        public void GameEventReachesTheLogServer()
+        {
+            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+            var shippedConfig = File.ReadAllText(configPath);
+            using (var server = new LogServer())
+            {
+                try
+                {
+                    File.WriteAllText(configPath, "{ \"Live\": { \"0\": { \"LogisHost\": \"" + server.Host + "\", \"PublisherName\": \"purple\" } } }");
+                    AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+
+                    Locator.Current.GetService<IGameLogger>().LogRunGameStarted(new GameInfo { GameId = "TL", AppGroupCode = "tl-group" }, new UserInfo());
+
+                    Assert.True(server.WaitForRequests(1, TimeSpan.FromSeconds(10)));
+                }
+                finally
+                {
+                    File.WriteAllText(configPath, shippedConfig);
+                }
+
+                var record = (JObject)JArray.Parse(server.Requests.Single().Body).Single();
+                Assert.Equal("lcGame", (string)record["logName"]);
+                Assert.Equal("RunGameStarted", (string)record["actorMessage"]["name"]);
+                Assert.Contains("\"TL\"", record.ToString());
+                Assert.Contains("\"tl-group\"", record.ToString());
+            }
         }
 
         [Fact]

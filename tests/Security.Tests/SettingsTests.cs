@@ -8,6 +8,7 @@ using NSubstitute;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
+using ZalvoMex.Helpers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Services;
 
@@ -69,8 +70,8 @@ namespace Security.Tests
         [Fact]
         public void MissingOrBrokenSettingsGiveTheDefaults()
         {
-            Directory.CreateDirectory(Path.Combine(_dataHome, "Purple"));
-            File.WriteAllText(Path.Combine(_dataHome, "Purple", "GeneralSetting"), "{ broken");
+            Directory.CreateDirectory(PurpleDirectoryHelper.RootPath);
+            File.WriteAllText(Path.Combine(PurpleDirectoryHelper.RootPath, "GeneralSetting"), "{ broken");
 
             Start();
             var appSetting = Locator.Current.GetService<AppSetting>();

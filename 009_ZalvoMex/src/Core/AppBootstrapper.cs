@@ -1,4 +1,12 @@
 using System;
+using System.Linq;
+using System.Net.NetworkInformation;
+using Formula.Core.Handlers;
+using Formula.Data.Launcher;
+using Formula.Data.Models;
+using Formula.Infrastructure.Logis;
+using Formula.Infrastructure.Logis.Mappings;
+using Formula.Infrastructure.Logis.Mappings.Definitions;
 using AutoMapper;
 using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
@@ -11,6 +19,8 @@ using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Game;
+using ZalvoMex.Services.Logging;
 
 namespace ZalvoMex.Core
 {
@@ -49,7 +59,8 @@ namespace ZalvoMex.Core
             var fileStorageService = new FileStorageService(PurpleDirectoryHelper.RootPath);
             locator.RegisterConstant<IFileStorageService>(fileStorageService);
             locator.RegisterConstant<IAppConfigurationService>(new AppConfigurationService(AppDomain.CurrentDomain.BaseDirectory));
-            locator.RegisterConstant<IFileConfigurationService>(new FileConfigurationService(new FileConfigReader(AppDomain.CurrentDomain.BaseDirectory), logHandler));
+            var fileConfigurationService = new FileConfigurationService(new FileConfigReader(AppDomain.CurrentDomain.BaseDirectory), logHandler);
+            locator.RegisterConstant<IFileConfigurationService>(fileConfigurationService);
             var appSettingMapping = new AppSettingMappingBuilder()
                 .Add(SettingDefaultValue.General)
                 .Add(SettingDefaultValue.Alarm)
@@ -64,7 +75,55 @@ namespace ZalvoMex.Core
                     config.CreateMap(settingType, settingType);
             }).CreateMapper();
             locator.RegisterConstant(new AppSettingService(appSettingMapping, fileStorageService, logHandler, mapper));
-            locator.RegisterConstant(new AppSetting(new ExtendedManager<BuildId, GameSetting>(), new AutorunSetting()));
+            var appSetting = new AppSetting(new ExtendedManager<BuildId, GameSetting>(), new AutorunSetting());
+            locator.RegisterConstant(appSetting);
+
+            // The game log: game events go to the Logis log server that LauncherAppConfig.json names.
+            var corePropertyHandler = new CorePropertyHandlerService();
+            locator.RegisterConstant<ICorePropertyHandler>(corePropertyHandler);
+            var launcherAppConfig = fileConfigurationService.LoadLauncherAppConfig(executingOptions.ServiceNetwork, default(ServiceRegion)) ?? new LauncherAppConfig();
+            var logisService = new LogisService(corePropertyHandler, new LogisMappingRegistry(LogisDefinitions), launcherAppConfig.LogisHost ?? string.Empty,
+                                                GetOrCreateLauncherId(fileStorageService), GetMachineId(), false, VersionHelper.Version,
+                                                launcherAppConfig.PublisherName ?? string.Empty, executingOptions.ServiceNetwork.ToString(),
+                                                () => appSetting.IsInternetCafe, logisSendErrorAction: logHandler.WriteError);
+            locator.RegisterConstant<ILogisService>(logisService);
+            var logDHandler = new LogDHandler(logisService, logHandler);
+            locator.RegisterConstant<ILogDHandler>(logDHandler);
+            locator.RegisterLazySingleton<IGameLogger>(() => new GameLogger(Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IGameUserContext>(), logDHandler, logHandler));
+        }
+
+        private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]
+        {
+            new ActiveDefinition(), new ApiGateDefinition(), new DeactiveDefinition(), new ErrorDefinition(),
+            new ErrorReportDefinition(), new ExceptionDefinition(), new GameDefinition(), new GameUpdateDefinition(),
+            new LoginDefinition(), new MainDefinition(), new ModuleDefinition(), new PurpleOnDefinition(), new UpdateDefinition()
+        };
+
+        /// <summary>
+        /// The launcher's id, made once and kept in the data folder.
+        /// </summary>
+        private static string GetOrCreateLauncherId(IFileStorageService fileStorageService)
+        {
+            const string launcherIdKey = "LauncherId";
+            var launcherId = fileStorageService.Get(launcherIdKey);
+            if (string.IsNullOrEmpty(launcherId))
+            {
+                launcherId = Guid.NewGuid().ToString();
+                fileStorageService.Set(launcherIdKey, launcherId);
+            }
+
+            return launcherId;
+        }
+
+        /// <summary>
+        /// The machine's id: the address of its first working network card that is not loopback.
+        /// </summary>
+        private static string GetMachineId()
+        {
+            return NetworkInterface.GetAllNetworkInterfaces()
+                                   .Where(x => x.OperationalStatus == OperationalStatus.Up && x.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                                   .Select(x => x.GetPhysicalAddress().ToString())
+                                   .FirstOrDefault(x => x.Length > 0) ?? string.Empty;
         }
     }
 }

@@ -55,6 +55,11 @@ namespace ZalvoMex.Services
 
         public GeneralSetting GeneralSetting => _generalSetting ?? (_generalSetting = _appSettingService.Value.GetSetting<GeneralSetting>());
 
+        /// <summary>
+        /// Whether the launcher runs in an internet cafe, as last found out.
+        /// </summary>
+        public bool IsInternetCafe => _isInternetCafe == Core.Enums.IsInternetCafe.True;
+
         public AlarmSetting AlarmSetting => _alarmSetting ?? (_alarmSetting = _appSettingService.Value.GetSetting<AlarmSetting>());
     }
 }

@@ -5,5 +5,14 @@ namespace Formula.Data.Launcher
     /// </summary>
     public class LauncherAppConfig
     {
+        /// <summary>
+        /// Base address of the Logis log server, with its scheme.
+        /// </summary>
+        public string LogisHost { get; set; }
+
+        /// <summary>
+        /// Publisher name the log server is told.
+        /// </summary>
+        public string PublisherName { get; set; }
     }
 }
