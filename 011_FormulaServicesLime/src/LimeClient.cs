@@ -63,7 +63,13 @@ namespace Formula.Services.Lime {
 
 				// The connect is bounded to TimeoutSeconds (5 s); a cancellation from the timeout
 				// wrapper is rethrown as TimeoutException.
-				await _connection.ConnectAsync(config).WithTimeout(TimeSpan.FromSeconds(TimeoutSeconds)).ConfigureAwait(false);
+				// A login the broker refuses comes back as false: the connection is dropped and the connect fails.
+				var connect = _connection.ConnectAsync(config);
+				await connect.WithTimeout(TimeSpan.FromSeconds(TimeoutSeconds)).ConfigureAwait(false);
+				if (!connect.Result) {
+					await DisconnectAsync().ConfigureAwait(false);
+					throw new LimeStompException(nameof(ConnectAsync));
+				}
 			}
 			catch (TaskCanceledException e) {
 				throw new TimeoutException(nameof(ConnectAsync), e);

@@ -72,6 +72,17 @@ namespace Security.Tests
             }
         }
 
+        [Fact]
+        public async Task RefusedPasscodeFailsTheConnect()
+        {
+            using (var client = new LimeClient(false))
+            {
+                await Assert.ThrowsAsync<LimeStompException>(() =>
+                    client.ConnectAsync(new LimeStompConfig(new Uri(StompUrl), "guest", "wrong", "auth", "/topic/lime", "lime-tests")));
+                Assert.False(client.IsConnected);
+            }
+        }
+
         [Theory]
         [InlineData("message", "method", "/chat/sendMessage", true, LimePushMethod.SendMessage)]
         [InlineData("event", "eventType", "guild_invite_target", true, LimePushMethod.GuildInvite)]
