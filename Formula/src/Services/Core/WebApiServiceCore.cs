@@ -34,6 +34,14 @@ namespace Formula.Services.Core
         }
 
         /// <summary>
+        /// Gets <paramref name="path"/>; <paramref name="requestConfig"/> may add headers or a timeout. Transport failures come back in the response status.
+        /// </summary>
+        protected async Task<RestResponse> GetAsync(string path, Action<RestRequest> requestConfig = null)
+        {
+            return (RestResponse)await _restClient.ExecuteAsync(CreateRestRequest(Method.GET, path, requestConfig)).ConfigureAwait(false);
+        }
+
+        /// <summary>
         /// Builds each request; derived services override it to add their headers.
         /// </summary>
         protected virtual RestRequest CreateRestRequest(Method method

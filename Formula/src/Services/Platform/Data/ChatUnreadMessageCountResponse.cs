@@ -5,5 +5,6 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class ChatUnreadMessageCountResponse
     {
+        public int Count { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class CoinBalanceInfo
     {
+        public int CurrencyGroupId { get; set; }
+
+        public long Balance { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class CompassUserFeatureResponse
     {
+        public string FeatureId { get; set; }
+
+        public string Variant { get; set; }
     }
 }

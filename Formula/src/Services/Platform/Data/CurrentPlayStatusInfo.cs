@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class CurrentPlayStatusInfo
     {
+        public string AppGroupCode { get; set; }
+
+        public bool IsPlaying { get; set; }
     }
 }

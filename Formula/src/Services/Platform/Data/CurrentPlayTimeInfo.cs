@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class CurrentPlayTimeInfo
     {
+        public string AppGroupCode { get; set; }
+
+        public int PlayMinutes { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class GetRolesResult
     {
+        public string AppId { get; set; }
+
+        public string[] Roles { get; set; }
     }
 }

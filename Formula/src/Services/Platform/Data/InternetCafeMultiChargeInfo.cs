@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class InternetCafeMultiChargeInfo
     {
+        public string AppGroupCode { get; set; }
+
+        public bool IsCharge { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class InternetCafeResult
     {
+        public bool IsInternetCafe { get; set; }
+
+        public string InternetCafeId { get; set; }
     }
 }

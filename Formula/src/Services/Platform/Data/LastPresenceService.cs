@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class LastPresenceService
     {
+        public string ServiceCode { get; set; }
+
+        public System.DateTime LastPresenceTime { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class PackageIdentifier
     {
+        public string AppGroupCode { get; set; }
+
+        public string PackageId { get; set; }
     }
 }

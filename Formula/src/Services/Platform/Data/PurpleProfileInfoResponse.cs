@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class PurpleProfileInfoResponse
     {
+        public string Nickname { get; set; }
+
+        public string ProfileImageUrl { get; set; }
     }
 }

@@ -5,5 +5,10 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public class UserProfile
     {
+        public string UserId { get; set; }
+
+        public string Nickname { get; set; }
+
+        public string ProfileImageUrl { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public enum UserProfileState
     {
+        NotCreated,
+        Created,
+        Blocked
     }
 }

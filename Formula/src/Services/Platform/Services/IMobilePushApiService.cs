@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+
 namespace Formula.Services.Platform.Services
 {
     /// <summary>
@@ -5,5 +7,9 @@ namespace Formula.Services.Platform.Services
     /// </summary>
     public interface IMobilePushApiService
     {
+        /// <summary>
+        /// The user's push token for the app, with which the push handler logs in to the push gateway.
+        /// </summary>
+        Task<string> GetPushTokenAsync(string appId);
     }
 }

@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data.Character
     /// </summary>
     public class GameCharacterData
     {
+        public string CharacterId { get; set; }
+
+        public string Name { get; set; }
     }
 }

@@ -5,5 +5,11 @@ namespace Formula.Services.Platform.Sts.Data
     /// </summary>
     public enum KickReason
     {
+        /// <summary>
+        /// The account signed in somewhere else.
+        /// </summary>
+        DuplicateSignIn,
+        Blocked,
+        Admin
     }
 }

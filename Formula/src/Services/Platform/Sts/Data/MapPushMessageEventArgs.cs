@@ -6,5 +6,8 @@ namespace Formula.Services.Platform.Sts.Data
     /// </summary>
     public class MapPushMessageEventArgs : EventArgs
     {
+        public string Type { get; set; }
+
+        public string Body { get; set; }
     }
 }

@@ -6,5 +6,6 @@ namespace Formula.Services.Platform.Sts.Data
     /// </summary>
     public class NotifyPlayEndedEventArgs : EventArgs
     {
+        public string AppGroupCode { get; set; }
     }
 }

@@ -5,5 +5,10 @@ namespace Formula.Services.Platform.Data.PurpleConsole.Response
     /// </summary>
     public class GameResponse
     {
+        public string GameCode { get; set; }
+
+        public string AppGroupCode { get; set; }
+
+        public string Name { get; set; }
     }
 }

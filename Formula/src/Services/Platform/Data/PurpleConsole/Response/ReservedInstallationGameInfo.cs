@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data.PurpleConsole.Response
     /// </summary>
     public class ReservedInstallationGameInfo
     {
+        public string AppGroupCode { get; set; }
+
+        public bool IsCompleted { get; set; }
     }
 }

@@ -1,0 +1,317 @@
+// Stands in for the platform API server behind the API gate (/api/v1/..., /purple/...) and the CLI gate (/cli/v1/...).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace PlatformApi
+{
+    /// <summary>
+    /// An HTTP listener on 127.0.0.1 with a free port that answers the gates from its own state: accounts with
+    /// their password, one-time sign-in tokens and sessions (which a test can expire or kick), profiles, roles, the
+    /// game catalogue, each user's purchases, packages, reservations, terms consents, push tokens and coins, and
+    /// the launcher content. Billing, purchase and policy answers are false until the test sets them.
+    /// Errors are answered as <c>{"code": ..., "message": ..., "kickReason": ...}</c> with an HTTP error status.
+    /// </summary>
+    public sealed class PlatformApiServer : IDisposable
+    {
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly object _lock = new object();
+        private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
+        private readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
+        private readonly Dictionary<string, Session> _sessions = new Dictionary<string, Session>();
+        private readonly Dictionary<string, JObject> _games = new Dictionary<string, JObject>();
+        private readonly Dictionary<string, string> _contents = new Dictionary<string, string>();
+        private readonly List<string> _mapLogs = new List<string>();
+
+        public PlatformApiServer()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            Host = $"http://127.0.0.1:{port}";
+            _listener.Prefixes.Add(Host + "/");
+            _listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        public string Host { get; }
+
+        /// <summary>
+        /// The map log records the API gate wrote, as sent.
+        /// </summary>
+        public IReadOnlyList<string> MapLogs { get { lock (_lock) return _mapLogs.ToArray(); } }
+
+        public void AddAccount(string userId, string password, string nickname, string country = "KR", int age = 20)
+        {
+            lock (_lock) _accounts[userId] = new Account { UserId = userId, Password = password, Nickname = nickname, Country = country, Age = age };
+        }
+
+        /// <summary>
+        /// A one-time sign-in token, as the web sign-in gives it; null when the id or password is wrong.
+        /// </summary>
+        public string IssueToken(string userId, string password)
+        {
+            lock (_lock) return _accounts.TryGetValue(userId, out var account) && account.Password == password ? NewToken(userId) : null;
+        }
+
+        /// <summary>
+        /// Every session of the user expires: the next call of each answers session_expired, and its sync token no longer signs in.
+        /// </summary>
+        public void ExpireSessions(string userId) => EndSessions(userId, "session_expired", null);
+
+        /// <summary>
+        /// Every session of the user is ended by the server: the next call of each answers session_kicked with the reason.
+        /// </summary>
+        public void Kick(string userId, string kickReason) => EndSessions(userId, "session_kicked", kickReason);
+
+        public void SetRoles(string userId, string appId, params string[] roles) => With(userId, a => a.Roles[appId ?? string.Empty] = roles);
+
+        public void AddGame(string gameCode, string appGroupCode, string name)
+        {
+            lock (_lock) _games[gameCode] = new JObject { ["gameCode"] = gameCode, ["appGroupCode"] = appGroupCode, ["name"] = name };
+        }
+
+        /// <summary>
+        /// Sets one billing, purchase or policy answer of the user: "playable", "subscribed", "grade:{gradeKey}",
+        /// "allowed" (policy) per app group, "purchased" per game id. Unset ones answer false.
+        /// </summary>
+        public void Allow(string userId, string what, string code) => With(userId, a => a.Allowed.Add(what + "/" + code));
+
+        public void AddPackage(string userId, string appGroupCode, string packageId) => With(userId, a => a.Packages[appGroupCode] = packageId);
+
+        public void SetContent(string contentId, string json)
+        {
+            lock (_lock) _contents[contentId] = json;
+        }
+
+        public void Dispose() => _listener.Close();
+
+        private void Serve()
+        {
+            while (_listener.IsListening) {
+                HttpListenerContext context;
+                try {
+                    context = _listener.GetContext();
+                }
+                catch (Exception) {
+                    return;
+                }
+
+                int status;
+                JToken answer;
+                try {
+                    string body;
+                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                        body = reader.ReadToEnd();
+                    lock (_lock)
+                        (status, answer) = Answer(context.Request, string.IsNullOrEmpty(body) ? new JObject() : JToken.Parse(body));
+                }
+                catch (Exception e) {
+                    (status, answer) = Error(500, "server_error", e.Message);
+                }
+
+                var bytes = Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
+                context.Response.StatusCode = status;
+                context.Response.ContentType = "application/json";
+                context.Response.ContentLength64 = bytes.Length;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+        }
+
+        private (int, JToken) Answer(HttpListenerRequest request, JToken body)
+        {
+            var path = request.Url.AbsolutePath;
+            var query = request.QueryString;
+            var route = request.HttpMethod + " " + path;
+
+            if (route == "POST /cli/v1/login" || route == "POST /api/v1/login")
+                return SignIn(_tokens.TryGetValue((string)body["token"] ?? string.Empty, out var tokenUser) && _tokens.Remove((string)body["token"]) ? tokenUser : null, path);
+            if (route == "POST /api/v1/login/session") {
+                var session = _sessions.Values.FirstOrDefault(x => x.SyncToken == (string)body["syncToken"] && x.UserId == (string)body["userId"]);
+                if (session != null && session.EndCode != null)
+                    return Error(401, session.EndCode, "the saved session has ended", session.KickReason);
+                return SignIn(session?.UserId, path);
+            }
+            if (path.StartsWith("/purple/v1.0/contents/purpleLauncher/"))
+                return _contents.TryGetValue(path.Substring(path.LastIndexOf('/') + 1), out var content)
+                           ? (200, JToken.Parse(content))
+                           : Error(404, "not_found", "no such content");
+            if (route == "GET /api/v1/internet-cafe")
+                return Ok(new JObject { ["isInternetCafe"] = false });
+            if (route == "GET /api/v1/compass/features")
+                return Ok(new JArray());
+            if (route == "POST /api/v1/map-log") {
+                _mapLogs.Add(body.ToString(Formatting.None));
+                return Ok(new JObject());
+            }
+
+            // The rest needs a live session of its gate.
+            var header = request.Headers["Authorization"] ?? string.Empty;
+            if (!_sessions.TryGetValue(header.Replace("Bearer ", string.Empty), out var current) || !path.StartsWith(current.Gate))
+                return Error(401, "unauthorized", "no session");
+            if (current.EndCode != null)
+                return Error(401, current.EndCode, "the session has ended", current.KickReason);
+            var account = _accounts[current.UserId];
+            var code = query["appGroupCode"];
+
+            switch (route) {
+                case "POST /cli/v1/logout":
+                case "POST /api/v1/logout":
+                    _sessions.Remove(current.SessionToken);
+                    return Ok(new JObject());
+                case "GET /cli/v1/session":
+                case "GET /api/v1/session":
+                    return Ok(LoginResult(current, account));
+                case "POST /cli/v1/token":
+                case "GET /api/v1/token":
+                    return Value(NewToken(account.UserId));
+                case "GET /api/v1/roles":
+                    return Ok(new JObject { ["appId"] = query["appId"], ["roles"] = new JArray(account.Roles.TryGetValue(query["appId"] ?? string.Empty, out var roles) ? roles : new string[0]) });
+                case "GET /api/v1/profile":
+                    return Ok(new JObject { ["userId"] = account.UserId, ["nickname"] = account.Nickname });
+                case "GET /api/v1/profile/state":
+                    return Value("Created");
+                case "GET /api/v1/presences":
+                    return Ok(new JArray());
+                case "GET /api/v1/push-token":
+                    return Value(account.PushTokens.TryGetValue(query["appId"] ?? string.Empty, out var push) ? push : account.PushTokens[query["appId"] ?? string.Empty] = Guid.NewGuid().ToString("N"));
+                case "GET /api/v1/update-key":
+                case "GET /api/v1/store-token":
+                    return Value(Guid.NewGuid().ToString("N"));
+                case "GET /api/v1/play/status":
+                    return Ok(new JObject { ["appGroupCode"] = code, ["isPlaying"] = false });
+                case "GET /api/v1/play/time":
+                    return Ok(new JObject { ["appGroupCode"] = code, ["playMinutes"] = 0 });
+                case "GET /api/v1/purple-profile":
+                    return Ok(new JObject { ["nickname"] = account.Nickname });
+                case "GET /api/v1/chat/unread-count":
+                    return Ok(new JObject { ["count"] = 0 });
+                case "GET /api/v1/packages":
+                    return Ok(new JArray(account.Packages.Select(x => new JObject { ["appGroupCode"] = x.Key, ["packageId"] = x.Value })));
+                case "GET /api/v1/coins":
+                    return Ok(new JObject { ["currencyGroupId"] = int.Parse(query["currencyGroupId"]), ["balance"] = 0 });
+                case "GET /api/v1/characters/last":
+                    return Error(404, "not_found", "no character");
+                case "GET /api/v1/billing/playable":
+                    return Value(account.Allowed.Contains("playable/" + code));
+                case "GET /api/v1/billing/subscribed":
+                    return Value(account.Allowed.Contains("subscribed/" + code));
+                case "GET /api/v1/billing/grade-access":
+                    return Value(account.Allowed.Contains("grade:" + query["gradeKey"] + "/" + code));
+                case "GET /api/v1/billing/multi-charge":
+                    return Ok(new JObject { ["appGroupCode"] = code, ["isCharge"] = account.MultiCharge });
+                case "POST /api/v1/billing/multi-charge":
+                    account.MultiCharge = (bool)body["isCharge"];
+                    return Value(true);
+                case "GET /api/v1/policy/allowed":
+                    return Value(account.Allowed.Contains("allowed/" + code));
+                case "GET /api/v1/purchases":
+                    return Ok(new JArray(account.Allowed.Where(x => x.StartsWith("purchased/")).Select(x => x.Substring(10))));
+                case "GET /api/v1/terms/consents":
+                    return Ok(new JArray(account.Consents.Where(x => x.StartsWith(code + "/")).Select(x => x.Substring(code.Length + 1))));
+                case "POST /api/v1/terms/consents":
+                    foreach (var id in body["termsIds"])
+                        account.Consents.Add(body["appGroupCode"] + "/" + id);
+                    return Value(true);
+                case "GET /api/v1/games":
+                    return Ok(new JArray(_games.Values));
+                case "GET /api/v1/reservations":
+                    return Ok(new JArray(account.Reservations.Keys));
+            }
+
+            var last = path.Substring(path.LastIndexOf('/') + 1);
+            if (route.StartsWith("GET /api/v1/purchases/"))
+                return Value(account.Allowed.Contains("purchased/" + last));
+            if (route.StartsWith("GET /api/v1/packages/"))
+                return account.Packages.TryGetValue(last, out var package) ? Ok(new JObject { ["appGroupCode"] = last, ["packageId"] = package }) : Error(404, "not_found", "no package");
+            if (route.StartsWith("GET /api/v1/games/"))
+                return _games.TryGetValue(last, out var game) ? Ok(game) : Error(404, "not_found", "no such game");
+            if (route.StartsWith("GET /api/v1/reservations/"))
+                return account.Reservations.TryGetValue(last, out var completed) ? Ok(new JObject { ["appGroupCode"] = last, ["isCompleted"] = completed }) : Error(404, "not_found", "not reserved");
+            if (route.StartsWith("POST /api/v1/reservations/") && path.EndsWith("/completed")) {
+                var reserved = path.Split('/')[4];
+                if (!account.Reservations.ContainsKey(reserved))
+                    return Error(404, "not_found", "not reserved");
+                account.Reservations[reserved] = true;
+                return Ok(new JObject());
+            }
+            if (route.StartsWith("POST /api/v1/reservations/")) {
+                var known = _games.Values.Any(x => (string)x["appGroupCode"] == last);
+                if (known && !account.Reservations.ContainsKey(last))
+                    account.Reservations[last] = false;
+                return Value(known);
+            }
+            return Error(404, "not_found", route);
+        }
+
+        private (int, JToken) SignIn(string userId, string path)
+        {
+            if (userId == null || !_accounts.TryGetValue(userId, out var account))
+                return Error(401, "invalid_token", "the token or session is not valid");
+            var session = new Session { UserId = userId, Gate = path.Substring(0, 4), SessionToken = Guid.NewGuid().ToString("N"), SyncToken = Guid.NewGuid().ToString("N") };
+            _sessions[session.SessionToken] = session;
+            return Ok(LoginResult(session, account));
+        }
+
+        private static JObject LoginResult(Session session, Account account) => new JObject {
+            ["userId"] = account.UserId, ["sessionToken"] = session.SessionToken, ["syncToken"] = session.SyncToken,
+            ["nickname"] = account.Nickname, ["country"] = account.Country, ["age"] = account.Age
+        };
+
+        private string NewToken(string userId)
+        {
+            var token = Guid.NewGuid().ToString("N");
+            _tokens[token] = userId;
+            return token;
+        }
+
+        private void EndSessions(string userId, string endCode, string kickReason)
+        {
+            lock (_lock)
+                foreach (var session in _sessions.Values.Where(x => x.UserId == userId)) {
+                    session.EndCode = endCode;
+                    session.KickReason = kickReason;
+                }
+        }
+
+        private void With(string userId, Action<Account> change)
+        {
+            lock (_lock) change(_accounts[userId]);
+        }
+
+        private static (int, JToken) Ok(JToken answer) => (200, answer);
+
+        private static (int, JToken) Value(JToken value) => (200, new JObject { ["value"] = value });
+
+        private static (int, JToken) Error(int status, string code, string message, string kickReason = null) =>
+            (status, new JObject { ["code"] = code, ["message"] = message, ["kickReason"] = kickReason });
+
+        private sealed class Account
+        {
+            public string UserId, Password, Nickname, Country;
+            public int Age;
+            public bool MultiCharge;
+            public readonly Dictionary<string, string[]> Roles = new Dictionary<string, string[]>();
+            public readonly HashSet<string> Allowed = new HashSet<string>();
+            public readonly HashSet<string> Consents = new HashSet<string>();
+            public readonly Dictionary<string, string> Packages = new Dictionary<string, string>();
+            public readonly Dictionary<string, bool> Reservations = new Dictionary<string, bool>();
+            public readonly Dictionary<string, string> PushTokens = new Dictionary<string, string>();
+        }
+
+        private sealed class Session
+        {
+            public string UserId, Gate, SessionToken, SyncToken, EndCode, KickReason;
+        }
+    }
+}
