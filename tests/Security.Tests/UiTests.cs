@@ -1,12 +1,19 @@
+using System;
 using System.ComponentModel;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using Formula.Utilities;
 using Formula.View.Core;
 using Xunit;
+using ZalvoMex.Controls.Cache;
 
 namespace Security.Tests
 {
     /// <summary>
-    /// The view side's parts that touch no WPF type: the commands of the view models.
+    /// The view side's parts that touch no WPF type: the commands of the view models and the image file cache.
     /// </summary>
     public class UiTests
     {
@@ -50,6 +57,39 @@ namespace Security.Tests
 
             Assert.Equal(1, raised);
             Assert.False(command.CanExecute(null));
+        }
+
+        [Fact]
+        public async Task SecondFetchOfAnImageComesFromTheCacheFolder()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var endpoint = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
+            probe.Stop();
+            var image = new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 };
+            var requests = 0;
+            ImageFileCache.CacheDirectory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add(endpoint);
+                listener.Start();
+                _ = Task.Run(() => {
+                    while (true) {
+                        var context = listener.GetContext();
+                        Interlocked.Increment(ref requests);
+                        context.Response.OutputStream.Write(image, 0, image.Length);
+                        context.Response.Close();
+                    }
+                });
+
+                var first = await ImageFileCache.GetImageFileAsync(endpoint + "banner.png");
+                var second = await ImageFileCache.GetImageFileAsync(endpoint + "banner.png");
+
+                Assert.Equal(first, second);
+                Assert.StartsWith(ImageFileCache.CacheDirectory, first);
+                Assert.Equal(image, File.ReadAllBytes(second));
+                Assert.Equal(1, requests);
+            }
         }
     }
 }
