@@ -9,11 +9,12 @@ using Formula.Utilities;
 using Formula.View.Core;
 using Xunit;
 using ZalvoMex.Controls.Cache;
+using ZalvoMex.Controls.Converters;
 
 namespace Security.Tests
 {
     /// <summary>
-    /// The view side's parts that touch no WPF type: the commands of the view models and the image file cache.
+    /// The view side's parts that touch no WPF type: the commands of the view models, the converters free of WPF types and the image file cache.
     /// </summary>
     public class UiTests
     {
@@ -57,6 +58,17 @@ namespace Security.Tests
 
             Assert.Equal(1, raised);
             Assert.False(command.CanExecute(null));
+        }
+
+        [Fact]
+        public void MaintenanceTimeFitsTwoDigitsOfHours()
+        {
+            var converter = new MaintenanceRemainingTimeConverter();
+            string Convert(TimeSpan remaining) => converter.TryConvert(remaining, typeof(string), null, out var text) ? (string)text : null;
+
+            Assert.Equal("01:02:03", Convert(new TimeSpan(1, 2, 3)));
+            Assert.Equal("99:59:59", Convert(TimeSpan.FromHours(100)));
+            Assert.Equal("00:00:00", Convert(TimeSpan.FromSeconds(-5)));
         }
 
         [Fact]

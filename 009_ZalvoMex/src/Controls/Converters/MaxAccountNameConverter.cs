@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Windows.Data;
 
 namespace ZalvoMex.Controls.Converters
@@ -10,5 +12,17 @@ namespace ZalvoMex.Controls.Converters
         private const int DefaultLimitLength = 16;
 
         private const string LimitSuffix = "...";
+
+        /// <summary>
+        /// The parameter, when it is a number, replaces the default limit.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var name = value as string ?? string.Empty;
+            var limit = int.TryParse(parameter?.ToString(), out var length) ? length : DefaultLimitLength;
+            return name.Length > limit ? name.Substring(0, limit) + LimitSuffix : name;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing;
     }
 }

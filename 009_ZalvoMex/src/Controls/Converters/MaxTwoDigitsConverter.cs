@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Windows.Data;
 
 namespace ZalvoMex.Controls.Converters
@@ -8,5 +10,13 @@ namespace ZalvoMex.Controls.Converters
         /// Shown in place of any count that does not fit in two digits, that is above 99.
         /// </summary>
         public const string MaxDigits = "99+";
+
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var count = System.Convert.ToInt32(value ?? 0, culture);
+            return count > 99 ? MaxDigits : count.ToString(culture);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing;
     }
 }
