@@ -74,7 +74,9 @@ namespace ZalvoMex.Core
                 foreach (var settingType in appSettingMapping.SettingTypes)
                     config.CreateMap(settingType, settingType);
             }).CreateMapper();
-            locator.RegisterConstant(new AppSettingService(appSettingMapping, fileStorageService, logHandler, mapper));
+            var appSettingService = new AppSettingService(appSettingMapping, fileStorageService, logHandler, mapper);
+            locator.RegisterConstant(appSettingService);
+            locator.RegisterConstant<IUserSettingContext>(new UserSettingContext(appSettingService, new Manager<UserGameGroupSetting>()));
             var appSetting = new AppSetting(new ExtendedManager<BuildId, GameSetting>(), new AutorunSetting());
             locator.RegisterConstant(appSetting);
 

@@ -1,4 +1,5 @@
 using System.Reactive.Linq;
+using Formula.Data.Game;
 using JetBrains.Annotations;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
@@ -23,5 +24,54 @@ namespace ZalvoMex.Services
         private UserSetting _currentUserSetting;
 
         private string _currentUserId;
+
+        public UserSettingContext(AppSettingService appSettingService, IManager<UserGameGroupSetting> userGameGroupSettingManager)
+        {
+            _appSettingService = appSettingService;
+            _lock = new object();
+            _userGameGroupSettingManager = userGameGroupSettingManager;
+        }
+
+        public void Clear()
+        {
+            lock (_lock)
+            {
+                _currentUserId = null;
+                _currentUserSetting = null;
+                _userGameGroupSettingManager.RemoveAll();
+            }
+        }
+
+        /// <summary>
+        /// Each user's settings are kept under the user's id.
+        /// </summary>
+        public void InitializeUserSetting(string userId)
+        {
+            lock (_lock)
+            {
+                _currentUserId = userId;
+                _currentUserSetting = _appSettingService.GetSetting<UserSetting>($"{nameof(UserSetting)}_{userId}");
+                _userGameGroupSettingManager.RemoveAll();
+            }
+        }
+
+        public UserSetting GetCurrentUserSetting()
+        {
+            lock (_lock)
+            {
+                return _currentUserSetting;
+            }
+        }
+
+        public UserGameGroupSetting GetCurrentUserGameGroupSetting(GroupId groupId)
+        {
+            lock (_lock)
+            {
+                var userId = _currentUserId;
+                return userId == null
+                    ? null
+                    : _userGameGroupSettingManager.GetOrAdd(groupId.Value, () => _appSettingService.GetSetting<UserGameGroupSetting>($"{nameof(UserGameGroupSetting)}_{userId}_{groupId.Value}"));
+            }
+        }
     }
 }

@@ -5,5 +5,17 @@ namespace Formula.Data.Game
     /// </summary>
     public class GroupId
     {
+        public GroupId(string value)
+        {
+            Value = value;
+        }
+
+        public string Value { get; }
+
+        public static GroupId FromValue(string value) => new GroupId(value);
+
+        public override bool Equals(object obj) => obj is GroupId other && other.Value == Value;
+
+        public override int GetHashCode() => Value?.GetHashCode() ?? 0;
     }
 }
