@@ -420,12 +420,20 @@ namespace TinyUpdater.NET
     }
 
     /// <summary>
-    /// Native close runs first, and the context is dropped only afterwards. Callbacks fired while
-    /// closing still find their delegates alive. The entry is removed whether or not the native
-    /// close succeeded.
+    /// closedHandler is kept in the context until native close has run, and the context is
+    /// dropped only afterwards. Callbacks fired while closing still find their delegates alive.
+    /// The entry is removed whether or not the native close succeeded.
     /// </summary>
     public static bool Close(IntPtr tiny, USNativeHandler.ClosedHandler closedHandler)
     {
+      lock (_context_lock)
+      {
+        if (_contexts.TryGetValue(tiny, out USNativeContext context))
+        {
+          context.Closed = closedHandler;
+          _contexts[tiny] = context;
+        }
+      }
       bool result = USNativeMethodsInternal.Close(tiny, closedHandler);
       lock (_context_lock)
       {
@@ -467,11 +475,7 @@ namespace TinyUpdater.NET
 
     public USNativeHandler.CompletedLevelHandler CompletedLevel;
 
-    public USNativeHandler.CheckFilesHashHandler CheckFilesHash;
-
     public USNativeHandler.StoppedHandler Stopped;
-
-    public USNativeHandler.FinishedHandler Finished;
 
     public USNativeHandler.FinishedWithIPHandler FinishedWithIP;
 
