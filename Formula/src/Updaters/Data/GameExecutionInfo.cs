@@ -5,5 +5,14 @@ namespace Formula.Updaters.Data
     /// </summary>
     public class GameExecutionInfo
     {
+        public string ExeFileName { get; set; }
+
+        public string ExeArgument { get; set; }
+
+        public string GameArgument { get; set; }
+
+        public string GameLanguagePack { get; set; }
+
+        public uint ExeEnableFlag { get; set; }
     }
 }

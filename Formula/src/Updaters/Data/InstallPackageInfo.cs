@@ -5,5 +5,12 @@ namespace Formula.Updaters.Data
     /// </summary>
     public class InstallPackageInfo
     {
+        public string FullDownloadUrl { get; set; }
+
+        public uint FullDownloadType { get; set; }
+
+        public string FullDownloadSize { get; set; }
+
+        public string FullDownloadVersion { get; set; }
     }
 }

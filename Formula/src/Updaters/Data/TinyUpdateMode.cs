@@ -5,5 +5,14 @@ namespace Formula.Updaters.Data
     /// </summary>
     public enum TinyUpdateMode
     {
+        /// <summary>
+        /// An installed version is brought to the target version: only the files that differ come down.
+        /// </summary>
+        Patch = 0,
+
+        /// <summary>
+        /// Nothing is installed yet, or a direct update was forced.
+        /// </summary>
+        Install = 1,
     }
 }
