@@ -27,15 +27,5 @@ namespace ZalvoMex.Helpers
         /// The per-user data root: the company folder under the user's local application data.
         /// </summary>
         public static string RootPath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), CompanyFolderName);
-        public static string DownloadPath => Path.Combine(RootPath, DownloadFolderName);
-        public static string ImageCachePath => Path.Combine(RootPath, ImageCacheFolderName);
-        public static string IconCachePath => Path.Combine(RootPath, IconCacheFolderName);
-        public static string CefCachePath => Path.Combine(RootPath, CefCacheFolderName);
-        public static string PurpleBoxCachePath => Path.Combine(RootPath, PurpleBoxCacheFolderName);
-        public static string TempPath => Path.Combine(RootPath, TempFolderName);
-        public static string EulaCachePath => Path.Combine(RootPath, EulaCacheFolderName);
-        public static string UserDatabasePath => Path.Combine(RootPath, UserDatabaseName);
-        public static string PurpleStoreSdkPath => Path.Combine(RootPath, PurpleStoreSdkName);
-        public static string RequirementPackagesPath => Path.Combine(RootPath, RequirementPackages);
     }
 }
