@@ -9,5 +9,18 @@ namespace ZalvoMex.Events
         private string _message;
 
         private string _url;
+
+        public SystemPushMessageEventArgs(string title, string message, string url = null)
+        {
+            _title = title;
+            _message = message;
+            _url = url;
+        }
+
+        public string Title => _title;
+
+        public string Message => _message;
+
+        public string Url => _url;
     }
 }

@@ -1,18 +1,13 @@
 using System;
-using System.Windows;
-using Formula.Core.Extensions;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using Formula.Domain;
 using Formula.Services.Log.Handlers;
-using NCNotification;
-using NCNotification.Core.Types;
+using ZalvoMex.Events;
 using ZalvoMex.Managers;
+using ZalvoMex.Models;
 using ZalvoMex.Services.Notifications;
-using ZalvoMex.UI.Notifications;
-using ZalvoMex.ViewModels;
-using TaskViewModel = ZalvoMex.ViewModels.TaskViewModel;
-using CALVENIXNotification = ZalvoMex.Services.Notifications.Notification;
 using INotificationService = ZalvoMex.Services.INotificationService;
-using Formula.Services.Platform.Services;
-using Formula.Services.Platform.Sts.Data;
 
 namespace ZalvoMex.Services
 {
@@ -33,6 +28,11 @@ namespace ZalvoMex.Services
 
         private readonly ISystemTrayService _systemTrayService;
 
+        /// <summary>
+        /// Toasts waiting for the notifier, oldest first.
+        /// </summary>
+        private readonly ConcurrentQueue<IToastMessage> _toastMessages = new ConcurrentQueue<IToastMessage>();
+
         private bool _disposed;
 
         /// <summary>
@@ -44,5 +44,86 @@ namespace ZalvoMex.Services
         /// Notification options that the shown toasts follow.
         /// </summary>
         private readonly NotificationSetting _notificationSetting;
+
+        public NotificationService(IDimmingNativeService dimmingNativeService, ILogHandler logHandler, IGameInfoManager gameInfoManager,
+                                   INavigationViewContext navigationViewContext, ISystemPushMessageService systemPushMessageService,
+                                   ISystemTrayService systemTrayService, NotificationSetting notificationSetting)
+        {
+            _dimmingNativeService = dimmingNativeService;
+            _logHandler = logHandler;
+            _gameInfoManager = gameInfoManager;
+            _navigationViewContext = navigationViewContext;
+            _systemPushMessageService = systemPushMessageService;
+            _systemTrayService = systemTrayService;
+            _notificationSetting = notificationSetting;
+            _systemPushMessageService.MessageReceived += OnSystemPushMessageReceived;
+        }
+
+        public NotificationSetting Setting => _notificationSetting;
+
+        public void ChangePosition(AlarmPosition position) => _notificationSetting.Save(_notificationSetting.IsEnabled, position);
+
+        public void EnableNotification(bool isEnable)
+        {
+            _notificationSetting.Save(isEnable, _notificationSetting.Position);
+            if (!isEnable)
+                ClearToasts();
+        }
+
+        /// <summary>
+        /// Back to the default alarm setting; the waiting toasts are dropped.
+        /// </summary>
+        public void Reset()
+        {
+            _notificationSetting.Save(Infrastructure.SettingDefaultValue.Alarm.UseAlarm, Infrastructure.SettingDefaultValue.Alarm.AlarmPosition);
+            ClearToasts();
+        }
+
+        /// <summary>
+        /// The next toast to show; none while the window is dimmed, so that toasts wait for it.
+        /// </summary>
+        public bool TryDequeue(out IToastMessage toastMessage)
+        {
+            toastMessage = null;
+            return !_dimmingNativeService.GetIsDimmed() && _toastMessages.TryDequeue(out toastMessage);
+        }
+
+        internal void SetToastNotifier(ToastNotifier toastNotifier) => _toastNotifier = toastNotifier;
+
+        private void OnSystemPushMessageReceived(object sender, SystemPushMessageEventArgs e)
+        {
+            if (!_notificationSetting.IsEnabled)
+            {
+                _logHandler.Debug($"Notification off, not shown: {e.Title}");
+                return;
+            }
+
+            var url = e.Url;
+            _toastMessages.Enqueue(new ToastMessage
+            {
+                ToastMessageViewType = ToastMessageViewType.Normal,
+                ToastMessageImageType = e is GameSystemPushMessageEventArgs ? ToastMessageImageType.Game : ToastMessageImageType.None,
+                Title = e.Title,
+                Message = e.Message,
+                ClickAction = string.IsNullOrEmpty(url) ? (Action)null : () => Process.Start(url)
+            });
+        }
+
+        private void ClearToasts()
+        {
+            while (_toastMessages.TryDequeue(out _))
+            {
+            }
+        }
+
+        public void Dispose()
+        {
+            if (_disposed)
+                return;
+
+            _disposed = true;
+            _systemPushMessageService.MessageReceived -= OnSystemPushMessageReceived;
+            _toastNotifier?.Dispose();
+        }
     }
 }

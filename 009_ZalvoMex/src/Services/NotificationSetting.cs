@@ -1,5 +1,6 @@
-using Formula.Storage;
+using Formula.Domain;
 using JetBrains.Annotations;
+using ZalvoMex.Models;
 
 namespace ZalvoMex.Services
 {
@@ -8,9 +9,46 @@ namespace ZalvoMex.Services
     /// </summary>
     public class NotificationSetting
     {
+        private readonly AppSettingService _appSettingService;
+
         /// <summary>
         /// Set once the settings have been loaded.
         /// </summary>
         private bool _isInitialized;
+
+        private AlarmSetting _alarmSetting;
+
+        public NotificationSetting([NotNull] AppSettingService appSettingService)
+        {
+            _appSettingService = appSettingService;
+        }
+
+        /// <summary>
+        /// Whether toasts are shown: the user's alarm setting.
+        /// </summary>
+        public bool IsEnabled => AlarmSetting.UseAlarm;
+
+        public AlarmPosition Position => AlarmSetting.AlarmPosition;
+
+        private AlarmSetting AlarmSetting
+        {
+            get
+            {
+                if (!_isInitialized)
+                {
+                    _alarmSetting = _appSettingService.GetSetting<AlarmSetting>();
+                    _isInitialized = true;
+                }
+
+                return _alarmSetting;
+            }
+        }
+
+        public void Save(bool isEnabled, AlarmPosition position)
+        {
+            AlarmSetting.UseAlarm = isEnabled;
+            AlarmSetting.AlarmPosition = position;
+            _appSettingService.SaveSetting(AlarmSetting);
+        }
     }
 }

@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Input;
 using Formula.View.Core;
+using ReactiveUI;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
-using ZalvoMex.Services.Agent;
 
 namespace ZalvoMex.ViewModels
 {
@@ -37,6 +37,34 @@ namespace ZalvoMex.ViewModels
 
         private IToastMessage _toastMessage;
 
+        public Action ClickAction { get => _clickAction; private set => this.RaiseAndSetIfChanged(ref _clickAction, value); }
+
+        public string InnerMessage { get => _innerMessage; private set => this.RaiseAndSetIfChanged(ref _innerMessage, value); }
+
+        public bool IsSettingVisible { get => _isSettingVisible; private set => this.RaiseAndSetIfChanged(ref _isSettingVisible, value); }
+
+        public string ThumbnailUri { get => _thumbnailUri; private set => this.RaiseAndSetIfChanged(ref _thumbnailUri, value); }
+
+        public string Title { get => _title; private set => this.RaiseAndSetIfChanged(ref _title, value); }
+
+        /// <summary>
+        /// The toast on screen; setting it fills the shown texts and actions, null clears them.
+        /// </summary>
+        public IToastMessage ToastMessage
+        {
+            get => _toastMessage;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _toastMessage, value);
+                Title = value?.Title;
+                InnerMessage = value?.Message;
+                ThumbnailUri = value?.ImageUri;
+                ClickAction = value?.ClickAction;
+                _settingAction = value?.SettingAction;
+                IsSettingVisible = _settingAction != null;
+            }
+        }
+
         #endregion
 
         #region Commands
@@ -62,6 +90,10 @@ namespace ZalvoMex.ViewModels
         #endregion
 
         #region Methods
+
+        private void ExcuteSettingAction() => _settingAction?.Invoke();
+
+        private void RemoveCurrentMessage() => ToastMessage = null;
 
         #endregion
     }
