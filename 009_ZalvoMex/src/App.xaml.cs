@@ -65,6 +65,8 @@ namespace ZalvoMex
                 _mLogHandler.Debug($"Earlier instance activated: {IpcServer.Send(null, activate, WaitForPreviousInstanceTimeoutMilliseconds)}");
                 Shutdown();
             }
+            else
+                AppBootstrapper.RegisterShellServices(_mLogHandler);
         }
 
         #region Properties

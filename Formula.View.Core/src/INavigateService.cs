@@ -1,9 +1,15 @@
+using Formula.Data.Models;
+
 namespace Formula.View.Core
 {
     /// <summary>
-    /// Navigates between the launcher's views. No member of it is called yet.
+    /// Navigates between the launcher's views.
     /// </summary>
     public interface INavigateService
     {
+        /// <summary>
+        /// Shows the splash of the service region, from which the region's sign-in follows.
+        /// </summary>
+        void NavigateToSplash(ServiceRegionType region);
     }
 }

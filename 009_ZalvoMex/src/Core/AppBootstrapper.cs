@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Net.NetworkInformation;
+using Formula.Controller;
+using Formula.Controller.GamePads;
 using Formula.Core.Handlers;
 using Formula.Data.Launcher;
 using Formula.Data.Models;
@@ -11,6 +13,7 @@ using AutoMapper;
 using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
 using Formula.Storage;
+using Formula.View.Core;
 using Splat;
 using ZalvoMex.Common.Shared;
 using ZalvoMex.Handlers;
@@ -21,6 +24,7 @@ using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
+using ZalvoMex.Services.Notifications;
 
 namespace ZalvoMex.Core
 {
@@ -92,6 +96,28 @@ namespace ZalvoMex.Core
             var logDHandler = new LogDHandler(logisService, logHandler);
             locator.RegisterConstant<ILogDHandler>(logDHandler);
             locator.RegisterLazySingleton<IGameLogger>(() => new GameLogger(Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IGameUserContext>(), logDHandler, logHandler));
+
+            // Issue 18: notifications, game pads, front views, splash router. The tray and the toast
+            // pop-ups touch WinForms and WPF: RegisterShellServices.
+            locator.RegisterLazySingleton<INotificationService>(() => new NotificationService(Locator.Current.GetService<IDimmingNativeService>(), logHandler,
+                Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<ISystemPushMessageService>(),
+                Locator.Current.GetService<ISystemTrayService>(), new NotificationSetting(appSettingService)));
+            var gamePadHandler = new GamePadHandler();
+            locator.RegisterConstant<IGamePadHandler>(gamePadHandler);
+            locator.RegisterConstant<IGamePadService>(new GamePadService(gamePadHandler, logHandler));
+            locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
+            locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
+                                                                     new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
+        }
+
+        /// <summary>
+        /// Registers what touches WinForms or WPF: the start calls it, the tests don't.
+        /// </summary>
+        public static void RegisterShellServices(ILogHandler logHandler)
+        {
+            // Issue 18: the toast pop-ups of the notification service.
+            var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
+            notificationService.SetToastNotifier(new ToastNotifier(notificationService));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

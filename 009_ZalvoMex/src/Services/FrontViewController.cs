@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Formula.Services.Log.Handlers;
@@ -58,6 +59,13 @@ namespace ZalvoMex.Services
     public class FrontViewStatusArgs : EventArgs
     {
         private readonly FrontViewStatus _status;
+
+        public FrontViewStatusArgs(FrontViewStatus status)
+        {
+            _status = status;
+        }
+
+        public FrontViewStatus Status => _status;
     }
 
     /// <summary>
@@ -75,5 +83,109 @@ namespace ZalvoMex.Services
         /// </summary>
         private EventHandler<FrontViewStatusArgs> _statusChanged;
         private FrontViewStatus _status;
+
+        public FrontViewController(ILogHandler logHandler)
+        {
+            _controlViewModels = new List<IFrontViewModel>();
+            _logHandler = logHandler;
+        }
+
+        public FrontViewStatus Status => _status;
+
+        public event EventHandler<FrontViewStatusArgs> StatusChanged
+        {
+            add => _statusChanged += value;
+            remove => _statusChanged -= value;
+        }
+
+        public void Register(params IFrontViewModel[] viewModels)
+        {
+            lock (_controlViewModels)
+                _controlViewModels.AddRange(viewModels);
+        }
+
+        public void UnRegisterAll()
+        {
+            lock (_controlViewModels)
+                _controlViewModels.Clear();
+        }
+
+        /// <summary>
+        /// Shows the registered views in their order, each that says it needs showing, one after
+        /// the other; each view leaves the list once its turn is over, so it shows once.
+        /// </summary>
+        public async Task ShowFrontViewsAsync()
+        {
+            _cts = new CancellationTokenSource();
+            var token = _cts.Token;
+            var isShown = false;
+            SetStatus(FrontViewStatus.Ready);
+            while (!token.IsCancellationRequested && FirstRegistered() is IFrontViewModel viewModel)
+            {
+                try
+                {
+                    if (!await viewModel.CheckIfNeedShowAsync())
+                        continue;
+
+                    isShown = true;
+                    SetStatus(FrontViewStatus.Showing);
+                    await viewModel.PreShowAsync();
+                    await viewModel.ShowAsync();
+                    await viewModel.PostShowAsync();
+                }
+                catch (Exception e)
+                {
+                    _logHandler.WriteError($"Front view {viewModel.GetType().Name} failed: {e}");
+                }
+                finally
+                {
+                    lock (_controlViewModels)
+                        _controlViewModels.Remove(viewModel);
+                }
+            }
+
+            SetStatus(isShown ? FrontViewStatus.Finished : FrontViewStatus.Skip);
+        }
+
+        /// <summary>
+        /// Ends the showing: the view on screen closes and the rest are not shown.
+        /// </summary>
+        public void CloseFrontView()
+        {
+            _cts?.Cancel();
+            lock (_controlViewModels)
+                _controlViewModels.ToList().ForEach(x => x.Close());
+        }
+
+        public void Clear()
+        {
+            CloseFrontView();
+            UnRegisterAll();
+            SetStatus(FrontViewStatus.Ready);
+        }
+
+        private IFrontViewModel FirstRegistered()
+        {
+            lock (_controlViewModels)
+                return _controlViewModels.FirstOrDefault();
+        }
+
+        private void SetStatus(FrontViewStatus status)
+        {
+            if (_status == status)
+                return;
+
+            _status = status;
+            _statusChanged?.Invoke(this, new FrontViewStatusArgs(status));
+        }
+
+        public void Dispose()
+        {
+            if (_disposed)
+                return;
+
+            _disposed = true;
+            _cts?.Dispose();
+        }
     }
 }

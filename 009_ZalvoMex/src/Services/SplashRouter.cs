@@ -1,11 +1,7 @@
 using System;
-using System.Windows;
-using Formula.Core;
-using Formula.Core.Diagnostics;
+using System.Linq;
 using Formula.View.Core;
-using Formula.View.Core.Navigation;
 using JetBrains.Annotations;
-using ZalvoMex.Services.SignIn;
 using Formula.Data.Models;
 using System.Collections.Generic;
 
@@ -76,6 +72,11 @@ namespace ZalvoMex.Services
             ServiceRegionType.Taiwan
         };
 
+        /// <summary>
+        /// Configuration key of the region the user last chose.
+        /// </summary>
+        private const string CountryKey = "Country";
+
         #endregion
 
         #region Fields
@@ -85,5 +86,38 @@ namespace ZalvoMex.Services
         private readonly Lazy<INavigateService> _navigateService;
 
         #endregion
+
+        public SplashRouter(Lazy<IAppConfigurationService> appConfigurationService, Lazy<INavigateService> navigateService)
+        {
+            _appConfigurationService = appConfigurationService;
+            _navigateService = navigateService;
+        }
+
+        /// <summary>
+        /// The region saved in the configuration when the splash accepts it, else World.
+        /// </summary>
+        public ServiceRegionType CurrentCountry =>
+            Enum.TryParse(_appConfigurationService.Value.Get(CountryKey), out ServiceRegionType region) && _supportedCountries.Contains(region)
+                ? region
+                : ServiceRegionType.World;
+
+        /// <summary>
+        /// The accepted regions in display order; those without a display position follow, in their own order.
+        /// </summary>
+        public IReadOnlyList<ServiceRegionType> SupportedCountries =>
+            _supportedCountries.OrderBy(x => _countryDisplayOrder.Contains(x) ? _countryDisplayOrder.ToList().IndexOf(x) : int.MaxValue).ToList();
+
+        /// <summary>
+        /// Saves an accepted region other than the current one and shows its splash.
+        /// </summary>
+        public bool NavigateToRegionWhenCompanyChanged(ServiceRegionType region)
+        {
+            if (region == CurrentCountry || !_supportedCountries.Contains(region))
+                return false;
+
+            _appConfigurationService.Value.Save(CountryKey, region.ToString());
+            _navigateService.Value.NavigateToSplash(region);
+            return true;
+        }
     }
 }

@@ -14,6 +14,7 @@ namespace Formula.Data.Models
         EuropeGermany,
         EuropeRussia,
         EuropeUk,
+        Format,
         GlobalChina,
         GlobalJapan,
         GlobalStatistics,
