@@ -251,6 +251,8 @@ namespace PlatformApi
                     account.Reservations[last] = false;
                 return Value(known);
             }
+            if (route.StartsWith("GET /api/v1/boards/") || route == "GET /api/v1/shops/goods")
+                return AnswerBoardsAndShops(path, query);
             return Error(404, "not_found", route);
         }
 
@@ -313,5 +315,49 @@ namespace PlatformApi
         {
             public string UserId, Gate, SessionToken, SyncToken, EndCode, KickReason;
         }
+
+        #region Boards and shops (issue 18)
+
+        private readonly Dictionary<string, List<JObject>> _articles = new Dictionary<string, List<JObject>>();
+        private readonly List<JObject> _goods = new List<JObject>();
+
+        /// <summary>
+        /// Posts an article, dated now, on the service's board in the locale.
+        /// </summary>
+        public void AddArticle(string serviceAlias, string boardAlias, string locale, string title)
+        {
+            lock (_lock) {
+                var key = serviceAlias + "/" + boardAlias + "/" + locale;
+                if (!_articles.ContainsKey(key))
+                    _articles[key] = new List<JObject>();
+                _articles[key].Insert(0, new JObject {
+                    ["id"] = Guid.NewGuid().ToString("N"), ["title"] = title, ["url"] = $"{Host}/boards/{serviceAlias}/{boardAlias}/{_articles[key].Count}", ["createdAt"] = DateTime.UtcNow
+                });
+            }
+        }
+
+        public void AddGoods(string shopCode, string goodsId, string name)
+        {
+            lock (_lock)
+                _goods.Add(new JObject { ["goodsId"] = goodsId, ["shopCode"] = shopCode, ["name"] = name });
+        }
+
+        /// <summary>
+        /// /api/v1/boards/{service}/{board}/articles?locale= answers the board's articles, newest first;
+        /// /api/v1/shops/goods?shopCodes=a,b the goods of those shops.
+        /// </summary>
+        private (int, JToken) AnswerBoardsAndShops(string path, System.Collections.Specialized.NameValueCollection query)
+        {
+            if (path == "/api/v1/shops/goods") {
+                var shopCodes = (query["shopCodes"] ?? string.Empty).Split(',');
+                return Ok(new JArray(_goods.Where(x => shopCodes.Contains((string)x["shopCode"]))));
+            }
+            var parts = path.Split('/');
+            if (parts.Length != 7 || parts[6] != "articles")
+                return Error(404, "not_found", path);
+            return Ok(_articles.TryGetValue(parts[4] + "/" + parts[5] + "/" + query["locale"], out var articles) ? new JArray(articles) : new JArray());
+        }
+
+        #endregion
     }
 }

@@ -1,5 +1,6 @@
 using System.Windows.Media.Imaging;
 using Formula.Data.Game;
+using ReactiveUI;
 
 namespace ZalvoMex.Models {
     /// <summary>
@@ -20,5 +21,9 @@ namespace ZalvoMex.Models {
         
         private string _gameOrderLogo;
         private BitmapImage _gameOrderLogoImage;
+
+        public GroupId GroupId { get => _groupId; set => this.RaiseAndSetIfChanged(ref _groupId, value); }
+
+        public string GameCode { get => _gameCode; set => this.RaiseAndSetIfChanged(ref _gameCode, value); }
     }
 }

@@ -1,8 +1,15 @@
 using Formula.Controller;
+using Formula.Controller.GamePads;
+using Formula.Core.Extensions;
 using Formula.Services.Log.Handlers;
 using System;
-using System.IO;
 using System.Reactive.Disposables;
+using System.Windows;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Models;
+using ZalvoMex.Services.Agent;
+using ReactiveUI;
+using System.IO;
 using System.Reactive.Linq;
 
 namespace ZalvoMex.Services

@@ -1,13 +1,19 @@
 using System;
+using System.Windows;
+using Formula.Core.Extensions;
+using Formula.Services.Log.Handlers;
+using NCNotification;
+using ZalvoMex.Managers;
+using ZalvoMex.Services.Notifications;
+using ZalvoMex.ViewModels;
+using INotificationService = ZalvoMex.Services.INotificationService;
+using Formula.Services.Platform.Services;
+using Formula.Services.Platform.Sts.Data;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using Formula.Domain;
-using Formula.Services.Log.Handlers;
 using ZalvoMex.Events;
-using ZalvoMex.Managers;
 using ZalvoMex.Models;
-using ZalvoMex.Services.Notifications;
-using INotificationService = ZalvoMex.Services.INotificationService;
 
 namespace ZalvoMex.Services
 {

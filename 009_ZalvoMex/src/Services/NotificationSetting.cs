@@ -1,5 +1,6 @@
-using Formula.Domain;
+using Formula.Storage;
 using JetBrains.Annotations;
+using Formula.Domain;
 using ZalvoMex.Models;
 
 namespace ZalvoMex.Services

@@ -1,9 +1,12 @@
 using System;
-using System.Linq;
+using System.Windows;
+using Formula.Core;
 using Formula.View.Core;
 using JetBrains.Annotations;
+using ZalvoMex.Services.SignIn;
 using Formula.Data.Models;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ZalvoMex.Services
 {

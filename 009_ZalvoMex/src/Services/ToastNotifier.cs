@@ -1,11 +1,16 @@
 using JetBrains.Annotations;
+using NCNotification;
 using NCNotification.Core.Configuration;
 using ZalvoMex.ViewModels;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Reactive.Linq;
+using System.Timers;
 using System.Windows;
+using Formula.Core.Extensions;
 using NCNotification.Services;
+using ZalvoMex.Common;
+using ZalvoMex.Services.Notifications;
 
 namespace ZalvoMex.Services
 {

@@ -1,9 +1,10 @@
 using System;
 using System.Windows.Input;
 using Formula.View.Core;
-using ReactiveUI;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Agent;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {

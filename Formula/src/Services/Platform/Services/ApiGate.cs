@@ -200,5 +200,25 @@ namespace Formula.Services.Platform.Services
 
         private static string Format(string path, params string[] values) =>
             string.Format(path, Array.ConvertAll(values, x => Uri.EscapeDataString(x ?? string.Empty)));
+
+        #region Boards and shops (issue 18)
+
+        private const string BoardArticles = "/api/v1/boards/{0}/{1}/articles?locale={2}";
+        private const string DisplayGoods = "/api/v1/shops/goods?shopCodes={0}";
+
+        /// <summary>
+        /// The recent posts of the service's board in the locale, newest first; the options go along as query values.
+        /// </summary>
+        public Task<BoardArticle[]> GetBoardArticlesAsync(string serviceAlias, string boardAlias, string locale, IEnumerable<KeyValuePair<string, string>> options)
+        {
+            var path = Format(BoardArticles, serviceAlias, boardAlias, locale);
+            foreach (var option in options)
+                path += "&" + Uri.EscapeDataString(option.Key) + "=" + Uri.EscapeDataString(option.Value);
+            return GetAsync<BoardArticle[]>(path);
+        }
+
+        public Task<GoodsInfo[]> GetDisplayGoodsAsync(IEnumerable<string> shopCodes) => GetAsync<GoodsInfo[]>(Format(DisplayGoods, string.Join(",", shopCodes)));
+
+        #endregion
     }
 }

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Formula.Services.Platform.Data;
+
 namespace Formula.Services.Platform.Services
 {
     /// <summary>
@@ -5,5 +9,11 @@ namespace Formula.Services.Platform.Services
     /// </summary>
     public interface IPurpleWorksApiService
     {
+        /// <summary>
+        /// The recent posts of the service's board in the locale, newest first.
+        /// </summary>
+        Task<IEnumerable<BoardArticle>> GetBoardArticlesAsync(string serviceAlias, string boardAlias, string locale, IDictionary<string, string> options);
+
+        Task<IEnumerable<GoodsInfo>> GetDisplayGoodsAsync(IEnumerable<string> shopCodes);
     }
 }

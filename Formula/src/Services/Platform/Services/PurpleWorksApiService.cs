@@ -1,7 +1,11 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Formula.Services.Platform.Data;
+
 namespace Formula.Services.Platform.Services
 {
     /// <summary>
-    /// Purple Works API over the API gate.
+    /// Purple Works API over the API gate: the boards and the shops.
     /// </summary>
     public class PurpleWorksApiService : IPurpleWorksApiService
     {
@@ -11,5 +15,11 @@ namespace Formula.Services.Platform.Services
         {
             _apiGate = apiGate;
         }
+
+        public async Task<IEnumerable<BoardArticle>> GetBoardArticlesAsync(string serviceAlias, string boardAlias, string locale, IDictionary<string, string> options) =>
+            await _apiGate.GetBoardArticlesAsync(serviceAlias, boardAlias, locale, options).ConfigureAwait(false);
+
+        public async Task<IEnumerable<GoodsInfo>> GetDisplayGoodsAsync(IEnumerable<string> shopCodes) =>
+            await _apiGate.GetDisplayGoodsAsync(shopCodes).ConfigureAwait(false);
     }
 }
