@@ -24,7 +24,6 @@ using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
-using ZalvoMex.Services.Menu;
 using ZalvoMex.Services.Notifications;
 
 namespace ZalvoMex.Core
@@ -106,7 +105,6 @@ namespace ZalvoMex.Core
             var gamePadHandler = new GamePadHandler();
             locator.RegisterConstant<IGamePadHandler>(gamePadHandler);
             locator.RegisterConstant<IGamePadService>(new GamePadService(gamePadHandler, logHandler));
-            locator.RegisterConstant<IMenuStorageService>(new MenuStorageService(fileStorageService, logHandler));
             locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
