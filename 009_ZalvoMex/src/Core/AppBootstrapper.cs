@@ -115,9 +115,10 @@ namespace ZalvoMex.Core
         /// </summary>
         public static void RegisterShellServices(ILogHandler logHandler)
         {
-            // Issue 18: the toast pop-ups of the notification service.
+            // Issue 18: the toast pop-ups of the notification service, the Windows notifications.
             var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
             notificationService.SetToastNotifier(new ToastNotifier(notificationService));
+            Locator.CurrentMutable.RegisterConstant<IWindowsNotificationService>(new WindowsNotificationService(AppManager.Default, logHandler));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

@@ -1,14 +1,10 @@
-using Formula.Core.Diagnostics;
 using Formula.Services.Log.Handlers;
 using Microsoft.Toolkit.Uwp.Notifications;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.Game;
-using ZalvoMex.UI;
-using ZalvoMex.Agents.Uwp;
-using UserNotification;
-using Windows.UI.Notifications;
-using static Formula.Core.Extensions.ProcessExtensions;
+using System;
+using System.IO;
 
 namespace ZalvoMex.Services
 {
@@ -25,5 +21,24 @@ namespace ZalvoMex.Services
         private readonly AppManager _appManager;
 
         private readonly ILogHandler _logHandler;
+
+        public WindowsNotificationService(AppManager appManager, ILogHandler logHandler)
+        {
+            _appManager = appManager;
+            _logHandler = logHandler;
+        }
+
+        /// <summary>
+        /// Shows the text as a Windows toast, with the purple logo beside the program when it is there.
+        /// </summary>
+        public void Show(string content)
+        {
+            var builder = new ToastContentBuilder().AddText(content);
+            var iconPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, PurpleLogoIconName);
+            if (File.Exists(iconPath))
+                builder.AddAppLogoOverride(new Uri(iconPath));
+            _logHandler.Debug($"Windows notification: {content}");
+            builder.Show();
+        }
     }
 }
