@@ -6,12 +6,9 @@ namespace ZalvoMex.Events
     {
         private GameInfo _gameInfo;
 
-        public GameSystemPushMessageEventArgs(GameInfo gameInfo, string title, string message, string url = null)
-            : base(title, message, url)
+        public GameSystemPushMessageEventArgs(GameInfo gameInfo, string message) : base(gameInfo.GameId, message)
         {
             _gameInfo = gameInfo;
         }
-
-        public GameInfo GameInfo => _gameInfo;
     }
 }

@@ -10,6 +10,7 @@ namespace ZalvoMex.Events
 
         private string _url;
 
+        /// <param name="url">Where the message leads; null when nowhere.</param>
         public SystemPushMessageEventArgs(string title, string message, string url = null)
         {
             _title = title;
