@@ -5,6 +5,9 @@ using JetBrains.Annotations;
 using ZalvoMex.Handlers;
 using ZalvoMex.Properties;
 using System;
+using System.Reflection;
+using Formula.Core.IoC;
+using ZalvoMex.Helpers;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows;
@@ -50,6 +53,89 @@ namespace ZalvoMex.Services
         /// </summary>
         private System.Windows.Forms.NotifyIcon _notify;
 
+        /// <summary>
+        /// The tray menu's shutdown: it ends the program.
+        /// </summary>
         private EventHandler _shutdownRequested;
+
+        public SystemTrayService(AppManager appManager, ILogHandler logHandler, MaintenanceRoleCheckHandler maintenanceRoleCheckHandler)
+        {
+            _appManager = appManager;
+            _ico = Icon.ExtractAssociatedIcon(Assembly.GetEntryAssembly().Location);
+            _logHandler = logHandler;
+            _maintenanceRoleCheckHandler = maintenanceRoleCheckHandler;
+            _shutdownRequested = (sender, args) => Application.Current.Shutdown();
+        }
+
+        public event EventHandler Normalized;
+
+        /// <summary>
+        /// Puts the icon in the tray with its menu: open, shutdown. The error report item, offered
+        /// to maintenance roles, waits for the report dialog (ErrorReportViewModel).
+        /// </summary>
+        public void Create()
+        {
+            if (_notify != null)
+                return;
+
+            var l10NService = IoC.Resolve<IL10NService>();
+            var menu = new System.Windows.Forms.ContextMenuStrip();
+            menu.Items.Add(l10NService.GetValueOrKey(PurpleOpenKey), null, (sender, args) => Normalize());
+            menu.Items.Add(l10NService.GetValueOrKey(ShutdownKey), null, _shutdownRequested);
+            _notify = new System.Windows.Forms.NotifyIcon { Icon = _ico, ContextMenuStrip = menu, Visible = true };
+            _notify.DoubleClick += (sender, args) => Normalize();
+            SetTrayText();
+        }
+
+        /// <summary>
+        /// Hides the main window; the tray icon brings it back.
+        /// </summary>
+        public void Minimize()
+        {
+            Create();
+            Application.Current.MainWindow?.Hide();
+        }
+
+        public void Normalize()
+        {
+            var window = Application.Current.MainWindow;
+            if (window != null)
+            {
+                window.Show();
+                window.WindowState = WindowState.Normal;
+                window.Activate();
+            }
+
+            Normalized?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void RemoveSystemTray()
+        {
+            if (_notify == null)
+                return;
+
+            _notify.Visible = false;
+            _notify.Dispose();
+            _notify = null;
+        }
+
+        /// <summary>
+        /// The icon's tip: the program and its version.
+        /// </summary>
+        public void SetTrayText()
+        {
+            if (_notify != null)
+                _notify.Text = $"PURPLE {VersionHelper.Version}";
+        }
+
+        public void Dispose()
+        {
+            if (_disposed)
+                return;
+
+            _disposed = true;
+            RemoveSystemTray();
+            _ico.Dispose();
+        }
     }
 }
