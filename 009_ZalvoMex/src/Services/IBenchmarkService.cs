@@ -10,7 +10,7 @@ using Formula.Services.Platform;
 using ZalvoMex.Core.Enums;
 using ZalvoMex.Managers;
 using ZalvoMex.Services.Agent;
-using PurpleAgentRemote.NetStandard;
+using PurpleAgentRemote;
 
 namespace ZalvoMex.Services
 {
