@@ -150,6 +150,10 @@ namespace PlatformApi
                 return Ok(new JObject { ["isInternetCafe"] = false });
             if (route == "GET /api/v1/compass/features")
                 return Ok(new JArray());
+            if (route == "POST /api/v1/waiting-room")
+                return Ok(new JObject { ["waitingInfo"] = new JObject { ["ticket"] = (string)body["ticket"] ?? Guid.NewGuid().ToString("N"), ["myRank"] = 0, ["totalRank"] = 0 } });
+            if (route == "GET /api/v1/roles" && request.Headers["Authorization"] == null)
+                return Ok(new JObject { ["appId"] = query["appId"], ["roles"] = new JArray() });
             if (route == "POST /api/v1/map-log") {
                 _mapLogs.Add(body.ToString(Formatting.None));
                 return Ok(new JObject());
@@ -236,6 +240,8 @@ namespace PlatformApi
                 return account.Packages.TryGetValue(last, out var package) ? Ok(new JObject { ["appGroupCode"] = last, ["packageId"] = package }) : Error(404, "not_found", "no package");
             if (route.StartsWith("GET /api/v1/games/"))
                 return _games.TryGetValue(last, out var game) ? Ok(game) : Error(404, "not_found", "no such game");
+            if (route.StartsWith("GET /api/v1/builds/"))
+                return Ok(new JObject());
             if (route.StartsWith("GET /api/v1/reservations/"))
                 return account.Reservations.TryGetValue(last, out var completed) ? Ok(new JObject { ["appGroupCode"] = last, ["isCompleted"] = completed }) : Error(404, "not_found", "not reserved");
             if (route.StartsWith("POST /api/v1/reservations/") && path.EndsWith("/completed")) {

@@ -21,6 +21,10 @@ using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
+using Formula.Core;
+using Formula.Infrastructure.ApplicationInsights;
+using Formula.Services.Platform.Services;
+using ZalvoMex.Services.Notifications;
 
 namespace ZalvoMex.Core
 {
@@ -92,6 +96,46 @@ namespace ZalvoMex.Core
             var logDHandler = new LogDHandler(logisService, logHandler);
             locator.RegisterConstant<ILogDHandler>(logDHandler);
             locator.RegisterLazySingleton<IGameLogger>(() => new GameLogger(Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IGameUserContext>(), logDHandler, logHandler));
+
+            // Issue 11: the platform client. Gates and the signed-in client are made per sign-in on the hosts LauncherAppConfig.json
+            // names; the user's service container (content, partner data, MAP log, push over Lime) follows the signed-in gate.
+            // 005's latency measuring resolves the log and Application Insights from here.
+            locator.RegisterConstant<ILogger>(new ActionLogger((message, level) => WriteLog(logHandler, message, level),
+                                                               (message, type, level) => WriteLog(logHandler, message, level),
+                                                               (exception, message, level) => WriteLog(logHandler, $"{message} {exception}", level),
+                                                               (exception, message, type, level) => WriteLog(logHandler, $"{message} {exception}", level)));
+            locator.RegisterConstant<IAppInsights>(new AppInsights(launcherAppConfig.AppInsightsConnectionString ?? string.Empty));
+            var gateFactory = new GateFactory(corePropertyHandler, logHandler, fileConfigurationService, executingOptions);
+            locator.RegisterConstant<IGateFactory>(gateFactory);
+            var mapLoggerFactory = new MapLoggerFactory(new DeviceInfoExceptionHandler(logHandler), logHandler);
+            locator.RegisterConstant<IMapLoggerFactory>(mapLoggerFactory);
+            locator.RegisterConstant<INcMaintenanceServiceFactory>(new NcMaintenanceServiceFactory(logHandler));
+            locator.RegisterConstant<IFreeApiService>(new FreeApiService(gateFactory, mapLoggerFactory));
+            var systemPushMessageService = new SystemPushMessageService(logHandler);
+            locator.RegisterConstant<ISystemPushMessageService>(systemPushMessageService);
+            var mobilePushFactory = new MobilePushFactory(logHandler, fileConfigurationService, executingOptions, systemPushMessageService);
+            locator.RegisterConstant<IMobilePushFactory>(mobilePushFactory);
+            var logHandlerProcessor = new ActivationProcessor<ILogHandler>(logHandler);
+            locator.RegisterConstant<IActivationProcessor<ILogHandler>>(logHandlerProcessor);
+            locator.RegisterConstant<IAppServiceContainer>(new AppServiceContainer(logHandler, logHandlerProcessor, mapLoggerFactory, mobilePushFactory));
+            var termsConfigManager = new TermsConfigManager(new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>()),
+                                                            new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>()));
+            locator.RegisterConstant<ITermsConfigManager>(termsConfigManager);
+            var ncIdOAuthService = new NcIdOAuthService(gateFactory.CreateApiGate());
+            locator.RegisterConstant<INcIdOAuthService>(ncIdOAuthService);
+            locator.RegisterLazySingleton<INcClientFactory>(() => new NcClientFactory(fileStorageService, logHandler, Locator.Current.GetService<IGameInfoManager>(),
+                                                                                      Locator.Current.GetService<IGameDataService>(), ncIdOAuthService, termsConfigManager));
+        }
+
+        /// <summary>
+        /// Splat's log (005's latency measuring) goes to the program's log: warnings and worse as errors.
+        /// </summary>
+        private static void WriteLog(ILogHandler logHandler, string message, LogLevel level)
+        {
+            if (level >= LogLevel.Warn)
+                logHandler.WriteError(message);
+            else
+                logHandler.Debug(message);
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

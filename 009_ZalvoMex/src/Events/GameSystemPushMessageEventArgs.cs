@@ -5,5 +5,10 @@ namespace ZalvoMex.Events
     public class GameSystemPushMessageEventArgs : SystemPushMessageEventArgs
     {
         private GameInfo _gameInfo;
+
+        public GameSystemPushMessageEventArgs(GameInfo gameInfo, string message) : base(gameInfo.GameId, message)
+        {
+            _gameInfo = gameInfo;
+        }
     }
 }

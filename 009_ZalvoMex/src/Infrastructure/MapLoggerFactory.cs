@@ -1,7 +1,5 @@
 using Formula.Core.Handlers;
-using Formula.Core.Logging;
 using Formula.Services.Log.Handlers;
-using Formula.Services.Log.Serializables;
 using Formula.Services.Platform.Services;
 using ZalvoMex.Handlers;
 using ZalvoMex.Services;
@@ -12,5 +10,13 @@ namespace ZalvoMex.Infrastructure
     {
         private readonly IDeviceInfoExceptionHandler _deviceInfoExceptionHandler = null;
         private readonly ILogHandler _logHandler = null;
+
+        public MapLoggerFactory(IDeviceInfoExceptionHandler deviceInfoExceptionHandler, ILogHandler logHandler)
+        {
+            _deviceInfoExceptionHandler = deviceInfoExceptionHandler;
+            _logHandler = logHandler;
+        }
+
+        public ILogHandler Create(ApiGate apiGate) => new MapLogHandler(apiGate, _deviceInfoExceptionHandler, _logHandler);
     }
 }

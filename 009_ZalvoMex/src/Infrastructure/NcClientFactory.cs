@@ -1,10 +1,11 @@
-using Formula.Core.Logging;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Services;
 using Formula.Storage;
 using ZalvoMex.Managers;
+using ZalvoMex.PolicyValidator;
 using ZalvoMex.Services;
+using ZalvoMex.Services.SignIn;
 
 namespace ZalvoMex.Infrastructure
 {
@@ -16,5 +17,26 @@ namespace ZalvoMex.Infrastructure
         private readonly IGameDataService _gameDataService = null;
         private readonly INcIdOAuthService _ncIdOAuthService = null;
         private readonly ITermsConfigManager _termsConfigManager = null;
+
+        public NcClientFactory(IFileStorageService fileStorageService, ILogHandler logHandler, IGameInfoManager gameInfoManager, IGameDataService gameDataService,
+                               INcIdOAuthService ncIdOAuthService, ITermsConfigManager termsConfigManager)
+        {
+            _fileStorageService = fileStorageService;
+            _logHandler = logHandler;
+            _gameInfoManager = gameInfoManager;
+            _gameDataService = gameDataService;
+            _ncIdOAuthService = ncIdOAuthService;
+            _termsConfigManager = termsConfigManager;
+        }
+
+        /// <summary>
+        /// The user's services are made over the client's own API gate.
+        /// </summary>
+        public INcClient CreateNcClient(ApiGate apiGate, CliGate cliGate) =>
+            new NcClient(apiGate, cliGate, _logHandler, _fileStorageService, _ncIdOAuthService,
+                         new GameCharacterDataService(apiGate), new CloudUserService(apiGate), new TermsConsentService(apiGate, _termsConfigManager),
+                         new AuthenticateService(apiGate, cliGate), new PurpleConsoleApiService(apiGate),
+                         new PolicyValidationService(apiGate, _logHandler, _gameInfoManager, _gameDataService, _termsConfigManager),
+                         new BillingService(apiGate), new BuildPermissionApiService(apiGate), new RoleService(apiGate, _logHandler));
     }
 }

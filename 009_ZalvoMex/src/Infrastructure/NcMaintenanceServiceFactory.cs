@@ -1,4 +1,3 @@
-using Formula.Core.Logging;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Services;
 
@@ -7,5 +6,16 @@ namespace ZalvoMex.Infrastructure
     public class NcMaintenanceServiceFactory : INcMaintenanceServiceFactory
     {
         private readonly ILogHandler _logHandler = null;
+
+        public NcMaintenanceServiceFactory(ILogHandler logHandler)
+        {
+            _logHandler = logHandler;
+        }
+
+        public INcMaintenanceService Create(string maintenanceServiceUri)
+        {
+            _logHandler.Debug($"[{nameof(NcMaintenanceServiceFactory)}] {maintenanceServiceUri}");
+            return new NcMaintenanceService(maintenanceServiceUri);
+        }
     }
 }

@@ -8,5 +8,11 @@ namespace ZalvoMex.Models {
         private string _syncToken;
         private string _nickname;
         private DateTime _createTime;
+
+        public UserSession(string syncToken, string nickname, DateTime createTime) {
+            _syncToken = syncToken;
+            _nickname = nickname;
+            _createTime = createTime;
+        }
     }
 }

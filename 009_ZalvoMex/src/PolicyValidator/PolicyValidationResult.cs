@@ -8,5 +8,11 @@ namespace ZalvoMex.PolicyValidator
         private readonly DeficientPolicy _deficientPolicy;
 
         private readonly string _message;
+
+        public PolicyValidationResult(DeficientPolicy deficientPolicy, string message)
+        {
+            _deficientPolicy = deficientPolicy;
+            _message = message;
+        }
     }
 }

@@ -16,5 +16,13 @@ namespace ZalvoMex.Services
         private readonly ErrorResultContext _errorResultContext;
 
         private readonly Exception _exception;
+
+        public ApiGateConnectionTestResult(bool isSuccess, bool isTimedOut, ErrorResultContext errorResultContext, Exception exception)
+        {
+            _isSuccess = isSuccess;
+            _isTimedOut = isTimedOut;
+            _errorResultContext = errorResultContext;
+            _exception = exception;
+        }
     }
 }

@@ -1,13 +1,14 @@
 namespace ZalvoMex.Services
 {
+    using System;
+
     using Formula.Core;
     using Formula.Services.Log.Handlers;
     using Formula.Services.Platform.Services;
     using Formula.View.Core;
 
-    using Autofac;
-
     using ZalvoMex.Handlers;
+    using ZalvoMex.Helpers;
     using ZalvoMex.Infrastructure;
 
     /// <summary>
@@ -16,6 +17,11 @@ namespace ZalvoMex.Services
     /// </summary>
     public class AppServiceContainer : IAppServiceContainer
     {
+        /// <summary>
+        /// How long the partner game data stays in the user's cache; the code names none, this is the launcher's own choice.
+        /// </summary>
+        private static readonly TimeSpan PartnersDataCacheExpiration = TimeSpan.FromDays(1);
+
         private readonly ILogHandler _logHandler;
 
         private readonly IActivationProcessor<ILogHandler> _logHandlerProcessor;
@@ -35,5 +41,53 @@ namespace ZalvoMex.Services
         private IPurpleConsoleContentService _purpleConsoleContentService;
 
         private IPartnersGameDataManager _partnersGameDataManager;
+
+        public AppServiceContainer(ILogHandler logHandler, IActivationProcessor<ILogHandler> logHandlerProcessor, IMapLoggerFactory mapLoggerFactory, IMobilePushFactory mobilePushFactory)
+        {
+            _logHandler = logHandler;
+            _logHandlerProcessor = logHandlerProcessor;
+            _mapLoggerFactory = mapLoggerFactory;
+            _mobilePushFactory = mobilePushFactory;
+        }
+
+        public IPurpleOnApiService PurpleOnApiService => _purpleOnApiService;
+
+        public IMobilePushHandler MobilePushHandler => _mobilePushHandler;
+
+        public IPurpleWorksApiService PurpleWorksApiService => _purpleWorksApiService;
+
+        public IPurpleConsoleContentService PurpleConsoleContentService => _purpleConsoleContentService;
+
+        public IPartnersGameDataManager PartnersGameDataManager => _partnersGameDataManager;
+
+        /// <summary>
+        /// The services of the user of the gate: the MAP log goes through it, and the user's push starts.
+        /// </summary>
+        public void Update(ApiGate apiGate, string userGuid)
+        {
+            Cleanup();
+            _apiGate = apiGate;
+            _logHandlerProcessor.Activate(_mapLoggerFactory.Create(apiGate));
+            _purpleOnApiService = new PurpleOnApiService(apiGate);
+            _purpleWorksApiService = new PurpleWorksApiService(apiGate);
+            _purpleConsoleContentService = new PurpleConsoleContentService(apiGate);
+            _partnersGameDataManager = new PartnersGameDataManager(new PurpleConsoleApiService(apiGate), PurpleDirectoryHelper.RootPath, userGuid,
+                                                                   PartnersDataCacheExpiration, _logHandler);
+            _mobilePushHandler = _mobilePushFactory.Create(new MobilePushApiService(apiGate));
+            _mobilePushHandler.StartAsync();
+        }
+
+        public void Cleanup()
+        {
+            _mobilePushHandler?.Dispose();
+            _partnersGameDataManager?.Dispose();
+            _logHandlerProcessor.Activate(_logHandler);
+            _apiGate = null;
+            _purpleOnApiService = null;
+            _mobilePushHandler = null;
+            _purpleWorksApiService = null;
+            _purpleConsoleContentService = null;
+            _partnersGameDataManager = null;
+        }
     }
 }

@@ -1,7 +1,12 @@
+using System;
+using System.Globalization;
 using System.Net.Http;
+using System.Threading.Tasks;
+using Formula.Domain;
 using Formula.Services.Platform.Data;
+using Formula.Services.Platform.Data.Contents;
 using Formula.Services.Platform.Services;
-using ZalvoMex.Context;
+using ZalvoMex.Models;
 
 namespace ZalvoMex.Services
 {
@@ -22,6 +27,41 @@ namespace ZalvoMex.Services
         /// </summary>
         private const int DefaultTimeoutSeconds = 5;
 
+        /// <summary>
+        /// The launcher's contents: each is asked for with its id as its key set, in the launcher's key set group.
+        /// </summary>
+        private const string KeySetGroup = "launcher";
+        private const string AdvertisementPopupId = "advertisementPopup";
+        private const string TopBannerId = "topBanner";
+        private const string RecommendGamesId = "recommendGames";
+        private const string SpecialTooltipId = "specialTooltip";
+        private const string TermsInfoId = "terms";
+        private const string LauncherDomainId = "launcherDomain";
+
         private readonly ApiGate _apiGate;
+
+        public PurpleConsoleContentService(ApiGate apiGate)
+        {
+            _apiGate = apiGate;
+        }
+
+        public Task<AdvertisementInfo> GetAdvertisementPopupAsync() => GetContentAsync<AdvertisementInfo>(AdvertisementPopupId);
+
+        public Task<TopBannerItem> GetTopBannerAsync() => GetContentAsync<TopBannerItem>(TopBannerId);
+
+        public Task<RecommendGameCodeInfo> GetRecommendGamesAsync() => GetContentAsync<RecommendGameCodeInfo>(RecommendGamesId);
+
+        public Task<SpecialTooltipItem> GetSpecialTooltipAsync(AppLanguage? appLanguage = null) => GetContentAsync<SpecialTooltipItem>(SpecialTooltipId, appLanguage?.ToString());
+
+        public Task<TermsConfig[]> GetTermsInfoAsync() => GetContentAsync<TermsConfig[]>(TermsInfoId);
+
+        public Task<LauncherDomainContentInfo> GetLauncherDomainAsync() => GetContentAsync<LauncherDomainContentInfo>(LauncherDomainId);
+
+        /// <summary>
+        /// Without a language, the content comes in the language of the launcher's UI.
+        /// </summary>
+        private Task<T> GetContentAsync<T>(string contentId, string language = null) =>
+            _apiGate.GetContentAsync<T>(string.Format(ContentsUri, contentId, contentId, KeySetGroup), language ?? CultureInfo.CurrentUICulture.Name,
+                                        TimeSpan.FromSeconds(DefaultTimeoutSeconds));
     }
 }

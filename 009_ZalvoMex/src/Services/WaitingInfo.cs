@@ -1,6 +1,7 @@
 using Formula.Data.Game;
 using Formula.Domain;
 using Formula.Services.Platform.Data;
+using Newtonsoft.Json;
 
 namespace ZalvoMex.Services
 {
@@ -9,19 +10,25 @@ namespace ZalvoMex.Services
     /// </summary>
     public sealed class WaitingInfo
     {
+        [JsonProperty("ticket")]
         private string _ticket;
 
+        [JsonProperty("message")]
         private string _message;
 
         /// <summary>
         /// Queue position, total queue size and wait time given by the server.
         /// </summary>
+        [JsonProperty("myRank")]
         private long _myRank;
 
+        [JsonProperty("totalRank")]
         private long _totalRank;
 
+        [JsonProperty("waitingTime")]
         private long _waitingTime;
 
+        [JsonProperty("timestamp")]
         private long _timestamp;
     }
 }

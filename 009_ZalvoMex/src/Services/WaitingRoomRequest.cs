@@ -1,11 +1,7 @@
-using Formula.API;
 using Formula.Core;
 using Formula.Domain;
 using Formula.Services.Platform.Data;
-using Formula.Services.Platform.Data.AppConfig;
-using Formula.Services.Platform.Dto;
 using Formula.Services.Platform.Dto.NcId;
-using Formula.Services.Platform.Dto.NcId.Common;
 using Newtonsoft.Json;
 
 namespace ZalvoMex.Services
@@ -18,6 +14,12 @@ namespace ZalvoMex.Services
         /// <summary>
         /// Queue ticket sent with the request.
         /// </summary>
+        [JsonProperty("ticket")]
         private string _ticket;
+
+        public WaitingRoomRequest(string ticket)
+        {
+            _ticket = ticket;
+        }
     }
 }

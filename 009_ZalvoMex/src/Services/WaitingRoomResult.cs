@@ -15,6 +15,16 @@ namespace ZalvoMex.Services
 
         private WaitingInfo _waitingInfo;
 
+        /// <summary>
+        /// The platform's answer, or the error it gave instead.
+        /// </summary>
+        public WaitingRoomResult(string errorCode, string errorMessage, WaitingInfo waitingInfo)
+        {
+            _errorCode = errorCode;
+            _errorMessage = errorMessage;
+            _waitingInfo = waitingInfo;
+        }
+
 
         /// <summary>
         /// The server's error message is given back as is, so it can be shown on its own.

@@ -22,5 +22,9 @@ namespace ZalvoMex.Services.Notifications
         /// Raised when checking the game's files fails.
         /// </summary>
         void NotifyGameFileCheckError(GameInfo gameInfo);
+        /// <summary>
+        /// A push message the signed-in user received from the platform.
+        /// </summary>
+        void NotifyPushMessage(SystemPushMessageEventArgs message);
     }
 }

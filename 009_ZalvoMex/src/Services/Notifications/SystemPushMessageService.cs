@@ -3,10 +3,7 @@ using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Log.Models.Logis.Params;
 using ZalvoMex.Events;
-using ZalvoMex.Services.Log;
 using System;
-using Formula.Services.CALVENIXMenu;
-using Formula.Services.CALVENIXMenu.Extensions;
 
 namespace ZalvoMex.Services.Notifications
 {
@@ -17,5 +14,36 @@ namespace ZalvoMex.Services.Notifications
     {
         private readonly ILogHandler _logHandler;
         private EventHandler<SystemPushMessageEventArgs> _messageReceived;
+
+        public SystemPushMessageService(ILogHandler logHandler)
+        {
+            _logHandler = logHandler;
+        }
+
+        public event EventHandler<SystemPushMessageEventArgs> MessageReceived
+        {
+            add => _messageReceived += value;
+            remove => _messageReceived -= value;
+        }
+
+        public void NotifyGameUpdateStarted(GameInfo gameInfo) => Notify(new GameSystemPushMessageEventArgs(gameInfo, "The update has started."));
+
+        public void NotifyGameUpdateCompleted(GameInfo gameInfo) => Notify(new GameSystemPushMessageEventArgs(gameInfo, "The update is complete."));
+
+        public void NotifySelfUpdateCompleted() => Notify(new SystemPushMessageEventArgs(string.Empty, "The launcher has been updated."));
+
+        public void NotifyGameDownloadError(GameInfo gameInfo) => Notify(new GameSystemPushMessageEventArgs(gameInfo, "The download failed."));
+
+        public void NotifyGameUpdateError(GameInfo gameInfo) => Notify(new GameSystemPushMessageEventArgs(gameInfo, "The update failed."));
+
+        public void NotifyGameFileCheckError(GameInfo gameInfo) => Notify(new GameSystemPushMessageEventArgs(gameInfo, "Checking the game files failed."));
+
+        public void NotifyPushMessage(SystemPushMessageEventArgs message) => Notify(message);
+
+        private void Notify(SystemPushMessageEventArgs message)
+        {
+            _logHandler.Debug($"[{nameof(SystemPushMessageService)}] {message.Title}: {message.Message}");
+            _messageReceived?.Invoke(this, message);
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+
 namespace Formula.Core.Handlers
 {
     /// <summary>
@@ -5,5 +7,6 @@ namespace Formula.Core.Handlers
     /// </summary>
     public interface IDeviceInfoExceptionHandler
     {
+        void Handle(Exception exception);
     }
 }

@@ -14,5 +14,25 @@ namespace Formula.Data.Launcher
         /// Publisher name the log server is told.
         /// </summary>
         public string PublisherName { get; set; }
+
+        /// <summary>
+        /// Base address of the platform's API gate, with its scheme.
+        /// </summary>
+        public string ApiGateHost { get; set; }
+
+        /// <summary>
+        /// Base address of the platform's CLI gate, with its scheme.
+        /// </summary>
+        public string CliGateHost { get; set; }
+
+        /// <summary>
+        /// The Lime push gateway the mobile push handler logs in to.
+        /// </summary>
+        public LimeApiServiceInfo LimeApiServiceInfo { get; set; }
+
+        /// <summary>
+        /// Where the latency measurements go (InstrumentationKey=...;IngestionEndpoint=...).
+        /// </summary>
+        public string AppInsightsConnectionString { get; set; }
     }
 }

@@ -8,6 +8,7 @@ namespace Formula.Data.Models
         Admin,
         GM,
         GA,
-        CBTInternetCafe
+        CBTInternetCafe,
+        DGT
     }
 }

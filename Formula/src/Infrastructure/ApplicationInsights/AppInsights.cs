@@ -17,7 +17,10 @@ namespace Formula.Infrastructure.ApplicationInsights
 
         public AppInsights(string connectionString)
         {
-            _configuration = new TelemetryConfiguration { ConnectionString = connectionString };
+            // Without a connection string nothing is sent.
+            _configuration = new TelemetryConfiguration();
+            if (!string.IsNullOrEmpty(connectionString))
+                _configuration.ConnectionString = connectionString;
             _telemetryClient = new TelemetryClient(_configuration);
         }
 

@@ -7,14 +7,15 @@ namespace Formula.Services.Platform.Exceptions
     /// A gate call that the platform answered with an error, or that got no answer; the inner exception is the
     /// transport error when there is one.
     /// </summary>
-    public class GateException : Exception
+    public class GateException : ApiExceptionBase
     {
-        public GateException(ErrorResultContext errorContext, Exception innerException)
-            : base($"{errorContext.Path}: {errorContext.StatusCode} {errorContext.Code} {errorContext.Message}", innerException)
+        public GateException()
         {
-            ErrorContext = errorContext;
         }
 
-        public ErrorResultContext ErrorContext { get; }
+        public GateException(ErrorResultContext errorContext, Exception innerException)
+            : base(errorContext, innerException)
+        {
+        }
     }
 }

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Formula.Core.Handlers;
 using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Data.Character;
 using Formula.Services.Platform.Data.Login;
+using Formula.Services.Platform.Data.PurpleConsole.KeySets;
 using Formula.Services.Platform.Data.PurpleConsole.Response;
 
 namespace Formula.Services.Platform.Services
@@ -45,15 +47,18 @@ namespace Formula.Services.Platform.Services
         private const string UpdateTermsConsents = "/api/v1/terms/consents";
         private const string Games = "/api/v1/games?country={0}&language={1}";
         private const string Game = "/api/v1/games/{0}?country={1}&language={2}";
+        private const string BuildState = "/api/v1/builds/{0}/state?country={1}&language={2}";
+        private const string BuildTooltip = "/api/v1/builds/{0}/tooltip?country={1}&language={2}";
         private const string Reservations = "/api/v1/reservations";
         private const string Reservation = "/api/v1/reservations/{0}";
         private const string ReservationCompleted = "/api/v1/reservations/{0}/completed";
         private const string InternetCafe = "/api/v1/internet-cafe";
         private const string CompassFeatures = "/api/v1/compass/features?userId={0}";
         private const string MapLog = "/api/v1/map-log";
+        private const string WaitingRoom = "/api/v1/waiting-room?appId={0}";
 
         /// <param name="baseUri">Host of the API gate.</param>
-        public ApiGate(string baseUri) : base(baseUri)
+        public ApiGate(string baseUri, ICorePropertyHandler corePropertyHandler = null) : base(baseUri, corePropertyHandler)
         {
         }
 
@@ -161,6 +166,12 @@ namespace Formula.Services.Platform.Services
 
         public Task<GameResponse> GetGameAsync(string gameCode, string country, string language) => GetAsync<GameResponse>(Format(Game, gameCode, country, language));
 
+        public Task<GameBuildStateOperator> GetBuildStateAsync(string buildId, string country, string language) =>
+            GetAsync<GameBuildStateOperator>(Format(BuildState, buildId, country, language));
+
+        public Task<GameBuildTooltipOperator> GetBuildTooltipAsync(string buildId, string country, string language) =>
+            GetAsync<GameBuildTooltipOperator>(Format(BuildTooltip, buildId, country, language));
+
         /// <summary>
         /// App group codes of the games the user reserved for installation.
         /// </summary>
@@ -184,6 +195,11 @@ namespace Formula.Services.Platform.Services
             GetAsync<CompassUserFeatureResponse[]>(Format(CompassFeatures, userId));
 
         public Task WriteMapLogAsync(object log) => PostAsync<object>(MapLog, log);
+
+        /// <summary>
+        /// The user's place in the app's waiting room; the request carries the ticket of an earlier answer.
+        /// </summary>
+        public Task<T> GetWaitingRoomAsync<T>(string appId, object request) => PostAsync<T>(Format(WaitingRoom, appId), request);
 
         /// <summary>
         /// Gets content at a path its caller writes, in the language given, within the timeout.

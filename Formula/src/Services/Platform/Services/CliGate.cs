@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Formula.Core.Handlers;
 using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Data.Login;
 
@@ -15,7 +16,7 @@ namespace Formula.Services.Platform.Services
         private const string Token = "/cli/v1/token";
 
         /// <param name="baseUri">Host of the CLI gate.</param>
-        public CliGate(string baseUri) : base(baseUri)
+        public CliGate(string baseUri, ICorePropertyHandler corePropertyHandler = null) : base(baseUri, corePropertyHandler)
         {
         }
 

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Formula.Services.Platform.Data.PurpleConsole.KeySets;
 using Formula.Services.Platform.Data.PurpleConsole.Response;
 
 namespace Formula.Services.Platform.Services
@@ -14,6 +15,10 @@ namespace Formula.Services.Platform.Services
         Task<GameResponse[]> GetGamesAsync(string country, string language);
 
         Task<GameResponse> GetGameAsync(string gameCode, string country, string language);
+
+        Task<GameBuildStateOperator> GetBuildStateAsync(string buildId, string country, string language);
+
+        Task<GameBuildTooltipOperator> GetBuildTooltipAsync(string buildId, string country, string language);
 
         /// <summary>
         /// App group codes of the games the user reserved for installation.

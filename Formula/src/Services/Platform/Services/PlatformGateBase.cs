@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Threading.Tasks;
+using Formula.Core.Handlers;
 using Formula.Services.Core;
 using Formula.Services.Core.Extensions;
 using Formula.Services.Platform.Data;
@@ -21,10 +22,24 @@ namespace Formula.Services.Platform.Services
     /// </summary>
     public abstract class PlatformGateBase : WebApiServiceCore
     {
+        private readonly ICorePropertyHandler _corePropertyHandler;
+
         /// <param name="baseUri">Host of the gate, from its creator.</param>
-        protected PlatformGateBase(string baseUri) : base(baseUri, 0)
+        /// <param name="corePropertyHandler">When given, each call carries the user's flow session.</param>
+        protected PlatformGateBase(string baseUri, ICorePropertyHandler corePropertyHandler) : base(baseUri, 0)
         {
+            _corePropertyHandler = corePropertyHandler;
         }
+
+        /// <summary>
+        /// Raised with the error of each failed call, before it is thrown.
+        /// </summary>
+        public event EventHandler<ErrorResultContext> ErrorOccurred;
+
+        /// <summary>
+        /// Raised with the new session after each sign-in of the gate.
+        /// </summary>
+        public event EventHandler<LoginResult> LoginCompleted;
 
         /// <summary>
         /// Raised when the platform answers that the session expired: the user must sign in again.
@@ -48,6 +63,8 @@ namespace Formula.Services.Platform.Services
             var request = base.CreateRestRequest(method, resource, requestConfig);
             if (LoginResult != null)
                 request.AddHeader("Authorization", "Bearer " + LoginResult.SessionToken);
+            if (!string.IsNullOrEmpty(_corePropertyHandler?.UserFlowSessionId))
+                request.AddHeader(_corePropertyHandler.HeaderPpSidKey, _corePropertyHandler.UserFlowSessionId);
             return request;
         }
 
@@ -63,7 +80,9 @@ namespace Formula.Services.Platform.Services
         protected async Task<LoginResult> SignInAsync(string path, object body)
         {
             LoginResult = null;
-            return LoginResult = await PostAsync<LoginResult>(path, body).ConfigureAwait(false);
+            LoginResult = await PostAsync<LoginResult>(path, body).ConfigureAwait(false);
+            LoginCompleted?.Invoke(this, LoginResult);
+            return LoginResult;
         }
 
         /// <summary>
@@ -79,6 +98,11 @@ namespace Formula.Services.Platform.Services
             }
         }
 
+        /// <summary>
+        /// Forgets the session without telling the platform.
+        /// </summary>
+        public void Reset() => LoginResult = null;
+
         private T Read<T>(string path, IRestResponse response)
         {
             if (response.StatusCode == HttpStatusCode.OK)
@@ -93,6 +117,7 @@ namespace Formula.Services.Platform.Services
             error = error ?? new ErrorResultContext { Message = response.ErrorMessage ?? response.StatusDescription };
             error.StatusCode = (int)response.StatusCode;
             error.Path = path;
+            ErrorOccurred?.Invoke(this, error);
 
             if (error.Code == ErrorResultContext.SessionExpiredCode || error.Code == ErrorResultContext.SessionKickedCode) {
                 LoginResult = null;

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Formula.Services.Platform.Data.PurpleConsole.KeySets;
 using Formula.Services.Platform.Data.PurpleConsole.Response;
 
 namespace Formula.Services.Platform.Services
@@ -18,6 +19,10 @@ namespace Formula.Services.Platform.Services
         public Task<GameResponse[]> GetGamesAsync(string country, string language) => _apiGate.GetGamesAsync(country, language);
 
         public Task<GameResponse> GetGameAsync(string gameCode, string country, string language) => _apiGate.GetGameAsync(gameCode, country, language);
+
+        public Task<GameBuildStateOperator> GetBuildStateAsync(string buildId, string country, string language) => _apiGate.GetBuildStateAsync(buildId, country, language);
+
+        public Task<GameBuildTooltipOperator> GetBuildTooltipAsync(string buildId, string country, string language) => _apiGate.GetBuildTooltipAsync(buildId, country, language);
 
         public Task<string[]> GetReservedInstallationGamesAsync() => _apiGate.GetReservedInstallationGamesAsync();
 

@@ -5,5 +5,8 @@ namespace Formula.Services.Platform.Data.Contents
     /// </summary>
     public class TermsConfig
     {
+        public long Id { get; set; }
+
+        public TermsType TermsType { get; set; }
     }
 }
