@@ -98,7 +98,7 @@ namespace Security.Tests
         private static ILimeGate CreateGate(LimeGatewayServer gateway) =>
             LimeFactory.CreateLimeGate(new LimeApiServiceInfo { Version = "1.0", HostWithProtocol = gateway.Host.AbsoluteUri }, false);
 
-        private static string Push(string type, string methodField, string method, string tid, bool selected) =>
+        internal static string Push(string type, string methodField, string method, string tid, bool selected) =>
             new JObject {
                 ["tid"] = tid,
                 ["type"] = type,
@@ -109,7 +109,7 @@ namespace Security.Tests
         /// <summary>
         /// Sends the bodies to the destination over plain STOMP and waits for the broker's receipt of the disconnect.
         /// </summary>
-        private static void Publish(string destination, params string[] bodies)
+        internal static void Publish(string destination, params string[] bodies)
         {
             using (var tcp = new TcpClient("127.0.0.1", 61613) { ReceiveTimeout = 5000, SendTimeout = 5000 })
             {
