@@ -117,7 +117,9 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IMobilePushFactory>(mobilePushFactory);
             var logHandlerProcessor = new ActivationProcessor<ILogHandler>(logHandler);
             locator.RegisterConstant<IActivationProcessor<ILogHandler>>(logHandlerProcessor);
-            locator.RegisterConstant<IAppServiceContainer>(new AppServiceContainer(logHandler, logHandlerProcessor, mapLoggerFactory, mobilePushFactory));
+            var appServiceContainer = new AppServiceContainer(logHandler, logHandlerProcessor, mapLoggerFactory, mobilePushFactory);
+            locator.RegisterConstant<IAppServiceContainer>(appServiceContainer);
+            locator.RegisterConstant<INcContentService>(new NcContentService(appServiceContainer, logHandler, Locator.Current.GetService<IRegionSettingService>()));
             var termsConfigManager = new TermsConfigManager(new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>()),
                                                             new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>()));
             locator.RegisterConstant<ITermsConfigManager>(termsConfigManager);

@@ -24,5 +24,10 @@ namespace ZalvoMex.Services
         Task<TermsConfig[]> GetTermsInfoAsync();
 
         Task<LauncherDomainContentInfo> GetLauncherDomainAsync();
+
+        /// <summary>
+        /// Any launcher content, by its id and key sets, in the locale given.
+        /// </summary>
+        Task<T> GetContentAsync<T>(string contentId, string keySets, Locale locale);
     }
 }

@@ -57,11 +57,13 @@ namespace ZalvoMex.Services
 
         public Task<LauncherDomainContentInfo> GetLauncherDomainAsync() => GetContentAsync<LauncherDomainContentInfo>(LauncherDomainId);
 
+        public Task<T> GetContentAsync<T>(string contentId, string keySets, Locale locale) =>
+            _apiGate.GetContentAsync<T>(string.Format(ContentsUri, contentId, keySets, KeySetGroup), locale.Name, TimeSpan.FromSeconds(DefaultTimeoutSeconds));
+
         /// <summary>
         /// Without a language, the content comes in the language of the launcher's UI.
         /// </summary>
         private Task<T> GetContentAsync<T>(string contentId, string language = null) =>
-            _apiGate.GetContentAsync<T>(string.Format(ContentsUri, contentId, contentId, KeySetGroup), language ?? CultureInfo.CurrentUICulture.Name,
-                                        TimeSpan.FromSeconds(DefaultTimeoutSeconds));
+            GetContentAsync<T>(contentId, contentId, new Locale(language ?? CultureInfo.CurrentUICulture.Name));
     }
 }
