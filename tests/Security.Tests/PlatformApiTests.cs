@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Formula.Data.Models;
+using Formula.Domain;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Exceptions;
 using Formula.Services.Platform.Sts.Data;
@@ -95,6 +97,20 @@ namespace Security.Tests
         }
 
         [Fact]
+        public async Task PartnerGameListFallsBackToTheUsersCacheWhenThePlatformFails()
+        {
+            _server.AddGame("g1", "ag1", "Game One");
+            var container = await UpdateContainerAsync(null);
+            Assert.Equal(ApiResponseStatus.Success, (await container.PartnersGameDataManager.GetAllGameListAsync("KR", AppLanguage.English)).Status);
+            _server.Dispose();
+
+            var result = await container.PartnersGameDataManager.GetAllGameListAsync("KR", AppLanguage.English);
+
+            Assert.Equal(ApiResponseStatus.Fallback, result.Status);
+            Assert.Equal("Game One", result.Data.Single().Name);
+        }
+
+        [Fact]
         public async Task PushOfTheSignedInUserReachesTheSystemPushMessagesThroughLime()
         {
             var topic = "/topic/lime." + Guid.NewGuid().ToString("N");
@@ -120,9 +136,12 @@ namespace Security.Tests
             }
         }
 
+        /// <summary>
+        /// The container of a signed-in user, with the push started on the Lime gateway given (none: no push host).
+        /// </summary>
         private async Task<IAppServiceContainer> UpdateContainerAsync(LimeGatewayServer gateway)
         {
-            Register(gateway.Host.AbsoluteUri);
+            Register(gateway?.Host.AbsoluteUri ?? string.Empty);
             var container = Locator.Current.GetService<IAppServiceContainer>();
             var apiGate = Locator.Current.GetService<IGateFactory>().CreateApiGate();
             await apiGate.SignInAsync(_server.IssueToken("user1", "secret"), false);
