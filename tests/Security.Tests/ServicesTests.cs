@@ -4,15 +4,20 @@ using System.IO;
 using System.Threading.Tasks;
 using Formula.Controller;
 using Formula.Controller.GamePads;
+using Formula.Data.Game;
 using Formula.Data.Models;
 using Formula.Services.Log.Handlers;
 using Formula.View.Core;
+using LimeGateway;
 using NSubstitute;
+using PlatformApi;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Models;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Notifications;
 using ZalvoMex.ViewModels;
 
 namespace Security.Tests
@@ -21,9 +26,73 @@ namespace Security.Tests
     /// The services of issue 18 (notifications, notice board, splash, front views, game pads) as
     /// AppBootstrapper joins them.
     /// </summary>
-    public class ServicesTests
+    public class ServicesTests : IDisposable
     {
+        private static readonly string LauncherAppConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+        private readonly string _shippedLauncherAppConfig = File.ReadAllText(LauncherAppConfigPath);
+        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly PlatformApiServer _platform = new PlatformApiServer();
+
+        /// <summary>
+        /// The settings go to a data folder of the test's own.
+        /// </summary>
+        public ServicesTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+            _platform.AddAccount("user1", "secret", "Tester");
+        }
+
+        public void Dispose()
+        {
+            Locator.Current.GetService<IAppServiceContainer>()?.Cleanup();
+            File.WriteAllText(LauncherAppConfigPath, _shippedLauncherAppConfig);
+            _platform.Dispose();
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
+            if (Directory.Exists(_dataHome))
+                Directory.Delete(_dataHome, true);
+        }
+
         private static void Start() => AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+
+        [Fact]
+        public void GameEventIsQueuedAsAToastOnlyWhileNotificationsAreOn()
+        {
+            Start();
+            var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
+            var systemPushMessageService = Locator.Current.GetService<ISystemPushMessageService>();
+            var gameInfo = new GameInfo { GameId = "TL" };
+
+            systemPushMessageService.NotifyGameUpdateCompleted(gameInfo);
+            Assert.True(notificationService.TryDequeue(out var toast));
+            Assert.Equal("The update is complete.", toast.Message);
+            Assert.Equal(ToastMessageImageType.Game, toast.ToastMessageImageType);
+
+            notificationService.EnableNotification(false);
+            systemPushMessageService.NotifyGameUpdateCompleted(gameInfo);
+            Assert.False(notificationService.TryDequeue(out _));
+            Assert.False(Locator.Current.GetService<AppSettingService>().GetSetting<AlarmSetting>().UseAlarm);
+        }
+
+        [Fact]
+        public async Task PushMessageOfTheSignedInUserBecomesAToast()
+        {
+            var topic = "/topic/lime." + Guid.NewGuid().ToString("N");
+            using (var gateway = new LimeGatewayServer("ws://127.0.0.1:15674/ws", "guest", "guest", topic))
+            {
+                await SignInAsync(gateway.Host.AbsoluteUri);
+                var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
+                IToastMessage toast = null;
+
+                // The client subscribes once CONNECTED has come, so the push repeats until it gets through.
+                for (var i = 0; i < 25 && !notificationService.TryDequeue(out toast); i++) {
+                    LimeTests.Publish(topic, LimeTests.Push("message", "method", "/chat/sendMessage", "t1", true));
+                    await Task.Delay(200);
+                }
+
+                Assert.Equal("hello", toast?.Message);
+            }
+        }
 
         [Fact]
         public void SplashRoutesToTheChosenRegionOnce()
@@ -92,6 +161,22 @@ namespace Security.Tests
             {
                 Directory.Delete(controllerPath);
             }
+        }
+
+        /// <summary>
+        /// Signs the user in on the platform stand-in as the program does: the user's service container follows the gate,
+        /// and its push goes to the Lime gateway given.
+        /// </summary>
+        private async Task SignInAsync(string limeHost = "")
+        {
+            File.WriteAllText(LauncherAppConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{_platform.Host}\", \"CliGateHost\": \"{_platform.Host}\", " +
+                                                     $"\"LimeApiServiceInfo\": {{ \"Version\": \"1.0\", \"HostWithProtocol\": \"{limeHost}\" }} }} }} }}");
+            Start();
+            var apiGate = Locator.Current.GetService<IGateFactory>().CreateApiGate();
+            await apiGate.SignInAsync(_platform.IssueToken("user1", "secret"), false);
+            var container = Locator.Current.GetService<IAppServiceContainer>();
+            container.Update(apiGate, "user1");
+            await container.MobilePushHandler.StartAsync();
         }
 
         /// <summary>

@@ -28,6 +28,8 @@ using Formula.Core;
 using Formula.Infrastructure.ApplicationInsights;
 using Formula.Services.Platform.Services;
 using ZalvoMex.Services.Notifications;
+using ZalvoMex.Services.Menu;
+using ZalvoMex.Services.SignIn;
 
 namespace ZalvoMex.Core
 {
@@ -139,6 +141,8 @@ namespace ZalvoMex.Core
             var gamePadHandler = new GamePadHandler();
             locator.RegisterConstant<IGamePadHandler>(gamePadHandler);
             locator.RegisterConstant<IGamePadService>(new GamePadService(gamePadHandler, logHandler));
+            locator.RegisterLazySingleton<INewPostInquiryService>(() => new NewPostInquiryService(Locator.Current.GetService<IAppServiceContainer>(),
+                Locator.Current.GetService<IMenuStorageService>(), Locator.Current.GetService<IGameInfoManager>()));
             locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
@@ -149,7 +153,9 @@ namespace ZalvoMex.Core
         /// </summary>
         public static void RegisterShellServices(ILogHandler logHandler)
         {
-            // Issue 18: the toast pop-ups of the notification service, the Windows notifications.
+            // Issue 18: the tray, the toast pop-ups of the notification service, the Windows notifications.
+            var maintenanceRoleCheckHandler = new MaintenanceRoleCheckHandler(new Lazy<IActivationProcessor<MainUser>>(() => Locator.Current.GetService<IActivationProcessor<MainUser>>()));
+            Locator.CurrentMutable.RegisterConstant<ISystemTrayService>(new SystemTrayService(AppManager.Default, logHandler, maintenanceRoleCheckHandler));
             var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
             notificationService.SetToastNotifier(new ToastNotifier(notificationService));
             Locator.CurrentMutable.RegisterConstant<IWindowsNotificationService>(new WindowsNotificationService(AppManager.Default, logHandler));

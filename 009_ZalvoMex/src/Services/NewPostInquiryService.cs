@@ -9,7 +9,6 @@ using Formula.Data.Game;
 using Formula.Domain;
 using ZalvoMex.Managers;
 using ZalvoMex.Services.Menu;
-using ZalvoMex.Services.Platform;
 using ZalvoMex.Models;
 using Formula.Services.Platform.Data;
 

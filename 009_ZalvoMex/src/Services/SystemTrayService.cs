@@ -1,4 +1,3 @@
-using Formula.Core.Diagnostics;
 using Formula.Core.Extensions;
 using Formula.Services.Log.Handlers;
 using JetBrains.Annotations;
@@ -12,8 +11,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows;
 using ZalvoMex.Common;
-using ZalvoMex.UI.SendReport;
-using ZalvoMex.Utility.Extensions;
 using Application = System.Windows.Application;
 
 namespace ZalvoMex.Services

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using Formula.Data.Menu;
 
@@ -18,5 +19,15 @@ namespace ZalvoMex.Services.Menu
         /// Returns the saved open or closed state of the navigation bar.
         /// </summary>
         Task<bool> LoadGnbOpenedAsync();
+
+        /// <summary>
+        /// Keeps when the user last read the posts under the menu.
+        /// </summary>
+        Task SaveNewPostReadTimeAsync(string menuId, DateTime readTime);
+
+        /// <summary>
+        /// When the user last read the posts under the menu; the earliest time if never.
+        /// </summary>
+        Task<DateTime> LoadNewPostReadTimeAsync(string menuId);
     }
 }
