@@ -257,7 +257,7 @@ namespace PlatformApi
                     account.Reservations[last] = false;
                 return Value(known);
             }
-            if (route.StartsWith("GET /api/v1/boards/") || route == "GET /api/v1/shops/goods")
+            if (route.StartsWith("GET /api/v1/boards/") || route == "GET /api/v1/shops/goods" || route == "GET /api/v1/chatbot/unread-count")
                 return AnswerBoardsAndShops(path, query);
             return Error(404, "not_found", route);
         }
@@ -322,7 +322,7 @@ namespace PlatformApi
             public string UserId, Gate, SessionToken, SyncToken, EndCode, KickReason;
         }
 
-        #region Boards and shops (issue 18)
+        #region Boards, shops and the chat bot (issue 18)
 
         private readonly Dictionary<string, List<JObject>> _articles = new Dictionary<string, List<JObject>>();
         private readonly List<JObject> _goods = new List<JObject>();
@@ -342,6 +342,11 @@ namespace PlatformApi
             }
         }
 
+        /// <summary>
+        /// The chat bot messages the user has not read; none until set.
+        /// </summary>
+        public int ChatBotUnreadCount { get; set; }
+
         public void AddGoods(string shopCode, string goodsId, string name)
         {
             lock (_lock)
@@ -350,10 +355,12 @@ namespace PlatformApi
 
         /// <summary>
         /// /api/v1/boards/{service}/{board}/articles?locale= answers the board's articles, newest first;
-        /// /api/v1/shops/goods?shopCodes=a,b the goods of those shops.
+        /// /api/v1/shops/goods?shopCodes=a,b the goods of those shops; /api/v1/chatbot/unread-count the chat bot's unread count.
         /// </summary>
         private (int, JToken) AnswerBoardsAndShops(string path, System.Collections.Specialized.NameValueCollection query)
         {
+            if (path == "/api/v1/chatbot/unread-count")
+                return Ok(new JObject { ["count"] = ChatBotUnreadCount });
             if (path == "/api/v1/shops/goods") {
                 var shopCodes = (query["shopCodes"] ?? string.Empty).Split(',');
                 return Ok(new JArray(_goods.Where(x => shopCodes.Contains((string)x["shopCode"]))));

@@ -143,6 +143,9 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IGamePadService>(new GamePadService(gamePadHandler, logHandler));
             locator.RegisterLazySingleton<INewPostInquiryService>(() => new NewPostInquiryService(Locator.Current.GetService<IAppServiceContainer>(),
                 Locator.Current.GetService<IMenuStorageService>(), Locator.Current.GetService<IGameInfoManager>()));
+            // The code names no period for the chat bot's badge; a minute is the launcher's own choice.
+            locator.RegisterLazySingleton<ICustomerChatBotService>(() => new CustomerChatBotService(Locator.Current.GetService<IAppServiceContainer>(), logHandler,
+                                                                                                    TimeSpan.FromMinutes(1).TotalMilliseconds));
             locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));

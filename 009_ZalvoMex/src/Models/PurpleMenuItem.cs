@@ -37,6 +37,7 @@ namespace ZalvoMex.Models {
         public bool IsDragging { get => _isDragging; set => this.RaiseAndSetIfChanged(ref _isDragging, value); }
         public bool IsSelectable { get => _isSelectable; set => this.RaiseAndSetIfChanged(ref _isSelectable, value); }
         public bool IsSelectionEnable { get => _isSelectionEnable; set => this.RaiseAndSetIfChanged(ref _isSelectionEnable, value); }
+        public int Count { get => _count; set => this.RaiseAndSetIfChanged(ref _count, value); }
 
         /// <summary>
         /// Menu items are the same item when their ids match.

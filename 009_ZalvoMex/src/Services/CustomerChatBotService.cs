@@ -1,17 +1,10 @@
 using System;
+using System.Threading.Tasks;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform;
-using Formula.Services.Platform.Enums;
 using ZalvoMex.Extensions;
 using ZalvoMex.Models;
-using ZalvoMex.Models.Authentication;
-using ZalvoMex.Services.Chat;
-using ZalvoMex.Services.Channel;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.Notification;
-using ZalvoMex.Services.Platform;
-using ZalvoMex.Services.Social;
-using ZalvoMex.Services.UI;
 
 namespace ZalvoMex.Services
 {
@@ -47,5 +40,64 @@ namespace ZalvoMex.Services
         /// </summary>
         private EventHandler _chatBotStateChangedHandler;
         #endregion Fields
+
+        /// <param name="interval">The timer's period, in milliseconds.</param>
+        public CustomerChatBotService(IAppServiceContainer appServiceContainer, ILogHandler logHandler, double interval)
+        {
+            _appServiceContainer = appServiceContainer;
+            _logHandler = logHandler;
+            _interval = interval;
+        }
+
+        public event EventHandler OccurredTimer;
+
+        /// <summary>
+        /// The home menu's badge counts the chat bot messages the signed-in user has not read.
+        /// </summary>
+        public async Task UpdateUnreadMessageBadgeAsync(PurpleHomeMenuItem homeMenuItem)
+        {
+            var purpleWorksApiService = _appServiceContainer.PurpleWorksApiService;
+            if (purpleWorksApiService == null)
+                return;
+
+            homeMenuItem.Count = await purpleWorksApiService.GetChatBotUnreadMessageCountAsync();
+        }
+
+        /// <summary>
+        /// Each period raises OccurredTimer and refreshes the menu's badge.
+        /// </summary>
+        public void StartTimer(PurpleHomeMenuItem homeMenuItem)
+        {
+            StopTimer();
+            _timer = new System.Timers.Timer(_interval);
+            _timer.Elapsed += async (sender, args) =>
+            {
+                OccurredTimer?.Invoke(this, EventArgs.Empty);
+                try
+                {
+                    await UpdateUnreadMessageBadgeAsync(homeMenuItem);
+                }
+                catch (Exception e)
+                {
+                    _logHandler.WriteError($"[{nameof(CustomerChatBotService)}] {e.Message}");
+                }
+            };
+            _timer.Start();
+        }
+
+        public void StopTimer()
+        {
+            _timer?.Dispose();
+            _timer = null;
+        }
+
+        public void Dispose()
+        {
+            if (_disposed)
+                return;
+
+            _disposed = true;
+            StopTimer();
+        }
     }
 }

@@ -217,7 +217,7 @@ namespace Formula.Services.Platform.Services
         private static string Format(string path, params string[] values) =>
             string.Format(path, Array.ConvertAll(values, x => Uri.EscapeDataString(x ?? string.Empty)));
 
-        #region Boards and shops (issue 18)
+        #region Boards, shops and the chat bot (issue 18)
 
         private const string BoardArticles = "/api/v1/boards/{0}/{1}/articles?locale={2}";
         private const string DisplayGoods = "/api/v1/shops/goods?shopCodes={0}";
@@ -234,6 +234,13 @@ namespace Formula.Services.Platform.Services
         }
 
         public Task<GoodsInfo[]> GetDisplayGoodsAsync(IEnumerable<string> shopCodes) => GetAsync<GoodsInfo[]>(Format(DisplayGoods, string.Join(",", shopCodes)));
+
+        private const string ChatBotUnreadCount = "/api/v1/chatbot/unread-count";
+
+        /// <summary>
+        /// The messages of the customer center's chat bot that the user has not read.
+        /// </summary>
+        public Task<ChatUnreadMessageCountResponse> GetChatBotUnreadMessageCountAsync() => GetAsync<ChatUnreadMessageCountResponse>(ChatBotUnreadCount);
 
         #endregion
     }

@@ -15,5 +15,10 @@ namespace Formula.Services.Platform.Services
         Task<IEnumerable<BoardArticle>> GetBoardArticlesAsync(string serviceAlias, string boardAlias, string locale, IDictionary<string, string> options);
 
         Task<IEnumerable<GoodsInfo>> GetDisplayGoodsAsync(IEnumerable<string> shopCodes);
+
+        /// <summary>
+        /// The messages of the customer center's chat bot that the user has not read.
+        /// </summary>
+        Task<int> GetChatBotUnreadMessageCountAsync();
     }
 }

@@ -21,5 +21,8 @@ namespace Formula.Services.Platform.Services
 
         public async Task<IEnumerable<GoodsInfo>> GetDisplayGoodsAsync(IEnumerable<string> shopCodes) =>
             await _apiGate.GetDisplayGoodsAsync(shopCodes).ConfigureAwait(false);
+
+        public async Task<int> GetChatBotUnreadMessageCountAsync() =>
+            (await _apiGate.GetChatBotUnreadMessageCountAsync().ConfigureAwait(false)).Count;
     }
 }
