@@ -21,6 +21,8 @@ using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
+using ZalvoMex.Services.Script;
+using ZalvoMex.Services.UpdateSystem;
 
 namespace ZalvoMex.Core
 {
@@ -92,6 +94,9 @@ namespace ZalvoMex.Core
             var logDHandler = new LogDHandler(logisService, logHandler);
             locator.RegisterConstant<ILogDHandler>(logDHandler);
             locator.RegisterLazySingleton<IGameLogger>(() => new GameLogger(Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IGameUserContext>(), logDHandler, logHandler));
+
+            // Issue 19: web contents and the browser; the game folder's install and uninstall scripts.
+            locator.RegisterLazySingleton<IPurpleScriptService>(() => new PurpleScriptService(Locator.Current.GetService<IUpdateInfoChecker>(), logHandler));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

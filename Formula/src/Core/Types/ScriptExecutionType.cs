@@ -5,5 +5,7 @@ namespace Formula.Core.Types
     /// </summary>
     public enum ScriptExecutionType
     {
+        Install,
+        Uninstall
     }
 }
