@@ -1,0 +1,135 @@
+// Stands in for the Chromium renderer behind both ChromiumWebBrowser controls: it draws nothing; it keeps the address it
+// is told to load (with the back and forward history), raises AddressChanged, FrameLoadStart and FrameLoadEnd, hands a
+// custom scheme's request to its scheme handler factory, and takes the status of an http(s) page from a GET of it.
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Threading.Tasks;
+
+namespace CefSharp.Internals
+{
+    internal sealed class HeadlessBrowser : IBrowser, IFrame
+    {
+        private readonly IWebBrowser _owner;
+        private readonly List<string> _history = new List<string>();
+        private int _historyIndex = -1;
+
+        public HeadlessBrowser(IWebBrowser owner) => _owner = owner;
+
+        public event EventHandler<FrameLoadStartEventArgs> FrameLoadStart;
+
+        public event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
+
+        public event EventHandler<AddressChangedEventArgs> AddressChanged;
+
+        public string Address { get; private set; }
+
+        public RequestContext RequestContext { get; } = new RequestContext();
+
+        public JavascriptObjectRepository JavascriptObjectRepository { get; } = new JavascriptObjectRepository();
+
+        public void Load(string url)
+        {
+            _history.RemoveRange(_historyIndex + 1, _history.Count - _historyIndex - 1);
+            _history.Add(url);
+            _historyIndex++;
+            Navigate(url);
+        }
+
+        public void Reload()
+        {
+            if (Address != null)
+                Navigate(Address);
+        }
+
+        public void Back()
+        {
+            if (_historyIndex > 0)
+                Navigate(_history[--_historyIndex]);
+        }
+
+        public void Forward()
+        {
+            if (_historyIndex < _history.Count - 1)
+                Navigate(_history[++_historyIndex]);
+        }
+
+        private void Navigate(string url)
+        {
+            if (Address != url)
+            {
+                Address = url;
+                AddressChanged?.Invoke(_owner, new AddressChangedEventArgs(url));
+            }
+            FrameLoadStart?.Invoke(_owner, new FrameLoadStartEventArgs(url));
+
+            if (!Uri.TryCreate(url, UriKind.Absolute, out var uri))
+            {
+                FrameLoadEnd?.Invoke(_owner, new FrameLoadEndEventArgs(url, 0));
+                return;
+            }
+            if (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
+            {
+                Task.Run(() => FrameLoadEnd?.Invoke(_owner, new FrameLoadEndEventArgs(url, GetStatusCode(uri))));
+                return;
+            }
+
+            var factory = RequestContext.GetSchemeHandlerFactory(uri.Scheme);
+            if (factory == null)
+                Cef.IsCustomScheme(uri.Scheme, out factory);
+            factory?.Create(this, this, uri.Scheme, new Request { Url = url });
+            FrameLoadEnd?.Invoke(_owner, new FrameLoadEndEventArgs(url, factory != null ? 200 : 0));
+        }
+
+        private static int GetStatusCode(Uri uri)
+        {
+            try
+            {
+                using (var response = (HttpWebResponse)WebRequest.Create(uri).GetResponse())
+                    return (int)response.StatusCode;
+            }
+            catch (WebException ex) when (ex.Response is HttpWebResponse response)
+            {
+                return (int)response.StatusCode;
+            }
+            catch (WebException)
+            {
+                return 0;
+            }
+        }
+    }
+
+    public sealed class RequestContext : IRequestContext
+    {
+        private readonly Dictionary<string, ISchemeHandlerFactory> _factories = new Dictionary<string, ISchemeHandlerFactory>(StringComparer.OrdinalIgnoreCase);
+
+        public void RegisterSchemeHandlerFactory(string schemeName, string domainName, ISchemeHandlerFactory factory)
+        {
+            lock (_factories)
+                _factories[schemeName] = factory;
+        }
+
+        internal ISchemeHandlerFactory GetSchemeHandlerFactory(string schemeName)
+        {
+            lock (_factories)
+                return _factories.TryGetValue(schemeName, out var factory) ? factory : null;
+        }
+    }
+
+    public sealed class JavascriptObjectRepository : IJavascriptObjectRepository
+    {
+        private readonly Dictionary<string, object> _objects = new Dictionary<string, object>();
+
+        public void Register(string name, object objectToBind, bool isAsync = false)
+        {
+            lock (_objects)
+                _objects.Add(name, objectToBind);
+        }
+
+        public bool IsBound(string name)
+        {
+            lock (_objects)
+                return _objects.ContainsKey(name);
+        }
+    }
+}

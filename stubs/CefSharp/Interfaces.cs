@@ -1,0 +1,147 @@
+// Stands in for CefSharp's browser interfaces and event arguments: only the members the program calls.
+using System;
+
+namespace CefSharp
+{
+    public interface IWebBrowser : IDisposable
+    {
+        event EventHandler<FrameLoadStartEventArgs> FrameLoadStart;
+
+        event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
+
+        event EventHandler<AddressChangedEventArgs> AddressChanged;
+
+        string Address { get; }
+
+        bool IsBrowserInitialized { get; }
+
+        ILifeSpanHandler LifeSpanHandler { get; set; }
+
+        IKeyboardHandler KeyboardHandler { get; set; }
+
+        IDisplayHandler DisplayHandler { get; set; }
+
+        IRequestContext RequestContext { get; }
+
+        IJavascriptObjectRepository JavascriptObjectRepository { get; }
+
+        void Load(string url);
+
+        void Reload();
+
+        void Back();
+
+        void Forward();
+    }
+
+    public interface IBrowser
+    {
+    }
+
+    public interface IFrame
+    {
+    }
+
+    public interface IRequest
+    {
+        string Url { get; }
+    }
+
+    public class Request : IRequest
+    {
+        public string Url { get; set; }
+    }
+
+    public interface IResourceHandler
+    {
+    }
+
+    public interface ISchemeHandlerFactory
+    {
+        IResourceHandler Create(IBrowser browser, IFrame frame, string schemeName, IRequest request);
+    }
+
+    public interface IRequestContext
+    {
+        void RegisterSchemeHandlerFactory(string schemeName, string domainName, ISchemeHandlerFactory factory);
+    }
+
+    public interface IJavascriptObjectRepository
+    {
+        void Register(string name, object objectToBind, bool isAsync = false);
+
+        bool IsBound(string name);
+    }
+
+    public interface ILifeSpanHandler
+    {
+    }
+
+    public interface IDisplayHandler
+    {
+    }
+
+    public interface ILoadHandler
+    {
+    }
+
+    public interface IRequestHandler
+    {
+    }
+
+    public interface IResourceRequestHandler
+    {
+    }
+
+    public interface IDownloadHandler
+    {
+    }
+
+    public enum KeyType
+    {
+        RawKeyDown,
+        KeyDown,
+        KeyUp,
+        Char
+    }
+
+    [Flags]
+    public enum CefEventFlags
+    {
+        None = 0
+    }
+
+    public interface IKeyboardHandler
+    {
+        bool OnPreKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey, ref bool isKeyboardShortcut);
+
+        bool OnKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey);
+    }
+
+    public class FrameLoadStartEventArgs : EventArgs
+    {
+        public FrameLoadStartEventArgs(string url) => Url = url;
+
+        public string Url { get; }
+    }
+
+    public class FrameLoadEndEventArgs : EventArgs
+    {
+        public FrameLoadEndEventArgs(string url, int httpStatusCode)
+        {
+            Url = url;
+            HttpStatusCode = httpStatusCode;
+        }
+
+        public string Url { get; }
+
+        public int HttpStatusCode { get; }
+    }
+
+    public class AddressChangedEventArgs : EventArgs
+    {
+        public AddressChangedEventArgs(string address) => Address = address;
+
+        public string Address { get; }
+    }
+}
