@@ -54,6 +54,8 @@ namespace ZalvoMex
             var executingOptions = new AppCommandLine().Parse(e.Args);
             ServicePointManager.DefaultConnectionLimit = DefaultMaxConnectionsPerClient;
             AppBootstrapper.RegisterServices(_mLogHandler, executingOptions);
+            // Issue 19: the browser services, apart from the services the tests build.
+            AppBootstrapper.RegisterBrowserServices(_mLogHandler);
 
             // The pipe is the single instance: a later start hands its arguments to the one that
             // holds it, and ends, unless more launchers are allowed.

@@ -3,6 +3,11 @@ namespace CefSharp.Handler
 {
     public class DisplayHandler : IDisplayHandler
     {
+        void IDisplayHandler.OnAddressChanged(IWebBrowser chromiumWebBrowser, AddressChangedEventArgs addressChangedArgs) => OnAddressChanged(chromiumWebBrowser, addressChangedArgs);
+
+        protected virtual void OnAddressChanged(IWebBrowser chromiumWebBrowser, AddressChangedEventArgs addressChangedArgs)
+        {
+        }
     }
 
     public class LifeSpanHandler : ILifeSpanHandler

@@ -1,5 +1,5 @@
 // Stands in for the Chromium renderer behind both ChromiumWebBrowser controls: it draws nothing; it keeps the address it
-// is told to load (with the back and forward history), raises AddressChanged, FrameLoadStart and FrameLoadEnd, hands a
+// is told to load (with the back and forward history), tells its display handler and raises AddressChanged, FrameLoadStart and FrameLoadEnd, hands a
 // custom scheme's request to its scheme handler factory, and takes the status of an http(s) page from a GET of it.
 using System;
 using System.Collections.Generic;
@@ -59,7 +59,9 @@ namespace CefSharp.Internals
             if (Address != url)
             {
                 Address = url;
-                AddressChanged?.Invoke(_owner, new AddressChangedEventArgs(url));
+                var args = new AddressChangedEventArgs(url);
+                _owner.DisplayHandler?.OnAddressChanged(_owner, args);
+                AddressChanged?.Invoke(_owner, args);
             }
             FrameLoadStart?.Invoke(_owner, new FrameLoadStartEventArgs(url));
 

@@ -79,6 +79,7 @@ namespace CefSharp
 
     public interface IDisplayHandler
     {
+        void OnAddressChanged(IWebBrowser chromiumWebBrowser, AddressChangedEventArgs addressChangedArgs);
     }
 
     public interface ILoadHandler

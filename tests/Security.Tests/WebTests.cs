@@ -10,6 +10,7 @@ using Xunit;
 using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Services.Script;
+using ZalvoMex.Services.WebService;
 
 namespace Security.Tests
 {
@@ -21,6 +22,30 @@ namespace Security.Tests
         public WebTests()
         {
             AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
+        }
+
+        [Fact]
+        public void WebPagesAreOnTheWebHostOfTheSettings()
+        {
+            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+            var shippedConfig = File.ReadAllText(configPath);
+            WebContentsProvider webContentsProvider;
+            try
+            {
+                File.WriteAllText(configPath, "{ \"Live\": { \"0\": { \"WebHost\": \"https://web.test/\" } } }");
+                AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
+                webContentsProvider = Locator.Current.GetService<WebContentsProvider>();
+            }
+            finally
+            {
+                File.WriteAllText(configPath, shippedConfig);
+            }
+
+            Assert.Equal("https://web.test/main", webContentsProvider.GetUri(null));
+            Assert.Equal("https://web.test/cart", webContentsProvider.GetUri(WebContentsProvider.Cart));
+            Assert.Equal("purple://signup", webContentsProvider.GetUri("purple://signup"));
+            Assert.Equal("https://web.test/index?authnToken=a%2Bb%3D", webContentsProvider.GetIndexUri("a+b="));
+            Assert.Equal("https://web.test/index", webContentsProvider.GetIndexUri(null));
         }
 
         [Fact]

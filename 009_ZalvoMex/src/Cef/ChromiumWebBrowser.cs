@@ -4,19 +4,13 @@ using System.Windows.Interop;
 using System.Windows.Shell;
 using CefSharp;
 using CefSharp.Wpf;
-using CefSharp.Wpf.Internals;
 using ZalvoMex.Cef.CefHandlers;
-using ZalvoMex.Services.Dispatch;
-using ZalvoMex.Utilities;
 using Formula.Services.Log.Handlers;
 using Splat;
-using ZalvoMex.Cef.CefHandlers.Context;
 using Formula.Storage;
 using System.IO.Compression;
 using ZalvoMex.Properties;
-using Formula.Services.Log.Extensions;
 using ZalvoMex.Services.WebService;
-using CefSharp.Structs;
 
 namespace ZalvoMex.Cef
 {

@@ -4,59 +4,31 @@ using System.Windows;
 using System.Windows.Controls;
 using CefSharp;
 using Formula.Services.Log.Handlers;
-using ZalvoMex.Models.WebControl;
 using ZalvoMex.Services;
-using ZalvoMex.Services.Account;
 using Splat;
 using ZalvoMex.Cef.CefHandlers;
-using ZalvoMex.Cef.CefHandlers.Context;
 using ZalvoMex.Services.Agent;
-using ZalvoMex.Models.EntityButtonType;
-using ZalvoMex.Services.Web;
 using Formula.Storage;
 using System.IO.Compression;
 using CefSharp.WinForms;
 using MessageBox = System.Windows.MessageBox;
 using ZalvoMex.Properties;
-using WPFLocalizeExtension.Engine;
 using System.Runtime.CompilerServices;
 using System.Windows.Threading;
-using Formula.Core.Logger;
-using Formula.Services.Log.Extensions;
-using ZalvoMex.Cef.CefHandlers.Response.Enum;
 using Path = System.IO.Path;
-using ZalvoMex.Utilities;
-using Formula.Services.Platform.Threading;
-using ZalvoMex.Resources.Messages;
 using System.Reactive;
 using System.Net.NetworkInformation;
 using System.Reactive.Linq;
 using ZalvoMex.Models;
-using ZalvoMex.Validators;
 using System.Reactive.Disposables;
 using ZalvoMex.Helpers;
-using Formula.Infrastructure.Models.Security.Encoder;
-using ZalvoMex.Properties.BRObj;
-using ZalvoMex.CefObjects.Node;
-using Formula.Services.Platform.IO;
-using Formula.Services.Platform.Win32;
-using ZalvoMex.Models.Cef;
 using ZalvoMex.Extensions;
-using ZalvoMex.Models.MessageBox;
 using ZalvoMex.Services.Modules;
 using ReactiveUI.Legacy;
 using UserControl = System.Windows.Controls.UserControl;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Windows.Interop;
-using CefSharp.Enums;
-using ZalvoMex.CefObjects.Node.NPPP;
-using Formula.Services.Platform.Security;
-using ZalvoMex.Models.WebControl.JSONObjects.V2;
-using ZalvoMex.Models.WebControl.JSONObjects;
-using ZalvoMex.Models.WebControl.JSONObjects.DataType;
-using ZalvoMex.CefObjects.Node.NCVLP;
-using CefSharp.SchemeHandler;
 
 namespace ZalvoMex.Cef
 {
@@ -83,5 +55,63 @@ namespace ZalvoMex.Cef
         /// up from several threads without a lock.
         /// </summary>
         private readonly ConcurrentDictionary<WebBrowserKey, WebBrowserContext> _webBrowserContexts;
+
+        static ChromiumWebBrowserManager()
+        {
+            _cefInitializationSource = new TaskCompletionSource<bool>();
+        }
+
+        public ChromiumWebBrowserManager()
+        {
+            _webBrowserContexts = new ConcurrentDictionary<WebBrowserKey, WebBrowserContext>();
+        }
+
+        /// <summary>
+        /// Initializes CEF once per process, with the custom scheme the web pages return to.
+        /// </summary>
+        public Task<bool> InitializeAsync()
+        {
+            lock (_cefInitializationSource)
+            {
+                if (!_cefInitializationSource.Task.IsCompleted)
+                {
+                    var settings = new CefSettings();
+                    settings.RegisterScheme(new CefCustomScheme { SchemeName = SchemeHandlerFactory.CustomScheme });
+                    _cefInitializationSource.SetResult(CefSharp.Cef.IsInitialized || CefSharp.Cef.Initialize(settings));
+                }
+            }
+
+            return _cefInitializationSource.Task;
+        }
+
+        /// <summary>
+        /// The key's context, made on first use; a WPF browser reports its address changes through
+        /// the main display handler.
+        /// </summary>
+        public WebBrowserContext GetOrCreate(WebBrowserKey key)
+        {
+            return _webBrowserContexts.GetOrAdd(key, x =>
+            {
+                var settings = new WebBrowserSettings(x);
+                if (x.Platform == BrowserPlatform.Winform)
+                    return new WinformWebBrowserContext(settings);
+
+                var context = new WpfWebBrowserContext(settings);
+                settings.DisplayHandler = new MainDisplayHandler(context);
+                return context;
+            });
+        }
+
+        public void Remove(WebBrowserKey key)
+        {
+            if (_webBrowserContexts.TryRemove(key, out var context))
+                context.Dispose();
+        }
+
+        public void Clear()
+        {
+            foreach (var key in _webBrowserContexts.Keys)
+                Remove(key);
+        }
     }
 }

@@ -12,6 +12,19 @@ namespace ZalvoMex.Cef
         private readonly bool _isPopup;
         private readonly BrowserPlatform _platform;
 
+        public WebBrowserKey(string name, bool isPopup, BrowserPlatform platform)
+        {
+            _name = name;
+            _isPopup = isPopup;
+            _platform = platform;
+        }
+
+        public string Name => _name;
+
+        public bool IsPopup => _isPopup;
+
+        public BrowserPlatform Platform => _platform;
+
         public bool Equals(WebBrowserKey other) => other != null && _name == other._name && _isPopup == other._isPopup && _platform == other._platform;
 
         public override bool Equals(object obj) => Equals(obj as WebBrowserKey);

@@ -15,5 +15,23 @@ namespace ZalvoMex.Cef
         private ILifeSpanHandler _lifeSpanHandler;
         private IKeyboardHandler _keyboardHandler;
         private IDisplayHandler _displayHandler;
+
+        public WebBrowserSettings(WebBrowserKey key)
+        {
+            _key = key;
+        }
+
+        public WebBrowserKey Key => _key;
+
+        /// <summary>
+        /// The address the browser loads when it is given none.
+        /// </summary>
+        public string Address { get => _address; set => _address = value; }
+
+        public ILifeSpanHandler LifeSpanHandler { get => _lifeSpanHandler; set => _lifeSpanHandler = value; }
+
+        public IKeyboardHandler KeyboardHandler { get => _keyboardHandler; set => _keyboardHandler = value; }
+
+        public IDisplayHandler DisplayHandler { get => _displayHandler; set => _displayHandler = value; }
     }
 }

@@ -1,14 +1,7 @@
 using Formula.Services.Log.Handlers;
 using Newtonsoft.Json;
 using ZalvoMex.Models;
-using ZalvoMex.Models.AppsLogD;
-using ZalvoMex.Services.Web;
-using ZalvoMex.Utilities;
 using Splat;
-using ZalvoMex.Models.WebControl;
-using ZalvoMex.Models.WebControl.JSONObjects;
-using ZalvoMex.Cef.CefEvents;
-using Formula.Services.Log.Extensions;
 
 namespace ZalvoMex.CefBindObjects
 {

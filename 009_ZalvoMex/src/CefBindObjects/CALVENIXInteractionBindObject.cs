@@ -4,7 +4,6 @@ using Formula.Domain;
 using Formula.Services.Log.Models.Logis.Params;
 using Newtonsoft.Json;
 using ZalvoMex.Services;
-using ZalvoMex.Services.Platform;
 using ReactiveUI;
 
 namespace ZalvoMex.CefBindObjects
@@ -14,5 +13,10 @@ namespace ZalvoMex.CefBindObjects
         public const string Name = "calvenixInteractionBindObject";
 
         private IDimmingNativeService _dimmingNativeService;
+
+        public CALVENIXInteractionBindObject(IDimmingNativeService dimmingNativeService)
+        {
+            _dimmingNativeService = dimmingNativeService;
+        }
     }
 }

@@ -23,6 +23,9 @@ using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
 using ZalvoMex.Services.Script;
 using ZalvoMex.Services.UpdateSystem;
+using ZalvoMex.Services.WebService;
+using ZalvoMex.Cef;
+using ZalvoMex.Services.Agent;
 
 namespace ZalvoMex.Core
 {
@@ -97,6 +100,25 @@ namespace ZalvoMex.Core
 
             // Issue 19: web contents and the browser; the game folder's install and uninstall scripts.
             locator.RegisterLazySingleton<IPurpleScriptService>(() => new PurpleScriptService(Locator.Current.GetService<IUpdateInfoChecker>(), logHandler));
+            locator.RegisterConstant(new WebContentsProvider(launcherAppConfig.WebHost, logHandler));
+            locator.RegisterLazySingleton<IAppLanguageController>(() => new AppLanguageController());
+        }
+
+        /// <summary>
+        /// Registers the browser services (issue 19). Their browsers are WPF and WinForms controls,
+        /// so the start calls this apart from RegisterServices, and the tests don't.
+        /// </summary>
+        public static void RegisterBrowserServices(ILogHandler logHandler)
+        {
+            var locator = Locator.CurrentMutable;
+            var chromiumWebBrowserManager = new ChromiumWebBrowserManager();
+            locator.RegisterConstant(chromiumWebBrowserManager);
+            var webContentsLoader = new WebContentsLoader(chromiumWebBrowserManager, Locator.Current.GetService<WebContentsProvider>(), logHandler);
+            locator.RegisterConstant<IWebContentsLoader>(webContentsLoader);
+            locator.RegisterLazySingleton<IWebContentsController>(() => new WebContentsController(
+                Locator.Current.GetService<IActiveBuildService>(), chromiumWebBrowserManager, Locator.Current.GetService<IDimmingNativeService>(),
+                Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(), logHandler,
+                Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<IPurpleBoxService>(), webContentsLoader));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

@@ -1,5 +1,6 @@
 using System;
 using Formula.Services.Log.Handlers;
+using Splat;
 using ZalvoMex.Cef;
 using ZalvoMex.Services.WebService;
 
@@ -21,5 +22,12 @@ namespace ZalvoMex.Handlers
         private bool _initialized;
 
         #endregion
+
+        public AppLanguageController()
+        {
+            _chromiumWebBrowserManager = new Lazy<ChromiumWebBrowserManager>(() => Locator.Current.GetService<ChromiumWebBrowserManager>());
+            _webContentsController = new Lazy<IWebContentsController>(() => Locator.Current.GetService<IWebContentsController>());
+            _logHandler = new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>());
+        }
     }
 }

@@ -3,7 +3,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Web;
 using Formula.Core.Extensions;
 using CefSharp;
-using Formula.Core.Logging;
 using CefRequest = CefSharp.Request;
 using ZalvoMex.Handlers;
 
@@ -32,5 +31,13 @@ namespace ZalvoMex.Helpers
         private const int InvalidHttpStatusCodeMin = 400;
         private const int InvalidHttpStatusCodeZero = 0;
         private static IOpenBrowserHandler _browserHandler;
+
+        /// <summary>
+        /// A page answered with 400 to 599, or not at all, did not load.
+        /// </summary>
+        public static bool IsInvalidHttpStatusCode(int statusCode)
+        {
+            return statusCode == InvalidHttpStatusCodeZero || (statusCode >= InvalidHttpStatusCodeMin && statusCode <= InvalidHttpStatusCodeMax);
+        }
     }
 }

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using CefSharp;
 using ZalvoMex.Controls;
 using ZalvoMex.Services;
-using ZalvoMex.Services.Desktop;
 using ZalvoMex.Services.Modules;
 using System.Windows.Media;
 using ContextMenu = System.Windows.Controls.ContextMenu;

@@ -13,5 +13,19 @@ namespace ZalvoMex.Cef.CefHandlers
     {
         private IWebContentsController _webContentsController;
         private readonly WebBrowserSettings _settings;
+
+        protected DisplayHandler(WebBrowserSettings settings)
+        {
+            _settings = settings;
+        }
+
+        /// <summary>
+        /// Tells the web contents controller the browser's new address.
+        /// </summary>
+        protected override void OnAddressChanged(IWebBrowser chromiumWebBrowser, AddressChangedEventArgs addressChangedArgs)
+        {
+            _webContentsController ??= Locator.Current.GetService<IWebContentsController>();
+            _webContentsController?.OnAddressChanged(_settings.Key, addressChangedArgs.Address);
+        }
     }
 }

@@ -1,5 +1,4 @@
 using CefSharp;
-using CefSharp.Structs;
 
 namespace ZalvoMex.Cef.CefHandlers
 {

@@ -1,13 +1,8 @@
 using System;
 using System.Windows.Forms;
 using CefSharp;
-using CefSharp.Enums;
-using ZalvoMex.Cef.CefHandlers.Response.Enum;
-using ZalvoMex.Models.MessageBox;
 using ZalvoMex.Properties;
-using ZalvoMex.Services.Web;
 using ZalvoMex.Extensions;
-using ZalvoMex.Resources.Messages;
 
 namespace ZalvoMex.Cef.CefHandlers
 {
@@ -18,5 +13,24 @@ namespace ZalvoMex.Cef.CefHandlers
         /// </summary>
         private readonly Func<Keys, bool> _onKeyEvent;
         private readonly Func<Keys, bool> _onPreKeyEvent;
+
+        public KeyBoardHandler(Func<Keys, bool> onKeyEvent, Func<Keys, bool> onPreKeyEvent)
+        {
+            _onKeyEvent = onKeyEvent;
+            _onPreKeyEvent = onPreKeyEvent;
+        }
+
+        /// <summary>
+        /// A key press the callback takes is not passed on to the page.
+        /// </summary>
+        public bool OnPreKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey, ref bool isKeyboardShortcut)
+        {
+            return type == KeyType.RawKeyDown && (_onPreKeyEvent?.Invoke((Keys)windowsKeyCode) ?? false);
+        }
+
+        public bool OnKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey)
+        {
+            return type == KeyType.RawKeyDown && (_onKeyEvent?.Invoke((Keys)windowsKeyCode) ?? false);
+        }
     }
 }

@@ -3,9 +3,7 @@ using CefSharp;
 using CefSharp.Handler;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Controls;
-using ZalvoMex.Controls.Cef;
 using ZalvoMex.Services;
-using ZalvoMex.Services.Web;
 using Splat;
 
 namespace ZalvoMex.Cef.CefHandlers

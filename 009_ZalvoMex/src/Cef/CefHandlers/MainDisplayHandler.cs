@@ -2,10 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using CefSharp;
-using ZalvoMex.Cef.CefHandlers.Response.Enum;
 using ZalvoMex.Controls;
 using ZalvoMex.Properties;
-using msEnum = ZalvoMex.Models.WebControl.Enum;
 
 namespace ZalvoMex.Cef.CefHandlers
 {
@@ -17,5 +15,10 @@ namespace ZalvoMex.Cef.CefHandlers
         private readonly WebBrowserContext _browserContext;
         private Window _wpfFullScreenForm;
         private ContentControl _parent;
+
+        public MainDisplayHandler(WebBrowserContext browserContext) : base(browserContext.Settings)
+        {
+            _browserContext = browserContext;
+        }
     }
 }

@@ -4,10 +4,7 @@ using CefSharp;
 using CefSharp.Handler;
 using ZalvoMex.Controls;
 using ZalvoMex.Models;
-using ZalvoMex.Models.EventArgs;
-using ZalvoMex.Models.SystemCheck.CheckItems;
 using ZalvoMex.Properties;
-using ZalvoMex.Resources.Messages;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Modules;
 

@@ -2,20 +2,12 @@ using System;
 using System.Runtime.CompilerServices;
 using CefSharp;
 using CefSharp.Handler;
-using Formula.Core.Logger;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Controls;
-using ZalvoMex.Models.ACP;
-using ZalvoMex.Models.WebControl;
 using ZalvoMex.Properties;
-using ZalvoMex.Resources.Messages;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Agent;
-using ZalvoMex.Services.Utilities;
-using ZalvoMex.Utilities;
-using ZalvoMex.Utilities.Pac;
 using Splat;
-using ZalvoMex.Services.Web;
 using Formula.Core.Handlers;
 using System.Collections.Concurrent;
 
@@ -31,5 +23,16 @@ namespace ZalvoMex.Cef.CefHandlers
         private ILogHandler _logHandler;
         private string _url;
         private EventHandler<string> _loadingStateChanged;
+
+        public MainRequestHandler(CefSharp.IResourceRequestHandler resourceRequestHandler)
+        {
+            _resourceRequestHandler = resourceRequestHandler;
+        }
+
+        public void Dispose()
+        {
+            _disposed = true;
+            _loadingStateChanged = null;
+        }
     }
 }

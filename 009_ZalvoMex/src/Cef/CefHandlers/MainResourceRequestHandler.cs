@@ -5,8 +5,6 @@ using Formula.Core.Handlers;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Managers;
 using ZalvoMex.Services.WebService;
-using ZalvoMex.Utilities;
-using ZalvoMex.ViewModels.Web;
 using Splat;
 
 namespace ZalvoMex.Cef.CefHandlers
@@ -23,5 +21,10 @@ namespace ZalvoMex.Cef.CefHandlers
         private ICorePropertyHandler _corePropertyHandler;
         private ILogHandler _logHandler;
         private IWebContentsController _webContentsController;
+
+        public MainResourceRequestHandler(string browserName)
+        {
+            _browserName = browserName;
+        }
     }
 }

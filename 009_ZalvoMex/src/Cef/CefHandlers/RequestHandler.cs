@@ -1,24 +1,13 @@
 using CefSharp;
-using CefSharp.Enums;
 using CefSharp.Handler;
-using CefSharp.Structs;
 using System.Reactive.Disposables;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using ZalvoMex.Services.Utilities;
 using ZalvoMex.Extensions;
 using ZalvoMex.Services;
 using Formula.Core.Handlers;
 using Formula.Services.Log.Handlers;
-using Formula.Services.Platform.Diagnostics;
-using ZalvoMex.Services.Dispatch;
-using Formula.Services.Platform.Threading;
-using Formula.Services.Platform.Special.Disposers;
 using ZalvoMex.Services.Modules;
-using ZalvoMex.Services.Sso;
-using ZalvoMex.Services.Web;
-using Formula.Security;
-using ZalvoMex.Models.WebControl;
 using Splat;
 
 namespace ZalvoMex.Cef.CefHandlers

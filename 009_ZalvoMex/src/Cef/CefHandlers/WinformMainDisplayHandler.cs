@@ -3,10 +3,8 @@ using System.Reactive.Disposables;
 using System.Windows;
 using System.Windows.Controls;
 using CefSharp;
-using ZalvoMex.Cef.CefHandlers.Response.Enum;
 using ZalvoMex.Properties;
 using FrameworkElement = System.Windows.FrameworkElement;
-using msEnum = ZalvoMex.Models.WebControl.Enum;
 using Size = System.Drawing.Size;
 
 namespace ZalvoMex.Cef.CefHandlers
@@ -17,5 +15,10 @@ namespace ZalvoMex.Cef.CefHandlers
         /// Readonly, so it is set once at construction.
         /// </summary>
         private readonly FullscreenModeChangeHandler _fullscreenModeChangeHandler;
+
+        public WinformMainDisplayHandler(WebBrowserSettings settings, FullscreenModeChangeHandler fullscreenModeChangeHandler) : base(settings)
+        {
+            _fullscreenModeChangeHandler = fullscreenModeChangeHandler;
+        }
     }
 }

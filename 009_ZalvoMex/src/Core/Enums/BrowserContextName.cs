@@ -5,5 +5,11 @@ namespace ZalvoMex.Core.Enums
         public static readonly string Home;
 
         public static readonly string Popup;
+
+        static BrowserContextName()
+        {
+            Home = nameof(Home);
+            Popup = nameof(Popup);
+        }
     }
 }

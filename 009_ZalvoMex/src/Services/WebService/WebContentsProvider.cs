@@ -3,7 +3,6 @@ using System.Windows;
 using Formula.Core.Extensions;
 using Formula.Domain;
 using Formula.Services.Log.Handlers;
-using ZalvoMex.Models.Web;
 
 namespace ZalvoMex.Services.WebService
 {
@@ -24,5 +23,34 @@ namespace ZalvoMex.Services.WebService
         public const string WishList = "/favorite";
         public const string Cart = "/cart";
         private readonly Formula.Services.Log.Handlers.ILogHandler _logHandler;
+        private readonly string _webHost;
+
+        /// <summary>
+        /// The web host (scheme and host) comes from the settings.
+        /// </summary>
+        public WebContentsProvider(string webHost, ILogHandler logHandler)
+        {
+            _webHost = (webHost ?? string.Empty).TrimEnd('/');
+            _logHandler = logHandler;
+        }
+
+        /// <summary>
+        /// The address of a page: a path is taken on the web host, a full address as it is; with
+        /// none, the main page.
+        /// </summary>
+        public string GetUri(string uri)
+        {
+            if (string.IsNullOrEmpty(uri))
+                uri = Main;
+            return Uri.IsWellFormedUriString(uri, UriKind.Absolute) ? uri : _webHost + uri;
+        }
+
+        /// <summary>
+        /// The index page; with an authn token, the index that signs the web session in with it.
+        /// </summary>
+        public string GetIndexUri(string authnToken)
+        {
+            return string.IsNullOrEmpty(authnToken) ? GetUri(Index) : GetUri(IndexAuth + Uri.EscapeDataString(authnToken));
+        }
     }
 }

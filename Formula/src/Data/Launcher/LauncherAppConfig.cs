@@ -14,5 +14,10 @@ namespace Formula.Data.Launcher
         /// Publisher name the log server is told.
         /// </summary>
         public string PublisherName { get; set; }
+
+        /// <summary>
+        /// Base address of the launcher's web pages (home, games, store), with its scheme.
+        /// </summary>
+        public string WebHost { get; set; }
     }
 }
