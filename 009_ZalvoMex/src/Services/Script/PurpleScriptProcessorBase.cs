@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Formula.Core.Types;
+using Formula.Data.Game;
 using Formula.Data.Models;
 using Formula.Services.Log.Handlers;
 
