@@ -34,5 +34,10 @@ namespace Formula.Data.Launcher
         /// Where the latency measurements go (InstrumentationKey=...;IngestionEndpoint=...).
         /// </summary>
         public string AppInsightsConnectionString { get; set; }
+
+        /// <summary>
+        /// Base address of the launcher's web pages (home, games, store), with its scheme.
+        /// </summary>
+        public string WebHost { get; set; }
     }
 }
