@@ -1,8 +1,9 @@
+using System;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Media.Imaging;
-using ZalvoMex.Infrastructure.Extensions;
+using ZalvoMex.Controls.Converters;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ReactiveUI;
@@ -83,5 +84,35 @@ namespace ZalvoMex.Controls.Cache
                     }));
 
         #endregion
+
+        /// <summary>
+        /// The load of the current address; a new address lets the last one go.
+        /// </summary>
+        private readonly SerialDisposable _loading = new SerialDisposable();
+
+        private string _imageUrl;
+
+        public BitmapCreateOptions CreateOptions { get; set; } = BitmapCreateOptions.DelayCreation | BitmapCreateOptions.IgnoreColorProfile;
+
+        public ImageFileCacheMode ImageCacheMode { get; set; } = ImageFileCacheMode.WinINet;
+
+        public string FallbackImageUrl { get; set; }
+
+        /// <summary>
+        /// Setting it loads its image, through the cache mode, into Source.
+        /// </summary>
+        public string ImageUrl
+        {
+            get => _imageUrl;
+            set
+            {
+                _imageUrl = value;
+                var context = new AsyncImageContext(UriAddressToBitmapImageConverter.ToUri(value), UriAddressToBitmapImageConverter.ToUri(FallbackImageUrl), ImageCacheMode, CreateOptions);
+                _loading.Disposable = context.WhenAnyValue(x => x.ImageSource)
+                                             .Where(x => x != null)
+                                             .ObserveOn(RxApp.MainThreadScheduler)
+                                             .Subscribe(x => Source = x);
+            }
+        }
     }
 }

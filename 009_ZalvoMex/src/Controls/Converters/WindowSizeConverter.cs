@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.Windows.Data;
 
 namespace ZalvoMex.Controls.Converters
@@ -8,5 +10,13 @@ namespace ZalvoMex.Controls.Converters
         /// Smallest window size, in pixels, that is still treated as maximized.
         /// </summary>
         private const int MaximizedMinSize = 600;
+
+        /// <summary>
+        /// True for a window size at which the window counts as maximized.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) =>
+            value is IConvertible size && size.ToDouble(culture) >= MaximizedMinSize;
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => Binding.DoNothing;
     }
 }
