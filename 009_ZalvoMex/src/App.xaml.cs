@@ -54,6 +54,7 @@ namespace ZalvoMex
             var executingOptions = new AppCommandLine().Parse(e.Args);
             ServicePointManager.DefaultConnectionLimit = DefaultMaxConnectionsPerClient;
             AppBootstrapper.RegisterServices(_mLogHandler, executingOptions);
+            AppBootstrapper.RegisterViews();
 
             // The pipe is the single instance: a later start hands its arguments to the one that
             // holds it, and ends, unless more launchers are allowed.

@@ -127,5 +127,22 @@ namespace ZalvoMex.Core
                                    .Select(x => x.GetPhysicalAddress().ToString())
                                    .FirstOrDefault(x => x.Length > 0) ?? string.Empty;
         }
+
+        // Issue 20 (UI groundwork): the view side.
+        /// <summary>
+        /// Registers what the views need, apart from the services since it touches WPF: the view
+        /// activation of the WPF views, the dialog service with its type locator (a dialog's window
+        /// is made and wrapped by the program), and the image cache's folder. The start calls it;
+        /// the tests don't.
+        /// </summary>
+        public static void RegisterViews()
+        {
+            var locator = Locator.CurrentMutable;
+            ReactiveUI.WpfRegistrations.Register(locator);
+            locator.RegisterConstant<MvvmDialogs.IDialogService>(new MvvmDialogs.DialogService(
+                new Infrastructure.Dialogs.DialogNamingConventionTypeLocator(),
+                dialogType => new Infrastructure.Dialogs.CALVENIXWindowWrapper((System.Windows.Window)Activator.CreateInstance(dialogType))));
+            Controls.Cache.ImageFileCache.CacheDirectory = PurpleDirectoryHelper.ImageCachePath;
+        }
     }
 }

@@ -27,5 +27,10 @@ namespace ZalvoMex.Helpers
         /// The per-user data root: the company folder under the user's local application data.
         /// </summary>
         public static string RootPath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), CompanyFolderName);
+
+        /// <summary>
+        /// The folder of the images kept by the dedicated image cache.
+        /// </summary>
+        public static string ImageCachePath => Path.Combine(RootPath, ImageCacheFolderName);
     }
 }

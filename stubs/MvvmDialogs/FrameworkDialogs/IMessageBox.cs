@@ -1,7 +1,10 @@
-// Stands in for MvvmDialogs' IMessageBox, a message box shown over an owner window: no member of it is called yet.
+// Stands in for MvvmDialogs' IMessageBox, a message box shown over an owner window.
+using System.Windows;
+
 namespace MvvmDialogs.FrameworkDialogs
 {
     public interface IMessageBox
     {
+        MessageBoxResult Show(IWindow owner);
     }
 }
