@@ -1,8 +1,114 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace ZalvoMex.Handlers
 {
+    /// <summary>
+    /// Decodes WebP images through libwebp's advanced decoding API.
+    /// </summary>
+    public static class WebPDecoder
+    {
+        /// <summary>
+        /// WEBP_DECODER_ABI_VERSION of libwebp 1.x; the library refuses a config of another ABI.
+        /// </summary>
+        private const int DecoderAbiVersion = 0x0209;
+        private const string LibWebP = "libwebp";
+
+        /// <summary>
+        /// The image of the WebP data, as 32-bit BGRA pixels.
+        /// </summary>
+        public static BitmapSource Decode(byte[] data)
+        {
+            var config = new WebPDecoderConfig();
+            if (WebPInitDecoderConfigInternal(ref config, DecoderAbiVersion) == 0)
+            {
+                throw new InvalidOperationException("libwebp: the decoder's ABI version differs.");
+            }
+
+            var handle = GCHandle.Alloc(data, GCHandleType.Pinned);
+            try
+            {
+                var size = (UIntPtr)data.Length;
+                var status = WebPGetFeaturesInternal(handle.AddrOfPinnedObject(), size, ref config.input, DecoderAbiVersion);
+                if (status != 0)
+                {
+                    throw new FormatException($"libwebp: not a WebP image (status {status}).");
+                }
+
+                config.output.colorspace = WEBP_CSP_MODE.MODE_BGRA;
+                status = WebPDecode(handle.AddrOfPinnedObject(), size, ref config);
+                if (status != 0)
+                {
+                    throw new FormatException($"libwebp: decoding failed (status {status}).");
+                }
+
+                try
+                {
+                    var rgba = config.output.u.RGBA;
+                    var image = BitmapSource.Create(config.output.width, config.output.height, 96, 96, PixelFormats.Bgra32, null,
+                                                    rgba.rgba, (int)rgba.size, rgba.stride);
+                    image.Freeze();
+                    return image;
+                }
+                finally
+                {
+                    WebPFreeDecBuffer(ref config.output);
+                }
+            }
+            finally
+            {
+                handle.Free();
+            }
+        }
+
+        [DllImport(LibWebP, CallingConvention = CallingConvention.Cdecl)]
+        private static extern int WebPInitDecoderConfigInternal(ref WebPDecoderConfig config, int version);
+
+        [DllImport(LibWebP, CallingConvention = CallingConvention.Cdecl)]
+        private static extern int WebPGetFeaturesInternal(IntPtr data, UIntPtr dataSize, ref WebPBitstreamFeatures features, int version);
+
+        [DllImport(LibWebP, CallingConvention = CallingConvention.Cdecl)]
+        private static extern int WebPDecode(IntPtr data, UIntPtr dataSize, ref WebPDecoderConfig config);
+
+        [DllImport(LibWebP, CallingConvention = CallingConvention.Cdecl)]
+        private static extern void WebPFreeDecBuffer(ref WebPDecBuffer buffer);
+    }
+
+    /// <summary>
+    /// The colour layouts the decoder writes, in the native enum's order.
+    /// </summary>
+    internal enum WEBP_CSP_MODE
+    {
+        MODE_RGB = 0,
+        MODE_RGBA = 1,
+        MODE_BGR = 2,
+        MODE_BGRA = 3,
+        MODE_ARGB = 4,
+        MODE_RGBA_4444 = 5,
+        MODE_RGB_565 = 6,
+        MODE_rgbA = 7,
+        MODE_bgrA = 8,
+        MODE_Argb = 9,
+        MODE_rgbA_4444 = 10,
+        MODE_YUV = 11,
+        MODE_YUVA = 12,
+    }
+
+    /// <summary>
+    /// The native union of the two output views: both start at the same offset.
+    /// </summary>
+    [StructLayout(LayoutKind.Explicit)]
+    internal struct RGBA_YUVA_Buffer
+    {
+        [FieldOffset(0)]
+        public WebPRGBABuffer RGBA;
+
+        [FieldOffset(0)]
+        public WebPYUVABuffer YUVA;
+    }
+
     // https://docs.microsoft.com/en-us/archive/msdn-magazine/2019/april/net-core-3-0-pinvoke-superpowers
     internal struct WebPBitstreamFeatures
     {

@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Net.Cache;
 using System.Threading.Tasks;
 using System.Windows.Media.Imaging;
 using ReactiveUI;
 using Splat;
 using ZalvoMex.Controls.Cache;
+using ZalvoMex.Helpers;
 
 namespace ZalvoMex.Models
 {
@@ -57,25 +59,22 @@ namespace ZalvoMex.Models
         }
 
         /// <summary>
-        /// Dedicated: from the file that ImageFileCache keeps; WinINet: through the system's
+        /// Dedicated: from the file that ImageFileCache keeps (WebP too); WinINet: through the system's
         /// cache; None: from the server each time.
         /// </summary>
         private async Task<BitmapImage> CreateImageAsync(Uri uri, BitmapCreateOptions createOptions)
         {
+            if (_cacheMode == ImageFileCacheMode.Dedicated && !uri.IsFile)
+            {
+                var path = await ImageFileCache.GetImageFileAsync(uri.AbsoluteUri);
+                return WebPImageHelper.CreateImage(File.ReadAllBytes(path), createOptions);
+            }
+
             var image = new BitmapImage();
             image.BeginInit();
             image.CreateOptions = createOptions;
-            if (_cacheMode == ImageFileCacheMode.Dedicated && !uri.IsFile)
-            {
-                image.UriSource = new Uri(await ImageFileCache.GetImageFileAsync(uri.AbsoluteUri));
-                image.CacheOption = BitmapCacheOption.OnLoad;
-            }
-            else
-            {
-                image.UriSource = uri;
-                image.UriCachePolicy = new RequestCachePolicy(_cacheMode == ImageFileCacheMode.None ? RequestCacheLevel.BypassCache : RequestCacheLevel.Default);
-            }
-
+            image.UriSource = uri;
+            image.UriCachePolicy = new RequestCachePolicy(_cacheMode == ImageFileCacheMode.None ? RequestCacheLevel.BypassCache : RequestCacheLevel.Default);
             image.EndInit();
             return image;
         }
