@@ -5,7 +5,6 @@ using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Input;
 using AutoMapper;
-using ControlzEx.Standard;
 using Formula.Domain.ErrorReport.Interfaces;
 using Formula.Domain.ErrorReport.Boderas;
 using Formula.Declarations;

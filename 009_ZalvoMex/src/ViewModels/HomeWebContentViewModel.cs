@@ -9,7 +9,7 @@ namespace ZalvoMex.ViewModels
     /// <summary>
     /// Home web page view model that can switch to a simple start page.
     /// </summary>
-    public class HomeWebContentViewModel : WebContentViewModelBase
+    public class HomeWebContentViewModel : PurpleWebContentViewModelBase
     {
         /// <summary>
         /// The current state; the other flag says whether simple start may be used at all.

@@ -4,7 +4,6 @@ using System.Reactive.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Input;
-using MahApps.Metro.Controls.Dialogs;
 using MvvmDialogs;
 using ZalvoMex.Constants;
 using ZalvoMex.Constants.Strings;

@@ -1,17 +1,15 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using ZalvoMex.UI;
 using Formula.Core;
 using MvvmDialogs;
 using ZalvoMex.Services;
-using Formula.Services.Sound;
 using Formula.Utilities;
 using Formula.View.Core;
 using PurpleStyles.Controls;
-using ZalvoMex.Services.Analytics;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Models;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels.Bases
 {
@@ -70,6 +68,65 @@ namespace ZalvoMex.ViewModels.Bases
             VeriOversideCommand = CommandFactory.Create(param => OnVeriOversideAction(param as string));
         }
         
+        #region Properties
+
+        public string Title { get => _title; set => this.RaiseAndSetIfChanged(ref _title, value); }
+
+        public string Message { get => _message; set => this.RaiseAndSetIfChanged(ref _message, value); }
+
+        public string AdditionalMessage { get => _additionalMessage; set => this.RaiseAndSetIfChanged(ref _additionalMessage, value); }
+
+        public string Confirm { get => _confirm; set => this.RaiseAndSetIfChanged(ref _confirm, value); }
+
+        public string Cancel { get => _cancel; set => this.RaiseAndSetIfChanged(ref _cancel, value); }
+
+        public string CountdownMessage { get => _countdownMessage; set => this.RaiseAndSetIfChanged(ref _countdownMessage, value); }
+
+        public string CheckBoxMessage { get => _checkBoxMessage; set => this.RaiseAndSetIfChanged(ref _checkBoxMessage, value); }
+
+        /// <summary>
+        /// The check box's action, when there is one, is told each new state.
+        /// </summary>
+        public bool IsCheckBoxChecked
+        {
+            get => _isCheckBoxChecked;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _isCheckBoxChecked, value);
+                _checkBoxAction?.Invoke(value);
+            }
+        }
+
+        public bool ShowCloseButton { get => _showCloseButton; set => this.RaiseAndSetIfChanged(ref _showCloseButton, value); }
+
+        public bool ShowErrorReport { get => _showErrorReport; set => this.RaiseAndSetIfChanged(ref _showErrorReport, value); }
+
+        public bool ShowOutLinkIcon { get => _showOutLinkIcon; set => this.RaiseAndSetIfChanged(ref _showOutLinkIcon, value); }
+
+        public bool UseCompanyTopBar { get => _useCompanyTopBar; set => this.RaiseAndSetIfChanged(ref _useCompanyTopBar, value); }
+
+        /// <summary>
+        /// Setting it closes the dialog with that result.
+        /// </summary>
+        public bool? DialogResult { get => _dialogResult; set => this.RaiseAndSetIfChanged(ref _dialogResult, value); }
+
+        public virtual double MinWidth { get; set; }
+
+        public virtual double MinHeight { get; set; }
+
+        /// <summary>
+        /// The countdown message shown while the window opens.
+        /// </summary>
+        public virtual string ShowWindowCountdownMessage { get; set; }
+
+        /// <summary>
+        /// The size and place the view measured; empty (zero) by default, when the stored values
+        /// apply.
+        /// </summary>
+        protected virtual Rect GetViewSize() => _defaultViewSize;
+
+        #endregion
+
         #region PublicMethod - not overriden virtual methods
 
         public void RaisePropertyChanged(string propertyName)
@@ -146,5 +203,20 @@ namespace ZalvoMex.ViewModels.Bases
 
         public ICommand VeriOversideCommand { get; }
         #endregion
+
+        protected virtual void OnCopyAction(string text)
+        {
+            if (!string.IsNullOrEmpty(text))
+            {
+                Clipboard.SetText(text);
+            }
+        }
+
+        /// <summary>
+        /// Takes the game id from the clipboard.
+        /// </summary>
+        protected virtual void OnPasteAction(string _) => QAGameId = Clipboard.GetText();
+
+        protected virtual void OnVeriOversideAction(string veriOverside) => QAVeriOverside = veriOverside;
     }
 }

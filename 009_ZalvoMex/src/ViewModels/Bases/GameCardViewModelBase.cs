@@ -7,10 +7,6 @@ using Formula.Data.Game;
 using Formula.Domain;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform;
-using Formula.Services.Platform.Dialog;
-using ZalvoMex.Core.Diagnostics.Guards;
-using ZalvoMex.Core.Domain.Services;
-using ZalvoMex.Core.Domain.Services.Generic;
 using ZalvoMex.Core.Enums;
 using ZalvoMex.Handlers;
 using ZalvoMex.Managers;
@@ -18,16 +14,12 @@ using ZalvoMex.Models.GameCard;
 using ZalvoMex.Properties;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Agent;
-using ZalvoMex.Services.Event;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.PurpleApp;
-using ZalvoMex.Services.Setting;
 using ZalvoMex.Services.SignIn;
-using ZalvoMex.Utilities;
 
-using Formula.Services.Platform.Game;
 using Formula.View.Core;
-using ZalvoMex.Core.Configs;
+using ReactiveUI;
+using Splat;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.WebService;
 
@@ -69,5 +61,23 @@ namespace ZalvoMex.ViewModels.Bases
         /// Games in display order; each subclass must provide this sequence.
         /// </summary>
         protected abstract IEnumerable<GameGroupInfo> OrderedGames { get; }
+
+        protected GameCardViewModelBase()
+        {
+            _languageChangedHandler = new Lazy<LanguageChangedHandler>(() => Locator.Current.GetService<LanguageChangedHandler>());
+            _logHandler = new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>());
+            _navigationViewContext = new Lazy<INavigationViewContext>(() => Locator.Current.GetService<INavigationViewContext>());
+            _myGameService = new Lazy<IMyGameService>(() => Locator.Current.GetService<IMyGameService>());
+            _gameInfoManager = new Lazy<IGameInfoManager>(() => Locator.Current.GetService<IGameInfoManager>());
+            _cardItems = new ObservableCollection<CardItem>();
+        }
+
+        public ObservableCollection<CardItem> CardItems => _cardItems;
+
+        public string InstanceName { get => _instanceName; set => this.RaiseAndSetIfChanged(ref _instanceName, value); }
+
+        public bool IsCardUpdating { get => _isCardUpdating; set => this.RaiseAndSetIfChanged(ref _isCardUpdating, value); }
+
+        public bool IsPartnersApiSuccessful { get => _isPartnersApiSuccessful; set => this.RaiseAndSetIfChanged(ref _isPartnersApiSuccessful, value); }
     }
 }

@@ -1,5 +1,4 @@
 using Formula.Core;
-using ZalvoMex.Services.Analytics;
 using Formula.Services.Log.Handlers;
 using Formula.Utilities;
 using Formula.View.Core;
@@ -12,8 +11,8 @@ namespace ZalvoMex.ViewModels.Bases
         public PopupViewModelBase(
             ILogHandlerProvider logHandlerProvider)
         {
-            // Every popup logs under the AlarmViewModel name, whatever the subclass.
-            _logHandler = logHandlerProvider.CreateLogHandler(nameof(AlarmViewModel));
+            // Every popup logs under the one popup name, whatever the subclass.
+            _logHandler = logHandlerProvider.CreateLogHandler(nameof(PopupViewModelBase));
         }
 
         private bool _needSetBackground;

@@ -33,5 +33,23 @@ namespace ZalvoMex.Views.Bases
                 typeof(string),
                 typeof(MessageDialogWindow<TViewModel>),
                 new PropertyMetadata(default(string)));
+
+        public string ContentMessage
+        {
+            get => (string)GetValue(ContentMessageProperty);
+            set => SetValue(ContentMessageProperty, value);
+        }
+
+        public string AdditionalMessage
+        {
+            get => (string)GetValue(AdditionalMessageProperty);
+            set => SetValue(AdditionalMessageProperty, value);
+        }
+
+        public string CountdownMessage
+        {
+            get => (string)GetValue(CountdownMessageProperty);
+            set => SetValue(CountdownMessageProperty, value);
+        }
     }
 }

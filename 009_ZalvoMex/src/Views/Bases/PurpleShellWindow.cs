@@ -1,12 +1,11 @@
 using System;
 using System.Windows;
 using Formula.View.Core;
-using Microsoft.Xaml.Behaviors;
 using MvvmDialogs;
 using ZalvoMex.Infrastructure;
 using System.Windows.Controls;
+using Splat;
 using Formula.Services.Log.Handlers;
-using MvvmDialogs.FrameworkDialogs.OpenFile;
 
 namespace ZalvoMex.Views.Bases
 {
@@ -28,5 +27,29 @@ namespace ZalvoMex.Views.Bases
         /// The state before the last change, used to decide which way to restore.
         /// </summary>
         private WindowState _previousState;
+
+        public PurpleShellWindow()
+        {
+            _dialogService = new Lazy<IDialogService>(() => Locator.Current.GetService<IDialogService>());
+            _logHandler = new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>());
+            _win32MessageHandler = new Lazy<IWin32MessageHandler>(() => Locator.Current.GetService<IWin32MessageHandler>());
+        }
+
+        public WindowState LastActiveWindowState { get; private set; }
+
+        /// <summary>
+        /// Keeps the state the window had while it was active; a minimized window keeps the one
+        /// before it, to restore to.
+        /// </summary>
+        protected override void OnStateChanged(EventArgs e)
+        {
+            if (WindowState != WindowState.Minimized)
+            {
+                LastActiveWindowState = WindowState;
+            }
+
+            _previousState = WindowState;
+            base.OnStateChanged(e);
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Windows;
 using Formula.Services.Log.Handlers;
 using Formula.View.Core;
 using MvvmDialogs;
+using Splat;
 
 namespace ZalvoMex.Views.Bases
 {
@@ -22,5 +23,24 @@ namespace ZalvoMex.Views.Bases
         /// Remembers the previous window state.
         /// </summary>
         private WindowState _lastWindowState;
+
+        public PurpleShellWindowBase()
+        {
+            _dialogService = new Lazy<IDialogService>(() => Locator.Current.GetService<IDialogService>());
+            _logHandler = new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>());
+            _win32MessageHandler = new Lazy<IWin32MessageHandler>(() => Locator.Current.GetService<IWin32MessageHandler>());
+        }
+
+        public WindowState LastActiveWindowState => _lastWindowState;
+
+        protected override void OnStateChanged(EventArgs e)
+        {
+            if (WindowState != WindowState.Minimized)
+            {
+                _lastWindowState = WindowState;
+            }
+
+            base.OnStateChanged(e);
+        }
     }
 }

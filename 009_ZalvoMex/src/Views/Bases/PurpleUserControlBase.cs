@@ -1,5 +1,6 @@
 using Formula.Services.Log.Handlers;
 using Formula.View.Core;
+using Splat;
 
 namespace ZalvoMex.Views.Bases
 {
@@ -14,5 +15,7 @@ namespace ZalvoMex.Views.Bases
         /// Not readonly, so it can be assigned after construction.
         /// </summary>
         private ILogHandler _logHandler;
+
+        protected ILogHandler LogHandler => _logHandler ?? (_logHandler = Locator.Current.GetService<ILogHandler>());
     }
 }
