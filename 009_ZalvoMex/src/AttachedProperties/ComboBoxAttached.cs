@@ -20,5 +20,9 @@ namespace ZalvoMex.AttachedProperties
         /// so listed boxes stay referenced until they are removed.
         /// </summary>
         private static IDictionary<string, IList<ComboBox>> _comboBoxGroup; // key-GroupName, value-ComboBoxes
+
+        public static string GetGroupName(DependencyObject element) => (string)element.GetValue(GroupNameProperty);
+
+        public static void SetGroupName(DependencyObject element, string value) => element.SetValue(GroupNameProperty, value);
     }
 }

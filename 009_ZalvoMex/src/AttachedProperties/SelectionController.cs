@@ -40,5 +40,17 @@ namespace ZalvoMex.AttachedProperties
         /// UseItemSelectableProperty 와 함께 이벤트 처리를 담당하는 핸들러 활성 여부
         /// </summary>
         public static readonly DependencyProperty UseSelectionControllerProperty = DependencyProperty.RegisterAttached("UseSelectionController", typeof(bool), typeof(SelectionController), new PropertyMetadata(false, OnUseSelectionControllerPropertyChanged));
+
+        public static bool GetUseItemClick(DependencyObject element) => (bool)element.GetValue(UseItemClickProperty);
+
+        public static void SetUseItemClick(DependencyObject element, bool value) => element.SetValue(UseItemClickProperty, value);
+
+        public static bool GetUseItemSelectable(DependencyObject element) => (bool)element.GetValue(UseItemSelectableProperty);
+
+        public static void SetUseItemSelectable(DependencyObject element, bool value) => element.SetValue(UseItemSelectableProperty, value);
+
+        public static bool GetUseSelectionController(DependencyObject element) => (bool)element.GetValue(UseSelectionControllerProperty);
+
+        public static void SetUseSelectionController(DependencyObject element, bool value) => element.SetValue(UseSelectionControllerProperty, value);
     }
 }

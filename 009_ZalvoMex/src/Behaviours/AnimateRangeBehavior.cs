@@ -4,6 +4,7 @@ using System.Windows.Interactivity;
 using System.Windows.Media.Animation;
 using Formula.Services.Log.Handlers;
 using Splat;
+using System;
  
 namespace ZalvoMex.Behaviours
 {
@@ -26,5 +27,46 @@ namespace ZalvoMex.Behaviours
         #endregion
 
         private bool _isAnimating;
+
+        public double Duration
+        {
+            get => (double)GetValue(DurationProperty);
+            set => SetValue(DurationProperty, value);
+        }
+
+        public double LeastBand
+        {
+            get => (double)GetValue(LeastBandProperty);
+            set => SetValue(LeastBandProperty, value);
+        }
+
+        protected override void OnAttached()
+        {
+            base.OnAttached();
+            AssociatedObject.ValueChanged += OnValueChanged;
+        }
+
+        protected override void OnDetaching()
+        {
+            AssociatedObject.ValueChanged -= OnValueChanged;
+            base.OnDetaching();
+        }
+
+        /// <summary>
+        /// Animates the value from the old to the new one over Duration; a change within
+        /// LeastBand, or one the animation itself makes, is not animated.
+        /// </summary>
+        private void OnValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            if (_isAnimating || Math.Abs(e.NewValue - e.OldValue) < LeastBand)
+            {
+                return;
+            }
+
+            _isAnimating = true;
+            var animation = new DoubleAnimation(e.OldValue, e.NewValue, TimeSpan.FromSeconds(Duration), FillBehavior.Stop);
+            animation.Completed += (s, args) => _isAnimating = false;
+            AssociatedObject.BeginAnimation(RangeBase.ValueProperty, animation);
+        }
     }
 }

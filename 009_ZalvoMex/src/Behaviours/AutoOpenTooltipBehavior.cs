@@ -3,6 +3,8 @@ using System.Windows.Controls;
 using System.Windows.Interactivity;
 using System.Windows.Threading;
 using ZalvoMex.Controls;
+using System;
+using System.Windows.Input;
 
 namespace ZalvoMex.Behaviours
 {
@@ -40,5 +42,69 @@ namespace ZalvoMex.Behaviours
         private DispatcherTimer _timer;
 
         #endregion
+
+        public bool IsEnabled
+        {
+            get => (bool)GetValue(IsEnabledProperty);
+            set => SetValue(IsEnabledProperty, value);
+        }
+
+        public bool IsOpen
+        {
+            get => (bool)GetValue(IsOpenProperty);
+            set => SetValue(IsOpenProperty, value);
+        }
+
+        public PopupView Tooltip
+        {
+            get => (PopupView)GetValue(TooltipProperty);
+            set => SetValue(TooltipProperty, value);
+        }
+
+        protected override void OnAttached()
+        {
+            base.OnAttached();
+            _timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(TooltipCloseDelay) };
+            _timer.Tick += OnTimerTick;
+            AssociatedObject.MouseEnter += OnMouseEnter;
+            AssociatedObject.MouseLeave += OnMouseLeave;
+        }
+
+        protected override void OnDetaching()
+        {
+            _timer.Stop();
+            _timer.Tick -= OnTimerTick;
+            AssociatedObject.MouseEnter -= OnMouseEnter;
+            AssociatedObject.MouseLeave -= OnMouseLeave;
+            base.OnDetaching();
+        }
+
+        /// <summary>
+        /// Opens the tooltip while the pointer is over the element, when enabled.
+        /// </summary>
+        private void OnMouseEnter(object sender, MouseEventArgs e)
+        {
+            _timer.Stop();
+            if (IsEnabled && Tooltip != null)
+            {
+                Tooltip.MouseLeave -= OnMouseLeave;
+                Tooltip.MouseLeave += OnMouseLeave;
+                IsOpen = true;
+            }
+        }
+
+        /// <summary>
+        /// Closes the tooltip a moment after the pointer leaves, unless it moved onto the tooltip.
+        /// </summary>
+        private void OnMouseLeave(object sender, MouseEventArgs e) => _timer.Start();
+
+        private void OnTimerTick(object sender, EventArgs e)
+        {
+            _timer.Stop();
+            if (!AssociatedObject.IsMouseOver && Tooltip?.IsMouseOver != true)
+            {
+                IsOpen = false;
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using System.Windows.Interactivity;
+using System.Windows;
 
 namespace ZalvoMex.Behaviours
 {
@@ -12,5 +13,31 @@ namespace ZalvoMex.Behaviours
         /// Holds the Focusable value that was in place before the change.
         /// </summary>
         private bool _originalFocusable;
+
+        /// <summary>
+        /// The box takes no focus, and a selection made anyway collapses to its start.
+        /// </summary>
+        protected override void OnAttached()
+        {
+            base.OnAttached();
+            _originalFocusable = AssociatedObject.Focusable;
+            AssociatedObject.Focusable = false;
+            AssociatedObject.SelectionChanged += OnSelectionChanged;
+        }
+
+        protected override void OnDetaching()
+        {
+            AssociatedObject.SelectionChanged -= OnSelectionChanged;
+            AssociatedObject.Focusable = _originalFocusable;
+            base.OnDetaching();
+        }
+
+        private void OnSelectionChanged(object sender, RoutedEventArgs e)
+        {
+            if (!AssociatedObject.Selection.IsEmpty)
+            {
+                AssociatedObject.Selection.Select(AssociatedObject.Selection.Start, AssociatedObject.Selection.Start);
+            }
+        }
     }
 }

@@ -11,5 +11,11 @@ namespace ZalvoMex.Controls
                 typeof(HorizontalAlignment),
                 typeof(AlignableWrapPanel),
                 new PropertyMetadata(HorizontalAlignment.Center));
+
+        public HorizontalAlignment HorizontalContentAlignment
+        {
+            get => (HorizontalAlignment)GetValue(HorizontalContentAlignmentProperty);
+            set => SetValue(HorizontalContentAlignmentProperty, value);
+        }
     }
 }

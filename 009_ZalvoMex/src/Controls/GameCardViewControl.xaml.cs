@@ -98,5 +98,53 @@ namespace ZalvoMex.Controls
         private EventHandler<CardItem> _cardItemSelected;
 
         #endregion
+
+        public Style ItemContainerStyle
+        {
+            get => (Style)GetValue(ItemContainerStyleProperty);
+            set => SetValue(ItemContainerStyleProperty, value);
+        }
+
+        public double ListContentWidth
+        {
+            get => (double)GetValue(ListContentWidthProperty);
+            set => SetValue(ListContentWidthProperty, value);
+        }
+
+        public double ItemWidth
+        {
+            get => (double)GetValue(ItemWidthProperty);
+            set => SetValue(ItemWidthProperty, value);
+        }
+
+        public double ItemHeight
+        {
+            get => (double)GetValue(ItemHeightProperty);
+            set => SetValue(ItemHeightProperty, value);
+        }
+
+        public Action<CardItem> SelectCardItemCommand
+        {
+            get => (Action<CardItem>)GetValue(SelectCardItemCommandProperty);
+            set => SetValue(SelectCardItemCommandProperty, value);
+        }
+
+        public object ItemsSource
+        {
+            get => (object)GetValue(ItemsSourceProperty);
+            set => SetValue(ItemsSourceProperty, value);
+        }
+
+        public GameCardSize GameCardSize
+        {
+            get => (GameCardSize)GetValue(GameCardSizeProperty);
+            set => SetValue(GameCardSizeProperty, value);
+        }
+
+        public MyGameContentSize ContentSize
+        {
+            get => (MyGameContentSize)GetValue(ContentSizeProperty);
+            set => SetValue(ContentSizeProperty, value);
+        }
     }
 }

@@ -55,5 +55,47 @@ namespace ZalvoMex.Controls
                 typeof(LeftLinkTooltip));
 
         #endregion
+
+        public string Message
+        {
+            get => (string)GetValue(MessageProperty);
+            set => SetValue(MessageProperty, value);
+        }
+
+        public string LinkText
+        {
+            get => (string)GetValue(LinkTextProperty);
+            set => SetValue(LinkTextProperty, value);
+        }
+
+        public ICommand LinkClickCommand
+        {
+            get => (ICommand)GetValue(LinkClickCommandProperty);
+            set => SetValue(LinkClickCommandProperty, value);
+        }
+
+        public bool IsExternalLink
+        {
+            get => (bool)GetValue(IsExternalLinkProperty);
+            set => SetValue(IsExternalLinkProperty, value);
+        }
+
+        public bool ShowWarningIcon
+        {
+            get => (bool)GetValue(ShowWarningIconProperty);
+            set => SetValue(ShowWarningIconProperty, value);
+        }
+
+        public Brush TooltipBackground
+        {
+            get => (Brush)GetValue(TooltipBackgroundProperty);
+            set => SetValue(TooltipBackgroundProperty, value);
+        }
+
+        public Brush TooltipForeground
+        {
+            get => (Brush)GetValue(TooltipForegroundProperty);
+            set => SetValue(TooltipForegroundProperty, value);
+        }
     }
 }

@@ -30,5 +30,23 @@ namespace ZalvoMex.Controls
                 typeof(LeftOpenTooltip));
 
         #endregion
+
+        public string Message
+        {
+            get => (string)GetValue(MessageProperty);
+            set => SetValue(MessageProperty, value);
+        }
+
+        public Brush TooltipBackground
+        {
+            get => (Brush)GetValue(TooltipBackgroundProperty);
+            set => SetValue(TooltipBackgroundProperty, value);
+        }
+
+        public Brush TooltipForeground
+        {
+            get => (Brush)GetValue(TooltipForegroundProperty);
+            set => SetValue(TooltipForegroundProperty, value);
+        }
     }
 }

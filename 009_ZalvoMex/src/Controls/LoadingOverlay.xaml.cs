@@ -23,5 +23,17 @@ namespace ZalvoMex.Controls
                 typeof(LoadingOverlay));
 
         #endregion
+
+        public string Message
+        {
+            get => (string)GetValue(MessageProperty);
+            set => SetValue(MessageProperty, value);
+        }
+
+        public CornerRadius CornerRadius
+        {
+            get => (CornerRadius)GetValue(CornerRadiusProperty);
+            set => SetValue(CornerRadiusProperty, value);
+        }
     }
 }

@@ -11,5 +11,11 @@ namespace ZalvoMex.Controls
                 typeof(bool),
                 typeof(OverflowTextBlock),
                 new PropertyMetadata(false));
+
+        public bool IsOverflow
+        {
+            get => (bool)GetValue(IsOverflowProperty);
+            set => SetValue(IsOverflowProperty, value);
+        }
     }
 }

@@ -12,5 +12,11 @@ namespace ZalvoMex.Controls
         /// Gets or sets a value that indicates whether Popup overlaps the calling app.
         /// </summary>
         public static DependencyProperty TopmostProperty = DependencyProperty.Register("IsTopmost", typeof(System.Boolean), typeof(PopupNonTopmost));
+
+        public System.Boolean IsTopmost
+        {
+            get => (System.Boolean)GetValue(TopmostProperty);
+            set => SetValue(TopmostProperty, value);
+        }
     }
 }

@@ -50,5 +50,29 @@ namespace ZalvoMex.Controls
         private readonly PurpleBadgedMenuItem _menuItem;
 
         #endregion
+
+        public bool UsePlacementTarget
+        {
+            get => (bool)GetValue(UsePlacementTargetProperty);
+            set => SetValue(UsePlacementTargetProperty, value);
+        }
+
+        public PlacementMode Placement
+        {
+            get => (PlacementMode)GetValue(PlacementProperty);
+            set => SetValue(PlacementProperty, value);
+        }
+
+        public double VerticalOffset
+        {
+            get => (double)GetValue(VerticalOffsetProperty);
+            set => SetValue(VerticalOffsetProperty, value);
+        }
+
+        public double HorizontalOffset
+        {
+            get => (double)GetValue(HorizontalOffsetProperty);
+            set => SetValue(HorizontalOffsetProperty, value);
+        }
     }
 }

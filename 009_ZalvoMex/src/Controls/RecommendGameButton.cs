@@ -11,5 +11,11 @@ namespace ZalvoMex.Controls
                         typeof(string),
                         typeof(RecommendGameButton),
                         new PropertyMetadata(null));
+
+        public string GameTitle
+        {
+            get => (string)GetValue(GameTitleProperty);
+            set => SetValue(GameTitleProperty, value);
+        }
     }
 }

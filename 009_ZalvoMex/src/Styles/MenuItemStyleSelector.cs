@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Formula.Components.Controls.Model;
 
 namespace ZalvoMex.Styles
 {
@@ -10,5 +9,13 @@ namespace ZalvoMex.Styles
     public class MenuItemStyleSelector : StyleSelector
     {
         private Style _itemStyle;
+
+        public Style ItemStyle
+        {
+            get => _itemStyle;
+            set => _itemStyle = value;
+        }
+
+        public override Style SelectStyle(object item, DependencyObject container) => _itemStyle;
     }
 }

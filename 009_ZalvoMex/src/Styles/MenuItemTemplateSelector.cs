@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Formula.Components.Controls.Model;
 
 namespace ZalvoMex.Styles
 {
@@ -10,5 +9,13 @@ namespace ZalvoMex.Styles
     public class MenuItemTemplateSelector : DataTemplateSelector
     {
         private DataTemplate _itemTemplate;
+
+        public DataTemplate ItemTemplate
+        {
+            get => _itemTemplate;
+            set => _itemTemplate = value;
+        }
+
+        public override DataTemplate SelectTemplate(object item, DependencyObject container) => _itemTemplate;
     }
 }
