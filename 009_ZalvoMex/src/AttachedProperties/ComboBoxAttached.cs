@@ -24,5 +24,66 @@ namespace ZalvoMex.AttachedProperties
         public static string GetGroupName(DependencyObject element) => (string)element.GetValue(GroupNameProperty);
 
         public static void SetGroupName(DependencyObject element, string value) => element.SetValue(GroupNameProperty, value);
+
+        /// <summary>
+        /// Keeps the box in its group while it is loaded; opening one box of a group closes the
+        /// group's others.
+        /// </summary>
+        private static void OnGroupNameSet(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (!(d is ComboBox comboBox))
+            {
+                return;
+            }
+
+            Leave(comboBox, e.OldValue as string);
+            comboBox.DropDownOpened -= OnDropDownOpened;
+            comboBox.Loaded -= OnLoaded;
+            comboBox.Unloaded -= OnUnloaded;
+            if (e.NewValue is string groupName)
+            {
+                Join(comboBox, groupName);
+                comboBox.DropDownOpened += OnDropDownOpened;
+                comboBox.Loaded += OnLoaded;
+                comboBox.Unloaded += OnUnloaded;
+            }
+        }
+
+        private static void OnDropDownOpened(object sender, System.EventArgs e)
+        {
+            foreach (var comboBox in _comboBoxGroup[GetGroupName((ComboBox)sender)])
+            {
+                if (!ReferenceEquals(comboBox, sender))
+                {
+                    comboBox.IsDropDownOpen = false;
+                }
+            }
+        }
+
+        private static void OnLoaded(object sender, RoutedEventArgs e) => Join((ComboBox)sender, GetGroupName((ComboBox)sender));
+
+        private static void OnUnloaded(object sender, RoutedEventArgs e) => Leave((ComboBox)sender, GetGroupName((ComboBox)sender));
+
+        private static void Join(ComboBox comboBox, string groupName)
+        {
+            _comboBoxGroup = _comboBoxGroup ?? new Dictionary<string, IList<ComboBox>>();
+            if (!_comboBoxGroup.TryGetValue(groupName, out var comboBoxes))
+            {
+                _comboBoxGroup[groupName] = comboBoxes = new List<ComboBox>();
+            }
+
+            if (!comboBoxes.Contains(comboBox))
+            {
+                comboBoxes.Add(comboBox);
+            }
+        }
+
+        private static void Leave(ComboBox comboBox, string groupName)
+        {
+            if (groupName != null && _comboBoxGroup != null && _comboBoxGroup.TryGetValue(groupName, out var comboBoxes))
+            {
+                comboBoxes.Remove(comboBox);
+            }
+        }
     }
 }

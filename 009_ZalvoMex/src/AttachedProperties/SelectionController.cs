@@ -1,5 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Linq;
+using System.Windows.Input;
+using ZalvoMex.Models;
 
 namespace ZalvoMex.AttachedProperties
 {
@@ -52,5 +55,77 @@ namespace ZalvoMex.AttachedProperties
         public static bool GetUseSelectionController(DependencyObject element) => (bool)element.GetValue(UseSelectionControllerProperty);
 
         public static void SetUseSelectionController(DependencyObject element, bool value) => element.SetValue(UseSelectionControllerProperty, value);
+
+        public static void AddItemClickHandler(DependencyObject element, RoutedEventHandler handler) => (element as UIElement)?.AddHandler(ItemClickEvent, handler);
+
+        public static void RemoveItemClickHandler(DependencyObject element, RoutedEventHandler handler) => (element as UIElement)?.RemoveHandler(ItemClickEvent, handler);
+
+        /// <summary>
+        /// A press and release of the left button on the same item raises ItemClick from the
+        /// item's container.
+        /// </summary>
+        private static void OnUseItemClickChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (!(d is ItemsControl itemsControl))
+            {
+                return;
+            }
+
+            itemsControl.PreviewMouseLeftButtonDown -= OnItemMouseDown;
+            itemsControl.PreviewMouseLeftButtonUp -= OnItemMouseUp;
+            if ((bool)e.NewValue)
+            {
+                itemsControl.PreviewMouseLeftButtonDown += OnItemMouseDown;
+                itemsControl.PreviewMouseLeftButtonUp += OnItemMouseUp;
+            }
+        }
+
+        private static void OnItemMouseDown(object sender, MouseButtonEventArgs e) =>
+            _mouseDownObject = ((ItemsControl)sender).ContainerFromElement((DependencyObject)e.OriginalSource);
+
+        private static void OnItemMouseUp(object sender, MouseButtonEventArgs e)
+        {
+            var container = ((ItemsControl)sender).ContainerFromElement((DependencyObject)e.OriginalSource);
+            if (container != null && ReferenceEquals(container, _mouseDownObject))
+            {
+                ((UIElement)container).RaiseEvent(new RoutedEventArgs(ItemClickEvent));
+            }
+
+            _mouseDownObject = null;
+        }
+
+        private static void OnUseSelectionControllerPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (!(d is ItemsControl itemsControl))
+            {
+                return;
+            }
+
+            itemsControl.RemoveHandler(ItemClickEvent, (RoutedEventHandler)OnItemClick);
+            if ((bool)e.NewValue)
+            {
+                itemsControl.AddHandler(ItemClickEvent, (RoutedEventHandler)OnItemClick);
+            }
+        }
+
+        /// <summary>
+        /// With UseItemSelectable, a clicked item that may be selected becomes the one selected
+        /// item of the control.
+        /// </summary>
+        private static void OnItemClick(object sender, RoutedEventArgs e)
+        {
+            var itemsControl = (ItemsControl)sender;
+            if (!GetUseItemSelectable(itemsControl)
+                || !(itemsControl.ItemContainerGenerator.ItemFromContainer((DependencyObject)e.OriginalSource) is ISelectableItem clicked)
+                || !clicked.IsSelectionEnable)
+            {
+                return;
+            }
+
+            foreach (var item in itemsControl.Items.OfType<ISelectableItem>())
+            {
+                item.IsSelectable = ReferenceEquals(item, clicked);
+            }
+        }
     }
 }

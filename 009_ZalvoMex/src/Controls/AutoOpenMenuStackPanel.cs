@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
+using System;
+using System.Linq;
+using System.Windows.Input;
 
 namespace ZalvoMex.Controls
 {
@@ -18,5 +21,68 @@ namespace ZalvoMex.Controls
         private MenuItem _selectedMenuItem;
 
         private DispatcherTimer _timer;
+
+        /// <summary>
+        /// Follows the menu items among the panel's children.
+        /// </summary>
+        protected override void OnVisualChildrenChanged(DependencyObject visualAdded, DependencyObject visualRemoved)
+        {
+            base.OnVisualChildrenChanged(visualAdded, visualRemoved);
+            if (visualAdded is MenuItem added)
+            {
+                added.MouseEnter += OnItemMouseEnter;
+                added.MouseLeave += OnItemMouseLeave;
+                _items.Add(added);
+            }
+
+            if (visualRemoved is MenuItem removed)
+            {
+                removed.MouseEnter -= OnItemMouseEnter;
+                removed.MouseLeave -= OnItemMouseLeave;
+                _items.Remove(removed);
+            }
+        }
+
+        /// <summary>
+        /// The hovered item opens its submenu after the delay, unless the pointer moves on first.
+        /// </summary>
+        private void OnItemMouseEnter(object sender, MouseEventArgs e)
+        {
+            _selectedMenuItem = (MenuItem)sender;
+            if (_timer == null)
+            {
+                _timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(MenuShowDelay) };
+                _timer.Tick += OnTimerTick;
+            }
+
+            _timer.Stop();
+            _timer.Start();
+        }
+
+        private void OnItemMouseLeave(object sender, MouseEventArgs e)
+        {
+            if (ReferenceEquals(sender, _selectedMenuItem))
+            {
+                _timer?.Stop();
+                _selectedMenuItem = null;
+            }
+        }
+
+        /// <summary>
+        /// Opens the hovered item's submenu and closes the others.
+        /// </summary>
+        private void OnTimerTick(object sender, EventArgs e)
+        {
+            _timer.Stop();
+            foreach (var item in _items.Where(x => !ReferenceEquals(x, _selectedMenuItem)))
+            {
+                item.IsSubmenuOpen = false;
+            }
+
+            if (_selectedMenuItem != null)
+            {
+                _selectedMenuItem.IsSubmenuOpen = true;
+            }
+        }
     }
 }

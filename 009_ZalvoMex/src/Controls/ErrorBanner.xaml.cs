@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using ZalvoMex.Services.Platform;
 using ZalvoMex.Services.WebService;
-using Purple;
 
 namespace ZalvoMex.Controls
 {

@@ -70,7 +70,8 @@ namespace ZalvoMex.Controls
             DependencyProperty.Register(
                 nameof(GameCardSize),
                 typeof(GameCardSize),
-                typeof(GameCardViewControl));
+                typeof(GameCardViewControl),
+                new PropertyMetadata(GameCardSize.Small, (d, e) => ((GameCardViewControl)d).OnGameCardSizeChanged((GameCardSize)e.NewValue)));
 
         public static readonly DependencyProperty ContentSizeProperty =
             DependencyProperty.Register(
@@ -145,6 +146,22 @@ namespace ZalvoMex.Controls
         {
             get => (MyGameContentSize)GetValue(ContentSizeProperty);
             set => SetValue(ContentSizeProperty, value);
+        }
+
+        public GameCardViewControl()
+        {
+            OnGameCardSizeChanged(GameCardSize);
+        }
+
+        /// <summary>
+        /// A card is square, with the edge of its size.
+        /// </summary>
+        private void OnGameCardSizeChanged(GameCardSize gameCardSize)
+        {
+            ItemWidth = ItemHeight = gameCardSize == GameCardSize.Max ? MaxItemWidthHeight
+                : gameCardSize == GameCardSize.Large ? LargeItemWidthHeight
+                : gameCardSize == GameCardSize.Medium ? MediumItemWidthHeight
+                : SmallItemWidthHeight;
         }
     }
 }

@@ -1,5 +1,8 @@
 using System.Windows;
 using System.Windows.Controls.Primitives;
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Interop;
 
 namespace ZalvoMex.Controls
 {
@@ -18,5 +21,28 @@ namespace ZalvoMex.Controls
             get => (System.Boolean)GetValue(TopmostProperty);
             set => SetValue(TopmostProperty, value);
         }
+
+        private static readonly IntPtr HwndTopmost = new IntPtr(-1);
+        private static readonly IntPtr HwndNoTopmost = new IntPtr(-2);
+        private const uint SwpNoSize = 0x0001;
+        private const uint SwpNoMove = 0x0002;
+        private const uint SwpNoActivate = 0x0010;
+
+        /// <summary>
+        /// A popup's window is topmost by nature: once open, it is set topmost or not as IsTopmost
+        /// says, so a popup that isn't stays behind other programs' windows.
+        /// </summary>
+        protected override void OnOpened(EventArgs e)
+        {
+            base.OnOpened(e);
+            if (Child != null && PresentationSource.FromVisual(Child) is HwndSource source)
+            {
+                SetWindowPos(source.Handle, IsTopmost ? HwndTopmost : HwndNoTopmost, 0, 0, 0, 0, SwpNoSize | SwpNoMove | SwpNoActivate);
+            }
+        }
+
+        [DllImport("user32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, uint flags);
     }
 }
