@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Windows;
@@ -24,13 +25,15 @@ namespace ZalvoMex.Controls
             DependencyProperty.Register(
                 nameof(SelectedItem),
                 typeof(object),
-                typeof(AdvertisementFlipView));
+                typeof(AdvertisementFlipView),
+                new PropertyMetadata(null, (d, e) => ((AdvertisementFlipView)d).Flip(e.OldValue, e.NewValue)));
 
         public static readonly DependencyProperty ItemTemplateProperty =
             DependencyProperty.Register(
                 nameof(ItemTemplate),
                 typeof(DataTemplate),
-                typeof(AdvertisementFlipView));
+                typeof(AdvertisementFlipView),
+                new PropertyMetadata(null, (d, e) => ((AdvertisementFlipView)d).OnItemTemplateChanged((DataTemplate)e.NewValue)));
 
         #endregion
 
@@ -75,6 +78,46 @@ namespace ZalvoMex.Controls
         {
             get => (DataTemplate)GetValue(ItemTemplateProperty);
             set => SetValue(ItemTemplateProperty, value);
+        }
+
+        public AdvertisementFlipView()
+        {
+            _previousTransform = new TranslateTransform();
+            _currentTransform = new TranslateTransform();
+            _previousPresenter = new ContentPresenter { RenderTransform = _previousTransform };
+            _currentPresenter = new ContentPresenter { RenderTransform = _currentTransform };
+            Children.Add(_previousPresenter);
+            Children.Add(_currentPresenter);
+            ClipToBounds = true;
+        }
+
+        private void OnItemTemplateChanged(DataTemplate itemTemplate)
+        {
+            _previousPresenter.ContentTemplate = itemTemplate;
+            _currentPresenter.ContentTemplate = itemTemplate;
+        }
+
+        /// <summary>
+        /// The new item slides in while the old one slides out and fades: from the right when the
+        /// new item comes later in ItemsSource, from the left when it comes earlier.
+        /// </summary>
+        private void Flip(object oldItem, object newItem)
+        {
+            _previousPresenter.Content = oldItem;
+            _currentPresenter.Content = newItem;
+            if (oldItem == null || newItem == null)
+            {
+                _previousPresenter.Content = null;
+                return;
+            }
+
+            var items = ItemsSource?.Cast<object>().ToList();
+            var direction = items != null && items.IndexOf(newItem) < items.IndexOf(oldItem) ? -1 : 1;
+            _currentTransform.BeginAnimation(TranslateTransform.XProperty, new DoubleAnimation(direction * DefaultTransitionDistance, 0, TransitionDuration) { EasingFunction = TransitionEasing });
+            _previousTransform.BeginAnimation(TranslateTransform.XProperty, new DoubleAnimation(0, -direction * DefaultTransitionDistance, TransitionDuration) { EasingFunction = TransitionEasing });
+            var fadeOut = new DoubleAnimation(1, 0, TransitionDuration) { EasingFunction = TransitionEasing };
+            fadeOut.Completed += (s, e) => _previousPresenter.Content = null;
+            _previousPresenter.BeginAnimation(OpacityProperty, fadeOut);
         }
     }
 }
