@@ -7,7 +7,6 @@ using Formula.Services.Platform;
 using Formula.Services.Platform.Dialog;
 using Formula.Services.Platform.Game;
 using MvvmDialogs;
-using MvvmDialogs.FrameworkDialogs.OpenFile;
 using ZalvoMex.Core.Diagnostics.Guards;
 using ZalvoMex.Core.Domain.Services;
 using ZalvoMex.Core.Domain.Services.Generic;

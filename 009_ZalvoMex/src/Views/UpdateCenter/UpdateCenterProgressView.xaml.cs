@@ -62,7 +62,7 @@ namespace ZalvoMex.Views.UpdateCenter {
                 if (!this.ViewModel.IsUnsupportedGame) {
                     // Clicks map to Unit so they can feed CancelCommand; InvokeCommand respects
                     // CanExecute and tracks ViewModel replacement.
-                    var source = this.BtnCancel.Events().Click
+                    var source = Observable.FromEventPattern<RoutedEventHandler, RoutedEventArgs>(h => this.BtnCancel.Click += h, h => this.BtnCancel.Click -= h)
                         .Select(_ => Unit.Default)
                         .InvokeCommand(this, x => x.ViewModel.CancelCommand);
 

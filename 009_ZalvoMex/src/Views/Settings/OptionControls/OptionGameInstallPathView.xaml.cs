@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform;
 using MvvmDialogs;
-using MvvmDialogs.FrameworkDialogs.Folder;
 using ZalvoMex.Controls.Bases;
 using ZalvoMex.Services;
 using ZalvoMex.ViewModels.Supports;
