@@ -56,6 +56,7 @@ namespace ZalvoMex
             AppBootstrapper.RegisterServices(_mLogHandler, executingOptions);
             // Issue 19: the browser services, apart from the services the tests build.
             AppBootstrapper.RegisterBrowserServices(_mLogHandler);
+            AppBootstrapper.RegisterViews();
 
             // The pipe is the single instance: a later start hands its arguments to the one that
             // holds it, and ends, unless more launchers are allowed.
