@@ -18,6 +18,7 @@ using ZalvoMex.Helpers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
+using ZalvoMex.Security;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
@@ -92,6 +93,19 @@ namespace ZalvoMex.Core
             var logDHandler = new LogDHandler(logisService, logHandler);
             locator.RegisterConstant<ILogDHandler>(logDHandler);
             locator.RegisterLazySingleton<IGameLogger>(() => new GameLogger(Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IGameUserContext>(), logDHandler, logHandler));
+
+            // Issue 12 (part): the saved user records, encrypted with the key that PurpleDome.config
+            // holds (the code has none; a start that finds none makes one and keeps it there).
+            const string encryptKeyName = "UserInfoEncryptKey";
+            var appConfiguration = Locator.Current.GetService<IAppConfigurationService>();
+            var encryptKey = appConfiguration.Get(encryptKeyName);
+            if (string.IsNullOrEmpty(encryptKey))
+                appConfiguration.Save(encryptKeyName, encryptKey = Guid.NewGuid().ToString("N"));
+            UserInformationCryptHelper.SetKeys(encryptKey, appConfiguration.Get("UserInfoOldEncryptKey"));
+            var userInfoRepository = new UserInfoRepository(logHandler, fileStorageService);
+            locator.RegisterConstant<IUserInfoRepository>(userInfoRepository);
+            // The cap on saved main accounts is the launcher's own choice: the code names none.
+            locator.RegisterConstant<IMainUserInfoService>(new MainUserInfoService(logHandler, userInfoRepository, 5));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

@@ -44,6 +44,20 @@ namespace ZalvoMex.Models {
         /// </summary>
         private int _minimumAge;
 
+        public UserInfo() {
+            _registeredGameList = new List<RegisteredGameInfo>();
+        }
+
+        /// <summary>
+        /// A user as the platform's sign-in names it, with no registered games yet.
+        /// </summary>
+        public UserInfo(string userId, string nickname, string country, int age) : this() {
+            _userId = userId;
+            _nickname = nickname;
+            _country = country;
+            _age = age;
+        }
+
         /// <summary>
         /// The same user when the user ids match.
         /// </summary>

@@ -6,8 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
-using ZalvoMex.Common;
-using ZalvoMex.Services.Network;
 
 namespace ZalvoMex.Services
 {
@@ -20,6 +18,17 @@ namespace ZalvoMex.Services
         private readonly ILogHandler _logHandler;
 
         private readonly UserInfoRepository _userInfoRepository;
+
+        protected UserInfoService(ILogHandler logHandler, UserInfoRepository userInfoRepository)
+        {
+            _logHandler = logHandler;
+            _userInfoRepository = userInfoRepository;
+        }
+
+        /// <summary>
+        /// The store of the records, for the implementations.
+        /// </summary>
+        protected UserInfoRepository UserInfoRepository => _userInfoRepository;
 
         /// <summary>
         /// Implementations keep user info: get all, find by filter, add or update with a session,
@@ -39,5 +48,16 @@ namespace ZalvoMex.Services
         /// Frees cached state held by the implementation.
         /// </summary>
         public abstract void Cleanup();
+
+        /// <summary>
+        /// The session secret is kept apart from the records, one per user.
+        /// </summary>
+        public Task<UserSession> GetSessionSecretAsync(UserInfo userInfo) => _userInfoRepository.GetSessionSecretAsync(userInfo);
+
+        public Task DeleteSessionSecretAsync(UserInfo userInfo)
+        {
+            _logHandler.Debug($"[UserInfoService] session secret of {userInfo.UserId} deleted");
+            return _userInfoRepository.DeleteSessionSecretAsync(userInfo);
+        }
     }
 }

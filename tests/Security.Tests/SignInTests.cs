@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Formula.Services.Log.Handlers;
+using NSubstitute;
+using Splat;
+using Xunit;
+using ZalvoMex.Core;
+using ZalvoMex.Helpers;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Models;
+using ZalvoMex.Services;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// Saved accounts and the policy check before play, as AppBootstrapper joins them, against the
+    /// platform stand-in; the data folder is the test's own (Mono takes it from XDG_DATA_HOME).
+    /// </summary>
+    public class SignInTests : IDisposable
+    {
+        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly string _configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");
+        private readonly string _shippedConfig;
+
+        public SignInTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+            _shippedConfig = File.ReadAllText(_configPath);
+        }
+
+        public void Dispose()
+        {
+            File.WriteAllText(_configPath, _shippedConfig);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
+            if (Directory.Exists(_dataHome))
+                Directory.Delete(_dataHome, true);
+        }
+
+        [Fact]
+        public async Task SavedAccountsAreListedRemovedAndKeptEncryptedWithTheSettingsKey()
+        {
+            Start();
+            Locator.Current.GetService<IAppConfigurationService>().Save("UserInfoEncryptKey", "test-key");
+            Start();
+            var mainUserInfoService = Locator.Current.GetService<IMainUserInfoService>();
+            await mainUserInfoService.AddOrUpdateAsync(new UserInfo("user1", "One", "KR", 20), null);
+            await mainUserInfoService.AddOrUpdateAsync(new UserInfo("user2", "Two", "KR", 30), null);
+            Assert.Equal(new[] { "user2", "user1" }, (await mainUserInfoService.GetAllAsync()).Select(x => x.UserId));
+
+            await mainUserInfoService.DeleteOneAsync("user1");
+
+            var record = File.ReadAllText(Path.Combine(PurpleDirectoryHelper.RootPath, "MainUserInfo"));
+            Assert.DoesNotContain("user2", record);
+            // The next start, with a new key and the test's as the old one, still reads the records.
+            var appConfiguration = Locator.Current.GetService<IAppConfigurationService>();
+            appConfiguration.Save("UserInfoEncryptKey", "new-key");
+            appConfiguration.Save("UserInfoOldEncryptKey", "test-key");
+            Start();
+            Assert.Equal(new[] { "user2" }, (await Locator.Current.GetService<IMainUserInfoService>().GetAllAsync()).Select(x => x.UserId));
+        }
+
+        private static void Start()
+        {
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+        }
+    }
+}
