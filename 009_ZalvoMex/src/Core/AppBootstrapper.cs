@@ -106,6 +106,7 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IUserInfoRepository>(userInfoRepository);
             // The cap on saved main accounts is the launcher's own choice: the code names none.
             locator.RegisterConstant<IMainUserInfoService>(new MainUserInfoService(logHandler, userInfoRepository, 5));
+            locator.RegisterConstant<ISubUserInfoService>(new SubUserInfoService(logHandler, userInfoRepository));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

@@ -5,5 +5,11 @@ namespace ZalvoMex.Models {
     public class RegisteredGameInfo {
         private string _id;
         private bool _isStreaming;
+
+        public RegisteredGameInfo(string id) {
+            _id = id;
+        }
+
+        public string Id => _id;
     }
 }

@@ -63,6 +63,8 @@ namespace ZalvoMex.Models {
         /// </summary>
         public bool Equals(UserInfo other) => other != null && _userId == other._userId;
 
+        public IList<RegisteredGameInfo> RegisteredGameList => _registeredGameList;
+
         public string UserId => _userId;
 
         public string Country => _country;
