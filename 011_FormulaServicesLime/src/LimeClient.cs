@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using Formula.Core.Extentions;
+using Formula.Core.Extensions;
 using Formula.Services.Lime.Data;
 using CalteVik;
 using CalteVik.Event;

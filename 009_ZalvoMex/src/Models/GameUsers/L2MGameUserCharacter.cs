@@ -7,13 +7,6 @@ namespace ZalvoMex.Models.GameUsers
     /// </summary>
     public class L2MGameUserCharacter : GameUserCharacter
     {
-        #region Field
-
-        /// <summary>
-        /// The only field this class adds to GameUserCharacter, held as a string.
-        /// </summary>
-        private string _classId;
-
-        #endregion
+        // The class id is GameUserCharacter's own _classId: it is not declared again here.
     }
 }

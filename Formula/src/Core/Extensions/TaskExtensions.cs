@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
-namespace Formula.Core.Extentions
+namespace Formula.Core.Extensions
 {
     /// <summary>
     /// Extensions of tasks.
