@@ -251,6 +251,11 @@ namespace PlatformApi
                     account.Reservations[last] = false;
                 return Value(known);
             }
+            // Issue 12: play time ("playtime" of Allow, denied until set) and opening dates, before play.
+            if (route == "GET /api/v1/policy/play-time")
+                return Value(account.Allowed.Contains("playtime/" + code));
+            if (route == "GET /api/v1/policy/open-date")
+                return Value(_openDates.TryGetValue(code, out var openDate) ? openDate : (DateTime?)null);
             return Error(404, "not_found", route);
         }
 
@@ -312,6 +317,14 @@ namespace PlatformApi
         private sealed class Session
         {
             public string UserId, Gate, SessionToken, SyncToken, EndCode, KickReason;
+        }
+
+        // Issue 12: the opening date of an app group; one without a date is open.
+        private readonly Dictionary<string, DateTime> _openDates = new Dictionary<string, DateTime>();
+
+        public void SetOpenDate(string appGroupCode, DateTime openDate)
+        {
+            lock (_lock) _openDates[appGroupCode] = openDate;
         }
     }
 }

@@ -2,14 +2,20 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
+using Formula.Services.Platform.Data;
+using Formula.Services.Platform.Data.Contents;
+using Formula.Services.Platform.Services;
 using NSubstitute;
+using PlatformApi;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
 using ZalvoMex.Helpers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Models;
+using ZalvoMex.PolicyValidator;
 using ZalvoMex.Services;
 
 namespace Security.Tests
@@ -60,6 +66,40 @@ namespace Security.Tests
             appConfiguration.Save("UserInfoOldEncryptKey", "test-key");
             Start();
             Assert.Equal(new[] { "user2" }, (await Locator.Current.GetService<IMainUserInfoService>().GetAllAsync()).Select(x => x.UserId));
+        }
+
+        /// <summary>
+        /// The validators in the registry's order, as PolicyValidationService asks them: the
+        /// first deficient policy is the answer. The stand-in denies until the test allows.
+        /// </summary>
+        [Theory]
+        [InlineData(new string[0], false, DeficientPolicy.AllGameAndServiceBan)]
+        [InlineData(new[] { "allowed/allgameapps" }, false, DeficientPolicy.OneGameBan)]
+        [InlineData(new[] { "allowed/allgameapps", "allowed/tl", "playtime/tl" }, true, DeficientPolicy.NotOpen)]
+        [InlineData(new[] { "allowed/allgameapps", "allowed/tl", "playtime/tl" }, false, DeficientPolicy.None)]
+        public async Task PolicyCheckBeforePlayAnswersTheFirstDeficientPolicy(string[] allowed, bool opensTomorrow, DeficientPolicy deficientPolicy)
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                foreach (var what in allowed)
+                    server.Allow("user1", what.Split('/')[0], what.Split('/')[1]);
+                if (opensTomorrow)
+                    server.SetOpenDate("tl", DateTime.Now.AddDays(1));
+                var apiGate = new ApiGate(server.Host);
+                await apiGate.SignInAsync(server.IssueToken("user1", "secret"), true);
+                var termsConfigManager = Substitute.For<ITermsConfigManager>();
+                termsConfigManager.GetTermsConfigsAsync(TermsType.PcPackageGame).Returns(new TermsConfig[0]);
+                var context = new PolicyValidationContext(apiGate, Substitute.For<ILogHandler>(), null, termsConfigManager,
+                                                          new UserInfo("user1", "One", "KR", 20), new BuildId(), new GameInfo { GameId = "TL", AppGroupCode = "tl" });
+
+                var result = DeficientPolicy.None;
+                foreach (var validator in PolicyValidatorRegistry.GetValidators(context))
+                    if ((result = (await validator.ValidateAsync(context)).DeficientPolicy) != DeficientPolicy.None)
+                        break;
+
+                Assert.Equal(deficientPolicy, result);
+            }
         }
 
         private static void Start()

@@ -70,5 +70,7 @@ namespace ZalvoMex.Models {
         public string Country => _country;
 
         public int Age => _age;
+
+        public int MinimumAge => _minimumAge;
     }
 }

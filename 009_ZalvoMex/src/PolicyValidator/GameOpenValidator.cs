@@ -1,10 +1,11 @@
 namespace ZalvoMex.PolicyValidator
 {
-    using Formula.Services.Platform.Data;
-    using Formula.Services.Platform.Data.MobileWeb.Request;
-    using Formula.Services.Platform.Services;
+    using System;
+    using System.Threading.Tasks;
 
-    using ZalvoMex.PolicyValidator.Exceptions;
+    using Formula.Core.IoC;
+    using Formula.Services.Platform.Data;
+    using Formula.Services.Platform.Services;
 
     /// <summary>
     /// Blocks launch before the game's opening date.
@@ -12,5 +13,27 @@ namespace ZalvoMex.PolicyValidator
     internal class GameOpenValidator : IPolicyValidator
     {
         private IPolicyNotificationFactory _policyNotificationFactory;
+
+        public bool CanValidate(PolicyValidationContext context) => true;
+
+        public void Prefetch(PolicyValidationContext context) => GetOpenDateAsync(context);
+
+        /// <summary>
+        /// A game that names no opening date, or whose date has come, is open; otherwise the date
+        /// goes to the notification factory for its NotOpen notification. The registry creates its
+        /// validators before the factory is registered, so it is looked up when first needed.
+        /// </summary>
+        public async Task<PolicyValidationResult> ValidateAsync(PolicyValidationContext context)
+        {
+            var openDate = await GetOpenDateAsync(context).ConfigureAwait(false);
+            if (openDate == null || openDate <= DateTime.Now)
+                return new PolicyValidationResult(DeficientPolicy.None);
+
+            (_policyNotificationFactory ?? (_policyNotificationFactory = IoC.Resolve<IPolicyNotificationFactory>()))?.AddOrUpdateGameOpenDate(context.BuildId, openDate.Value);
+            return new PolicyValidationResult(DeficientPolicy.NotOpen);
+        }
+
+        private static Task<DateTime?> GetOpenDateAsync(PolicyValidationContext context) =>
+            context.GetSharedTask("opendate/" + context.GameInfo.AppGroupCode, () => context.ApiGate.GetOpenDateAsync(context.GameInfo.AppGroupCode));
     }
 }

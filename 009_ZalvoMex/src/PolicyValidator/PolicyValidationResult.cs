@@ -8,5 +8,15 @@ namespace ZalvoMex.PolicyValidator
         private readonly DeficientPolicy _deficientPolicy;
 
         private readonly string _message;
+
+        public PolicyValidationResult(DeficientPolicy deficientPolicy, string message = null)
+        {
+            _deficientPolicy = deficientPolicy;
+            _message = message;
+        }
+
+        public DeficientPolicy DeficientPolicy => _deficientPolicy;
+
+        public string Message => _message;
     }
 }

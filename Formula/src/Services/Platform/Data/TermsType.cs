@@ -5,5 +5,6 @@ namespace Formula.Services.Platform.Data
     /// </summary>
     public enum TermsType
     {
+        PcPackageGame,
     }
 }

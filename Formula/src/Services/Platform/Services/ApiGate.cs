@@ -200,5 +200,22 @@ namespace Formula.Services.Platform.Services
 
         private static string Format(string path, params string[] values) =>
             string.Format(path, Array.ConvertAll(values, x => Uri.EscapeDataString(x ?? string.Empty)));
+
+        #region Issue 12: play time and opening date, for the policy check before play
+
+        private const string PlayTimeAllowed = "/api/v1/policy/play-time?appGroupCode={0}";
+        private const string OpenDate = "/api/v1/policy/open-date?appGroupCode={0}";
+
+        /// <summary>
+        /// Whether the user's play-time limits let the user play the app group now.
+        /// </summary>
+        public Task<bool> IsPlayTimeAllowedAsync(string appGroupCode) => GetValueAsync<bool>(Format(PlayTimeAllowed, appGroupCode));
+
+        /// <summary>
+        /// When the app group opens to players; null when it names no date.
+        /// </summary>
+        public Task<DateTime?> GetOpenDateAsync(string appGroupCode) => GetValueAsync<DateTime?>(Format(OpenDate, appGroupCode));
+
+        #endregion
     }
 }

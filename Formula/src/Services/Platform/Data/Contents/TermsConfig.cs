@@ -5,5 +5,9 @@ namespace Formula.Services.Platform.Data.Contents
     /// </summary>
     public class TermsConfig
     {
+        /// <summary>
+        /// The id the platform records the user's consent under.
+        /// </summary>
+        public string Id { get; set; }
     }
 }
