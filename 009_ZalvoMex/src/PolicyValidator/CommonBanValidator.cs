@@ -38,11 +38,11 @@ namespace ZalvoMex.PolicyValidator
             try
             {
                 if (!await IsPlayAllowedAsync(context, AllGameAppsAppGroupCode).ConfigureAwait(false))
-                    return new PolicyValidationResult(DeficientPolicy.AllGameAndServiceBan);
+                    return new PolicyValidationResult(DeficientPolicy.AllGameAndServiceBan, null);
 
                 return new PolicyValidationResult(await IsPlayAllowedAsync(context, context.GameInfo.AppGroupCode).ConfigureAwait(false)
                                                       ? DeficientPolicy.None
-                                                      : DeficientPolicy.OneGameBan);
+                                                      : DeficientPolicy.OneGameBan, null);
             }
             catch (GateException e) when (int.TryParse(e.ErrorContext.Code, out var code) && _allGameAppBanCodes.Contains(code))
             {

@@ -27,10 +27,10 @@ namespace ZalvoMex.PolicyValidator
         {
             var openDate = await GetOpenDateAsync(context).ConfigureAwait(false);
             if (openDate == null || openDate <= DateTime.Now)
-                return new PolicyValidationResult(DeficientPolicy.None);
+                return new PolicyValidationResult(DeficientPolicy.None, null);
 
             (_policyNotificationFactory ?? (_policyNotificationFactory = IoC.Resolve<IPolicyNotificationFactory>()))?.AddOrUpdateGameOpenDate(context.BuildId, openDate.Value);
-            return new PolicyValidationResult(DeficientPolicy.NotOpen);
+            return new PolicyValidationResult(DeficientPolicy.NotOpen, null);
         }
 
         private static Task<DateTime?> GetOpenDateAsync(PolicyValidationContext context) =>

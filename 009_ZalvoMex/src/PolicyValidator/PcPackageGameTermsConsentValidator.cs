@@ -25,7 +25,7 @@ namespace ZalvoMex.PolicyValidator
         {
             var termsConfigs = await context.TermsConfigManager.GetTermsConfigsAsync(TermsType.PcPackageGame).ConfigureAwait(false);
             var consentedTermsIds = await GetConsentedTermsAsync(context).ConfigureAwait(false);
-            return new PolicyValidationResult(termsConfigs.All(x => consentedTermsIds.Contains(x.Id)) ? DeficientPolicy.None : DeficientPolicy.NeedPcPackageGameTermsConsent);
+            return new PolicyValidationResult(termsConfigs.All(x => consentedTermsIds.Contains(x.Id.ToString())) ? DeficientPolicy.None : DeficientPolicy.NeedPcPackageGameTermsConsent, null);
         }
 
         private static Task<string[]> GetConsentedTermsAsync(PolicyValidationContext context) =>

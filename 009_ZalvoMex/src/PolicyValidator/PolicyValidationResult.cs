@@ -9,7 +9,7 @@ namespace ZalvoMex.PolicyValidator
 
         private readonly string _message;
 
-        public PolicyValidationResult(DeficientPolicy deficientPolicy, string message = null)
+        public PolicyValidationResult(DeficientPolicy deficientPolicy, string message)
         {
             _deficientPolicy = deficientPolicy;
             _message = message;

@@ -17,6 +17,6 @@ namespace ZalvoMex.PolicyValidator
         }
 
         public Task<PolicyValidationResult> ValidateAsync(PolicyValidationContext context) =>
-            Task.FromResult(new PolicyValidationResult(context.UserInfo.Age < context.UserInfo.MinimumAge ? DeficientPolicy.UnplayableAge : DeficientPolicy.None));
+            Task.FromResult(new PolicyValidationResult(context.UserInfo.Age < context.UserInfo.MinimumAge ? DeficientPolicy.UnplayableAge : DeficientPolicy.None, null));
     }
 }

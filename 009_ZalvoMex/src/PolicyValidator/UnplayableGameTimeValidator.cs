@@ -12,7 +12,7 @@ namespace ZalvoMex.PolicyValidator
         public void Prefetch(PolicyValidationContext context) => IsPlayTimeAllowedAsync(context);
 
         public async Task<PolicyValidationResult> ValidateAsync(PolicyValidationContext context) =>
-            new PolicyValidationResult(await IsPlayTimeAllowedAsync(context).ConfigureAwait(false) ? DeficientPolicy.None : DeficientPolicy.UnplayableGameTime);
+            new PolicyValidationResult(await IsPlayTimeAllowedAsync(context).ConfigureAwait(false) ? DeficientPolicy.None : DeficientPolicy.UnplayableGameTime, null);
 
         private static Task<bool> IsPlayTimeAllowedAsync(PolicyValidationContext context) =>
             context.GetSharedTask("playtime/" + context.GameInfo.AppGroupCode, () => context.ApiGate.IsPlayTimeAllowedAsync(context.GameInfo.AppGroupCode));

@@ -5,9 +5,8 @@ namespace Formula.Services.Platform.Data.Contents
     /// </summary>
     public class TermsConfig
     {
-        /// <summary>
-        /// The id the platform records the user's consent under.
-        /// </summary>
-        public string Id { get; set; }
+        public long Id { get; set; }
+
+        public TermsType TermsType { get; set; }
     }
 }
