@@ -102,6 +102,26 @@ namespace Security.Tests
             }
         }
 
+        /// <summary>
+        /// A maintenance role the platform gives without a session switches the updates off; other
+        /// roles leave them on. The platform client (issue 11) is played here.
+        /// </summary>
+        [Theory]
+        [InlineData("GM", true)]
+        [InlineData("CBTInternetCafe", false)]
+        public void MaintenanceRoleSwitchesOffTheUpdates(string role, bool noUpdate)
+        {
+            Start();
+            var freeApiService = Substitute.For<IFreeApiService>();
+            freeApiService.GetRolesAsync(null).Returns(new GetRolesResult { Roles = new[] { role } });
+            Locator.CurrentMutable.RegisterConstant(freeApiService);
+
+            var roleOptionProvider = Locator.Current.GetService<IRoleOptionProvider>();
+
+            Assert.Equal(noUpdate, roleOptionProvider.GetNoSelfUpdate());
+            Assert.Equal(noUpdate, roleOptionProvider.GetNoModuleUpdate());
+        }
+
         private static void Start()
         {
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));

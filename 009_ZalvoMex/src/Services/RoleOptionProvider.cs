@@ -1,6 +1,5 @@
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data;
-using Formula.Services.Platform.Data.Account;
 using ZalvoMex.Common;
 using ZalvoMex.Handlers;
 using System.Reactive.Linq;
@@ -30,5 +29,33 @@ namespace ZalvoMex.Services
         /// The company code the cached roles belong to.
         /// </summary>
         private CompanyCode _currentCompany;
+
+        public RoleOptionProvider(MaintenanceRoleCheckHandler maintenanceRoleCheckHandler)
+        {
+            _lock = new object();
+            _maintenanceRoleCheckHandler = maintenanceRoleCheckHandler;
+        }
+
+        /// <summary>
+        /// A maintenance role turns off the mobile configuration, the self update and the module
+        /// update, and allows a proxy.
+        /// </summary>
+        public bool GetNoMobileConfig() => HasNonSessionMaintenanceRole();
+
+        public bool GetNoSelfUpdate() => HasNonSessionMaintenanceRole();
+
+        public bool GetNoModuleUpdate() => HasNonSessionMaintenanceRole();
+
+        public bool GetAllowProxy() => HasNonSessionMaintenanceRole();
+
+        private bool HasNonSessionMaintenanceRole()
+        {
+            lock (_lock)
+            {
+                _nonSessionMaintenanceRolesTask = _nonSessionMaintenanceRolesTask ?? _maintenanceRoleCheckHandler.HasNonSessionMaintenanceRoleAsync();
+            }
+
+            return _nonSessionMaintenanceRolesTask.GetAwaiter().GetResult();
+        }
     }
 }

@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
+using ZalvoMex.Common;
 
 namespace ZalvoMex.Services
 {
