@@ -48,8 +48,7 @@ namespace Security.Tests
         [Fact]
         public async Task SavedAccountsAreListedRemovedAndKeptEncryptedWithTheSettingsKey()
         {
-            Start();
-            Locator.Current.GetService<IAppConfigurationService>().Save("UserInfoEncryptKey", "test-key");
+            SaveKeys("test-key", null);
             Start();
             var mainUserInfoService = Locator.Current.GetService<IMainUserInfoService>();
             await mainUserInfoService.AddOrUpdateAsync(new UserInfo("user1", "One", "KR", 20), null);
@@ -61,9 +60,7 @@ namespace Security.Tests
             var record = File.ReadAllText(Path.Combine(PurpleDirectoryHelper.RootPath, "MainUserInfo"));
             Assert.DoesNotContain("user2", record);
             // The next start, with a new key and the test's as the old one, still reads the records.
-            var appConfiguration = Locator.Current.GetService<IAppConfigurationService>();
-            appConfiguration.Save("UserInfoEncryptKey", "new-key");
-            appConfiguration.Save("UserInfoOldEncryptKey", "test-key");
+            SaveKeys("new-key", "test-key");
             Start();
             Assert.Equal(new[] { "user2" }, (await Locator.Current.GetService<IMainUserInfoService>().GetAllAsync()).Select(x => x.UserId));
         }
@@ -120,6 +117,17 @@ namespace Security.Tests
 
             Assert.Equal(noUpdate, roleOptionProvider.GetNoSelfUpdate());
             Assert.Equal(noUpdate, roleOptionProvider.GetNoModuleUpdate());
+        }
+
+        /// <summary>
+        /// Writes the keys into PurpleDome.config before the next start; Get waits for the saves.
+        /// </summary>
+        private static void SaveKeys(string encryptKey, string oldEncryptKey)
+        {
+            var appConfigurationService = new AppConfigurationService(AppDomain.CurrentDomain.BaseDirectory);
+            appConfigurationService.Save("UserInfoEncryptKey", encryptKey);
+            appConfigurationService.Save("UserInfoOldEncryptKey", oldEncryptKey);
+            appConfigurationService.Get("UserInfoEncryptKey");
         }
 
         private static void Start()
