@@ -18,6 +18,7 @@ using ZalvoMex.Helpers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
+using ZalvoMex.Security;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
@@ -137,6 +138,22 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IPurpleScriptService>(() => new PurpleScriptService(Locator.Current.GetService<IUpdateInfoChecker>(), logHandler));
             locator.RegisterConstant(new WebContentsProvider(launcherAppConfig.WebHost, logHandler));
             locator.RegisterLazySingleton<IAppLanguageController>(() => new AppLanguageController());
+
+            // Issue 12 (part): the saved user records, encrypted with the key that PurpleDome.config
+            // holds (the code has none; a start that finds none makes one and keeps it there).
+            const string encryptKeyName = "UserInfoEncryptKey";
+            var appConfiguration = Locator.Current.GetService<IAppConfigurationService>();
+            var encryptKey = appConfiguration.Get(encryptKeyName);
+            if (string.IsNullOrEmpty(encryptKey))
+                appConfiguration.Save(encryptKeyName, encryptKey = Guid.NewGuid().ToString("N"));
+            UserInformationCryptHelper.SetKeys(encryptKey, appConfiguration.Get("UserInfoOldEncryptKey"));
+            var userInfoRepository = new UserInfoRepository(logHandler, fileStorageService);
+            locator.RegisterConstant<IUserInfoRepository>(userInfoRepository);
+            // The cap on saved main accounts is the launcher's own choice: the code names none.
+            locator.RegisterConstant<IMainUserInfoService>(new MainUserInfoService(logHandler, userInfoRepository, 5));
+            locator.RegisterConstant<ISubUserInfoService>(new SubUserInfoService(logHandler, userInfoRepository));
+            // The role switches ask the platform without a session, through IFreeApiService (issue 11).
+            locator.RegisterLazySingleton<IRoleOptionProvider>(() => new RoleOptionProvider(new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler)));
         }
 
         /// <summary>

@@ -14,5 +14,9 @@ namespace ZalvoMex.PolicyValidator
             _deficientPolicy = deficientPolicy;
             _message = message;
         }
+
+        public DeficientPolicy DeficientPolicy => _deficientPolicy;
+
+        public string Message => _message;
     }
 }
