@@ -21,6 +21,7 @@ using ZalvoMex.Helpers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
+using ZalvoMex.Security;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
@@ -28,8 +29,12 @@ using Formula.Core;
 using Formula.Infrastructure.ApplicationInsights;
 using Formula.Services.Platform.Services;
 using ZalvoMex.Services.Notifications;
+using ZalvoMex.Services.Script;
+using ZalvoMex.Services.UpdateSystem;
+using ZalvoMex.Services.WebService;
+using ZalvoMex.Cef;
+using ZalvoMex.Services.Agent;
 using ZalvoMex.Services.Menu;
-using ZalvoMex.Services.SignIn;
 
 namespace ZalvoMex.Core
 {
@@ -133,6 +138,27 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<INcClientFactory>(() => new NcClientFactory(fileStorageService, logHandler, Locator.Current.GetService<IGameInfoManager>(),
                                                                                       Locator.Current.GetService<IGameDataService>(), ncIdOAuthService, termsConfigManager));
 
+            // Issue 19: web contents and the browser; the game folder's install and uninstall scripts.
+            locator.RegisterLazySingleton<IPurpleScriptService>(() => new PurpleScriptService(Locator.Current.GetService<IUpdateInfoChecker>(), logHandler));
+            locator.RegisterConstant(new WebContentsProvider(launcherAppConfig.WebHost, logHandler));
+            locator.RegisterLazySingleton<IAppLanguageController>(() => new AppLanguageController());
+
+            // Issue 12 (part): the saved user records, encrypted with the key that PurpleDome.config
+            // holds (the code has none; a start that finds none makes one and keeps it there).
+            const string encryptKeyName = "UserInfoEncryptKey";
+            var appConfiguration = Locator.Current.GetService<IAppConfigurationService>();
+            var encryptKey = appConfiguration.Get(encryptKeyName);
+            if (string.IsNullOrEmpty(encryptKey))
+                appConfiguration.Save(encryptKeyName, encryptKey = Guid.NewGuid().ToString("N"));
+            UserInformationCryptHelper.SetKeys(encryptKey, appConfiguration.Get("UserInfoOldEncryptKey"));
+            var userInfoRepository = new UserInfoRepository(logHandler, fileStorageService);
+            locator.RegisterConstant<IUserInfoRepository>(userInfoRepository);
+            // The cap on saved main accounts is the launcher's own choice: the code names none.
+            locator.RegisterConstant<IMainUserInfoService>(new MainUserInfoService(logHandler, userInfoRepository, 5));
+            locator.RegisterConstant<ISubUserInfoService>(new SubUserInfoService(logHandler, userInfoRepository));
+            // The role switches ask the platform without a session, through IFreeApiService (issue 11).
+            locator.RegisterLazySingleton<IRoleOptionProvider>(() => new RoleOptionProvider(new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler)));
+
             // Issue 18: notifications, game pads, front views, splash router. The tray and the toast
             // pop-ups touch WinForms and WPF: RegisterShellServices.
             locator.RegisterLazySingleton<INotificationService>(() => new NotificationService(Locator.Current.GetService<IDimmingNativeService>(), logHandler,
@@ -157,7 +183,7 @@ namespace ZalvoMex.Core
         public static void RegisterShellServices(ILogHandler logHandler)
         {
             // Issue 18: the tray, the toast pop-ups of the notification service, the Windows notifications.
-            var maintenanceRoleCheckHandler = new MaintenanceRoleCheckHandler(new Lazy<IActivationProcessor<MainUser>>(() => Locator.Current.GetService<IActivationProcessor<MainUser>>()));
+            var maintenanceRoleCheckHandler = new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler);
             Locator.CurrentMutable.RegisterConstant<ISystemTrayService>(new SystemTrayService(AppManager.Default, logHandler, maintenanceRoleCheckHandler));
             var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
             notificationService.SetToastNotifier(new ToastNotifier(notificationService));
@@ -173,6 +199,23 @@ namespace ZalvoMex.Core
                 logHandler.WriteError(message);
             else
                 logHandler.Debug(message);
+        }
+
+        /// <summary>
+        /// Registers the browser services (issue 19). Their browsers are WPF and WinForms controls,
+        /// so the start calls this apart from RegisterServices, and the tests don't.
+        /// </summary>
+        public static void RegisterBrowserServices(ILogHandler logHandler)
+        {
+            var locator = Locator.CurrentMutable;
+            var chromiumWebBrowserManager = new ChromiumWebBrowserManager();
+            locator.RegisterConstant(chromiumWebBrowserManager);
+            var webContentsLoader = new WebContentsLoader(chromiumWebBrowserManager, Locator.Current.GetService<WebContentsProvider>(), logHandler);
+            locator.RegisterConstant<IWebContentsLoader>(webContentsLoader);
+            locator.RegisterLazySingleton<IWebContentsController>(() => new WebContentsController(
+                Locator.Current.GetService<IActiveBuildService>(), chromiumWebBrowserManager, Locator.Current.GetService<IDimmingNativeService>(),
+                Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(), logHandler,
+                Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<IPurpleBoxService>(), webContentsLoader));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]
@@ -207,6 +250,23 @@ namespace ZalvoMex.Core
                                    .Where(x => x.OperationalStatus == OperationalStatus.Up && x.NetworkInterfaceType != NetworkInterfaceType.Loopback)
                                    .Select(x => x.GetPhysicalAddress().ToString())
                                    .FirstOrDefault(x => x.Length > 0) ?? string.Empty;
+        }
+
+        // Issue 20 (UI groundwork): the view side.
+        /// <summary>
+        /// Registers what the views need, apart from the services since it touches WPF: the view
+        /// activation of the WPF views, the dialog service with its type locator (a dialog's window
+        /// is made and wrapped by the program), and the image cache's folder. The start calls it;
+        /// the tests don't.
+        /// </summary>
+        public static void RegisterViews()
+        {
+            var locator = Locator.CurrentMutable;
+            ReactiveUI.WpfRegistrations.Register(locator);
+            locator.RegisterConstant<MvvmDialogs.IDialogService>(new MvvmDialogs.DialogService(
+                new Infrastructure.Dialogs.DialogNamingConventionTypeLocator(),
+                dialogType => new Infrastructure.Dialogs.CALVENIXWindowWrapper((System.Windows.Window)Activator.CreateInstance(dialogType))));
+            Controls.Cache.ImageFileCache.CacheDirectory = PurpleDirectoryHelper.ImageCachePath;
         }
     }
 }

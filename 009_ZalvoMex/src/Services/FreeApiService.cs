@@ -4,7 +4,7 @@ namespace ZalvoMex.Services
     using System.Collections.Generic;
     using System.Threading.Tasks;
 
-    using Formula.Core.Extentions;
+    using Formula.Core.Extensions;
     using Formula.Data.Game;
     using Formula.Domain;
     using Formula.Services.Platform.Data;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using Formula.Core.Extentions;
+using Formula.Core.Extensions;
 using Formula.Data.Game;
 using Formula.Domain;
 using Formula.Services.Log.Handlers;
