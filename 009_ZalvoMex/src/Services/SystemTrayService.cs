@@ -4,7 +4,9 @@ using JetBrains.Annotations;
 using ZalvoMex.Handlers;
 using ZalvoMex.Properties;
 using System;
+using System.Linq;
 using System.Reflection;
+using ZalvoMex.Controls;
 using Formula.Core.IoC;
 using ZalvoMex.Helpers;
 using System.Diagnostics.CodeAnalysis;
@@ -75,11 +77,12 @@ namespace ZalvoMex.Services
             if (_notify != null)
                 return;
 
-            var l10NService = IoC.Resolve<IL10NService>();
-            var menu = new System.Windows.Forms.ContextMenuStrip();
-            menu.Items.Add(l10NService.GetValueOrKey(PurpleOpenKey), null, (sender, args) => Normalize());
-            menu.Items.Add(l10NService.GetValueOrKey(ShutdownKey), null, _shutdownRequested);
-            _notify = new System.Windows.Forms.NotifyIcon { Icon = _ico, ContextMenuStrip = menu, Visible = true };
+            var menu = new System.Windows.Forms.ContextMenu(new System.Windows.Forms.MenuItem[]
+            {
+                new TrayMenuItem(PurpleOpenKey, (sender, args) => Normalize()),
+                new TrayMenuItem(ShutdownKey, _shutdownRequested)
+            });
+            _notify = new System.Windows.Forms.NotifyIcon { Icon = _ico, ContextMenu = menu, Text = $"PURPLE {VersionHelper.Version}", Visible = true };
             _notify.DoubleClick += (sender, args) => Normalize();
             SetTrayText();
         }
@@ -117,12 +120,16 @@ namespace ZalvoMex.Services
         }
 
         /// <summary>
-        /// The icon's tip: the program and its version.
+        /// The menu's texts in the launcher's language, again after it changes.
         /// </summary>
         public void SetTrayText()
         {
-            if (_notify != null)
-                _notify.Text = $"PURPLE {VersionHelper.Version}";
+            if (_notify == null)
+                return;
+
+            var l10NService = IoC.Resolve<IL10NService>();
+            foreach (var item in _notify.ContextMenu.MenuItems.OfType<TrayMenuItem>())
+                item.UpdateText(l10NService);
         }
 
         public void Dispose()
