@@ -14,6 +14,7 @@ using Xunit;
 using ZalvoMex.Core;
 using ZalvoMex.Helpers;
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.PolicyValidator;
 using ZalvoMex.Services;
@@ -30,16 +31,20 @@ namespace Security.Tests
         private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
         private readonly string _configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");
         private readonly string _shippedConfig;
+        private readonly string _launcherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+        private readonly string _shippedLauncherConfig;
 
         public SignInTests()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
             _shippedConfig = File.ReadAllText(_configPath);
+            _shippedLauncherConfig = File.ReadAllText(_launcherConfigPath);
         }
 
         public void Dispose()
         {
             File.WriteAllText(_configPath, _shippedConfig);
+            File.WriteAllText(_launcherConfigPath, _shippedLauncherConfig);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
             if (Directory.Exists(_dataHome))
                 Directory.Delete(_dataHome, true);
@@ -66,8 +71,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The validators in the registry's order, as PolicyValidationService asks them: the
-        /// first deficient policy is the answer. The stand-in denies until the test allows.
+        /// PolicyValidationService asks the registry's validators in order: the first deficient
+        /// policy is the answer. The stand-in denies until the test allows.
         /// </summary>
         [Theory]
         [InlineData(new string[0], false, DeficientPolicy.AllGameAndServiceBan)]
@@ -83,19 +88,15 @@ namespace Security.Tests
                     server.Allow("user1", what.Split('/')[0], what.Split('/')[1]);
                 if (opensTomorrow)
                     server.SetOpenDate("tl", DateTime.Now.AddDays(1));
-                var apiGate = new ApiGate(server.Host);
+                Start(server);
+                var gateFactory = Locator.Current.GetService<IGateFactory>();
+                var apiGate = gateFactory.CreateApiGate();
                 await apiGate.SignInAsync(server.IssueToken("user1", "secret"), true);
-                var termsConfigManager = Substitute.For<ITermsConfigManager>();
-                termsConfigManager.GetTermsConfigsAsync(TermsType.PcPackageGame).Returns(new TermsConfig[0]);
-                var context = new PolicyValidationContext(apiGate, Substitute.For<ILogHandler>(), null, termsConfigManager,
-                                                          new UserInfo("user1", "One", "KR", 20), new BuildId(), new GameInfo { GameId = "TL", AppGroupCode = "tl" });
+                var client = Locator.Current.GetService<INcClientFactory>().CreateNcClient(apiGate, gateFactory.CreateCliGate());
 
-                var result = DeficientPolicy.None;
-                foreach (var validator in PolicyValidatorRegistry.GetValidators(context))
-                    if ((result = (await validator.ValidateAsync(context)).DeficientPolicy) != DeficientPolicy.None)
-                        break;
+                var result = await client.PolicyValidationService.GetDeficientPolicyAsync(new UserInfo("user1", "One", "KR", 20), new BuildId());
 
-                Assert.Equal(deficientPolicy, result);
+                Assert.Equal(deficientPolicy, result.DeficientPolicy);
             }
         }
 
@@ -133,6 +134,19 @@ namespace Security.Tests
         private static void Start()
         {
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+        }
+
+        /// <summary>
+        /// A start on the platform stand-in's hosts, with the game "tl" (TL) in the games area's
+        /// place, which is not in the build yet.
+        /// </summary>
+        private void Start(PlatformApiServer server)
+        {
+            File.WriteAllText(_launcherConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{server.Host}\", \"CliGateHost\": \"{server.Host}\" }} }} }}");
+            Start();
+            var gameInfoManager = Substitute.For<IGameInfoManager>();
+            gameInfoManager.GetGameInfo(Arg.Any<BuildId>()).Returns(new GameInfo { GameId = "TL", AppGroupCode = "tl" });
+            Locator.CurrentMutable.RegisterConstant(gameInfoManager);
         }
     }
 }

@@ -39,15 +39,23 @@ namespace ZalvoMex.PolicyValidator
         }
 
         /// <summary>
-        /// Until the validators are in the build, the platform's own policy answer for the game's app group
-        /// decides: a game it does not allow is not played.
+        /// The registry's validators for the run, in order, less the excluded types: the first
+        /// deficient policy is the answer, and none when all pass.
         /// </summary>
         public async Task<PolicyValidationResult> GetDeficientPolicyAsync(UserInfo userInfo, BuildId buildId, IEnumerable<Type> excludeTypes = null)
         {
-            var gameInfo = _gameInfoManager.GetGameInfo(buildId);
-            var allowed = await _apiGate.IsPlayAllowedAsync(gameInfo.AppGroupCode);
-            _logHandler.Debug($"{nameof(GetDeficientPolicyAsync)} {gameInfo.AppGroupCode}: {allowed}");
-            return new PolicyValidationResult(allowed ? DeficientPolicy.None : DeficientPolicy.UnknownError, null);
+            var context = new PolicyValidationContext(_apiGate, _logHandler, _gameDataService, _termsConfigManager, userInfo, buildId, _gameInfoManager.GetGameInfo(buildId));
+            foreach (var validator in PolicyValidatorRegistry.GetValidators(context, excludeTypes))
+            {
+                var result = await validator.ValidateAsync(context).ConfigureAwait(false);
+                if (result.DeficientPolicy != DeficientPolicy.None)
+                {
+                    _logHandler.Debug($"{nameof(GetDeficientPolicyAsync)} {validator.GetType().Name}: {result.DeficientPolicy}");
+                    return result;
+                }
+            }
+
+            return new PolicyValidationResult(DeficientPolicy.None, null);
         }
     }
 }
