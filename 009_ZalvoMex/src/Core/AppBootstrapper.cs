@@ -31,6 +31,10 @@ using ZalvoMex.Services.UpdateSystem;
 using ZalvoMex.Services.WebService;
 using ZalvoMex.Cef;
 using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.SignIn;
+using ZalvoMex.Services.PurpleOn;
+using ZalvoMex.Models.GameUsers;
+using Formula.View.Core;
 
 namespace ZalvoMex.Core
 {
@@ -154,6 +158,32 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<ISubUserInfoService>(new SubUserInfoService(logHandler, userInfoRepository));
             // The role switches ask the platform without a session, through IFreeApiService (issue 11).
             locator.RegisterLazySingleton<IRoleOptionProvider>(() => new RoleOptionProvider(new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler)));
+
+            // Issue 12 (sign-in flow): each sign-in makes its own gates on the settings' hosts. The web sign-in page
+            // (ISignInWebViewController), the sign-up, the navigation, PurpleOn and the games' contexts come from
+            // their areas, resolved at first use; a token given with --auto-login signs in through the token step.
+            var userInfoFactory = new UserInfoFactory();
+            locator.RegisterConstant<IUserInfoFactory>(userInfoFactory);
+            var signInWorkflowFactory = new SignInWorkflowFactory();
+            locator.RegisterConstant<ISignInWorkflowFactory>(signInWorkflowFactory);
+            locator.RegisterConstant<IRestartSignInInfoService>(new RestartSignInInfoService(logHandler, userInfoRepository));
+            locator.RegisterLazySingleton(() => new MainSignInService(gateFactory, Locator.Current.GetService<ISignInWebViewController>(), signInWorkflowFactory,
+                                                                      Locator.Current.GetService<ISignUpService>(), Locator.Current.GetService<IMainUserInfoService>(),
+                                                                      userInfoFactory, logHandler, new MainSignInValidator(logHandler, Locator.Current.GetService<INavigateService>()),
+                                                                      Locator.Current.GetService<INcClientFactory>()));
+            locator.RegisterLazySingleton(() => new SubSignInService(gateFactory, Locator.Current.GetService<ISignInWebViewController>(), signInWorkflowFactory,
+                                                                     Locator.Current.GetService<ISignUpService>(), Locator.Current.GetService<ISubUserInfoService>(),
+                                                                     userInfoFactory, logHandler, Locator.Current.GetService<IGameContext>(),
+                                                                     Locator.Current.GetService<IGameUserProvider>(), Locator.Current.GetService<INcClientFactory>(),
+                                                                     new SubSignInValidator(logHandler, Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IGameUserContext>())));
+            var tokenSignInInfo = string.IsNullOrEmpty(executingOptions.AutoLogin) ? null : new TokenSignInInfo(executingOptions.AutoLogin, null, default, default, default, true);
+            locator.RegisterLazySingleton(() => new SignInRouter(
+                new Lazy<SessionSignInStep>(() => new SessionSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
+                                                                        Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IMainUserInfoService>())),
+                new Lazy<TokenSignInStep>(() => new TokenSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
+                                                                    Locator.Current.GetService<MainSignInService>(), logHandler, tokenSignInInfo, "np")),
+                new Lazy<RestartSignInStep>(() => new RestartSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
+                                                                        Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IRestartSignInInfoService>()))));
         }
 
         /// <summary>

@@ -4,5 +4,11 @@ namespace ZalvoMex.Models {
     /// </summary>
     public class SignInValidationResult {
         private readonly string _verifyToken;
+
+        public SignInValidationResult(string verifyToken) {
+            _verifyToken = verifyToken;
+        }
+
+        public string VerifyToken => _verifyToken;
     }
 }

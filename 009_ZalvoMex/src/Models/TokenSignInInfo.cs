@@ -14,5 +14,20 @@ namespace ZalvoMex.Models {
         /// Marks a sign in made automatically.
         /// </summary>
         private readonly bool _isAutoSignIn;
+
+        public TokenSignInInfo(string accessToken, string refreshToken, SignInType signInType, AccountType accountType, AccountMarketType accountMarketType, bool isAutoSignIn) {
+            _accessToken = accessToken;
+            _refreshToken = refreshToken;
+            _signInType = signInType;
+            _accountType = accountType;
+            _accountMarketType = accountMarketType;
+            _isAutoSignIn = isAutoSignIn;
+        }
+
+        public string AccessToken => _accessToken;
+
+        public SignInType SignInType => _signInType;
+
+        public AccountType AccountType => _accountType;
     }
 }

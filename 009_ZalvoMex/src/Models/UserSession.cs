@@ -14,5 +14,7 @@ namespace ZalvoMex.Models {
             _nickname = nickname;
             _createTime = createTime;
         }
+
+        public string SyncToken => _syncToken;
     }
 }

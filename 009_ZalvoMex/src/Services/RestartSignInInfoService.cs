@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Formula.Core.Extensions;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data;
@@ -18,5 +19,34 @@ namespace ZalvoMex.Services
         private readonly ILogHandler _logHandler;
 
         private readonly UserInfoRepository _userInfoRepository;
+
+        public RestartSignInInfoService(ILogHandler logHandler, UserInfoRepository userInfoRepository)
+        {
+            _logHandler = logHandler;
+            _userInfoRepository = userInfoRepository;
+        }
+
+        /// <summary>
+        /// Keeps the signed-in main user with its session (also when the user does not stay signed
+        /// in), so that the program signs in again after it restarts.
+        /// </summary>
+        public async Task<bool> SaveAsync()
+        {
+            var mainUser = UserContext.MainUser;
+            var userSession = mainUser?.GetUserSession();
+            if (userSession == null)
+            {
+                _logHandler.Debug("[RestartSignInInfoService] no signed-in user to keep");
+                return false;
+            }
+
+            await _userInfoRepository.AddOrUpdateSessionSecretAsync(mainUser.Info, userSession).ConfigureAwait(false);
+            await _userInfoRepository.AddOrUpdateAsync(Key, new PurpleSignInSession(mainUser.Info, userSession.SyncToken)).ConfigureAwait(false);
+            return true;
+        }
+
+        public Task DeleteAsync() => _userInfoRepository.DeleteAsync(Key);
+
+        public Task<PurpleSignInSession> GetAsync() => _userInfoRepository.GetOneOrDefaultValueAsync<PurpleSignInSession>(Key, () => null);
     }
 }

@@ -6,15 +6,12 @@ using Formula.Core;
 using Formula.Core.Handlers;
 using Formula.Domain;
 using Formula.Services.Platform.Data;
-using Formula.Services.Platform.Dto.NcId.Common;
-using Formula.View.Core.Win32.Shell;
 using JetBrains.Annotations;
 using ZalvoMex.Common;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
-using ZalvoMex.Services.Network;
 using ZalvoMex.Services.SignIn;
-using ZalvoMex.Utility.Extensions;
+using Nito.AsyncEx;
 using ReactiveUI;
 using static Formula.Core.Extensions.TaskExtensions;
 using ZalvoMex.Events;
@@ -67,6 +64,48 @@ namespace ZalvoMex.Services
         /// </summary>
         private static EventHandler<MainUserUpdatedEventArgs> updated;
 
+        /// <summary>
+        /// The signed-in main user; null before a sign-in and after a sign-out.
+        /// </summary>
+        public static MainUser MainUser => mainUser;
 
+        /// <summary>
+        /// The main user of a sign-in takes the place of the one before.
+        /// </summary>
+        public static async Task SetMainUserAsync(MainUser user)
+        {
+            using (await _asyncLock.LockAsync())
+                mainUser = user;
+        }
+
+        /// <summary>
+        /// The sub-users signed in beside the main user (multi-play).
+        /// </summary>
+        public static ObservableCollection<SubUser> SubUsers => subUsers;
+
+        public static async Task AddSubUserAsync(SubUser subUser)
+        {
+            using (await _asyncLock.LockAsync())
+            {
+                if (subUsers == null)
+                    subUsers = new ObservableCollection<SubUser>();
+                if (!subUsers.Contains(subUser))
+                    subUsers.Add(subUser);
+            }
+        }
+
+        /// <summary>
+        /// Signs the main user out and forgets it.
+        /// </summary>
+        public static async Task SignOutAsync()
+        {
+            using (await _asyncLock.LockAsync())
+            {
+                if (mainUser == null)
+                    return;
+                await mainUser.SignOutAsync();
+                mainUser = null;
+            }
+        }
     }
 }

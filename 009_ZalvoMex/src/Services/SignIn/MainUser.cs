@@ -37,6 +37,44 @@ namespace ZalvoMex.Services.SignIn
             _ncClient = ncClient;
             _mainUserInfoService = mainUserInfoService;
             _isStaySignedIn = isStaySignedIn;
+            _ncClient.SignInKicked += OnSignInKicked;
+            _ncClient.NeedResignIn += OnNeedResignIn;
+        }
+
+        /// <summary>
+        /// Raised with the reason when the platform ends the user's session.
+        /// </summary>
+        public event EventHandler<KickReason> Kicked
+        {
+            add => _kicked += value;
+            remove => _kicked -= value;
+        }
+
+        /// <summary>
+        /// Raised when the session expired and the user must sign in again.
+        /// </summary>
+        public event EventHandler SessionExpired
+        {
+            add => _sessionExpired += value;
+            remove => _sessionExpired -= value;
+        }
+
+        public bool IsKicked => _isKicked;
+
+        /// <summary>
+        /// The API gate's session of the user, for a sign-in after a restart.
+        /// </summary>
+        public UserSession GetUserSession() => _ncClient.GetApiGateUserSession();
+
+        public UserKick UserKick => _userKick;
+
+        /// <summary>
+        /// A signed-out user is not signed in with the saved session at the next start.
+        /// </summary>
+        public override async Task SignOutAsync()
+        {
+            await base.SignOutAsync();
+            await _mainUserInfoService.DeleteSessionSecretAsync(Info);
         }
 
         public override Task<IEnumerable<LastPresenceService>> GetLastPresenceServicesAsync() => _ncClient.GetLastPresenceServicesAsync();
@@ -56,5 +94,14 @@ namespace ZalvoMex.Services.SignIn
                 await _mainUserInfoService.AddOrUpdateAsync(Info, _ncClient.GetApiGateUserSession());
             }
         }
+
+        private void OnSignInKicked(object sender, KickReason e)
+        {
+            _isKicked = true;
+            _userKick = new UserKick(e);
+            _kicked?.Invoke(this, e);
+        }
+
+        private void OnNeedResignIn(object sender, EventArgs e) => _sessionExpired?.Invoke(this, e);
     }
 }

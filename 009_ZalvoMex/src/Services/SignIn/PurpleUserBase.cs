@@ -48,6 +48,11 @@ namespace ZalvoMex.Services.SignIn
             _ncClient.UserSessionUpdated += OnUserSessionUpdated;
         }
 
+        /// <summary>
+        /// The user's signed-in client, for the subclasses.
+        /// </summary>
+        protected INcClient NcClient => _ncClient;
+
         public bool IsLogged => _ncClient.IsLogged;
 
         public UserInfo Info => _userInfo;
@@ -76,7 +81,7 @@ namespace ZalvoMex.Services.SignIn
 
         public Task<bool> HasRoleAsync(string appId, params MyRoles[] roles) => _ncClient.HasRoleAsync(appId, roles);
 
-        public Task SignOutAsync() => AuthenticateService.SignOutAsync();
+        public virtual Task SignOutAsync() => AuthenticateService.SignOutAsync();
 
         /// <summary>
         /// Forgets the cached role and resets the authentication state.

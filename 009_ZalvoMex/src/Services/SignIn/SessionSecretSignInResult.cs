@@ -9,5 +9,12 @@ namespace ZalvoMex.Services.SignIn
     public class SessionSecretSignInResult : SignInResult
     {
         private UserSession _userSession;
+
+        public SessionSecretSignInResult(LoginResult loginResult, UserSession userSession, string message = null, bool isCanceled = false) : base(loginResult, message, isCanceled)
+        {
+            _userSession = userSession;
+        }
+
+        public UserSession UserSession => _userSession;
     }
 }

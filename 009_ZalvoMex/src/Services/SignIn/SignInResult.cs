@@ -12,6 +12,17 @@ namespace ZalvoMex.Services.SignIn
         private bool _isCanceled;
         private readonly string _message;
 
+        public SignInResult(LoginResult loginResult, string message = null, bool isCanceled = false)
+        {
+            _loginResult = loginResult;
+            _message = message;
+            _isCanceled = isCanceled;
+        }
+
+        public LoginResult LoginResult => _loginResult;
+
+        public string Message => _message;
+
         /// <summary>
         /// Succeeds when a login result came back and the sign-in was not cancelled.
         /// </summary>

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Formula.Data.Models;
 using Formula.Domain;
-using Formula.Services.Api.Exceptions;
 using Formula.Core.Extensions;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Extensions;
@@ -24,7 +23,7 @@ namespace ZalvoMex.Services.SignIn
         /// </summary>
         protected const string NpAccountProviderCode = "np:account";
         private readonly IGateFactory _gateFactory;
-        private readonly SignInWebViewController _signInWebViewController;
+        private readonly ISignInWebViewController _signInWebViewController;
         private readonly ISignInWorkflowFactory _signInWorkflowFactory;
         private readonly ISignUpService _signUpService;
         private readonly IUserInfoService _userInfoService;
@@ -42,9 +41,98 @@ namespace ZalvoMex.Services.SignIn
         private readonly ILogHandler _logHandler;
         private string _signInSession;
 
+        protected SignInServiceBase(IGateFactory gateFactory, ISignInWebViewController signInWebViewController, ISignInWorkflowFactory signInWorkflowFactory,
+                                    ISignUpService signUpService, IUserInfoService userInfoService, IUserInfoFactory userInfoFactory, ILogHandler logHandler)
+        {
+            _gateFactory = gateFactory;
+            _signInWebViewController = signInWebViewController;
+            _signInWorkflowFactory = signInWorkflowFactory;
+            _signUpService = signUpService;
+            _userInfoService = userInfoService;
+            _userInfoFactory = userInfoFactory;
+            _logHandler = logHandler;
+        }
+
+        /// <summary>
+        /// The gates of the sign-in in progress.
+        /// </summary>
+        protected ApiGate ApiGate => _apiGate;
+
+        protected CliGate CliGate => _cliGate;
+
+        protected IUserInfoFactory UserInfoFactory => _userInfoFactory;
+
+        protected bool IsStaySignedIn => _isStaySignedIn;
+
+        protected ILogHandler LogHandler => _logHandler;
+
+        /// <summary>
+        /// A token from the command line signs in to the CLI gate as the platform's own account,
+        /// the API gate with a token of the CLI gate.
+        /// </summary>
+        public async Task<SignInResult> SignInAsync(TokenSignInInfo tokenSignInInfo)
+        {
+            Begin(tokenSignInInfo.AccountType, false, tokenSignInInfo.SignInType);
+            return await ProcessSignInResultAsync(await SignInWithCliGateTokenAsync(tokenSignInInfo.AccessToken).ConfigureAwait(false)).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// A saved user signs in through the workflow for saved users.
+        /// </summary>
+        public async Task<SignInResult> SignInAsync(UserInfo userInfo)
+        {
+            Begin(_accountType, true, _signInType);
+            var result = await _signInWorkflowFactory.Create(userInfo, _signInProvider, _userInfoService).SignInAsync(userInfo).ConfigureAwait(false);
+            return await ProcessSignInResultAsync(result).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// The web sign-in page gives the login session, which signs in as with a token.
+        /// </summary>
+        public async Task<SignInResult> SignInAsync(AccountType accountType, bool isStaySignedIn)
+        {
+            Begin(accountType, isStaySignedIn, _signInType);
+            var webResult = await _signInWebViewController.ShowAsync(accountType).ConfigureAwait(false);
+            if (!webResult.IsSuccess)
+            {
+                _logHandler.WriteError($"[SignInService] web sign-in: {webResult.ErrorCode} {webResult.ErrorMessage}");
+                return new SignInResult(null, webResult.ErrorMessage);
+            }
+
+            _signInSession = webResult.Session;
+            return await ProcessSignInResultAsync(await SignInWithCliGateTokenAsync(_signInSession).ConfigureAwait(false)).ConfigureAwait(false);
+        }
+
+        public void CloseLogInWebView()
+        {
+            _signInProvider?.CancelSignIn();
+            _signInWebViewController.Cancel();
+        }
+
         /// <summary>
         /// Subclass hook that validates the raw result and turns it into the final one.
         /// </summary>
         protected abstract Task<SignInResult> ProcessSignInResultAsync(SignInResult signInResult);
+
+        /// <summary>
+        /// Each sign-in has gates of its own, made on the hosts of the settings.
+        /// </summary>
+        private void Begin(AccountType accountType, bool isStaySignedIn, SignInType signInType)
+        {
+            _accountType = accountType;
+            _isStaySignedIn = isStaySignedIn;
+            _signInType = signInType;
+            _apiGate = _gateFactory.CreateApiGate();
+            _cliGate = _gateFactory.CreateCliGate();
+            _signInProvider = new SignInProvider(_apiGate, _cliGate, _logHandler);
+        }
+
+        private async Task<SignInResult> SignInWithCliGateTokenAsync(string token)
+        {
+            var result = await _signInProvider.SignInToCliGateAsync(token, NpAccountProviderCode).ConfigureAwait(false);
+            if (!result.IsSuccess)
+                return result;
+            return await _signInProvider.SignInToApiGateAsync(await _signInProvider.GetTokenFromCliGateAsync().ConfigureAwait(false), _isStaySignedIn).ConfigureAwait(false);
+        }
     }
 }

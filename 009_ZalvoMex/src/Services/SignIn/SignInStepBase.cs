@@ -4,14 +4,11 @@ using Formula.View.Core;
 using ZalvoMex.Handlers;
 using ZalvoMex.Messages;
 using ZalvoMex.Models;
-using ZalvoMex.Services.Agents;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Services.SelfUpdate;
-using ZalvoMex.Utils;
 using ZalvoMex.ViewModels;
 using ZalvoMex.ViewModels.Bases;
-using ZalvoMex.Views.Messages;
 using Formula.Services.Log.Handlers;
 
 namespace ZalvoMex.Services.SignIn
@@ -25,6 +22,26 @@ namespace ZalvoMex.Services.SignIn
         private readonly IPurpleOnService _purpleOnService;
         private readonly MainSignInService _mainSignInService;
         private readonly ILogHandler _logHandler;
+
+        protected SignInStepBase(INavigateService navigateService, IPurpleOnService purpleOnService, MainSignInService mainSignInService, ILogHandler logHandler)
+        {
+            _navigateService = navigateService;
+            _purpleOnService = purpleOnService;
+            _mainSignInService = mainSignInService;
+            _logHandler = logHandler;
+        }
+
+        protected MainSignInService MainSignInService => _mainSignInService;
+
+        /// <summary>
+        /// Runs the step's login and logs how it ended.
+        /// </summary>
+        public async Task<SignInResult> ExecuteAsync()
+        {
+            var result = await SignInProcessAsync().ConfigureAwait(false);
+            _logHandler.Debug($"[{GetType().Name}] {(result.IsSuccess ? "signed in" : "not signed in: " + result.Message)}");
+            return result;
+        }
 
         /// <summary>
         /// Performs the login for this step.

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Formula.Core.Extensions;
 using Formula.Domain;
-using Formula.Notifications;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data.Login;
 using Formula.View.Core;
@@ -25,6 +24,12 @@ namespace ZalvoMex.Services.SignIn
     {
         private readonly ILogHandler _logHandler;
         private readonly INavigateService _navigateService;
+
+        protected SignInValidatorBase(ILogHandler logHandler, INavigateService navigateService)
+        {
+            _logHandler = logHandler;
+            _navigateService = navigateService;
+        }
 
         public abstract Task<SignInValidationResult> PostValidateAsync(Formula.Services.Platform.Data.Login.LoginResult loginResult, ApiGate apiGate);
 

@@ -10,6 +10,13 @@ namespace ZalvoMex.Services.SignIn
     {
         private readonly ISignInProvider _signInProvider;
 
+        protected SignInWorkflowBase(ISignInProvider signInProvider)
+        {
+            _signInProvider = signInProvider;
+        }
+
+        protected ISignInProvider SignInProvider => _signInProvider;
+
         public abstract Task<SignInResult> SignInAsync(T signInInfo);
     }
 }

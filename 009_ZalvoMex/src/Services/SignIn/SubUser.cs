@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Formula.Services.Platform.Data.Login;
 using System;
 using Formula.Services.Platform.Sts;
 using Formula.Services.Platform.Sts.Data;
@@ -8,7 +11,6 @@ using ZalvoMex.Services.WebService;
 using Formula.Core.Extensions;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data;
-using Formula.Services.Platform.Data.Login.Sub;
 
 namespace ZalvoMex.Services.SignIn
 {
@@ -19,5 +21,29 @@ namespace ZalvoMex.Services.SignIn
     {
         private SubSignInService _subSignInService;
         private ISubUserInfoService _subUserInfoService;
+
+        public SubUser(INcClient ncClient, UserInfo userInfo, SubSignInService subSignInService, ISubUserInfoService subUserInfoService) : base(ncClient, userInfo)
+        {
+            _subSignInService = subSignInService;
+            _subUserInfoService = subUserInfoService;
+        }
+
+        public override Task<IEnumerable<LastPresenceService>> GetLastPresenceServicesAsync() => NcClient.GetLastPresenceServicesAsync();
+
+        public override Task<string> GetPushTokenAsync(string appId) => NcClient.GetPushTokenAsync(appId);
+
+        public override Task RefreshUpdateKeyAsync() => NcClient.RefreshUpdateKeyAsync();
+
+        /// <summary>
+        /// A sub-user's renewed session is kept with its record, for the next multi-play.
+        /// </summary>
+        protected override async void OnUserSessionUpdated(object sender, LoginResult e) =>
+            await _subUserInfoService.AddOrUpdateAsync(Info, NcClient.GetApiGateUserSession());
+
+        public bool Equals(SubUser other) => other != null && Info.Equals(other.Info);
+
+        public override bool Equals(object obj) => Equals(obj as SubUser);
+
+        public override int GetHashCode() => Info.UserId?.GetHashCode() ?? 0;
     }
 }

@@ -8,5 +8,12 @@ namespace ZalvoMex.Services.SignIn
         /// Null when no kick reason is known.
         /// </summary>
         private readonly KickReason? _kickReason;
+
+        public UserKick(KickReason? kickReason)
+        {
+            _kickReason = kickReason;
+        }
+
+        public KickReason? KickReason => _kickReason;
     }
 }
