@@ -18,6 +18,10 @@ using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.PolicyValidator;
 using ZalvoMex.Services;
+using ZalvoMex.Services.SignIn;
+using Formula.Domain;
+using Formula.Services.Platform.Exceptions;
+using Formula.Services.Platform.Sts.Data;
 
 namespace Security.Tests
 {
@@ -101,6 +105,99 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// The next start signs in with the session the web sign-in saved; once the stand-in has
+        /// expired it, the router falls to the token of the command line, and the session is deleted.
+        /// </summary>
+        [Fact]
+        public async Task AutoSignInUsesTheSavedSessionAndFallsToTheTokenWhenItExpired()
+        {
+            using (var server = NewServer())
+            {
+                Start(server);
+                Assert.True((await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), true)).IsSuccess);
+
+                Start(server);
+                Assert.True((await Locator.Current.GetService<SignInRouter>().SignInAsync(AutoSignInStepType.Session)).IsSuccess);
+                Assert.Equal("user1", UserContext.MainUser.Info.UserId);
+                Assert.True(UserContext.MainUser.IsLogged);
+
+                server.ExpireSessions("user1");
+                Start(server, "--auto-login", server.IssueToken("user1", "secret"));
+                var result = await Locator.Current.GetService<SignInRouter>().SignInAsync(AutoSignInStepType.Session, AutoSignInStepType.Token);
+
+                Assert.True(result.IsSuccess);
+                Assert.Null(await Locator.Current.GetService<IMainUserInfoService>().GetSessionSecretAsync(UserContext.MainUser.Info));
+            }
+        }
+
+        /// <summary>
+        /// A user signed in with a token, who does not stay signed in, is signed in again after a
+        /// restart with what RestartSignInInfoService kept, once.
+        /// </summary>
+        [Fact]
+        public async Task RestartSignInUsesWhatWasKeptOnce()
+        {
+            using (var server = NewServer())
+            {
+                Start(server, "--auto-login", server.IssueToken("user1", "secret"));
+                Assert.True((await Locator.Current.GetService<SignInRouter>().SignInAsync(AutoSignInStepType.Token)).IsSuccess);
+                Assert.True(await Locator.Current.GetService<IRestartSignInInfoService>().SaveAsync());
+
+                Start(server);
+                var router = Locator.Current.GetService<SignInRouter>();
+
+                Assert.True((await router.SignInAsync(AutoSignInStepType.Restart)).IsSuccess);
+                Assert.Equal("user1", UserContext.MainUser.Info.UserId);
+                Assert.False((await router.SignInAsync(AutoSignInStepType.Restart)).IsSuccess);
+            }
+        }
+
+        /// <summary>
+        /// Signing out ends the sessions on the platform and forgets the saved one.
+        /// </summary>
+        [Fact]
+        public async Task SignOutEndsTheSessionsAndForgetsTheSavedOne()
+        {
+            using (var server = NewServer())
+            {
+                Start(server);
+                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), true);
+                var mainUser = UserContext.MainUser;
+                var syncToken = mainUser.GetUserSession().SyncToken;
+
+                await UserContext.SignOutAsync();
+
+                Assert.False(mainUser.IsLogged);
+                Assert.Null(UserContext.MainUser);
+                Assert.Null(await Locator.Current.GetService<IMainUserInfoService>().GetSessionSecretAsync(mainUser.Info));
+                await Assert.ThrowsAsync<GateException>(() => new ApiGate(server.Host).SignInAsync("user1", syncToken));
+            }
+        }
+
+        /// <summary>
+        /// A kick from the platform reaches the main user's kicked state with its reason.
+        /// </summary>
+        [Fact]
+        public async Task KickReachesTheMainUser()
+        {
+            using (var server = NewServer())
+            {
+                Start(server);
+                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
+                var mainUser = UserContext.MainUser;
+                KickReason? reason = null;
+                mainUser.Kicked += (sender, e) => reason = e;
+                server.Kick("user1", "Admin");
+
+                await Assert.ThrowsAsync<GateException>(() => mainUser.GetUserProfileAsync());
+
+                Assert.True(mainUser.IsKicked);
+                Assert.Equal(KickReason.Admin, mainUser.UserKick.KickReason);
+                Assert.Equal(KickReason.Admin, reason);
+            }
+        }
+
+        /// <summary>
         /// A maintenance role the platform gives without a session switches the updates off; other
         /// roles leave them on. The platform client (issue 11) is played here.
         /// </summary>
@@ -131,22 +228,33 @@ namespace Security.Tests
             appConfigurationService.Get("UserInfoEncryptKey");
         }
 
-        private static void Start()
+        private static void Start(params string[] args)
         {
-            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(args));
+        }
+
+        private static PlatformApiServer NewServer()
+        {
+            var server = new PlatformApiServer();
+            server.AddAccount("user1", "secret", "One");
+            return server;
         }
 
         /// <summary>
         /// A start on the platform stand-in's hosts, with the game "tl" (TL) in the games area's
         /// place, which is not in the build yet.
         /// </summary>
-        private void Start(PlatformApiServer server)
+        private void Start(PlatformApiServer server, params string[] args)
         {
             File.WriteAllText(_launcherConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{server.Host}\", \"CliGateHost\": \"{server.Host}\" }} }} }}");
-            Start();
+            Start(args);
             var gameInfoManager = Substitute.For<IGameInfoManager>();
             gameInfoManager.GetGameInfo(Arg.Any<BuildId>()).Returns(new GameInfo { GameId = "TL", AppGroupCode = "tl" });
             Locator.CurrentMutable.RegisterConstant(gameInfoManager);
+            // The web sign-in page (issue 19) ends with a login token the stand-in issued.
+            var signInWebViewController = Substitute.For<ISignInWebViewController>();
+            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken("user1", "secret"), 0, null));
+            Locator.CurrentMutable.RegisterConstant(signInWebViewController);
         }
     }
 }
