@@ -176,6 +176,7 @@ namespace ZalvoMex.Core
                                                                      userInfoFactory, logHandler, Locator.Current.GetService<IGameContext>(),
                                                                      Locator.Current.GetService<IGameUserProvider>(), Locator.Current.GetService<INcClientFactory>(),
                                                                      new SubSignInValidator(logHandler, Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IGameUserContext>())));
+            locator.RegisterLazySingleton<IAbTestService>(() => new AbTestService(Locator.Current.GetService<IFreeApiService>(), fileStorageService, logHandler));
             var tokenSignInInfo = string.IsNullOrEmpty(executingOptions.AutoLogin) ? null : new TokenSignInInfo(executingOptions.AutoLogin, null, default, default, default, true);
             locator.RegisterLazySingleton(() => new SignInRouter(
                 new Lazy<SessionSignInStep>(() => new SessionSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
