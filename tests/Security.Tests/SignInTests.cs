@@ -198,6 +198,31 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// Terms the signed-in user has not consented to are asked for; the consent goes to the
+        /// platform, and then they are not asked for again.
+        /// </summary>
+        [Fact]
+        public async Task TermsConsentGoesToThePlatform()
+        {
+            using (var server = NewServer())
+            {
+                server.SetContent("terms", "[{\"id\": 7, \"termsType\": 0}]");
+                Start(server);
+                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
+                var mainUser = UserContext.MainUser;
+                var asked = false;
+                await mainUser.TermsConsentService.ShowTermsIfNeedAsync(mainUser, TermsType.PcPackageGame, "pps", cancelHandler: () => asked = true);
+                Assert.True(asked);
+
+                Assert.True(await mainUser.TermsConsentService.UpdateConsentAsync("pps", new[] { "7" }));
+
+                var passed = false;
+                await mainUser.TermsConsentService.ShowTermsIfNeedAsync(mainUser, TermsType.PcPackageGame, "pps", passHandler: () => passed = true);
+                Assert.True(passed);
+            }
+        }
+
+        /// <summary>
         /// A maintenance role the platform gives without a session switches the updates off; other
         /// roles leave them on. The platform client (issue 11) is played here.
         /// </summary>

@@ -162,6 +162,7 @@ namespace ZalvoMex.Core
             // Issue 12 (sign-in flow): each sign-in makes its own gates on the settings' hosts. The web sign-in page
             // (ISignInWebViewController), the sign-up, the navigation, PurpleOn and the games' contexts come from
             // their areas, resolved at first use; a token given with --auto-login signs in through the token step.
+            UserContext.Initialize(appServiceContainer);
             var userInfoFactory = new UserInfoFactory();
             locator.RegisterConstant<IUserInfoFactory>(userInfoFactory);
             var signInWorkflowFactory = new SignInWorkflowFactory();

@@ -6,6 +6,7 @@ using Formula.Core;
 using Formula.Core.Handlers;
 using Formula.Domain;
 using Formula.Services.Platform.Data;
+using Formula.Services.Platform.Services;
 using JetBrains.Annotations;
 using ZalvoMex.Common;
 using ZalvoMex.Managers;
@@ -65,17 +66,29 @@ namespace ZalvoMex.Services
         private static EventHandler<MainUserUpdatedEventArgs> updated;
 
         /// <summary>
+        /// The user's services follow the signed-in main user.
+        /// </summary>
+        public static void Initialize(IAppServiceContainer appServiceContainer)
+        {
+            _appServiceContainer = appServiceContainer;
+        }
+
+        /// <summary>
         /// The signed-in main user; null before a sign-in and after a sign-out.
         /// </summary>
         public static MainUser MainUser => mainUser;
 
         /// <summary>
-        /// The main user of a sign-in takes the place of the one before.
+        /// The main user of a sign-in takes the place of the one before; the user's services move
+        /// to its API gate.
         /// </summary>
-        public static async Task SetMainUserAsync(MainUser user)
+        public static async Task SetMainUserAsync(MainUser user, ApiGate apiGate)
         {
             using (await _asyncLock.LockAsync())
+            {
                 mainUser = user;
+                _appServiceContainer.Update(apiGate, user.Info.UserId);
+            }
         }
 
         /// <summary>
@@ -105,6 +118,7 @@ namespace ZalvoMex.Services
                     return;
                 await mainUser.SignOutAsync();
                 mainUser = null;
+                _appServiceContainer.Cleanup();
             }
         }
     }

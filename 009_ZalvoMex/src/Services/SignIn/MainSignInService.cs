@@ -60,7 +60,7 @@ namespace ZalvoMex.Services.SignIn
             var ncClient = _ncClientFactory.CreateNcClient(ApiGate, CliGate);
             var userInfo = UserInfoFactory.Create(signInResult.LoginResult, null, IsStaySignedIn);
             await _mainUserInfoService.AddOrUpdateAsync(userInfo, IsStaySignedIn ? ncClient.GetApiGateUserSession() : null).ConfigureAwait(false);
-            await UserContext.SetMainUserAsync(new MainUser(ncClient, userInfo, _mainUserInfoService, IsStaySignedIn)).ConfigureAwait(false);
+            await UserContext.SetMainUserAsync(new MainUser(ncClient, userInfo, _mainUserInfoService, IsStaySignedIn), ApiGate).ConfigureAwait(false);
             LogHandler.Debug($"[MainSignInService] signed in: {userInfo.UserId}");
             return signInResult;
         }
