@@ -38,6 +38,11 @@ namespace Security.Tests
         private readonly string _launcherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
         private readonly string _shippedLauncherConfig;
 
+        /// <summary>
+        /// The account the web sign-in page signs in.
+        /// </summary>
+        private string _webSignInUserId = "user1";
+
         public SignInTests()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
@@ -198,6 +203,31 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// A sub-account signs in beside the main user (multi-play) and is kept with its session.
+        /// </summary>
+        [Fact]
+        public async Task SubUserSignsInBesideTheMainUser()
+        {
+            using (var server = NewServer())
+            {
+                server.AddAccount("sub1", "secret", "Sub");
+                Start(server);
+                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
+                _webSignInUserId = "sub1";
+
+                Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+
+                Assert.Equal("user1", UserContext.MainUser.Info.UserId);
+                Assert.True(UserContext.MainUser.IsLogged);
+                var subUser = UserContext.SubUsers.Single(x => x.Info.UserId == "sub1");
+                Assert.True(subUser.IsLogged);
+                var subUserInfoService = Locator.Current.GetService<ISubUserInfoService>();
+                Assert.Equal(new[] { "sub1" }, (await subUserInfoService.GetAllAsync()).Select(x => x.UserId));
+                Assert.NotNull(await subUserInfoService.GetSessionSecretAsync(subUser.Info));
+            }
+        }
+
+        /// <summary>
         /// Terms the signed-in user has not consented to are asked for; the consent goes to the
         /// platform, and then they are not asked for again.
         /// </summary>
@@ -278,7 +308,7 @@ namespace Security.Tests
             Locator.CurrentMutable.RegisterConstant(gameInfoManager);
             // The web sign-in page (issue 19) ends with a login token the stand-in issued.
             var signInWebViewController = Substitute.For<ISignInWebViewController>();
-            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken("user1", "secret"), 0, null));
+            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken(_webSignInUserId, "secret"), 0, null));
             Locator.CurrentMutable.RegisterConstant(signInWebViewController);
         }
     }
