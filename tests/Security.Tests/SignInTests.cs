@@ -3,10 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Formula.Data.Game;
+using Formula.Domain;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data;
-using Formula.Services.Platform.Data.Contents;
+using Formula.Services.Platform.Exceptions;
 using Formula.Services.Platform.Services;
+using Formula.Services.Platform.Sts.Data;
 using NSubstitute;
 using PlatformApi;
 using Splat;
@@ -19,15 +21,12 @@ using ZalvoMex.Models;
 using ZalvoMex.PolicyValidator;
 using ZalvoMex.Services;
 using ZalvoMex.Services.SignIn;
-using Formula.Domain;
-using Formula.Services.Platform.Exceptions;
-using Formula.Services.Platform.Sts.Data;
 
 namespace Security.Tests
 {
     /// <summary>
-    /// Saved accounts and the policy check before play, as AppBootstrapper joins them, against the
-    /// platform stand-in; the data folder is the test's own (Mono takes it from XDG_DATA_HOME).
+    /// Sign-in, saved accounts, terms and the policy check before play, as AppBootstrapper joins
+    /// them, against the platform stand-in; the data folder is the test's own (Mono takes it from XDG_DATA_HOME).
     /// </summary>
     public class SignInTests : IDisposable
     {
