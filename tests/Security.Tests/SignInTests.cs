@@ -3,10 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Formula.Data.Game;
+using Formula.Domain;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data;
-using Formula.Services.Platform.Data.Contents;
+using Formula.Services.Platform.Exceptions;
 using Formula.Services.Platform.Services;
+using Formula.Services.Platform.Sts.Data;
 using NSubstitute;
 using PlatformApi;
 using Splat;
@@ -14,15 +16,17 @@ using Xunit;
 using ZalvoMex.Core;
 using ZalvoMex.Helpers;
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.PolicyValidator;
 using ZalvoMex.Services;
+using ZalvoMex.Services.SignIn;
 
 namespace Security.Tests
 {
     /// <summary>
-    /// Saved accounts and the policy check before play, as AppBootstrapper joins them, against the
-    /// platform stand-in; the data folder is the test's own (Mono takes it from XDG_DATA_HOME).
+    /// Sign-in, saved accounts, terms and the policy check before play, as AppBootstrapper joins
+    /// them, against the platform stand-in; the data folder is the test's own (Mono takes it from XDG_DATA_HOME).
     /// </summary>
     public class SignInTests : IDisposable
     {
@@ -30,16 +34,25 @@ namespace Security.Tests
         private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
         private readonly string _configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");
         private readonly string _shippedConfig;
+        private readonly string _launcherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+        private readonly string _shippedLauncherConfig;
+
+        /// <summary>
+        /// The account the web sign-in page signs in.
+        /// </summary>
+        private string _webSignInUserId = "user1";
 
         public SignInTests()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
             _shippedConfig = File.ReadAllText(_configPath);
+            _shippedLauncherConfig = File.ReadAllText(_launcherConfigPath);
         }
 
         public void Dispose()
         {
             File.WriteAllText(_configPath, _shippedConfig);
+            File.WriteAllText(_launcherConfigPath, _shippedLauncherConfig);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
             if (Directory.Exists(_dataHome))
                 Directory.Delete(_dataHome, true);
@@ -66,8 +79,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The validators in the registry's order, as PolicyValidationService asks them: the
-        /// first deficient policy is the answer. The stand-in denies until the test allows.
+        /// PolicyValidationService asks the registry's validators in order: the first deficient
+        /// policy is the answer. The stand-in denies until the test allows.
         /// </summary>
         [Theory]
         [InlineData(new string[0], false, DeficientPolicy.AllGameAndServiceBan)]
@@ -83,19 +96,158 @@ namespace Security.Tests
                     server.Allow("user1", what.Split('/')[0], what.Split('/')[1]);
                 if (opensTomorrow)
                     server.SetOpenDate("tl", DateTime.Now.AddDays(1));
-                var apiGate = new ApiGate(server.Host);
+                Start(server);
+                var gateFactory = Locator.Current.GetService<IGateFactory>();
+                var apiGate = gateFactory.CreateApiGate();
                 await apiGate.SignInAsync(server.IssueToken("user1", "secret"), true);
-                var termsConfigManager = Substitute.For<ITermsConfigManager>();
-                termsConfigManager.GetTermsConfigsAsync(TermsType.PcPackageGame).Returns(new TermsConfig[0]);
-                var context = new PolicyValidationContext(apiGate, Substitute.For<ILogHandler>(), null, termsConfigManager,
-                                                          new UserInfo("user1", "One", "KR", 20), new BuildId(), new GameInfo { GameId = "TL", AppGroupCode = "tl" });
+                var client = Locator.Current.GetService<INcClientFactory>().CreateNcClient(apiGate, gateFactory.CreateCliGate());
 
-                var result = DeficientPolicy.None;
-                foreach (var validator in PolicyValidatorRegistry.GetValidators(context))
-                    if ((result = (await validator.ValidateAsync(context)).DeficientPolicy) != DeficientPolicy.None)
-                        break;
+                var result = await client.PolicyValidationService.GetDeficientPolicyAsync(new UserInfo("user1", "One", "KR", 20), new BuildId());
 
-                Assert.Equal(deficientPolicy, result);
+                Assert.Equal(deficientPolicy, result.DeficientPolicy);
+            }
+        }
+
+        /// <summary>
+        /// The next start signs in with the session the web sign-in saved; once the stand-in has
+        /// expired it, the router falls to the token of the command line, and the session is deleted.
+        /// </summary>
+        [Fact]
+        public async Task AutoSignInUsesTheSavedSessionAndFallsToTheTokenWhenItExpired()
+        {
+            using (var server = NewServer())
+            {
+                Start(server);
+                Assert.True((await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), true)).IsSuccess);
+
+                Start(server);
+                Assert.True((await Locator.Current.GetService<SignInRouter>().SignInAsync(AutoSignInStepType.Session)).IsSuccess);
+                Assert.Equal("user1", UserContext.MainUser.Info.UserId);
+                Assert.True(UserContext.MainUser.IsLogged);
+
+                server.ExpireSessions("user1");
+                Start(server, "--auto-login", server.IssueToken("user1", "secret"));
+                var result = await Locator.Current.GetService<SignInRouter>().SignInAsync(AutoSignInStepType.Session, AutoSignInStepType.Token);
+
+                Assert.True(result.IsSuccess);
+                Assert.Null(await Locator.Current.GetService<IMainUserInfoService>().GetSessionSecretAsync(UserContext.MainUser.Info));
+            }
+        }
+
+        /// <summary>
+        /// A user signed in with a token, who does not stay signed in, is signed in again after a
+        /// restart with what RestartSignInInfoService kept, once.
+        /// </summary>
+        [Fact]
+        public async Task RestartSignInUsesWhatWasKeptOnce()
+        {
+            using (var server = NewServer())
+            {
+                Start(server, "--auto-login", server.IssueToken("user1", "secret"));
+                Assert.True((await Locator.Current.GetService<SignInRouter>().SignInAsync(AutoSignInStepType.Token)).IsSuccess);
+                Assert.True(await Locator.Current.GetService<IRestartSignInInfoService>().SaveAsync());
+
+                Start(server);
+                var router = Locator.Current.GetService<SignInRouter>();
+
+                Assert.True((await router.SignInAsync(AutoSignInStepType.Restart)).IsSuccess);
+                Assert.Equal("user1", UserContext.MainUser.Info.UserId);
+                Assert.False((await router.SignInAsync(AutoSignInStepType.Restart)).IsSuccess);
+            }
+        }
+
+        /// <summary>
+        /// Signing out ends the sessions on the platform and forgets the saved one.
+        /// </summary>
+        [Fact]
+        public async Task SignOutEndsTheSessionsAndForgetsTheSavedOne()
+        {
+            using (var server = NewServer())
+            {
+                Start(server);
+                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), true);
+                var mainUser = UserContext.MainUser;
+                var syncToken = mainUser.GetUserSession().SyncToken;
+
+                await UserContext.SignOutAsync();
+
+                Assert.False(mainUser.IsLogged);
+                Assert.Null(UserContext.MainUser);
+                Assert.Null(await Locator.Current.GetService<IMainUserInfoService>().GetSessionSecretAsync(mainUser.Info));
+                await Assert.ThrowsAsync<GateException>(() => new ApiGate(server.Host).SignInAsync("user1", syncToken));
+            }
+        }
+
+        /// <summary>
+        /// A kick from the platform reaches the main user's kicked state with its reason.
+        /// </summary>
+        [Fact]
+        public async Task KickReachesTheMainUser()
+        {
+            using (var server = NewServer())
+            {
+                Start(server);
+                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
+                var mainUser = UserContext.MainUser;
+                KickReason? reason = null;
+                mainUser.Kicked += (sender, e) => reason = e;
+                server.Kick("user1", "Admin");
+
+                await Assert.ThrowsAsync<GateException>(() => mainUser.GetUserProfileAsync());
+
+                Assert.True(mainUser.IsKicked);
+                Assert.Equal(KickReason.Admin, mainUser.UserKick.KickReason);
+                Assert.Equal(KickReason.Admin, reason);
+            }
+        }
+
+        /// <summary>
+        /// A sub-account signs in beside the main user (multi-play) and is kept with its session.
+        /// </summary>
+        [Fact]
+        public async Task SubUserSignsInBesideTheMainUser()
+        {
+            using (var server = NewServer())
+            {
+                server.AddAccount("sub1", "secret", "Sub");
+                Start(server);
+                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
+                _webSignInUserId = "sub1";
+
+                Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+
+                Assert.Equal("user1", UserContext.MainUser.Info.UserId);
+                Assert.True(UserContext.MainUser.IsLogged);
+                var subUser = UserContext.SubUsers.Single(x => x.Info.UserId == "sub1");
+                Assert.True(subUser.IsLogged);
+                var subUserInfoService = Locator.Current.GetService<ISubUserInfoService>();
+                Assert.Equal(new[] { "sub1" }, (await subUserInfoService.GetAllAsync()).Select(x => x.UserId));
+                Assert.NotNull(await subUserInfoService.GetSessionSecretAsync(subUser.Info));
+            }
+        }
+
+        /// <summary>
+        /// Terms the signed-in user has not consented to are asked for; the consent goes to the
+        /// platform, and then they are not asked for again.
+        /// </summary>
+        [Fact]
+        public async Task TermsConsentGoesToThePlatform()
+        {
+            using (var server = NewServer())
+            {
+                server.SetContent("terms", "[{\"id\": 7, \"termsType\": 0}]");
+                Start(server);
+                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
+                var mainUser = UserContext.MainUser;
+                var asked = false;
+                await mainUser.TermsConsentService.ShowTermsIfNeedAsync(mainUser, TermsType.PcPackageGame, "pps", cancelHandler: () => asked = true);
+                Assert.True(asked);
+
+                Assert.True(await mainUser.TermsConsentService.UpdateConsentAsync("pps", new[] { "7" }));
+
+                var passed = false;
+                await mainUser.TermsConsentService.ShowTermsIfNeedAsync(mainUser, TermsType.PcPackageGame, "pps", passHandler: () => passed = true);
+                Assert.True(passed);
             }
         }
 
@@ -130,9 +282,33 @@ namespace Security.Tests
             appConfigurationService.Get("UserInfoEncryptKey");
         }
 
-        private static void Start()
+        private static void Start(params string[] args)
         {
-            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(args));
+        }
+
+        private static PlatformApiServer NewServer()
+        {
+            var server = new PlatformApiServer();
+            server.AddAccount("user1", "secret", "One");
+            return server;
+        }
+
+        /// <summary>
+        /// A start on the platform stand-in's hosts, with the game "tl" (TL) in the games area's
+        /// place, which is not in the build yet.
+        /// </summary>
+        private void Start(PlatformApiServer server, params string[] args)
+        {
+            File.WriteAllText(_launcherConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{server.Host}\", \"CliGateHost\": \"{server.Host}\" }} }} }}");
+            Start(args);
+            var gameInfoManager = Substitute.For<IGameInfoManager>();
+            gameInfoManager.GetGameInfo(Arg.Any<BuildId>()).Returns(new GameInfo { GameId = "TL", AppGroupCode = "tl" });
+            Locator.CurrentMutable.RegisterConstant(gameInfoManager);
+            // The web sign-in page (issue 19) ends with a login token the stand-in issued.
+            var signInWebViewController = Substitute.For<ISignInWebViewController>();
+            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken(_webSignInUserId, "secret"), 0, null));
+            Locator.CurrentMutable.RegisterConstant(signInWebViewController);
         }
     }
 }
