@@ -9,5 +9,15 @@ namespace ZalvoMex.Events
         private readonly GroupId _groupId;
 
         private readonly GameGroupLoadState _loadState;
+
+        public GameGroupLoadStateChangedEventArgs(GroupId groupId, GameGroupLoadState loadState)
+        {
+            _groupId = groupId;
+            _loadState = loadState;
+        }
+
+        public GroupId GroupId => _groupId;
+
+        public GameGroupLoadState LoadState => _loadState;
     }
 }

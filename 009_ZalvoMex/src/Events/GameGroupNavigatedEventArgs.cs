@@ -8,5 +8,18 @@ namespace ZalvoMex.Events
         private readonly GroupId _groupId;
 
         private readonly bool _isInitial;
+
+        public GameGroupNavigatedEventArgs(GroupId groupId, bool isInitial)
+        {
+            _groupId = groupId;
+            _isInitial = isInitial;
+        }
+
+        public GroupId GroupId => _groupId;
+
+        /// <summary>
+        /// The first navigation since the context was cleared.
+        /// </summary>
+        public bool IsInitial => _isInitial;
     }
 }

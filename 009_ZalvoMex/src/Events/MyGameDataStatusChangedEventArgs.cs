@@ -12,5 +12,18 @@ namespace ZalvoMex.Events
         private readonly GameDataStatus _status;
 
         private readonly IReadOnlyCollection<GameGroupInfo> _gameGroups;
+
+        public MyGameDataStatusChangedEventArgs(MyGameCategory category, GameDataStatus status, IReadOnlyCollection<GameGroupInfo> gameGroups = null)
+        {
+            _category = category;
+            _status = status;
+            _gameGroups = gameGroups;
+        }
+
+        public MyGameCategory Category => _category;
+
+        public GameDataStatus Status => _status;
+
+        public IReadOnlyCollection<GameGroupInfo> GameGroups => _gameGroups;
     }
 }

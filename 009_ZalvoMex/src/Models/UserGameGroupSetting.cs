@@ -1,4 +1,5 @@
 using Formula.Data.Game;
+using ReactiveUI;
 
 namespace ZalvoMex.Models {
     /// <summary>
@@ -8,5 +9,10 @@ namespace ZalvoMex.Models {
         private string _gameGroupId;
         private string _selectedGameBuildId;
         private GroupId _groupId;
+
+        /// <summary>
+        /// The build the user chose for the group; null until one is chosen.
+        /// </summary>
+        public string SelectedGameBuildId { get => _selectedGameBuildId; set => this.RaiseAndSetIfChanged(ref _selectedGameBuildId, value); }
     }
 }

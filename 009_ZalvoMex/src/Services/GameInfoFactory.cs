@@ -1,20 +1,16 @@
-using Formula.Core.Reflections;
 using Formula.Data.Game;
 using Formula.Domain;
-using Formula.Localization;
-using Formula.Services.Log.Logging;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data.PurpleConsole.Response;
 
-using ZalvoMex.Core.Extensions;
 using ZalvoMex.Managers;
 using ZalvoMex.Services.Game;
 
 using ZalvoMex.Infrastructure;
-using ZalvoMex.Localization;
 
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ZalvoMex.Services
 {
@@ -63,5 +59,83 @@ namespace ZalvoMex.Services
         private readonly object _lock = new object();
 
         private readonly ILogHandler _logHandler;
+
+        public GameInfoFactory(IGameInfoManager gameInfoManager, IGameInfoService gameInfoService, ILogHandler logHandler)
+        {
+            _gameInfoManager = gameInfoManager;
+            _gameInfoService = gameInfoService;
+            _logHandler = logHandler;
+        }
+
+        /// <summary>
+        /// Turns each game into its group of builds and puts the groups in the game info manager, in place of
+        /// the groups they had; returns the groups made.
+        /// </summary>
+        public GameGroupInfo[] AddOrUpdate(IEnumerable<GameResponse> games)
+        {
+            var gameGroupInfos = games.Select(Create).Where(x => x.GameInfos.Length > 0).ToArray();
+            lock (_lock)
+            {
+                foreach (var gameGroupInfo in gameGroupInfos)
+                {
+                    _gameInfoManager.AddOrUpdate(gameGroupInfo.GroupId, gameGroupInfo);
+                }
+            }
+
+            _logHandler.Debug($"[GameInfoFactory] {gameGroupInfos.Length} game groups");
+            return gameGroupInfos;
+        }
+
+        /// <summary>
+        /// A game's group is its app group; a game without builds of its own is its one build. Server builds
+        /// are left out.
+        /// </summary>
+        private GameGroupInfo Create(GameResponse game)
+        {
+            var groupId = GroupId.FromValue(game.AppGroupCode);
+            var isDevelopment = game.Source == SourcePurpleWorks || game.Status == StatusDev;
+            var services = (game.Services ?? string.Empty).Split(SplitChar);
+            var builds = game.Builds ?? new[] { new GameBuildResponse { BuildId = game.GameCode, GameId = game.GameCode, AppId = game.AppGroupCode, Status = game.Status } };
+            var gameInfos = builds.Where(x => x.ContentType != BuildContentTypeServer).Select(build =>
+            {
+                var gameInfo = new GameInfo
+                {
+                    BuildId = BuildId.FromValue(build.BuildId),
+                    GroupId = groupId,
+                    GameId = build.GameId,
+                    GameCode = game.GameCode,
+                    AppGroupCode = game.AppGroupCode,
+                    AppId = build.AppId,
+                    Name = game.Name,
+                    GameGroupType = isDevelopment ? GameGroupType.Development : GameGroupType.Live,
+                    PublisherType = Enum.TryParse(game.Publisher, true, out PublisherType publisherType) ? publisherType : (PublisherType?)null,
+                    IsInService = !isDevelopment && build.Status != StatusDev,
+                    SupportsPurpleOn = services.Contains(ServicePurpleOn),
+                    LobbyUri = string.Format(LobbyUriFormat, build.GameId),
+                    Locale = GetLocale(game.Locale),
+                };
+                gameInfo.IsIncompatible = gameInfo.PublisherType.HasValue && _incompatiblePublishers.Contains(gameInfo.PublisherType.Value);
+                _gameInfoService.SetGameInstallInfo(gameInfo);
+                return gameInfo;
+            });
+            return new GameGroupInfo(groupId, gameInfos);
+        }
+
+        /// <summary>
+        /// One locale object per name, kept for all factories.
+        /// </summary>
+        private Formula.Domain.Locale GetLocale(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return null;
+            }
+
+            lock (_cachedLocaleDictionary)
+            {
+                var locales = (Dictionary<string, Formula.Domain.Locale>)_cachedLocaleDictionary;
+                return locales.TryGetValue(name, out var locale) ? locale : locales[name] = new Formula.Domain.Locale(name);
+            }
+        }
     }
 }

@@ -11,5 +11,15 @@ namespace ZalvoMex.Services
         private readonly bool _isSuccess;
 
         private readonly GroupId[] _groupIds;
+
+        public RequiredGameInfosLoadResult(bool isSuccess, GroupId[] groupIds)
+        {
+            _isSuccess = isSuccess;
+            _groupIds = groupIds;
+        }
+
+        public bool IsSuccess => _isSuccess;
+
+        public GroupId[] GroupIds => _groupIds;
     }
 }

@@ -1,6 +1,7 @@
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Models;
 using System.Collections.Concurrent;
+using Formula.Data.Game;
 
 namespace ZalvoMex.Services.Game
 {
@@ -17,6 +18,35 @@ namespace ZalvoMex.Services.Game
         /// <summary>
         /// Keyed by group id string; a group with no entry has not been loaded.
         /// </summary>
-        private readonly ConcurrentDictionary<string, GameGroupLoadState> _states;
+        private readonly ConcurrentDictionary<string, GameGroupLoadState> _states = new ConcurrentDictionary<string, GameGroupLoadState>();
+
+        public GameGroupLoadStateTracker(ILogHandler logHandler)
+        {
+            _logHandler = logHandler;
+            _lock = new object();
+        }
+
+        public GameGroupLoadState Get(GroupId groupId) => _states.TryGetValue(groupId.Value, out var state) ? state : GameGroupLoadState.Idle;
+
+        /// <summary>
+        /// Returns whether the state changed.
+        /// </summary>
+        public bool Set(GroupId groupId, GameGroupLoadState state)
+        {
+            lock (_lock)
+            {
+                var previous = Get(groupId);
+                if (previous == state)
+                {
+                    return false;
+                }
+
+                _states[groupId.Value] = state;
+                _logHandler.Debug($"[GameGroupLoadState] {groupId.Value}: {previous} -> {state}");
+                return true;
+            }
+        }
+
+        public void Clear() => _states.Clear();
     }
 }

@@ -1,15 +1,11 @@
-using Formula.Data.Async;
-using Formula.Data.Common.Game;
 using Formula.Data.Game;
-using Formula.Exceptions.Installers;
-using Formula.Install;
-using Formula.Services.Agent.RequestData;
-using ZalvoMex.Enums;
 using ZalvoMex.Handlers;
 using ZalvoMex.Services.Install;
-using ZalvoMex.Services.ServiceProvider;
 using ZalvoMex.Services.UpdateSystem;
 using System;
+using System.IO;
+using System.Threading.Tasks;
+using Microsoft.VisualBasic.Devices;
 
 namespace ZalvoMex.Services.Game
 {
@@ -28,6 +24,36 @@ namespace ZalvoMex.Services.Game
         /// <summary>
         /// Static, so 64-bit support is worked out once per process.
         /// </summary>
-        private static readonly bool _is64BitSupported;
+        private static readonly bool _is64BitSupported = Environment.Is64BitOperatingSystem && new ComputerInfo().TotalPhysicalMemory >= Game64BitMinimumRequiredMemory;
+
+        public GameInfoService(Lazy<IUpdateInfoChecker> lazyUpdateInfoChecker, Lazy<IGameChecker> lazyGameChecker)
+        {
+            _lazyUpdateInfoChecker = lazyUpdateInfoChecker;
+            _lazyGameChecker = lazyGameChecker;
+        }
+
+        /// <summary>
+        /// The 64-bit client when the machine runs it and the build has one, else the named exe.
+        /// </summary>
+        public string GetGameClientPath(GameInfo gameInfo, string exeFileName)
+        {
+            var installPath = gameInfo.EmConfigInfo.InstallPath ?? string.Empty;
+            var client64Path = Path.Combine(installPath, Game64BitClientDefaultPath);
+            return _is64BitSupported && File.Exists(client64Path) ? client64Path : Path.Combine(installPath, exeFileName);
+        }
+
+        public Task UpdateGameInfoAsync(GameInfo gameInfo)
+        {
+            SetGameInstallInfo(gameInfo);
+            SetGameLanguagePakInfo(gameInfo);
+            return Task.CompletedTask;
+        }
+
+        public void SetGameInstallInfo(GameInfo gameInfo) => gameInfo.EmConfigInfo.IsInstalled = _lazyGameChecker.Value.CheckInstallation(gameInfo);
+
+        /// <summary>
+        /// A build takes the language pack of its catalogue locale.
+        /// </summary>
+        public void SetGameLanguagePakInfo(GameInfo gameInfo) => gameInfo.EmConfigInfo.LanguagePak = gameInfo.Locale?.Name;
     }
 }

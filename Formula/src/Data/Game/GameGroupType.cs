@@ -5,5 +5,7 @@ namespace Formula.Data.Game
     /// </summary>
     public enum GameGroupType
     {
+        Live,
+        Development,
     }
 }

@@ -1,3 +1,5 @@
+using Formula.Domain;
+
 namespace Formula.Data.Game
 {
     /// <summary>
@@ -5,8 +7,43 @@ namespace Formula.Data.Game
     /// </summary>
     public class GameInfo
     {
+        public BuildId BuildId { get; set; }
+
+        public GroupId GroupId { get; set; }
+
         public string GameId { get; set; }
 
+        public string GameCode { get; set; }
+
         public string AppGroupCode { get; set; }
+
+        public string AppId { get; set; }
+
+        public string Name { get; set; }
+
+        public GameGroupType GameGroupType { get; set; }
+
+        public PublisherType? PublisherType { get; set; }
+
+        /// <summary>
+        /// Whether the build is open to players; a build still in development is not.
+        /// </summary>
+        public bool IsInService { get; set; }
+
+        /// <summary>
+        /// A publisher the launcher cannot run.
+        /// </summary>
+        public bool IsIncompatible { get; set; }
+
+        public bool SupportsPurpleOn { get; set; }
+
+        /// <summary>
+        /// The game's lobby path on the platform's web.
+        /// </summary>
+        public string LobbyUri { get; set; }
+
+        public Locale Locale { get; set; }
+
+        public GameConfig EmConfigInfo { get; set; } = new GameConfig();
     }
 }

@@ -17,5 +17,7 @@ namespace Formula.Data.Game
         public override bool Equals(object obj) => obj is GroupId other && other.Value == Value;
 
         public override int GetHashCode() => Value?.GetHashCode() ?? 0;
+
+        public override string ToString() => Value;
     }
 }

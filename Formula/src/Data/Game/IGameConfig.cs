@@ -5,5 +5,8 @@ namespace Formula.Data.Game
     /// </summary>
     public interface IGameConfig
     {
+        bool IsInstalled { get; }
+
+        string InstallPath { get; }
     }
 }
