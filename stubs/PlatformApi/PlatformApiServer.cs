@@ -251,6 +251,17 @@ namespace PlatformApi
                     account.Reservations[last] = false;
                 return Value(known);
             }
+
+            // Issue 13: the games the user applied to test (set with Allow(userId, "testing", gameId)) and the order of the user's games.
+            if (route == "GET /api/v1/testing-games")
+                return Ok(new JArray(account.Allowed.Where(x => x.StartsWith("testing/")).Select(x => x.Substring(8))));
+            if (route == "GET /api/v1/game-orders")
+                return Ok(new JArray(account.GameOrders));
+            if (route == "POST /api/v1/game-orders") {
+                account.GameOrders.Clear();
+                account.GameOrders.AddRange(body["appGroupCodes"].Select(x => (string)x));
+                return Value(true);
+            }
             return Error(404, "not_found", route);
         }
 
@@ -307,6 +318,7 @@ namespace PlatformApi
             public readonly Dictionary<string, string> Packages = new Dictionary<string, string>();
             public readonly Dictionary<string, bool> Reservations = new Dictionary<string, bool>();
             public readonly Dictionary<string, string> PushTokens = new Dictionary<string, string>();
+            public readonly List<string> GameOrders = new List<string>();
         }
 
         private sealed class Session

@@ -5,6 +5,8 @@ namespace Formula.Data.Game
     /// </summary>
     public class GameConfig : IGameConfig
     {
+        public string GameId { get; set; }
+
         public bool IsInstalled { get; set; }
 
         public string InstallPath { get; set; }

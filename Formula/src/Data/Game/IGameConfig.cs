@@ -5,6 +5,8 @@ namespace Formula.Data.Game
     /// </summary>
     public interface IGameConfig
     {
+        string GameId { get; }
+
         bool IsInstalled { get; }
 
         string InstallPath { get; }

@@ -196,6 +196,26 @@ namespace Formula.Services.Platform.Services
 
         #endregion
 
+        #region Issue 13: the user's games in testing and the order of the user's games
+
+        private const string TestingGames = "/api/v1/testing-games";
+        private const string GameOrders = "/api/v1/game-orders";
+
+        /// <summary>
+        /// Ids of the games the user applied to test.
+        /// </summary>
+        public Task<string[]> GetTestingGameIdsAsync() => GetAsync<string[]>(TestingGames);
+
+        /// <summary>
+        /// App group codes of the user's games, in the order the user set.
+        /// </summary>
+        public Task<string[]> GetGameOrdersAsync() => GetAsync<string[]>(GameOrders);
+
+        public async Task<bool> UpdateGameOrdersAsync(IEnumerable<string> appGroupCodes) =>
+            (await PostAsync<ValueResult<bool>>(GameOrders, new { appGroupCodes }).ConfigureAwait(false)).Value;
+
+        #endregion
+
         private async Task<T> GetValueAsync<T>(string path) => (await GetAsync<ValueResult<T>>(path).ConfigureAwait(false)).Value;
 
         private static string Format(string path, params string[] values) =>
