@@ -21,6 +21,10 @@ using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
+// Issue 13
+using Formula.Services.Platform.Services;
+using ZalvoMex.Services.Menu;
+using ZalvoMex.Services.UpdateSystem;
 
 namespace ZalvoMex.Core
 {
@@ -92,6 +96,17 @@ namespace ZalvoMex.Core
             var logDHandler = new LogDHandler(logisService, logHandler);
             locator.RegisterConstant<ILogDHandler>(logDHandler);
             locator.RegisterLazySingleton<IGameLogger>(() => new GameLogger(Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IGameUserContext>(), logDHandler, logHandler));
+
+            // Issue 13: games data (the catalogue, game info, the game context), the user's games, menus and navigation.
+            var gameInfoManager = new GameInfoManager();
+            locator.RegisterConstant<IGameInfoManager>(gameInfoManager);
+            locator.RegisterLazySingleton<IGameInfoService>(() => new GameInfoService(new Lazy<IUpdateInfoChecker>(() => Locator.Current.GetService<IUpdateInfoChecker>()),
+                                                                                      new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>())));
+            locator.RegisterLazySingleton(() => new GameInfoFactory(gameInfoManager, Locator.Current.GetService<IGameInfoService>(), logHandler));
+            locator.RegisterLazySingleton<IDefaultGameInfoSelector>(() => new DefaultGameInfoSelector(Locator.Current.GetService<IUserSettingContext>()));
+            locator.RegisterLazySingleton<IGameContext>(() => new GameContext(Locator.Current.GetService<IDefaultGameInfoSelector>(), new GameGroupLoadStateTracker(logHandler)));
+            locator.RegisterLazySingleton<IGamePurchaseService>(() => new GamePurchaseService(Locator.Current.GetService<ApiGate>(), logHandler));
+            locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

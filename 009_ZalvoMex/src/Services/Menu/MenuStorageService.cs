@@ -1,8 +1,8 @@
+using System.Threading.Tasks;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
 using Formula.Storage;
 using Newtonsoft.Json;
-using ZalvoMex.Services.Log;
 using Newtonsoft.Json.Linq;
 using Formula.Data.Menu;
 
@@ -19,5 +19,42 @@ namespace ZalvoMex.Services.Menu
         /// </summary>
         private readonly IFileStorageService _fileStorageService;
         private readonly ILogHandler _logHandler;
+
+        public MenuStorageService(IFileStorageService fileStorageService, ILogHandler logHandler)
+        {
+            _fileStorageService = fileStorageService;
+            _logHandler = logHandler;
+        }
+
+        public Task SaveMenuSubGroupExpansionAsync(MenuSubGroup menuSubGroup, bool isExpand) => SaveAsync($"MenuSubGroupExpansion_{menuSubGroup}", isExpand);
+
+        public Task<bool> LoadMenuSubGroupExpansionAsync(MenuSubGroup menuSubGroup) => LoadAsync($"MenuSubGroupExpansion_{menuSubGroup}");
+
+        public Task SaveGnbOpenedAsync(bool isOpened) => SaveAsync("GnbOpened", isOpened);
+
+        public Task<bool> LoadGnbOpenedAsync() => LoadAsync("GnbOpened");
+
+        private Task SaveAsync(string key, bool value)
+        {
+            _fileStorageService.Set(key, JsonConvert.SerializeObject(value));
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// A state never saved, or not readable, is false.
+        /// </summary>
+        private Task<bool> LoadAsync(string key)
+        {
+            var json = _fileStorageService.Get(key);
+            try
+            {
+                return Task.FromResult(!string.IsNullOrEmpty(json) && JToken.Parse(json).Value<bool>());
+            }
+            catch (JsonException e)
+            {
+                _logHandler.WriteError($"[MenuStorageService] {key}: {e.Message}");
+                return Task.FromResult(false);
+            }
+        }
     }
 }
