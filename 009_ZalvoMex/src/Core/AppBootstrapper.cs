@@ -107,6 +107,9 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IGameContext>(() => new GameContext(Locator.Current.GetService<IDefaultGameInfoSelector>(), new GameGroupLoadStateTracker(logHandler)));
             locator.RegisterLazySingleton<IGamePurchaseService>(() => new GamePurchaseService(Locator.Current.GetService<ApiGate>(), logHandler));
             locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
+            locator.RegisterLazySingleton<IGameCharacterManager>(() => new GameCharacterManager(logHandler, fileStorageService));
+            locator.RegisterLazySingleton<IGameStatusRefreshService>(() => new GameStatusRefreshService(Locator.Current.GetService<IGamePlayManager>(), logHandler,
+                                                                                                        Locator.Current.GetService<ISchedulingService>(), gameInfoManager));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]
