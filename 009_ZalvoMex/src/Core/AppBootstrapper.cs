@@ -21,8 +21,6 @@ using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
-// Issue 13
-using Formula.Services.Platform.Services;
 using ZalvoMex.Services.Menu;
 using ZalvoMex.Services.UpdateSystem;
 
@@ -105,7 +103,6 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton(() => new GameInfoFactory(gameInfoManager, Locator.Current.GetService<IGameInfoService>(), logHandler));
             locator.RegisterLazySingleton<IDefaultGameInfoSelector>(() => new DefaultGameInfoSelector(Locator.Current.GetService<IUserSettingContext>()));
             locator.RegisterLazySingleton<IGameContext>(() => new GameContext(Locator.Current.GetService<IDefaultGameInfoSelector>(), new GameGroupLoadStateTracker(logHandler)));
-            locator.RegisterLazySingleton<IGamePurchaseService>(() => new GamePurchaseService(Locator.Current.GetService<ApiGate>(), logHandler));
             locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
             locator.RegisterLazySingleton<IGameCharacterManager>(() => new GameCharacterManager(logHandler, fileStorageService));
             locator.RegisterLazySingleton<IGameStatusRefreshService>(() => new GameStatusRefreshService(Locator.Current.GetService<IGamePlayManager>(), logHandler,
