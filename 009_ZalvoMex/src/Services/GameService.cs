@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Formula.Data.Game;
+using Formula.Data.GameServices;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Services;
 using ZalvoMex.Managers;
@@ -38,6 +39,8 @@ namespace ZalvoMex.Services
 
         public IEnumerable<GameGroupInfo> GameInfoTestingGroups { get; private set; }
 
+        public string Country => _apiGate.LoginResult?.Country;
+
         public async Task GetPurchaseGameInfosAsync()
         {
             await _orderUpdateTask.ConfigureAwait(false);
@@ -60,6 +63,12 @@ namespace ZalvoMex.Services
         }
 
         public Task<TopBannerItem> GetTopBannerItemAsync() => _purpleConsoleContentService.GetTopBannerAsync();
+
+        public async Task<PlayStatusInfo> GetPlayStatusAsync(GameInfo gameInfo)
+        {
+            var playStatus = await _apiGate.GetGamePlayStatusAsync(gameInfo.AppGroupCode).ConfigureAwait(false);
+            return new PlayStatusInfo { AppGroupCode = playStatus.AppGroupCode, IsPlaying = playStatus.IsPlaying };
+        }
 
         private async Task SendGameOrdersAsync(string[] codes)
         {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Formula.Data.Game;
+using Formula.Data.GameServices;
 using ZalvoMex.Managers.Purple.Cdp.Response;
 using ZalvoMex.Models;
 
@@ -15,6 +16,11 @@ namespace ZalvoMex.Services
         /// Groups of the bought games, in the user's order; null until fetched.
         /// </summary>
         IEnumerable<GameGroupInfo> GameInfoPurchaseGroups { get; }
+
+        /// <summary>
+        /// The signed-in user's country, in which the catalogue is asked for.
+        /// </summary>
+        string Country { get; }
 
         /// <summary>
         /// Groups of the games the user applied to test; null until fetched.
@@ -36,5 +42,7 @@ namespace ZalvoMex.Services
         void UpdateGameCustomizeOrders(IEnumerable<GroupId> gameOrders);
 
         Task<TopBannerItem> GetTopBannerItemAsync();
+
+        Task<PlayStatusInfo> GetPlayStatusAsync(GameInfo gameInfo);
     }
 }

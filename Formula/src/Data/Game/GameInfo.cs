@@ -1,4 +1,5 @@
 using Formula.Domain;
+using Formula.Services.Platform.Data.PurpleConsole.KeySets;
 
 namespace Formula.Data.Game
 {
@@ -45,5 +46,10 @@ namespace Formula.Data.Game
         public Locale Locale { get; set; }
 
         public GameConfig EmConfigInfo { get; set; } = new GameConfig();
+
+        /// <summary>
+        /// The build's tooltip in the launcher's language; null until loaded.
+        /// </summary>
+        public GameBuildTooltipOperator Tooltip { get; set; }
     }
 }

@@ -5,5 +5,8 @@ namespace Formula.Data.GameServices
     /// </summary>
     public class PlayStatusInfo
     {
+        public string AppGroupCode { get; set; }
+
+        public bool IsPlaying { get; set; }
     }
 }

@@ -5,5 +5,6 @@ namespace Formula.Services.Platform.Data.Contents
     /// </summary>
     public class RecommendGameCodeInfo
     {
+        public string[] GameCodes { get; set; }
     }
 }
