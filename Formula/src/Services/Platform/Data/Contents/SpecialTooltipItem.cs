@@ -1,3 +1,5 @@
+using System;
+
 namespace Formula.Services.Platform.Data.Contents
 {
     /// <summary>
@@ -5,5 +7,10 @@ namespace Formula.Services.Platform.Data.Contents
     /// </summary>
     public class SpecialTooltipItem
     {
+        public string Id { get; set; }
+
+        public string Version { get; set; }
+
+        public DateTime UpdatedAt { get; set; }
     }
 }
