@@ -42,9 +42,9 @@ namespace Security.Tests
             var agent = Substitute.For<IPurpleZoneAgentService>();
             agent.CheckRunGameAsync("running", "a").Returns(true);
             agent.CheckRunGameAsync("ended", "b").Returns(false);
-            var running = new GameUser(new BuildId(), "a") { GameId = "running", PlayingStatus = GamePlayingStatus.Playing };
-            var ended = new GameUser(new BuildId(), "b") { GameId = "ended", PlayingStatus = GamePlayingStatus.Playing };
-            users.AddRange(new[] { running, ended, new GameUser(new BuildId(), "c") { GameId = "idle" } });
+            var running = new GameUser(BuildId.FromValue("a"), "a") { GameId = "running", PlayingStatus = GamePlayingStatus.Playing };
+            var ended = new GameUser(BuildId.FromValue("b"), "b") { GameId = "ended", PlayingStatus = GamePlayingStatus.Playing };
+            users.AddRange(new[] { running, ended, new GameUser(BuildId.FromValue("c"), "c") { GameId = "idle" } });
             using (var monitor = new GamePlayMonitor(new Lazy<IGameUserContext>(() => context), Substitute.For<ILogHandler>(), agent, null, null))
             {
                 var stopped = new TaskCompletionSource<GameUser>();
