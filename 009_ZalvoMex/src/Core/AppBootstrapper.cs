@@ -138,6 +138,14 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton(() => new GameInfoFactory(gameInfoManager, Locator.Current.GetService<IGameInfoService>(), logHandler));
             locator.RegisterLazySingleton<IDefaultGameInfoSelector>(() => new DefaultGameInfoSelector(Locator.Current.GetService<IUserSettingContext>()));
             locator.RegisterLazySingleton<IGameContext>(() => new GameContext(Locator.Current.GetService<IDefaultGameInfoSelector>(), new GameGroupLoadStateTracker(logHandler)));
+            locator.RegisterLazySingleton<IMyGameService>(() => new MyGameService(gameInfoManager, logHandler, Locator.Current.GetService<IAppServiceContainer>()));
+            locator.RegisterLazySingleton<IGameDataService>(() => new GameDataService(
+                Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IMaintenanceHandler>(), Locator.Current.GetService<IProgressContextManager>(),
+                Locator.Current.GetService<IMyGameService>(), Locator.Current.GetService<IMenuBadgeService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()),
+                new Lazy<IRoleOptionProvider>(() => Locator.Current.GetService<IRoleOptionProvider>()), Locator.Current.GetService<GameInfoFactory>(), gameInfoManager,
+                Locator.Current.GetService<IGameMenuProvider>(), new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()),
+                new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()), new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>()),
+                Locator.Current.GetService<INavigationViewContext>(), new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>())));
             locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
             locator.RegisterConstant<ILogPropsBuildHandler>(new LogPropsBuildHandler(gameInfoManager));
             locator.RegisterLazySingleton<ISpecialTooltipService>(() => new SpecialTooltipService(logHandler, fileStorageService));

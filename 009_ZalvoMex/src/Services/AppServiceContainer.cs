@@ -10,6 +10,9 @@ namespace ZalvoMex.Services
     using ZalvoMex.Handlers;
     using ZalvoMex.Helpers;
     using ZalvoMex.Infrastructure;
+    using ZalvoMex.Managers;
+
+    using Splat;
 
     /// <summary>
     /// Builds the API services for the signed-in user; Update replaces them for a new gate and
@@ -71,6 +74,7 @@ namespace ZalvoMex.Services
             _purpleOnApiService = new PurpleOnApiService(apiGate);
             _purpleWorksApiService = new PurpleWorksApiService(apiGate);
             _purpleConsoleContentService = new PurpleConsoleContentService(apiGate);
+            _gameService = new GameService(apiGate, _lazyGameInfoManager.Value, _purpleConsoleContentService, _logHandler);
             _partnersGameDataManager = new PartnersGameDataManager(new PurpleConsoleApiService(apiGate), PurpleDirectoryHelper.RootPath, userGuid,
                                                                    PartnersDataCacheExpiration, _logHandler);
             _mobilePushHandler = _mobilePushFactory.Create(new MobilePushApiService(apiGate));
@@ -88,6 +92,19 @@ namespace ZalvoMex.Services
             _purpleWorksApiService = null;
             _purpleConsoleContentService = null;
             _partnersGameDataManager = null;
+            _gameService = null;
         }
+
+        #region Issue 13: the user's games and the log, which MyGameService reads
+
+        private readonly Lazy<IGameInfoManager> _lazyGameInfoManager = new Lazy<IGameInfoManager>(() => Locator.Current.GetService<IGameInfoManager>());
+
+        private IGameService _gameService;
+
+        public IGameService GameService => _gameService;
+
+        public ILogHandler LogHandler => _logHandler;
+
+        #endregion
     }
 }

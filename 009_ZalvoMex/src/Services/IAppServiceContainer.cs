@@ -1,5 +1,6 @@
 namespace ZalvoMex.Services
 {
+    using Formula.Services.Log.Handlers;
     using Formula.Services.Platform.Services;
 
     using ZalvoMex.Handlers;
@@ -19,5 +20,10 @@ namespace ZalvoMex.Services
         void Update(ApiGate apiGate, string userGuid);
 
         void Cleanup();
+
+        // Issue 13: what MyGameService reads.
+        IGameService GameService { get; }
+
+        ILogHandler LogHandler { get; }
     }
 }

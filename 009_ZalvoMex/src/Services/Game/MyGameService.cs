@@ -4,19 +4,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using Formula.Core;
 using Formula.Core.Extensions;
-using Formula.Core.Security;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
-using Formula.Data.MyInfo;
-using Formula.Functions;
 using Formula.Infrastructure;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Data.Contents;
-using ZalvoMex.Components;
-using ZalvoMex.Domains;
 using ZalvoMex.Events;
-using ZalvoMex.Functions;
 using ZalvoMex.Helpers;
 using ZalvoMex.Managers;
 using ZalvoMex.Managers.Purple;
@@ -24,7 +18,6 @@ using ZalvoMex.Managers.Purple.Cdp.Response;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Dialog;
-using ZalvoMex.Services.Platform;
 using ZalvoMex.Services.UpdateSystem;
 
 namespace ZalvoMex.Services.Game
@@ -50,6 +43,14 @@ namespace ZalvoMex.Services.Game
         private readonly Random _random;
         private IEnumerable<GroupId> _customizedGameOrder;
         private PackageIdentifier[] _userGamePackages;
+
+        public MyGameService(IGameInfoManager gameInfoManager, ILogHandler logHandler, IAppServiceContainer appServiceContainer)
+        {
+            _gameInfoManager = gameInfoManager;
+            _logHandler = logHandler;
+            _appServiceContainer = appServiceContainer;
+            _random = new Random();
+        }
 
         // Properties -----------------------------------------------------------------------------------------------
         public GameDataStatus PurchaseGamesStatus { get; private set; }
@@ -145,7 +146,7 @@ namespace ZalvoMex.Services.Game
 
                 // Only installed games pass, and ToFilteredPurpleGameInfos then narrows them
                 // further.
-                var installedGameInfos = _gameInfoManager.GetAllGameInfo().Where(g => g.EmConfigInfo.IsInstalled)
+                var installedGameInfos = _gameInfoManager.GetGameInfos().Where(g => g.EmConfigInfo.IsInstalled)
                     .ToFilteredPurpleGameInfos();
 
                 // Groups installed games by GroupId into one GameGroupInfo per group.

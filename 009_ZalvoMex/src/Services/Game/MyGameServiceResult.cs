@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZalvoMex.Services.Modules.Processers.Models;
 using Formula.Data.Game;
 
 namespace ZalvoMex.Services.Game

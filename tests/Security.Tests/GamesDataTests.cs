@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Formula.Data.Game;
+using Formula.Services.Log.Handlers;
+using Formula.Services.Platform.Services;
+using NSubstitute;
+using PlatformApi;
+using Splat;
+using Xunit;
+using ZalvoMex.Core;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Managers;
+using ZalvoMex.Models;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Game;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The games data as AppBootstrapper joins them, against the platform stand-in: the catalogue and the
+    /// signed-in user's games.
+    /// </summary>
+    public class GamesDataTests : IDisposable
+    {
+        private readonly PlatformApiServer _server = new PlatformApiServer();
+
+        public GamesDataTests()
+        {
+            _server.AddGame("TL", "tl", "Throne");
+            _server.AddGame("BNS", "bns", "Blade");
+            _server.AddGame("AION", "aion", "Aion");
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+        }
+
+        public void Dispose() => _server.Dispose();
+
+        [Fact]
+        public async Task CatalogueReachesTheGameInfoManager()
+        {
+            await SignInAsync();
+            var gameDataService = Locator.Current.GetService<IGameDataService>();
+            var states = new List<GameDataStatus>();
+            gameDataService.DataStatusChanged += (sender, status) => states.Add(status);
+
+            await gameDataService.InitializeGameInfosAsync();
+
+            Assert.Equal(new List<GameDataStatus> { GameDataStatus.Loading, GameDataStatus.Loaded }, states);
+            Assert.Equal("bns", Locator.Current.GetService<IGameInfoManager>().GetGameInfoByGameId("BNS").AppGroupCode);
+        }
+
+        [Fact]
+        public async Task CatalogueOutOfReachIsANetworkError()
+        {
+            await SignInAsync();
+            _server.Dispose();
+            var gameDataService = Locator.Current.GetService<IGameDataService>();
+
+            await gameDataService.InitializeGameInfosAsync();
+
+            Assert.Equal(GameDataStatus.NetworkError, gameDataService.DataStatus);
+            Assert.Empty(Locator.Current.GetService<IGameInfoManager>().GetGameInfos());
+        }
+
+        [Fact]
+        public async Task MyGamesAreTheUsersInTheOrderTheUserSet()
+        {
+            var userId = await SignInAsync();
+            _server.Allow(userId, "purchased", "TL");
+            _server.Allow(userId, "purchased", "BNS");
+            _server.Allow(userId, "testing", "AION");
+            await Locator.Current.GetService<IGameDataService>().InitializeGameInfosAsync();
+            var myGameService = Locator.Current.GetService<IMyGameService>();
+
+            myGameService.UpdateCustomizedGameOrder(new[] { GroupId.FromValue("bns"), GroupId.FromValue("tl") });
+            await myGameService.InitializeMyGamesAsync();
+
+            Assert.Equal(new[] { "bns", "tl" }, myGameService.PurchaseGames.Select(x => x.AppGroupCode));
+            Assert.Equal(new[] { "aion" }, myGameService.TestingGames.Select(x => x.AppGroupCode));
+            Assert.Empty(myGameService.AllInstalledGames);
+            Assert.Equal(GameDataStatus.Loaded, myGameService.PurchaseGamesStatus);
+        }
+
+        /// <summary>
+        /// A new user each time, so no cache of an earlier test answers for the platform.
+        /// </summary>
+        private async Task<string> SignInAsync()
+        {
+            var userId = Guid.NewGuid().ToString("N");
+            _server.AddAccount(userId, "secret", "Tester");
+            var apiGate = new ApiGate(_server.Host);
+            await apiGate.SignInAsync(_server.IssueToken(userId, "secret"), true);
+            Locator.Current.GetService<IAppServiceContainer>().Update(apiGate, userId);
+            return userId;
+        }
+    }
+}
