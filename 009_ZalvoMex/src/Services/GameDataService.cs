@@ -146,12 +146,16 @@ namespace ZalvoMex.Services
             foreach (var gameInfo in _gameInfoManager.GetGameInfos())
             {
                 var result = await _lazyAppServiceContainer.Value.PartnersGameDataManager.GetBuildTooltipAsync(gameInfo.BuildId, GetCountry(), appLanguage);
-                gameInfo.Tooltip = result.Status == ApiResponseStatus.Failure ? gameInfo.Tooltip : result.Data;
+                if (result.Status != ApiResponseStatus.Failure)
+                {
+                    gameInfo.Tooltip = result.Data;
+                }
             }
         }
 
         /// <summary>
-        /// One group's game, fetched again; loads of the same game share one request.
+        /// One group's game, fetched again by its code (a group not in the catalogue yet by its own id); loads of
+        /// the same game share one request.
         /// </summary>
         public async Task LoadGameInfoAsync(GroupId groupId)
         {
