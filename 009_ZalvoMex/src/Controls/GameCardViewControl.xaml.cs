@@ -70,7 +70,8 @@ namespace ZalvoMex.Controls
             DependencyProperty.Register(
                 nameof(GameCardSize),
                 typeof(GameCardSize),
-                typeof(GameCardViewControl));
+                typeof(GameCardViewControl),
+                new PropertyMetadata(GameCardSize.Small, (d, e) => ((GameCardViewControl)d).OnGameCardSizeChanged((GameCardSize)e.NewValue)));
 
         public static readonly DependencyProperty ContentSizeProperty =
             DependencyProperty.Register(
@@ -98,5 +99,69 @@ namespace ZalvoMex.Controls
         private EventHandler<CardItem> _cardItemSelected;
 
         #endregion
+
+        public Style ItemContainerStyle
+        {
+            get => (Style)GetValue(ItemContainerStyleProperty);
+            set => SetValue(ItemContainerStyleProperty, value);
+        }
+
+        public double ListContentWidth
+        {
+            get => (double)GetValue(ListContentWidthProperty);
+            set => SetValue(ListContentWidthProperty, value);
+        }
+
+        public double ItemWidth
+        {
+            get => (double)GetValue(ItemWidthProperty);
+            set => SetValue(ItemWidthProperty, value);
+        }
+
+        public double ItemHeight
+        {
+            get => (double)GetValue(ItemHeightProperty);
+            set => SetValue(ItemHeightProperty, value);
+        }
+
+        public Action<CardItem> SelectCardItemCommand
+        {
+            get => (Action<CardItem>)GetValue(SelectCardItemCommandProperty);
+            set => SetValue(SelectCardItemCommandProperty, value);
+        }
+
+        public object ItemsSource
+        {
+            get => (object)GetValue(ItemsSourceProperty);
+            set => SetValue(ItemsSourceProperty, value);
+        }
+
+        public GameCardSize GameCardSize
+        {
+            get => (GameCardSize)GetValue(GameCardSizeProperty);
+            set => SetValue(GameCardSizeProperty, value);
+        }
+
+        public MyGameContentSize ContentSize
+        {
+            get => (MyGameContentSize)GetValue(ContentSizeProperty);
+            set => SetValue(ContentSizeProperty, value);
+        }
+
+        public GameCardViewControl()
+        {
+            OnGameCardSizeChanged(GameCardSize);
+        }
+
+        /// <summary>
+        /// A card is square, with the edge of its size.
+        /// </summary>
+        private void OnGameCardSizeChanged(GameCardSize gameCardSize)
+        {
+            ItemWidth = ItemHeight = gameCardSize == GameCardSize.Max ? MaxItemWidthHeight
+                : gameCardSize == GameCardSize.Large ? LargeItemWidthHeight
+                : gameCardSize == GameCardSize.Medium ? MediumItemWidthHeight
+                : SmallItemWidthHeight;
+        }
     }
 }

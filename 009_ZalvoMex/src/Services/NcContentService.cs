@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-using Formula.Core.Extentions;
+using Formula.Core.Extensions;
 using Formula.Domain;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform;

@@ -1,5 +1,6 @@
 using Formula.Domain;
 using Formula.Services.Platform.Data.PurpleConsole.KeySets;
+using Formula.Updaters.Data;
 
 namespace Formula.Data.Game
 {
@@ -51,5 +52,10 @@ namespace Formula.Data.Game
         /// The build's tooltip in the launcher's language; null until loaded.
         /// </summary>
         public GameBuildTooltipOperator Tooltip { get; set; }
+
+        /// <summary>
+        /// Where the build is updated from and installed to (its TargetDirectory is the game's folder).
+        /// </summary>
+        public UpdateInfo UpdateInfo { get; set; }
     }
 }
