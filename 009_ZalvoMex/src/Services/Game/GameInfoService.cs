@@ -49,7 +49,15 @@ namespace ZalvoMex.Services.Game
             return Task.CompletedTask;
         }
 
-        public void SetGameInstallInfo(GameInfo gameInfo) => gameInfo.EmConfigInfo.IsInstalled = _lazyGameChecker.Value.CheckInstallation(gameInfo);
+        /// <summary>
+        /// A build is installed in the folder its update info names; one without update info has none, so the
+        /// game checker is not asked.
+        /// </summary>
+        public void SetGameInstallInfo(GameInfo gameInfo)
+        {
+            gameInfo.EmConfigInfo.InstallPath = gameInfo.UpdateInfo?.TargetDirectory;
+            gameInfo.EmConfigInfo.IsInstalled = gameInfo.UpdateInfo != null && _lazyGameChecker.Value.CheckInstallation(gameInfo);
+        }
 
         /// <summary>
         /// A build takes the language pack of its catalogue locale.
