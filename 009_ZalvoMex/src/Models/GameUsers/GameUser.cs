@@ -77,6 +77,12 @@ namespace ZalvoMex.Models.GameUsers
 
         public BuildId BuildId => _buildId;
 
+        public GameUserCharacter GameUserCharacter
+        {
+            get => _gameUserCharacter;
+            set => this.RaiseAndSetIfChanged(ref _gameUserCharacter, value);
+        }
+
         public string GameId
         {
             get => _gameId;

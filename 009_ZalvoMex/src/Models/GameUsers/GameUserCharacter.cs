@@ -22,5 +22,15 @@ namespace ZalvoMex.Models.GameUsers
         private string _serverName;
 
         private bool _isSelected;
+
+        public string CharacterId { get => _characterId; set => this.RaiseAndSetIfChanged(ref _characterId, value); }
+
+        public string CharacterName { get => _characterName; set => this.RaiseAndSetIfChanged(ref _characterName, value); }
+
+        public string ClassId { get => _classId; set => this.RaiseAndSetIfChanged(ref _classId, value); }
+
+        public string ServerId { get => _serverId; set => this.RaiseAndSetIfChanged(ref _serverId, value); }
+
+        public string ServerName { get => _serverName; set => this.RaiseAndSetIfChanged(ref _serverName, value); }
     }
 }
