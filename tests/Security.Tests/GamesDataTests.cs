@@ -20,7 +20,7 @@ namespace Security.Tests
 {
     /// <summary>
     /// The games data as AppBootstrapper joins them, against the platform stand-in: the catalogue and the
-    /// signed-in user's games.
+    /// signed-in user's games, and a game asked for on the command line.
     /// </summary>
     public class GamesDataTests : IDisposable
     {
@@ -80,6 +80,26 @@ namespace Security.Tests
             Assert.Equal(new[] { "aion" }, myGameService.TestingGames.Select(x => x.AppGroupCode));
             Assert.Empty(myGameService.AllInstalledGames);
             Assert.Equal(GameDataStatus.Loaded, myGameService.PurchaseGamesStatus);
+        }
+
+        [Fact]
+        public async Task GameIdOfTheCommandLineIsSelectedThroughTheGameRequests()
+        {
+            var options = new AppCommandLine().Parse(new[] { "--game-id", "BNS" });
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), options);
+            await SignInAsync();
+            await Locator.Current.GetService<IGameDataService>().InitializeGameInfosAsync();
+            var gameContext = Locator.Current.GetService<IGameContext>();
+            var selected = new TaskCompletionSource<GameInfo>();
+            gameContext.CurrentSelectedGameInfoChanged += (sender, gameInfo) => selected.TrySetResult(gameInfo);
+            var requested = Locator.Current.GetService<IGameInfoManager>().GetGameInfoByGameId(options.GameId);
+            var gameRequestService = Locator.Current.GetService<IGameRequestService>();
+
+            gameRequestService.Request(new GameIdCheckRequest(requested.GroupId, requested));
+            gameRequestService.Start();
+
+            Assert.Same(selected.Task, await Task.WhenAny(selected.Task, Task.Delay(TimeSpan.FromSeconds(10))));
+            Assert.Equal("BNS", gameContext.SelectedGameInfo.GameId);
         }
 
         /// <summary>

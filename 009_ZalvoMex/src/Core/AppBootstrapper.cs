@@ -36,6 +36,8 @@ using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Models.GameUsers;
 using Formula.View.Core;
 using ZalvoMex.Services.Menu;
+using ZalvoMex.PolicyValidator;
+using ZalvoMex.Services.Install;
 
 namespace ZalvoMex.Core
 {
@@ -203,6 +205,11 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGameMenuProvider>(), new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()),
                 new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()), new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>()),
                 Locator.Current.GetService<INavigationViewContext>(), new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>())));
+            locator.RegisterLazySingleton<IGameRequestService>(() => new GameRequestService(
+                new GameAutoService(Locator.Current.GetService<IGameUpdatableService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()), logHandler,
+                                    Locator.Current.GetService<IReservedInstallationService>(), gameInfoManager, Locator.Current.GetService<IGameUserContext>()),
+                Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameContext>(), Locator.Current.GetService<IIdentificationService>(),
+                logHandler, gameInfoManager, Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<ISubUserController>()));
             locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
             locator.RegisterConstant<ILogPropsBuildHandler>(new LogPropsBuildHandler(gameInfoManager));
             locator.RegisterLazySingleton<ISpecialTooltipService>(() => new SpecialTooltipService(logHandler, fileStorageService));

@@ -7,6 +7,11 @@ namespace ZalvoMex.Models {
     public class GameAutoUpdateRequest : IGameRequest {
         private readonly GroupId _groupId;
         private readonly GameInfo _gameInfo;
+        public GameAutoUpdateRequest(GroupId groupId, GameInfo gameInfo) {
+            _groupId = groupId;
+            _gameInfo = gameInfo;
+        }
         public GroupId GroupId => _groupId;
+        public GameInfo GameInfo => _gameInfo;
     }
 }

@@ -7,6 +7,11 @@ namespace ZalvoMex.Models {
     public class GameBuildChangeRequest : IGameRequest {
         private readonly GroupId _groupId;
         private readonly GameInfo _gameInfo;
+        public GameBuildChangeRequest(GroupId groupId, GameInfo gameInfo) {
+            _groupId = groupId;
+            _gameInfo = gameInfo;
+        }
         public GroupId GroupId => _groupId;
+        public GameInfo GameInfo => _gameInfo;
     }
 }

@@ -7,6 +7,11 @@ namespace ZalvoMex.Models {
     public class GameGroupChangeRequest : IGameRequest {
         private readonly GroupId _groupId;
         private readonly bool _shouldCloseDashboard;
+        public GameGroupChangeRequest(GroupId groupId, bool shouldCloseDashboard) {
+            _groupId = groupId;
+            _shouldCloseDashboard = shouldCloseDashboard;
+        }
         public GroupId GroupId => _groupId;
+        public bool ShouldCloseDashboard => _shouldCloseDashboard;
     }
 }

@@ -18,6 +18,14 @@ namespace ZalvoMex.Models
         
         #endregion Fields
 
+        public GameIdCheckRequest(GroupId groupId, GameInfo gameInfo)
+        {
+            _groupId = groupId;
+            _gameInfo = gameInfo;
+        }
+
         public GroupId GroupId => _groupId;
+
+        public GameInfo GameInfo => _gameInfo;
     }
 }

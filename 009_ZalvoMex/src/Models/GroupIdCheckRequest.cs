@@ -16,6 +16,11 @@ namespace ZalvoMex.Models
         
         #endregion Fields
 
+        public GroupIdCheckRequest(GroupId groupId)
+        {
+            _groupId = groupId;
+        }
+
         public GroupId GroupId => _groupId;
     }
 }

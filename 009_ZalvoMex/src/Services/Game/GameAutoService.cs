@@ -2,6 +2,9 @@ using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Services.Install;
 using System;
+using System.Threading.Tasks;
+using ZalvoMex.Managers;
+using ZalvoMex.Models;
 
 namespace ZalvoMex.Services.Game
 {
@@ -20,5 +23,30 @@ namespace ZalvoMex.Services.Game
         private readonly IReservedInstallationService _reservedInstallationService;
         private readonly IGameInfoManager _gameInfoManager;
         private readonly IGameUserContext _gameUserContext;
+
+        public GameAutoService(IGameUpdatableService gameUpdatableService, Lazy<IGamePlayManager> lazyGamePlayManager, ILogHandler logHandler,
+                               IReservedInstallationService reservedInstallationService, IGameInfoManager gameInfoManager, IGameUserContext gameUserContext)
+        {
+            _gameUpdatableService = gameUpdatableService;
+            _lazyGamePlayManager = lazyGamePlayManager;
+            _logHandler = logHandler;
+            _reservedInstallationService = reservedInstallationService;
+            _gameInfoManager = gameInfoManager;
+            _gameUserContext = gameUserContext;
+        }
+
+        /// <summary>
+        /// Updates the build for its main user when it needs an update.
+        /// </summary>
+        public async Task AutoUpdateAsync(GameInfo gameInfo)
+        {
+            if (!await _lazyGamePlayManager.Value.NeedsUpdateAsync(gameInfo))
+            {
+                return;
+            }
+
+            _logHandler.Debug($"[GameAutoService] auto update of {gameInfo.GameId}");
+            await _lazyGamePlayManager.Value.StartUpdateAsync(_gameUserContext.GetMainGameUser(gameInfo.BuildId)?.UserId, gameInfo, UpdateRequestType.AutoUpdate);
+        }
     }
 }

@@ -2,6 +2,7 @@ using Formula.Services.Log.Handlers;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.PolicyValidator;
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -35,5 +36,127 @@ namespace ZalvoMex.Services.Game
         /// Guarded by _lock together with the queue.
         /// </summary>
         private bool _isStarted;
+
+        public GameRequestService(GameAutoService gameAutoService, IGamePlayManager gamePlayManager, IGameContext gameContext, IIdentificationService identificationService,
+                                  ILogHandler logHandler, IGameInfoManager gameInfoManager, IGameDataService gameDataService, ISubUserController subUserController)
+        {
+            _lock = new object();
+            _requestQueue = new Queue<IGameRequest>();
+            _groupChains = new Dictionary<string, Task>();
+            _gameAutoService = gameAutoService;
+            _gamePlayManager = gamePlayManager;
+            _gameContext = gameContext;
+            _identificationService = identificationService;
+            _logHandler = logHandler;
+            _gameInfoManager = gameInfoManager;
+            _gameDataService = gameDataService;
+            _subUserController = subUserController;
+        }
+
+        /// <summary>
+        /// Before Start, requests wait in the queue.
+        /// </summary>
+        public void Request(IGameRequest request)
+        {
+            lock (_lock)
+            {
+                if (_isStarted)
+                {
+                    Chain(request);
+                }
+                else
+                {
+                    _requestQueue.Enqueue(request);
+                }
+            }
+        }
+
+        public void Start()
+        {
+            lock (_lock)
+            {
+                _isStarted = true;
+                while (_requestQueue.Count > 0)
+                {
+                    Chain(_requestQueue.Dequeue());
+                }
+            }
+        }
+
+        public void Stop()
+        {
+            lock (_lock)
+            {
+                _isStarted = false;
+                _session++;
+            }
+        }
+
+        /// <summary>
+        /// Runs the request after the last one of its group. Called under _lock.
+        /// </summary>
+        private void Chain(IGameRequest request)
+        {
+            var key = request.GroupId?.Value ?? string.Empty;
+            var session = _session;
+            var previous = _groupChains.TryGetValue(key, out var task) ? task : Task.CompletedTask;
+            _groupChains[key] = previous.ContinueWith(_ => HandleAsync(request, session), TaskScheduler.Default).Unwrap();
+        }
+
+        /// <summary>
+        /// Loads the group's games when they are not yet, then applies the request to the game context, unless
+        /// the service was stopped meanwhile.
+        /// </summary>
+        private async Task HandleAsync(IGameRequest request, int session)
+        {
+            try
+            {
+                if (request is GameGroupChangeRequest)
+                {
+                    _gameContext.SetLatestGroupChange(request.GroupId);
+                }
+
+                if (request.GroupId != null)
+                {
+                    await _gameDataService.LoadGameInfoIfNotInitializedAsync(request.GroupId);
+                }
+
+                if (session != _session)
+                {
+                    return;
+                }
+
+                switch (request)
+                {
+                    case GameIdCheckRequest gameIdCheckRequest:
+                        _gameContext.SetCurrentSelectedGameInfo(gameIdCheckRequest.GameInfo);
+                        break;
+                    case GameBuildChangeRequest gameBuildChangeRequest:
+                        _gameContext.SetGameGroupSelectedGameInfo(gameBuildChangeRequest.GameInfo);
+                        break;
+                    case GroupIdCheckRequest _:
+                        _gameContext.UpdateGameGroupSelectedGameInfo(_gameInfoManager.GetGameGroupInfo(request.GroupId));
+                        break;
+                    case GameGroupChangeRequest _:
+                        if (_gameContext.IsLatestGroupChange(request.GroupId))
+                        {
+                            _gameContext.UpdateGameGroupSelectedGameInfo(_gameInfoManager.GetGameGroupInfo(request.GroupId));
+                            _gameContext.CompleteGameGroupNavigation(request.GroupId);
+                        }
+
+                        break;
+                    case GameAutoUpdateRequest gameAutoUpdateRequest:
+                        await _gameAutoService.AutoUpdateAsync(gameAutoUpdateRequest.GameInfo);
+                        break;
+                    default:
+                        _logHandler.Debug($"[GameRequestService] {request.GetType().Name} has nothing to apply");
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                _logHandler.WriteError($"[GameRequestService] {request.GetType().Name} of {request.GroupId}: {e}");
+            }
+        }
     }
 }
