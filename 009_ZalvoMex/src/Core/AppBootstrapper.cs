@@ -197,6 +197,7 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton(() => new GameInfoFactory(gameInfoManager, Locator.Current.GetService<IGameInfoService>(), logHandler));
             locator.RegisterLazySingleton<IDefaultGameInfoSelector>(() => new DefaultGameInfoSelector(Locator.Current.GetService<IUserSettingContext>()));
             locator.RegisterLazySingleton<IGameContext>(() => new GameContext(Locator.Current.GetService<IDefaultGameInfoSelector>(), new GameGroupLoadStateTracker(logHandler)));
+            locator.RegisterLazySingleton<IGameUserContext>(() => new GameUserContext(Locator.Current.GetService<IGameUserProvider>(), logHandler, Locator.Current.GetService<ISubUserController>()));
             locator.RegisterLazySingleton<IMyGameService>(() => new MyGameService(gameInfoManager, logHandler, Locator.Current.GetService<IAppServiceContainer>()));
             locator.RegisterLazySingleton<IGameDataService>(() => new GameDataService(
                 Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IMaintenanceHandler>(), Locator.Current.GetService<IProgressContextManager>(),

@@ -77,6 +77,18 @@ namespace ZalvoMex.Models.GameUsers
 
         public BuildId BuildId => _buildId;
 
+        public bool IsRunningProcess
+        {
+            get => _isRunningProcess;
+            set => this.RaiseAndSetIfChanged(ref _isRunningProcess, value);
+        }
+
+        public bool IsStreaming
+        {
+            get => _isStreaming;
+            set => this.RaiseAndSetIfChanged(ref _isStreaming, value);
+        }
+
         public GameUserCharacter GameUserCharacter
         {
             get => _gameUserCharacter;
