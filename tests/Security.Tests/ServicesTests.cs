@@ -95,6 +95,20 @@ namespace Security.Tests
         }
 
         [Fact]
+        public async Task NoticeBoardHasNewPostsUntilTheyAreRead()
+        {
+            await SignInAsync();
+            var newPostInquiryService = Locator.Current.GetService<INewPostInquiryService>();
+            Assert.False(await newPostInquiryService.GetHasNewNoticeAsync());
+
+            _platform.AddArticle("purple", "notice", "en", "Maintenance on Thursday");
+            Assert.True(await newPostInquiryService.GetHasNewNoticeAsync());
+
+            newPostInquiryService.ReadNewPost("notice");
+            Assert.False(await newPostInquiryService.GetHasNewNoticeAsync());
+        }
+
+        [Fact]
         public void SplashRoutesToTheChosenRegionOnce()
         {
             var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");

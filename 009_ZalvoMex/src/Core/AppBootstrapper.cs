@@ -38,6 +38,8 @@ using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Models.GameUsers;
 using Formula.View.Core;
 using ZalvoMex.Services.Menu;
+using ZalvoMex.PolicyValidator;
+using ZalvoMex.Services.Install;
 
 namespace ZalvoMex.Core
 {
@@ -189,6 +191,35 @@ namespace ZalvoMex.Core
                                                                     Locator.Current.GetService<MainSignInService>(), logHandler, tokenSignInInfo, "np")),
                 new Lazy<RestartSignInStep>(() => new RestartSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
                                                                         Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IRestartSignInInfoService>()))));
+            // Issue 13: games data (the catalogue, game info, the game context), the user's games, menus and navigation.
+            var gameInfoManager = new GameInfoManager();
+            locator.RegisterConstant<IGameInfoManager>(gameInfoManager);
+            locator.RegisterLazySingleton<IGameInfoService>(() => new GameInfoService(new Lazy<IUpdateInfoChecker>(() => Locator.Current.GetService<IUpdateInfoChecker>()),
+                                                                                      new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>())));
+            locator.RegisterLazySingleton(() => new GameInfoFactory(gameInfoManager, Locator.Current.GetService<IGameInfoService>(), logHandler));
+            locator.RegisterLazySingleton<IDefaultGameInfoSelector>(() => new DefaultGameInfoSelector(Locator.Current.GetService<IUserSettingContext>()));
+            locator.RegisterLazySingleton<IGameContext>(() => new GameContext(Locator.Current.GetService<IDefaultGameInfoSelector>(), new GameGroupLoadStateTracker(logHandler)));
+            locator.RegisterLazySingleton<IGameUserContext>(() => new GameUserContext(Locator.Current.GetService<IGameUserProvider>(), logHandler, Locator.Current.GetService<ISubUserController>()));
+            locator.RegisterLazySingleton<IMyGameService>(() => new MyGameService(gameInfoManager, logHandler, Locator.Current.GetService<IAppServiceContainer>()));
+            locator.RegisterLazySingleton<IGameDataService>(() => new GameDataService(
+                Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IMaintenanceHandler>(), Locator.Current.GetService<IProgressContextManager>(),
+                Locator.Current.GetService<IMyGameService>(), Locator.Current.GetService<IMenuBadgeService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()),
+                new Lazy<IRoleOptionProvider>(() => Locator.Current.GetService<IRoleOptionProvider>()), Locator.Current.GetService<GameInfoFactory>(), gameInfoManager,
+                Locator.Current.GetService<IGameMenuProvider>(), new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()),
+                new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()), new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>()),
+                Locator.Current.GetService<INavigationViewContext>(), new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>())));
+            locator.RegisterLazySingleton<IGameRequestService>(() => new GameRequestService(
+                new GameAutoService(Locator.Current.GetService<IGameUpdatableService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()), logHandler,
+                                    Locator.Current.GetService<IReservedInstallationService>(), gameInfoManager, Locator.Current.GetService<IGameUserContext>()),
+                Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameContext>(), Locator.Current.GetService<IIdentificationService>(),
+                logHandler, gameInfoManager, Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<ISubUserController>()));
+            locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
+            locator.RegisterConstant<ILogPropsBuildHandler>(new LogPropsBuildHandler(gameInfoManager));
+            locator.RegisterLazySingleton<ISpecialTooltipService>(() => new SpecialTooltipService(logHandler, fileStorageService));
+            locator.RegisterLazySingleton<IGameUserCharacterHandler>(() => new GameUserCharacterHandler(gameInfoManager, logHandler));
+            locator.RegisterLazySingleton<IGameCharacterManager>(() => new GameCharacterManager(logHandler, fileStorageService));
+            locator.RegisterLazySingleton<IGameStatusRefreshService>(() => new GameStatusRefreshService(Locator.Current.GetService<IGamePlayManager>(), logHandler,
+                                                                                                        Locator.Current.GetService<ISchedulingService>(), gameInfoManager));
 
             // Issue 18: notifications, game pads, front views, splash router. The tray and the toast
             // pop-ups touch WinForms and WPF: RegisterShellServices.
