@@ -5,7 +5,7 @@ using Formula.Services.Platform.Data;
 namespace Formula.Services.Platform.Services
 {
     /// <summary>
-    /// Purple Works API over the API gate: the boards and the shops.
+    /// Purple Works API over the API gate: the boards, the shops and the chat bot.
     /// </summary>
     public class PurpleWorksApiService : IPurpleWorksApiService
     {
