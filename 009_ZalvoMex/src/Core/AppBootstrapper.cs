@@ -237,6 +237,14 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
+
+            // Issue 16: the update center, the launcher's self-update, UpdateServiceStarter. The game play manager and the
+            // progress contexts come from the games area, resolved at first use. Each presenter averages its own speeds.
+            locator.Register<ZalvoMex.Services.UpdateCenter.IDownloadSpeedDisplayCalculator>(() => new ZalvoMex.Services.UpdateCenter.DownloadSpeedDisplayCalculator());
+            locator.RegisterLazySingleton(() => new ZalvoMex.Services.UpdateCenter.UpdateCenterContextFactory(
+                new Lazy<IProgressContextManager>(() => Locator.Current.GetService<IProgressContextManager>())));
+            locator.RegisterLazySingleton(() => new ZalvoMex.Services.UpdateCenter.UpdateErrorHandlerFactory(
+                new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>())));
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
+using System.Linq;
 
 namespace ZalvoMex.Services.UpdateCenter
 {
@@ -13,6 +13,22 @@ namespace ZalvoMex.Services.UpdateCenter
         /// average of 120.
         /// </summary>
         private const int MaxHistoryCount = 3;
-        private readonly Queue<double> _recentSamples;
+        private readonly Queue<double> _recentSamples = new Queue<double>(MaxHistoryCount);
+
+        public double GetDisplayBytesPerSecond(double rawBytesPerSecond)
+        {
+            _recentSamples.Enqueue(rawBytesPerSecond);
+            if (_recentSamples.Count > MaxHistoryCount)
+            {
+                _recentSamples.Dequeue();
+            }
+
+            return _recentSamples.Average();
+        }
+
+        public void Reset()
+        {
+            _recentSamples.Clear();
+        }
     }
 }

@@ -1,17 +1,11 @@
 using Formula.Data.Models;
 using Formula.Infrastructure.ApplicationInsights;
 using Formula.Updaters;
-using ZalvoMex.Constants.Strings;
-using ZalvoMex.Core.Util;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
-using ZalvoMex.Models.GameModels;
 using ZalvoMex.Services.Game;
 using ZalvoMex.ViewModels;
-using ZalvoMex.Services.View;
-using ZalvoMex.ViewModels.OverlayHost;
 using Splat;
-using GameErrorContent = ZalvoMex.Services.Error.GameErrorContent;
 
 namespace ZalvoMex.Services.UpdateCenter
 {
@@ -31,5 +25,15 @@ namespace ZalvoMex.Services.UpdateCenter
         private readonly bool _isNetworkError;
 
         private readonly string _userId;
+
+        public GameCheckFilesErrorHandler(string userId, string gameId, bool isNetworkError, IGamePlayManager gamePlayManager)
+        {
+            _userId = userId;
+            _gameId = gameId;
+            _isNetworkError = isNetworkError;
+            _gamePlayManager = gamePlayManager;
+        }
+
+        public bool IsNetworkError => _isNetworkError;
     }
 }

@@ -1,21 +1,9 @@
-using Autofac.Features.OwnedInstances;
-using Formula.Domain.Notices;
-using Formula.Domain.Notices.PushMessages;
-using Formula.Domain.Notices.PushMessages.Context;
 using Formula.Infrastructure.ApplicationInsights;
-using ZalvoMex.Constants.Strings;
-using ZalvoMex.Core.Util;
 using ZalvoMex.Handlers;
 using ZalvoMex.Messages;
 using ZalvoMex.Models;
-using ZalvoMex.Models.GameModels;
-using ZalvoMex.Models.Notifications.PushMessages;
 using ZalvoMex.Services.Agent;
-using ZalvoMex.Services.ExPlatformLauncher;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.LocalApi;
-using ZalvoMex.Services.LocalApi.Api;
-using ZalvoMex.Services.View;
 using ZalvoMex.ViewModels;
 using Splat;
 
@@ -38,5 +26,15 @@ namespace ZalvoMex.Services.UpdateCenter
 
         private readonly string _userId;
         private IDimmingNativeService _dimmingNativeService;
+
+        public GameUpdateErrorHandler(string userId, string gameId, bool isNetworkError, IGamePlayManager gamePlayManager)
+        {
+            _userId = userId;
+            _gameId = gameId;
+            _isNetworkError = isNetworkError;
+            _gamePlayManager = gamePlayManager;
+        }
+
+        public bool IsNetworkError => _isNetworkError;
     }
 }

@@ -1,8 +1,6 @@
 using System;
-using Formula.Core.Extensions;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
-using Formula.Data.Lake;
 using Formula.Domain;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
@@ -39,5 +37,122 @@ namespace ZalvoMex.Services.UpdateCenter
         private UpdateRequestType _updateRequestType;
         private IUpdateErrorHandler _lastErrorHandler;
         private UpdateProgressInfo _progressInfo;
+
+        public UpdateCenterContext(GameInfo gameInfo)
+        {
+            _gameInfo = gameInfo;
+        }
+
+        public string GameId => _gameInfo.GameId;
+
+        public GameInfo GameInfo => _gameInfo;
+
+        public IProgressContext ProgressContext
+        {
+            get => _progressContext;
+            set => this.RaiseAndSetIfChanged(ref _progressContext, value);
+        }
+
+        public UpdateMode UpdateMode
+        {
+            get => _updateMode;
+            set => this.RaiseAndSetIfChanged(ref _updateMode, value);
+        }
+
+        public string GameBuildTitle
+        {
+            get => _gameBuildTitle;
+            set => this.RaiseAndSetIfChanged(ref _gameBuildTitle, value);
+        }
+
+        public GameServiceStatus ServiceStatus
+        {
+            get => _updateState;
+            set => this.RaiseAndSetIfChanged(ref _updateState, value);
+        }
+
+        public IUpdateErrorHandler LastErrorHandler
+        {
+            get => _lastErrorHandler;
+            set => this.RaiseAndSetIfChanged(ref _lastErrorHandler, value);
+        }
+
+        public UpdateTargetType UpdateTargetType
+        {
+            get => _updateTargetType;
+            set => this.RaiseAndSetIfChanged(ref _updateTargetType, value);
+        }
+
+        public UpdateRequestType UpdateRequestType
+        {
+            get => _updateRequestType;
+            set => this.RaiseAndSetIfChanged(ref _updateRequestType, value);
+        }
+
+        public string GameLogo
+        {
+            get => _gameLogo;
+            set => this.RaiseAndSetIfChanged(ref _gameLogo, value);
+        }
+
+        public BitmapImage GameLogoImage
+        {
+            get => _gameLogoImage;
+            set => this.RaiseAndSetIfChanged(ref _gameLogoImage, value);
+        }
+
+        public PublisherType PublisherType
+        {
+            get => _publisherType;
+            set => this.RaiseAndSetIfChanged(ref _publisherType, value);
+        }
+
+        public UpdateCenterRequest UpdateCenterRequest
+        {
+            get => _updateCenterRequest;
+            set => this.RaiseAndSetIfChanged(ref _updateCenterRequest, value);
+        }
+
+        public UpdateProgressInfo ProgressInfo
+        {
+            get => _progressInfo;
+            set => this.RaiseAndSetIfChanged(ref _progressInfo, value);
+        }
+
+        public double DownloadDeltaBytes
+        {
+            get => _downloadDeltaBytes;
+            set => this.RaiseAndSetIfChanged(ref _downloadDeltaBytes, value);
+        }
+
+        public double PeakDownloadDeltaBytes
+        {
+            get => _peakDownloadDeltaBytes;
+            set => this.RaiseAndSetIfChanged(ref _peakDownloadDeltaBytes, value);
+        }
+
+        public TimeSpan RemainingTime
+        {
+            get => _remainingTime;
+            set => this.RaiseAndSetIfChanged(ref _remainingTime, value);
+        }
+
+        public double TotalDownloadDeltaBytes
+        {
+            get => _totalDownloadDeltaBytes;
+            set => this.RaiseAndSetIfChanged(ref _totalDownloadDeltaBytes, value);
+        }
+
+        public double DeltaCaptureCount
+        {
+            get => _deltaCaptureCount;
+            set => this.RaiseAndSetIfChanged(ref _deltaCaptureCount, value);
+        }
+
+        public double DiskWriteDeltaBytes
+        {
+            get => _diskWriteDeltaBytes;
+            set => this.RaiseAndSetIfChanged(ref _diskWriteDeltaBytes, value);
+        }
     }
 }
