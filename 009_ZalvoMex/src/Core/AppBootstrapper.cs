@@ -21,6 +21,9 @@ using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
+using Formula.Updaters;
+using ZalvoMex.Services.Install;
+using ZalvoMex.Services.UpdateSystem;
 
 namespace ZalvoMex.Core
 {
@@ -92,6 +95,18 @@ namespace ZalvoMex.Core
             var logDHandler = new LogDHandler(logisService, logHandler);
             locator.RegisterConstant<ILogDHandler>(logDHandler);
             locator.RegisterLazySingleton<IGameLogger>(() => new GameLogger(Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IGameUserContext>(), logDHandler, logHandler));
+
+            // Issue 14: the native updater (a query session per game id, the updater manager and
+            // factory), the update info checker, the install and download services.
+            locator.RegisterConstant<IManager<Formula.Updaters.TinyUpdater>>(new Manager<Formula.Updaters.TinyUpdater>(gameId => new Formula.Updaters.TinyUpdater()));
+            var tinyUpdaterManager = new UpdaterManagerFactory().Create();
+            locator.RegisterConstant(tinyUpdaterManager);
+            locator.RegisterConstant<IUpdaterManager>(tinyUpdaterManager);
+            locator.RegisterConstant(new UpdaterFactory());
+            var updateInfoChecker = new UpdateInfoChecker();
+            locator.RegisterConstant<IUpdateInfoChecker>(updateInfoChecker);
+            locator.RegisterConstant<IGameInstallService>(new GameInstallService(logHandler, updateInfoChecker));
+            locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

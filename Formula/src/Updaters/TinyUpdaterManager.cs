@@ -6,13 +6,17 @@ using TinyUpdater.NET;
 namespace Formula.Updaters
 {
     /// <summary>
-    /// The <see cref="ITinyUpdaterManager"/> over the native updater. The queries share one
-    /// session, opened on first use and closed by <see cref="Dispose"/>; each updater it gives has
-    /// its own.
+    /// The <see cref="ITinyUpdaterManager"/> over the native updater. The queries on a game run on
+    /// the session its owner gives for the game id (and closes); each updater it gives has its own.
     /// </summary>
-    public class TinyUpdaterManager : ITinyUpdaterManager, IDisposable
+    public class TinyUpdaterManager : ITinyUpdaterManager
     {
-        private readonly Lazy<TinyUpdater> _lazyTinyUpdater = new Lazy<TinyUpdater>(() => new TinyUpdater());
+        private readonly Func<string, TinyUpdater> _sessionProvider;
+
+        public TinyUpdaterManager(Func<string, TinyUpdater> sessionProvider)
+        {
+            _sessionProvider = sessionProvider;
+        }
 
         public IUpdater CreateUpdater(UpdateInfo updateInfo)
         {
@@ -26,17 +30,17 @@ namespace Formula.Updaters
 
         public bool CheckLatestVersion(UpdateInfo updateInfo, bool hashCheck)
         {
-            return USNativeMethods.CheckLatestVersion(_lazyTinyUpdater.Value.Handle, updateInfo.Address, updateInfo.GameId, updateInfo.CompanyId, updateInfo.TargetDirectory, hashCheck);
+            return USNativeMethods.CheckLatestVersion(_sessionProvider(updateInfo.GameId).Handle, updateInfo.Address, updateInfo.GameId, updateInfo.CompanyId, updateInfo.TargetDirectory, hashCheck);
         }
 
         public bool CheckFilesHash(UpdateInfo updateInfo, string path = null)
         {
-            return USNativeMethods.CheckFilesHash(_lazyTinyUpdater.Value.Handle, updateInfo.Address, updateInfo.GameId, updateInfo.CompanyId, updateInfo.TargetDirectory, path) == 0;
+            return USNativeMethods.CheckFilesHash(_sessionProvider(updateInfo.GameId).Handle, updateInfo.Address, updateInfo.GameId, updateInfo.CompanyId, updateInfo.TargetDirectory, path) == 0;
         }
 
         public bool CheckSelectedFolders(UpdateInfo updateInfo, string selectedFolders)
         {
-            return USNativeMethods.CheckSelectedFolders(_lazyTinyUpdater.Value.Handle, updateInfo.Address, updateInfo.GameId, updateInfo.CompanyId, updateInfo.TargetDirectory, selectedFolders);
+            return USNativeMethods.CheckSelectedFolders(_sessionProvider(updateInfo.GameId).Handle, updateInfo.Address, updateInfo.GameId, updateInfo.CompanyId, updateInfo.TargetDirectory, selectedFolders);
         }
 
         public CompanyServiceInfo GetCompanyServiceInfo(UpdateInfo updateInfo)
@@ -48,7 +52,7 @@ namespace Formula.Updaters
                 postPageUrl = new char[1024], fullDownloadUrl = new char[4096], fullDownloadSize = new char[1024], fullDownloadVersion = new char[1024],
                 message = new char[1024],
             };
-            var success = USNativeMethods.GetCompanyServiceInfo(_lazyTinyUpdater.Value.Handle, ref info, updateInfo.Address, updateInfo.GameId, updateInfo.CompanyId);
+            var success = USNativeMethods.GetCompanyServiceInfo(_sessionProvider(updateInfo.GameId).Handle, ref info, updateInfo.Address, updateInfo.GameId, updateInfo.CompanyId);
             var exeFileNameLength = Array.IndexOf(info.exeFileName, (byte)0);
             return new CompanyServiceInfo
             {
@@ -74,14 +78,6 @@ namespace Formula.Updaters
                     FullDownloadVersion = Text(info.fullDownloadVersion),
                 },
             };
-        }
-
-        public void Dispose()
-        {
-            if (_lazyTinyUpdater.IsValueCreated)
-            {
-                _lazyTinyUpdater.Value.Dispose();
-            }
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using Formula.Updaters.Data;
+
 namespace Formula.Data.Game
 {
     /// <summary>
@@ -8,5 +10,10 @@ namespace Formula.Data.Game
         public string GameId { get; set; }
 
         public string AppGroupCode { get; set; }
+
+        /// <summary>
+        /// Where the game is updated from and installed to.
+        /// </summary>
+        public UpdateInfo UpdateInfo { get; set; }
     }
 }
