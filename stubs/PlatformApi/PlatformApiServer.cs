@@ -150,6 +150,10 @@ namespace PlatformApi
                 return Ok(new JObject { ["isInternetCafe"] = false });
             if (route == "GET /api/v1/compass/features")
                 return Ok(new JArray());
+            if (route == "POST /api/v1/waiting-room")
+                return Ok(new JObject { ["waitingInfo"] = new JObject { ["ticket"] = (string)body["ticket"] ?? Guid.NewGuid().ToString("N"), ["myRank"] = 0, ["totalRank"] = 0 } });
+            if (route == "GET /api/v1/roles" && request.Headers["Authorization"] == null)
+                return Ok(new JObject { ["appId"] = query["appId"], ["roles"] = new JArray() });
             if (route == "POST /api/v1/map-log") {
                 _mapLogs.Add(body.ToString(Formatting.None));
                 return Ok(new JObject());
@@ -236,6 +240,8 @@ namespace PlatformApi
                 return account.Packages.TryGetValue(last, out var package) ? Ok(new JObject { ["appGroupCode"] = last, ["packageId"] = package }) : Error(404, "not_found", "no package");
             if (route.StartsWith("GET /api/v1/games/"))
                 return _games.TryGetValue(last, out var game) ? Ok(game) : Error(404, "not_found", "no such game");
+            if (route.StartsWith("GET /api/v1/builds/"))
+                return Ok(new JObject());
             if (route.StartsWith("GET /api/v1/reservations/"))
                 return account.Reservations.TryGetValue(last, out var completed) ? Ok(new JObject { ["appGroupCode"] = last, ["isCompleted"] = completed }) : Error(404, "not_found", "not reserved");
             if (route.StartsWith("POST /api/v1/reservations/") && path.EndsWith("/completed")) {
@@ -251,6 +257,11 @@ namespace PlatformApi
                     account.Reservations[last] = false;
                 return Value(known);
             }
+            // Issue 12: play time ("playtime" of Allow, denied until set) and opening dates, before play.
+            if (route == "GET /api/v1/policy/play-time")
+                return Value(account.Allowed.Contains("playtime/" + code));
+            if (route == "GET /api/v1/policy/open-date")
+                return Value(_openDates.TryGetValue(code, out var openDate) ? openDate : (DateTime?)null);
             return Error(404, "not_found", route);
         }
 
@@ -312,6 +323,14 @@ namespace PlatformApi
         private sealed class Session
         {
             public string UserId, Gate, SessionToken, SyncToken, EndCode, KickReason;
+        }
+
+        // Issue 12: the opening date of an app group; one without a date is open.
+        private readonly Dictionary<string, DateTime> _openDates = new Dictionary<string, DateTime>();
+
+        public void SetOpenDate(string appGroupCode, DateTime openDate)
+        {
+            lock (_lock) _openDates[appGroupCode] = openDate;
         }
     }
 }

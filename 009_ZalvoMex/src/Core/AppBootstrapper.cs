@@ -18,12 +18,21 @@ using ZalvoMex.Helpers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
+using ZalvoMex.Security;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Logging;
+using Formula.Core;
+using Formula.Infrastructure.ApplicationInsights;
+using Formula.Services.Platform.Services;
+using ZalvoMex.Services.Notifications;
+using ZalvoMex.Services.Script;
+using ZalvoMex.Services.UpdateSystem;
+using ZalvoMex.Services.WebService;
+using ZalvoMex.Cef;
+using ZalvoMex.Services.Agent;
 using Formula.Updaters;
 using ZalvoMex.Services.Install;
-using ZalvoMex.Services.UpdateSystem;
 
 namespace ZalvoMex.Core
 {
@@ -96,6 +105,58 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<ILogDHandler>(logDHandler);
             locator.RegisterLazySingleton<IGameLogger>(() => new GameLogger(Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IGameUserContext>(), logDHandler, logHandler));
 
+            // Issue 11: the platform client. Gates and the signed-in client are made per sign-in on the hosts LauncherAppConfig.json
+            // names; the user's service container (content, partner data, MAP log, push over Lime) follows the signed-in gate.
+            // 005's latency measuring resolves the log and Application Insights from here.
+            locator.RegisterConstant<ILogger>(new ActionLogger((message, level) => WriteLog(logHandler, message, level),
+                                                               (message, type, level) => WriteLog(logHandler, message, level),
+                                                               (exception, message, level) => WriteLog(logHandler, $"{message} {exception}", level),
+                                                               (exception, message, type, level) => WriteLog(logHandler, $"{message} {exception}", level)));
+            locator.RegisterConstant<IAppInsights>(new AppInsights(launcherAppConfig.AppInsightsConnectionString ?? string.Empty));
+            var gateFactory = new GateFactory(corePropertyHandler, logHandler, fileConfigurationService, executingOptions);
+            locator.RegisterConstant<IGateFactory>(gateFactory);
+            var mapLoggerFactory = new MapLoggerFactory(new DeviceInfoExceptionHandler(logHandler), logHandler);
+            locator.RegisterConstant<IMapLoggerFactory>(mapLoggerFactory);
+            locator.RegisterConstant<INcMaintenanceServiceFactory>(new NcMaintenanceServiceFactory(logHandler));
+            locator.RegisterConstant<IFreeApiService>(new FreeApiService(gateFactory, mapLoggerFactory));
+            var systemPushMessageService = new SystemPushMessageService(logHandler);
+            locator.RegisterConstant<ISystemPushMessageService>(systemPushMessageService);
+            var mobilePushFactory = new MobilePushFactory(logHandler, fileConfigurationService, executingOptions, systemPushMessageService);
+            locator.RegisterConstant<IMobilePushFactory>(mobilePushFactory);
+            var logHandlerProcessor = new ActivationProcessor<ILogHandler>(logHandler);
+            locator.RegisterConstant<IActivationProcessor<ILogHandler>>(logHandlerProcessor);
+            var appServiceContainer = new AppServiceContainer(logHandler, logHandlerProcessor, mapLoggerFactory, mobilePushFactory);
+            locator.RegisterConstant<IAppServiceContainer>(appServiceContainer);
+            locator.RegisterConstant<INcContentService>(new NcContentService(appServiceContainer, logHandler, Locator.Current.GetService<IRegionSettingService>()));
+            var termsConfigManager = new TermsConfigManager(new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>()),
+                                                            new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>()));
+            locator.RegisterConstant<ITermsConfigManager>(termsConfigManager);
+            var ncIdOAuthService = new NcIdOAuthService(gateFactory.CreateApiGate());
+            locator.RegisterConstant<INcIdOAuthService>(ncIdOAuthService);
+            locator.RegisterLazySingleton<INcClientFactory>(() => new NcClientFactory(fileStorageService, logHandler, Locator.Current.GetService<IGameInfoManager>(),
+                                                                                      Locator.Current.GetService<IGameDataService>(), ncIdOAuthService, termsConfigManager));
+
+            // Issue 19: web contents and the browser; the game folder's install and uninstall scripts.
+            locator.RegisterLazySingleton<IPurpleScriptService>(() => new PurpleScriptService(Locator.Current.GetService<IUpdateInfoChecker>(), logHandler));
+            locator.RegisterConstant(new WebContentsProvider(launcherAppConfig.WebHost, logHandler));
+            locator.RegisterLazySingleton<IAppLanguageController>(() => new AppLanguageController());
+
+            // Issue 12 (part): the saved user records, encrypted with the key that PurpleDome.config
+            // holds (the code has none; a start that finds none makes one and keeps it there).
+            const string encryptKeyName = "UserInfoEncryptKey";
+            var appConfiguration = Locator.Current.GetService<IAppConfigurationService>();
+            var encryptKey = appConfiguration.Get(encryptKeyName);
+            if (string.IsNullOrEmpty(encryptKey))
+                appConfiguration.Save(encryptKeyName, encryptKey = Guid.NewGuid().ToString("N"));
+            UserInformationCryptHelper.SetKeys(encryptKey, appConfiguration.Get("UserInfoOldEncryptKey"));
+            var userInfoRepository = new UserInfoRepository(logHandler, fileStorageService);
+            locator.RegisterConstant<IUserInfoRepository>(userInfoRepository);
+            // The cap on saved main accounts is the launcher's own choice: the code names none.
+            locator.RegisterConstant<IMainUserInfoService>(new MainUserInfoService(logHandler, userInfoRepository, 5));
+            locator.RegisterConstant<ISubUserInfoService>(new SubUserInfoService(logHandler, userInfoRepository));
+            // The role switches ask the platform without a session, through IFreeApiService (issue 11).
+            locator.RegisterLazySingleton<IRoleOptionProvider>(() => new RoleOptionProvider(new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler)));
+
             // Issue 14: the native updater (a query session per game id, the updater manager and
             // factory), the update info checker, the install and download services.
             locator.RegisterConstant<IManager<Formula.Updaters.TinyUpdater>>(new Manager<Formula.Updaters.TinyUpdater>(gameId => new Formula.Updaters.TinyUpdater()));
@@ -107,6 +168,34 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IUpdateInfoChecker>(updateInfoChecker);
             locator.RegisterConstant<IGameInstallService>(new GameInstallService(logHandler, updateInfoChecker));
             locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
+        }
+
+        /// <summary>
+        /// Splat's log (005's latency measuring) goes to the program's log: warnings and worse as errors.
+        /// </summary>
+        private static void WriteLog(ILogHandler logHandler, string message, LogLevel level)
+        {
+            if (level >= LogLevel.Warn)
+                logHandler.WriteError(message);
+            else
+                logHandler.Debug(message);
+        }
+
+        /// <summary>
+        /// Registers the browser services (issue 19). Their browsers are WPF and WinForms controls,
+        /// so the start calls this apart from RegisterServices, and the tests don't.
+        /// </summary>
+        public static void RegisterBrowserServices(ILogHandler logHandler)
+        {
+            var locator = Locator.CurrentMutable;
+            var chromiumWebBrowserManager = new ChromiumWebBrowserManager();
+            locator.RegisterConstant(chromiumWebBrowserManager);
+            var webContentsLoader = new WebContentsLoader(chromiumWebBrowserManager, Locator.Current.GetService<WebContentsProvider>(), logHandler);
+            locator.RegisterConstant<IWebContentsLoader>(webContentsLoader);
+            locator.RegisterLazySingleton<IWebContentsController>(() => new WebContentsController(
+                Locator.Current.GetService<IActiveBuildService>(), chromiumWebBrowserManager, Locator.Current.GetService<IDimmingNativeService>(),
+                Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(), logHandler,
+                Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<IPurpleBoxService>(), webContentsLoader));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]
@@ -141,6 +230,23 @@ namespace ZalvoMex.Core
                                    .Where(x => x.OperationalStatus == OperationalStatus.Up && x.NetworkInterfaceType != NetworkInterfaceType.Loopback)
                                    .Select(x => x.GetPhysicalAddress().ToString())
                                    .FirstOrDefault(x => x.Length > 0) ?? string.Empty;
+        }
+
+        // Issue 20 (UI groundwork): the view side.
+        /// <summary>
+        /// Registers what the views need, apart from the services since it touches WPF: the view
+        /// activation of the WPF views, the dialog service with its type locator (a dialog's window
+        /// is made and wrapped by the program), and the image cache's folder. The start calls it;
+        /// the tests don't.
+        /// </summary>
+        public static void RegisterViews()
+        {
+            var locator = Locator.CurrentMutable;
+            ReactiveUI.WpfRegistrations.Register(locator);
+            locator.RegisterConstant<MvvmDialogs.IDialogService>(new MvvmDialogs.DialogService(
+                new Infrastructure.Dialogs.DialogNamingConventionTypeLocator(),
+                dialogType => new Infrastructure.Dialogs.CALVENIXWindowWrapper((System.Windows.Window)Activator.CreateInstance(dialogType))));
+            Controls.Cache.ImageFileCache.CacheDirectory = PurpleDirectoryHelper.ImageCachePath;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Formula.Data.Game
         public string AppGroupCode { get; set; }
 
         /// <summary>
-        /// Where the game is updated from and installed to.
+        /// Where the build is updated from and installed to (its TargetDirectory is the game's folder).
         /// </summary>
         public UpdateInfo UpdateInfo { get; set; }
     }
