@@ -1,13 +1,11 @@
+using System.Threading.Tasks;
 using Formula.Core;
-using Formula.Data.Common.Game;
 using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
 using Formula.Updaters.Data;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
-using ZalvoMex.Models.Updates;
 using ZalvoMex.Services.Agent;
-using ZalvoMex.Services.Constants;
 using ZalvoMex.Services.UpdateSystem;
 
 namespace ZalvoMex.Services.Game
@@ -27,5 +25,94 @@ namespace ZalvoMex.Services.Game
         /// Used to compare local and latest global versions.
         /// </summary>
         private readonly IUpdateInfoChecker _updateInfoChecker;
+
+        public GameChecker(IGamePlayMonitor gamePlayMonitor, ILogHandler logHandler, IPurpleZoneAgentService purpleZoneAgentService,
+                           IGameUninstallRegistryService gameUninstallRegistryService, IGameInfoService gameInfoService,
+                           IAppServiceContainer appServiceContainer, IUpdateInfoChecker updateInfoChecker)
+        {
+            _gamePlayMonitor = gamePlayMonitor;
+            _logHandler = logHandler;
+            _purpleZoneAgentService = purpleZoneAgentService;
+            _gameUninstallRegistryService = gameUninstallRegistryService;
+            _gameInfoService = gameInfoService;
+            _appServiceContainer = appServiceContainer;
+            _updateInfoChecker = updateInfoChecker;
+        }
+
+        /// <summary>
+        /// Whether the agent sees the game running, for any user.
+        /// </summary>
+        public Task<bool> CheckPlayingAsync(GameInfo gameInfo)
+        {
+            return _purpleZoneAgentService.CheckRunGameAsync(gameInfo.GameId);
+        }
+
+        public GamePlayingStatus GetGamePlayingStatus(GameInfo gameInfo)
+        {
+            return _gamePlayMonitor.GetPlayingStatus(gameInfo.GameId);
+        }
+
+        /// <summary>
+        /// A game the agent sees running is playing; otherwise the play monitor tells (Exiting while it ends).
+        /// </summary>
+        public async Task<GamePlayingStatus> GetPlayingStatusAsync(GameInfo gameInfo)
+        {
+            return await CheckPlayingAsync(gameInfo).ConfigureAwait(false) ? GamePlayingStatus.Playing : GetGamePlayingStatus(gameInfo);
+        }
+
+        public Task<bool> CheckAnyPlayingAsync()
+        {
+            return _purpleZoneAgentService.CheckRunGameAnyAsync();
+        }
+
+        public Task<bool> NeedsUpdateAsync(GameInfo gameInfo)
+        {
+            return _updateInfoChecker.NeedsUpdateAsync(gameInfo.UpdateInfo);
+        }
+
+        public Task<int> GetLocalGlobalVersionAsync(UpdateInfo updateInfo)
+        {
+            return _updateInfoChecker.GetLocalGlobalVersionAsync(updateInfo);
+        }
+
+        public Task<int> GetLatestGlobalVersionAsync(UpdateInfo updateInfo, bool writeConnectionFailedLog = false)
+        {
+            return _updateInfoChecker.GetLatestGlobalVersionAsync(updateInfo, writeConnectionFailedLog);
+        }
+
+        public int GetLatestGlobalVersion(CompanyServiceInfo companyServiceInfo)
+        {
+            return companyServiceInfo.Success ? (int)companyServiceInfo.GlobalVersion : UpdateInfoChecker.ConnectionFailed;
+        }
+
+        /// <summary>
+        /// Installed when the game's folder holds a version of it.
+        /// </summary>
+        public bool CheckInstallation(GameInfo gameInfo)
+        {
+            return gameInfo.UpdateInfo != null && GetLocalGlobalVersionAsync(gameInfo.UpdateInfo).GetAwaiter().GetResult() > 0;
+        }
+
+        public bool CheckUninstalling(GameInfo gameInfo)
+        {
+            return _gameUninstallRegistryService.IsGameUninstalling(gameInfo);
+        }
+
+        /// <summary>
+        /// A game whose uninstall entry the registry service knows can be uninstalled silently.
+        /// </summary>
+        public bool IsSupportSilentUninstall(GameInfo gameInfo)
+        {
+            return gameInfo.UpdateInfo != null && _gameUninstallRegistryService.GetUninstallRegistryInfo(gameInfo.UpdateInfo.TargetDirectory, gameInfo) != null;
+        }
+
+        /// <summary>
+        /// A game that the update server offers as a full installer download.
+        /// </summary>
+        public bool IsDownloadInstall(GameInfo gameInfo)
+        {
+            return gameInfo.UpdateInfo != null
+                   && !string.IsNullOrEmpty(_updateInfoChecker.GetInstallPackageInfoAsync(gameInfo.UpdateInfo).GetAwaiter().GetResult()?.FullDownloadUrl);
+        }
     }
 }
