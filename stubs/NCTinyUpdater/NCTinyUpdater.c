@@ -7,7 +7,9 @@
  * The local state lives in the target folder: the game's files and "{gameId}.version".
  */
 #define _GNU_SOURCE
+#include <errno.h>
 #include <netdb.h>
+#include <poll.h>
 #include <pthread.h>
 #include <stddef.h>
 #include <stdbool.h>
@@ -264,6 +266,35 @@ static void url_append(char *out, size_t cap, const char *s)
     out[n] = 0;
 }
 
+/* Mono stops the threads it knows with signals (its garbage collector), and the job and query
+   threads call into it: a socket call that a signal interrupts is made again. */
+static ssize_t recv_again(int fd, void *buf, size_t n)
+{
+    ssize_t k;
+    while ((k = recv(fd, buf, n, 0)) < 0 && errno == EINTR) {}
+    return k;
+}
+
+static ssize_t send_again(int fd, const void *buf, size_t n)
+{
+    ssize_t k;
+    while ((k = send(fd, buf, n, MSG_NOSIGNAL)) < 0 && errno == EINTR) {}
+    return k;
+}
+
+/* An interrupted connect goes on by itself: waits for it and reads how it ended. */
+static bool connect_again(int fd, const struct sockaddr *addr, socklen_t addrlen)
+{
+    if (connect(fd, addr, addrlen) == 0) return true;
+    if (errno != EINTR) return false;
+    struct pollfd p = { .fd = fd, .events = POLLOUT };
+    int err = 0;
+    socklen_t el = sizeof err;
+    while (poll(&p, 1, -1) < 0)
+        if (errno != EINTR) return false;
+    return getsockopt(fd, SOL_SOCKET, SO_ERROR, &err, &el) == 0 && err == 0;
+}
+
 /* Sends GET for the endpoint's base and path and reads the head. Returns the socket, or -1 when
    the server cannot be reached; sets the HTTP status and the Content-Length (-1 if none). */
 static int http_open(endpoint *e, const char *path, int *status, long long *length)
@@ -275,7 +306,7 @@ static int http_open(endpoint *e, const char *path, int *status, long long *leng
     if (getaddrinfo(e->host, e->port, &hints, &res) != 0) return -1;
     for (ai = res; ai; ai = ai->ai_next) {
         fd = socket(ai->ai_family, ai->ai_socktype, ai->ai_protocol);
-        if (fd >= 0 && connect(fd, ai->ai_addr, ai->ai_addrlen) == 0) break;
+        if (fd >= 0 && connect_again(fd, ai->ai_addr, ai->ai_addrlen)) break;
         if (fd >= 0) close(fd);
         fd = -1;
     }
@@ -290,10 +321,10 @@ static int http_open(endpoint *e, const char *path, int *status, long long *leng
     int n = snprintf(req, sizeof req, "GET %s HTTP/1.1\r\nHost: %s:%s\r\nConnection: close\r\n\r\n",
                      *target ? target : "/", e->host, e->port);
     for (int sent = 0, k; sent < n; sent += k)
-        if ((k = (int)send(fd, req + sent, n - sent, MSG_NOSIGNAL)) <= 0) { close(fd); return -1; }
+        if ((k = (int)send_again(fd, req + sent, n - sent)) <= 0) { close(fd); return -1; }
     char head[8192];
     size_t len = 0;
-    while (len < sizeof head - 1 && recv(fd, head + len, 1, 0) == 1)
+    while (len < sizeof head - 1 && recv_again(fd, head + len, 1) == 1)
         if (++len >= 4 && memcmp(head + len - 4, "\r\n\r\n", 4) == 0) break;
     head[len] = 0;
     if (sscanf(head, "HTTP/%*s %d", status) != 1) { close(fd); *status = 0; return -1; }
@@ -313,7 +344,7 @@ static int http_text(endpoint *e, const char *path, char **body)
     size_t cap = 4096, len = 0;
     char *buf = malloc(cap);
     ssize_t k;
-    while ((k = recv(fd, buf + len, cap - len - 1, 0)) > 0)
+    while ((k = recv_again(fd, buf + len, cap - len - 1)) > 0)
         if ((len += (size_t)k) + 1 >= cap) buf = realloc(buf, cap *= 2);
     close(fd);
     buf[len] = 0;
@@ -430,7 +461,7 @@ static int download(updater *u, endpoint *e, const char *path, const char *dest,
     char buf[CHUNK];
     double start = now_seconds();
     ssize_t k;
-    while (!result && (k = recv(fd, buf, sizeof buf, 0)) > 0) {
+    while (!result && (k = recv_again(fd, buf, sizeof buf)) > 0) {
         if (fwrite(buf, 1, (size_t)k, f) != (size_t)k) { result = ERR_WRITE; break; }
         got += k;
         *updated += (uint64_t)k;
