@@ -57,6 +57,7 @@ namespace ZalvoMex
             // Issue 19: the browser services, apart from the services the tests build.
             AppBootstrapper.RegisterBrowserServices(_mLogHandler);
             AppBootstrapper.RegisterViews();
+            AppBootstrapper.RegisterShellServices(_mLogHandler);
 
             // The pipe is the single instance: a later start hands its arguments to the one that
             // holds it, and ends, unless more launchers are allowed.

@@ -262,6 +262,21 @@ namespace PlatformApi
                 return Value(account.Allowed.Contains("playtime/" + code));
             if (route == "GET /api/v1/policy/open-date")
                 return Value(_openDates.TryGetValue(code, out var openDate) ? openDate : (DateTime?)null);
+
+            // Issue 13: the games the user applied to test (set with Allow(userId, "testing", gameId)) and the order of the user's games.
+            if (route == "GET /api/v1/testing-games")
+                return Ok(new JArray(account.Allowed.Where(x => x.StartsWith("testing/")).Select(x => x.Substring(8))));
+            if (route == "GET /api/v1/game-orders")
+                return Ok(new JArray(account.GameOrders));
+            if (route == "POST /api/v1/game-orders") {
+                account.GameOrders.Clear();
+                account.GameOrders.AddRange(body["appGroupCodes"].Select(x => (string)x));
+                return Value(true);
+            }
+
+            // Issue 18: boards, shops and the chat bot.
+            if (route.StartsWith("GET /api/v1/boards/") || route == "GET /api/v1/shops/goods" || route == "GET /api/v1/chatbot/unread-count")
+                return AnswerBoardsAndShops(path, query);
             return Error(404, "not_found", route);
         }
 
@@ -318,6 +333,7 @@ namespace PlatformApi
             public readonly Dictionary<string, string> Packages = new Dictionary<string, string>();
             public readonly Dictionary<string, bool> Reservations = new Dictionary<string, bool>();
             public readonly Dictionary<string, string> PushTokens = new Dictionary<string, string>();
+            public readonly List<string> GameOrders = new List<string>();
         }
 
         private sealed class Session
@@ -332,5 +348,56 @@ namespace PlatformApi
         {
             lock (_lock) _openDates[appGroupCode] = openDate;
         }
+
+        #region Boards, shops and the chat bot (issue 18)
+
+        private readonly Dictionary<string, List<JObject>> _articles = new Dictionary<string, List<JObject>>();
+        private readonly List<JObject> _goods = new List<JObject>();
+
+        /// <summary>
+        /// Posts an article, dated now, on the service's board in the locale.
+        /// </summary>
+        public void AddArticle(string serviceAlias, string boardAlias, string locale, string title)
+        {
+            lock (_lock) {
+                var key = serviceAlias + "/" + boardAlias + "/" + locale;
+                if (!_articles.ContainsKey(key))
+                    _articles[key] = new List<JObject>();
+                _articles[key].Insert(0, new JObject {
+                    ["id"] = Guid.NewGuid().ToString("N"), ["title"] = title, ["url"] = $"{Host}/boards/{serviceAlias}/{boardAlias}/{_articles[key].Count}", ["createdAt"] = DateTime.UtcNow
+                });
+            }
+        }
+
+        /// <summary>
+        /// The chat bot messages the user has not read; none until set.
+        /// </summary>
+        public int ChatBotUnreadCount { get; set; }
+
+        public void AddGoods(string shopCode, string goodsId, string name)
+        {
+            lock (_lock)
+                _goods.Add(new JObject { ["goodsId"] = goodsId, ["shopCode"] = shopCode, ["name"] = name });
+        }
+
+        /// <summary>
+        /// /api/v1/boards/{service}/{board}/articles?locale= answers the board's articles, newest first;
+        /// /api/v1/shops/goods?shopCodes=a,b the goods of those shops; /api/v1/chatbot/unread-count the chat bot's unread count.
+        /// </summary>
+        private (int, JToken) AnswerBoardsAndShops(string path, System.Collections.Specialized.NameValueCollection query)
+        {
+            if (path == "/api/v1/chatbot/unread-count")
+                return Ok(new JObject { ["count"] = ChatBotUnreadCount });
+            if (path == "/api/v1/shops/goods") {
+                var shopCodes = (query["shopCodes"] ?? string.Empty).Split(',');
+                return Ok(new JArray(_goods.Where(x => shopCodes.Contains((string)x["shopCode"]))));
+            }
+            var parts = path.Split('/');
+            if (parts.Length != 7 || parts[6] != "articles")
+                return Error(404, "not_found", path);
+            return Ok(_articles.TryGetValue(parts[4] + "/" + parts[5] + "/" + query["locale"], out var articles) ? new JArray(articles) : new JArray());
+        }
+
+        #endregion
     }
 }

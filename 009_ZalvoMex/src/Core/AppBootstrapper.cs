@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Net.NetworkInformation;
+using Formula.Controller;
+using Formula.Controller.GamePads;
 using Formula.Core.Handlers;
 using Formula.Data.Launcher;
 using Formula.Data.Models;
@@ -31,6 +33,12 @@ using ZalvoMex.Services.UpdateSystem;
 using ZalvoMex.Services.WebService;
 using ZalvoMex.Cef;
 using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.SignIn;
+using ZalvoMex.Services.PurpleOn;
+using ZalvoMex.Models.GameUsers;
+using Formula.View.Core;
+using ZalvoMex.Services.Menu;
+using ZalvoMex.PolicyValidator;
 using Formula.Updaters;
 using ZalvoMex.Services.Install;
 
@@ -157,6 +165,80 @@ namespace ZalvoMex.Core
             // The role switches ask the platform without a session, through IFreeApiService (issue 11).
             locator.RegisterLazySingleton<IRoleOptionProvider>(() => new RoleOptionProvider(new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler)));
 
+            // Issue 12 (sign-in flow): each sign-in makes its own gates on the settings' hosts. The web sign-in page
+            // (ISignInWebViewController), the sign-up, the navigation, PurpleOn and the games' contexts come from
+            // their areas, resolved at first use; a token given with --auto-login signs in through the token step.
+            UserContext.Initialize(appServiceContainer);
+            var userInfoFactory = new UserInfoFactory();
+            locator.RegisterConstant<IUserInfoFactory>(userInfoFactory);
+            var signInWorkflowFactory = new SignInWorkflowFactory();
+            locator.RegisterConstant<ISignInWorkflowFactory>(signInWorkflowFactory);
+            locator.RegisterConstant<IRestartSignInInfoService>(new RestartSignInInfoService(logHandler, userInfoRepository));
+            locator.RegisterLazySingleton(() => new MainSignInService(gateFactory, Locator.Current.GetService<ISignInWebViewController>(), signInWorkflowFactory,
+                                                                      Locator.Current.GetService<ISignUpService>(), Locator.Current.GetService<IMainUserInfoService>(),
+                                                                      userInfoFactory, logHandler, new MainSignInValidator(logHandler, Locator.Current.GetService<INavigateService>()),
+                                                                      Locator.Current.GetService<INcClientFactory>()));
+            locator.RegisterLazySingleton(() => new SubSignInService(gateFactory, Locator.Current.GetService<ISignInWebViewController>(), signInWorkflowFactory,
+                                                                     Locator.Current.GetService<ISignUpService>(), Locator.Current.GetService<ISubUserInfoService>(),
+                                                                     userInfoFactory, logHandler, Locator.Current.GetService<IGameContext>(),
+                                                                     Locator.Current.GetService<IGameUserProvider>(), Locator.Current.GetService<INcClientFactory>(),
+                                                                     new SubSignInValidator(logHandler, Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IGameUserContext>())));
+            locator.RegisterLazySingleton<IAbTestService>(() => new AbTestService(Locator.Current.GetService<IFreeApiService>(), fileStorageService, logHandler));
+            var tokenSignInInfo = string.IsNullOrEmpty(executingOptions.AutoLogin) ? null : new TokenSignInInfo(executingOptions.AutoLogin, null, default, default, default, true);
+            locator.RegisterLazySingleton(() => new SignInRouter(
+                new Lazy<SessionSignInStep>(() => new SessionSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
+                                                                        Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IMainUserInfoService>())),
+                new Lazy<TokenSignInStep>(() => new TokenSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
+                                                                    Locator.Current.GetService<MainSignInService>(), logHandler, tokenSignInInfo, "np")),
+                new Lazy<RestartSignInStep>(() => new RestartSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
+                                                                        Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IRestartSignInInfoService>()))));
+            // Issue 13: games data (the catalogue, game info, the game context), the user's games, menus and navigation.
+            var gameInfoManager = new GameInfoManager();
+            locator.RegisterConstant<IGameInfoManager>(gameInfoManager);
+            locator.RegisterLazySingleton<IGameInfoService>(() => new GameInfoService(new Lazy<IUpdateInfoChecker>(() => Locator.Current.GetService<IUpdateInfoChecker>()),
+                                                                                      new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>())));
+            locator.RegisterLazySingleton(() => new GameInfoFactory(gameInfoManager, Locator.Current.GetService<IGameInfoService>(), logHandler));
+            locator.RegisterLazySingleton<IDefaultGameInfoSelector>(() => new DefaultGameInfoSelector(Locator.Current.GetService<IUserSettingContext>()));
+            locator.RegisterLazySingleton<IGameContext>(() => new GameContext(Locator.Current.GetService<IDefaultGameInfoSelector>(), new GameGroupLoadStateTracker(logHandler)));
+            locator.RegisterLazySingleton<IGameUserContext>(() => new GameUserContext(Locator.Current.GetService<IGameUserProvider>(), logHandler, Locator.Current.GetService<ISubUserController>()));
+            locator.RegisterLazySingleton<IMyGameService>(() => new MyGameService(gameInfoManager, logHandler, Locator.Current.GetService<IAppServiceContainer>()));
+            locator.RegisterLazySingleton<IGameDataService>(() => new GameDataService(
+                Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IMaintenanceHandler>(), Locator.Current.GetService<IProgressContextManager>(),
+                Locator.Current.GetService<IMyGameService>(), Locator.Current.GetService<IMenuBadgeService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()),
+                new Lazy<IRoleOptionProvider>(() => Locator.Current.GetService<IRoleOptionProvider>()), Locator.Current.GetService<GameInfoFactory>(), gameInfoManager,
+                Locator.Current.GetService<IGameMenuProvider>(), new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()),
+                new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()), new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>()),
+                Locator.Current.GetService<INavigationViewContext>(), new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>())));
+            locator.RegisterLazySingleton<IGameRequestService>(() => new GameRequestService(
+                new GameAutoService(Locator.Current.GetService<IGameUpdatableService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()), logHandler,
+                                    Locator.Current.GetService<IReservedInstallationService>(), gameInfoManager, Locator.Current.GetService<IGameUserContext>()),
+                Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameContext>(), Locator.Current.GetService<IIdentificationService>(),
+                logHandler, gameInfoManager, Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<ISubUserController>()));
+            locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
+            locator.RegisterConstant<ILogPropsBuildHandler>(new LogPropsBuildHandler(gameInfoManager));
+            locator.RegisterLazySingleton<ISpecialTooltipService>(() => new SpecialTooltipService(logHandler, fileStorageService));
+            locator.RegisterLazySingleton<IGameUserCharacterHandler>(() => new GameUserCharacterHandler(gameInfoManager, logHandler));
+            locator.RegisterLazySingleton<IGameCharacterManager>(() => new GameCharacterManager(logHandler, fileStorageService));
+            locator.RegisterLazySingleton<IGameStatusRefreshService>(() => new GameStatusRefreshService(Locator.Current.GetService<IGamePlayManager>(), logHandler,
+                                                                                                        Locator.Current.GetService<ISchedulingService>(), gameInfoManager));
+
+            // Issue 18: notifications, game pads, front views, splash router. The tray and the toast
+            // pop-ups touch WinForms and WPF: RegisterShellServices.
+            locator.RegisterLazySingleton<INotificationService>(() => new NotificationService(Locator.Current.GetService<IDimmingNativeService>(), logHandler,
+                Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<ISystemPushMessageService>(),
+                Locator.Current.GetService<ISystemTrayService>(), new NotificationSetting(appSettingService)));
+            var gamePadHandler = new GamePadHandler();
+            locator.RegisterConstant<IGamePadHandler>(gamePadHandler);
+            locator.RegisterConstant<IGamePadService>(new GamePadService(gamePadHandler, logHandler));
+            locator.RegisterLazySingleton<INewPostInquiryService>(() => new NewPostInquiryService(Locator.Current.GetService<IAppServiceContainer>(),
+                Locator.Current.GetService<IMenuStorageService>(), Locator.Current.GetService<IGameInfoManager>()));
+            // The code names no period for the chat bot's badge; a minute is the launcher's own choice.
+            locator.RegisterLazySingleton<ICustomerChatBotService>(() => new CustomerChatBotService(Locator.Current.GetService<IAppServiceContainer>(), logHandler,
+                                                                                                    TimeSpan.FromMinutes(1).TotalMilliseconds));
+            locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
+            locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
+                                                                     new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
+
             // Issue 14: the native updater (a query session per game id, the updater manager and
             // factory), the update info checker, the install and download services.
             locator.RegisterConstant<IManager<Formula.Updaters.TinyUpdater>>(new Manager<Formula.Updaters.TinyUpdater>(gameId => new Formula.Updaters.TinyUpdater()));
@@ -168,6 +250,19 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IUpdateInfoChecker>(updateInfoChecker);
             locator.RegisterConstant<IGameInstallService>(new GameInstallService(logHandler, updateInfoChecker));
             locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
+        }
+
+        /// <summary>
+        /// Registers what touches WinForms or WPF: the start calls it, the tests don't.
+        /// </summary>
+        public static void RegisterShellServices(ILogHandler logHandler)
+        {
+            // Issue 18: the tray, the toast pop-ups of the notification service, the Windows notifications.
+            var maintenanceRoleCheckHandler = new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler);
+            Locator.CurrentMutable.RegisterConstant<ISystemTrayService>(new SystemTrayService(AppManager.Default, logHandler, maintenanceRoleCheckHandler));
+            var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
+            notificationService.SetToastNotifier(new ToastNotifier(notificationService));
+            Locator.CurrentMutable.RegisterConstant<IWindowsNotificationService>(new WindowsNotificationService(AppManager.Default, logHandler));
         }
 
         /// <summary>

@@ -75,6 +75,26 @@ namespace ZalvoMex.Models.GameUsers
 
         public string UserId => _userId;
 
+        public BuildId BuildId => _buildId;
+
+        public bool IsRunningProcess
+        {
+            get => _isRunningProcess;
+            set => this.RaiseAndSetIfChanged(ref _isRunningProcess, value);
+        }
+
+        public bool IsStreaming
+        {
+            get => _isStreaming;
+            set => this.RaiseAndSetIfChanged(ref _isStreaming, value);
+        }
+
+        public GameUserCharacter GameUserCharacter
+        {
+            get => _gameUserCharacter;
+            set => this.RaiseAndSetIfChanged(ref _gameUserCharacter, value);
+        }
+
         public string GameId
         {
             get => _gameId;

@@ -5,5 +5,10 @@ namespace Formula.Data.Game
     /// </summary>
     public interface IGameConfig
     {
+        string GameId { get; }
+
+        bool IsInstalled { get; }
+
+        string InstallPath { get; }
     }
 }

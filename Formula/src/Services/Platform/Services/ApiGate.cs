@@ -212,6 +212,26 @@ namespace Formula.Services.Platform.Services
 
         #endregion
 
+        #region Issue 13: the user's games in testing and the order of the user's games
+
+        private const string TestingGames = "/api/v1/testing-games";
+        private const string GameOrders = "/api/v1/game-orders";
+
+        /// <summary>
+        /// Ids of the games the user applied to test.
+        /// </summary>
+        public Task<string[]> GetTestingGameIdsAsync() => GetAsync<string[]>(TestingGames);
+
+        /// <summary>
+        /// App group codes of the user's games, in the order the user set.
+        /// </summary>
+        public Task<string[]> GetGameOrdersAsync() => GetAsync<string[]>(GameOrders);
+
+        public async Task<bool> UpdateGameOrdersAsync(IEnumerable<string> appGroupCodes) =>
+            (await PostAsync<ValueResult<bool>>(GameOrders, new { appGroupCodes }).ConfigureAwait(false)).Value;
+
+        #endregion
+
         private async Task<T> GetValueAsync<T>(string path) => (await GetAsync<ValueResult<T>>(path).ConfigureAwait(false)).Value;
 
         private static string Format(string path, params string[] values) =>
@@ -231,6 +251,33 @@ namespace Formula.Services.Platform.Services
         /// When the app group opens to players; null when it names no date.
         /// </summary>
         public Task<DateTime?> GetOpenDateAsync(string appGroupCode) => GetValueAsync<DateTime?>(Format(OpenDate, appGroupCode));
+
+        #endregion
+
+        #region Boards, shops and the chat bot (issue 18)
+
+        private const string BoardArticles = "/api/v1/boards/{0}/{1}/articles?locale={2}";
+        private const string DisplayGoods = "/api/v1/shops/goods?shopCodes={0}";
+
+        /// <summary>
+        /// The recent posts of the service's board in the locale, newest first; the options go along as query values.
+        /// </summary>
+        public Task<BoardArticle[]> GetBoardArticlesAsync(string serviceAlias, string boardAlias, string locale, IEnumerable<KeyValuePair<string, string>> options)
+        {
+            var path = Format(BoardArticles, serviceAlias, boardAlias, locale);
+            foreach (var option in options)
+                path += "&" + Uri.EscapeDataString(option.Key) + "=" + Uri.EscapeDataString(option.Value);
+            return GetAsync<BoardArticle[]>(path);
+        }
+
+        public Task<GoodsInfo[]> GetDisplayGoodsAsync(IEnumerable<string> shopCodes) => GetAsync<GoodsInfo[]>(Format(DisplayGoods, string.Join(",", shopCodes)));
+
+        private const string ChatBotUnreadCount = "/api/v1/chatbot/unread-count";
+
+        /// <summary>
+        /// The messages of the customer center's chat bot that the user has not read.
+        /// </summary>
+        public Task<ChatUnreadMessageCountResponse> GetChatBotUnreadMessageCountAsync() => GetAsync<ChatUnreadMessageCountResponse>(ChatBotUnreadCount);
 
         #endregion
     }
