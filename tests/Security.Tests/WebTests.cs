@@ -1,27 +1,93 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
+using CefSharp;
 using Formula.Data.Game;
+using Formula.Domain;
 using Formula.Services.Log.Handlers;
 using Formula.Updaters.Data;
 using Microsoft.Win32;
+using NSubstitute;
+using PlatformApi;
 using Splat;
 using Xunit;
+using ZalvoMex.Cef.CefHandlers;
 using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Services;
 using ZalvoMex.Services.Script;
+using ZalvoMex.Services.SignIn;
 using ZalvoMex.Services.WebService;
 
 namespace Security.Tests
 {
     /// <summary>
-    /// Web contents and the game folder's scripts, through the services as AppBootstrapper joins them.
+    /// Web contents, the sign-in and sign-up pages and the game folder's scripts, through the services as
+    /// AppBootstrapper joins them. A page's window is played at IWebformPresenter: the page ends on the
+    /// address the test gives, handed to the program's scheme handler factory as the browser would.
     /// </summary>
-    public class WebTests
+    public class WebTests : IDisposable
     {
+        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly string _launcherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+        private readonly string _shippedLauncherConfig;
+
         public WebTests()
         {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+            _shippedLauncherConfig = File.ReadAllText(_launcherConfigPath);
             AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
+        }
+
+        public void Dispose()
+        {
+            File.WriteAllText(_launcherConfigPath, _shippedLauncherConfig);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
+            if (Directory.Exists(_dataHome))
+                Directory.Delete(_dataHome, true);
+        }
+
+        [Fact]
+        public async Task SignInPageWithALoginTokenSignsTheMainUserIn()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                var opened = StartWithPageEndingOn(server, $"purple://signin?login_token={server.IssueToken("user1", "secret")}&authn_token=a");
+
+                var result = await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
+
+                Assert.True(result.IsSuccess);
+                Assert.Equal("https://web.test/signin?accountType=0", opened[0]);
+                Assert.Equal("user1", UserContext.MainUser.Info.UserId);
+            }
+        }
+
+        [Fact]
+        public async Task SignInPageErrorReachesTheSignInResult()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                StartWithPageEndingOn(server, "purple://signin?errorCode=2001&ignore_error=false");
+
+                var result = await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
+
+                Assert.False(result.IsSuccess);
+                Assert.Equal("2001", result.Message);
+            }
+        }
+
+        [Fact]
+        public async Task SignUpPageEndsWithTheSignUpOfItsSession()
+        {
+            var opened = StartWithPageEndingOn(null, "purple://signup");
+
+            var result = await Locator.Current.GetService<ISignUpService>().SignUpAsync("session 1");
+
+            Assert.True(result.IsSuccess);
+            Assert.Equal("https://web.test/signup?session=session%201", opened[0]);
         }
 
         [Fact]
@@ -84,6 +150,27 @@ namespace Security.Tests
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "setup.pisf"), script);
             return new GameInfo { GameId = "TL", UpdateInfo = new UpdateInfo { GameId = "TL", TargetDirectory = folder } };
+        }
+
+        /// <summary>
+        /// A start on the hosts of the platform stand-in and a web host, where each page's window
+        /// the program opens ends on the given address; the addresses opened are listed.
+        /// </summary>
+        private static List<string> StartWithPageEndingOn(PlatformApiServer server, string endAddress)
+        {
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json"),
+                              $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{server?.Host}\", \"CliGateHost\": \"{server?.Host}\", \"WebHost\": \"https://web.test\" }} }} }}");
+            AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
+            var opened = new List<string>();
+            var presenter = Substitute.For<IWebformPresenter>();
+            presenter.Show(null, null, 0, 0, null).ReturnsForAnyArgs(call =>
+            {
+                opened.Add(call.ArgAt<string>(0));
+                Locator.Current.GetService<SchemeHandlerFactory>().Create(null, null, SchemeHandlerFactory.CustomScheme, new Request { Url = endAddress });
+                return Substitute.For<IDisposable>();
+            });
+            Locator.CurrentMutable.RegisterConstant(presenter);
+            return opened;
         }
 
         private sealed class NullLogHandler : ILogHandler

@@ -67,7 +67,8 @@ namespace ZalvoMex.Cef
         }
 
         /// <summary>
-        /// Initializes CEF once per process, with the custom scheme the web pages return to.
+        /// Initializes CEF once per process, with the custom scheme the web pages return to and the
+        /// program's scheme handler factory for it.
         /// </summary>
         public Task<bool> InitializeAsync()
         {
@@ -76,7 +77,7 @@ namespace ZalvoMex.Cef
                 if (!_cefInitializationSource.Task.IsCompleted)
                 {
                     var settings = new CefSettings();
-                    settings.RegisterScheme(new CefCustomScheme { SchemeName = SchemeHandlerFactory.CustomScheme });
+                    settings.RegisterScheme(new CefCustomScheme { SchemeName = SchemeHandlerFactory.CustomScheme, SchemeHandlerFactory = Locator.Current.GetService<SchemeHandlerFactory>() });
                     _cefInitializationSource.SetResult(CefSharp.Cef.IsInitialized || CefSharp.Cef.Initialize(settings));
                 }
             }

@@ -35,6 +35,8 @@ using ZalvoMex.Services.SignIn;
 using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Models.GameUsers;
 using Formula.View.Core;
+using ZalvoMex.Cef.CefHandlers;
+using ZalvoMex.Messages;
 
 namespace ZalvoMex.Core
 {
@@ -186,6 +188,18 @@ namespace ZalvoMex.Core
                                                                     Locator.Current.GetService<MainSignInService>(), logHandler, tokenSignInInfo, "np")),
                 new Lazy<RestartSignInStep>(() => new RestartSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
                                                                         Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IRestartSignInInfoService>()))));
+
+            // Issue 19 (sign-in web views): the controllers open their pages in the web form's window, which the view side
+            // makes (IWebformPresenter); the pages' ends come back through the browser's scheme handler factory.
+            locator.RegisterLazySingleton(() => new SignInWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>()));
+            locator.RegisterLazySingleton<ISignInWebViewController>(() => Locator.Current.GetService<SignInWebViewController>());
+            locator.RegisterLazySingleton(() => new SignUpWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>()));
+            locator.RegisterLazySingleton<ISignUpService>(() => new SignUpService(logHandler, Locator.Current.GetService<SignUpWebViewController>()));
+            locator.RegisterLazySingleton(() => new IdentificationWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>()));
+            locator.RegisterLazySingleton(() => new SchemeHandlerFactory(
+                (loginToken, authnToken, errorCode, ignoreError) => Locator.Current.GetService<SignInWebViewController>().Complete(new SignInResultMessage(loginToken, errorCode, ignoreError)),
+                () => Locator.Current.GetService<SignUpWebViewController>().Complete(new AuthResultMessageBase()),
+                () => Locator.Current.GetService<IdentificationWebViewController>().Complete(new IdentificationResultMessage())));
         }
 
         /// <summary>

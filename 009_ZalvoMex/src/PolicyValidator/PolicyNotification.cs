@@ -13,5 +13,9 @@ namespace ZalvoMex.PolicyValidator
         private readonly string _message;
 
         private string _url;
+
+        public string Title => _title;
+
+        public string Url => _url;
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using ZalvoMex.Messages;
 using ZalvoMex.PolicyValidator;
 using ZalvoMex.ViewModels;
@@ -5,7 +6,6 @@ using ZalvoMex.Properties;
 using Formula.Services.Log.Handlers;
 using Formula.Core.Extensions;
 using ZalvoMex.Managers;
-using Formula.Services.Security;
 
 namespace ZalvoMex.Services.SignIn
 {
@@ -19,5 +19,20 @@ namespace ZalvoMex.Services.SignIn
         /// </summary>
         private const int Width = 820;
         private const int Height = 750;
+
+        public IdentificationWebViewController(ILogHandler logHandler, IWebformPresenter webformPresenter) : base(logHandler, webformPresenter)
+        {
+        }
+
+        /// <summary>
+        /// Opens the notification's page under its title.
+        /// </summary>
+        public override Task<bool> ShowAsync(PolicyNotification notification) => ShowWebformAsync(notification.Url, notification.Title, Width, Height);
+
+        public override void Complete(IdentificationResultMessage resultMsg) => SetResult(resultMsg.IsSuccess);
+
+        public override void Cancel() => SetResult(false);
+
+        protected override void WriteResultLog(bool result) => LogHandler.Debug($"[IdentificationWebViewController] identified: {result}");
     }
 }

@@ -11,6 +11,15 @@ namespace ZalvoMex.Services.SignIn
         private readonly string _errorMessage;
         private readonly int _errorCode;
 
+        public SignUpResult(string session, int errorCode, string errorMessage)
+        {
+            _session = session;
+            _errorCode = errorCode;
+            _errorMessage = errorMessage;
+        }
+
+        public string ErrorMessage => _errorMessage;
+
         public bool IsSuccess => !string.IsNullOrEmpty(_session);
     }
 }

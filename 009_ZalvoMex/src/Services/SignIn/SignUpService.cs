@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Microsoft.Win32;
 using ZalvoMex.Messages;
 using ZalvoMex.Properties;
@@ -15,5 +16,22 @@ namespace ZalvoMex.Services.SignIn
     {
         private readonly ILogHandler _logHandler;
         private readonly SignUpWebViewController _signUpWebViewController;
+
+        public SignUpService(ILogHandler logHandler, SignUpWebViewController signUpWebViewController)
+        {
+            _logHandler = logHandler;
+            _signUpWebViewController = signUpWebViewController;
+        }
+
+        /// <summary>
+        /// The sign-up page of the session ends the sign-up.
+        /// </summary>
+        public Task<SignUpResult> SignUpAsync(string signUpSession)
+        {
+            _logHandler.Debug("[SignUpService] sign-up");
+            return _signUpWebViewController.ShowAsync(signUpSession);
+        }
+
+        public void Cancel() => _signUpWebViewController.Cancel();
     }
 }

@@ -2,19 +2,16 @@ using System.Security.Policy;
 using CefSharp;
 using CefSharp.Wpf;
 using Formula.Core.Extensions;
-using Formula.Packages;
-using Formula.Services.Log.Data.Command;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Core.Enums;
 using ZalvoMex.Properties;
 using ZalvoMex.ViewModels;
+using System;
+using System.Threading;
 using System.Threading.Tasks;
-using Formula.Services.Login;
-using Formula.Services.Security;
 using Formula.View.Core;
 using Splat;
 using System.Windows.Interop;
-using Formula.Services.Net.Http;
 
 namespace ZalvoMex.Services.SignIn
 {
@@ -36,10 +33,25 @@ namespace ZalvoMex.Services.SignIn
         protected const string EmptyTitle = "";
         private readonly ILogHandler _logHandler;
         /// <summary>
+        /// The window of the web form, which the view side makes.
+        /// </summary>
+        private readonly IWebformPresenter _webformPresenter;
+        /// <summary>
         /// Completed by Complete or Cancel; ShowAsync awaits it.
         /// </summary>
         private TaskCompletionSource<T> _resultSource;
-        private WebformViewModel _webformViewModel;
+        /// <summary>
+        /// The open web form; disposing it closes the window.
+        /// </summary>
+        private IDisposable _webform;
+
+        protected WebViewControllerBase(ILogHandler logHandler, IWebformPresenter webformPresenter)
+        {
+            _logHandler = logHandler;
+            _webformPresenter = webformPresenter;
+        }
+
+        protected ILogHandler LogHandler => _logHandler;
 
         /// <summary>
         /// Opens the view and finishes when the result is set.
@@ -54,5 +66,36 @@ namespace ZalvoMex.Services.SignIn
         /// Subclass writes its own log entry for the result.
         /// </summary>
         protected abstract void WriteResultLog(T result);
+
+        /// <summary>
+        /// Opens the web form on the address, the title bar above the page, and waits for its
+        /// result; the user closing the window cancels.
+        /// </summary>
+        protected async Task<T> ShowWebformAsync(string address, string title, int width = WebViewWidth, int height = WebViewHeight)
+        {
+            var resultSource = _resultSource = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
+            var webform = _webformPresenter.Show(address, title, width, height + WebViewTitleBarHeight, Cancel);
+            if (resultSource.Task.IsCompleted)
+                webform.Dispose();
+            else
+                _webform = webform;
+
+            var result = await resultSource.Task.ConfigureAwait(false);
+            WriteResultLog(result);
+            return result;
+        }
+
+        /// <summary>
+        /// Ends the open web form with the result; without one open, nothing happens.
+        /// </summary>
+        protected void SetResult(T result)
+        {
+            var resultSource = Interlocked.Exchange(ref _resultSource, null);
+            if (resultSource == null)
+                return;
+
+            Interlocked.Exchange(ref _webform, null)?.Dispose();
+            resultSource.SetResult(result);
+        }
     }
 }
