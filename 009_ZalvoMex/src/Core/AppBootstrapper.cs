@@ -37,6 +37,7 @@ using ZalvoMex.Models.GameUsers;
 using Formula.View.Core;
 using ZalvoMex.Cef.CefHandlers;
 using ZalvoMex.Messages;
+using Formula.Utilities;
 
 namespace ZalvoMex.Core
 {
@@ -191,6 +192,7 @@ namespace ZalvoMex.Core
 
             // Issue 19 (sign-in web views): the controllers open their pages in the web form's window, which the view side
             // makes (IWebformPresenter); the pages' ends come back through the browser's scheme handler factory.
+            locator.RegisterConstant<ILogHandlerProvider>(new LogHandlerProvider(logHandler));
             locator.RegisterLazySingleton(() => new SignInWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>()));
             locator.RegisterLazySingleton<ISignInWebViewController>(() => Locator.Current.GetService<SignInWebViewController>());
             locator.RegisterLazySingleton(() => new SignUpWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>()));
@@ -228,6 +230,12 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IActiveBuildService>(), chromiumWebBrowserManager, Locator.Current.GetService<IDimmingNativeService>(),
                 Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(), logHandler,
                 Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<IPurpleBoxService>(), webContentsLoader));
+
+            // Issue 19 (sign-in web views): the web view controllers' pages open as web form dialogs.
+            locator.RegisterLazySingleton<IWebformPresenter>(() => new Infrastructure.Dialogs.WebformPresenter(
+                Locator.Current.GetService<MvvmDialogs.IDialogService>(),
+                () => new ViewModels.WebformViewModel(Locator.Current.GetService<ILogHandlerProvider>(), chromiumWebBrowserManager,
+                                                      Locator.Current.GetService<IWebContentsController>())));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

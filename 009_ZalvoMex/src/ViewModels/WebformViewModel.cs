@@ -9,17 +9,13 @@ using System.Windows;
 using System.Windows.Threading;
 using CefSharp;
 using Formula.Core.Extensions;
-using Formula.Core.Utilities;
 using Formula.Data;
 using Formula.Data.Game;
-using Formula.Data.Web;
 using Formula.Services.Log.Handlers;
-using Formula.Services.ThirdPartySignIn.Model;
 using Formula.Utilities;
 using Formula.View.Core;
 using MvvmDialogs;
 using ZalvoMex.Cef;
-using ZalvoMex.Configuration;
 using ZalvoMex.Models;
 using ZalvoMex.Services.WebService;
 using ZalvoMex.ViewModels.Bases;
@@ -61,7 +57,15 @@ namespace ZalvoMex.ViewModels
 
         #region Disposed
 
-        protected override void DisposeManagedResource() { base.DisposeManagedResource(); }
+        /// <summary>
+        /// The form's browser goes with it.
+        /// </summary>
+        protected override void DisposeManagedResource()
+        {
+            if (BrowserContext != null)
+                _chromiumWebBrowserManager.Remove(BrowserContext.Key);
+            base.DisposeManagedResource();
+        }
 
         #endregion
         
@@ -215,5 +219,29 @@ namespace ZalvoMex.ViewModels
             }
         }
         #endregion
+
+        /// <summary>
+        /// Loads the address in a popup browser of the form's own.
+        /// </summary>
+        public void Load(string address)
+        {
+            ViewId = Guid.NewGuid().ToString("N");
+            TargetUri = new Uri(address);
+            Address = address;
+            BrowserContext = _chromiumWebBrowserManager.GetOrCreate(new WebBrowserKey(ViewId, true, BrowserPlatform.Wpf));
+            BrowserContext.Load(address);
+        }
+
+        /// <summary>
+        /// A minimum size that is not a size is logged, and the default minimum kept.
+        /// </summary>
+        private double ValidateMinSize(double value, string propertyName)
+        {
+            if (value >= 0 && !double.IsInfinity(value))
+                return value;
+
+            _logHandler.WriteError($"{propertyName} {value} is not a size.");
+            return propertyName == nameof(MinWidth) ? DefaultMinWidth : DefaultMinHeight;
+        }
     }
 }

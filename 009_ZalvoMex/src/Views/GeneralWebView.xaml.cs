@@ -19,5 +19,11 @@ namespace ZalvoMex.Views
                 typeof(PurpleBrowserSettings),
                 typeof(GeneralWebView),
                 new PropertyMetadata(default(PurpleBrowserSettings)));
+
+        public PurpleBrowserSettings BrowserSettings
+        {
+            get => (PurpleBrowserSettings)GetValue(BrowserSettingsProperty);
+            set => SetValue(BrowserSettingsProperty, value);
+        }
     }
 }

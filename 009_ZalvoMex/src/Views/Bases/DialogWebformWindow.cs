@@ -2,7 +2,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Windows;
 using ZalvoMex.ViewModels;
-using ZalvoMex.Windows.Interops;
 
 namespace ZalvoMex.Views.Bases
 {
@@ -21,5 +20,19 @@ namespace ZalvoMex.Views.Bases
         private ResizeMode _previousResizeMode;
         private Rect _previousBounds;
         private bool _isFullscreen;
+
+        /// <summary>
+        /// The window shows its view model's browser in a web view of its own, under the view
+        /// model's title and at its size.
+        /// </summary>
+        protected DialogWebformWindow()
+        {
+            _webViewContainer = new GeneralWebView();
+            Content = _webViewContainer;
+            SetBinding(TitleProperty, nameof(WebformViewModel.Title));
+            SetBinding(WidthProperty, nameof(WebformViewModel.Width));
+            SetBinding(HeightProperty, nameof(WebformViewModel.Height));
+            DataContextChanged += (sender, e) => (e.NewValue as TViewModel)?.BrowserContext?.Attach(_webViewContainer);
+        }
     }
 }
