@@ -193,7 +193,8 @@ namespace ZalvoMex.Core
             // Issue 19 (sign-in web views): the controllers open their pages in the web form's window, which the view side
             // makes (IWebformPresenter); the pages' ends come back through the browser's scheme handler factory.
             locator.RegisterConstant<ILogHandlerProvider>(new LogHandlerProvider(logHandler));
-            locator.RegisterLazySingleton(() => new SignInWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>()));
+            locator.RegisterLazySingleton(() => new SignInWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>(),
+                                                                            new Lazy<SignInWebPreloadService>(() => Locator.Current.GetService<SignInWebPreloadService>())));
             locator.RegisterLazySingleton<ISignInWebViewController>(() => Locator.Current.GetService<SignInWebViewController>());
             locator.RegisterLazySingleton(() => new SignUpWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>()));
             locator.RegisterLazySingleton<ISignUpService>(() => new SignUpService(logHandler, Locator.Current.GetService<SignUpWebViewController>()));
@@ -231,11 +232,12 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(), logHandler,
                 Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<IPurpleBoxService>(), webContentsLoader));
 
-            // Issue 19 (sign-in web views): the web view controllers' pages open as web form dialogs.
+            // Issue 19 (sign-in web views): the web view controllers' pages open as web form dialogs; the sign-in page's preloads.
             locator.RegisterLazySingleton<IWebformPresenter>(() => new Infrastructure.Dialogs.WebformPresenter(
                 Locator.Current.GetService<MvvmDialogs.IDialogService>(),
                 () => new ViewModels.WebformViewModel(Locator.Current.GetService<ILogHandlerProvider>(), chromiumWebBrowserManager,
                                                       Locator.Current.GetService<IWebContentsController>())));
+            locator.RegisterLazySingleton(() => new SignInWebPreloadService(new Lazy<SignInWebViewController>(() => Locator.Current.GetService<SignInWebViewController>()), logHandler));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

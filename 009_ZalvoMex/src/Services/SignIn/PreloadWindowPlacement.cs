@@ -1,7 +1,6 @@
 using System.Windows;
 using Formula.Core.Extensions;
 using log4net;
-using Microsoft.Toolkit.Uwp.Notifications;
 using ZalvoMex.Infrastructure;
 using Formula.View.Core.Extensions;
 

@@ -27,5 +27,13 @@ namespace ZalvoMex.Services.SignIn
         /// Incremented each preload cycle so work from an older cycle can be told apart.
         /// </summary>
         private int _cycleGeneration;
+
+        public SignInWebPreloadService(Lazy<SignInWebViewController> signInWebViewController, ILogHandler logHandler)
+        {
+            _lock = new object();
+            _entries = new Dictionary<AccountType, PreloadEntry>();
+            _signInWebViewController = signInWebViewController;
+            _logHandler = logHandler;
+        }
     }
 }

@@ -24,11 +24,17 @@ namespace ZalvoMex.Services.SignIn
         /// </summary>
         private const string SignInPath = "/signin";
         private readonly WebContentsProvider _webContentsProvider;
+        /// <summary>
+        /// Lazy so the preload service is created only when first needed.
+        /// </summary>
+        private readonly Lazy<SignInWebPreloadService> _signInWebPreloadService;
 
-        public SignInWebViewController(ILogHandler logHandler, IWebformPresenter webformPresenter, WebContentsProvider webContentsProvider)
+        public SignInWebViewController(ILogHandler logHandler, IWebformPresenter webformPresenter, WebContentsProvider webContentsProvider,
+                                       Lazy<SignInWebPreloadService> signInWebPreloadService)
             : base(logHandler, webformPresenter)
         {
             _webContentsProvider = webContentsProvider;
+            _signInWebPreloadService = signInWebPreloadService;
         }
 
         /// <summary>

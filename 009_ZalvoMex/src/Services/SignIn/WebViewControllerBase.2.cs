@@ -30,6 +30,12 @@ namespace ZalvoMex.Services.SignIn
         private TaskCompletionSource<T> _taskCompletionSource;
         private WebformViewModel _webformViewModel;
 
+        protected WebViewControllerBase(ILogger logger, IAppInsights appInsights)
+        {
+            _logger = logger;
+            _appInsights = appInsights;
+        }
+
         /// <summary>
         /// Shows the web view and finishes when Complete or Cancel is called.
         /// </summary>
