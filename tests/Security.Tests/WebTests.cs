@@ -33,6 +33,7 @@ namespace Security.Tests
         private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
         private readonly string _launcherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
         private readonly string _shippedLauncherConfig;
+        private readonly IDisposable _webform = Substitute.For<IDisposable>();
 
         public WebTests()
         {
@@ -62,6 +63,7 @@ namespace Security.Tests
                 Assert.True(result.IsSuccess);
                 Assert.Equal("https://web.test/signin?accountType=0", opened[0]);
                 Assert.Equal("user1", UserContext.MainUser.Info.UserId);
+                _webform.Received().Dispose();
             }
         }
 
@@ -154,9 +156,9 @@ namespace Security.Tests
 
         /// <summary>
         /// A start on the hosts of the platform stand-in and a web host, where each page's window
-        /// the program opens ends on the given address; the addresses opened are listed.
+        /// the program opens ends on the given address, and then closes; the addresses opened are listed.
         /// </summary>
-        private static List<string> StartWithPageEndingOn(PlatformApiServer server, string endAddress)
+        private List<string> StartWithPageEndingOn(PlatformApiServer server, string endAddress)
         {
             File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json"),
                               $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{server?.Host}\", \"CliGateHost\": \"{server?.Host}\", \"WebHost\": \"https://web.test\" }} }} }}");
@@ -167,7 +169,7 @@ namespace Security.Tests
             {
                 opened.Add(call.ArgAt<string>(0));
                 Locator.Current.GetService<SchemeHandlerFactory>().Create(null, null, SchemeHandlerFactory.CustomScheme, new Request { Url = endAddress });
-                return Substitute.For<IDisposable>();
+                return _webform;
             });
             Locator.CurrentMutable.RegisterConstant(presenter);
             return opened;
