@@ -1,12 +1,14 @@
 using Formula.Core.Extensions;
 using Formula.Core.Types;
 using ZalvoMex.Services.GameJobs;
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using Formula.Data.Game;
-using Formula.Data.Game.GameFile;
-using Formula.Data.Game.GamePlay;
 
 namespace ZalvoMex.Services.SelfUpdate
 {
@@ -47,5 +49,77 @@ namespace ZalvoMex.Services.SelfUpdate
         /// ex) costomFileCopied.Invoke((long copiedSize, long totalSize))
         /// </remarks>
         public delegate void FileCopiedDelegate(long copiedSize, long totalSize);
+
+        public SelfUpdateCopier(ISelfUpdateLogger selfUpdateLogger)
+        {
+            _selfUpdateLogger = selfUpdateLogger;
+            _lock = new object();
+            // The agents' folders are updated apart from the launcher (PurpleLauncherManager keeps them too).
+            _excludeCopyFilesRegex = new Regex(@"(^|[\\/])(purple-agent|purple-zone)([\\/]|$)", RegexOptions.IgnoreCase);
+        }
+
+        /// <summary>
+        /// Copies the installed launcher's files into targetDirectory, so that the update there only
+        /// downloads what changed; false when a copy is already running or it was cancelled.
+        /// </summary>
+        public Task<bool> CopyAsync(GameInfo launcherGameInfo, string targetDirectory, FileCopiedDelegate fileCopied, CancellationToken cancellationToken)
+        {
+            lock (_lock)
+            {
+                if (_isBusy)
+                {
+                    return Task.FromResult(false);
+                }
+
+                _isBusy = true;
+                _launcherGameInfo = launcherGameInfo;
+                _fileCopied = fileCopied;
+                _cancellationToken = cancellationToken;
+                _copiedSize = 0;
+                _totalSize = 0;
+            }
+
+            return Task.Run(() =>
+            {
+                try
+                {
+                    var sourceDirectory = Path.GetFullPath(_launcherGameInfo.UpdateInfo.TargetDirectory);
+                    var files = Directory.GetFiles(sourceDirectory, "*", SearchOption.AllDirectories)
+                                         .Select(x => x.Substring(sourceDirectory.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar))
+                                         .Where(x => !_excludeCopyFilesRegex.IsMatch(x))
+                                         .ToArray();
+                    _totalSize = files.Sum(x => new FileInfo(Path.Combine(sourceDirectory, x)).Length);
+                    Parallel.ForEach(files, new ParallelOptions { CancellationToken = _cancellationToken }, file => Copy(sourceDirectory, targetDirectory, file));
+                    return true;
+                }
+                catch (OperationCanceledException)
+                {
+                    _selfUpdateLogger.WriteLog("copying the files was cancelled");
+                    return false;
+                }
+                finally
+                {
+                    lock (_lock)
+                    {
+                        _isBusy = false;
+                    }
+                }
+            });
+        }
+
+        private void Copy(string sourceDirectory, string targetDirectory, string file)
+        {
+            var target = Path.Combine(targetDirectory, file);
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(Path.Combine(sourceDirectory, file), target, true);
+            long copiedSize;
+            lock (_lock)
+            {
+                _copiedSize += new FileInfo(target).Length;
+                copiedSize = _copiedSize;
+            }
+
+            _fileCopied?.Invoke(copiedSize, _totalSize);
+        }
     }
 }
