@@ -275,6 +275,10 @@ namespace ZalvoMex.Core
                 new Lazy<IProgressContextManager>(() => Locator.Current.GetService<IProgressContextManager>())));
             locator.RegisterLazySingleton(() => new ZalvoMex.Services.UpdateCenter.UpdateErrorHandlerFactory(
                 new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>())));
+            locator.RegisterLazySingleton<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>(() => new ZalvoMex.Services.UpdateCenter.UpdateCenterTaskHandler(
+                Locator.Current.GetService<ZalvoMex.Services.GameJobs.IGameJobPipeline>(), Locator.Current.GetService<IGamePlayManager>(),
+                Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.IPurpleUpdateCenterManager>(),
+                Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
         }
 
         /// <summary>
