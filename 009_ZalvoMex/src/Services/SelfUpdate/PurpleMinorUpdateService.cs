@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Formula.Core;
 using Formula.Data;
 using Formula.Data.GameServices;
@@ -40,5 +41,59 @@ namespace ZalvoMex.Services.SelfUpdate
         /// </summary>
         private GameServiceStatus _purpleServiceStatus;
         #endregion
+
+        public PurpleMinorUpdateService(IPresenterServiceProvider presenterServiceProvider, IPurpleLauncherManager purpleLauncherManager, ISelfUpdateLogger selfUpdateLogger,
+            ISystemPushMessageService systemPushMessageService, ISelfUpdateTaskHandler selfUpdateTaskHandler, SelfUpdateContext selfUpdateContext,
+            IGameJobBuilderFactory gameJobBuilderFactory, IGameJobPipeline gameJobPipeline)
+            : base(presenterServiceProvider, purpleLauncherManager, selfUpdateLogger, systemPushMessageService, selfUpdateTaskHandler, selfUpdateContext,
+                   PresenterType.PurpleMinor, SelfUpdateType.Minor)
+        {
+            _gameJobBuilderFactory = gameJobBuilderFactory;
+            _gameJobPipeline = gameJobPipeline;
+        }
+
+        public GameServiceStatus PurpleServiceStatus => _purpleServiceStatus;
+
+        /// <summary>
+        /// Queues the launcher's update on the update channel; its progress goes to the launcher's
+        /// presenter.
+        /// </summary>
+        public override Task StartAsync()
+        {
+            var handler = new GameCheckFilesJobHandler(GameInfo,
+                progress =>
+                {
+                    PresenterServiceProvider.OnProgressChanged(progress, PresenterType);
+                    return Task.CompletedTask;
+                },
+                state =>
+                {
+                    _purpleServiceStatus = state.GameServiceStatus;
+                    PresenterServiceProvider.OnProgressStateChanged(state, PresenterType);
+                    return Task.CompletedTask;
+                },
+                OnCompletedAsync,
+                OnCompletedAsync);
+            return _gameJobPipeline.StartAsync(GameInfo.BuildId, _gameJobBuilderFactory.GetPurpleBuilder(new PurpleUpdateContext(GameInfo, SelfUpdateTaskHandler), handler));
+        }
+
+        public override Task StopAsync()
+        {
+            return GameInfo == null ? Task.CompletedTask : _gameJobPipeline.GetUpdateChannel().CancelAsync(GameInfo.BuildId);
+        }
+
+        public Task StartUpdateAsync(UpdateRequestType updateRequestType)
+        {
+            SelfUpdateLogger.WriteLog($"the update center starts the launcher's update ({updateRequestType})");
+            return StartAsync();
+        }
+
+        public Task CancelUpdateAsync() => StopAsync();
+
+        private Task OnCompletedAsync(GameJobResult result)
+        {
+            PresenterServiceProvider.OnProgressCompleted(result, PresenterType);
+            return Task.CompletedTask;
+        }
     }
 }

@@ -42,6 +42,78 @@ namespace ZalvoMex.Services.SelfUpdate
         private SelfUpdateType _selfUpdateType;
         #endregion
 
+        protected PurpleUpdateServiceBase(IPresenterServiceProvider presenterServiceProvider, IPurpleLauncherManager purpleLauncherManager, ISelfUpdateLogger selfUpdateLogger,
+            ISystemPushMessageService systemPushMessageService, ISelfUpdateTaskHandler selfUpdateTaskHandler, SelfUpdateContext selfUpdateContext,
+            PresenterType presenterType, SelfUpdateType selfUpdateType)
+        {
+            _presenterServiceProvider = presenterServiceProvider;
+            _purpleLauncherManager = purpleLauncherManager;
+            _selfUpdateLogger = selfUpdateLogger;
+            _systemPushMessageService = systemPushMessageService;
+            _selfUpdateTaskHandler = selfUpdateTaskHandler;
+            _selfUpdateContext = selfUpdateContext;
+            _presenterType = presenterType;
+            _selfUpdateType = selfUpdateType;
+            _selfUpdateTaskHandler.SetSelfUpdateType(selfUpdateType);
+            _selfUpdateTaskHandler.StatusChanged += OnStatusChanged;
+        }
+
+        public bool IsUpdating => _isUpdating;
+
+        public SelfUpdateType SelfUpdateType => _selfUpdateType;
+
+        public event EventHandler<SelfUpdateEventArgs> CurrentStatusChanged
+        {
+            add => _currentStatusChanged += value;
+            remove => _currentStatusChanged -= value;
+        }
+
+        protected Formula.Data.Game.GameInfo GameInfo => _gameInfo;
+
+        protected ISelfUpdateTaskHandler SelfUpdateTaskHandler => _selfUpdateTaskHandler;
+
+        protected SelfUpdateContext SelfUpdateContext => _selfUpdateContext;
+
+        protected IPresenterServiceProvider PresenterServiceProvider => _presenterServiceProvider;
+
+        protected PresenterType PresenterType => _presenterType;
+
+        protected ISelfUpdateLogger SelfUpdateLogger => _selfUpdateLogger;
+
+        public void Init(Formula.Data.Game.GameInfo gameInfo)
+        {
+            _gameInfo = gameInfo;
+        }
+
+        public virtual void Dispose()
+        {
+            if (_disposed)
+            {
+                return;
+            }
+
+            _disposed = true;
+            _selfUpdateTaskHandler.StatusChanged -= OnStatusChanged;
+        }
+
+        /// <summary>
+        /// Passes the task's status on; a finished update makes the new version the launcher to
+        /// start and tells the user.
+        /// </summary>
+        private void OnStatusChanged(object sender, SelfUpdateEventArgs e)
+        {
+            _isUpdating = e.Status == SelfUpdateStatus.CheckVersion || e.Status == SelfUpdateStatus.CheckFiles
+                          || e.Status == SelfUpdateStatus.CopyFiles || e.Status == SelfUpdateStatus.Updating;
+            if (e.Status == SelfUpdateStatus.Finished)
+            {
+                _purpleLauncherManager.SetPurpleLauncher(_gameInfo);
+                _systemPushMessageService.NotifySelfUpdateCompleted();
+            }
+
+            _selfUpdateLogger.WriteLog($"{_selfUpdateType} {e.Status}");
+            _currentStatusChanged?.Invoke(this, e);
+        }
+
         #region Abstract Methods
         public abstract Task StartAsync();
         public abstract Task StopAsync();

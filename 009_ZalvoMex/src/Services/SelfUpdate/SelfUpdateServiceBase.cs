@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Formula.Core;
 using Formula.Core.Experiments;
 using Formula.Core.Extensions;
@@ -30,5 +31,74 @@ namespace ZalvoMex.Services.SelfUpdate
         private IPurpleUpdateService _purpleUpdateService;
         private Formula.Data.Game.GameInfo _gameInfo;
         #endregion
+
+        protected SelfUpdateServiceBase(SelfUpdateContext selfUpdateContext, ILogHandler logHandler, IRoleOptionProvider roleOptionProvider, IUpdateInfoChecker updateInfoChecker,
+            Formula.Data.Game.GameInfo gameInfo)
+        {
+            _selfUpdateContext = selfUpdateContext;
+            _logHandler = logHandler;
+            _roleOptionProvider = roleOptionProvider;
+            _updateInfoChecker = updateInfoChecker;
+            _gameInfo = gameInfo;
+        }
+
+        protected Formula.Data.Game.GameInfo GameInfo => _gameInfo;
+
+        protected SelfUpdateContext SelfUpdateContext => _selfUpdateContext;
+
+        protected ILogHandler LogHandler => _logHandler;
+
+        /// <summary>
+        /// The update service that runs, or ran last; null before the first start.
+        /// </summary>
+        protected IPurpleUpdateService PurpleUpdateService
+        {
+            get => _purpleUpdateService;
+            set => _purpleUpdateService = value;
+        }
+
+        /// <summary>
+        /// Whether the server's full package has a newer major version than this launcher; never while
+        /// the user's roles stop the self-update.
+        /// </summary>
+        public async Task<bool> HasMajorUpdateAsync()
+        {
+            if (IsSelfUpdateStoppedByRole())
+            {
+                return false;
+            }
+
+            var majorVersion = await _updateInfoChecker.GetPurpleMajorVersionAsync(_gameInfo.UpdateInfo).ConfigureAwait(false);
+            var hasMajorUpdate = majorVersion != UpdateInfoChecker.ConnectionFailed && majorVersion > GetType().Assembly.GetName().Version.Major;
+            _selfUpdateContext.PurpleMajorUpdateContext.IsMajorUpdateAvailable = hasMajorUpdate;
+            return hasMajorUpdate;
+        }
+
+        /// <summary>
+        /// Whether the server has a newer version of the launcher's files; never while the user's
+        /// roles stop the self-update.
+        /// </summary>
+        public async Task<bool> NeedsUpdateAsync()
+        {
+            if (IsSelfUpdateStoppedByRole())
+            {
+                return false;
+            }
+
+            var needsUpdate = await _updateInfoChecker.NeedsUpdateAsync(_gameInfo.UpdateInfo).ConfigureAwait(false);
+            _selfUpdateContext.IsLatestVersionAvailable = needsUpdate;
+            return needsUpdate;
+        }
+
+        private bool IsSelfUpdateStoppedByRole()
+        {
+            if (!_roleOptionProvider.GetNoSelfUpdate())
+            {
+                return false;
+            }
+
+            _logHandler.Debug("[SelfUpdate] the user's roles stop the self-update");
+            return true;
+        }
     }
 }
