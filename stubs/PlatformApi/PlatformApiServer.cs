@@ -238,6 +238,11 @@ namespace PlatformApi
                 return Value(account.Allowed.Contains("purchased/" + last));
             if (route.StartsWith("GET /api/v1/packages/"))
                 return account.Packages.TryGetValue(last, out var package) ? Ok(new JObject { ["appGroupCode"] = last, ["packageId"] = package }) : Error(404, "not_found", "no package");
+            if (route.StartsWith("GET /api/v1/games/") && path.EndsWith("/update-signed-url")) {
+                var gameId = path.Split('/')[4];
+                return account.Allowed.Contains("purchased/" + gameId)
+                    ? Value($"{Host}/files/{gameId}?signature={Guid.NewGuid():N}") : Error(403, "not_purchased", "the game is not the user's");
+            }
             if (route.StartsWith("GET /api/v1/games/"))
                 return _games.TryGetValue(last, out var game) ? Ok(game) : Error(404, "not_found", "no such game");
             if (route.StartsWith("GET /api/v1/builds/"))

@@ -16,6 +16,7 @@ using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Install;
 using ZalvoMex.Services.UpdateSystem;
 
@@ -45,10 +46,12 @@ namespace Security.Tests
         {
             Run(u => u.Start());
             Publish(2, ("Game.exe", "exe 2"), ("data/a.pak", "a 1"), ("data/b.pak", "b"));
-            Assert.True(_updateInfoChecker.NeedsUpdateAsync(_updateInfo).Result);
+            var gameChecker = Locator.Current.GetService<IGameChecker>();
+            var gameInfo = new GameInfo { GameId = GameId, UpdateInfo = _updateInfo };
+            Assert.True(gameChecker.NeedsUpdateAsync(gameInfo).Result);
 
             Run(u => u.Start());
-            Assert.False(_updateInfoChecker.NeedsUpdateAsync(_updateInfo).Result);
+            Assert.False(gameChecker.NeedsUpdateAsync(gameInfo).Result);
         }
 
         [Fact]

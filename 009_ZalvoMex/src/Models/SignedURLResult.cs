@@ -9,5 +9,15 @@ namespace ZalvoMex.Models {
         private readonly string _signedUrl;
         private readonly SignedUrlErrorCode _errorCode;
         private readonly string _errorMessage;
+
+        public SignedUrlResult(string signedUrl) {
+            _isSuccess = true;
+            _signedUrl = signedUrl;
+        }
+
+        public SignedUrlResult(SignedUrlErrorCode errorCode, string errorMessage) {
+            _errorCode = errorCode;
+            _errorMessage = errorMessage;
+        }
     }
 }

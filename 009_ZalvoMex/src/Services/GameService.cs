@@ -70,6 +70,8 @@ namespace ZalvoMex.Services
             return new PlayStatusInfo { AppGroupCode = playStatus.AppGroupCode, IsPlaying = playStatus.IsPlaying };
         }
 
+        public Task<string> GetUpdateSignedUrlAsync(GameInfo gameInfo) => _apiGate.GetUpdateSignedUrlAsync(gameInfo.GameId);
+
         private async Task SendGameOrdersAsync(string[] codes)
         {
             try

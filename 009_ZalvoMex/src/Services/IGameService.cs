@@ -44,5 +44,7 @@ namespace ZalvoMex.Services
         Task<TopBannerItem> GetTopBannerItemAsync();
 
         Task<PlayStatusInfo> GetPlayStatusAsync(GameInfo gameInfo);
+
+        Task<string> GetUpdateSignedUrlAsync(GameInfo gameInfo);
     }
 }

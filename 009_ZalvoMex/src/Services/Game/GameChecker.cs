@@ -1,7 +1,10 @@
+using System;
 using System.Threading.Tasks;
 using Formula.Core;
 using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
+using Formula.Services.Platform.Exceptions;
+using Formula.Services.Platform.Services;
 using Formula.Updaters.Data;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
@@ -113,6 +116,24 @@ namespace ZalvoMex.Services.Game
         {
             return gameInfo.UpdateInfo != null
                    && !string.IsNullOrEmpty(_updateInfoChecker.GetInstallPackageInfoAsync(gameInfo.UpdateInfo).GetAwaiter().GetResult()?.FullDownloadUrl);
+        }
+
+        /// <summary>
+        /// The signed address of the game's update, from the signed-in user's platform session; a refusal carries
+        /// the platform's error.
+        /// </summary>
+        public async Task<SignedUrlResult> GetUpdateSignedUrlAsync(GameInfo gameInfo)
+        {
+            try
+            {
+                return new SignedUrlResult(await _appServiceContainer.GameService.GetUpdateSignedUrlAsync(gameInfo).ConfigureAwait(false));
+            }
+            catch (GateException e)
+            {
+                _logHandler.WriteError($"[{nameof(GetUpdateSignedUrlAsync)}] {e.Message}");
+                Enum.TryParse(e.ErrorContext?.Code, true, out SignedUrlErrorCode errorCode);
+                return new SignedUrlResult(errorCode, e.ErrorContext?.Message);
+            }
         }
     }
 }

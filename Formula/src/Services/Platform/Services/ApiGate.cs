@@ -52,6 +52,7 @@ namespace Formula.Services.Platform.Services
         private const string Reservations = "/api/v1/reservations";
         private const string Reservation = "/api/v1/reservations/{0}";
         private const string ReservationCompleted = "/api/v1/reservations/{0}/completed";
+        private const string UpdateSignedUrl = "/api/v1/games/{0}/update-signed-url";
         private const string InternetCafe = "/api/v1/internet-cafe";
         private const string CompassFeatures = "/api/v1/compass/features?userId={0}";
         private const string MapLog = "/api/v1/map-log";
@@ -184,6 +185,11 @@ namespace Formula.Services.Platform.Services
             (await PostAsync<ValueResult<bool>>(Format(Reservation, appGroupCode)).ConfigureAwait(false)).Value;
 
         public Task SetReservedInstallationCompletedAsync(string appGroupCode) => PostAsync<object>(Format(ReservationCompleted, appGroupCode));
+
+        /// <summary>
+        /// A signed address of the game's update files, for a game the user may download.
+        /// </summary>
+        public Task<string> GetUpdateSignedUrlAsync(string gameId) => GetValueAsync<string>(Format(UpdateSignedUrl, gameId));
 
         #endregion
 
