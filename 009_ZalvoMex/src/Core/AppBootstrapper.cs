@@ -237,6 +237,9 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
+
+            // Issue 13 (rest): the menu badges, over the navigation that RegisterViews registers.
+            locator.RegisterLazySingleton<IMenuBadgeService>(() => new MenuBadgeService(Locator.Current.GetService<INavigationViewContext>()));
         }
 
         /// <summary>
@@ -329,6 +332,15 @@ namespace ZalvoMex.Core
                 new Infrastructure.Dialogs.DialogNamingConventionTypeLocator(),
                 dialogType => new Infrastructure.Dialogs.CALVENIXWindowWrapper((System.Windows.Window)Activator.CreateInstance(dialogType))));
             Controls.Cache.ImageFileCache.CacheDirectory = PurpleDirectoryHelper.ImageCachePath;
+
+            // Issue 13 (rest): the menus and the navigation. Their menu items carry WPF styles, templates and images.
+            var navigationViewContext = new NavigationViewContext(new Lazy<IMyGameService>(() => Locator.Current.GetService<IMyGameService>()),
+                                                                  new Manager<System.Collections.Generic.IEnumerable<PurpleMenuItem>>(), new MenuProvider());
+            locator.RegisterConstant<INavigationViewContext>(navigationViewContext);
+            locator.RegisterConstant<IGameMenuProvider>(new GameMenuProvider(Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<ILogHandler>(), navigationViewContext));
+            locator.RegisterLazySingleton<IMenuController>(() => new MenuController(new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>()),
+                                                                                     new Lazy<IPurpleOnService>(() => Locator.Current.GetService<IPurpleOnService>()),
+                                                                                     navigationViewContext, Locator.Current.GetService<ISpecialTooltipService>()));
         }
     }
 }

@@ -6,5 +6,12 @@ namespace ZalvoMex.Events
     public class MenuChangedEventArgs : EventArgs
     {
         private readonly NavigationBarMenu _menu;
+
+        public MenuChangedEventArgs(NavigationBarMenu menu)
+        {
+            _menu = menu;
+        }
+
+        public NavigationBarMenu Menu => _menu;
     }
 }

@@ -7,5 +7,13 @@ namespace ZalvoMex.Models {
     public class EntryFlow {
         private readonly NavigationBarMenu _navigationBarMenu;
         private readonly GameInfo _gameInfo;
+
+        public EntryFlow(NavigationBarMenu navigationBarMenu, GameInfo gameInfo) {
+            _navigationBarMenu = navigationBarMenu;
+            _gameInfo = gameInfo;
+        }
+
+        public NavigationBarMenu NavigationBarMenu => _navigationBarMenu;
+        public GameInfo GameInfo => _gameInfo;
     }
 }

@@ -15,5 +15,25 @@ namespace ZalvoMex.Models {
         /// </summary>
         private readonly bool _needGoWebAppStoreAfterUpdateFinished;
         private readonly string _purchasedGameCode;
+
+        public NavigationBarMenu(PurpleBadgedMenuItem lastMenuItem, EntityButtonType entityButtonType = EntityButtonType.Unknown, bool shouldUpdateBeforePlaying = false,
+                                 bool needGoWebAppStoreAfterUpdateFinished = false, string purchasedGameCode = null) {
+            _lastMenuItem = lastMenuItem;
+            _lastHomeItem = lastMenuItem as PurpleHomeMenuItem;
+            _entityButtonType = entityButtonType;
+            _shouldUpdateBeforePlaying = shouldUpdateBeforePlaying;
+            _needGoWebAppStoreAfterUpdateFinished = needGoWebAppStoreAfterUpdateFinished;
+            _purchasedGameCode = purchasedGameCode;
+        }
+
+        public EntityButtonType EntityButtonType => _entityButtonType;
+        public PurpleBadgedMenuItem LastMenuItem => _lastMenuItem;
+        /// <summary>
+        /// The menu item when it is a game's home menu.
+        /// </summary>
+        public PurpleHomeMenuItem LastHomeItem => _lastHomeItem;
+        public bool ShouldUpdateBeforePlaying => _shouldUpdateBeforePlaying;
+        public bool NeedGoWebAppStoreAfterUpdateFinished => _needGoWebAppStoreAfterUpdateFinished;
+        public string PurchasedGameCode => _purchasedGameCode;
     }
 }

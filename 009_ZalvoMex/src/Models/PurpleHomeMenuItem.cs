@@ -25,5 +25,7 @@ namespace ZalvoMex.Models {
         public GroupId GroupId { get => _groupId; set => this.RaiseAndSetIfChanged(ref _groupId, value); }
 
         public string GameCode { get => _gameCode; set => this.RaiseAndSetIfChanged(ref _gameCode, value); }
+
+        public GameGroupType GameGroupType { get => _gameGroupType; set => this.RaiseAndSetIfChanged(ref _gameGroupType, value); }
     }
 }

@@ -13,5 +13,11 @@ namespace ZalvoMex.Models {
         /// Keeps the badge event subscription so it can be disposed.
         /// </summary>
         private IDisposable _badgeEventDisposable;
+
+        public PurpleMenuGroup(IObservableCollection<PurpleBadgedMenuItem> menus) {
+            _menus = menus;
+        }
+
+        public IObservableCollection<PurpleBadgedMenuItem> Menus => _menus;
     }
 }

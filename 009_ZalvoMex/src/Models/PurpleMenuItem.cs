@@ -38,6 +38,14 @@ namespace ZalvoMex.Models {
         public bool IsSelectable { get => _isSelectable; set => this.RaiseAndSetIfChanged(ref _isSelectable, value); }
         public bool IsSelectionEnable { get => _isSelectionEnable; set => this.RaiseAndSetIfChanged(ref _isSelectionEnable, value); }
         public int Count { get => _count; set => this.RaiseAndSetIfChanged(ref _count, value); }
+        public string Id { get => _id; set => this.RaiseAndSetIfChanged(ref _id, value); }
+        public string LabelId { get => _labelId; set => this.RaiseAndSetIfChanged(ref _labelId, value); }
+        public string Uri { get => _uri; set => this.RaiseAndSetIfChanged(ref _uri, value); }
+        public string DisplayUri { get => _displayUri; set => this.RaiseAndSetIfChanged(ref _displayUri, value); }
+        public bool IsEnable { get => _isEnable; set => this.RaiseAndSetIfChanged(ref _isEnable, value); }
+        public MenuGroup MenuGroup { get => _menuGroup; set => this.RaiseAndSetIfChanged(ref _menuGroup, value); }
+        public MenuSubGroup SubGroup { get => _subGroup; set => this.RaiseAndSetIfChanged(ref _subGroup, value); }
+        public Type Type { get => _type; set => this.RaiseAndSetIfChanged(ref _type, value); }
 
         /// <summary>
         /// Menu items are the same item when their ids match.

@@ -65,6 +65,11 @@ namespace ZalvoMex.Services
         void SetCurrentSettingMenu(string menuId, bool openSetting);
 
         /// <summary>
+        /// Opens the view that changes the launcher's language.
+        /// </summary>
+        void OpenChangeLanguageView();
+
+        /// <summary>
         /// Raised when the current menu changes.
         /// </summary>
         event EventHandler<MenuChangedEventArgs> CurrentMenuChanged;

@@ -1,13 +1,11 @@
 using System;
 using System.Threading.Tasks;
-using Autofac;
 using Formula.Data.Game;
 using Formula.Data.Menu;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.PurpleOn;
-using Formula.Services.CALVENIXMenu;
 using static System.Threading.Tasks.TaskExtensions;
 
 namespace ZalvoMex.Services.Menu
@@ -24,5 +22,36 @@ namespace ZalvoMex.Services.Menu
         private readonly Lazy<IPurpleOnService> _lazyPurpleOnService;
         private readonly INavigationViewContext _navigationViewContext;
         private readonly ISpecialTooltipService _specialTooltipService;
+
+        public MenuController(Lazy<IAppServiceContainer> appServiceContainer, Lazy<IPurpleOnService> lazyPurpleOnService, INavigationViewContext navigationViewContext,
+                              ISpecialTooltipService specialTooltipService)
+        {
+            _appServiceContainer = appServiceContainer;
+            _lazyPurpleOnService = lazyPurpleOnService;
+            _navigationViewContext = navigationViewContext;
+            _specialTooltipService = specialTooltipService;
+        }
+
+        /// <summary>
+        /// The special tooltip comes again from the launcher content; all groups read their menus from the
+        /// configuration again, one group lists its menus again.
+        /// </summary>
+        public async Task ReloadConfigAsync(MenuGroup? menuGroup = null)
+        {
+            _specialTooltipService.UpdateSpecialTooltipInfo(await _appServiceContainer.Value.PurpleConsoleContentService.GetSpecialTooltipAsync());
+            if (menuGroup == null)
+                _navigationViewContext.Clear();
+            else
+                _navigationViewContext.UpdateCollection(menuGroup.Value);
+        }
+
+        /// <summary>
+        /// The installed and in-development game menus follow the user's games, and PurpleOn the games it supports.
+        /// </summary>
+        public void UpdateMyGameMenus()
+        {
+            _navigationViewContext.UpdateCollection(MenuGroup.Game);
+            _lazyPurpleOnService.Value?.UpdateSupportPurpleOnGames();
+        }
     }
 }

@@ -5,5 +5,25 @@ namespace Formula.Data.Menu
     /// </summary>
     public class MenuConfig
     {
+        /// <summary>
+        /// The default menus of every group.
+        /// </summary>
+        public MenuItemConfig[] Menus { get; set; }
+    }
+
+    /// <summary>
+    /// One default menu: its id, label, address, group and sub group.
+    /// </summary>
+    public class MenuItemConfig
+    {
+        public string Id { get; set; }
+
+        public string LabelId { get; set; }
+
+        public string Uri { get; set; }
+
+        public MenuGroup MenuGroup { get; set; }
+
+        public MenuSubGroup SubGroup { get; set; }
     }
 }

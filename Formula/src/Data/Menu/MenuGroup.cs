@@ -5,5 +5,14 @@ namespace Formula.Data.Menu
     /// </summary>
     public enum MenuGroup
     {
+        /// <summary>
+        /// The bars and panels of INavigationViewContext's current menus, and the user's services.
+        /// </summary>
+        Top,
+        Main,
+        Game,
+        Hide,
+        Setting,
+        MyService,
     }
 }

@@ -5,5 +5,12 @@ namespace Formula.Data.Menu
     /// </summary>
     public enum MenuSubGroup
     {
+        /// <summary>
+        /// The main menu's groups of INavigationViewContext: my games, contents, Purple works.
+        /// </summary>
+        None,
+        MyGames,
+        Contents,
+        PurpleWorks,
     }
 }

@@ -1,0 +1,14 @@
+namespace Purple.Services.Menu.Constants
+{
+    /// <summary>
+    /// Ids of the menus the services name.
+    /// </summary>
+    public static class MenuIds
+    {
+        public const string Talk = "talk";
+
+        public const string GamesInDevelopment = "gamesInDevelopment";
+
+        public const string ChangeLanguage = "changeLanguage";
+    }
+}
