@@ -341,6 +341,13 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IMenuController>(() => new MenuController(new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>()),
                                                                                      new Lazy<IPurpleOnService>(() => Locator.Current.GetService<IPurpleOnService>()),
                                                                                      navigationViewContext, Locator.Current.GetService<ISpecialTooltipService>()));
+            locator.RegisterLazySingleton<IEntryFlowNavigator>(() => new EntryFlowNavigator(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameContext>(),
+                                                                                             Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IMyGameService>(),
+                                                                                             navigationViewContext));
+            locator.RegisterLazySingleton<IEntryMenuHandler>(() => new EntryMenuHandler(Locator.Current.GetService<IEntryFlowNavigator>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                                                         navigationViewContext));
+            locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                                                             Locator.Current.GetService<IMyGameService>(), navigationViewContext));
         }
     }
 }

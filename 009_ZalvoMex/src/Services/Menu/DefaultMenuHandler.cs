@@ -1,11 +1,7 @@
-using ZalvoMex.Core.Constants;
-using ZalvoMex.Core.Domain.Services.Generic;
+using System.Linq;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.Setting;
-using ZalvoMex.States;
-using ZalvoMex.Views.Containers;
 
 namespace ZalvoMex.Services.Menu
 {
@@ -25,5 +21,25 @@ namespace ZalvoMex.Services.Menu
         /// The default menu, set by SetDefaultMenu and returned by GetDefaultMenu.
         /// </summary>
         private NavigationBarMenu _defaultMenu;
+
+        public DefaultMenuHandler(IGameChecker gameChecker, IGameInfoManager gameInfoManager, IMyGameService myGameService, INavigationViewContext navigationViewContext)
+        {
+            _gameChecker = gameChecker;
+            _gameInfoManager = gameInfoManager;
+            _myGameService = myGameService;
+            _navigationViewContext = navigationViewContext;
+        }
+
+        /// <summary>
+        /// The menu of the first purchased game that is installed, else the menu of all games.
+        /// </summary>
+        public void SetDefaultMenu()
+        {
+            var gameInfo = _myGameService.PurchaseGames.Select(x => x.GameDataInfo).FirstOrDefault(x => x != null && _gameChecker.CheckInstallation(x));
+            var menu = gameInfo == null ? _navigationViewContext.GetBadgedMenu(AppGroupCodeAll) : _navigationViewContext.GetGameMenu(gameInfo.GroupId);
+            _defaultMenu = menu == null ? null : new NavigationBarMenu(menu);
+        }
+
+        public NavigationBarMenu GetDefaultMenu() => _defaultMenu;
     }
 }
