@@ -238,8 +238,9 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
 
-            // Issue 13 (rest): the menu badges, over the navigation that RegisterViews registers.
+            // Issue 13 (rest): the menu badges, over the navigation that RegisterViews registers; the game users' service states.
             locator.RegisterLazySingleton<IMenuBadgeService>(() => new MenuBadgeService(Locator.Current.GetService<INavigationViewContext>()));
+            locator.RegisterLazySingleton<IGameUserStateHandler>(() => new GameUserStateHandler(Locator.Current.GetService<IGameUserContext>()));
         }
 
         /// <summary>

@@ -8,5 +8,7 @@ namespace ZalvoMex.Models {
         private readonly GameServiceStatus _currentGameServiceStatus;
         private readonly GameServiceStatus? _serviceStatusBeforePlaying;
         private readonly PlayStatus _playStatus;
+
+        public GameServiceStatus CurrentGameServiceStatus => _currentGameServiceStatus;
     }
 }

@@ -83,6 +83,12 @@ namespace ZalvoMex.Models.GameUsers
             set => this.RaiseAndSetIfChanged(ref _isRunningProcess, value);
         }
 
+        public GameServiceStatus ServiceStatus
+        {
+            get => _serviceStatus;
+            set => this.RaiseAndSetIfChanged(ref _serviceStatus, value);
+        }
+
         public bool IsStreaming
         {
             get => _isStreaming;
