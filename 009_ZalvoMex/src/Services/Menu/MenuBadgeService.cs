@@ -25,7 +25,7 @@ namespace ZalvoMex.Services.Menu
         /// <summary>
         /// Asks the talk module for its token; its answer brings the alarm count to SetTalkMenuBadge.
         /// </summary>
-        public Task LoadTalkMenuBadgeAsync() => Locator.Current.GetService<IPurpleBoxService>()?.SendPurpleTalkTokenAsync() ?? Task.CompletedTask;
+        public Task LoadTalkMenuBadgeAsync() => Locator.Current.GetService<IPurpleBoxService>().SendPurpleTalkTokenAsync();
 
         public void SetTalkMenuBadge(int alarmCount) => SetCount(MenuIds.Talk, alarmCount);
 

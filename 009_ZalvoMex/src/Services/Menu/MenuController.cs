@@ -51,7 +51,7 @@ namespace ZalvoMex.Services.Menu
         public void UpdateMyGameMenus()
         {
             _navigationViewContext.UpdateCollection(MenuGroup.Game);
-            _lazyPurpleOnService.Value?.UpdateSupportPurpleOnGames();
+            _lazyPurpleOnService.Value.UpdateSupportPurpleOnGames();
         }
     }
 }
