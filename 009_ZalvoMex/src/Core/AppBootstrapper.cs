@@ -270,6 +270,10 @@ namespace ZalvoMex.Core
                 (loginToken, authnToken, errorCode, ignoreError) => Locator.Current.GetService<SignInWebViewController>().Complete(new SignInResultMessage(loginToken, errorCode, ignoreError)),
                 () => Locator.Current.GetService<SignUpWebViewController>().Complete(new AuthResultMessageBase()),
                 () => Locator.Current.GetService<IdentificationWebViewController>().Complete(new IdentificationResultMessage())));
+
+            // Issue 13 (rest): the menu badges, over the navigation that RegisterViews registers; the game users' service states.
+            locator.RegisterLazySingleton<IMenuBadgeService>(() => new MenuBadgeService(Locator.Current.GetService<INavigationViewContext>()));
+            locator.RegisterLazySingleton<IGameUserStateHandler>(() => new GameUserStateHandler(Locator.Current.GetService<IGameUserContext>()));
         }
 
         /// <summary>
@@ -369,6 +373,22 @@ namespace ZalvoMex.Core
                 new Infrastructure.Dialogs.DialogNamingConventionTypeLocator(),
                 dialogType => new Infrastructure.Dialogs.CALVENIXWindowWrapper((System.Windows.Window)Activator.CreateInstance(dialogType))));
             Controls.Cache.ImageFileCache.CacheDirectory = PurpleDirectoryHelper.ImageCachePath;
+
+            // Issue 13 (rest): the menus and the navigation. Their menu items carry WPF styles, templates and images.
+            var navigationViewContext = new NavigationViewContext(new Lazy<IMyGameService>(() => Locator.Current.GetService<IMyGameService>()),
+                                                                  new Manager<System.Collections.Generic.IEnumerable<PurpleMenuItem>>(), new MenuProvider());
+            locator.RegisterConstant<INavigationViewContext>(navigationViewContext);
+            locator.RegisterConstant<IGameMenuProvider>(new GameMenuProvider(Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<ILogHandler>(), navigationViewContext));
+            locator.RegisterLazySingleton<IMenuController>(() => new MenuController(new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>()),
+                                                                                     new Lazy<IPurpleOnService>(() => Locator.Current.GetService<IPurpleOnService>()),
+                                                                                     navigationViewContext, Locator.Current.GetService<ISpecialTooltipService>()));
+            locator.RegisterLazySingleton<IEntryFlowNavigator>(() => new EntryFlowNavigator(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameContext>(),
+                                                                                             Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IMyGameService>(),
+                                                                                             navigationViewContext));
+            locator.RegisterLazySingleton<IEntryMenuHandler>(() => new EntryMenuHandler(Locator.Current.GetService<IEntryFlowNavigator>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                                                         navigationViewContext));
+            locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                                                             Locator.Current.GetService<IMyGameService>(), navigationViewContext));
         }
     }
 }
