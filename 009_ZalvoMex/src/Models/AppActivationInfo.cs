@@ -10,5 +10,15 @@ namespace ZalvoMex.Models
         /// Tracks whether a message box is open.
         /// </summary>
         private bool _isMessageBoxOpened = false; 
+
+        public AppActivationInfo(bool isActivated)
+        {
+            _isActivated = isActivated;
+        }
+
+        /// <summary>
+        /// True when the running launcher is the version that the launcher's ini starts.
+        /// </summary>
+        public bool IsActivated => _isActivated;
     }
 }
