@@ -36,7 +36,7 @@ namespace ZalvoMex.Views
         /// the inner ListBox.
         /// </summary>
         public new static readonly DependencyProperty ItemsSourceProperty =
-            DependencyProperty.Register(nameof(ItemsSource), typeof(IObservableCollection<SubUserAccount>), typeof(AccountListView), new PropertyMetadata(
+            DependencyProperty.Register(nameof(ItemsSource), typeof(IObservableCollection<UserInfo>), typeof(AccountListView), new PropertyMetadata(
                                             (d, e) =>
                                                 {
                                                     var instance = (AccountListView)d;

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Formula.Services.Log.Handlers;
+using NSubstitute;
+using ReactiveUI;
+using Splat;
+using Xunit;
+using ZalvoMex.Core;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Messages;
+using ZalvoMex.Models;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Dialog;
+using ZalvoMex.ViewModels;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The main command of each screen whose view model holds no WPF type, over the services as
+    /// AppBootstrapper joins them; the dialogs, which are windows, are played at IDialogMessageService.
+    /// The data folder is the test's own (Mono takes it from XDG_DATA_HOME).
+    /// </summary>
+    public class ViewModelTests : IDisposable
+    {
+        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+
+        public ViewModelTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
+            if (Directory.Exists(_dataHome))
+                Directory.Delete(_dataHome, true);
+        }
+
+        /// <summary>
+        /// The list shows the saved accounts; signing in with one hands that account to the shell.
+        /// </summary>
+        [Fact]
+        public async Task AccountListSignsInWithASavedAccount()
+        {
+            var mainUserInfoService = Locator.Current.GetService<IMainUserInfoService>();
+            await mainUserInfoService.AddOrUpdateAsync(new UserInfo("user1", "One", "KR", 20), null);
+            var viewModel = new AccountListViewModel(mainUserInfoService, Substitute.For<IDialogMessageService>());
+            UserInfo signedIn = null;
+            using (MessageBus.Current.Listen<ChangeAccountMessage>().Subscribe(x => signedIn = x.UserInfo))
+            {
+                viewModel.OnOpened();
+                Assert.True(SpinWait.SpinUntil(() => viewModel.HasSavedAccounts, TimeSpan.FromSeconds(30)));
+
+                viewModel.SignInCommand.Execute(viewModel.Accounts.Single());
+            }
+
+            Assert.Equal("user1", signedIn.UserId);
+        }
+    }
+}
