@@ -3,16 +3,20 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Formula.Infrastructure.ApplicationInsights;
 using Formula.Services.Log.Handlers;
 using NSubstitute;
 using ReactiveUI;
 using Splat;
 using Xunit;
+using ZalvoMex;
 using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Messages;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.ContextSupplier;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.ViewModels;
 
@@ -60,6 +64,32 @@ namespace Security.Tests
             }
 
             Assert.Equal("user1", signedIn.UserId);
+        }
+
+        /// <summary>
+        /// A wrong PIN is counted and keeps the lock; the right one unlocks and closes the lock's
+        /// host (a view model of the views, played here). The dialogs and the navigation are not
+        /// on this path.
+        /// </summary>
+        [Fact]
+        public void ScreenLockUnlocksWithTheRightPinAndCountsAWrongOne()
+        {
+            var screenLockContext = Locator.Current.GetService<ScreenLockContext>();
+            screenLockContext.Password = "2580";
+            screenLockContext.IsLocked = true;
+            var host = Substitute.For<IAdornerHostViewModel>();
+            var viewModel = new ScreenLockViewModel(Locator.Current.GetService<IAppInsights>(), Locator.Current.GetService<AppManager>(), null,
+                                                    host, null, Locator.Current.GetService<IPurpleZoneAgentService>(), screenLockContext);
+
+            viewModel.Password = "1357";
+            viewModel.AuthenticateCommand.Execute(null);
+            Assert.Equal(1, viewModel.UnlockTriedCount);
+            Assert.True(screenLockContext.IsLocked);
+
+            viewModel.Password = "2580";
+            viewModel.AuthenticateCommand.Execute(null);
+            Assert.False(screenLockContext.IsLocked);
+            host.CloseCommand.Received().Execute(null);
         }
     }
 }

@@ -237,6 +237,9 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
+
+            // Issue 21 (view models): the screen lock's state, shared by its view model and whoever locks.
+            locator.RegisterConstant(new ZalvoMex.Services.ContextSupplier.ScreenLockContext());
         }
 
         /// <summary>

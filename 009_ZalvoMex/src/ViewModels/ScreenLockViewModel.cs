@@ -5,32 +5,18 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Input;
 using MvvmDialogs;
-using ZalvoMex.Constants;
-using ZalvoMex.Constants.Strings;
-using ZalvoMex.Core.Util;
 using ZalvoMex.Handlers;
 using ZalvoMex.Messages;
 using ZalvoMex.Models;
-using ZalvoMex.Models.Enums;
-using ZalvoMex.Models.GameModels;
 using ZalvoMex.Models.GameUsers;
-using ZalvoMex.Newsets.View;
 using ZalvoMex.Services;
 using ZalvoMex.Services.ContextSupplier;
 using ZalvoMex.ViewModels.Bases;
 using ZalvoMex.Views;
-using ZalvoMex.Views.Dialogs;
 using ReactiveUI;
 using Splat;
-using ZalvoMex.Services.AccountPool;
 using ZalvoMex.Services.Agent;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.LocalApi;
-using ZalvoMex.Services.Mapping;
-using ZalvoMex.Services.Validation;
-using ZalvoMex.Services.View.OverlayHost;
-using Formula.View.Converter;
-using Formula.Domain.Notices;
 using Formula.View.Core;
 using Formula.Infrastructure.ApplicationInsights;
 
@@ -78,5 +64,73 @@ namespace ZalvoMex.ViewModels
         /// Shared screen lock state that this view model reads.
         /// </summary>
         private readonly ScreenLockContext _screenLockContext;
+
+        public ScreenLockViewModel(IAppInsights appInsights, AppManager appManager, IDialogService dialogService, IAdornerHostViewModel hostScreen, INavigateService navigateService, IPurpleZoneAgentService purpleZoneAgentService, ScreenLockContext screenLockContext)
+        {
+            _appInsights = appInsights;
+            _appManager = appManager;
+            _dialogService = dialogService;
+            _hostScreen = hostScreen;
+            _navigateService = navigateService;
+            _purpleZoneAgentService = purpleZoneAgentService;
+            _screenLockContext = screenLockContext;
+            _consecutiveRegex = new Regex("0123|1234|2345|3456|4567|5678|6789|9876|8765|7654|6543|5432|4321|3210");
+            _repeatedRegex = new Regex(@"(\d)\1\1\1");
+            _authenticateCommand = CommandFactory.Create(Authenticate);
+        }
+
+        /// <summary>
+        /// The PIN entered.
+        /// </summary>
+        public string Password { get => _password; set => this.RaiseAndSetIfChanged(ref _password, value); }
+
+        public string PasswordMismatchMessage { get => _passwordMismatchMessage; private set => this.RaiseAndSetIfChanged(ref _passwordMismatchMessage, value); }
+
+        public int UnlockTriedCount { get => _unlockTriedCount; private set => this.RaiseAndSetIfChanged(ref _unlockTriedCount, value); }
+
+        public ICommand AuthenticateCommand => _authenticateCommand;
+
+        public override void OnOpened()
+        {
+            base.OnOpened();
+            _appInsights.TrackPageView("ScreenLockView");
+        }
+
+        /// <summary>
+        /// Unlocks with the lock's PIN; a wrong one counts against the limit, after which only
+        /// restart and exit are left. With no PIN yet, the one entered becomes the lock's PIN
+        /// unless its digits are consecutive or repeated.
+        /// </summary>
+        private void Authenticate()
+        {
+            if (_unlockTriedCount >= UnlockTriedCountLimit || string.IsNullOrEmpty(_password))
+            {
+                return;
+            }
+
+            if (_screenLockContext.Password == null)
+            {
+                if (_consecutiveRegex.IsMatch(_password) || _repeatedRegex.IsMatch(_password))
+                {
+                    PasswordMismatchMessage = "A PIN of consecutive or repeated digits can't be used.";
+                    Password = null;
+                    return;
+                }
+
+                _screenLockContext.Password = _password;
+            }
+            else if (_password != _screenLockContext.Password)
+            {
+                UnlockTriedCount = _unlockTriedCount + 1;
+                PasswordMismatchMessage = $"The PIN does not match ({_unlockTriedCount}/{UnlockTriedCountLimit}).";
+                Password = null;
+                return;
+            }
+
+            PasswordMismatchMessage = null;
+            Password = null;
+            _screenLockContext.IsLocked = false;
+            _hostScreen.CloseCommand.Execute(null);
+        }
     }
 }
