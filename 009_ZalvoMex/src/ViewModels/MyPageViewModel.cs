@@ -7,7 +7,9 @@ using MvvmDialogs;
 using ZalvoMex.Cef;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Agent;
+using ZalvoMex.Messages;
 using ZalvoMex.Services.WebService;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {
@@ -72,5 +74,31 @@ namespace ZalvoMex.ViewModels
         private ICommand foundWithdrawalCommand;
 
         private ICommand purpleCenterCommand;
+
+        public MyPageViewModel(ChromiumWebBrowserManager chromiumWebBrowserManager, IDialogService dialogService, Formula.Services.Log.Handlers.ILogHandler logHandler, IMainUserInfoService mainUserInfoService,
+                               INavigationViewContext navigationViewContext, IPurpleBoxService purpleBoxService, IWebContentsController webContentsController, AccountListViewModel accountListViewModel)
+        {
+            _chromiumWebBrowserManager = chromiumWebBrowserManager;
+            _dialogService = dialogService;
+            _logHandler = logHandler;
+            _mainUserInfoService = mainUserInfoService;
+            _navigationViewContext = navigationViewContext;
+            _purpleBoxService = purpleBoxService;
+            _webContentsController = webContentsController;
+            this.accountListViewModel = accountListViewModel;
+            _coinBalance = DefaultCoinBalance;
+        }
+
+        /// <summary>
+        /// The saved accounts the user can switch to.
+        /// </summary>
+        public AccountListViewModel AccountListViewModel => accountListViewModel;
+
+        public string CoinBalance => _coinBalance;
+
+        /// <summary>
+        /// Signs the user out: the shell ends the session and shows the sign-in.
+        /// </summary>
+        public ICommand LogoutCommand => logoutCommand ?? (logoutCommand = CommandFactory.Create(() => MessageBus.Current.SendMessage(new ChangeAccountMessage())));
     }
 }
