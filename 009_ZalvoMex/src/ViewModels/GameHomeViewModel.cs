@@ -33,7 +33,7 @@ namespace ZalvoMex.ViewModels
    /// </summary>
    public class GameHomeViewModel : PurpleWebContentViewModelBase, IGameContentViewModel
    {
-      private readonly ZalvoMex.Behaviours.OpenBrowserHandler _browserHandler;
+      private readonly IOpenBrowserHandler _browserHandler;
       private readonly Cef.ChromiumWebBrowserManager _chromiumWebBrowserManager;
       private readonly IMaintenanceHandler _maintenanceHandler;
       private readonly INavigationViewContext _navigationViewContext;

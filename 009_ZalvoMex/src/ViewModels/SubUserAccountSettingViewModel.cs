@@ -193,6 +193,7 @@ namespace ZalvoMex.ViewModels
 
         private bool _hasMultiAccount;
 
+        public bool HasMultiplayerAccount { get => _hasMultiAccount; private set => this.RaiseAndSetIfChanged(ref _hasMultiAccount, value); }
         
 
         private string _multiplayerAccountCountLimit;

@@ -1,5 +1,6 @@
 using System.Windows;
 using Formula.Infrastructure.ApplicationInsights;
+using Formula.View.Core;
 using ZalvoMex.Core.Js;
 using ZalvoMex.Core.Util;
 using ZalvoMex.Messages;

@@ -15,6 +15,7 @@ using Formula.Data.Game;
 using Formula.Data.GameServices;
 using Formula.Services.Log.Handlers;
 using Formula.View.Core;
+using DynamicData.Binding;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
 using ZalvoMex.Services;

@@ -7,12 +7,11 @@ using System.Threading.Tasks;
 using DynamicData;
 using DynamicData.Binding;
 using Formula.Core.Extensions;
-using Formula.Data.Model.Online;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services;
 using ZalvoMex.ViewModels.Bases;
-using ZalvoMex.Configuration;
 using Formula.Utilities;
+using Formula.View.Core;
 using ZalvoMex.Models;
 using Formula.Data.Game;
 
@@ -30,6 +29,7 @@ namespace ZalvoMex.ViewModels.Settings
         {
             _myGameService = myGameService;
             _navigationViewContext = navigationViewContext;
+            _gameMenus = new ObservableCollectionExtended<PurpleHomeMenuItem>();
 
             GameOrderSettingReloadCommand = CommandFactory.Create(
                 () =>

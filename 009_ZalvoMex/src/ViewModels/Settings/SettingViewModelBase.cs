@@ -4,6 +4,7 @@ using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using Formula.Core.Extensions;
 using Formula.Utilities;
+using Formula.View.Core;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 
@@ -21,6 +22,7 @@ namespace ZalvoMex.ViewModels.Settings
         public SettingViewModelBase(AppSettingService appSettingService)
         {
             _appSettingService = appSettingService;
+            _setting = appSettingService.GetSetting<T>();
 
             CommandSetting = CommandFactory.Create(() => OnCommandSettingAction());
         }
@@ -35,5 +37,15 @@ namespace ZalvoMex.ViewModels.Settings
 
         public ICommand CommandSetting { get; }
         #endregion
+
+        /// <summary>
+        /// The tab's setting, the current one of the app.
+        /// </summary>
+        public T Setting => _setting;
+
+        /// <summary>
+        /// Writes the tab's setting to storage.
+        /// </summary>
+        protected void OnCommandSettingAction() => _appSettingService.SaveSetting(_setting);
     }
 }
