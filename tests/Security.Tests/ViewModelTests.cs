@@ -67,9 +67,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A wrong PIN is counted and keeps the lock; the right one unlocks and closes the lock's
-        /// host (a view model of the views, played here). The dialogs and the navigation are not
-        /// on this path.
+        /// A wrong PIN is counted and keeps the lock; the right one unlocks and closes the adorner
+        /// host that shows the lock. The dialogs and the navigation are not on this path.
         /// </summary>
         [Fact]
         public void ScreenLockUnlocksWithTheRightPinAndCountsAWrongOne()
@@ -77,19 +76,24 @@ namespace Security.Tests
             var screenLockContext = Locator.Current.GetService<ScreenLockContext>();
             screenLockContext.Password = "2580";
             screenLockContext.IsLocked = true;
-            var host = Substitute.For<IAdornerHostViewModel>();
+            var host = new AdornerContentHostViewModel(null);
             var viewModel = new ScreenLockViewModel(Locator.Current.GetService<IAppInsights>(), Locator.Current.GetService<AppManager>(), null,
                                                     host, null, Locator.Current.GetService<IPurpleZoneAgentService>(), screenLockContext);
+            host.ContentViewModel = viewModel;
+            bool? closedByButton = null;
+            host.Closed.Subscribe(x => closedByButton = x);
 
             viewModel.Password = "1357";
             viewModel.AuthenticateCommand.Execute(null);
             Assert.Equal(1, viewModel.UnlockTriedCount);
             Assert.True(screenLockContext.IsLocked);
+            Assert.Same(viewModel, host.ContentViewModel);
 
             viewModel.Password = "2580";
             viewModel.AuthenticateCommand.Execute(null);
             Assert.False(screenLockContext.IsLocked);
-            host.CloseCommand.Received().Execute(null);
+            Assert.Null(host.ContentViewModel);
+            Assert.True(closedByButton);
         }
     }
 }
