@@ -67,6 +67,30 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// A saved account is removed only once the user confirms.
+        /// </summary>
+        [Fact]
+        public async Task AccountListRemovesASavedAccountOnlyWhenConfirmed()
+        {
+            var mainUserInfoService = Locator.Current.GetService<IMainUserInfoService>();
+            await mainUserInfoService.AddOrUpdateAsync(new UserInfo("user1", "One", "KR", 20), null);
+            var dialogMessageService = Substitute.For<IDialogMessageService>();
+            var viewModel = new AccountListViewModel(mainUserInfoService, dialogMessageService);
+            viewModel.OnOpened();
+            Assert.True(SpinWait.SpinUntil(() => viewModel.HasSavedAccounts, TimeSpan.FromSeconds(30)));
+            var account = viewModel.Accounts.Single();
+
+            dialogMessageService.ShowDialogMessageAsync(null, null).ReturnsForAnyArgs(false);
+            viewModel.RemoveAccountCommand.Execute(account);
+            Assert.Single(await mainUserInfoService.GetAllAsync());
+
+            dialogMessageService.ShowDialogMessageAsync(null, null).ReturnsForAnyArgs(true);
+            viewModel.RemoveAccountCommand.Execute(account);
+            Assert.True(SpinWait.SpinUntil(() => !viewModel.HasSavedAccounts, TimeSpan.FromSeconds(30)));
+            Assert.Empty(await mainUserInfoService.GetAllAsync());
+        }
+
+        /// <summary>
         /// A wrong PIN is counted and keeps the lock; the right one unlocks and closes the adorner
         /// host that shows the lock. The dialogs and the navigation are not on this path.
         /// </summary>
