@@ -275,6 +275,9 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IMenuBadgeService>(() => new MenuBadgeService(Locator.Current.GetService<INavigationViewContext>()));
             locator.RegisterLazySingleton<IGameUserStateHandler>(() => new GameUserStateHandler(Locator.Current.GetService<IGameUserContext>()));
 
+            // Issue 21 (view models): the screen lock's state, shared by its view model and whoever locks.
+            locator.RegisterConstant(new ZalvoMex.Services.ContextSupplier.ScreenLockContext());
+
             // Issue 16: the update center, the launcher's self-update, UpdateServiceStarter. The game play manager and the
             // progress contexts come from the games area, resolved at first use. Each presenter averages its own speeds.
             locator.Register<ZalvoMex.Services.UpdateCenter.IDownloadSpeedDisplayCalculator>(() => new ZalvoMex.Services.UpdateCenter.DownloadSpeedDisplayCalculator());

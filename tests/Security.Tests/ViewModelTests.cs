@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Formula.Infrastructure.ApplicationInsights;
+using Formula.Services.Log.Handlers;
+using NSubstitute;
+using ReactiveUI;
+using Splat;
+using Xunit;
+using ZalvoMex;
+using ZalvoMex.Core;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Messages;
+using ZalvoMex.Models;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.ContextSupplier;
+using ZalvoMex.Services.Dialog;
+using ZalvoMex.ViewModels;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The main command of each screen whose view model holds no WPF type, over the services as
+    /// AppBootstrapper joins them; the dialogs, which are windows, are played at IDialogMessageService.
+    /// The data folder is the test's own (Mono takes it from XDG_DATA_HOME).
+    /// </summary>
+    public class ViewModelTests : IDisposable
+    {
+        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+
+        public ViewModelTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
+            if (Directory.Exists(_dataHome))
+                Directory.Delete(_dataHome, true);
+        }
+
+        /// <summary>
+        /// The list shows the saved accounts; signing in with one hands that account to the shell.
+        /// </summary>
+        [Fact]
+        public async Task AccountListSignsInWithASavedAccount()
+        {
+            var mainUserInfoService = Locator.Current.GetService<IMainUserInfoService>();
+            await mainUserInfoService.AddOrUpdateAsync(new UserInfo("user1", "One", "KR", 20), null);
+            var viewModel = new AccountListViewModel(mainUserInfoService, Substitute.For<IDialogMessageService>());
+            UserInfo signedIn = null;
+            using (MessageBus.Current.Listen<ChangeAccountMessage>().Subscribe(x => signedIn = x.UserInfo))
+            {
+                viewModel.OnOpened();
+                Assert.True(SpinWait.SpinUntil(() => viewModel.HasSavedAccounts, TimeSpan.FromSeconds(30)));
+
+                viewModel.SignInCommand.Execute(viewModel.Accounts.Single());
+            }
+
+            Assert.Equal("user1", signedIn.UserId);
+        }
+
+        /// <summary>
+        /// A saved account is removed only once the user confirms.
+        /// </summary>
+        [Fact]
+        public async Task AccountListRemovesASavedAccountOnlyWhenConfirmed()
+        {
+            var mainUserInfoService = Locator.Current.GetService<IMainUserInfoService>();
+            await mainUserInfoService.AddOrUpdateAsync(new UserInfo("user1", "One", "KR", 20), null);
+            var dialogMessageService = Substitute.For<IDialogMessageService>();
+            var viewModel = new AccountListViewModel(mainUserInfoService, dialogMessageService);
+            viewModel.OnOpened();
+            Assert.True(SpinWait.SpinUntil(() => viewModel.HasSavedAccounts, TimeSpan.FromSeconds(30)));
+            var account = viewModel.Accounts.Single();
+
+            dialogMessageService.ShowDialogMessageAsync(null, null).ReturnsForAnyArgs(false);
+            viewModel.RemoveAccountCommand.Execute(account);
+            Assert.Single(await mainUserInfoService.GetAllAsync());
+
+            dialogMessageService.ShowDialogMessageAsync(null, null).ReturnsForAnyArgs(true);
+            viewModel.RemoveAccountCommand.Execute(account);
+            Assert.True(SpinWait.SpinUntil(() => !viewModel.HasSavedAccounts, TimeSpan.FromSeconds(30)));
+            Assert.Empty(await mainUserInfoService.GetAllAsync());
+        }
+
+        /// <summary>
+        /// A wrong PIN is counted and keeps the lock; the right one unlocks and closes the adorner
+        /// host that shows the lock. The dialogs and the navigation are not on this path.
+        /// </summary>
+        [Fact]
+        public void ScreenLockUnlocksWithTheRightPinAndCountsAWrongOne()
+        {
+            var screenLockContext = Locator.Current.GetService<ScreenLockContext>();
+            screenLockContext.Password = "2580";
+            screenLockContext.IsLocked = true;
+            var host = new AdornerContentHostViewModel(null);
+            var viewModel = new ScreenLockViewModel(Locator.Current.GetService<IAppInsights>(), Locator.Current.GetService<AppManager>(), null,
+                                                    host, null, Locator.Current.GetService<IPurpleZoneAgentService>(), screenLockContext);
+            host.ContentViewModel = viewModel;
+            bool? closedByButton = null;
+            host.Closed.Subscribe(x => closedByButton = x);
+
+            viewModel.Password = "1357";
+            viewModel.AuthenticateCommand.Execute(null);
+            Assert.Equal(1, viewModel.UnlockTriedCount);
+            Assert.True(screenLockContext.IsLocked);
+            Assert.Same(viewModel, host.ContentViewModel);
+
+            viewModel.Password = "2580";
+            viewModel.AuthenticateCommand.Execute(null);
+            Assert.False(screenLockContext.IsLocked);
+            Assert.Null(host.ContentViewModel);
+            Assert.True(closedByButton);
+        }
+    }
+}
