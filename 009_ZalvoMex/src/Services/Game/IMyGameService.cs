@@ -28,6 +28,11 @@ namespace ZalvoMex.Services.Game
         /// </summary>
         event EventHandler<MyGameDataStatusChangedEventArgs> MyGameDataStatusChanged;
 
+        /// <summary>
+        /// Raised once the asked categories are refreshed.
+        /// </summary>
+        event EventHandler<EventArgs> OnUpdated;
+
         Task UpdateMyGamesAsync(params MyGameCategory[] categories);
         /// <summary>
         /// With queryApi false, the lists are rebuilt from data already cached in the game service,

@@ -75,6 +75,8 @@ namespace ZalvoMex.Services.Game
         // Functions ------------------------------------------------------------------------------------------------
         public event EventHandler<MyGameDataStatusChangedEventArgs> MyGameDataStatusChanged;
 
+        public event EventHandler<EventArgs> OnUpdated;
+
         public async Task UpdateMyGamesAsync(params MyGameCategory[] categories) => await UpdateMyGamesAsync(true, categories);
         
         /// <summary>
@@ -99,6 +101,8 @@ namespace ZalvoMex.Services.Game
                         break;
                 }
             }
+
+            OnUpdated?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -40,5 +40,10 @@ namespace ZalvoMex.Services.UpdateCenter
         Task StartUpdateAsync(UpdateRequestType updateRequestType, params GameInfo[] gameInfos);
 
         Task StopUpdateCenterTaskAsync();
+
+        /// <summary>
+        /// Runs the task after the requests before it.
+        /// </summary>
+        void Put(UpdateCenterTask updateCenterTask);
     }
 }

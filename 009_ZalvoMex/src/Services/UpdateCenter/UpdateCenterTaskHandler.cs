@@ -163,6 +163,11 @@ namespace ZalvoMex.Services.UpdateCenter
             await CancelContextsAsync(CancellationToken.None).ConfigureAwait(false);
         }
 
+        public void Put(UpdateCenterTask updateCenterTask)
+        {
+            _ = RequestAsync(_ => updateCenterTask.RunAsync());
+        }
+
         public void Dispose()
         {
             if (_disposed)
