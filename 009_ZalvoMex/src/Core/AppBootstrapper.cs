@@ -255,6 +255,7 @@ namespace ZalvoMex.Core
             // The play monitor, the agent and the uninstall registry come with the game jobs and the agent.
             locator.RegisterLazySingleton<IGameChecker>(() => new GameChecker(Locator.Current.GetService<IGamePlayMonitor>(), logHandler, Locator.Current.GetService<IPurpleZoneAgentService>(),
                 Locator.Current.GetService<IGameUninstallRegistryService>(), Locator.Current.GetService<IGameInfoService>(), Locator.Current.GetService<IAppServiceContainer>(), updateInfoChecker));
+            locator.RegisterLazySingleton<IGameSettingStorageService>(() => new GameSettingStorageService(fileStorageService, Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>()));
             locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
 
             // Issue 19 (sign-in web views): the controllers open their pages in the web form's window, which the view side
