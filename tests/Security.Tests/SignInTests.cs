@@ -18,8 +18,10 @@ using ZalvoMex.Helpers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
+using ZalvoMex.Models.GameUsers;
 using ZalvoMex.PolicyValidator;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Game;
 using ZalvoMex.Services.SignIn;
 
 namespace Security.Tests
@@ -202,7 +204,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A sub-account signs in beside the main user (multi-play) and is kept with its session.
+        /// A sub-account signs in beside the main user (multi-play), is kept with its session, and
+        /// the selected game lists it among its users.
         /// </summary>
         [Fact]
         public async Task SubUserSignsInBesideTheMainUser()
@@ -213,6 +216,7 @@ namespace Security.Tests
                 Start(server);
                 await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
                 _webSignInUserId = "sub1";
+                Locator.Current.GetService<IGameContext>().SetCurrentSelectedGameInfo(new GameInfo { BuildId = BuildId.FromValue("TL"), GameId = "TL" });
 
                 Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
 
@@ -223,6 +227,10 @@ namespace Security.Tests
                 var subUserInfoService = Locator.Current.GetService<ISubUserInfoService>();
                 Assert.Equal(new[] { "sub1" }, (await subUserInfoService.GetAllAsync()).Select(x => x.UserId));
                 Assert.NotNull(await subUserInfoService.GetSessionSecretAsync(subUser.Info));
+                var gameUser = Locator.Current.GetService<IGameUserProvider>().GameUsers.Items.Single(x => x.UserId == "sub1");
+                Assert.Equal(BuildId.FromValue("TL"), gameUser.BuildId);
+                Assert.Equal("TL", gameUser.GameId);
+                Assert.Equal(new[] { "TL" }, subUser.Info.RegisteredGameList.Select(x => x.Id));
             }
         }
 

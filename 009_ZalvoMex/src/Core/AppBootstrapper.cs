@@ -274,6 +274,17 @@ namespace ZalvoMex.Core
             // Issue 13 (rest): the menu badges, over the navigation that RegisterViews registers; the game users' service states.
             locator.RegisterLazySingleton<IMenuBadgeService>(() => new MenuBadgeService(Locator.Current.GetService<INavigationViewContext>()));
             locator.RegisterLazySingleton<IGameUserStateHandler>(() => new GameUserStateHandler(Locator.Current.GetService<IGameUserContext>()));
+
+            // Issue 12 (rest): the game users of the signed-in users (multi-play) and the sub-users' controller, which tells
+            // the agent (issue 17) a game's sub-users.
+            locator.RegisterLazySingleton<IGameUserProvider>(() => new GameUserProvider(logHandler, Locator.Current.GetService<IGameInfoManager>(),
+                new Lazy<ISubUserController>(() => Locator.Current.GetService<ISubUserController>()),
+                new Lazy<IGameUserCharacterHandler>(() => Locator.Current.GetService<IGameUserCharacterHandler>()),
+                new Lazy<IGameCharacterManager>(() => Locator.Current.GetService<IGameCharacterManager>())));
+            locator.RegisterLazySingleton<ISubUserController>(() => new SubUserController(new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()),
+                new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()), Locator.Current.GetService<IGameInfoManager>(),
+                new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
+                new Lazy<ISubUserInfoService>(() => Locator.Current.GetService<ISubUserInfoService>()), logHandler, mapper));
         }
 
         /// <summary>

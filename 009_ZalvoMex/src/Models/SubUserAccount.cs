@@ -11,5 +11,11 @@ namespace ZalvoMex.Models {
         private bool _isChecked;
         private bool _isStreaming;
         private bool _canRegister;
+
+        public SubUserAccount(SubUser subUser) {
+            _subUser = subUser;
+        }
+
+        public SubUser SubUser => _subUser;
     }
 }

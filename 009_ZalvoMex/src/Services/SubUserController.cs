@@ -4,16 +4,20 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
+using System.Threading.Tasks;
 using AutoMapper;
+using DynamicData;
 using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data;
 using JetBrains.Annotations;
 using ZalvoMex.Common;
+using ZalvoMex.Managers;
 using ZalvoMex.Models;
+using ZalvoMex.Models.GameUsers;
 using ZalvoMex.Services.Agent;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.Network;
+using ZalvoMex.Services.SignIn;
 
 namespace ZalvoMex.Services
 {
@@ -47,5 +51,57 @@ namespace ZalvoMex.Services
         private CompositeDisposable _userDisposables;
 
         private IEnumerable<GameUserInfo> _gameUserInfos;
+
+        public SubUserController(Lazy<IGameUserContext> lazyGameUserContext, Lazy<IGameContext> lazyGameContext, IGameInfoManager gameInfoManager,
+                                 Lazy<IPurpleZoneAgentService> lazyPurpleZoneAgentService, Lazy<ISubUserInfoService> lazySubUserInfoService,
+                                 ILogHandler logHandler, IMapper mapper)
+        {
+            _lazyGameUserContext = lazyGameUserContext;
+            _lazyGameContext = lazyGameContext;
+            _gameInfoManager = gameInfoManager;
+            _lazyPurpleZoneAgentService = lazyPurpleZoneAgentService;
+            _lazySubUserInfoService = lazySubUserInfoService;
+            _logHandler = logHandler;
+            _mapper = mapper;
+        }
+
+        /// <summary>
+        /// The saved sub-users, with the game user records kept for them; changes are tracked from now.
+        /// </summary>
+        public async Task<IEnumerable<UserInfo>> PopulateAsync()
+        {
+            _trackingTime = DateTime.Now;
+            _gameUserInfos = await _lazySubUserInfoService.Value.GetGameUserInfosAsync().ConfigureAwait(false);
+            var userInfos = await _lazySubUserInfoService.Value.GetAllAsync().ConfigureAwait(false);
+            _logHandler.Debug($"[SubUserController] {userInfos.Count} sub-users populated");
+            return userInfos;
+        }
+
+        /// <summary>
+        /// The game user's game is registered to the sub-user, so the game lists the sub-user again.
+        /// </summary>
+        public void SetGameUserInfo(SubUser subUser, GameUser gameUser) =>
+            _lazySubUserInfoService.Value.UpdateRegisteredGame(subUser.Info, _gameInfoManager.GetGameInfo(gameUser.BuildId), true);
+
+        public void Clear()
+        {
+            _userDisposables?.Dispose();
+            _userDisposables = null;
+            _gameUserInfos = null;
+        }
+
+        /// <summary>
+        /// The game's sub-users are added to the agent as they join the game's users, and removed as
+        /// they leave them.
+        /// </summary>
+        public void RegisterEvent(GameInfo gameInfo)
+        {
+            (_userDisposables ?? (_userDisposables = new CompositeDisposable())).Add(
+                _lazyGameUserContext.Value.GetGameUsersChangeSetObservable(gameInfo)
+                                    .Filter(x => x.UserId != UserContext.MainUser?.Info.UserId)
+                                    .OnItemAdded(x => _lazyPurpleZoneAgentService.Value.AddAccountAsync(x.UserId, gameInfo.GameId))
+                                    .OnItemRemoved(x => _lazyPurpleZoneAgentService.Value.RemoveAccountAsync(x.UserId, gameInfo.GameId), false)
+                                    .Subscribe());
+        }
     }
 }

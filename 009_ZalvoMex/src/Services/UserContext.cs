@@ -58,7 +58,7 @@ namespace ZalvoMex.Services
 
         private static MainUser mainUser;
 
-        private static ObservableCollection<SubUser> subUsers;
+        private static ObservableCollection<SubUser> subUsers = new ObservableCollection<SubUser>();
 
         /// <summary>
         /// MainUser,Subuser 가 변경될 때 발생됩니다. 하지만 로그인/로그아웃시점에는 발생되지 않습니다.
@@ -100,8 +100,6 @@ namespace ZalvoMex.Services
         {
             using (await _asyncLock.LockAsync())
             {
-                if (subUsers == null)
-                    subUsers = new ObservableCollection<SubUser>();
                 if (!subUsers.Contains(subUser))
                     subUsers.Add(subUser);
             }

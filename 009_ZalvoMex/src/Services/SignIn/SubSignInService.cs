@@ -45,7 +45,7 @@ namespace ZalvoMex.Services.SignIn
 
         /// <summary>
         /// A validated sign-in makes the sub-user beside the main user (its parent) and keeps it with
-        /// its session.
+        /// its session; the selected game lists it among its users.
         /// </summary>
         protected override async Task<SignInResult> ProcessSignInResultAsync(SignInResult signInResult)
         {
@@ -72,6 +72,8 @@ namespace ZalvoMex.Services.SignIn
             await _subUserInfoService.AddOrUpdateAsync(userInfo, ncClient.GetApiGateUserSession()).ConfigureAwait(false);
             _subUser = new SubUser(ncClient, userInfo, this, _subUserInfoService);
             await UserContext.AddSubUserAsync(_subUser).ConfigureAwait(false);
+            if (_gameContext.SelectedGameInfo != null)
+                await _gameUserProvider.AddOrUpdateAsync(_subUser, _gameContext.SelectedGameInfo.BuildId).ConfigureAwait(false);
             LogHandler.Debug($"[SubSignInService] signed in: {userInfo.UserId}");
             return signInResult;
         }
