@@ -66,12 +66,10 @@ namespace ZalvoMex.Services
         }
 
         /// <summary>
-        /// The saved sub-users, with the game user records kept for them; changes are tracked from now.
+        /// The saved sub-users.
         /// </summary>
         public async Task<IEnumerable<UserInfo>> PopulateAsync()
         {
-            _trackingTime = DateTime.Now;
-            _gameUserInfos = await _lazySubUserInfoService.Value.GetGameUserInfosAsync().ConfigureAwait(false);
             var userInfos = await _lazySubUserInfoService.Value.GetAllAsync().ConfigureAwait(false);
             _logHandler.Debug($"[SubUserController] {userInfos.Count} sub-users populated");
             return userInfos;
@@ -87,7 +85,6 @@ namespace ZalvoMex.Services
         {
             _userDisposables?.Dispose();
             _userDisposables = null;
-            _gameUserInfos = null;
         }
 
         /// <summary>

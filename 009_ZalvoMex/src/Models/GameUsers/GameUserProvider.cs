@@ -57,8 +57,8 @@ namespace ZalvoMex.Models.GameUsers
 
         /// <summary>
         /// Each build of the group gets the main user and the sub-users whose registered games hold
-        /// the build's game. Which user runs which process is written nowhere (GameProcessInfo has
-        /// no members yet), so the processes are left to the play monitor.
+        /// the build's game. Which process is whose is written nowhere (GameProcessInfo has no
+        /// members yet), so the running processes are not merged here.
         /// </summary>
         public async Task AddOrUpdateAsync(GroupId groupId, GameInfo[] gameInfos, MainUser mainUser, SubUser[] subUsers, IEnumerable<GameProcessInfo> gameProcessInfos)
         {
