@@ -278,6 +278,16 @@ namespace ZalvoMex.Core
 
             // Issue 21 (view models): the screen lock's state, shared by its view model and whoever locks.
             locator.RegisterConstant(new ZalvoMex.Services.ContextSupplier.ScreenLockContext());
+            // Issue 12 (rest): the game users of the signed-in users (multi-play) and the sub-users' controller, which tells
+            // the agent (issue 17) a game's sub-users.
+            locator.RegisterLazySingleton<IGameUserProvider>(() => new GameUserProvider(logHandler, Locator.Current.GetService<IGameInfoManager>(),
+                new Lazy<ISubUserController>(() => Locator.Current.GetService<ISubUserController>()),
+                new Lazy<IGameUserCharacterHandler>(() => Locator.Current.GetService<IGameUserCharacterHandler>()),
+                new Lazy<IGameCharacterManager>(() => Locator.Current.GetService<IGameCharacterManager>())));
+            locator.RegisterLazySingleton<ISubUserController>(() => new SubUserController(new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()),
+                new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()), Locator.Current.GetService<IGameInfoManager>(),
+                new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
+                new Lazy<ISubUserInfoService>(() => Locator.Current.GetService<ISubUserInfoService>()), logHandler, mapper));
         }
 
         /// <summary>
