@@ -255,6 +255,7 @@ namespace ZalvoMex.Core
             // The play monitor, the agent and the uninstall registry come with the game jobs and the agent.
             locator.RegisterLazySingleton<IGameChecker>(() => new GameChecker(Locator.Current.GetService<IGamePlayMonitor>(), logHandler, Locator.Current.GetService<IPurpleZoneAgentService>(),
                 Locator.Current.GetService<IGameUninstallRegistryService>(), Locator.Current.GetService<IGameInfoService>(), Locator.Current.GetService<IAppServiceContainer>(), updateInfoChecker));
+            locator.RegisterLazySingleton<IGameSettingStorageService>(() => new GameSettingStorageService(fileStorageService, Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>()));
             locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
 
             // Issue 19 (sign-in web views): the controllers open their pages in the web form's window, which the view side
@@ -277,6 +278,17 @@ namespace ZalvoMex.Core
 
             // Issue 21 (view models): the screen lock's state, shared by its view model and whoever locks.
             locator.RegisterConstant(new ZalvoMex.Services.ContextSupplier.ScreenLockContext());
+            // Issue 12 (rest): the game users of the signed-in users (multi-play) and the sub-users' controller, which tells
+            // the agent (issue 17) a game's sub-users.
+            locator.RegisterLazySingleton<IGameUserProvider>(() => new GameUserProvider(logHandler, Locator.Current.GetService<IGameInfoManager>(),
+                new Lazy<ISubUserController>(() => Locator.Current.GetService<ISubUserController>()),
+                new Lazy<IGameUserCharacterHandler>(() => Locator.Current.GetService<IGameUserCharacterHandler>()),
+                new Lazy<IGameCharacterManager>(() => Locator.Current.GetService<IGameCharacterManager>())));
+            locator.RegisterLazySingleton<ISubUserController>(() => new SubUserController(new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()),
+                new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()), Locator.Current.GetService<IGameInfoManager>(),
+                new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
+                new Lazy<ISubUserInfoService>(() => Locator.Current.GetService<ISubUserInfoService>()), logHandler, mapper));
+
 
             // Issue 16: the update center, the launcher's self-update, UpdateServiceStarter. The game play manager and the
             // progress contexts come from the games area, resolved at first use. Each presenter averages its own speeds.
