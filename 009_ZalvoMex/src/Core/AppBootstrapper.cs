@@ -289,7 +289,6 @@ namespace ZalvoMex.Core
                 new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
                 new Lazy<ISubUserInfoService>(() => Locator.Current.GetService<ISubUserInfoService>()), logHandler, mapper));
 
-
             // Issue 16: the update center, the launcher's self-update, UpdateServiceStarter. The game play manager and the
             // progress contexts come from the games area, resolved at first use. Each presenter averages its own speeds.
             locator.Register<ZalvoMex.Services.UpdateCenter.IDownloadSpeedDisplayCalculator>(() => new ZalvoMex.Services.UpdateCenter.DownloadSpeedDisplayCalculator());
