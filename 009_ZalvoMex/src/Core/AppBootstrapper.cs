@@ -57,7 +57,7 @@ namespace ZalvoMex.Core
             locator.RegisterConstant(logHandler);
             locator.RegisterConstant(executingOptions);
             locator.RegisterConstant<ILauncherActivatorFactory>(new LauncherActivatorFactory(logHandler));
-            var ipcCommandHandler = new IpcCommandHandler(logHandler);
+            var ipcCommandHandler = new IpcCommandHandler(logHandler, new Lazy<AppActivationHandler>(() => Locator.Current.GetService<AppActivationHandler>()));
             locator.RegisterConstant<IIpcCommandHandler>(ipcCommandHandler);
             locator.RegisterConstant<IIpcService>(new IpcService(ipcCommandHandler, logHandler));
             locator.RegisterConstant(AppManager.Default);
@@ -237,6 +237,12 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
+
+            // Issue 21: the activation path (a later start's arguments over the pipe) and the shells' view models.
+            Lazy<T> Resolve<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
+            locator.RegisterLazySingleton(() => new AppActivationHandler(Resolve<IAppConfigurationService>(), Resolve<IAppLanguageController>(), Resolve<IFileStorageService>(),
+                Resolve<IFreeApiService>(), Resolve<IRoleOptionProvider>(), Resolve<IIpcService>(), Resolve<ILogHandler>(), Resolve<ISystemTrayService>(), Resolve<AppManager>(),
+                Resolve<IEntryFlowNavigator>(), Resolve<IGameInfoManager>(), Resolve<IGameRequestService>(), Resolve<INavigationViewContext>(), Resolve<IPurpleOnService>()));
         }
 
         /// <summary>

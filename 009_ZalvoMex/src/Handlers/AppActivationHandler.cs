@@ -1,11 +1,16 @@
 using System;
 using Formula.Services.Log.Handlers;
 using Formula.Storage;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Managers;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Game;
+using ZalvoMex.Services.Menu;
+using ZalvoMex.Services.PurpleOn;
 
 namespace ZalvoMex.Handlers
 {
-    public class AppActivationHandler
+    public class AppActivationHandler : ArgumentHandlerBase
     {
         #region Fields
 
@@ -31,5 +36,38 @@ namespace ZalvoMex.Handlers
         private bool _activated;
 
         #endregion
+
+        public AppActivationHandler(Lazy<IAppConfigurationService> appConfigurationService, Lazy<IAppLanguageController> appLanguageController,
+                                    Lazy<IFileStorageService> fileStorageService, Lazy<IFreeApiService> freeApiService, Lazy<IRoleOptionProvider> roleOptionProvider,
+                                    Lazy<IIpcService> ipcService, Lazy<ILogHandler> logHandler, Lazy<ISystemTrayService> systemTrayService, Lazy<AppManager> appManager,
+                                    Lazy<IEntryFlowNavigator> entryFlowNavigator, Lazy<IGameInfoManager> gameInfoManager, Lazy<IGameRequestService> gameRequestService,
+                                    Lazy<INavigationViewContext> navigationViewContext, Lazy<IPurpleOnService> purpleOnService)
+            : base(appManager, entryFlowNavigator, gameInfoManager, gameRequestService, navigationViewContext, purpleOnService, systemTrayService)
+        {
+            _appConfigurationService = appConfigurationService;
+            _appLanguageController = appLanguageController;
+            _fileStorageService = fileStorageService;
+            _freeApiService = freeApiService;
+            _roleOptionProvider = roleOptionProvider;
+            _ipcService = ipcService;
+            _logHandler = logHandler;
+            _systemTrayService = systemTrayService;
+        }
+
+        /// <summary>
+        /// An activation of the launcher (a later start's arguments over the pipe): the tray icon is
+        /// made on the first one, then each hands its arguments on.
+        /// </summary>
+        public void Activate(IExecutingOptions options)
+        {
+            if (!_activated)
+            {
+                _activated = true;
+                _systemTrayService.Value?.Create();
+            }
+
+            _logHandler.Value.Debug($"Activated: app group '{options.AppGroupCode}', game '{options.GameId}', uninstall '{options.UninstallGameId}', push '{options.PushCommand}'");
+            HandleArguments(options);
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
+using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Menu;
@@ -26,5 +28,46 @@ namespace ZalvoMex.Handlers
         private readonly Lazy<ISystemTrayService> _systemTrayService;
 
         #endregion
+
+        protected ArgumentHandlerBase(Lazy<AppManager> appManager, Lazy<IEntryFlowNavigator> entryFlowNavigator, Lazy<IGameInfoManager> gameInfoManager,
+                                      Lazy<IGameRequestService> gameRequestService, Lazy<INavigationViewContext> navigationViewContext,
+                                      Lazy<IPurpleOnService> purpleOnService, Lazy<ISystemTrayService> systemTrayService)
+        {
+            _appManager = appManager;
+            _entryFlowNavigator = entryFlowNavigator;
+            _gameInfoManager = gameInfoManager;
+            _gameRequestService = gameRequestService;
+            _navigationViewContext = navigationViewContext;
+            _purpleOnService = purpleOnService;
+            _systemTrayService = systemTrayService;
+        }
+
+        /// <summary>
+        /// Brings the launcher forward and takes it where the arguments point: the uninstall of a
+        /// game, the store page of an app group (with its game detail), a game's shortcut (the game selected through the game requests), else the
+        /// launcher's own; a push command names the menu it opens.
+        /// </summary>
+        public void HandleArguments(IExecutingOptions options)
+        {
+            _systemTrayService.Value?.Normalize();
+            var entryFlowNavigator = _entryFlowNavigator.Value;
+            EntryFlow entryFlow;
+            if (!string.IsNullOrEmpty(options.UninstallGameId))
+                entryFlow = entryFlowNavigator.ResolveUninstallEntryFlow(_gameInfoManager.Value.GetGameInfoByGameId(options.UninstallGameId));
+            else if (!string.IsNullOrEmpty(options.AppGroupCode))
+                entryFlow = entryFlowNavigator.ResolveStoreEntryFlow(options.AppGroupCode, options.GameDetail);
+            else if (!string.IsNullOrEmpty(options.GameId))
+            {
+                var gameInfo = _gameInfoManager.Value.GetGameInfoByGameId(options.GameId);
+                _gameRequestService.Value.Request(new GameIdCheckRequest(gameInfo.GroupId, gameInfo));
+                entryFlow = entryFlowNavigator.ResolveGameShortcutEntryFlow(gameInfo);
+            }
+            else
+                entryFlow = entryFlowNavigator.ResolvePurpleShortcutEntryFlow();
+            entryFlowNavigator.Navigate(entryFlow);
+
+            if (!string.IsNullOrEmpty(options.PushCommand))
+                _navigationViewContext.Value.SetCurrentMenu(options.PushCommand);
+        }
     }
 }

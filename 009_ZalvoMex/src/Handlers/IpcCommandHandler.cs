@@ -1,6 +1,8 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Formula.Services.Log.Handlers;
+using ZalvoMex.Infrastructure;
 using ZalvoMex.Infrastructure.IPC;
 
 namespace ZalvoMex.Handlers
@@ -11,10 +13,17 @@ namespace ZalvoMex.Handlers
     public class IpcCommandHandler : IIpcCommandHandler
     {
         private readonly ILogHandler _logHandler;
+        private readonly Lazy<AppActivationHandler> _appActivationHandler;
+        /// <summary>
+        /// The thread that made the handler (the start's UI thread in the program), where the
+        /// window is brought forward; none in the tests, which run the activation in place.
+        /// </summary>
+        private readonly SynchronizationContext _synchronizationContext = SynchronizationContext.Current;
 
-        public IpcCommandHandler(ILogHandler logHandler)
+        public IpcCommandHandler(ILogHandler logHandler, Lazy<AppActivationHandler> appActivationHandler)
         {
             _logHandler = logHandler;
+            _appActivationHandler = appActivationHandler;
         }
 
         /// <inheritdoc />
@@ -24,6 +33,13 @@ namespace ZalvoMex.Handlers
                 return Task.FromResult(false);
 
             _logHandler.Debug($"Activated by a later start: argument '{command.Argument}', payload '{command.Payload}'");
+            var options = new AppCommandLine().Parse(command.Argument.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+            if (!string.IsNullOrEmpty(command.Payload))
+                options.PushCommand = command.Payload;
+            if (_synchronizationContext == null)
+                _appActivationHandler.Value.Activate(options);
+            else
+                _synchronizationContext.Post(_ => _appActivationHandler.Value.Activate(options), null);
             return Task.FromResult(true);
         }
     }
