@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.IO;
 using Formula.Core;
 using Formula.Services.Log.Handlers;
+using NSubstitute;
 using Splat;
 using Xunit;
 using ZalvoMex;
@@ -10,6 +11,8 @@ using ZalvoMex.Core;
 using ZalvoMex.Handlers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Infrastructure.IPC;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Menu;
 
 namespace Security.Tests
 {
@@ -41,6 +44,9 @@ namespace Security.Tests
         {
             var log = new RecordingLogHandler();
             AppBootstrapper.RegisterServices(log, new AppCommandLine().Parse(new string[0]));
+            // Issue 21: the activation goes on to the navigation (issue 13's), played here.
+            Locator.CurrentMutable.RegisterConstant(Substitute.For<IEntryFlowNavigator>());
+            Locator.CurrentMutable.RegisterConstant(Substitute.For<INavigationViewContext>());
             var handler = Locator.Current.GetService<IIpcCommandHandler>();
             var suffix = Guid.NewGuid().ToString("N");
 

@@ -16,7 +16,7 @@ namespace ZalvoMex.Handlers
         private readonly Lazy<AppActivationHandler> _appActivationHandler;
         /// <summary>
         /// The thread that made the handler (the start's UI thread in the program), where the
-        /// window is brought forward; none in the tests, which run the activation in place.
+        /// window is brought forward; without one the activation runs in place.
         /// </summary>
         private readonly SynchronizationContext _synchronizationContext = SynchronizationContext.Current;
 
@@ -26,7 +26,10 @@ namespace ZalvoMex.Handlers
             _appActivationHandler = appActivationHandler;
         }
 
-        /// <inheritdoc />
+        /// <summary>
+        /// An Activate hands its arguments, with the payload as the push, to the activation path;
+        /// it is handled once the activation ran, and a failure goes back to the pipe's server.
+        /// </summary>
         public Task<bool> HandleAsync(IpcCommand command, CancellationToken cancellationToken)
         {
             if (command.CommandType != IpcCommandType.Activate)
@@ -36,11 +39,25 @@ namespace ZalvoMex.Handlers
             var options = new AppCommandLine().Parse(command.Argument.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
             if (!string.IsNullOrEmpty(command.Payload))
                 options.PushCommand = command.Payload;
+            var activated = new TaskCompletionSource<bool>();
+            void Activate(object state)
+            {
+                try
+                {
+                    _appActivationHandler.Value.Activate(options);
+                    activated.SetResult(true);
+                }
+                catch (Exception e)
+                {
+                    activated.SetException(e);
+                }
+            }
+
             if (_synchronizationContext == null)
-                _appActivationHandler.Value.Activate(options);
+                Activate(null);
             else
-                _synchronizationContext.Post(_ => _appActivationHandler.Value.Activate(options), null);
-            return Task.FromResult(true);
+                _synchronizationContext.Post(Activate, null);
+            return activated.Task;
         }
     }
 }
