@@ -252,6 +252,9 @@ namespace ZalvoMex.Core
             var updateInfoChecker = new UpdateInfoChecker();
             locator.RegisterConstant<IUpdateInfoChecker>(updateInfoChecker);
             locator.RegisterConstant<IGameInstallService>(new GameInstallService(logHandler, updateInfoChecker));
+            // The play monitor, the agent and the uninstall registry come with the game jobs and the agent.
+            locator.RegisterLazySingleton<IGameChecker>(() => new GameChecker(Locator.Current.GetService<IGamePlayMonitor>(), logHandler, Locator.Current.GetService<IPurpleZoneAgentService>(),
+                Locator.Current.GetService<IGameUninstallRegistryService>(), Locator.Current.GetService<IGameInfoService>(), Locator.Current.GetService<IAppServiceContainer>(), updateInfoChecker));
             locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
 
             // Issue 19 (sign-in web views): the controllers open their pages in the web form's window, which the view side
@@ -267,6 +270,10 @@ namespace ZalvoMex.Core
                 (loginToken, authnToken, errorCode, ignoreError) => Locator.Current.GetService<SignInWebViewController>().Complete(new SignInResultMessage(loginToken, errorCode, ignoreError)),
                 () => Locator.Current.GetService<SignUpWebViewController>().Complete(new AuthResultMessageBase()),
                 () => Locator.Current.GetService<IdentificationWebViewController>().Complete(new IdentificationResultMessage())));
+
+            // Issue 13 (rest): the menu badges, over the navigation that RegisterViews registers; the game users' service states.
+            locator.RegisterLazySingleton<IMenuBadgeService>(() => new MenuBadgeService(Locator.Current.GetService<INavigationViewContext>()));
+            locator.RegisterLazySingleton<IGameUserStateHandler>(() => new GameUserStateHandler(Locator.Current.GetService<IGameUserContext>()));
 
             // Issue 21: the activation path (a later start's arguments over the pipe) and the shells' view models.
             Lazy<T> Resolve<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
@@ -372,6 +379,22 @@ namespace ZalvoMex.Core
                 new Infrastructure.Dialogs.DialogNamingConventionTypeLocator(),
                 dialogType => new Infrastructure.Dialogs.CALVENIXWindowWrapper((System.Windows.Window)Activator.CreateInstance(dialogType))));
             Controls.Cache.ImageFileCache.CacheDirectory = PurpleDirectoryHelper.ImageCachePath;
+
+            // Issue 13 (rest): the menus and the navigation. Their menu items carry WPF styles, templates and images.
+            var navigationViewContext = new NavigationViewContext(new Lazy<IMyGameService>(() => Locator.Current.GetService<IMyGameService>()),
+                                                                  new Manager<System.Collections.Generic.IEnumerable<PurpleMenuItem>>(), new MenuProvider());
+            locator.RegisterConstant<INavigationViewContext>(navigationViewContext);
+            locator.RegisterConstant<IGameMenuProvider>(new GameMenuProvider(Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<ILogHandler>(), navigationViewContext));
+            locator.RegisterLazySingleton<IMenuController>(() => new MenuController(new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>()),
+                                                                                     new Lazy<IPurpleOnService>(() => Locator.Current.GetService<IPurpleOnService>()),
+                                                                                     navigationViewContext, Locator.Current.GetService<ISpecialTooltipService>()));
+            locator.RegisterLazySingleton<IEntryFlowNavigator>(() => new EntryFlowNavigator(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameContext>(),
+                                                                                             Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IMyGameService>(),
+                                                                                             navigationViewContext));
+            locator.RegisterLazySingleton<IEntryMenuHandler>(() => new EntryMenuHandler(Locator.Current.GetService<IEntryFlowNavigator>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                                                         navigationViewContext));
+            locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                                                             Locator.Current.GetService<IMyGameService>(), navigationViewContext));
         }
     }
 }
