@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Formula.Services.Log.Handlers;
-  using ZalvoMex.Utils;
 using ZalvoMex.Views.Bases;
 
 namespace ZalvoMex

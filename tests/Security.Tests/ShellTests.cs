@@ -1,8 +1,11 @@
 using System;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using Formula.Domain;
 using Formula.Services.Log.Handlers;
 using NSubstitute;
+using PlatformApi;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
@@ -11,14 +14,56 @@ using ZalvoMex.Infrastructure;
 using ZalvoMex.Infrastructure.IPC;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Menu;
+using ZalvoMex.Services.SignIn;
+using ZalvoMex.ViewModels;
 
 namespace Security.Tests
 {
     /// <summary>
-    /// The activation path, as AppBootstrapper joins it.
+    /// The shell's phases and the activation path, as AppBootstrapper joins them; the data folder
+    /// is the test's own (Mono takes it from XDG_DATA_HOME).
     /// </summary>
-    public class ShellTests
+    public class ShellTests : IDisposable
     {
+        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly string _launcherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+        private readonly string _shippedLauncherConfig;
+
+        public ShellTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+            _shippedLauncherConfig = File.ReadAllText(_launcherConfigPath);
+        }
+
+        public void Dispose()
+        {
+            File.WriteAllText(_launcherConfigPath, _shippedLauncherConfig);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
+            if (Directory.Exists(_dataHome))
+                Directory.Delete(_dataHome, true);
+        }
+
+        /// <summary>
+        /// Without a saved session the splash does not sign in; the sign-in shell stays signed in,
+        /// so at the next start the splash signs in with the saved session.
+        /// </summary>
+        [Fact]
+        public async Task SplashSignsInOnlyWithTheSessionTheSignInShellSaved()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                Start(server);
+
+                Assert.False(await Locator.Current.GetService<SplashShellViewModel>().SignInAsync());
+                Assert.True(await Locator.Current.GetService<SignInShellViewModel>().SignInAsync());
+
+                Start(server);
+                Assert.True(await Locator.Current.GetService<SplashShellViewModel>().SignInAsync());
+            }
+        }
+
         /// <summary>
         /// A later start's arguments and push reach the entry flows and the menus.
         /// </summary>
@@ -38,6 +83,19 @@ namespace Security.Tests
             entryFlowNavigator.Received().ResolveStoreEntryFlow("tl", "7");
             entryFlowNavigator.Received().Navigate(Arg.Any<ZalvoMex.Models.EntryFlow>());
             navigationViewContext.Received().SetCurrentMenu("notice");
+        }
+
+        /// <summary>
+        /// A start on the platform stand-in's hosts; the web sign-in page (played here) ends with a
+        /// login token the stand-in issued.
+        /// </summary>
+        private void Start(PlatformApiServer server)
+        {
+            File.WriteAllText(_launcherConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{server.Host}\", \"CliGateHost\": \"{server.Host}\" }} }} }}");
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            var signInWebViewController = Substitute.For<ISignInWebViewController>();
+            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken("user1", "secret"), 0, null));
+            Locator.CurrentMutable.RegisterConstant(signInWebViewController);
         }
     }
 }

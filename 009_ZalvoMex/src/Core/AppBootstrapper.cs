@@ -44,6 +44,7 @@ using ZalvoMex.Services.Install;
 using ZalvoMex.Cef.CefHandlers;
 using ZalvoMex.Messages;
 using Formula.Utilities;
+using ZalvoMex.ViewModels;
 
 namespace ZalvoMex.Core
 {
@@ -276,10 +277,16 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IGameUserStateHandler>(() => new GameUserStateHandler(Locator.Current.GetService<IGameUserContext>()));
 
             // Issue 21: the activation path (a later start's arguments over the pipe) and the shells' view models.
-            Lazy<T> Resolve<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
-            locator.RegisterLazySingleton(() => new AppActivationHandler(Resolve<IAppConfigurationService>(), Resolve<IAppLanguageController>(), Resolve<IFileStorageService>(),
-                Resolve<IFreeApiService>(), Resolve<IRoleOptionProvider>(), Resolve<IIpcService>(), Resolve<ILogHandler>(), Resolve<ISystemTrayService>(), Resolve<AppManager>(),
-                Resolve<IEntryFlowNavigator>(), Resolve<IGameInfoManager>(), Resolve<IGameRequestService>(), Resolve<INavigationViewContext>(), Resolve<IPurpleOnService>()));
+            Lazy<T> LazyOf<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
+            locator.RegisterLazySingleton(() => new AppActivationHandler(LazyOf<IAppConfigurationService>(), LazyOf<IAppLanguageController>(), LazyOf<IFileStorageService>(),
+                LazyOf<IFreeApiService>(), LazyOf<IRoleOptionProvider>(), LazyOf<IIpcService>(), LazyOf<ILogHandler>(), LazyOf<ISystemTrayService>(), LazyOf<AppManager>(),
+                LazyOf<IEntryFlowNavigator>(), LazyOf<IGameInfoManager>(), LazyOf<IGameRequestService>(), LazyOf<INavigationViewContext>(), LazyOf<IPurpleOnService>()));
+            // Each phase of the shell gets a new shell view model.
+            locator.Register(() => new SplashShellViewModel(Locator.Current.GetService<SignInRouter>(), executingOptions));
+            locator.Register(() => new SignInShellViewModel(Locator.Current.GetService<MainSignInService>()));
+            locator.Register(() => new GuideShellViewModel());
+            // The navigation view's menu click handlers.
+            locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
         }
 
         /// <summary>

@@ -26,5 +26,11 @@ namespace ZalvoMex.Handlers
         private readonly ILogDHandler _logDHandler;
 
         #endregion Fields
+
+        public PurpleHomeSubMenuClickHandler(IGameInfoManager gameInfoManager, ILogDHandler logDHandler)
+        {
+            _gameInfoManager = gameInfoManager;
+            _logDHandler = logDHandler;
+        }
     }
 }
