@@ -44,6 +44,7 @@ using ZalvoMex.Services.Install;
 using ZalvoMex.Cef.CefHandlers;
 using ZalvoMex.Messages;
 using Formula.Utilities;
+using ZalvoMex.ViewModels;
 
 namespace ZalvoMex.Core
 {
@@ -61,7 +62,7 @@ namespace ZalvoMex.Core
             locator.RegisterConstant(logHandler);
             locator.RegisterConstant(executingOptions);
             locator.RegisterConstant<ILauncherActivatorFactory>(new LauncherActivatorFactory(logHandler));
-            var ipcCommandHandler = new IpcCommandHandler(logHandler);
+            var ipcCommandHandler = new IpcCommandHandler(logHandler, new Lazy<AppActivationHandler>(() => Locator.Current.GetService<AppActivationHandler>()));
             locator.RegisterConstant<IIpcCommandHandler>(ipcCommandHandler);
             locator.RegisterConstant<IIpcService>(new IpcService(ipcCommandHandler, logHandler));
             locator.RegisterConstant(AppManager.Default);
@@ -288,6 +289,17 @@ namespace ZalvoMex.Core
                 new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()), Locator.Current.GetService<IGameInfoManager>(),
                 new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
                 new Lazy<ISubUserInfoService>(() => Locator.Current.GetService<ISubUserInfoService>()), logHandler, mapper));
+            // Issue 21: the activation path (a later start's arguments over the pipe) and the shells' view models.
+            Lazy<T> LazyOf<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
+            locator.RegisterLazySingleton(() => new AppActivationHandler(LazyOf<IAppConfigurationService>(), LazyOf<IAppLanguageController>(), LazyOf<IFileStorageService>(),
+                LazyOf<IFreeApiService>(), LazyOf<IRoleOptionProvider>(), LazyOf<IIpcService>(), LazyOf<ILogHandler>(), LazyOf<ISystemTrayService>(), LazyOf<AppManager>(),
+                LazyOf<IEntryFlowNavigator>(), LazyOf<IGameInfoManager>(), LazyOf<IGameRequestService>(), LazyOf<INavigationViewContext>(), LazyOf<IPurpleOnService>()));
+            // Each phase of the shell gets a new shell view model.
+            locator.Register(() => new SplashShellViewModel(Locator.Current.GetService<SignInRouter>(), executingOptions));
+            locator.Register(() => new SignInShellViewModel(Locator.Current.GetService<MainSignInService>()));
+            locator.Register(() => new GuideShellViewModel());
+            // The navigation view's menu click handlers.
+            locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
         }
 
         /// <summary>
