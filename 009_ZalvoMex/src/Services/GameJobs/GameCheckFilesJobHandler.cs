@@ -1,3 +1,8 @@
+using System;
+using System.Threading.Tasks;
+using Formula.Data.Game;
+using ZalvoMex.Models;
+
 namespace ZalvoMex.Services.GameJobs
 {
     /// <summary>
@@ -5,5 +10,11 @@ namespace ZalvoMex.Services.GameJobs
     /// </summary>
     public class GameCheckFilesJobHandler : GameJobHandler<GameStateProgress, GameStateResult>
     {
+        public GameCheckFilesJobHandler(GameInfo gameInfo, Func<GameJobProgress, Task> progressAction, Func<GameJobState, Task> changeAction,
+            Func<GameJobResult, Task> completedAction, Func<GameJobResult, Task> errorAction,
+            bool useProgress = true)
+            : base(gameInfo, UpdateMode.CheckFiles, UpdateRequestType.Normal, progressAction, changeAction, completedAction, errorAction, useProgress)
+        {
+        }
     }
 }

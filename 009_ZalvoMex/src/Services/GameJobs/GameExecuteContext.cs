@@ -10,5 +10,20 @@ namespace ZalvoMex.Services.GameJobs
         private readonly GameArgumentsInfo _gameArgumentsInfo;
         private readonly GameExeFileInfo _gameExeFileInfo;
         private readonly Formula.Services.Platform.Data.AppConfigPurpleDataResult _manifest;
+
+        public GameExecuteContext(Formula.Data.Game.GameInfo gameInfo, GameArgumentsInfo gameArgumentsInfo, GameExeFileInfo gameExeFileInfo,
+            Formula.Services.Platform.Data.AppConfigPurpleDataResult manifest)
+            : base(gameInfo, UpdateMode.None)
+        {
+            _gameArgumentsInfo = gameArgumentsInfo;
+            _gameExeFileInfo = gameExeFileInfo;
+            _manifest = manifest;
+        }
+
+        public GameArgumentsInfo GameArgumentsInfo => _gameArgumentsInfo;
+
+        public GameExeFileInfo GameExeFileInfo => _gameExeFileInfo;
+
+        public Formula.Services.Platform.Data.AppConfigPurpleDataResult Manifest => _manifest;
     }
 }

@@ -8,5 +8,16 @@ namespace ZalvoMex.Services.GameJobs
     public class GameInstallResult : GameStateResult
     {
         private readonly GameInstallationOptions _gameInstallationOptions;
+
+        public GameInstallResult()
+        {
+        }
+
+        public GameInstallResult(GameInstallationOptions gameInstallationOptions)
+        {
+            _gameInstallationOptions = gameInstallationOptions;
+        }
+
+        public GameInstallationOptions GameInstallationOptions => _gameInstallationOptions;
     }
 }

@@ -10,5 +10,15 @@ namespace ZalvoMex.Services.GameJobs
     {
         private readonly GameInfo _gameInfo;
         private readonly UpdateMode _updateMode;
+
+        public GameJobContext(GameInfo gameInfo, UpdateMode updateMode)
+        {
+            _gameInfo = gameInfo;
+            _updateMode = updateMode;
+        }
+
+        public GameInfo GameInfo => _gameInfo;
+
+        public UpdateMode UpdateMode => _updateMode;
     }
 }

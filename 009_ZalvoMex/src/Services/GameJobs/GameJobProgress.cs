@@ -17,5 +17,27 @@ namespace ZalvoMex.Services.GameJobs
         private readonly string _jobId;
         private readonly UpdateMode _updateMode;
         private readonly UpdateRequestType _updateRequestType;
+
+        public GameJobProgress(string jobId, GameInfo gameInfo, UpdateMode updateMode, UpdateRequestType updateRequestType, int globalUpdateVersion, GameStateProgress innerProgress)
+        {
+            _jobId = jobId;
+            _gameInfo = gameInfo;
+            _updateMode = updateMode;
+            _updateRequestType = updateRequestType;
+            _globalUpdateVersion = globalUpdateVersion;
+            _innerProgress = innerProgress;
+        }
+
+        public string JobId => _jobId;
+
+        public GameInfo GameInfo => _gameInfo;
+
+        public UpdateMode UpdateMode => _updateMode;
+
+        public UpdateRequestType UpdateRequestType => _updateRequestType;
+
+        public int GlobalUpdateVersion => _globalUpdateVersion;
+
+        public GameStateProgress InnerProgress => _innerProgress;
     }
 }

@@ -18,5 +18,39 @@ namespace ZalvoMex.Services.GameJobs
         private readonly UpdateRequestType _updateRequestType;
         private readonly bool _ignoreWorkingStatus;
         private readonly bool _setIsRunningProcess;
+
+        public GameJobState(string jobId, GameInfo gameInfo, UpdateMode updateMode, UpdateRequestType updateRequestType,
+            Formula.Data.GameServices.GameServiceStatus gameServiceStatus, bool ignoreWorkingStatus = false, bool setIsRunningProcess = false)
+        {
+            _jobId = jobId;
+            _gameInfo = gameInfo;
+            _updateMode = updateMode;
+            _updateRequestType = updateRequestType;
+            _gameServiceStatus = gameServiceStatus;
+            _ignoreWorkingStatus = ignoreWorkingStatus;
+            _setIsRunningProcess = setIsRunningProcess;
+        }
+
+        public string JobId => _jobId;
+
+        public GameInfo GameInfo
+        {
+            get => _gameInfo;
+            set => _gameInfo = value;
+        }
+
+        public Formula.Data.GameServices.GameServiceStatus GameServiceStatus
+        {
+            get => _gameServiceStatus;
+            set => _gameServiceStatus = value;
+        }
+
+        public UpdateMode UpdateMode => _updateMode;
+
+        public UpdateRequestType UpdateRequestType => _updateRequestType;
+
+        public bool IgnoreWorkingStatus => _ignoreWorkingStatus;
+
+        public bool SetIsRunningProcess => _setIsRunningProcess;
     }
 }

@@ -19,5 +19,58 @@ namespace ZalvoMex.Services.GameJobs
         private Formula.Data.GameServices.GameServiceStatus _gameServiceStatus;
         private bool _ignoreWorkingStatus;
         private bool _setIsRunningProcess;
+
+        public GameStateProgress()
+        {
+        }
+
+        /// <summary>
+        /// download, movedDataSize and patching are percentages of their phase.
+        /// </summary>
+        public GameStateProgress(GameProgressStatus gameProgressStatus, GameServiceStatus gameServiceStatus, UpdateProgressType updateProgressType,
+            UpdateProgressInfo updateProgressInfo = null, int download = 0, int movedDataSize = 0, int patching = 0)
+        {
+            _gameProgressStatus = gameProgressStatus;
+            _gameServiceStatus = gameServiceStatus;
+            _updateProgressType = updateProgressType;
+            _updateProgressInfo = updateProgressInfo;
+            _download = download;
+            _movedDataSize = movedDataSize;
+            _patching = patching;
+        }
+
+        public GameProgressStatus GameProgressStatus
+        {
+            get => _gameProgressStatus;
+            set => _gameProgressStatus = value;
+        }
+
+        public UpdateProgressInfo UpdateProgressInfo => _updateProgressInfo;
+
+        public UpdateProgressType UpdateProgressType => _updateProgressType;
+
+        public int Download => _download;
+
+        public int MovedDataSize => _movedDataSize;
+
+        public int Patching => _patching;
+
+        public GameServiceStatus GameServiceStatus
+        {
+            get => _gameServiceStatus;
+            set => _gameServiceStatus = value;
+        }
+
+        public bool IgnoreWorkingStatus
+        {
+            get => _ignoreWorkingStatus;
+            set => _ignoreWorkingStatus = value;
+        }
+
+        public bool SetIsRunningProcess
+        {
+            get => _setIsRunningProcess;
+            set => _setIsRunningProcess = value;
+        }
     }
 }

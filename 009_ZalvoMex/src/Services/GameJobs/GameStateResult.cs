@@ -31,5 +31,67 @@ namespace ZalvoMex.Services.GameJobs
         /// recorded.
         /// </summary>
         private string _gameServiceError;
+
+        public GameStateResult()
+        {
+        }
+
+        public GameStateResult(GameInfo baseGameInfo, GameServiceStatus baseGameServiceStatus)
+        {
+            _baseGameInfo = baseGameInfo;
+            _baseGameServiceStatus = baseGameServiceStatus;
+        }
+
+        public GameInfo BaseGameInfo => _baseGameInfo;
+
+        public GameServiceStatus BaseGameServiceStatus => _baseGameServiceStatus;
+
+        public TimeSpan TotalTime
+        {
+            get => _totalTime;
+            set => _totalTime = value;
+        }
+
+        public ulong TotalUploadSize
+        {
+            get => _totalUploadSize;
+            set => _totalUploadSize = value;
+        }
+
+        public ulong TotalDownloadSize
+        {
+            get => _totalDownloadSize;
+            set => _totalDownloadSize = value;
+        }
+
+        public ulong TotalSize
+        {
+            get => _totalSize;
+            set => _totalSize = value;
+        }
+
+        public int ReconnectCount
+        {
+            get => _reconnectCount;
+            set => _reconnectCount = value;
+        }
+
+        public TinyUpdateMode TinyUpdateMode
+        {
+            get => _tinyUpdateMode;
+            set => _tinyUpdateMode = value;
+        }
+
+        public PurpleOnResponseCode DownloadResponseCode
+        {
+            get => _downloadResponseCode;
+            set => _downloadResponseCode = value;
+        }
+
+        public string GameServiceError
+        {
+            get => _gameServiceError;
+            set => _gameServiceError = value;
+        }
     }
 }

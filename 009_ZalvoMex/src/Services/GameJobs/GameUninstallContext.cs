@@ -10,5 +10,16 @@ namespace ZalvoMex.Services.GameJobs
         /// Files matching this pattern are left in place when the game is removed.
         /// </summary>
         private readonly string _keepFilePattern;
+
+        public GameUninstallContext(Formula.Data.Game.GameInfo gameInfo, bool isForceUninstall, string keepFilePattern = null)
+            : base(gameInfo, ZalvoMex.Models.UpdateMode.None)
+        {
+            _isForceUninstall = isForceUninstall;
+            _keepFilePattern = keepFilePattern;
+        }
+
+        public bool IsForceUninstall => _isForceUninstall;
+
+        public string KeepFilePattern => _keepFilePattern;
     }
 }

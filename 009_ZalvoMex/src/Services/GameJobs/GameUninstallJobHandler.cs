@@ -18,5 +18,21 @@ namespace ZalvoMex.Services.GameJobs
         /// </summary>
         private readonly bool _isShowNoti;
         private readonly string _keepFilePattern;
+
+        public GameUninstallJobHandler(GameInfo gameInfo, bool isForceUninstall, bool isShowNoti, string keepFilePattern,
+            System.Func<GameJobProgress, System.Threading.Tasks.Task> progressAction, System.Func<GameJobState, System.Threading.Tasks.Task> changeAction,
+            System.Func<GameJobResult, System.Threading.Tasks.Task> completedAction, System.Func<GameJobResult, System.Threading.Tasks.Task> errorAction)
+            : base(gameInfo, ZalvoMex.Models.UpdateMode.None, ZalvoMex.Models.UpdateRequestType.Normal, progressAction, changeAction, completedAction, errorAction)
+        {
+            _isForceUninstall = isForceUninstall;
+            _isShowNoti = isShowNoti;
+            _keepFilePattern = keepFilePattern;
+        }
+
+        public bool IsForceUninstall => _isForceUninstall;
+
+        public bool IsShowNoti => _isShowNoti;
+
+        public string KeepFilePattern => _keepFilePattern;
     }
 }

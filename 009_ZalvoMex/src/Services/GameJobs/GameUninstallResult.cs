@@ -11,5 +11,17 @@ namespace ZalvoMex.Services.GameJobs
         /// Null when the uninstall finished without an exception.
         /// </summary>
         private readonly GameUninstallException _gameUninstallException;
+
+        public GameUninstallResult()
+        {
+        }
+
+        public GameUninstallResult(GameUninstallException gameUninstallException)
+        {
+            _gameUninstallException = gameUninstallException;
+            Exception = gameUninstallException;
+        }
+
+        public GameUninstallException GameUninstallException => _gameUninstallException;
     }
 }

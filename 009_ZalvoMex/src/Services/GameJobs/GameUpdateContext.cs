@@ -14,5 +14,23 @@ namespace ZalvoMex.Services.GameJobs
         /// When true, the update also repairs the game's executable files.
         /// </summary>
         private bool _isRepairExecutableFiles;
+
+        public GameUpdateContext(GameInfo gameInfo, UpdateMode updateMode, UpdateRequestType updateRequestType, int completedLevel = 0, bool isRepairExecutableFiles = false)
+            : base(gameInfo, updateMode)
+        {
+            _updateRequestType = updateRequestType;
+            _completedLevel = completedLevel;
+            _isRepairExecutableFiles = isRepairExecutableFiles;
+        }
+
+        public int CompletedLevel
+        {
+            get => _completedLevel;
+            set => _completedLevel = value;
+        }
+
+        public UpdateRequestType UpdateRequestType => _updateRequestType;
+
+        public bool IsRepairExecutableFiles => _isRepairExecutableFiles;
     }
 }

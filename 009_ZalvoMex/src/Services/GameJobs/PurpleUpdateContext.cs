@@ -8,5 +8,13 @@ namespace ZalvoMex.Services.GameJobs
     public class PurpleUpdateContext : GameJobContext
     {
         private readonly ISelfUpdateTaskHandler _selfUpdateTaskHandler;
+
+        public PurpleUpdateContext(Formula.Data.Game.GameInfo gameInfo, ISelfUpdateTaskHandler selfUpdateTaskHandler)
+            : base(gameInfo, ZalvoMex.Models.UpdateMode.Update)
+        {
+            _selfUpdateTaskHandler = selfUpdateTaskHandler;
+        }
+
+        public ISelfUpdateTaskHandler SelfUpdateTaskHandler => _selfUpdateTaskHandler;
     }
 }
