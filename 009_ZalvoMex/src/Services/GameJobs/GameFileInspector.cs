@@ -1,34 +1,23 @@
+using System;
 using Formula.Core;
+using Formula.Core.Handlers;
+using Formula.Updaters;
+using ZalvoMex.Handlers;
+using ZalvoMex.Services.UpdateCenter;
 using Formula.Core.Extensions;
-using Formula.Core.Security;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
-using Formula.Functions;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Log.Models;
 using Formula.Services.Log.Models.Logis;
 using Formula.Services.Log.Models.Logis.Params;
-using Formula.Services.Platform.Functions;
-using ZalvoMex.Domains;
-using ZalvoMex.Functions;
 using ZalvoMex.Helpers;
-using ZalvoMex.Infrastructure.LogD;
 using ZalvoMex.Managers;
-using ZalvoMex.Managers.Log;
 using ZalvoMex.Models;
 using ZalvoMex.Models.Install;
-using ZalvoMex.Models.SoldierContents;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.GameStatistics;
 using ZalvoMex.Services.Install;
-using ZalvoMex.Services.Platform;
-using ZalvoMex.Services.Scan.Left.Base.Functions;
-using ZalvoMex.Services.Scan.Left.Base.Models;
 using ZalvoMex.Services.UpdateSystem;
-using ZalvoMex.Services.UpdateSystem.Models;
-using ZalvoMex.Storages;
-using AppServices = ZalvoMex.AppServices;
-using GameUpdater = Formula.Updaters.GameUpdater;
 using UpdateProgressInfo = Formula.Updaters.Data.UpdateProgressInfo;
 
 namespace ZalvoMex.Services.GameJobs
@@ -41,5 +30,24 @@ namespace ZalvoMex.Services.GameJobs
         private StringProps _commonProps;
         private GameUpdateParams _gameUpdateParams;
         private readonly Helpers.ErrorMapperBase _errorMapper;
+
+        public GameFileInspector(IUpdaterManager updaterManager, ILogHandler logHandler, ICorePropertyHandler corePropertyHandler, Lazy<IGameChecker> gameChecker,
+            Lazy<ILogDHandler> logDHandler, Lazy<IUpdateCenterContextSupplier> updateCenterContextSupplier)
+            : base(updaterManager, logHandler, corePropertyHandler, gameChecker, logDHandler, updateCenterContextSupplier)
+        {
+            _errorMapper = new GameUpdateErrorMapper();
+        }
+
+        protected override Helpers.ErrorMapperBase ErrorMapper => _errorMapper;
+
+        protected override GameServiceStatus WorkingStatus => GameServiceStatus.CheckingFiles;
+
+        protected override (LogisLogKeys Started, LogisLogKeys Completed, LogisLogKeys Error) LogKeys =>
+            (LogisLogKeys.RecoveryGameStarted, LogisLogKeys.RecoveryGameCompleted, LogisLogKeys.UpdateGameErrorOccurred);
+
+        /// <summary>
+        /// Checks every file and downloads those that differ.
+        /// </summary>
+        protected override bool StartJob(IUpdater updater, GameUpdateContext context) => updater.CheckFiles();
     }
 }

@@ -1,21 +1,17 @@
-using Formula.State.GameJobs;
 using System;
-using Autofac;
+using Formula.Data.GameServices;
+using Formula.Services.Log.Handlers;
+using Formula.Services.Log.Models.Logis;
+using Formula.Updaters;
+using Formula.Updaters.Events;
 using Formula.Core.Handlers;
 using Formula.Data.Game;
-using Formula.Data.UpdateSystem;
-using Formula.Services.ClientAim;
 using Formula.Services.Log;
 using Formula.Services.Log.Models;
 using Formula.Services.Log.Models.Logis.Params;
-using Formula.Services.CALVENIX;
-using Formula.Services.CALVENIXMenu;
 using ZalvoMex.Helpers;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.GameChecker;
 using ZalvoMex.Services.UpdateCenter;
-using INGP10 = Formula.Services.CALVENIX.INGP10;
-using IStringResource = Formula.Core.Handlers.IStringResource;
 using ILogDHandler = ZalvoMex.Handlers.ILogDHandler;
 using Formula.Infrastructure.LogD;
 
@@ -56,5 +52,70 @@ namespace ZalvoMex.Services.GameJobs
         /// Set once the level update event should be raised, so it is not raised again.
         /// </summary>
         private bool _raiseLevelUpdateEvent;
+
+        public GameUpdater(IUpdaterManager updaterManager, ILogHandler logHandler, ICorePropertyHandler corePropertyHandler, Lazy<IGameChecker> gameChecker,
+            Lazy<ILogDHandler> logDHandler, Lazy<IUpdateCenterContextSupplier> updateCenterContextSupplier)
+            : base(updaterManager, logHandler)
+        {
+            _corePropertyHandler = corePropertyHandler;
+            _gameChecker = gameChecker;
+            _logDHandler = logDHandler;
+            _updateCenterContextSupplier = updateCenterContextSupplier;
+        }
+
+        protected override ErrorMapperBase ErrorMapper => _errorMapper;
+
+        protected override GameServiceStatus WorkingStatus => GameServiceStatus.Updating;
+
+        /// <summary>
+        /// The log key the job's start, end and error go under.
+        /// </summary>
+        protected virtual (LogisLogKeys Started, LogisLogKeys Completed, LogisLogKeys Error) LogKeys =>
+            (LogisLogKeys.UpdateGameStarted, LogisLogKeys.UpdateGameCompleted, LogisLogKeys.UpdateGameErrorOccurred);
+
+        protected override bool StartUpdater(IUpdater updater, GameUpdateContext context)
+        {
+            _completedLevel = context.CompletedLevel;
+            _isLevelUpdateMode = false;
+            _raiseLevelUpdateEvent = false;
+            _gameUpdateParams = new GameUpdateParams(context.GameInfo, (int)context.UpdateMode, context.UpdateRequestType.ToString(), _corePropertyHandler.UserFlowSessionId);
+            _logDHandler.Value.WriteLog(_gameUpdateParams.ToPayload(LogKeys.Started));
+            return StartJob(updater, context);
+        }
+
+        /// <summary>
+        /// A repair of the executable files downloads every file again.
+        /// </summary>
+        protected virtual bool StartJob(IUpdater updater, GameUpdateContext context) => updater.Start(context.IsRepairExecutableFiles);
+
+        /// <summary>
+        /// With levels, the game can be played once level 1 is in, before the rest comes down.
+        /// </summary>
+        protected override void OnUpdaterEvent(UpdaterEventArgs e)
+        {
+            var info = e.ProgressInfo;
+            switch (e.Type)
+            {
+                case UpdaterEventType.LevelInfo:
+                    _isLevelUpdateMode = info.Level1FileCount < info.TotalFileCount;
+                    break;
+                case UpdaterEventType.CompletedLevel:
+                    _completedLevel = (int)info.CompletedLevel;
+                    Context.CompletedLevel = _completedLevel;
+                    if (_isLevelUpdateMode && _completedLevel >= PlayableLevel && !_raiseLevelUpdateEvent)
+                    {
+                        _raiseLevelUpdateEvent = true;
+                        _logDHandler.Value.WriteLog(_gameUpdateParams.ToPayload(LogisLogKeys.LevelUpdateGameCompleted, info));
+                    }
+
+                    break;
+                case UpdaterEventType.Error:
+                    _logDHandler.Value.WriteLog(_gameUpdateParams.ToPayload(LogKeys.Error, info, e.Code.ToString()));
+                    break;
+                case UpdaterEventType.Finished:
+                    _logDHandler.Value.WriteLog(_gameUpdateParams.ToPayload(LogKeys.Completed, info));
+                    break;
+            }
+        }
     }
 }

@@ -20,5 +20,41 @@ namespace ZalvoMex.Services.GameJobs
         private readonly TaskCompletionSource<bool> _tcs;
         private readonly IUpdater _updater;
         private readonly UpdaterEventType[] _completedTypes;
+
+        public UpdaterActionInvoker(IUpdater updater, Func<IUpdater, Task<bool>> action, params UpdaterEventType[] completedTypes)
+        {
+            _updater = updater;
+            _action = action;
+            _completedTypes = completedTypes;
+            _tcs = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            _updater.UpdaterEvent += OnUpdaterEvent;
+        }
+
+        /// <summary>
+        /// True when the action was taken and one of the completion events came in time.
+        /// </summary>
+        public async Task<bool> InvokeAsync()
+        {
+            if (!await _action(_updater).ConfigureAwait(false))
+            {
+                return false;
+            }
+
+            await Task.WhenAny(_tcs.Task, Task.Delay(_invokeTimeout)).ConfigureAwait(false);
+            return _tcs.Task.IsCompleted;
+        }
+
+        public void Dispose()
+        {
+            _updater.UpdaterEvent -= OnUpdaterEvent;
+        }
+
+        private void OnUpdaterEvent(object sender, UpdaterEventArgs e)
+        {
+            if (Array.IndexOf(_completedTypes, e.Type) >= 0)
+            {
+                _tcs.TrySetResult(true);
+            }
+        }
     }
 }

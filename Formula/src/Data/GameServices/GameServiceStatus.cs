@@ -6,5 +6,11 @@ namespace Formula.Data.GameServices
     public enum GameServiceStatus
     {
         None,
+        NotInstalled,
+        Installing,
+        Installed,
+        Updating,
+        CheckingFiles,
+        Uninstalling,
     }
 }
