@@ -10,5 +10,18 @@ namespace ZalvoMex.Events
         private readonly SelfUpdateStatus _status;
 
         private readonly bool _isForced;
+
+        public SelfUpdateEventArgs(SelfUpdateType updateType, SelfUpdateStatus status, bool isForced)
+        {
+            _updateType = updateType;
+            _status = status;
+            _isForced = isForced;
+        }
+
+        public SelfUpdateType UpdateType => _updateType;
+
+        public SelfUpdateStatus Status => _status;
+
+        public bool IsForced => _isForced;
     }
 }

@@ -16,5 +16,21 @@ namespace ZalvoMex.Events
         private readonly bool _isCompleted;
 
         private readonly bool _isCanceled;
+
+        public SelfUpdateProgressEventArgs(SelfUpdateStatus status, double progress, bool isCompleted, bool isCanceled)
+        {
+            _status = status;
+            _progress = progress;
+            _isCompleted = isCompleted;
+            _isCanceled = isCanceled;
+        }
+
+        public SelfUpdateStatus Status => _status;
+
+        public double Progress => _progress;
+
+        public bool IsCompleted => _isCompleted;
+
+        public bool IsCanceled => _isCanceled;
     }
 }

@@ -10,5 +10,35 @@ namespace ZalvoMex.Models {
         private string _defaultInstallDirectory;
         private string[] _registrySubKeys;
         private UninstallRegistryInfo _uninstallRegistryInfo;
+
+        public string GameName
+        {
+            get => _gameName;
+            set => _gameName = value;
+        }
+
+        public string DisplayVersion
+        {
+            get => _displayVersion;
+            set => _displayVersion = value;
+        }
+
+        public string DefaultInstallDirectory
+        {
+            get => _defaultInstallDirectory;
+            set => _defaultInstallDirectory = value;
+        }
+
+        public string[] RegistrySubKeys
+        {
+            get => _registrySubKeys;
+            set => _registrySubKeys = value;
+        }
+
+        public UninstallRegistryInfo UninstallRegistryInfo
+        {
+            get => _uninstallRegistryInfo;
+            set => _uninstallRegistryInfo = value;
+        }
     }
 }

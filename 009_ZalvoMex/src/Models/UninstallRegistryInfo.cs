@@ -10,5 +10,35 @@ namespace ZalvoMex.Models {
         private string _windowsInstallerValueName;
         private string _uninstallStringValueName;
         private string _installSource;
+
+        public string SubKey
+        {
+            get => _subKey;
+            set => _subKey = value;
+        }
+
+        public BinaryType ArchType
+        {
+            get => _archType;
+            set => _archType = value;
+        }
+
+        public string WindowsInstallerValueName
+        {
+            get => _windowsInstallerValueName;
+            set => _windowsInstallerValueName = value;
+        }
+
+        public string UninstallStringValueName
+        {
+            get => _uninstallStringValueName;
+            set => _uninstallStringValueName = value;
+        }
+
+        public string InstallSource
+        {
+            get => _installSource;
+            set => _installSource = value;
+        }
     }
 }

@@ -8,10 +8,8 @@ using ZalvoMex.Services.SelfUpdate;
 using ReactiveUI;
 using System.Reactive;
 using System.Reactive.Linq;
-using Formula.Core.Diagnostics;
 using Formula.Services.Log.Handlers;
 using Formula.Updaters;
-using static Formula.Core.Extensions.ProcessExtensions;
 
 namespace ZalvoMex.Services
 {
@@ -28,5 +26,23 @@ namespace ZalvoMex.Services
         private SelfUpdateStatus _selfUpdateStatus;
 
         private bool _isMajorUpdateAvailable;
+
+        public bool IsProgressExpanded
+        {
+            get => _isProgressExpanded;
+            set => this.RaiseAndSetIfChanged(ref _isProgressExpanded, value);
+        }
+
+        public SelfUpdateStatus SelfUpdateStatus
+        {
+            get => _selfUpdateStatus;
+            set => this.RaiseAndSetIfChanged(ref _selfUpdateStatus, value);
+        }
+
+        public bool IsMajorUpdateAvailable
+        {
+            get => _isMajorUpdateAvailable;
+            set => this.RaiseAndSetIfChanged(ref _isMajorUpdateAvailable, value);
+        }
     }
 }

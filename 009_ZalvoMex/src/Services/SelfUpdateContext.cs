@@ -26,5 +26,34 @@ namespace ZalvoMex.Services
 
         [NotNull]
         private PurpleMajorUpdateContext _purpleMajorUpdateContext;
+
+        public SelfUpdateContext(PurpleMajorUpdateContext purpleMajorUpdateContext)
+        {
+            _purpleMajorUpdateContext = purpleMajorUpdateContext;
+        }
+
+        public bool IsLatestVersionAvailable
+        {
+            get => _isLatestVersionAvailable;
+            set => this.RaiseAndSetIfChanged(ref _isLatestVersionAvailable, value);
+        }
+
+        public bool ShowLatestVersionNotification
+        {
+            get => _showLatestVersionNotification;
+            set => this.RaiseAndSetIfChanged(ref _showLatestVersionNotification, value);
+        }
+
+        public SelfUpdateStatus MinorSelfUpdateStatus
+        {
+            get => _minorSelfUpdateStatus;
+            set => this.RaiseAndSetIfChanged(ref _minorSelfUpdateStatus, value);
+        }
+
+        public PurpleMajorUpdateContext PurpleMajorUpdateContext
+        {
+            get => _purpleMajorUpdateContext;
+            set => this.RaiseAndSetIfChanged(ref _purpleMajorUpdateContext, value);
+        }
     }
 }

@@ -75,6 +75,8 @@ namespace ZalvoMex.Models.GameUsers
 
         public string UserId => _userId;
 
+        public BuildId BuildId => _buildId;
+
         public string GameId
         {
             get => _gameId;

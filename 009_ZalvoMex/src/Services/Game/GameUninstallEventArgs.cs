@@ -9,5 +9,15 @@ namespace ZalvoMex.Services.Game
     {
         private GameUninstallStatus _gameUninstallStatus;
         private GameUninstallException _exception;
+
+        public GameUninstallEventArgs(GameUninstallStatus gameUninstallStatus, GameUninstallException exception = null)
+        {
+            _gameUninstallStatus = gameUninstallStatus;
+            _exception = exception;
+        }
+
+        public GameUninstallStatus GameUninstallStatus => _gameUninstallStatus;
+
+        public GameUninstallException Exception => _exception;
     }
 }

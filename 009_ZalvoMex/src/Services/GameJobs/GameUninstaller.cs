@@ -1,3 +1,9 @@
+using System.Threading;
+using System.Threading.Tasks;
+using Formula.Data.GameServices;
+using Formula.Services.Log.Handlers;
+using Formula.Services.Log.Models.Logis;
+using ZalvoMex.Exceptions;
 using ZalvoMex.Managers;
 using ZalvoMex.Services.Logging;
 using ZalvoMex.Services.Game;
@@ -41,5 +47,64 @@ namespace ZalvoMex.Services.GameJobs
         /// </summary>
         private bool _isForceUninstall;
         private string _keepFilePattern;
+
+        /// <summary>
+        /// Set by the uninstall service's error, for the result.
+        /// </summary>
+        private GameUninstallException _gameUninstallException;
+
+        public GameUninstaller(IGameLogger gameLogger, IGameUninstallRegistryService gameUninstallRegistryService, IInstallerExecutorFactory installerExecutorFactory,
+            IPurpleScriptService purpleScriptService, IRequirementPackageService requirementPackageService, ILogHandler logHandler)
+            : base(logHandler)
+        {
+            _gameLogger = gameLogger;
+            _gameUninstallRegistryService = gameUninstallRegistryService;
+            _installerExecutorFactory = installerExecutorFactory;
+            _purpleScriptService = purpleScriptService;
+            _requirementPackageService = requirementPackageService;
+        }
+
+        protected override async Task<GameUninstallResult> ProcessGameAsync(GameUninstallContext context, CancellationToken cancellationToken)
+        {
+            _isForceUninstall = context.IsForceUninstall;
+            _keepFilePattern = context.KeepFilePattern;
+            _gameUninstallException = null;
+            _gameUpdateParams = new GameUpdateParams(context.GameInfo, (int)context.UpdateMode, context.UpdateMode.ToString(), null);
+            _commonProps = new StringProps { ["gameId"] = context.GameInfo.GameId, ["isForceUninstall"] = _isForceUninstall.ToString() };
+            _gameLogger.WriteLog(_gameUpdateParams.ToPayload(LogisLogKeys.UninstallGameStarted));
+
+            _gameUninstallService = new GameUninstallService(_gameLogger, _gameUninstallRegistryService, _installerExecutorFactory, _purpleScriptService, _requirementPackageService);
+            _gameUninstallService.StatusChanged += OnStatusChanged;
+            try
+            {
+                var isSuccess = await Task.Run(() => _gameUninstallService.Uninstall(context.GameInfo, _isForceUninstall, _keepFilePattern), cancellationToken).ConfigureAwait(false);
+                _gameLogger.WriteLog(_gameUpdateParams.ToPayload(isSuccess ? LogisLogKeys.UninstallGameCompleted : LogisLogKeys.UninstallGameFailed));
+                _gameLogger.WriteLog(isSuccess ? "UninstallGameCompleted" : "UninstallGameFailed", _commonProps);
+                return isSuccess ? new GameUninstallResult { IsSuccess = true } : new GameUninstallResult(_gameUninstallException);
+            }
+            finally
+            {
+                _gameUninstallService.StatusChanged -= OnStatusChanged;
+            }
+        }
+
+        private void OnStatusChanged(object sender, GameUninstallEventArgs e)
+        {
+            switch (e.GameUninstallStatus)
+            {
+                case GameUninstallStatus.Uninstalling:
+                    ReportProgress(new GameStateProgress(GameProgressStatus.Start, GameServiceStatus.Uninstalling, UpdateProgressType.OnlyProgress));
+                    break;
+                case GameUninstallStatus.UninstallScriptExecuting:
+                    ReportProgress(new GameStateProgress(GameProgressStatus.Update, GameServiceStatus.Uninstalling, UpdateProgressType.OnlyProgress, download: (int)(DefaultTotalProgress / 2)));
+                    break;
+                case GameUninstallStatus.Success:
+                    ReportProgress(new GameStateProgress(GameProgressStatus.Success, GameServiceStatus.NotInstalled, UpdateProgressType.OnlyProgress, download: (int)DefaultTotalProgress));
+                    break;
+                case GameUninstallStatus.Error:
+                    _gameUninstallException = e.Exception;
+                    break;
+            }
+        }
     }
 }

@@ -30,6 +30,11 @@ namespace Formula.States.Channels
         /// </summary>
         Task CancelAsync(object key);
 
+        /// <summary>
+        /// Drops every queued job and cancels the running one; returns their keys.
+        /// </summary>
+        Task<object[]> CancelAllAsync();
+
         Task<bool> PauseAsync(object key);
 
         Task<bool> ResumeAsync(object key);

@@ -71,6 +71,22 @@ namespace Formula.States.Channels
             return job == null ? Task.CompletedTask : job.CancelAsync();
         }
 
+        public async Task<object[]> CancelAllAsync()
+        {
+            object[] keys;
+            lock (_lock)
+            {
+                keys = _queue.Select(entry => entry.Key).Concat(_runningKey == null ? new object[0] : new[] { _runningKey }).Distinct().ToArray();
+            }
+
+            foreach (var key in keys)
+            {
+                await CancelAsync(key).ConfigureAwait(false);
+            }
+
+            return keys;
+        }
+
         public Task<bool> PauseAsync(object key) => RunningJob(key)?.PauseAsync() ?? Task.FromResult(false);
 
         public Task<bool> ResumeAsync(object key) => RunningJob(key)?.ResumeAsync() ?? Task.FromResult(false);
