@@ -14,5 +14,19 @@ namespace ZalvoMex.Exceptions
         private readonly PackageType? _packageType;
 
         private readonly BinaryType? _binaryType;
+
+        public RequirementPackageException(string packageName, PackageType? packageType = null, BinaryType? binaryType = null)
+            : base($"The package {packageName} could not be installed.")
+        {
+            _packageName = packageName;
+            _packageType = packageType;
+            _binaryType = binaryType;
+        }
+
+        public string PackageName => _packageName;
+
+        public PackageType? PackageType => _packageType;
+
+        public BinaryType? BinaryType => _binaryType;
     }
 }

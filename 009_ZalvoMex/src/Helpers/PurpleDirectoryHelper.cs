@@ -32,5 +32,10 @@ namespace ZalvoMex.Helpers
         /// The folder of the images kept by the dedicated image cache.
         /// </summary>
         public static string ImageCachePath => Path.Combine(RootPath, ImageCacheFolderName);
+
+        /// <summary>
+        /// The folder the installers of the packages games need are downloaded to.
+        /// </summary>
+        public static string RequirementPackagesPath => Path.Combine(RootPath, RequirementPackages);
     }
 }

@@ -15,5 +15,27 @@ namespace ZalvoMex.Models {
         /// </summary>
         private readonly long _downloadSpeedLimit;
         private readonly bool _isNewInstaller;
+
+        public GameInstallationOptions(GameInfo gameInfo, string installedPath, string publicClientInstallType, bool onlyStart, long downloadSpeedLimit, bool isNewInstaller)
+        {
+            _gameInfo = gameInfo;
+            _installedPath = installedPath;
+            _publicClientInstallType = publicClientInstallType;
+            _onlyStart = onlyStart;
+            _downloadSpeedLimit = downloadSpeedLimit;
+            _isNewInstaller = isNewInstaller;
+        }
+
+        public GameInfo GameInfo => _gameInfo;
+
+        public string InstalledPath => _installedPath;
+
+        public string PublicClientInstallType => _publicClientInstallType;
+
+        public bool OnlyStart => _onlyStart;
+
+        public long DownloadSpeedLimit => _downloadSpeedLimit;
+
+        public bool IsNewInstaller => _isNewInstaller;
     }
 }

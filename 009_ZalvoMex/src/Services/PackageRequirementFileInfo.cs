@@ -16,5 +16,18 @@ namespace ZalvoMex.Services
         private readonly PackageRequirement _packageRequirement;
 
         private readonly string _fileName;
+
+        public PackageRequirementFileInfo(string filePath, PackageRequirement packageRequirement, string fileName)
+        {
+            _filePath = filePath;
+            _packageRequirement = packageRequirement;
+            _fileName = fileName;
+        }
+
+        public string FilePath => _filePath;
+
+        public PackageRequirement PackageRequirement => _packageRequirement;
+
+        public string FileName => _fileName;
     }
 }

@@ -11,5 +11,16 @@ namespace ZalvoMex.Services.Game
         /// Registry value name marking whether a game has been run before.
         /// </summary>
         private const string IsFirstRun = "IsFirstRun";
+
+        /// <summary>
+        /// Marks under the game's uninstall key whether its next run is its first.
+        /// </summary>
+        public void SetIsFirstRun(Formula.Data.Game.GameInfo gameInfo, bool isFirstRun)
+        {
+            using (var key = Registry.CurrentUser.CreateSubKey(GameUninstallRegistryService.GetSubKey(gameInfo)))
+            {
+                key.SetValue(IsFirstRun, isFirstRun ? 1 : 0);
+            }
+        }
     }
 }

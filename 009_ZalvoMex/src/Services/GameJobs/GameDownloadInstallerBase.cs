@@ -1,12 +1,12 @@
+using System.IO;
+using System.Threading;
+using Formula.Services.Log.Handlers;
 using System.Threading.Tasks;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
-using ZalvoMex.Models.UpdateRanking;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Install;
-using ZalvoMex.Services.Scan.Left.Base.Models;
 using ZalvoMex.Services.UpdateSystem;
-using ZalvoMex.Services.UpdateSystem.Models;
 
 namespace ZalvoMex.Services.GameJobs
 {
@@ -30,7 +30,59 @@ namespace ZalvoMex.Services.GameJobs
         private IGameChecker _gameChecker;
         private GameInstallationOptions _gameInstallationOptions;
 
+        protected GameDownloadInstallerBase(IGameInfoService gameInfoService, GameRegistryHandler gameRegistryHandler, IReservedInstallationService reservedInstallationService,
+            GameSettingHandler gameSettingHandler, ILogHandler logHandler)
+            : base(logHandler)
+        {
+            _gameInfoService = gameInfoService;
+            _gameRegistryHandler = gameRegistryHandler;
+            _reservedInstallationService = reservedInstallationService;
+            _gameSettingHandler = gameSettingHandler;
+            _lock = new object();
+        }
+
+        protected GameInstallationOptions GameInstallationOptions
+        {
+            get
+            {
+                lock (_lock)
+                {
+                    return _gameInstallationOptions;
+                }
+            }
+        }
+
         protected abstract Task StartInstallAsync();
         protected abstract Task CancelInstallAsync();
+
+        /// <summary>
+        /// Installs into the folder the options give; the game's first run is marked and a
+        /// reservation of the game is done with.
+        /// </summary>
+        protected override async Task<GameInstallResult> ProcessGameAsync(GameInstallContext context, CancellationToken cancellationToken)
+        {
+            lock (_lock)
+            {
+                _gameInstallationOptions = context.GameInstallationOptions;
+                _currentInstallStatus = Formula.Data.GameServices.GameServiceStatus.Installing;
+            }
+
+            context.GameInfo.UpdateInfo.TargetDirectory = _gameInstallationOptions.InstalledPath;
+            Directory.CreateDirectory(_gameInstallationOptions.InstalledPath);
+            ReportProgress(new GameStateProgress(GameProgressStatus.Preparing, _currentInstallStatus, UpdateProgressType.Default));
+            using (cancellationToken.Register(() => CancelInstallAsync()))
+            {
+                await StartInstallAsync().ConfigureAwait(false);
+            }
+
+            cancellationToken.ThrowIfCancellationRequested();
+            _gameRegistryHandler.SetIsFirstRun(context.GameInfo, true);
+            if (await _reservedInstallationService.IsReservedOrInstalledAsync(context.GameInfo).ConfigureAwait(false))
+            {
+                await _reservedInstallationService.SetReservedInstallationCompletedAsync(context.GameInfo).ConfigureAwait(false);
+            }
+
+            return new GameInstallResult(_gameInstallationOptions) { IsSuccess = true };
+        }
     }
 }

@@ -1,31 +1,25 @@
 using System;
 using System.Threading;
+using System.Threading.Tasks;
+using Formula.Services.Log.Handlers;
 using Formula.Core.Extensions;
 using Formula.Data.GameServices;
 using Formula.Services.Log.Models;
 using Formula.Services.Log.Models.Logis.Params;
 using Formula.Updaters.Data;
 using ZalvoMex.Exceptions;
-using ZalvoMex.Functions;
 using ZalvoMex.Handlers;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.Models.Install;
-using ZalvoMex.Models.UpdateRanking;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.Game.Methods;
 using ZalvoMex.Services.Install;
-using ZalvoMex.Services.Platform;
 using ZalvoMex.Services.SelfUpdate;
 using ZalvoMex.Services.UpdateCenter;
-using ZalvoMex.Services.UpdateSystem.Models;
-using ZalvoMex.Services.WebViewProcess;
-using ZalvoMex.Storages;
 
 namespace ZalvoMex.Services.GameJobs
 {
-    using AppServices = ZalvoMex.AppServices;
 
     /// <summary>
     /// Silent download installer that also handles prerequisite packages. _ctsLock guards _cts so
@@ -51,5 +45,84 @@ namespace ZalvoMex.Services.GameJobs
         private int _packageTotal;
         private IRequirementPackageProvider _requirementPackageProvider;
         private int _updateGlobalVersion;
+
+        public GameSilentDownloadInstaller(IGameInfoService gameInfoService, GameRegistryHandler gameRegistryHandler, IReservedInstallationService reservedInstallationService,
+            GameSettingHandler gameSettingHandler, IAppsFlyerHandlerManager appsFlyerHandlerManager, IGameUninstallRegistryService gameUninstallRegistryService,
+            IRequirementDownloadService requirementDownloadService, IRequirementPackageService requirementPackageService,
+            IUpdateCenterContextSupplier updateCenterContextSupplier, ILogHandler logHandler)
+            : base(gameInfoService, gameRegistryHandler, reservedInstallationService, gameSettingHandler, logHandler)
+        {
+            _appsFlyerHandlerManager = appsFlyerHandlerManager;
+            _gameUninstallRegistryService = gameUninstallRegistryService;
+            _requirementDownloadService = requirementDownloadService;
+            _requirementPackageService = requirementPackageService;
+            _updateCenterContextSupplier = updateCenterContextSupplier;
+            _ctsLock = new object();
+        }
+
+        /// <summary>
+        /// Installs the packages the game needs, counting them as progress, then lists the game
+        /// among the system's installed programs. The game's files come with the update job that
+        /// follows the install.
+        /// </summary>
+        protected override async Task StartInstallAsync()
+        {
+            CancellationToken cancellationToken;
+            lock (_ctsLock)
+            {
+                _cts = new CancellationTokenSource();
+                cancellationToken = _cts.Token;
+            }
+
+            _gameInstallContext = Context;
+            _gameUpdateParams = new GameUpdateParams(GameInfo, (int)Context.UpdateMode, Context.UpdateRequestType.ToString(), null);
+            _commonProps = new StringProps { ["gameId"] = GameInfo.GameId, ["installedPath"] = GameInstallationOptions.InstalledPath };
+
+            var packages = await _requirementDownloadService.DownloadPackageInstallersAsync(GameInfo, cancellationToken: cancellationToken).ConfigureAwait(false);
+            _packageCount = 0;
+            _packageTotal = packages.Length;
+            if (_packageTotal > 0)
+            {
+                _requirementPackageProvider = new RequirementPackageProvider(LogHandler);
+                ReportPackageProgress();
+                await _requirementPackageProvider.InstallAllAsync(packages, onComplete: () =>
+                {
+                    _packageCount++;
+                    ReportPackageProgress();
+                }, cancellationToken: cancellationToken).ConfigureAwait(false);
+                _requirementPackageService.SetInstalledHistory(GameInfo, packages);
+            }
+
+            cancellationToken.ThrowIfCancellationRequested();
+            _gameUninstallRegistryService.CreateUninstallRegistry(GameInfo);
+        }
+
+        protected override Task CancelInstallAsync()
+        {
+            lock (_ctsLock)
+            {
+                if (!_disposed)
+                {
+                    _cts?.Cancel();
+                }
+            }
+
+            return _requirementPackageProvider?.ExitAsync() ?? Task.CompletedTask;
+        }
+
+        public void Dispose()
+        {
+            lock (_ctsLock)
+            {
+                _disposed = true;
+                _cts?.Dispose();
+            }
+        }
+
+        private void ReportPackageProgress()
+        {
+            ReportProgress(new GameStateProgress(GameProgressStatus.Update, Formula.Data.GameServices.GameServiceStatus.Installing, UpdateProgressType.RequirementPackage,
+                download: _packageCount * 100 / _packageTotal));
+        }
     }
 }

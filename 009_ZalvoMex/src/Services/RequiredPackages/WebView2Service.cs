@@ -19,5 +19,26 @@ namespace ZalvoMex.Services.RequiredPackages
         /// </summary>
         const string VersionKey = "pv";
         #endregion
+
+        /// <summary>
+        /// True when the WebView2 runtime is not installed for the machine or the user.
+        /// </summary>
+        public bool IsDownloadable()
+        {
+            foreach (var hive in new[] { Registry.LocalMachine, Registry.CurrentUser })
+            {
+                using (var key = hive.OpenSubKey($@"{RegistryPath}\{WebView2Key}"))
+                {
+                    var version = key?.GetValue(VersionKey) as string;
+                    if (!string.IsNullOrEmpty(version) && version != "0.0.0.0")
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            logHandler.Debug("[WebView2Service] The WebView2 runtime is not installed.");
+            return true;
+        }
     }
 }
