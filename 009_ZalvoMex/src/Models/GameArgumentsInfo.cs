@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace ZalvoMex.Models {
     /// <summary>
     /// Values passed to a game at launch, including server address, user and encrypted access
@@ -19,5 +21,59 @@ namespace ZalvoMex.Models {
         private readonly string _publisherAccountId;
         private readonly string _gamePodUrl;
         private readonly string _gamePodServerIp;
+
+        public GameArgumentsInfo(string gameServerId, string gameServerHost, string gameServerPort, string encryptionVenderCode, UserInfo userInfo, string encryptedAccessToken, string ncLinkAuthKey, string ncLinkAuthCode, int playSecond, string publisherAccountId, string gamePodUrl, string gamePodServerIp)
+        {
+            _gameServerId = gameServerId;
+            _gameServerHost = gameServerHost;
+            _gameServerPort = gameServerPort;
+            _encryptionVenderCode = encryptionVenderCode;
+            _userInfo = userInfo;
+            _encryptedAccessToken = encryptedAccessToken;
+            _ncLinkAuthKey = ncLinkAuthKey;
+            _ncLinkAuthCode = ncLinkAuthCode;
+            _playSecond = playSecond;
+            _publisherAccountId = publisherAccountId;
+            _gamePodUrl = gamePodUrl;
+            _gamePodServerIp = gamePodServerIp;
+        }
+
+        public string GameServerId => _gameServerId;
+
+        public string GameServerHost => _gameServerHost;
+
+        public string GameServerPort => _gameServerPort;
+
+        public string EncryptionVenderCode => _encryptionVenderCode;
+
+        public UserInfo UserInfo => _userInfo;
+
+        public string EncryptedAccessToken => _encryptedAccessToken;
+
+        public string NcLinkAuthKey => _ncLinkAuthKey;
+
+        public string NcLinkAuthCode => _ncLinkAuthCode;
+
+        public int PlaySecond => _playSecond;
+
+        public string PublisherAccountId => _publisherAccountId;
+
+        public string GamePodUrl => _gamePodUrl;
+
+        public string GamePodServerIp => _gamePodServerIp;
+
+        /// <summary>
+        /// The game's command line: a /Name:value pair for each value that is set.
+        /// </summary>
+        public string ToArguments()
+        {
+            var values = new (string Name, object Value)[]
+            {
+                ("ServerId", _gameServerId), ("ServerHost", _gameServerHost), ("ServerPort", _gameServerPort), ("VenderCode", _encryptionVenderCode),
+                ("UserId", _userInfo?.UserId), ("AccessToken", _encryptedAccessToken), ("LinkAuthKey", _ncLinkAuthKey), ("LinkAuthCode", _ncLinkAuthCode),
+                ("PlaySecond", _playSecond), ("PublisherAccountId", _publisherAccountId), ("PodUrl", _gamePodUrl), ("PodServerIp", _gamePodServerIp),
+            };
+            return string.Join(" ", values.Where(x => !string.IsNullOrEmpty(x.Value?.ToString())).Select(x => $"/{x.Name}:{x.Value}"));
+        }
     }
 }

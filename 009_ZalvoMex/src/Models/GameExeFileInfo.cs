@@ -7,5 +7,23 @@ namespace ZalvoMex.Models {
         private string _productVersion;
 
         private string _fileVersion;
+
+        public string Path
+        {
+            get => _path;
+            set => _path = value;
+        }
+
+        public string ProductVersion
+        {
+            get => _productVersion;
+            set => _productVersion = value;
+        }
+
+        public string FileVersion
+        {
+            get => _fileVersion;
+            set => _fileVersion = value;
+        }
     }
 }

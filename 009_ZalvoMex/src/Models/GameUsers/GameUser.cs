@@ -88,5 +88,17 @@ namespace ZalvoMex.Models.GameUsers
             get => _playingStatus;
             set => this.RaiseAndSetIfChanged(ref _playingStatus, value);
         }
+
+        public int? ProcessId
+        {
+            get => _processId;
+            set => this.RaiseAndSetIfChanged(ref _processId, value);
+        }
+
+        public bool IsRunningProcess
+        {
+            get => _isRunningProcess;
+            set => this.RaiseAndSetIfChanged(ref _isRunningProcess, value);
+        }
     }
 }

@@ -5,5 +5,6 @@ namespace ZalvoMex.Models.Install
     /// </summary>
     public enum GameInstallerType
     {
+        SilentDownload,
     }
 }

@@ -1,19 +1,18 @@
-using ZalvoMex.Common.Collection;
-using ZalvoMex.Options;
 using System;
-using Autofac;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using Formula.Data.Modules;
+using Formula.Services.Log.Handlers;
+using ZalvoMex.Models;
+using ZalvoMex.Models.GameUsers;
+using ZalvoMex.Services.GameJobs.GameExecutor;
 using Formula.Core.Handlers;
 using Formula.Data.Game;
-using Formula.Data.UpdateSystem;
-using Formula.Services.ClientAim;
 using Formula.Services.Log;
 using Formula.Services.Log.Models.Logis.Params;
-using Formula.Services.CALVENIX;
-using Formula.Services.CALVENIXMenu;
-using INGP10 = Formula.Services.CALVENIX.INGP10;
 using Formula.Infrastructure.LogD;
-using Formula.Core.AppService;
-using Formula.Data.GameServices.Constants;
 using ZalvoMex.Handlers;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Modules;
@@ -44,5 +43,70 @@ namespace ZalvoMex.Services.GameJobs
         private readonly Random _purpleZoneRandom;
         private readonly IRoleOptionProvider _roleOptionProvider;
         private readonly ISharedMemoryHandler _sharedMemoryHandler;
+
+        /// <summary>
+        /// The user the job's game runs for, once it is started.
+        /// </summary>
+        private GameUser _gameUser;
+
+        public PcGameExecutor(ICorePropertyHandler corePropertyHandler, GameSettingHandler gameSettingHandler, IGameUserContext gameUserContext, IModuleChecker moduleChecker,
+            IPurpleZoneAgentService purpleZoneAgentService, IRoleOptionProvider roleOptionProvider, ISharedMemoryHandler sharedMemoryHandler, ILogHandler logHandler)
+            : base(logHandler)
+        {
+            _corePropertyHandler = corePropertyHandler;
+            _gameSettingHandler = gameSettingHandler;
+            _gameUserContext = gameUserContext;
+            _moduleChecker = moduleChecker;
+            _purpleZoneAgentService = purpleZoneAgentService;
+            _roleOptionProvider = roleOptionProvider;
+            _sharedMemoryHandler = sharedMemoryHandler;
+            _purpleZoneRandom = new Random();
+        }
+
+        /// <summary>
+        /// One process per user and game: a second start while the first runs is refused, and so
+        /// is a start while the PurpleZone module updates (unless the role skips module updates).
+        /// The game gets the arguments of the context; the agent is told of the account.
+        /// </summary>
+        protected override async Task<(Process Process, string Error)> StartProcessAsync(GameExecuteContext context, CancellationToken cancellationToken)
+        {
+            var gameId = context.GameInfo.GameId;
+            var userGuid = context.GameArgumentsInfo.UserInfo?.UserId;
+            if (!_gameUserContext.TryBeginRunningProcessByGameId(userGuid, gameId, out _gameUser))
+            {
+                return (null, $"{gameId} already runs for {userGuid}.");
+            }
+
+            if (!_roleOptionProvider.GetNoModuleUpdate() && await _moduleChecker.CheckUpdatingAsync(ModulePods.PurpleZone).ConfigureAwait(false))
+            {
+                _gameUserContext.SetIsRunningProcessByGameId(_gameUser, false);
+                return (null, "The PurpleZone module is updating.");
+            }
+
+            var path = context.GameExeFileInfo.Path;
+            var process = Process.Start(new ProcessStartInfo(path, context.GameArgumentsInfo.ToArguments())
+            {
+                UseShellExecute = false,
+                WorkingDirectory = Path.GetDirectoryName(path),
+            });
+            _gameUser.ProcessId = process.Id;
+            _gameUser.PlayingStatus = GamePlayingStatus.Playing;
+            if (_purpleZoneAgentService.IsConnected)
+            {
+                await _purpleZoneAgentService.AddAccountAsync(userGuid, gameId).ConfigureAwait(false);
+            }
+
+            return (process, null);
+        }
+
+        /// <summary>
+        /// The user plays no more.
+        /// </summary>
+        protected override void OnProcessExited(GameExecuteContext context, Process process)
+        {
+            _gameUser.PlayingStatus = GamePlayingStatus.None;
+            _gameUser.ProcessId = null;
+            _gameUserContext.SetIsRunningProcessByGameId(_gameUser, false);
+        }
     }
 }
