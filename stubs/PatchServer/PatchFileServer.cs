@@ -14,11 +14,12 @@ namespace PatchServer
     /// An HTTP listener on 127.0.0.1 with a free port that serves what <see cref="Root"/> holds:
     /// <c>{gameId}/{version}/</c> the files of each version (the highest is the global version),
     /// <c>{gameId}/service.txt</c> optional key=value lines handed on in the service info (exeFileName,
-    /// exeArgument, gameArgument, ...), and <c>{gameId}/installer/{name}</c> an optional full installer.
+    /// exeArgument, gameArgument, ...), <c>{gameId}/installer/{name}</c> an optional full installer, and
+    /// <c>{gameId}/requirements/{name}</c> the packages the game needs (their <c>list</c> and installers).
     /// The paths, the same in stubs/NCTinyUpdater: GET <c>/{gameId}/info</c>,
     /// <c>/{gameId}/{version}/manifest</c> (a line a file: level size crc32 path; the server keeps no
     /// levels, so every file is level 1), <c>/{gameId}/{version}/files/{path}</c> and
-    /// <c>/{gameId}/installer/{name}</c>.
+    /// <c>/{gameId}/installer/{name}</c>; the launcher asks <c>/{gameId}/requirements/{name}</c>.
     /// </summary>
     public sealed class PatchFileServer : IDisposable
     {
@@ -124,7 +125,7 @@ namespace PatchServer
             {
                 Send(response, 200, File.ReadAllBytes(Inside(game, segments.Where((_, i) => i != 0 && i != 2).ToArray())));
             }
-            else if (segments.Length == 3 && segments[1] == "installer" && File.Exists(Inside(game, segments[1], segments[2])))
+            else if (segments.Length == 3 && (segments[1] == "installer" || segments[1] == "requirements") && File.Exists(Inside(game, segments[1], segments[2])))
             {
                 Send(response, 200, File.ReadAllBytes(Inside(game, segments[1], segments[2])));
             }

@@ -186,6 +186,43 @@ namespace ZalvoMex.Core
                                                                     Locator.Current.GetService<MainSignInService>(), logHandler, tokenSignInInfo, "np")),
                 new Lazy<RestartSignInStep>(() => new RestartSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
                                                                         Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IRestartSignInInfoService>()))));
+
+            // Issue 15: game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
+            // each job's processor anew from here (Register, not a singleton). The update center's supplier, the game user
+            // context, the module checker, the dialogs and the reservations' game data come from their areas, resolved at
+            // first use; until the update center is in, the update channel keeps queue order.
+            var gameJobPipeline = new ZalvoMex.Services.GameJobs.GameJobPipeline(null);
+            locator.RegisterConstant<ZalvoMex.Services.GameJobs.IGameJobPipeline>(gameJobPipeline);
+            locator.RegisterConstant<IGameJobBuilderFactory>(new ZalvoMex.Services.GameJobs.GameJobBuilderFactory(gameJobPipeline));
+            var installerExecutorFactory = new Formula.Install.InstallerExecutorFactory();
+            locator.RegisterConstant<Formula.Install.IInstallerExecutorFactory>(installerExecutorFactory);
+            var gameUninstallRegistryService = new GameUninstallRegistryService();
+            locator.RegisterConstant<IGameUninstallRegistryService>(gameUninstallRegistryService);
+            var gameRegistryHandler = new GameRegistryHandler();
+            locator.RegisterConstant(gameRegistryHandler);
+            locator.RegisterLazySingleton<ZalvoMex.Services.RequiredPackages.IWebView2Service>(() => new ZalvoMex.Services.RequiredPackages.WebView2Service(logHandler));
+            locator.RegisterLazySingleton<IRequirementDownloadService>(() => new RequirementDownloadService(Locator.Current.GetService<IUpdateInfoChecker>(),
+                Locator.Current.GetService<IDownloadService>(), Locator.Current.GetService<ZalvoMex.Services.RequiredPackages.IWebView2Service>(), logHandler));
+            locator.RegisterLazySingleton<IRequirementPackageService>(() => new RequirementPackageService(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(),
+                fileStorageService, logHandler, Locator.Current.GetService<IRequirementDownloadService>()));
+            locator.RegisterConstant(new SelfUpdateContext(new PurpleMajorUpdateContext()));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.GameUpdater(Locator.Current.GetService<Formula.Updaters.IUpdaterManager>(), logHandler, corePropertyHandler,
+                new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>()), new Lazy<ILogDHandler>(() => logDHandler),
+                new Lazy<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(() => Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>())));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.GameFileInspector(Locator.Current.GetService<Formula.Updaters.IUpdaterManager>(), logHandler, corePropertyHandler,
+                new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>()), new Lazy<ILogDHandler>(() => logDHandler),
+                new Lazy<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(() => Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>())));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.GameSilentDownloadInstaller(Locator.Current.GetService<IGameInfoService>(), gameRegistryHandler,
+                Locator.Current.GetService<ZalvoMex.Services.Install.IReservedInstallationService>(), Locator.Current.GetService<GameSettingHandler>(),
+                Locator.Current.GetService<IAppsFlyerHandlerManager>(), gameUninstallRegistryService, Locator.Current.GetService<IRequirementDownloadService>(),
+                Locator.Current.GetService<IRequirementPackageService>(), Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(), logHandler));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.GameUninstaller(Locator.Current.GetService<IGameLogger>(), gameUninstallRegistryService, installerExecutorFactory,
+                Locator.Current.GetService<IPurpleScriptService>(), Locator.Current.GetService<IRequirementPackageService>(), logHandler));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.PcGameExecutor(corePropertyHandler, Locator.Current.GetService<GameSettingHandler>(),
+                Locator.Current.GetService<IGameUserContext>(), Locator.Current.GetService<ZalvoMex.Services.Modules.IModuleChecker>(),
+                Locator.Current.GetService<IPurpleZoneAgentService>(), Locator.Current.GetService<IRoleOptionProvider>(),
+                Locator.Current.GetService<ISharedMemoryHandler>(), logHandler));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.PurpleUpdater(Locator.Current.GetService<SelfUpdateContext>(), logHandler));
         }
 
         /// <summary>

@@ -1,0 +1,26 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+
+namespace MadeUpGame
+{
+    /// <summary>
+    /// The game of the tests: writes its arguments to arguments.txt beside it, then waits until a
+    /// file named "end" appears there. With /exit it ends at once (a prerequisite's installer).
+    /// </summary>
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            File.WriteAllText(Path.Combine(folder, "arguments.txt"), string.Join(" ", args));
+            while (!args.Contains("/exit") && !File.Exists(Path.Combine(folder, "end")))
+            {
+                Thread.Sleep(50);
+            }
+
+            return 0;
+        }
+    }
+}
