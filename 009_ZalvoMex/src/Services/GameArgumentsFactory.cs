@@ -1,12 +1,12 @@
 namespace ZalvoMex.Services
 {
+    using System.Threading.Tasks;
+
     using Formula.Core;
-    using Formula.Localization;
     using Formula.Data.GameServices;
     using Formula.Services.Log.Handlers;
     using Formula.Domain;
 
-    using ZalvoMex.Core.Extensions;
     using ZalvoMex.Infrastructure;
     using ZalvoMex.Managers;
     using ZalvoMex.Models;
@@ -19,5 +19,17 @@ namespace ZalvoMex.Services
     public class GameArgumentsFactory : IGameArgumentsFactory
     {
         private const string NpAuthProviderCode = "np";
+
+        /// <summary>
+        /// The game's arguments for its user: the user's record and account, the access token the
+        /// platform gave for the game (the NP auth provider's), and the store's exchange token as
+        /// the link key. The files name no source of the game server's address, the pod or the
+        /// play time, which stay unset, and GameArgumentsInfo holds no level for updatedLevel.
+        /// </summary>
+        public Task<GameArgumentsInfo> CreateAsync(GameInfo gameInfo, GameUser gameUser, string authToken, string storeExchangeToken, int updatedLevel)
+        {
+            return Task.FromResult(new GameArgumentsInfo(gameInfo.GameId, null, null, NpAuthProviderCode, gameUser.PurpleUser?.Info, authToken,
+                                                         storeExchangeToken, null, 0, gameUser.UserId, null, null));
+        }
     }
 }

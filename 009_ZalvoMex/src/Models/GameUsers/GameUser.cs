@@ -89,6 +89,12 @@ namespace ZalvoMex.Models.GameUsers
             set => this.RaiseAndSetIfChanged(ref _playingStatus, value);
         }
 
+        public IPurpleUser PurpleUser
+        {
+            get => _purpleUser;
+            set => this.RaiseAndSetIfChanged(ref _purpleUser, value);
+        }
+
         public int? ProcessId
         {
             get => _processId;

@@ -71,6 +71,8 @@ namespace ZalvoMex.Services.GameJobs
 
         public GameInfo GameInfo => _gameInfo;
 
+        public UpdateRequestType UpdateRequestType => _updateRequestType;
+
         public Task OnStartedAsync()
         {
             lock (_lock)

@@ -35,6 +35,11 @@ namespace Formula.States.Channels
         /// </summary>
         Task<object[]> CancelAllAsync();
 
+        /// <summary>
+        /// Drops every queued job, leaving the running one; returns their keys.
+        /// </summary>
+        object[] CancelAllPending();
+
         Task<bool> PauseAsync(object key);
 
         Task<bool> ResumeAsync(object key);

@@ -87,6 +87,16 @@ namespace Formula.States.Channels
             return keys;
         }
 
+        public object[] CancelAllPending()
+        {
+            lock (_lock)
+            {
+                var keys = _queue.Select(entry => entry.Key).Distinct().ToArray();
+                _queue.Clear();
+                return keys;
+            }
+        }
+
         public Task<bool> PauseAsync(object key) => RunningJob(key)?.PauseAsync() ?? Task.FromResult(false);
 
         public Task<bool> ResumeAsync(object key) => RunningJob(key)?.ResumeAsync() ?? Task.FromResult(false);
