@@ -39,7 +39,7 @@ namespace Security.Tests
             AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
             _factory = Locator.Current.GetService<IGameJobBuilderFactory>();
             _pipeline = Locator.Current.GetService<IGameJobPipeline>();
-            _gameInfo = new GameInfo { GameId = _gameId, UpdateInfo = new UpdateInfo { Address = _server.Host, GameId = _gameId, CompanyId = 1, TargetDirectory = Path.Combine(_server.Root, "installed") } };
+            _gameInfo = new GameInfo { BuildId = new BuildId(_gameId), GameId = _gameId, UpdateInfo = new UpdateInfo { Address = _server.Host, GameId = _gameId, CompanyId = 1, TargetDirectory = Path.Combine(_server.Root, "installed") } };
             Publish(1, "a 1");
         }
 
@@ -64,7 +64,7 @@ namespace Security.Tests
             File.WriteAllText(PathOf("data/a.pak"), "broken");
 
             var job = new JobRecorder();
-            await _pipeline.StartAsync(BuildIdOf(), _factory.Get(new GameUpdateContext(_gameInfo, UpdateMode.CheckFiles, UpdateRequestType.Normal), job.CheckFilesHandler(_gameInfo)));
+            await _pipeline.StartAsync(_gameInfo.BuildId, _factory.Get(new GameUpdateContext(_gameInfo, UpdateMode.CheckFiles, UpdateRequestType.Normal), job.CheckFilesHandler(_gameInfo)));
 
             Assert.True((await job.Finished).GameStateResult.IsSuccess);
             Assert.Equal("a 1", File.ReadAllText(PathOf("data/a.pak")));
@@ -78,7 +78,7 @@ namespace Security.Tests
             registry.CreateUninstallRegistry(_gameInfo);
 
             var job = new JobRecorder();
-            await _pipeline.StartAsync(BuildIdOf(), _factory.Get(new GameUninstallContext(_gameInfo, false), new GameUninstallJobHandler(_gameInfo, false, false, null, job.OnProgress, job.OnChange, job.OnDone, job.OnDone)));
+            await _pipeline.StartAsync(_gameInfo.BuildId, _factory.Get(new GameUninstallContext(_gameInfo, false), new GameUninstallJobHandler(_gameInfo, false, false, null, job.OnProgress, job.OnChange, job.OnDone, job.OnDone)));
 
             var result = await job.Finished;
             Assert.True(result.GameStateResult.IsSuccess);
@@ -101,7 +101,7 @@ namespace Security.Tests
             var handler = new GameInstallJobHandler(_gameInfo, GameInstallerType.SilentDownload, new GameInstallationOptions(_gameInfo, folder, null, false, 0, true),
                 install.OnProgress, install.OnChange, install.OnDone, install.OnDone,
                 result => Task.FromResult(_factory.Get(new GameUpdateContext(result.GameInfo, UpdateMode.Update, UpdateRequestType.InstallUpdate), download.UpdateHandler(result.GameInfo))));
-            await _pipeline.StartAsync(BuildIdOf(), _factory.Get(new GameInstallContext(_gameInfo, handler.GameInstallationOptions), handler));
+            await _pipeline.StartAsync(_gameInfo.BuildId, _factory.Get(new GameInstallContext(_gameInfo, handler.GameInstallationOptions), handler));
 
             Assert.True((await install.Finished).GameStateResult.IsSuccess);
             Assert.Contains(install.Progress, p => p.InnerProgress.UpdateProgressType == UpdateProgressType.RequirementPackage && p.InnerProgress.Download == 100);
@@ -116,8 +116,6 @@ namespace Security.Tests
             _server.Dispose();
         }
 
-        private static BuildId BuildIdOf() => new BuildId();
-
         private string PathOf(string file) => Path.Combine(_gameInfo.UpdateInfo.TargetDirectory, file);
 
         private void Publish(int version, string pak)
@@ -131,7 +129,7 @@ namespace Security.Tests
         private async Task<JobRecorder> UpdateAsync()
         {
             var job = new JobRecorder();
-            await _pipeline.StartAsync(BuildIdOf(), _factory.Get(new GameUpdateContext(_gameInfo, UpdateMode.Update, UpdateRequestType.Normal), job.UpdateHandler(_gameInfo)));
+            await _pipeline.StartAsync(_gameInfo.BuildId, _factory.Get(new GameUpdateContext(_gameInfo, UpdateMode.Update, UpdateRequestType.Normal), job.UpdateHandler(_gameInfo)));
             await job.Finished;
             return job;
         }

@@ -35,6 +35,9 @@ using ZalvoMex.Services.SignIn;
 using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Models.GameUsers;
 using Formula.View.Core;
+using ZalvoMex.Services.Menu;
+using ZalvoMex.PolicyValidator;
+using ZalvoMex.Services.Install;
 
 namespace ZalvoMex.Core
 {
@@ -186,6 +189,35 @@ namespace ZalvoMex.Core
                                                                     Locator.Current.GetService<MainSignInService>(), logHandler, tokenSignInInfo, "np")),
                 new Lazy<RestartSignInStep>(() => new RestartSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
                                                                         Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IRestartSignInInfoService>()))));
+            // Issue 13: games data (the catalogue, game info, the game context), the user's games, menus and navigation.
+            var gameInfoManager = new GameInfoManager();
+            locator.RegisterConstant<IGameInfoManager>(gameInfoManager);
+            locator.RegisterLazySingleton<IGameInfoService>(() => new GameInfoService(new Lazy<IUpdateInfoChecker>(() => Locator.Current.GetService<IUpdateInfoChecker>()),
+                                                                                      new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>())));
+            locator.RegisterLazySingleton(() => new GameInfoFactory(gameInfoManager, Locator.Current.GetService<IGameInfoService>(), logHandler));
+            locator.RegisterLazySingleton<IDefaultGameInfoSelector>(() => new DefaultGameInfoSelector(Locator.Current.GetService<IUserSettingContext>()));
+            locator.RegisterLazySingleton<IGameContext>(() => new GameContext(Locator.Current.GetService<IDefaultGameInfoSelector>(), new GameGroupLoadStateTracker(logHandler)));
+            locator.RegisterLazySingleton<IGameUserContext>(() => new GameUserContext(Locator.Current.GetService<IGameUserProvider>(), logHandler, Locator.Current.GetService<ISubUserController>()));
+            locator.RegisterLazySingleton<IMyGameService>(() => new MyGameService(gameInfoManager, logHandler, Locator.Current.GetService<IAppServiceContainer>()));
+            locator.RegisterLazySingleton<IGameDataService>(() => new GameDataService(
+                Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IMaintenanceHandler>(), Locator.Current.GetService<IProgressContextManager>(),
+                Locator.Current.GetService<IMyGameService>(), Locator.Current.GetService<IMenuBadgeService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()),
+                new Lazy<IRoleOptionProvider>(() => Locator.Current.GetService<IRoleOptionProvider>()), Locator.Current.GetService<GameInfoFactory>(), gameInfoManager,
+                Locator.Current.GetService<IGameMenuProvider>(), new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()),
+                new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()), new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>()),
+                Locator.Current.GetService<INavigationViewContext>(), new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>())));
+            locator.RegisterLazySingleton<IGameRequestService>(() => new GameRequestService(
+                new GameAutoService(Locator.Current.GetService<IGameUpdatableService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()), logHandler,
+                                    Locator.Current.GetService<IReservedInstallationService>(), gameInfoManager, Locator.Current.GetService<IGameUserContext>()),
+                Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameContext>(), Locator.Current.GetService<IIdentificationService>(),
+                logHandler, gameInfoManager, Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<ISubUserController>()));
+            locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
+            locator.RegisterConstant<ILogPropsBuildHandler>(new LogPropsBuildHandler(gameInfoManager));
+            locator.RegisterLazySingleton<ISpecialTooltipService>(() => new SpecialTooltipService(logHandler, fileStorageService));
+            locator.RegisterLazySingleton<IGameUserCharacterHandler>(() => new GameUserCharacterHandler(gameInfoManager, logHandler));
+            locator.RegisterLazySingleton<IGameCharacterManager>(() => new GameCharacterManager(logHandler, fileStorageService));
+            locator.RegisterLazySingleton<IGameStatusRefreshService>(() => new GameStatusRefreshService(Locator.Current.GetService<IGamePlayManager>(), logHandler,
+                                                                                                        Locator.Current.GetService<ISchedulingService>(), gameInfoManager));
 
             // Issue 15: game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
             // each job's processor anew from here (Register, not a singleton). The update center's supplier, the game user
@@ -223,6 +255,10 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IPurpleZoneAgentService>(), Locator.Current.GetService<IRoleOptionProvider>(),
                 Locator.Current.GetService<ISharedMemoryHandler>(), logHandler));
             locator.Register(() => new ZalvoMex.Services.GameJobs.PurpleUpdater(Locator.Current.GetService<SelfUpdateContext>(), logHandler));
+            locator.RegisterConstant<IGameArgumentsFactory>(new GameArgumentsFactory());
+            locator.RegisterLazySingleton<IGamePlayController>(() => new GamePlayController(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(),
+                Locator.Current.GetService<IGameArgumentsFactory>(), Locator.Current.GetService<IGameJobBuilderFactory>(), gameJobPipeline,
+                Locator.Current.GetService<IGameLogger>(), Locator.Current.GetService<IGameServiceStatusProvider>()));
         }
 
         /// <summary>

@@ -77,6 +77,24 @@ namespace ZalvoMex.Models.GameUsers
 
         public BuildId BuildId => _buildId;
 
+        public bool IsRunningProcess
+        {
+            get => _isRunningProcess;
+            set => this.RaiseAndSetIfChanged(ref _isRunningProcess, value);
+        }
+
+        public bool IsStreaming
+        {
+            get => _isStreaming;
+            set => this.RaiseAndSetIfChanged(ref _isStreaming, value);
+        }
+
+        public GameUserCharacter GameUserCharacter
+        {
+            get => _gameUserCharacter;
+            set => this.RaiseAndSetIfChanged(ref _gameUserCharacter, value);
+        }
+
         public string GameId
         {
             get => _gameId;
@@ -99,12 +117,6 @@ namespace ZalvoMex.Models.GameUsers
         {
             get => _processId;
             set => this.RaiseAndSetIfChanged(ref _processId, value);
-        }
-
-        public bool IsRunningProcess
-        {
-            get => _isRunningProcess;
-            set => this.RaiseAndSetIfChanged(ref _isRunningProcess, value);
         }
     }
 }

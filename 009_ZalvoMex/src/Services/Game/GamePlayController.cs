@@ -11,13 +11,9 @@ using Formula.Services.Log.Handlers;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.GameJobs;
 using ZalvoMex.Services.Logging;
-using ZalvoMex.UI.ViewModels;
-using ZalvoMex.UI.Views.Dialogs;
-using PurpleSdk.Interfaces;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Windows;
-using ZalvoMex.Services.Logging.Data.GameLog;
 
 namespace ZalvoMex.Services.Game
 {

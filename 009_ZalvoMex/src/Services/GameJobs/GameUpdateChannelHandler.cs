@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Formula.Data.Game;
 using Formula.States.Channels;
-using ZalvoMex.Data.Game;
 using ZalvoMex.Services.UpdateCenter;
 
 namespace ZalvoMex.Services.GameJobs
