@@ -238,6 +238,9 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IRequirementPackageService>(() => new RequirementPackageService(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(),
                 fileStorageService, logHandler, Locator.Current.GetService<IRequirementDownloadService>()));
             locator.RegisterConstant(new SelfUpdateContext(new PurpleMajorUpdateContext()));
+            locator.RegisterLazySingleton<ZalvoMex.Services.Install.IReservedInstallationService>(() => new ZalvoMex.Services.Install.ReservedInstallationService(
+                Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), Locator.Current.GetService<IGameChecker>(),
+                Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<IGameInfoManager>(), logDHandler, logHandler));
             locator.Register(() => new ZalvoMex.Services.GameJobs.GameUpdater(Locator.Current.GetService<Formula.Updaters.IUpdaterManager>(), logHandler, corePropertyHandler,
                 new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>()), new Lazy<ILogDHandler>(() => logDHandler),
                 new Lazy<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(() => Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>())));

@@ -77,10 +77,7 @@ namespace ZalvoMex.Services.GameJobs
 
             cancellationToken.ThrowIfCancellationRequested();
             _gameRegistryHandler.SetIsFirstRun(context.GameInfo, true);
-            if (await _reservedInstallationService.IsReservedOrInstalledAsync(context.GameInfo).ConfigureAwait(false))
-            {
-                await _reservedInstallationService.SetReservedInstallationCompletedAsync(context.GameInfo).ConfigureAwait(false);
-            }
+            await _reservedInstallationService.SetReservedInstallationCompletedAsync(context.GameInfo).ConfigureAwait(false);
 
             return new GameInstallResult(_gameInstallationOptions) { IsSuccess = true };
         }

@@ -49,9 +49,9 @@ namespace ZalvoMex.Services.SignIn
         }
 
         /// <summary>
-        /// The user's signed-in client, for the subclasses.
+        /// The user's signed-in client.
         /// </summary>
-        protected INcClient NcClient => _ncClient;
+        public INcClient NcClient => _ncClient;
 
         public bool IsLogged => _ncClient.IsLogged;
 

@@ -142,10 +142,9 @@ namespace Formula.States.Channels
 
         private async Task RunAsync(object key, IStateJob job, CancellationToken cancellationToken)
         {
-            IStateJobBuilder<StateProgress, StateResult> next = null;
             try
             {
-                next = await job.RunAsync(cancellationToken).ConfigureAwait(false);
+                await job.RunAsync(cancellationToken).ConfigureAwait(false);
             }
             finally
             {
@@ -158,12 +157,18 @@ namespace Formula.States.Channels
                 _handler?.OnFinished(key);
             }
 
-            if (next != null)
+            try
             {
-                await next.Channel.EnqueueAsync(key, next).ConfigureAwait(false);
+                var next = await job.EndAsync().ConfigureAwait(false);
+                if (next != null)
+                {
+                    await next.Channel.EnqueueAsync(key, next).ConfigureAwait(false);
+                }
             }
-
-            RunNext();
+            finally
+            {
+                RunNext();
+            }
         }
     }
 }

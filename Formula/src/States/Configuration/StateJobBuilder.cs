@@ -52,7 +52,9 @@ namespace Formula.States.Configuration
             /// </summary>
             private bool IsHandlerEnabled => _builder.Channel.IsJobEventHandlerEnabled;
 
-            public async Task<IStateJobBuilder<StateProgress, StateResult>> RunAsync(CancellationToken cancellationToken)
+            private TResult _result;
+
+            public async Task RunAsync(CancellationToken cancellationToken)
             {
                 TResult result;
                 _processor.ProgressChanged += OnProgressChanged;
@@ -78,12 +80,17 @@ namespace Formula.States.Configuration
                     _processor.ProgressChanged -= OnProgressChanged;
                 }
 
+                _result = result;
+            }
+
+            public async Task<IStateJobBuilder<StateProgress, StateResult>> EndAsync()
+            {
                 if (IsHandlerEnabled)
                 {
-                    await (result.IsSuccess ? Handler.OnCompletedAsync(result) : Handler.OnErrorAsync(result)).ConfigureAwait(false);
+                    await (_result.IsSuccess ? Handler.OnCompletedAsync(_result) : Handler.OnErrorAsync(_result)).ConfigureAwait(false);
                 }
 
-                return await Handler.GetNextJobAsync(result).ConfigureAwait(false);
+                return await Handler.GetNextJobAsync(_result).ConfigureAwait(false);
             }
 
             public Task CancelAsync() => _processor.CancelAsync();

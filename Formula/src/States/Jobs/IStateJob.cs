@@ -11,9 +11,16 @@ namespace Formula.States.Jobs
     public interface IStateJob
     {
         /// <summary>
-        /// Runs the job to its end; returns the job its handler adds after it, or null.
+        /// Runs the job to its end, keeping its result.
         /// </summary>
-        Task<IStateJobBuilder<StateProgress, StateResult>> RunAsync(CancellationToken cancellationToken);
+        Task RunAsync(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// Hands the kept result to the handler; returns the job the handler adds after it, or null.
+        /// The channel calls it once the job no longer counts as running, so the handler may queue
+        /// another job for the same key.
+        /// </summary>
+        Task<IStateJobBuilder<StateProgress, StateResult>> EndAsync();
 
         Task CancelAsync();
 
