@@ -8,5 +8,18 @@ namespace ZalvoMex.Models {
         private readonly GameServiceStatus _currentGameServiceStatus;
         private readonly GameServiceStatus? _serviceStatusBeforePlaying;
         private readonly PlayStatus _playStatus;
+
+        public GameServiceStatusInfo(GameServiceStatus currentGameServiceStatus, GameServiceStatus? serviceStatusBeforePlaying, PlayStatus playStatus)
+        {
+            _currentGameServiceStatus = currentGameServiceStatus;
+            _serviceStatusBeforePlaying = serviceStatusBeforePlaying;
+            _playStatus = playStatus;
+        }
+
+        public GameServiceStatus CurrentGameServiceStatus => _currentGameServiceStatus;
+
+        public GameServiceStatus? ServiceStatusBeforePlaying => _serviceStatusBeforePlaying;
+
+        public PlayStatus PlayStatus => _playStatus;
     }
 }

@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Formula.Data.GameServices;
+using ZalvoMex.Models;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Managers;
 using ZalvoMex.Services.Game;
@@ -24,5 +28,50 @@ namespace ZalvoMex.Services
         /// Guards the creation and lookup of progress contexts per build id.
         /// </summary>
         private readonly object _lock;
+
+        public ProgressContextManager(Lazy<IGameContentsController> lazyGameContentsController, Lazy<IGameInfoManager> lazyGameInfoManager, Lazy<ILogHandler> lazyLogHandler)
+        {
+            _lazyGameContentsController = lazyGameContentsController;
+            _lazyGameInfoManager = lazyGameInfoManager;
+            _lazyLogHandler = lazyLogHandler;
+            _lock = new object();
+        }
+
+        /// <summary>
+        /// A build's context is made on first ask, for the build the catalogue knows, with a
+        /// progress context of its own.
+        /// </summary>
+        public override IUpdateStatusContext Get(BuildId buildId)
+        {
+            if (buildId == null)
+            {
+                return null;
+            }
+
+            lock (_lock)
+            {
+                return GetOrAdd(buildId, () => new UpdateStatusContext(_lazyGameInfoManager.Value.GetGameInfo(buildId)) { ProgressContext = new ProgressContext() });
+            }
+        }
+
+        public void SetGameServiceStatusInfo(BuildId buildId, GameServiceStatusInfo statusInfo)
+        {
+            var context = Get(buildId);
+            context.GameServiceStatus = statusInfo.CurrentGameServiceStatus;
+            context.PlayStatus = statusInfo.PlayStatus;
+            _lazyLogHandler.Value.Debug($"[ProgressContextManager] {buildId}: {statusInfo.CurrentGameServiceStatus}");
+        }
+
+        /// <summary>
+        /// The build's status and progress start over.
+        /// </summary>
+        public void ResetGameServiceStatusInfo(BuildId buildId)
+        {
+            var context = Get(buildId);
+            context.GameServiceStatus = GameServiceStatus.None;
+            context.ProgressContext = new ProgressContext();
+        }
+
+        public IEnumerable<IUpdateStatusContext> GetAllByGameId(string gameId) => GetAll().Where(context => context.GameId == gameId);
     }
 }

@@ -1,6 +1,4 @@
 using System;
-using Formula.Data.Managers;
-using Formula.Data.Progresses;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Managers;
 using ZalvoMex.Services.Game;
@@ -16,5 +14,25 @@ namespace ZalvoMex.Services
         private readonly Lazy<IManagerReloadHandler> _lazyManagerReloadHandler;
         private readonly Lazy<IGameContentsController> _lazyGameContentsController;
         private ProgressContextManager _progressContextManager;
+
+        public ProgressContextManagerFactory(Lazy<IManagerReloadHandler> lazyManagerReloadHandler, Lazy<IGameContentsController> lazyGameContentsController)
+        {
+            _lazyManagerReloadHandler = lazyManagerReloadHandler;
+            _lazyGameContentsController = lazyGameContentsController;
+        }
+
+        /// <summary>
+        /// The one manager, made on first call; a reload of the managers drops its contexts.
+        /// </summary>
+        public ProgressContextManager Create(Lazy<IGameInfoManager> lazyGameInfoManager, Lazy<ILogHandler> lazyLogHandler)
+        {
+            if (_progressContextManager == null)
+            {
+                _progressContextManager = new ProgressContextManager(_lazyGameContentsController, lazyGameInfoManager, lazyLogHandler);
+                _lazyManagerReloadHandler.Value.Add(new ManagerInitializer<ProgressContextManager>(_progressContextManager, manager => manager.RemoveAll()));
+            }
+
+            return _progressContextManager;
+        }
     }
 }
