@@ -18,6 +18,7 @@ using ZalvoMex.Models.Install;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.GameJobs;
+using ZalvoMex.Services.Presenters;
 
 namespace Security.Tests
 {
@@ -44,17 +45,19 @@ namespace Security.Tests
         }
 
         [Fact]
-        public async Task Update_BringsVersion2ThroughTheUpdateChannelWithItsProgress()
+        public async Task Update_BringsVersion2ThroughTheUpdateChannelWithTheProgressThePresentersShow()
         {
             await UpdateAsync();
             Publish(2, "a 2");
 
-            var job = await UpdateAsync();
+            var job = new JobRecorder(Locator.Current.GetService<IPresenterServiceProvider>());
+            await _pipeline.StartAsync(_gameInfo.BuildId, _factory.Get(new GameUpdateContext(_gameInfo, UpdateMode.Update, UpdateRequestType.Normal), job.UpdateHandler(_gameInfo)));
 
-            Assert.True(job.Result.GameStateResult.IsSuccess);
-            Assert.Equal(GameServiceStatus.Updating, job.Result.GameServiceStatus);
+            Assert.True((await job.Finished).GameStateResult.IsSuccess);
             Assert.Contains(job.Progress, p => p.InnerProgress.UpdateProgressType == UpdateProgressType.Download && p.InnerProgress.Download == 100 && p.GlobalUpdateVersion == 2);
             Assert.Equal("a 2", File.ReadAllText(PathOf("data/a.pak")));
+            var shown = Locator.Current.GetService<IProgressContextManager>().Get(_gameInfo.BuildId);
+            Assert.Equal((GameServiceStatus.Updating, 100d, true, 1L), (shown.GameServiceStatus, shown.ProgressContext.Progress, shown.ProgressContext.IsDownloadCompleted, shown.ProgressContext.TotalFileCount));
         }
 
         [Fact]
@@ -140,23 +143,36 @@ namespace Security.Tests
         private sealed class JobRecorder
         {
             private readonly TaskCompletionSource<GameJobResult> _result = new TaskCompletionSource<GameJobResult>();
+            private readonly IPresenterServiceProvider _presenters;
+
+            /// <summary>
+            /// With presenters, the job's events go on to them, as the game's status keeping passes them.
+            /// </summary>
+            public JobRecorder(IPresenterServiceProvider presenters = null)
+            {
+                _presenters = presenters;
+            }
 
             public ConcurrentQueue<GameJobProgress> Progress { get; } = new ConcurrentQueue<GameJobProgress>();
-
-            public GameJobResult Result => _result.Task.Result;
 
             public Task<GameJobResult> Finished => Wait();
 
             public Task OnProgress(GameJobProgress progress)
             {
                 Progress.Enqueue(progress);
+                _presenters?.OnProgressChanged(progress);
                 return Task.CompletedTask;
             }
 
-            public Task OnChange(GameJobState state) => Task.CompletedTask;
+            public Task OnChange(GameJobState state)
+            {
+                _presenters?.OnProgressStateChanged(state);
+                return Task.CompletedTask;
+            }
 
             public Task OnDone(GameJobResult result)
             {
+                _presenters?.OnProgressCompleted(result);
                 _result.TrySetResult(result);
                 return Task.CompletedTask;
             }

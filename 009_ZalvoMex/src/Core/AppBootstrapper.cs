@@ -258,6 +258,13 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IPurpleZoneAgentService>(), Locator.Current.GetService<IRoleOptionProvider>(),
                 Locator.Current.GetService<ISharedMemoryHandler>(), logHandler));
             locator.Register(() => new ZalvoMex.Services.GameJobs.PurpleUpdater(Locator.Current.GetService<SelfUpdateContext>(), logHandler));
+            var progressContextManager = new ProgressContextManagerFactory(new Lazy<IManagerReloadHandler>(() => managerReloadHandler),
+                new Lazy<IGameContentsController>(() => Locator.Current.GetService<IGameContentsController>()))
+                .Create(new Lazy<IGameInfoManager>(() => Locator.Current.GetService<IGameInfoManager>()), new Lazy<ILogHandler>(() => logHandler));
+            locator.RegisterConstant<IProgressContextManager>(progressContextManager);
+            var presenterFactory = new ZalvoMex.Services.Presenters.PresenterFactory(new Lazy<ILogHandler>(() => logHandler));
+            locator.RegisterConstant<ZalvoMex.Services.Presenters.IPresenterManager>(presenterFactory);
+            locator.RegisterConstant<ZalvoMex.Services.Presenters.IPresenterServiceProvider>(new ZalvoMex.Services.Presenters.PresenterServiceProvider(presenterFactory));
             locator.RegisterConstant<IGameArgumentsFactory>(new GameArgumentsFactory());
             locator.RegisterLazySingleton<IGamePlayController>(() => new GamePlayController(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(),
                 Locator.Current.GetService<IGameArgumentsFactory>(), Locator.Current.GetService<IGameJobBuilderFactory>(), gameJobPipeline,

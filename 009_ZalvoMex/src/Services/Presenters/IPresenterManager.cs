@@ -1,18 +1,16 @@
-using Formula.Data.Game;
 using System.Collections.Generic;
+using Formula.Data.Game;
 
 namespace ZalvoMex.Services.Presenters
 {
     /// <summary>
-    /// Looks up presenters by build and, optionally, by type.
+    /// Gives the presenters of a build.
     /// </summary>
     public interface IPresenterManager
     {
-        IEnumerable<T> GetPresenters<T>(BuildId buildId) where T : IPresenter;
         /// <summary>
-        /// Returns only presenters of the given type for the build.
+        /// The build's presenters of the type, made on first ask; the game's when no type is given.
         /// </summary>
-        IEnumerable<T> GetPresenters<T>(BuildId buildId, PresenterType presenterType) where T : IPresenter;
-        void Clear();
+        IEnumerable<IPresenter> GetPresenters(BuildId buildId, PresenterType? presenterType = null);
     }
 }

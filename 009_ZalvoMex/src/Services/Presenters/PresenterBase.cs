@@ -10,5 +10,15 @@ namespace ZalvoMex.Services.Presenters
         private BuildId _buildId;
         
         private PresenterType _presenterType;
+
+        public BuildId BuildId => _buildId;
+
+        public PresenterType PresenterType => _presenterType;
+
+        public virtual void Initialize(BuildId buildId, PresenterType presenterType)
+        {
+            _buildId = buildId;
+            _presenterType = presenterType;
+        }
     }
 }
