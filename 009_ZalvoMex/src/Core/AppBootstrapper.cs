@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Net.NetworkInformation;
+using Formula.Controller;
+using Formula.Controller.GamePads;
 using Formula.Core.Handlers;
 using Formula.Data.Launcher;
 using Formula.Data.Models;
@@ -219,6 +221,23 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IGameStatusRefreshService>(() => new GameStatusRefreshService(Locator.Current.GetService<IGamePlayManager>(), logHandler,
                                                                                                         Locator.Current.GetService<ISchedulingService>(), gameInfoManager));
 
+            // Issue 18: notifications, game pads, front views, splash router. The tray and the toast
+            // pop-ups touch WinForms and WPF: RegisterShellServices.
+            locator.RegisterLazySingleton<INotificationService>(() => new NotificationService(Locator.Current.GetService<IDimmingNativeService>(), logHandler,
+                Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<ISystemPushMessageService>(),
+                Locator.Current.GetService<ISystemTrayService>(), new NotificationSetting(appSettingService)));
+            var gamePadHandler = new GamePadHandler();
+            locator.RegisterConstant<IGamePadHandler>(gamePadHandler);
+            locator.RegisterConstant<IGamePadService>(new GamePadService(gamePadHandler, logHandler));
+            locator.RegisterLazySingleton<INewPostInquiryService>(() => new NewPostInquiryService(Locator.Current.GetService<IAppServiceContainer>(),
+                Locator.Current.GetService<IMenuStorageService>(), Locator.Current.GetService<IGameInfoManager>()));
+            // The code names no period for the chat bot's badge; a minute is the launcher's own choice.
+            locator.RegisterLazySingleton<ICustomerChatBotService>(() => new CustomerChatBotService(Locator.Current.GetService<IAppServiceContainer>(), logHandler,
+                                                                                                    TimeSpan.FromMinutes(1).TotalMilliseconds));
+            locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
+            locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
+                                                                     new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
+
             // Issue 15: game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
             // each job's processor anew from here (Register, not a singleton). The update center's supplier, the game user
             // context, the module checker, the dialogs and the reservations' game data come from their areas, resolved at
@@ -269,6 +288,19 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IGamePlayController>(() => new GamePlayController(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(),
                 Locator.Current.GetService<IGameArgumentsFactory>(), Locator.Current.GetService<IGameJobBuilderFactory>(), gameJobPipeline,
                 Locator.Current.GetService<IGameLogger>(), Locator.Current.GetService<IGameServiceStatusProvider>()));
+        }
+
+        /// <summary>
+        /// Registers what touches WinForms or WPF: the start calls it, the tests don't.
+        /// </summary>
+        public static void RegisterShellServices(ILogHandler logHandler)
+        {
+            // Issue 18: the tray, the toast pop-ups of the notification service, the Windows notifications.
+            var maintenanceRoleCheckHandler = new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler);
+            Locator.CurrentMutable.RegisterConstant<ISystemTrayService>(new SystemTrayService(AppManager.Default, logHandler, maintenanceRoleCheckHandler));
+            var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
+            notificationService.SetToastNotifier(new ToastNotifier(notificationService));
+            Locator.CurrentMutable.RegisterConstant<IWindowsNotificationService>(new WindowsNotificationService(AppManager.Default, logHandler));
         }
 
         /// <summary>

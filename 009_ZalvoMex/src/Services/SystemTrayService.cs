@@ -1,16 +1,18 @@
-using Formula.Core.Diagnostics;
 using Formula.Core.Extensions;
 using Formula.Services.Log.Handlers;
 using JetBrains.Annotations;
 using ZalvoMex.Handlers;
 using ZalvoMex.Properties;
 using System;
+using System.Linq;
+using System.Reflection;
+using ZalvoMex.Controls;
+using Formula.Core.IoC;
+using ZalvoMex.Helpers;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows;
 using ZalvoMex.Common;
-using ZalvoMex.UI.SendReport;
-using ZalvoMex.Utility.Extensions;
 using Application = System.Windows.Application;
 
 namespace ZalvoMex.Services
@@ -50,6 +52,94 @@ namespace ZalvoMex.Services
         /// </summary>
         private System.Windows.Forms.NotifyIcon _notify;
 
+        /// <summary>
+        /// The tray menu's shutdown: it ends the program.
+        /// </summary>
         private EventHandler _shutdownRequested;
+
+        public SystemTrayService(AppManager appManager, ILogHandler logHandler, MaintenanceRoleCheckHandler maintenanceRoleCheckHandler)
+        {
+            _appManager = appManager;
+            _ico = Icon.ExtractAssociatedIcon(Assembly.GetEntryAssembly().Location);
+            _logHandler = logHandler;
+            _maintenanceRoleCheckHandler = maintenanceRoleCheckHandler;
+            _shutdownRequested = (sender, args) => Application.Current.Shutdown();
+        }
+
+        public event EventHandler Normalized;
+
+        /// <summary>
+        /// Puts the icon in the tray with its menu: open, shutdown. The error report item, offered
+        /// to maintenance roles, waits for the report dialog (ErrorReportViewModel).
+        /// </summary>
+        public void Create()
+        {
+            if (_notify != null)
+                return;
+
+            var menu = new System.Windows.Forms.ContextMenu(new System.Windows.Forms.MenuItem[]
+            {
+                new TrayMenuItem(PurpleOpenKey, (sender, args) => Normalize()),
+                new TrayMenuItem(ShutdownKey, _shutdownRequested)
+            });
+            _notify = new System.Windows.Forms.NotifyIcon { Icon = _ico, ContextMenu = menu, Text = $"PURPLE {VersionHelper.Version}", Visible = true };
+            _notify.DoubleClick += (sender, args) => Normalize();
+            SetTrayText();
+        }
+
+        /// <summary>
+        /// Hides the main window; the tray icon brings it back.
+        /// </summary>
+        public void Minimize()
+        {
+            Create();
+            Application.Current.MainWindow?.Hide();
+        }
+
+        public void Normalize()
+        {
+            var window = Application.Current.MainWindow;
+            if (window != null)
+            {
+                window.Show();
+                window.WindowState = WindowState.Normal;
+                window.Activate();
+            }
+
+            Normalized?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void RemoveSystemTray()
+        {
+            if (_notify == null)
+                return;
+
+            _notify.Visible = false;
+            _notify.Dispose();
+            _notify = null;
+        }
+
+        /// <summary>
+        /// The menu's texts in the launcher's language, again after it changes.
+        /// </summary>
+        public void SetTrayText()
+        {
+            if (_notify == null)
+                return;
+
+            var l10NService = IoC.Resolve<IL10NService>();
+            foreach (var item in _notify.ContextMenu.MenuItems.OfType<TrayMenuItem>())
+                item.UpdateText(l10NService);
+        }
+
+        public void Dispose()
+        {
+            if (_disposed)
+                return;
+
+            _disposed = true;
+            RemoveSystemTray();
+            _ico.Dispose();
+        }
     }
 }

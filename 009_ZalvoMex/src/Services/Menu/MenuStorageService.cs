@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
@@ -33,6 +34,29 @@ namespace ZalvoMex.Services.Menu
         public Task SaveGnbOpenedAsync(bool isOpened) => SaveAsync("GnbOpened", isOpened);
 
         public Task<bool> LoadGnbOpenedAsync() => LoadAsync("GnbOpened");
+
+        public Task SaveNewPostReadTimeAsync(string menuId, DateTime readTime)
+        {
+            _fileStorageService.Set($"NewPostReadTime_{menuId}", JsonConvert.SerializeObject(readTime));
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// A time never saved, or not readable, is the earliest.
+        /// </summary>
+        public Task<DateTime> LoadNewPostReadTimeAsync(string menuId)
+        {
+            var json = _fileStorageService.Get($"NewPostReadTime_{menuId}");
+            try
+            {
+                return Task.FromResult(string.IsNullOrEmpty(json) ? DateTime.MinValue : JsonConvert.DeserializeObject<DateTime>(json));
+            }
+            catch (JsonException e)
+            {
+                _logHandler.WriteError($"[MenuStorageService] {menuId}: {e.Message}");
+                return Task.FromResult(DateTime.MinValue);
+            }
+        }
 
         private Task SaveAsync(string key, bool value)
         {
