@@ -39,6 +39,7 @@ using ZalvoMex.Models.GameUsers;
 using Formula.View.Core;
 using ZalvoMex.Services.Menu;
 using ZalvoMex.PolicyValidator;
+using Formula.Updaters;
 using ZalvoMex.Services.Install;
 
 namespace ZalvoMex.Core
@@ -238,6 +239,17 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
 
+            // Issue 14: the native updater (a query session per game id, the updater manager and
+            // factory), the update info checker, the install and download services.
+            locator.RegisterConstant<IManager<Formula.Updaters.TinyUpdater>>(new Manager<Formula.Updaters.TinyUpdater>(gameId => new Formula.Updaters.TinyUpdater()));
+            var tinyUpdaterManager = new UpdaterManagerFactory().Create();
+            locator.RegisterConstant(tinyUpdaterManager);
+            locator.RegisterConstant<IUpdaterManager>(tinyUpdaterManager);
+            locator.RegisterConstant(new UpdaterFactory());
+            var updateInfoChecker = new UpdateInfoChecker();
+            locator.RegisterConstant<IUpdateInfoChecker>(updateInfoChecker);
+            locator.RegisterConstant<IGameInstallService>(new GameInstallService(logHandler, updateInfoChecker));
+            locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
             // Issue 15: game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
             // each job's processor anew from here (Register, not a singleton). The update center's supplier, the game user
             // context, the module checker, the dialogs and the reservations' game data come from their areas, resolved at
