@@ -123,9 +123,16 @@ namespace ZalvoMex.Services.GameJobs
                 }
 
                 _isStarted = true;
-                using (cancellationToken.Register(() => _updater.Stop()))
+                try
                 {
-                    return await _completion.Task.ConfigureAwait(false);
+                    using (cancellationToken.Register(() => _updater.Stop()))
+                    {
+                        return await _completion.Task.ConfigureAwait(false);
+                    }
+                }
+                finally
+                {
+                    _isStarted = false;
                 }
             }
         }

@@ -84,11 +84,22 @@ namespace ZalvoMex.Services.GameJobs
             }
 
             var path = context.GameExeFileInfo.Path;
-            var process = Process.Start(new ProcessStartInfo(path, context.GameArgumentsInfo.ToArguments())
+            Process process;
+            try
             {
-                UseShellExecute = false,
-                WorkingDirectory = Path.GetDirectoryName(path),
-            });
+                process = Process.Start(new ProcessStartInfo(path, context.GameArgumentsInfo.ToArguments())
+                {
+                    UseShellExecute = false,
+                    WorkingDirectory = Path.GetDirectoryName(path),
+                });
+            }
+            catch (Exception)
+            {
+                // A game that did not start does not run for the user.
+                _gameUserContext.SetIsRunningProcessByGameId(_gameUser, false);
+                throw;
+            }
+
             _gameUser.ProcessId = process.Id;
             _gameUser.PlayingStatus = GamePlayingStatus.Playing;
             if (_purpleZoneAgentService.IsConnected)

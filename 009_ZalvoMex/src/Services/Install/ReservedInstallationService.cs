@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -102,9 +103,21 @@ namespace ZalvoMex.Services.Install
             _logDHandler.WriteLog(new GameUpdatePayload { Key = LogisLogKeys.ReservedInstallationCompleted, GameId = gameInfo.GameId, AppGroupCode = gameInfo.AppGroupCode });
         }
 
-        private static async Task<IEnumerable<string>> GetReservedAppGroupCodesAsync()
+        /// <summary>
+        /// None when no user is signed in, or when the platform can't be asked: a reservation's
+        /// record is not worth a failed install.
+        /// </summary>
+        private async Task<IEnumerable<string>> GetReservedAppGroupCodesAsync()
         {
-            return NcClient == null ? new string[0] : await NcClient.GetReservedInstallationGamesAsync().ConfigureAwait(false);
+            try
+            {
+                return NcClient == null ? new string[0] : await NcClient.GetReservedInstallationGamesAsync().ConfigureAwait(false);
+            }
+            catch (Exception e)
+            {
+                _logHandler.WriteError($"[ReservedInstallationService] the reservations can't be had: {e.Message}");
+                return new string[0];
+            }
         }
     }
 }
