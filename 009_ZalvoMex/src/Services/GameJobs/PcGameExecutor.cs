@@ -72,10 +72,12 @@ namespace ZalvoMex.Services.GameJobs
         {
             var gameId = context.GameInfo.GameId;
             var userGuid = context.GameArgumentsInfo.UserInfo?.UserId;
-            if (!_gameUserContext.TryBeginRunningProcessByGameId(userGuid, gameId, out _gameUser))
+            if (!_gameUserContext.TryBeginRunningProcessByGameId(userGuid, gameId, out var runningGameUser))
             {
-                return (null, $"{gameId} already runs for {userGuid}.");
+                return (null, $"{gameId} already runs for {runningGameUser.UserId}.");
             }
+
+            _gameUser = _gameUserContext.GetGameUser(userGuid, context.GameInfo.BuildId);
 
             if (!_roleOptionProvider.GetNoModuleUpdate() && await _moduleChecker.CheckUpdatingAsync(ModulePods.PurpleZone).ConfigureAwait(false))
             {
