@@ -14,6 +14,7 @@ using Xunit;
 using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Models;
+using ZalvoMex.Models.GameUsers;
 using ZalvoMex.Models.Install;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
@@ -112,6 +113,24 @@ namespace Security.Tests
             Assert.NotNull(Locator.Current.GetService<IGameUninstallRegistryService>().GetUninstallRegistryInfo(folder, _gameInfo));
             Assert.True((await download.Finished).GameStateResult.IsSuccess);
             Assert.Equal("a 1", File.ReadAllText(Path.Combine(folder, "data", "a.pak")));
+        }
+
+        /// <summary>
+        /// The controller queues no job before its start; once started, the job runs on the build's channel.
+        /// </summary>
+        [Fact]
+        public async Task Controller_QueuesJobsOnlyOnceStarted()
+        {
+            var controller = Locator.Current.GetService<IGamePlayController>();
+            await controller.UpdateAsync(_gameInfo, new JobRecorder().UpdateHandler(_gameInfo));
+            Assert.False(_pipeline.IsExistedJob(new GameUser(_gameInfo.BuildId, "user1")));
+
+            await controller.StartAsync();
+            var job = new JobRecorder();
+            await controller.UpdateAsync(_gameInfo, job.UpdateHandler(_gameInfo));
+
+            Assert.True((await job.Finished).GameStateResult.IsSuccess);
+            Assert.Equal("a 1", File.ReadAllText(PathOf("data/a.pak")));
         }
 
         public void Dispose()
