@@ -41,6 +41,9 @@ using ZalvoMex.Services.Menu;
 using ZalvoMex.PolicyValidator;
 using Formula.Updaters;
 using ZalvoMex.Services.Install;
+using ZalvoMex.Cef.CefHandlers;
+using ZalvoMex.Messages;
+using Formula.Utilities;
 
 namespace ZalvoMex.Core
 {
@@ -249,7 +252,28 @@ namespace ZalvoMex.Core
             var updateInfoChecker = new UpdateInfoChecker();
             locator.RegisterConstant<IUpdateInfoChecker>(updateInfoChecker);
             locator.RegisterConstant<IGameInstallService>(new GameInstallService(logHandler, updateInfoChecker));
+            // The play monitor, the agent and the uninstall registry come with the game jobs and the agent.
+            locator.RegisterLazySingleton<IGameChecker>(() => new GameChecker(Locator.Current.GetService<IGamePlayMonitor>(), logHandler, Locator.Current.GetService<IPurpleZoneAgentService>(),
+                Locator.Current.GetService<IGameUninstallRegistryService>(), Locator.Current.GetService<IGameInfoService>(), Locator.Current.GetService<IAppServiceContainer>(), updateInfoChecker));
             locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
+
+            // Issue 19 (sign-in web views): the controllers open their pages in the web form's window, which the view side
+            // makes (IWebformPresenter); the pages' ends come back through the browser's scheme handler factory.
+            locator.RegisterConstant<ILogHandlerProvider>(new LogHandlerProvider(logHandler));
+            locator.RegisterLazySingleton(() => new SignInWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>(),
+                                                                            new Lazy<SignInWebPreloadService>(() => Locator.Current.GetService<SignInWebPreloadService>())));
+            locator.RegisterLazySingleton<ISignInWebViewController>(() => Locator.Current.GetService<SignInWebViewController>());
+            locator.RegisterLazySingleton(() => new SignUpWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>()));
+            locator.RegisterLazySingleton<ISignUpService>(() => new SignUpService(logHandler, Locator.Current.GetService<SignUpWebViewController>()));
+            locator.RegisterLazySingleton(() => new IdentificationWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>()));
+            locator.RegisterLazySingleton(() => new SchemeHandlerFactory(
+                (loginToken, authnToken, errorCode, ignoreError) => Locator.Current.GetService<SignInWebViewController>().Complete(new SignInResultMessage(loginToken, errorCode, ignoreError)),
+                () => Locator.Current.GetService<SignUpWebViewController>().Complete(new AuthResultMessageBase()),
+                () => Locator.Current.GetService<IdentificationWebViewController>().Complete(new IdentificationResultMessage())));
+
+            // Issue 13 (rest): the menu badges, over the navigation that RegisterViews registers; the game users' service states.
+            locator.RegisterLazySingleton<IMenuBadgeService>(() => new MenuBadgeService(Locator.Current.GetService<INavigationViewContext>()));
+            locator.RegisterLazySingleton<IGameUserStateHandler>(() => new GameUserStateHandler(Locator.Current.GetService<IGameUserContext>()));
             // Issue 15: game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
             // each job's processor anew from here (Register, not a singleton). The update center's supplier, the game user
             // context, the module checker, the dialogs and the reservations' game data come from their areas, resolved at
@@ -341,6 +365,13 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IActiveBuildService>(), chromiumWebBrowserManager, Locator.Current.GetService<IDimmingNativeService>(),
                 Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(), logHandler,
                 Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<IPurpleBoxService>(), webContentsLoader));
+
+            // Issue 19 (sign-in web views): the web view controllers' pages open as web form dialogs; the sign-in page's preloads.
+            locator.RegisterLazySingleton<IWebformPresenter>(() => new Infrastructure.Dialogs.WebformPresenter(
+                Locator.Current.GetService<MvvmDialogs.IDialogService>(),
+                () => new ViewModels.WebformViewModel(Locator.Current.GetService<ILogHandlerProvider>(), chromiumWebBrowserManager,
+                                                      Locator.Current.GetService<IWebContentsController>())));
+            locator.RegisterLazySingleton(() => new SignInWebPreloadService(new Lazy<SignInWebViewController>(() => Locator.Current.GetService<SignInWebViewController>()), logHandler));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]
@@ -392,6 +423,22 @@ namespace ZalvoMex.Core
                 new Infrastructure.Dialogs.DialogNamingConventionTypeLocator(),
                 dialogType => new Infrastructure.Dialogs.CALVENIXWindowWrapper((System.Windows.Window)Activator.CreateInstance(dialogType))));
             Controls.Cache.ImageFileCache.CacheDirectory = PurpleDirectoryHelper.ImageCachePath;
+
+            // Issue 13 (rest): the menus and the navigation. Their menu items carry WPF styles, templates and images.
+            var navigationViewContext = new NavigationViewContext(new Lazy<IMyGameService>(() => Locator.Current.GetService<IMyGameService>()),
+                                                                  new Manager<System.Collections.Generic.IEnumerable<PurpleMenuItem>>(), new MenuProvider());
+            locator.RegisterConstant<INavigationViewContext>(navigationViewContext);
+            locator.RegisterConstant<IGameMenuProvider>(new GameMenuProvider(Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<ILogHandler>(), navigationViewContext));
+            locator.RegisterLazySingleton<IMenuController>(() => new MenuController(new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>()),
+                                                                                     new Lazy<IPurpleOnService>(() => Locator.Current.GetService<IPurpleOnService>()),
+                                                                                     navigationViewContext, Locator.Current.GetService<ISpecialTooltipService>()));
+            locator.RegisterLazySingleton<IEntryFlowNavigator>(() => new EntryFlowNavigator(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameContext>(),
+                                                                                             Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IMyGameService>(),
+                                                                                             navigationViewContext));
+            locator.RegisterLazySingleton<IEntryMenuHandler>(() => new EntryMenuHandler(Locator.Current.GetService<IEntryFlowNavigator>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                                                         navigationViewContext));
+            locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                                                             Locator.Current.GetService<IMyGameService>(), navigationViewContext));
         }
     }
 }
