@@ -87,6 +87,7 @@ namespace Security.Tests
             var result = await job.Finished;
             Assert.True(result.GameStateResult.IsSuccess);
             Assert.Equal(GameServiceStatus.NotInstalled, result.GameServiceStatus);
+            Assert.False(Locator.Current.GetService<IGameChecker>().CheckInstallation(_gameInfo));
             Assert.False(Directory.Exists(_gameInfo.UpdateInfo.TargetDirectory));
             Assert.Null(registry.GetUninstallRegistryInfo(_gameInfo.UpdateInfo.TargetDirectory, _gameInfo));
         }
@@ -113,6 +114,7 @@ namespace Security.Tests
             Assert.NotNull(Locator.Current.GetService<IGameUninstallRegistryService>().GetUninstallRegistryInfo(folder, _gameInfo));
             Assert.True((await download.Finished).GameStateResult.IsSuccess);
             Assert.Equal("a 1", File.ReadAllText(Path.Combine(folder, "data", "a.pak")));
+            Assert.True(Locator.Current.GetService<IGameChecker>().CheckInstallation(_gameInfo));
         }
 
         /// <summary>

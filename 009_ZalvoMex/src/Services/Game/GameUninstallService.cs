@@ -85,6 +85,14 @@ namespace ZalvoMex.Services.Game
                 {
                     Registry.CurrentUser.DeleteSubKeyTree(registryInfo.SubKey, false);
                 }
+                else
+                {
+                    // The key the script keeps is no longer uninstalling.
+                    using (var key = Registry.CurrentUser.OpenSubKey(registryInfo.SubKey, true))
+                    {
+                        key?.DeleteValue(RegistryKeys.Uninstalling, false);
+                    }
+                }
 
                 _requirementPackageService.DeleteStorageObjectAsync(gameInfo).GetAwaiter().GetResult();
                 Raise(GameUninstallStatus.Success);
