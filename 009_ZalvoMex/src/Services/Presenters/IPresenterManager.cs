@@ -1,16 +1,18 @@
-using System.Collections.Generic;
 using Formula.Data.Game;
+using System.Collections.Generic;
 
 namespace ZalvoMex.Services.Presenters
 {
     /// <summary>
-    /// Gives the presenters of a build.
+    /// Looks up presenters by build and, optionally, by type.
     /// </summary>
     public interface IPresenterManager
     {
+        IEnumerable<T> GetPresenters<T>(BuildId buildId) where T : IPresenter;
         /// <summary>
-        /// The build's presenters of the type, made on first ask; the game's when no type is given.
+        /// Returns only presenters of the given type for the build.
         /// </summary>
-        IEnumerable<IPresenter> GetPresenters(BuildId buildId, PresenterType? presenterType = null);
+        IEnumerable<T> GetPresenters<T>(BuildId buildId, PresenterType presenterType) where T : IPresenter;
+        void Clear();
     }
 }

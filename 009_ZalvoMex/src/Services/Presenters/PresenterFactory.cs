@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using Formula.Core.IoC;
 using Formula.Data.Game;
 using ZalvoMex.Handlers;
@@ -26,12 +27,20 @@ namespace ZalvoMex.Services.Presenters
             _lazyLogHandler = lazyLogHandler;
         }
 
-        public IEnumerable<IPresenter> GetPresenters(BuildId buildId, PresenterType? presenterType = null)
+        public IEnumerable<T> GetPresenters<T>(BuildId buildId) where T : IPresenter
         {
-            var type = presenterType ?? PresenterType.Game;
-            var presenter = _presenters.GetOrAdd((buildId, type), key => Create(key.Item1, key.Item2));
-            return presenter == null ? new IPresenter[0] : new[] { presenter };
+            return Enum.GetValues(typeof(PresenterType)).Cast<PresenterType>().SelectMany(presenterType => GetPresenters<T>(buildId, presenterType)).ToArray();
         }
+
+        /// <summary>
+        /// The build's presenter of the type, made on first ask.
+        /// </summary>
+        public IEnumerable<T> GetPresenters<T>(BuildId buildId, PresenterType presenterType) where T : IPresenter
+        {
+            return _presenters.GetOrAdd((buildId, presenterType), key => Create(key.Item1, key.Item2)) is T presenter ? new[] { presenter } : new T[0];
+        }
+
+        public void Clear() => _presenters.Clear();
 
         /// <summary>
         /// The game's progress presenter; the other types' presenters are not in the build, so

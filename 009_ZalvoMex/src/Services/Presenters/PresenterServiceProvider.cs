@@ -23,7 +23,7 @@ namespace ZalvoMex.Services.Presenters
         /// </summary>
         public void OnProgressChanged(GameJobProgress gameJobProgress, PresenterType? presenterType = null)
         {
-            foreach (var presenter in _presenterManager.GetPresenters(gameJobProgress.GameInfo.BuildId, presenterType).OfType<IProgressPresenter>())
+            foreach (var presenter in ProgressPresenters(gameJobProgress.GameInfo.BuildId, presenterType))
             {
                 switch (gameJobProgress.InnerProgress.GameProgressStatus)
                 {
@@ -48,7 +48,7 @@ namespace ZalvoMex.Services.Presenters
 
         public void OnProgressStateChanged(GameJobState gameJobState, PresenterType? presenterType = null)
         {
-            foreach (var presenter in _presenterManager.GetPresenters(gameJobState.GameInfo.BuildId, presenterType).OfType<IProgressPresenter>())
+            foreach (var presenter in ProgressPresenters(gameJobState.GameInfo.BuildId, presenterType))
             {
                 presenter.OnStateChanged(gameJobState);
             }
@@ -56,7 +56,7 @@ namespace ZalvoMex.Services.Presenters
 
         public void OnProgressCompleted(GameJobResult gameJobResult, PresenterType? presenterType = null)
         {
-            foreach (var presenter in _presenterManager.GetPresenters(gameJobResult.GameInfo.BuildId, presenterType).OfType<IProgressPresenter>())
+            foreach (var presenter in ProgressPresenters(gameJobResult.GameInfo.BuildId, presenterType))
             {
                 presenter.OnCompleted(gameJobResult);
             }
@@ -64,7 +64,7 @@ namespace ZalvoMex.Services.Presenters
 
         public void OnUpdateStateChanged(GameJobState gameJobState)
         {
-            foreach (var presenter in GameStatePresenters(gameJobState.GameInfo.BuildId))
+            foreach (var presenter in _presenterManager.GetPresenters<IGameStatePresenter>(gameJobState.GameInfo.BuildId))
             {
                 presenter.OnUpdateStateChanged(gameJobState);
             }
@@ -72,18 +72,20 @@ namespace ZalvoMex.Services.Presenters
 
         public void OnRunGameStateChanged(GameJobResult gameJobResult)
         {
-            foreach (var presenter in GameStatePresenters(gameJobResult.GameInfo.BuildId))
+            foreach (var presenter in _presenterManager.GetPresenters<IGameStatePresenter>(gameJobResult.GameInfo.BuildId))
             {
                 presenter.OnRunGameStateChanged(gameJobResult);
             }
         }
 
         /// <summary>
-        /// The PurpleOn and AppsFlyer presenters hear of the game's states.
+        /// The build's progress presenters of the type; of every type when none is given.
         /// </summary>
-        private IEnumerable<IGameStatePresenter> GameStatePresenters(BuildId buildId)
+        private IEnumerable<IProgressPresenter> ProgressPresenters(BuildId buildId, PresenterType? presenterType)
         {
-            return new[] { PresenterType.PurpleOn, PresenterType.AppsFlyer }.SelectMany(type => _presenterManager.GetPresenters(buildId, type)).OfType<IGameStatePresenter>();
+            return presenterType.HasValue
+                ? _presenterManager.GetPresenters<IProgressPresenter>(buildId, presenterType.Value)
+                : _presenterManager.GetPresenters<IProgressPresenter>(buildId);
         }
     }
 }
