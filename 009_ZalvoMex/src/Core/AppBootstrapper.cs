@@ -300,6 +300,56 @@ namespace ZalvoMex.Core
             locator.Register(() => new GuideShellViewModel());
             // The navigation view's menu click handlers.
             locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
+            // Issue 15: game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
+            // each job's processor anew from here (Register, not a singleton). The update center's supplier, the game user
+            // context, the module checker, the dialogs and the reservations' game data come from their areas, resolved at
+            // first use; until the update center is in, the update channel keeps queue order.
+            var gameJobPipeline = new ZalvoMex.Services.GameJobs.GameJobPipeline(null);
+            locator.RegisterConstant<ZalvoMex.Services.GameJobs.IGameJobPipeline>(gameJobPipeline);
+            locator.RegisterConstant<IGameJobBuilderFactory>(new ZalvoMex.Services.GameJobs.GameJobBuilderFactory(gameJobPipeline));
+            var installerExecutorFactory = new Formula.Install.InstallerExecutorFactory();
+            locator.RegisterConstant<Formula.Install.IInstallerExecutorFactory>(installerExecutorFactory);
+            var gameUninstallRegistryService = new GameUninstallRegistryService();
+            locator.RegisterConstant<IGameUninstallRegistryService>(gameUninstallRegistryService);
+            var gameRegistryHandler = new GameRegistryHandler();
+            locator.RegisterConstant(gameRegistryHandler);
+            locator.RegisterLazySingleton<ZalvoMex.Services.RequiredPackages.IWebView2Service>(() => new ZalvoMex.Services.RequiredPackages.WebView2Service(logHandler));
+            locator.RegisterLazySingleton<IRequirementDownloadService>(() => new RequirementDownloadService(Locator.Current.GetService<IUpdateInfoChecker>(),
+                Locator.Current.GetService<IDownloadService>(), Locator.Current.GetService<ZalvoMex.Services.RequiredPackages.IWebView2Service>(), logHandler));
+            locator.RegisterLazySingleton<IRequirementPackageService>(() => new RequirementPackageService(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(),
+                fileStorageService, logHandler, Locator.Current.GetService<IRequirementDownloadService>()));
+            locator.RegisterConstant(new SelfUpdateContext(new PurpleMajorUpdateContext()));
+            locator.RegisterLazySingleton<ZalvoMex.Services.Install.IReservedInstallationService>(() => new ZalvoMex.Services.Install.ReservedInstallationService(
+                Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), Locator.Current.GetService<IGameChecker>(),
+                Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<IGameInfoManager>(), logDHandler, logHandler));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.GameUpdater(Locator.Current.GetService<Formula.Updaters.IUpdaterManager>(), logHandler, corePropertyHandler,
+                new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>()), new Lazy<ILogDHandler>(() => logDHandler),
+                new Lazy<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(() => Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>())));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.GameFileInspector(Locator.Current.GetService<Formula.Updaters.IUpdaterManager>(), logHandler, corePropertyHandler,
+                new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>()), new Lazy<ILogDHandler>(() => logDHandler),
+                new Lazy<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(() => Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>())));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.GameSilentDownloadInstaller(Locator.Current.GetService<IGameInfoService>(), gameRegistryHandler,
+                Locator.Current.GetService<ZalvoMex.Services.Install.IReservedInstallationService>(), Locator.Current.GetService<GameSettingHandler>(),
+                Locator.Current.GetService<IAppsFlyerHandlerManager>(), gameUninstallRegistryService, Locator.Current.GetService<IRequirementDownloadService>(),
+                Locator.Current.GetService<IRequirementPackageService>(), Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(), logHandler));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.GameUninstaller(Locator.Current.GetService<IGameLogger>(), gameUninstallRegistryService, installerExecutorFactory,
+                Locator.Current.GetService<IPurpleScriptService>(), Locator.Current.GetService<IRequirementPackageService>(), logHandler));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.PcGameExecutor(corePropertyHandler, Locator.Current.GetService<GameSettingHandler>(),
+                Locator.Current.GetService<IGameUserContext>(), Locator.Current.GetService<ZalvoMex.Services.Modules.IModuleChecker>(),
+                Locator.Current.GetService<IPurpleZoneAgentService>(), Locator.Current.GetService<IRoleOptionProvider>(),
+                Locator.Current.GetService<ISharedMemoryHandler>(), logHandler));
+            locator.Register(() => new ZalvoMex.Services.GameJobs.PurpleUpdater(Locator.Current.GetService<SelfUpdateContext>(), logHandler));
+            var progressContextManager = new ProgressContextManagerFactory(new Lazy<IManagerReloadHandler>(() => managerReloadHandler),
+                new Lazy<IGameContentsController>(() => Locator.Current.GetService<IGameContentsController>()))
+                .Create(new Lazy<IGameInfoManager>(() => Locator.Current.GetService<IGameInfoManager>()), new Lazy<ILogHandler>(() => logHandler));
+            locator.RegisterConstant<IProgressContextManager>(progressContextManager);
+            var presenterFactory = new ZalvoMex.Services.Presenters.PresenterFactory(new Lazy<ILogHandler>(() => logHandler));
+            locator.RegisterConstant<ZalvoMex.Services.Presenters.IPresenterManager>(presenterFactory);
+            locator.RegisterConstant<ZalvoMex.Services.Presenters.IPresenterServiceProvider>(new ZalvoMex.Services.Presenters.PresenterServiceProvider(presenterFactory));
+            locator.RegisterConstant<IGameArgumentsFactory>(new GameArgumentsFactory());
+            locator.RegisterLazySingleton<IGamePlayController>(() => new GamePlayController(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(),
+                Locator.Current.GetService<IGameArgumentsFactory>(), Locator.Current.GetService<IGameJobBuilderFactory>(), gameJobPipeline,
+                Locator.Current.GetService<IGameLogger>(), Locator.Current.GetService<IGameServiceStatusProvider>()));
         }
 
         /// <summary>

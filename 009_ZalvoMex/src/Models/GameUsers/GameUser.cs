@@ -112,5 +112,17 @@ namespace ZalvoMex.Models.GameUsers
             get => _playingStatus;
             set => this.RaiseAndSetIfChanged(ref _playingStatus, value);
         }
+
+        public IPurpleUser PurpleUser
+        {
+            get => _purpleUser;
+            set => this.RaiseAndSetIfChanged(ref _purpleUser, value);
+        }
+
+        public int? ProcessId
+        {
+            get => _processId;
+            set => this.RaiseAndSetIfChanged(ref _processId, value);
+        }
     }
 }
