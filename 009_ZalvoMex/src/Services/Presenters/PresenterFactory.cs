@@ -1,5 +1,10 @@
-using ZalvoMex.Handlers;
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using Formula.Core.IoC;
+using Formula.Data.Game;
+using ZalvoMex.Handlers;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
 
@@ -8,8 +13,50 @@ namespace ZalvoMex.Services.Presenters
     /// <summary>
     /// Creates presenters that share a lazy log handler.
     /// </summary>
-    public class PresenterFactory
+    public class PresenterFactory : IPresenterManager
     {
         private readonly Lazy<ILogHandler> _lazyLogHandler;
+
+        /// <summary>
+        /// The presenters made, per build and type.
+        /// </summary>
+        private readonly ConcurrentDictionary<(BuildId, PresenterType), IPresenter> _presenters = new ConcurrentDictionary<(BuildId, PresenterType), IPresenter>();
+
+        public PresenterFactory(Lazy<ILogHandler> lazyLogHandler)
+        {
+            _lazyLogHandler = lazyLogHandler;
+        }
+
+        public IEnumerable<T> GetPresenters<T>(BuildId buildId) where T : IPresenter
+        {
+            return Enum.GetValues(typeof(PresenterType)).Cast<PresenterType>().SelectMany(presenterType => GetPresenters<T>(buildId, presenterType)).ToArray();
+        }
+
+        /// <summary>
+        /// The build's presenter of the type, made on first ask.
+        /// </summary>
+        public IEnumerable<T> GetPresenters<T>(BuildId buildId, PresenterType presenterType) where T : IPresenter
+        {
+            return _presenters.GetOrAdd((buildId, presenterType), key => Create(key.Item1, key.Item2)) is T presenter ? new[] { presenter } : new T[0];
+        }
+
+        public void Clear() => _presenters.Clear();
+
+        /// <summary>
+        /// The game's progress presenter; the other types' presenters are not in the build, so
+        /// they have none.
+        /// </summary>
+        private IPresenter Create(BuildId buildId, PresenterType presenterType)
+        {
+            if (presenterType != PresenterType.Game)
+            {
+                _lazyLogHandler.Value.Debug($"[PresenterFactory] no {presenterType} presenter.");
+                return null;
+            }
+
+            var presenter = new GameProgressContextPresenter(IoC.Resolve<IProgressContextManager>());
+            presenter.Initialize(buildId, presenterType);
+            return presenter;
+        }
     }
 }
