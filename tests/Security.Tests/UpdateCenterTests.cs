@@ -1,11 +1,20 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
 using Formula.Services.Log.Handlers;
+using Formula.Updaters;
 using Formula.Updaters.Data;
+using Formula.Updaters.Events;
 using NSubstitute;
+using PatchServer;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Models;
+using ZalvoMex.Services;
+using ZalvoMex.Services.SelfUpdate;
 using ZalvoMex.Services.UpdateCenter;
 
 namespace Security.Tests
@@ -13,11 +22,52 @@ namespace Security.Tests
     /// <summary>
     /// The update center and the launcher's self-update as AppBootstrapper joins them.
     /// </summary>
-    public class UpdateCenterTests
+    public class UpdateCenterTests : IDisposable
     {
+        private const string LauncherId = "purple";
+        private readonly PatchFileServer _server = new PatchFileServer();
+        private readonly string _installed;
+
+        /// <summary>
+        /// The patch stand-in serves the launcher as a game, which runs from a version folder that
+        /// PurpleDome.config names.
+        /// </summary>
         public UpdateCenterTests()
         {
+            _installed = Path.Combine(_server.Root, "launcher", "current");
+            var appConfigurationService = new AppConfigurationService(AppDomain.CurrentDomain.BaseDirectory);
+            appConfigurationService.Save("PurpleGameId", LauncherId);
+            appConfigurationService.Save("PurpleUpdateAddress", _server.Host);
+            appConfigurationService.Save("PurpleInstallPath", _installed);
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+        }
+
+        public void Dispose() => _server.Dispose();
+
+        [Fact]
+        public async Task MinorSelfUpdateBringsVersion2BesideTheLauncherAndStartsItNext()
+        {
+            Publish(1, "exe 1");
+            Install();
+            Publish(2, "exe 2");
+
+            Assert.Equal(SelfUpdateStatus.Finished, await RunMinorSelfUpdateAsync());
+
+            var staging = Path.Combine(_server.Root, "launcher", "2");
+            Assert.Equal("exe 2", File.ReadAllText(Path.Combine(staging, "Purple.exe")));
+            Assert.Equal("data", File.ReadAllText(Path.Combine(staging, "data", "kept.dat")));
+            Assert.Contains("NewTarget=" + staging, File.ReadAllText(Path.Combine(_server.Root, "launcher", "PurpleLauncher.ini")));
+            Assert.Equal(SelfUpdateStatus.Finished, Locator.Current.GetService<SelfUpdateContext>().MinorSelfUpdateStatus);
+        }
+
+        [Fact]
+        public async Task LauncherAtTheLatestVersionDownloadsNothing()
+        {
+            Publish(1, "exe 1");
+            Install();
+
+            Assert.Equal(SelfUpdateStatus.Skip, await RunMinorSelfUpdateAsync());
+            Assert.Equal(new[] { _installed }, Directory.GetDirectories(Path.Combine(_server.Root, "launcher")));
         }
 
         [Fact]
@@ -39,6 +89,47 @@ namespace Security.Tests
             Assert.IsType<GameCheckFilesErrorHandler>(factory.Create("user", "TL", UpdateMode.CheckFiles, UpdateError.FileHashMismatch));
             var updateErrorHandler = Assert.IsType<GameUpdateErrorHandler>(factory.Create("user", "TL", UpdateMode.Update, UpdateError.ConnectionFailed));
             Assert.True(updateErrorHandler.IsNetworkError);
+        }
+    
+        private static async Task<SelfUpdateStatus> RunMinorSelfUpdateAsync()
+        {
+            var service = Locator.Current.GetService<PurpleMinorUpdateService>();
+            var ended = new TaskCompletionSource<SelfUpdateStatus>();
+            service.CurrentStatusChanged += (sender, e) =>
+            {
+                if (e.Status == SelfUpdateStatus.Finished || e.Status == SelfUpdateStatus.Skip || e.Status == SelfUpdateStatus.Error)
+                    ended.TrySetResult(e.Status);
+            };
+
+            await Locator.Current.GetService<IPurpleUpdateCenterManager>().StartUpdateAsync(UpdateRequestType.Normal);
+            Assert.Same(ended.Task, await Task.WhenAny(ended.Task, Task.Delay(TimeSpan.FromMinutes(1))));
+            return ended.Task.Result;
+        }
+
+        /// <summary>
+        /// The launcher's version folder as its installer leaves it.
+        /// </summary>
+        private void Install()
+        {
+            using (var updater = Locator.Current.GetService<IUpdaterManager>().CreateUpdater(new UpdateInfo { Address = _server.Host, GameId = LauncherId, TargetDirectory = _installed }))
+            using (var finished = new ManualResetEventSlim())
+            {
+                updater.UpdaterEvent += (sender, e) =>
+                {
+                    if (e.Type == UpdaterEventType.Finished)
+                        finished.Set();
+                };
+                Assert.True(updater.Start());
+                Assert.True(finished.Wait(TimeSpan.FromSeconds(30)));
+            }
+        }
+
+        private void Publish(int version, string exe)
+        {
+            var folder = Path.Combine(_server.Root, LauncherId, version.ToString());
+            Directory.CreateDirectory(Path.Combine(folder, "data"));
+            File.WriteAllText(Path.Combine(folder, "Purple.exe"), exe);
+            File.WriteAllText(Path.Combine(folder, "data", "kept.dat"), "data");
         }
     }
 }

@@ -304,7 +304,10 @@ namespace ZalvoMex.Core
             // each job's processor anew from here (Register, not a singleton). The update center's supplier, the game user
             // context, the module checker, the dialogs and the reservations' game data come from their areas, resolved at
             // first use; until the update center is in, the update channel keeps queue order.
-            var gameJobPipeline = new ZalvoMex.Services.GameJobs.GameJobPipeline(null);
+            var updateCenterContextSupplier = new ZalvoMex.Services.UpdateCenter.UpdateCenterContextSupplier(new ZalvoMex.Services.UpdateCenter.UpdateCenterContextFactory(
+                new Lazy<IProgressContextManager>(() => Locator.Current.GetService<IProgressContextManager>())), new Lazy<IGameUpdatableService>(() => Locator.Current.GetService<IGameUpdatableService>()),
+                new Lazy<ZalvoMex.Services.GameJobs.IGameJobPipeline>(() => Locator.Current.GetService<ZalvoMex.Services.GameJobs.IGameJobPipeline>()));
+            var gameJobPipeline = new ZalvoMex.Services.GameJobs.GameJobPipeline(new ZalvoMex.Services.GameJobs.GameUpdateChannelHandler(updateCenterContextSupplier));
             locator.RegisterConstant<ZalvoMex.Services.GameJobs.IGameJobPipeline>(gameJobPipeline);
             locator.RegisterConstant<IGameJobBuilderFactory>(new ZalvoMex.Services.GameJobs.GameJobBuilderFactory(gameJobPipeline));
             var installerExecutorFactory = new Formula.Install.InstallerExecutorFactory();
@@ -354,14 +357,61 @@ namespace ZalvoMex.Core
             // Issue 16: the update center, the launcher's self-update, UpdateServiceStarter. The game play manager and the
             // progress contexts come from the games area, resolved at first use. Each presenter averages its own speeds.
             locator.Register<ZalvoMex.Services.UpdateCenter.IDownloadSpeedDisplayCalculator>(() => new ZalvoMex.Services.UpdateCenter.DownloadSpeedDisplayCalculator());
-            locator.RegisterLazySingleton(() => new ZalvoMex.Services.UpdateCenter.UpdateCenterContextFactory(
-                new Lazy<IProgressContextManager>(() => Locator.Current.GetService<IProgressContextManager>())));
+            locator.RegisterConstant<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(updateCenterContextSupplier);
             locator.RegisterLazySingleton(() => new ZalvoMex.Services.UpdateCenter.UpdateErrorHandlerFactory(
                 new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>())));
             locator.RegisterLazySingleton<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>(() => new ZalvoMex.Services.UpdateCenter.UpdateCenterTaskHandler(
                 Locator.Current.GetService<ZalvoMex.Services.GameJobs.IGameJobPipeline>(), Locator.Current.GetService<IGamePlayManager>(),
                 Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.IPurpleUpdateCenterManager>(),
                 Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
+            // The launcher updates itself as a game of its update server; it runs from a version folder beside the others.
+            var launcherGameInfo = new Lazy<GameInfo>(() => CreateLauncherGameInfo(Locator.Current.GetService<IAppConfigurationService>()));
+            var selfUpdateLogger = new ZalvoMex.Services.SelfUpdate.SelfUpdateLogger(logHandler);
+            locator.RegisterConstant<ZalvoMex.Services.SelfUpdate.ISelfUpdateLogger>(selfUpdateLogger);
+            locator.Register<ZalvoMex.Services.SelfUpdate.ISelfUpdateTaskHandler>(() => new ZalvoMex.Services.SelfUpdate.SelfUpdateTaskHandler(
+                new ZalvoMex.Services.SelfUpdate.SelfUpdateCopier(selfUpdateLogger), selfUpdateLogger,
+                new ZalvoMex.Services.SelfUpdate.SelfUpdateProcessor(corePropertyHandler, logHandler, Locator.Current.GetService<IUpdaterManager>()),
+                Locator.Current.GetService<IUpdateInfoChecker>()));
+            locator.RegisterLazySingleton<ZalvoMex.Services.IPurpleLauncherManager>(() => new ZalvoMex.Services.PurpleLauncherManager(
+                System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(launcherGameInfo.Value.UpdateInfo.TargetDirectory).TrimEnd(System.IO.Path.DirectorySeparatorChar)),
+                launcherGameInfo.Value.UpdateInfo.TargetDirectory, new Lazy<ILogHandler>(() => logHandler),
+                new Lazy<IMaintenanceHandler>(() => Locator.Current.GetService<IMaintenanceHandler>())));
+            locator.RegisterLazySingleton(() =>
+            {
+                var purpleMinorUpdateService = new ZalvoMex.Services.SelfUpdate.PurpleMinorUpdateService(Locator.Current.GetService<ZalvoMex.Services.Presenters.IPresenterServiceProvider>(),
+                    Locator.Current.GetService<ZalvoMex.Services.IPurpleLauncherManager>(), selfUpdateLogger, Locator.Current.GetService<ISystemPushMessageService>(),
+                    Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.ISelfUpdateTaskHandler>(), Locator.Current.GetService<SelfUpdateContext>(),
+                    Locator.Current.GetService<IGameJobBuilderFactory>(), Locator.Current.GetService<ZalvoMex.Services.GameJobs.IGameJobPipeline>());
+                purpleMinorUpdateService.Init(launcherGameInfo.Value);
+                return purpleMinorUpdateService;
+            });
+            locator.RegisterLazySingleton<ZalvoMex.Services.SelfUpdate.IPurpleUpdateCenterManager>(() => Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.PurpleMinorUpdateService>());
+            // Nobody registered the play monitor yet; the game contents and the self-update's timer read it.
+            locator.RegisterLazySingleton<IGamePlayMonitor>(() => new GamePlayMonitor(new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()), logHandler,
+                Locator.Current.GetService<IPurpleZoneAgentService>(), new Lazy<IGameServiceStatusProvider>(() => Locator.Current.GetService<IGameServiceStatusProvider>()),
+                Locator.Current.GetService<IGameInfoManager>()));
+            locator.RegisterLazySingleton<IGameContentsController>(() => new GameContentsController(Locator.Current.GetService<AppSettingProcessor>(),
+                Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGamePlayMonitor>(),
+                Locator.Current.GetService<IGameUserContext>(), logHandler, Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IProgressContextManager>(),
+                Locator.Current.GetService<SelfUpdateContext>()));
+        }
+
+        /// <summary>
+        /// The launcher as a game of its update server: its game id and the server's address from
+        /// PurpleDome.config, its folder the one it runs from unless PurpleInstallPath names another.
+        /// </summary>
+        private static GameInfo CreateLauncherGameInfo(IAppConfigurationService appConfigurationService)
+        {
+            var gameId = appConfigurationService.Get("PurpleGameId");
+            return new GameInfo
+            {
+                BuildId = new BuildId(gameId), GameId = gameId, Name = gameId,
+                UpdateInfo = new Formula.Updaters.Data.UpdateInfo
+                {
+                    Address = appConfigurationService.Get("PurpleUpdateAddress"), GameId = gameId,
+                    TargetDirectory = appConfigurationService.Get("PurpleInstallPath") ?? AppDomain.CurrentDomain.BaseDirectory
+                }
+            };
         }
 
         /// <summary>

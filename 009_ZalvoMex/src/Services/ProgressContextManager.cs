@@ -39,7 +39,7 @@ namespace ZalvoMex.Services
 
         /// <summary>
         /// A build's context is made on first ask, for the build the catalogue knows, with a
-        /// progress context of its own.
+        /// progress context of its own; the game contents controller gives it its first states.
         /// </summary>
         public override IUpdateStatusContext Get(BuildId buildId)
         {
@@ -50,7 +50,12 @@ namespace ZalvoMex.Services
 
             lock (_lock)
             {
-                return GetOrAdd(buildId, () => new UpdateStatusContext(_lazyGameInfoManager.Value.GetGameInfo(buildId)) { ProgressContext = new ProgressContext() });
+                return GetOrAdd(buildId, () =>
+                {
+                    var context = new UpdateStatusContext(_lazyGameInfoManager.Value.GetGameInfo(buildId)) { ProgressContext = new ProgressContext() };
+                    _lazyGameContentsController.Value.InitializeProgressContext(context);
+                    return context;
+                });
             }
         }
 

@@ -3,8 +3,6 @@ using Formula.Data.GameServices;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
-using ZalvoMex.Models.UserGens;
-using ZalvoMex.Services.ThirdPartySignIn.GameLiveMonitors;
 using ZalvoMex.Services.UpdateCenter;
 using System;
 using System.Linq;
@@ -137,13 +135,16 @@ namespace ZalvoMex.Services.Game
         }
 
         /// <summary>
-        /// A new progress context starts from the launcher's self-update status and the game's
-        /// playing status.
+        /// A new progress context starts from the launcher's self-update status and, for a build the
+        /// catalogue knows, the game's playing status.
         /// </summary>
         public void InitializeProgressContext(IUpdateStatusContext updateStatusContext)
         {
             updateStatusContext.SelfUpdateStatus = _selfUpdateContext.MinorSelfUpdateStatus;
-            updateStatusContext.GamePlayingStatus = _gameChecker.GetGamePlayingStatus(updateStatusContext.GameInfo);
+            if (updateStatusContext.GameInfo != null)
+            {
+                updateStatusContext.GamePlayingStatus = _gameChecker.GetGamePlayingStatus(updateStatusContext.GameInfo);
+            }
         }
 
         public void Dispose()

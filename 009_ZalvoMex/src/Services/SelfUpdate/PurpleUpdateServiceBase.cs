@@ -8,9 +8,9 @@ using ZalvoMex.Properties;
 using ZalvoMex.Services.GameJobs;
 using ZalvoMex.Services.Notifications;
 using ZalvoMex.Services.Presenters;
-using ZalvoMex.Utils;
 using ZalvoMex.ViewModels;
 using System;
+using ZalvoMex.Events;
 using System.Threading.Tasks;
 
 namespace ZalvoMex.Services.SelfUpdate

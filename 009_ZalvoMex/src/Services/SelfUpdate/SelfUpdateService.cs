@@ -8,7 +8,6 @@ using Formula.Data.Game;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
 using ZalvoMex.Services.GameJobs;
-using ZalvoMex.Services.Purple;
 using ZalvoMex.Services.UpdateSystem;
 using System;
 using System.Reactive.Linq;

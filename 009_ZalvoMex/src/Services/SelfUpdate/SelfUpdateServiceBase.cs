@@ -1,14 +1,11 @@
 using System.Threading.Tasks;
 using Formula.Core;
-using Formula.Core.Experiments;
 using Formula.Core.Extensions;
 using Formula.Core.Handlers;
 using Formula.Data;
 using Formula.Data.Game;
-using Formula.Data.Game.Experiment;
 using Formula.Data.GameServices;
 using Formula.Data.Models;
-using Formula.Data.Purple;
 using Formula.Domain;
 using ZalvoMex.Services.UpdateSystem;
 using Formula.Services.Log.Handlers;

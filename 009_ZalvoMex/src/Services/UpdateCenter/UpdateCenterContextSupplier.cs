@@ -11,7 +11,6 @@ using System.Runtime.InteropServices.ComTypes;
 using ReactiveUI;
 using Formula.Core.Extensions;
 using Formula.Data.Game;
-using Formula.Data.Game.Network;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.GameJobs;
 
