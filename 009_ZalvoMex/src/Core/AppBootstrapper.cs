@@ -465,6 +465,11 @@ namespace ZalvoMex.Core
                                                                                          navigationViewContext));
             locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(),
                                                                                              Locator.Current.GetService<IMyGameService>(), navigationViewContext));
+
+            // Issue 21 (views): the content views for their view models, which the view locator finds for the hosts.
+            locator.Register<ReactiveUI.IViewFor<AccountListViewModel>>(() => new Views.AccountListView());
+            locator.Register<ReactiveUI.IViewFor<AdornerContentHostViewModel>>(() => new Views.AdornerContentHostView());
+            locator.Register<ReactiveUI.IViewFor<MyPageViewModel>>(() => new Views.MyPageView());
         }
     }
 }

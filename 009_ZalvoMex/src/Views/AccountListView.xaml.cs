@@ -12,15 +12,12 @@ namespace ZalvoMex.Views
     using Formula.Core.Extensions;
     using Formula.View.Core;
 
-    using ZalvoMex.Cef.MessageHandlers;
-    using ZalvoMex.Configuration;
     using ZalvoMex.Controls;
     using ZalvoMex.Events;
     using ZalvoMex.Models;
     using ZalvoMex.Services;
     using ZalvoMex.Services.SignIn;
     using ZalvoMex.Views.Bases;
-    using ZalvoMex.Views.Command;
     
     /// <summary>
     /// AccountListView.xaml에 대한 상호 작용 논리
@@ -55,5 +52,30 @@ namespace ZalvoMex.Views
                                                 }));
 
         private EventHandler _itemsSourceChanged;
+
+        public AccountListView()
+        {
+            InitializeComponent();
+            // The saved accounts are read each time the list opens.
+            Loaded += (sender, e) => ViewModel?.OnOpened();
+        }
+
+        public Style ListBoxStyle
+        {
+            get => (Style)GetValue(ListBoxStyleProperty);
+            set => SetValue(ListBoxStyleProperty, value);
+        }
+
+        public IObservableCollection<UserInfo> ItemsSource
+        {
+            get => (IObservableCollection<UserInfo>)GetValue(ItemsSourceProperty);
+            set => SetValue(ItemsSourceProperty, value);
+        }
+
+        public DataTemplate ListItemTemplate
+        {
+            get => (DataTemplate)GetValue(ListItemTemplateProperty);
+            set => SetValue(ListItemTemplateProperty, value);
+        }
     }
 }

@@ -3,13 +3,12 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using Akavache;
 using DynamicData.Binding;
 using Formula.View.Core;
 using Formula.View.Core.Extensions;
-using Formula.View.Core.Helpers;
 using ZalvoMex.Infrastructure;
-using ZalvoMex.Infrastructure.Attributes;
 using ZalvoMex.Properties;
 using ZalvoMex.Services;
 using ZalvoMex.ViewModels;
@@ -23,5 +22,14 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class MyPageView : MyPageViewBase, IViewMouseEvent
     {
+        public MyPageView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Nothing of the page closes on a click elsewhere, so the mouse down is left to the shell.
+        /// </summary>
+        public bool HandleMouseDownEvent(MouseButtonEventArgs args) => false;
     }
 }

@@ -1,0 +1,13 @@
+using ZalvoMex.ViewModels;
+
+namespace ZalvoMex.Views.Bases
+{
+    /// <summary>
+    /// The non-generic roots of the views, each over its view model, so that the views' XAML can name them.
+    /// </summary>
+    public class AccountListViewBase : PurpleUserControlBase<AccountListViewModel> { }
+
+    public class AdornerContentHostViewBase : PurpleUserControlBase<AdornerContentHostViewModel> { }
+
+    public class MyPageViewBase : PurpleUserControlBase<MyPageViewModel> { }
+}
