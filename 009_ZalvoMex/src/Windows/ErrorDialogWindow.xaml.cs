@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Linq;
 using System.Windows;
 using Formula.Data.Errors;
 using Formula.Domain;
@@ -16,7 +17,7 @@ namespace ZalvoMex.Windows {
     public partial class ErrorDialogWindow : Views.Bases.ErrorDialogViewBase {
 
         public ErrorDialogWindow(ErrorDialogViewModel viewModel)
-            : base(Reactive.Default, null, null) {
+            : base(Observable.Return(Reactive.Default), null, null) {
 
             this.InitializeComponent();
 

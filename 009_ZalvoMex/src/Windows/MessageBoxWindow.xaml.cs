@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -18,7 +19,7 @@ namespace ZalvoMex.Windows {
     public partial class MessageBoxWindow : Bases.MessageBoxWindowBase {
 
         public MessageBoxWindow(MessageBoxViewModel viewModel)
-            : base(Reactive.Default, null, null) {
+            : base(Observable.Return(Reactive.Default), null, null) {
 
             this.InitializeComponent();
 
