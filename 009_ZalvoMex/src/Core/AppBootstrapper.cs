@@ -31,6 +31,12 @@ using ZalvoMex.Services.UpdateSystem;
 using ZalvoMex.Services.WebService;
 using ZalvoMex.Cef;
 using ZalvoMex.Services.Agent;
+// Issue 17
+using Formula.Agents.Managers;
+using Formula.Agents.PurpleBox;
+using Formula.Agents.PurpleOn;
+using Formula.InjectionServices.Loggers;
+using ZalvoMex.Services.SignIn;
 
 namespace ZalvoMex.Core
 {
@@ -154,6 +160,30 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<ISubUserInfoService>(new SubUserInfoService(logHandler, userInfoRepository));
             // The role switches ask the platform without a session, through IFreeApiService (issue 11).
             locator.RegisterLazySingleton<IRoleOptionProvider>(() => new RoleOptionProvider(new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler)));
+
+            // Issue 17: the local agent over 002 (one Remote, in the launcher's folder), the box and
+            // chat modules' handlers, the games' SDK requests. The games' services (issue 13) are
+            // resolved at first use. The signed-in user is the one the sign-in activates.
+            locator.RegisterLazySingleton<IActivationProcessor<MainUser>>(() => new ActivationProcessor<MainUser>(null));
+            locator.RegisterLazySingleton<IPurpleSdkReceiver>(() => new PurpleSdkReceiver(new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
+                                                                                           new Lazy<ILogHandler>(() => logHandler),
+                                                                                           new Lazy<IActivationProcessor<MainUser>>(() => Locator.Current.GetService<IActivationProcessor<MainUser>>())));
+            locator.RegisterLazySingleton<IPurpleZoneAgentService>(() =>
+            {
+                var purpleBoxHandlerManager = new PurpleBoxHandlerManager();
+                purpleBoxHandlerManager.Add("PurpleBox", new PurpleBoxHandler(new Lazy<IPurpleBoxReceiver>(() => Locator.Current.GetService<IPurpleBoxReceiver>())));
+                purpleBoxHandlerManager.Add("talk", new PurpleTalkHandler(new Lazy<IPurpleTalkReceiver>(() => Locator.Current.GetService<IPurpleTalkReceiver>())));
+                var storeSdkHandler = new StoreSdkHandler(new Lazy<IPurpleSdkReceiver>(() => Locator.Current.GetService<IPurpleSdkReceiver>()), new Lazy<ILogHandler>(() => logHandler));
+                return new PurpleZoneAgentService(Locator.Current.GetService<ICorePropertyHandler>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                  Locator.Current.GetService<IGameUserCharacterHandler>(),
+                                                  new Lazy<IAbTestService>(() => Locator.Current.GetService<IAbTestService>()),
+                                                  new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()),
+                                                  new Lazy<IPurpleTalkSender>(() => Locator.Current.GetService<IPurpleTalkSender>()),
+                                                  purpleBoxHandlerManager, new PurpleSdkHandlerManager(new IPurpleSdkHandler[] { storeSdkHandler }, logHandler),
+                                                  new PurpleZoneAgentLogger(logHandler),
+                                                  new PurpleZoneAgentManager(new PurpleAgentRemote.Remote(AppDomain.CurrentDomain.BaseDirectory), logHandler),
+                                                  fileStorageService);
+            });
         }
 
         /// <summary>

@@ -15,6 +15,6 @@ namespace ZalvoMex.Services.Agent
         /// Handles a store token exchange request for the given instance and app group.
         /// </summary>
         Task RequestStoreExchangeTokenAsync(string instanceName, string appGroupCode, string sourceId,
-            SdkCommonPayload<ResponseStoreExchangeTokenPayload> payload);
+            SdkCommonPayload<RequestStoreExchangeTokenPayload> payload);
     }
 }

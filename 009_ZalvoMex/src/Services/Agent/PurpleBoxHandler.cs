@@ -17,5 +17,19 @@ namespace ZalvoMex.Services.Agent
         /// Resolved at first use.
         /// </summary>
         private Lazy<IPurpleBoxReceiver> _lazyPurpleBoxReceiver;
+
+        public PurpleBoxHandler(Lazy<IPurpleBoxReceiver> lazyPurpleBoxReceiver)
+        {
+            _lazyPurpleBoxReceiver = lazyPurpleBoxReceiver;
+        }
+
+        /// <summary>
+        /// The box asks only for its token.
+        /// </summary>
+        public void ExecuteFunction(PurpleBoxCommonResponseMessage purpleBoxCommonMessage)
+        {
+            if (purpleBoxCommonMessage.Function == nameof(IPurpleBoxReceiver.GetToken))
+                _lazyPurpleBoxReceiver.Value.GetToken(purpleBoxCommonMessage.Arg);
+        }
     }
 }

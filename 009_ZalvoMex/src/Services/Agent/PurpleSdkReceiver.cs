@@ -1,4 +1,7 @@
+using Formula.Core;
 using Formula.Services.Log.Handlers;
+using Newtonsoft.Json;
+using ZalvoMex.Services.SignIn;
 using ZalvoMex.Services.Sdk;
 using System;
 using System.Threading.Tasks;
@@ -17,5 +20,36 @@ namespace ZalvoMex.Services.Agent
         private readonly Lazy<IPurpleZoneAgentService> _purpleZoneAgentService;
 
         private readonly Lazy<ILogHandler> _logHandler;
+
+        /// <summary>
+        /// The signed-in user, whose platform session issues the token.
+        /// </summary>
+        private readonly Lazy<IActivationProcessor<MainUser>> _mainUserProcessor;
+
+        public PurpleSdkReceiver(Lazy<IPurpleZoneAgentService> purpleZoneAgentService, Lazy<ILogHandler> logHandler, Lazy<IActivationProcessor<MainUser>> mainUserProcessor)
+        {
+            _purpleZoneAgentService = purpleZoneAgentService;
+            _logHandler = logHandler;
+            _mainUserProcessor = mainUserProcessor;
+        }
+
+        /// <summary>
+        /// Answers the game with a token for the client id it asked for, or with the failure.
+        /// </summary>
+        public async Task RequestStoreExchangeTokenAsync(string instanceName, string appGroupCode, string sourceId,
+            SdkCommonPayload<RequestStoreExchangeTokenPayload> payload)
+        {
+            var mainUser = _mainUserProcessor.Value.Current;
+            var token = mainUser == null ? string.Empty : await mainUser.GetStoreExchangeTokenAsync(payload.Data.ClientId);
+            var response = new ResponseStoreExchangeTokenPayload { Token = token, IsSuccess = !string.IsNullOrEmpty(token) };
+            if (!response.IsSuccess)
+            {
+                response.Message = mainUser == null ? "not signed in" : "no token";
+                _logHandler.Value.WriteError($"[PurpleSdkReceiver] store token for {payload.Data.ClientId}: {response.Message}");
+            }
+
+            await _purpleZoneAgentService.Value.SendPurpleSdkMessageAsync(sourceId, JsonConvert.SerializeObject(
+                new SdkCommonPayload<ResponseStoreExchangeTokenPayload>(payload.Type, response)), instanceName, appGroupCode);
+        }
     }
 }

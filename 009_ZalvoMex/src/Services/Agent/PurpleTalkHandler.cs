@@ -13,5 +13,30 @@ namespace ZalvoMex.Services.Agent
         /// Resolved at first use.
         /// </summary>
         private readonly Lazy<IPurpleTalkReceiver> _lazyPurpleTalkReceiver;
+
+        public PurpleTalkHandler(Lazy<IPurpleTalkReceiver> lazyPurpleTalkReceiver)
+        {
+            _lazyPurpleTalkReceiver = lazyPurpleTalkReceiver;
+        }
+
+        /// <summary>
+        /// The chat module names one of its receiver's functions.
+        /// </summary>
+        public void ExecuteFunction(Formula.Agents.Models.PurpleBoxCommonResponseMessage purpleBoxCommonMessage)
+        {
+            var receiver = _lazyPurpleTalkReceiver.Value;
+            switch (purpleBoxCommonMessage.Function)
+            {
+                case nameof(IPurpleTalkReceiver.SetChattingAlarmCount):
+                    receiver.SetChattingAlarmCount(purpleBoxCommonMessage.Arg);
+                    break;
+                case nameof(IPurpleTalkReceiver.GetToken):
+                    receiver.GetToken(purpleBoxCommonMessage.Arg);
+                    break;
+                case nameof(IPurpleTalkReceiver.GoTo):
+                    receiver.GoTo(purpleBoxCommonMessage.Arg);
+                    break;
+            }
+        }
     }
 }

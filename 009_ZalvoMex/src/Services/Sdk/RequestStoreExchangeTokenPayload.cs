@@ -10,5 +10,8 @@ namespace ZalvoMex.Services.Sdk
         #region Private fields
         private string _clientId;
         #endregion
+
+        [JsonProperty("clientId")]
+        public string ClientId { get => _clientId; set => _clientId = value; }
     }
 }

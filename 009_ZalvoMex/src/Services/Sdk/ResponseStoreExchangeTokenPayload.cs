@@ -13,5 +13,14 @@ namespace ZalvoMex.Services.Sdk
         private string _message;
         private bool _isSuccess;
         #endregion
+
+        [JsonProperty("token")]
+        public string Token { get => _token; set => _token = value; }
+
+        [JsonProperty("message")]
+        public string Message { get => _message; set => _message = value; }
+
+        [JsonProperty("isSuccess")]
+        public bool IsSuccess { get => _isSuccess; set => _isSuccess = value; }
     }
 }

@@ -5,5 +5,9 @@ namespace Formula.Agents.Models
     /// </summary>
     public class UpdateRequestParameter
     {
+        /// <summary>
+        /// The folder the agent updates; it names the update in checkUpdating and stopUpdate.
+        /// </summary>
+        public string TargetDirectory { get; set; }
     }
 }
