@@ -13,6 +13,7 @@ using Formula.Services.Log.Handlers;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Modules;
 using Splat;
+using System.Threading;
 
 namespace ZalvoMex
 {
@@ -46,5 +47,18 @@ namespace ZalvoMex
         /// The program's manager, made on first use; AppBootstrapper registers it.
         /// </summary>
         public static AppManager Default { get; } = new AppManager();
+
+        // Issue 17: the quit path's exit of the agent.
+        /// <summary>
+        /// Exits the local agent once, however many times the quit is asked for.
+        /// </summary>
+        public async Task ExitAsync()
+        {
+            if (Interlocked.Exchange(ref _isExiting, 1) != 0)
+                return;
+
+            _logHandler.Value.Debug("[AppManager] exit");
+            await _purpleZoneAgentService.Value.ExitAgentAsync();
+        }
     }
 }

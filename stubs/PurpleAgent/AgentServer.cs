@@ -1,6 +1,7 @@
 // Stand-in for the purple-agent process: publishes its port in the shared memory "ngpmmf" and serves wss on [::1].
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.IO.MemoryMappedFiles;
@@ -9,6 +10,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using WebSocketSharp;
@@ -25,9 +27,14 @@ namespace PurpleAgent
         private readonly WebSocketServer _server;
         private readonly MemoryMappedFile _portFile;
         /// <summary>
-        /// Game id each connected client registered with setClientInfo, by session id.
+        /// The agent's single-instance mutex, which the launcher looks for to know the agent runs.
         /// </summary>
-        private readonly ConcurrentDictionary<string, string> _clientGames = new ConcurrentDictionary<string, string>();
+        private readonly Mutex _mutex = new Mutex(false, "ngpagentserver");
+        /// <summary>
+        /// Game id and instance each connected client registered with setClientInfo, by session id.
+        /// </summary>
+        private readonly ConcurrentDictionary<string, Client> _clients = new ConcurrentDictionary<string, Client>();
+        private int _instanceCount;
 
         public AgentServer()
         {
@@ -39,7 +46,7 @@ namespace PurpleAgent
             _server = new WebSocketServer(IPAddress.IPv6Loopback, port, true);
             _server.SslConfiguration.ServerCertificate = CreateCertificate();
             _server.SslConfiguration.EnabledSslProtocols = SslProtocols.Tls12;
-            _server.AddWebSocketService<AgentSession>("/", s => s.ClientGames = _clientGames);
+            _server.AddWebSocketService<AgentSession>("/", s => s.Agent = this);
             _server.Start();
 
             _portFile = MemoryMappedFile.CreateNew("ngpmmf", 2);
@@ -49,8 +56,42 @@ namespace PurpleAgent
             }
         }
 
+        /// <summary>
+        /// Instances made by create and not deleted: instance name to game id and account guid.
+        /// </summary>
+        public ConcurrentDictionary<string, KeyValuePair<string, string>> Instances { get; } = new ConcurrentDictionary<string, KeyValuePair<string, string>>();
+
+        /// <summary>
+        /// Box modules run by runPurpleBox and not closed.
+        /// </summary>
+        public ConcurrentDictionary<string, bool> Boxes { get; } = new ConcurrentDictionary<string, bool>();
+
+        /// <summary>
+        /// Every command received, in order, with its request.
+        /// </summary>
+        public ConcurrentQueue<JObject> Received { get; } = new ConcurrentQueue<JObject>();
+
+        public string BossKey { get; private set; }
+
+        public string Language { get; private set; }
+
+        public string ControllerState { get; private set; }
+
+        public bool? OverlayState { get; private set; }
+
+        /// <summary>
+        /// Set by stopAgent: the agent has been told to exit.
+        /// </summary>
+        public bool Stopped { get; private set; }
+
+        /// <summary>
+        /// Progress pushes an update sends before it finishes.
+        /// </summary>
+        public int UpdateSteps { get; set; } = 3;
+
         public void Dispose()
         {
+            _mutex.Dispose();
             _portFile.Dispose();
             _server.Stop();
         }
@@ -91,38 +132,132 @@ namespace PurpleAgent
             }
         }
 
+        private class Client
+        {
+            public string GameId;
+            public string InstanceName;
+        }
+
         /// <summary>
-        /// One client connection; each command is answered from what the client sent.
+        /// One client connection; each command is answered from what the client sent and what the
+        /// agent holds.
         /// </summary>
         private class AgentSession : WebSocketBehavior
         {
-            public ConcurrentDictionary<string, string> ClientGames { get; set; }
+            public AgentServer Agent { get; set; }
+
+            private bool IsRunning(Func<Client, bool> match) => Agent._clients.Values.Any(x => x.GameId != "Purple" && match(x));
 
             protected override void OnMessage(MessageEventArgs e)
             {
                 var request = JObject.Parse(e.Data);
                 var command = (string)request["cmd"];
+                var gameId = (string)request["gameId"];
+                var instanceName = (string)request["instanceName"] ?? string.Empty;
+                Agent.Received.Enqueue(request);
                 switch (command)
                 {
                     case "setClientInfo":
-                        ClientGames[ID] = (string)request["gameId"];
+                        Agent._clients[ID] = new Client { GameId = gameId, InstanceName = instanceName };
                         break;
                     case "bosskey":
                         Reply(command, new JObject { ["needShow"] = request["needShow"] });
                         break;
                     case "checkRunGameId":
-                        var gameId = (string)request["gameId"];
                         if (string.IsNullOrEmpty(gameId))
                             Reply(command, new JObject { ["success"] = false, ["code"] = 1, ["reason"] = "gameId is empty" });
                         else
-                            Reply(command, new JObject { ["result"] = ClientGames.Values.Contains(gameId) });
+                            Reply(command, new JObject { ["result"] = IsRunning(x => x.GameId == gameId) });
+                        break;
+                    case "checkRunInstance":
+                        Reply(command, new JObject { ["result"] = IsRunning(x => x.GameId == gameId && x.InstanceName == instanceName) });
+                        break;
+                    case "checkRunGame":
+                        Reply(command, new JObject { ["result"] = IsRunning(x => true) });
+                        break;
+                    case "close":
+                        foreach (var client in Agent._clients.Where(x => x.Value.GameId == gameId && x.Value.InstanceName == instanceName).ToArray())
+                            Sessions.CloseSession(client.Key);
+                        break;
+                    case "create":
+                        var created = gameId + "-" + Interlocked.Increment(ref Agent._instanceCount);
+                        Agent.Instances[created] = new KeyValuePair<string, string>(gameId, (string)request["npGuid"]);
+                        Reply(command, new JObject { ["instance"] = new JObject { ["instanceName"] = created, ["npGuid"] = request["npGuid"] } });
+                        break;
+                    case "delete":
+                        if (Agent.Instances.TryRemove(instanceName, out _))
+                            Reply(command, new JObject());
+                        else
+                            Reply(command, new JObject { ["success"] = false, ["code"] = 2, ["reason"] = "no instance " + instanceName });
+                        break;
+                    case "syncAccounts":
+                        var accounts = new JObject();
+                        foreach (var game in JObject.Parse((string)request["accountInfos"]))
+                            accounts[game.Key] = new JObject(Agent.Instances.Where(x => x.Value.Key == game.Key && game.Value.Values<string>().Contains(x.Value.Value))
+                                                                             .Select(x => new JProperty(x.Key, new JObject { ["npGuid"] = x.Value.Value })));
+                        Reply(command, accounts);
+                        break;
+                    case "shortcutBosskey":
+                        Agent.BossKey = (string)request["key"];
+                        Reply(command, new JObject { ["key"] = request["key"] });
+                        break;
+                    case "setPurpleLanguage":
+                        Agent.Language = (string)request["lang"];
+                        Reply(command, new JObject());
+                        break;
+                    case "setPurpleControllerState":
+                        Agent.ControllerState = (string)request["controllerState"];
+                        Reply(command, new JObject());
+                        break;
+                    case "useGameOverlay":
+                        Agent.OverlayState = (bool)request["overlayState"];
+                        Reply(command, new JObject { ["overlayState"] = request["overlayState"], ["restore"] = request["restore"] });
+                        break;
+                    case "notification":
+                        Reply(command, new JObject());
+                        break;
+                    case "common":
+                        // The agent passes a common message on to the clients of its destination.
+                        var message = new JObject { ["cmd"] = command, ["success"] = true, ["gameId"] = gameId, ["instanceName"] = instanceName,
+                                                    ["appGroupCode"] = request["appGroupCode"], ["message"] = request["message"] };
+                        if (!string.IsNullOrEmpty((string)request["purpleBoxCode"]))
+                            message["purpleBoxCode"] = request["purpleBoxCode"];
+                        foreach (var client in Agent._clients.Where(x => x.Value.GameId == (string)request["dest"]).ToArray())
+                            Sessions.SendTo(message.ToString(Formatting.None), client.Key);
+                        break;
+                    case "runPurpleBox":
+                        Agent.Boxes[(string)request["purpleBoxCode"]] = true;
+                        Reply(command, new JObject { ["code"] = 0 });
+                        break;
+                    case "checkRunPurpleBox":
+                        Reply(command, new JObject { ["result"] = Agent.Boxes.ContainsKey((string)request["purpleBoxCode"]) });
+                        break;
+                    case "closeAllPurpleBox":
+                        Agent.Boxes.Clear();
+                        break;
+                    case "checkUpdating":
+                        Reply(command, new JObject { ["return"] = "false", ["targetDirectory"] = request["targetDirectory"] });
+                        break;
+                    case "startUpdate":
+                        Reply(command, new JObject { ["return"] = "true", ["address"] = request["address"], ["gameId"] = gameId, ["targetDirectory"] = request["targetDirectory"] });
+                        // The update's progress, then its end, pushed with the request's tag.
+                        for (var step = 1; step <= Agent.UpdateSteps; step++)
+                            Reply("updateProgress", new JObject { ["gameId"] = gameId, ["targetDirectory"] = request["targetDirectory"], ["updated"] = step * 100,
+                                                                  ["total"] = Agent.UpdateSteps * 100, ["tag"] = request["tag"] });
+                        Reply("onUpdateFinished", new JObject { ["gameId"] = gameId, ["tag"] = request["tag"] });
+                        break;
+                    case "stopUpdate":
+                        Reply(command, new JObject());
+                        break;
+                    case "stopAgent":
+                        Agent.Stopped = true;
                         break;
                 }
             }
 
             protected override void OnClose(CloseEventArgs e)
             {
-                ClientGames.TryRemove(ID, out _);
+                Agent._clients.TryRemove(ID, out _);
             }
 
             private void Reply(string command, JObject reply)

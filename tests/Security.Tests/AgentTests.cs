@@ -1,0 +1,155 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Formula.Core;
+using Formula.Services.Log.Handlers;
+using Newtonsoft.Json.Linq;
+using NSubstitute;
+using PlatformApi;
+using PurpleAgent;
+using PurpleAgentRemote;
+using Splat;
+using Xunit;
+using ZalvoMex;
+using ZalvoMex.Core;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Models;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.SignIn;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The local agent's jobs through the services AppBootstrapper joins, against the agent
+    /// stand-in (stubs/PurpleAgent, in this process) and the platform stand-in for the sign-in.
+    /// </summary>
+    public class AgentTests : IDisposable
+    {
+        private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+        private static readonly string ConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+        private readonly string _shippedConfig = File.ReadAllText(ConfigPath);
+        private readonly PlatformApiServer _platform = new PlatformApiServer();
+        private readonly AgentServer _agent = new AgentServer();
+        private IPurpleZoneAgentService _agentService;
+
+        public void Dispose()
+        {
+            (_agentService as IDisposable)?.Dispose();
+            _agent.Dispose();
+            File.WriteAllText(ConfigPath, _shippedConfig);
+            _platform.Dispose();
+        }
+
+        [Fact]
+        public async Task AfterSignInTheAgentIsConnected_AndAnAccountIsAddedAndRemoved()
+        {
+            await SignInAndStartAgentAsync();
+
+            Assert.True(_agentService.IsConnected);
+            Assert.Contains(_agent.Received, x => (string)x["cmd"] == "setClientInfo" && (string)x["account"] == "user1");
+            Assert.True(await _agentService.AddAccountAsync("user2", "TL"));
+            Assert.Equal("user2", _agent.Instances.Single().Value.Value);
+            Assert.True(await _agentService.RemoveAccountAsync("user2", "TL"));
+            Assert.Empty(_agent.Instances);
+            Assert.False(await _agentService.RemoveAccountAsync("user2", "TL"));
+        }
+
+        [Fact]
+        public async Task RunningGameIsSeenAndClosed()
+        {
+            await SignInAndStartAgentAsync();
+            using (var game = new Remote { GameId = "TL" })
+            {
+                Assert.True(game.Connect());
+                Assert.True(await WaitForAsync(() => _agentService.CheckRunGameAsync("TL")));
+
+                Assert.True(await _agentService.CloseOneGameAsync("TL", null));
+                Assert.True(await WaitForAsync(async () => !await _agentService.CheckRunGameAsync("TL")));
+            }
+        }
+
+        [Fact]
+        public async Task BossKeyLanguageAndOverlayReachTheAgent()
+        {
+            await SignInAndStartAgentAsync();
+            var overlayChanged = false;
+            _agentService.UseInGameOverlayChanged += (sender, useInGameOverlay) => overlayChanged = useInGameOverlay;
+
+            Assert.True(await _agentService.SaveShortcutBossKeyAsync("ctrl+q"));
+            Assert.True(await _agentService.SendPurpleLanguageAsync("ko-KR"));
+            Assert.True(await _agentService.SetUseInGameOverlayAsync(true, false));
+
+            Assert.Equal("CTRL+Q", _agent.BossKey);
+            Assert.Equal("ko-KR", _agent.Language);
+            Assert.True(_agent.OverlayState);
+            Assert.True(_agentService.UseInGameOverlay && overlayChanged);
+        }
+
+        [Fact]
+        public async Task StoreTokenRequestOfAGameIsAnsweredWithThePlatformsToken()
+        {
+            await SignInAndStartAgentAsync();
+            using (var game = new Remote { GameId = "TL", AppGroupCode = "tl" })
+            {
+                var reply = new TaskCompletionSource<string>();
+                game.OnCommonResponse += e => reply.TrySetResult(e.message_);
+                Assert.True(game.Connect());
+
+                game.Request(new PurpleAgentRemote.protocol.Common.Request("Purple", string.Empty,
+                    "{\"type\":\"requestStoreExchangeToken\",\"data\":{\"clientId\":\"client-1\"}}", "TL", string.Empty, "tl"));
+
+                Assert.Same(reply.Task, await Task.WhenAny(reply.Task, Task.Delay(Timeout)));
+                var data = JObject.Parse(await reply.Task)["data"];
+                Assert.True((bool)data["isSuccess"]);
+                Assert.Equal(32, ((string)data["token"]).Length);
+            }
+        }
+
+        [Fact]
+        public async Task QuitExitsTheAgent()
+        {
+            await SignInAndStartAgentAsync();
+
+            await AppManager.Default.ExitAsync();
+
+            Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Stopped)));
+            Assert.False(_agentService.IsConnected);
+        }
+
+        /// <summary>
+        /// Signs in as the sign-in does (issue 12's part is played here: the main user is made and
+        /// activated), then starts the agent as it does.
+        /// </summary>
+        private async Task SignInAndStartAgentAsync()
+        {
+            _platform.AddAccount("user1", "secret", "Tester");
+            File.WriteAllText(ConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{_platform.Host}\", \"CliGateHost\": \"{_platform.Host}\" }} }} }}");
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            var gateFactory = Locator.Current.GetService<IGateFactory>();
+            var cliGate = gateFactory.CreateCliGate();
+            var apiGate = gateFactory.CreateApiGate();
+            await cliGate.SignInAsync(_platform.IssueToken("user1", "secret"));
+            await apiGate.SignInAsync(await cliGate.GetTokenAsync(), true);
+            var mainUser = new MainUser(Locator.Current.GetService<INcClientFactory>().CreateNcClient(apiGate, cliGate), new UserInfo("user1", "Tester", "KR", 20),
+                                        Locator.Current.GetService<IMainUserInfoService>(), false);
+            Locator.Current.GetService<IActivationProcessor<MainUser>>().Activate(mainUser);
+
+            _agentService = Locator.Current.GetService<IPurpleZoneAgentService>();
+            await _agentService.StartAgentAsync(mainUser);
+        }
+
+        private static async Task<bool> WaitForAsync(Func<Task<bool>> condition)
+        {
+            var end = DateTime.UtcNow + Timeout;
+            while (!await condition())
+            {
+                if (DateTime.UtcNow > end)
+                    return false;
+                await Task.Delay(100);
+            }
+            return true;
+        }
+    }
+}
