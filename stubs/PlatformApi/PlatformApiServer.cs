@@ -262,6 +262,12 @@ namespace PlatformApi
                 return Value(account.Allowed.Contains("playtime/" + code));
             if (route == "GET /api/v1/policy/open-date")
                 return Value(_openDates.TryGetValue(code, out var openDate) ? openDate : (DateTime?)null);
+            // Issue 17: the accounts Purple On shows, kept by user.
+            if (route == "POST /api/v1/purple-on/accounts")
+            {
+                PurpleOnAccounts[account.UserId] = body;
+                return Ok(new JObject());
+            }
             return Error(404, "not_found", route);
         }
 
@@ -332,5 +338,8 @@ namespace PlatformApi
         {
             lock (_lock) _openDates[appGroupCode] = openDate;
         }
+
+        // Issue 17: the accounts Purple On shows, as the launcher last sent them, by user.
+        public System.Collections.Concurrent.ConcurrentDictionary<string, JToken> PurpleOnAccounts { get; } = new System.Collections.Concurrent.ConcurrentDictionary<string, JToken>();
     }
 }

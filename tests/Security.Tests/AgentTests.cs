@@ -7,7 +7,10 @@ using Formula.Services.Log.Handlers;
 using Newtonsoft.Json.Linq;
 using NSubstitute;
 using PlatformApi;
+using Formula.Agents.PurpleOn;
+using Formula.Agents.PurpleOn.Models;
 using PurpleAgent;
+using PurpleOnAgent;
 using PurpleAgentRemote;
 using Splat;
 using Xunit;
@@ -17,6 +20,7 @@ using ZalvoMex.Infrastructure;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Services.SignIn;
 
 namespace Security.Tests
@@ -116,6 +120,23 @@ namespace Security.Tests
 
             Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Stopped)));
             Assert.False(_agentService.IsConnected);
+        }
+
+        [Fact]
+        public async Task PurpleOnContextFollowsTheOverlayAgent()
+        {
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            var purpleOnContext = Locator.Current.GetService<PurpleOnContext>();
+            // The overlay agent is started with the port the launcher picks.
+            using (var overlay = new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
+            {
+                Locator.Current.GetService<IPurpleOnService>().StartProxy();
+
+                Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Connected)));
+                Assert.True(await WaitForAsync(() => Task.FromResult(overlay.Received.Any(x => (int)x["id"] == PurpleOnServer.MultiAccounts))));
+            }
+
+            Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Disconnected)));
         }
 
         /// <summary>

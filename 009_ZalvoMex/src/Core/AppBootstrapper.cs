@@ -37,6 +37,9 @@ using Formula.Agents.PurpleBox;
 using Formula.Agents.PurpleOn;
 using Formula.InjectionServices.Loggers;
 using ZalvoMex.Services.SignIn;
+using Formula.Agents.PurpleOn.Models;
+using ZalvoMex.Services.Modules;
+using ZalvoMex.Services.PurpleOn;
 
 namespace ZalvoMex.Core
 {
@@ -184,6 +187,26 @@ namespace ZalvoMex.Core
                                                   new PurpleZoneAgentManager(new PurpleAgentRemote.Remote(AppDomain.CurrentDomain.BaseDirectory), logHandler),
                                                   fileStorageService);
             });
+            // Issue 17: PurpleOn over 010, one YetiAgentRemote; its status handlers are the one
+            // link the code has, three times over. The games' services are resolved at first use.
+            Lazy<T> Resolve<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
+            locator.RegisterLazySingleton<IPurpleOnProxyManager>(() => new PurpleOnProxyManager(new YetiAgentRemote.NetStandard.YetiAgentRemote(), logHandler));
+            locator.RegisterLazySingleton(() => new PurpleOnContext(logHandler));
+            locator.RegisterLazySingleton(() => new PurpleOnSharedMemoryHandler());
+            locator.RegisterLazySingleton<IPurpleOnSharedMemoryBridge>(() => new PurpleOnSharedMemoryBridge(Resolve<ILogHandler>(), Resolve<PurpleOnSharedMemoryHandler>()));
+            locator.RegisterLazySingleton<IPurpleOnResponseSender>(() => new PurpleOnResponseSender(Resolve<IPurpleOnProxyManager>(), Resolve<IGameInfoManager>()));
+            locator.RegisterLazySingleton<IPurpleOnStatusProcessor>(() =>
+            {
+                var purpleOnContext = Locator.Current.GetService<PurpleOnContext>();
+                return new PurpleOnStatusProcessor(new PurpleOnStatusHandlerBase(purpleOnContext), new PurpleOnStatusHandlerBase(purpleOnContext), new PurpleOnStatusHandlerBase(purpleOnContext));
+            });
+            locator.RegisterLazySingleton<IPurpleOnAccountSyncService>(() => new PurpleOnAccountSyncService(
+                Resolve<IAppServiceContainer>(), Resolve<IGameContext>(), Resolve<IGameInfoManager>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(),
+                Resolve<IMapper>(), Resolve<INavigationViewContext>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnProxyManager>()));
+            locator.RegisterLazySingleton<IPurpleOnService>(() => new PurpleOnService(
+                Resolve<IGameContext>(), Resolve<IGameInfoManager>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(), Resolve<IMapper>(), Resolve<IModuleService>(),
+                Resolve<INavigationViewContext>(), Resolve<IPurpleOnAccountSyncService>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnGameControlHandler>(),
+                Resolve<IPurpleOnProxyManager>(), Resolve<IPurpleOnSharedMemoryBridge>(), Resolve<IPurpleOnStatusProcessor>(), Resolve<ISystemTrayService>()));
         }
 
         /// <summary>

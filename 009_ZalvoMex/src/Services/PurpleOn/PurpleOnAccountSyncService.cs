@@ -1,18 +1,10 @@
 using Formula.Agents.PurpleOn;
 using Formula.Agents.PurpleOn.Models;
-using Formula.API.Service.DataModels.Response.UserFavorite;
-using Formula.API.Service.DataModels.Response.UserInfo;
-using Formula.API.Service.Games.UserInfo;
-using Formula.Core.Experiments;
 using Formula.Core.Extensions;
 using Formula.Core.Handlers;
-using Formula.Data.API.Response;
-using Formula.Data.Events.Domain;
-using Formula.Data.Games.GameStoreApi;
 using Formula.Data.Models;
 using Formula.Services.Log.Handlers;
 using log4net;
-using ZalvoMex.AppSetting;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Dialog;
@@ -29,9 +21,10 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Windows;
 using AutoMapper;
-using FormulaAPIService.Games.Server.SubModel;
-using Formula.Data.Models.User;
-
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using ZalvoMex.Models.GameUsers;
 namespace ZalvoMex.Services.PurpleOn
 {
     /// <summary>
@@ -52,5 +45,54 @@ namespace ZalvoMex.Services.PurpleOn
         private readonly Lazy<PurpleOnContext> _purpleOnContext;
         private readonly Lazy<IPurpleOnProxyManager> _purpleOnProxyManager;
         #endregion
+
+        public PurpleOnAccountSyncService(Lazy<IAppServiceContainer> appServiceContainer, Lazy<IGameContext> gameContext, Lazy<IGameInfoManager> gameInfoManager,
+                                          Lazy<IGameUserContext> gameUserContext, Lazy<ILogHandler> logHandler, Lazy<IMapper> mapper,
+                                          Lazy<INavigationViewContext> navigationViewContext, Lazy<PurpleOnContext> purpleOnContext,
+                                          Lazy<IPurpleOnProxyManager> purpleOnProxyManager)
+        {
+            _appServiceContainer = appServiceContainer;
+            _gameContext = gameContext;
+            _gameInfoManager = gameInfoManager;
+            _gameUserContext = gameUserContext;
+            _logHandler = logHandler;
+            _mapper = mapper;
+            _navigationViewContext = navigationViewContext;
+            _purpleOnContext = purpleOnContext;
+            _purpleOnProxyManager = purpleOnProxyManager;
+        }
+
+        /// <summary>
+        /// Sends the accounts where they go: to the proxy while it is connected, and to the server.
+        /// </summary>
+        public void UpdateGameUserInfo()
+        {
+            if (_purpleOnProxyManager.Value.IsConnected)
+                SendAccountsToProxy(CreateMultiAccounts());
+            SendAccountsToServer();
+        }
+
+        /// <summary>
+        /// The users of each game, by game id.
+        /// </summary>
+        public MultiAccountsResult CreateMultiAccounts()
+        {
+            var result = new MultiAccountsResult();
+            foreach (var game in (_gameUserContext.Value?.AllGameUsers ?? Enumerable.Empty<GameUser>()).GroupBy(x => x.GameId))
+                result.Accounts[game.Key] = game.Select(x => x.UserId).Distinct().ToList();
+            return result;
+        }
+
+        public void SendAccountsToServer()
+        {
+            var purpleOnApiService = _appServiceContainer.Value.PurpleOnApiService;
+            if (purpleOnApiService == null)
+                return;
+
+            purpleOnApiService.SyncAccountsAsync(CreateMultiAccounts())
+                              .ContinueWith(x => _logHandler.Value.WriteError($"[PurpleOnAccountSyncService] {x.Exception?.GetBaseException().Message}"), TaskContinuationOptions.OnlyOnFaulted);
+        }
+
+        public void SendAccountsToProxy(MultiAccountsResult accounts) => _purpleOnProxyManager.Value.Send(PurpleOnMessageId.MultiAccounts, accounts);
     }
 }

@@ -4,16 +4,12 @@ using Formula.Agents.PurpleOn.Models;
 using ReactiveUI;
 using System.Reactive.Disposables;
 using System.Reactive.Threading.Tasks;
-using Formula.Helper;
 using Formula.Agents.PurpleOn;
 using log4net;
 using System.Windows;
 using System.Reactive.Linq;
 using Splat;
-using ZalvoMex.AppSetting;
 using AutoMapper;
-using Formula.API.Service.DataModels.Response.UserInfo;
-using Formula.API.Service.Games.UserInfo;
 using Formula.Domain;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Game;
@@ -22,24 +18,17 @@ using ZalvoMex.Services.SignIn;
 using Formula.Core;
 using Formula.Core.Extensions;
 using ZalvoMex.Services.Dialog;
-using Formula.Data.Games.GameStoreApi;
-using Formula.Data.API.Response;
 using Formula.Services.Log.Handlers;
 using Formula.Core.Handlers;
 using Formula.Data.Models;
-using Formula.API.Service.DataModels.Response.UserFavorite;
-using Formula.Data.Events.Domain;
 using ZalvoMex.Services.Notifications;
-using Formula.Core.Experiments;
-using FormulaAPIService.Games.Server.SubModel;
 using ZalvoMex.Services.UpdateCenter;
 using DynamicData;
 using Formula.Data.Game;
 using ZalvoMex.Services.PurpleOn;
-using Formula.Data.Models.User;
 using ZalvoMex.Services.Modules;
 using ZalvoMex.Services.Script;
-
+using System.Collections.ObjectModel;
 namespace ZalvoMex.Services.PurpleOn
 {
     /// <summary>
@@ -70,5 +59,37 @@ namespace ZalvoMex.Services.PurpleOn
         /// </summary>
         private IEnumerable<GroupId> _groupIds;
         #endregion Group Ids
+
+        public PurpleOnContext(ILogHandler logHandler)
+        {
+            _logHandler = logHandler;
+            _messages = new ObservableCollection<PurpleOnNotification>();
+            _groupIds = new GroupId[0];
+        }
+
+        public bool IsSupportPurpleOn
+        {
+            get => _isSupportPurpleOn;
+            set => this.RaiseAndSetIfChanged(ref _isSupportPurpleOn, value);
+        }
+
+        public IList<PurpleOnNotification> Messages => _messages;
+
+        public PurpleOnStatus Status
+        {
+            get => _status;
+            set
+            {
+                if (_status != value)
+                    _logHandler.Debug($"[PurpleOnContext] status {value}");
+                this.RaiseAndSetIfChanged(ref _status, value);
+            }
+        }
+
+        public IEnumerable<GroupId> GroupIds
+        {
+            get => _groupIds;
+            set => this.RaiseAndSetIfChanged(ref _groupIds, value);
+        }
     }
 }

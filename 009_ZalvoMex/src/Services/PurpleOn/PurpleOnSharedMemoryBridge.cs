@@ -1,6 +1,5 @@
 using Formula.Agents.PurpleOn.Models;
 using Formula.Services.Log.Handlers;
-using ZalvoMex.Compatibility;
 using ZalvoMex.Handlers;
 using Splat;
 using System;
@@ -14,5 +13,23 @@ namespace ZalvoMex.Services.PurpleOn
     {
         private readonly Lazy<ILogHandler> _logHandler;
         private readonly Lazy<PurpleOnSharedMemoryHandler> _sharedMemoryHandler;
+
+        public PurpleOnSharedMemoryBridge(Lazy<ILogHandler> logHandler, Lazy<PurpleOnSharedMemoryHandler> sharedMemoryHandler)
+        {
+            _logHandler = logHandler;
+            _sharedMemoryHandler = sharedMemoryHandler;
+        }
+
+        public void WriteSignInResult(PurpleRunStatus status)
+        {
+            _logHandler.Value.Debug($"[PurpleOnSharedMemoryBridge] sign-in result {status}");
+            _sharedMemoryHandler.Value.Write(status);
+        }
+
+        public void WriteAlready()
+        {
+            _logHandler.Value.Debug("[PurpleOnSharedMemoryBridge] already running");
+            _sharedMemoryHandler.Value.Write(PurpleRunStatus.Already);
+        }
     }
 }

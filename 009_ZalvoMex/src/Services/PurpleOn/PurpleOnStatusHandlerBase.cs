@@ -1,10 +1,7 @@
 using Formula.Core.Types;
-using Formula.Data.Purple;
 using log4net;
-using ZalvoMex.Compatibility;
-using ZalvoMex.Compatibility.Utils;
-using ZalvoMex.Game.Pipeline.Builder;
 using Splat;
+using Formula.Agents.PurpleOn.Models;
 
 namespace ZalvoMex.Services.PurpleOn
 {
@@ -18,5 +15,31 @@ namespace ZalvoMex.Services.PurpleOn
         private IPurpleOnStatusHandler _handler;
         private readonly PurpleOnContext _purpleOnContext;
         #endregion
+
+        public PurpleOnStatusHandlerBase(PurpleOnContext purpleOnContext)
+        {
+            _purpleOnContext = purpleOnContext;
+        }
+
+        /// <summary>
+        /// Appends the handler at the end of the chain.
+        /// </summary>
+        public void Add(IPurpleOnStatusHandler handler)
+        {
+            if (_handler == null)
+                _handler = handler;
+            else
+                _handler.Add(handler);
+        }
+
+        /// <summary>
+        /// A status goes to the context; everything goes on to the next link.
+        /// </summary>
+        public virtual void Handle<T>(T type)
+        {
+            if (type is PurpleOnStatus status)
+                _purpleOnContext.Status = status;
+            _handler?.Handle(type);
+        }
     }
 }

@@ -10,5 +10,20 @@ namespace ZalvoMex.Services.PurpleOn
         private readonly IPurpleOnStatusHandler _nativeHandler;
         private readonly IPurpleOnStatusHandler _agentHandler;
         #endregion
+
+        public PurpleOnStatusProcessor(IPurpleOnStatusHandler handler, IPurpleOnStatusHandler nativeHandler, IPurpleOnStatusHandler agentHandler)
+        {
+            _handler = handler;
+            _nativeHandler = nativeHandler;
+            _agentHandler = agentHandler;
+        }
+
+        public void Build()
+        {
+            _handler.Add(_nativeHandler);
+            _handler.Add(_agentHandler);
+        }
+
+        public void Invoke<T>(T type) => _handler.Handle(type);
     }
 }

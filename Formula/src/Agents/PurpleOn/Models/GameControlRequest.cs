@@ -1,3 +1,5 @@
+using Newtonsoft.Json;
+
 namespace Formula.Agents.PurpleOn.Models
 {
     /// <summary>
@@ -5,5 +7,19 @@ namespace Formula.Agents.PurpleOn.Models
     /// </summary>
     public class GameControlRequest
     {
+        /// <summary>
+        /// Given back with the answer, so that Purple On can match it.
+        /// </summary>
+        [JsonProperty("requestId")]
+        public string RequestId { get; set; }
+
+        [JsonProperty("type")]
+        public GameControlType Type { get; set; }
+
+        [JsonProperty("userId")]
+        public string UserId { get; set; }
+
+        [JsonProperty("appId")]
+        public string AppId { get; set; }
     }
 }

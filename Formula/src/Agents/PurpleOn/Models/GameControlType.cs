@@ -5,5 +5,8 @@ namespace Formula.Agents.PurpleOn.Models
     /// </summary>
     public enum GameControlType
     {
+        Start,
+        Update,
+        UpdateCheck
     }
 }

@@ -5,5 +5,13 @@ namespace Formula.Agents.PurpleOn.Models
     /// </summary>
     public enum PurpleOnResponseCode
     {
+        Success,
+        Fail,
+        NotFound,
+        NotInstalled,
+        NeedUpdate,
+        Maintenance,
+        AlreadyRunning,
+        AlreadyWorking
     }
 }

@@ -5,5 +5,9 @@ namespace Formula.Agents.PurpleOn.Models
     /// </summary>
     public enum PurpleRunStatus
     {
+        None,
+        SignInSucceeded,
+        SignInFailed,
+        Already
     }
 }

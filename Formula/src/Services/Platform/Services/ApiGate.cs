@@ -233,5 +233,13 @@ namespace Formula.Services.Platform.Services
         public Task<DateTime?> GetOpenDateAsync(string appGroupCode) => GetValueAsync<DateTime?>(Format(OpenDate, appGroupCode));
 
         #endregion
+
+        #region Issue 17: the accounts Purple On shows, kept on the server
+
+        private const string PurpleOnAccounts = "/api/v1/purple-on/accounts";
+
+        public Task SyncPurpleOnAccountsAsync(Formula.Agents.PurpleOn.Models.MultiAccountsResult accounts) => PostAsync<object>(PurpleOnAccounts, accounts);
+
+        #endregion
     }
 }

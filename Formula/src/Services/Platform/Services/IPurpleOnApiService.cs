@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using Formula.Agents.PurpleOn.Models;
 namespace Formula.Services.Platform.Services
 {
     /// <summary>
@@ -5,5 +7,9 @@ namespace Formula.Services.Platform.Services
     /// </summary>
     public interface IPurpleOnApiService
     {
+        /// <summary>
+        /// Keeps the signed-in user's game accounts on the server for Purple On.
+        /// </summary>
+        Task SyncAccountsAsync(MultiAccountsResult accounts);
     }
 }

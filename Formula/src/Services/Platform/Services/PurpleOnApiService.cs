@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using Formula.Agents.PurpleOn.Models;
 namespace Formula.Services.Platform.Services
 {
     /// <summary>
@@ -11,5 +13,7 @@ namespace Formula.Services.Platform.Services
         {
             _apiGate = apiGate;
         }
+
+        public Task SyncAccountsAsync(MultiAccountsResult accounts) => _apiGate.SyncPurpleOnAccountsAsync(accounts);
     }
 }
