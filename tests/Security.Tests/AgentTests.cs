@@ -40,6 +40,7 @@ namespace Security.Tests
 
         public void Dispose()
         {
+            UserContext.SignOutAsync().Wait();
             (_agentService as IDisposable)?.Dispose();
             _agent.Dispose();
             File.WriteAllText(ConfigPath, _shippedConfig);
@@ -51,7 +52,6 @@ namespace Security.Tests
         {
             await SignInAndStartAgentAsync();
 
-            Assert.True(_agentService.IsConnected);
             Assert.Contains(_agent.Received, x => (string)x["cmd"] == "setClientInfo" && (string)x["account"] == "user1");
             Assert.True(await _agentService.AddAccountAsync("user2", "TL"));
             Assert.Equal("user2", _agent.Instances.Single().Value.Value);
@@ -140,8 +140,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// Signs in as the sign-in does (issue 12's part is played here: the main user is made and
-        /// activated), then starts the agent as it does.
+        /// Signs in as the sign-in does: the gates, the main user, and UserContext, which starts
+        /// the agent for the user.
         /// </summary>
         private async Task SignInAndStartAgentAsync()
         {
@@ -155,10 +155,10 @@ namespace Security.Tests
             await apiGate.SignInAsync(await cliGate.GetTokenAsync(), true);
             var mainUser = new MainUser(Locator.Current.GetService<INcClientFactory>().CreateNcClient(apiGate, cliGate), new UserInfo("user1", "Tester", "KR", 20),
                                         Locator.Current.GetService<IMainUserInfoService>(), false);
-            Locator.Current.GetService<IActivationProcessor<MainUser>>().Activate(mainUser);
-
             _agentService = Locator.Current.GetService<IPurpleZoneAgentService>();
-            await _agentService.StartAgentAsync(mainUser);
+            await UserContext.SetMainUserAsync(mainUser, apiGate);
+
+            Assert.True(await WaitForAsync(() => Task.FromResult(_agentService.IsConnected)));
         }
 
         private static async Task<bool> WaitForAsync(Func<Task<bool>> condition)

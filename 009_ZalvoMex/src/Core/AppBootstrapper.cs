@@ -31,15 +31,17 @@ using ZalvoMex.Services.UpdateSystem;
 using ZalvoMex.Services.WebService;
 using ZalvoMex.Cef;
 using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.SignIn;
+using ZalvoMex.Services.PurpleOn;
+using ZalvoMex.Models.GameUsers;
+using Formula.View.Core;
 // Issue 17
 using Formula.Agents.Managers;
 using Formula.Agents.PurpleBox;
 using Formula.Agents.PurpleOn;
 using Formula.InjectionServices.Loggers;
-using ZalvoMex.Services.SignIn;
 using Formula.Agents.PurpleOn.Models;
 using ZalvoMex.Services.Modules;
-using ZalvoMex.Services.PurpleOn;
 
 namespace ZalvoMex.Core
 {
@@ -164,13 +166,38 @@ namespace ZalvoMex.Core
             // The role switches ask the platform without a session, through IFreeApiService (issue 11).
             locator.RegisterLazySingleton<IRoleOptionProvider>(() => new RoleOptionProvider(new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler)));
 
+            // Issue 12 (sign-in flow): each sign-in makes its own gates on the settings' hosts. The web sign-in page
+            // (ISignInWebViewController), the sign-up, the navigation, PurpleOn and the games' contexts come from
+            // their areas, resolved at first use; a token given with --auto-login signs in through the token step.
+            UserContext.Initialize(appServiceContainer);
+            var userInfoFactory = new UserInfoFactory();
+            locator.RegisterConstant<IUserInfoFactory>(userInfoFactory);
+            var signInWorkflowFactory = new SignInWorkflowFactory();
+            locator.RegisterConstant<ISignInWorkflowFactory>(signInWorkflowFactory);
+            locator.RegisterConstant<IRestartSignInInfoService>(new RestartSignInInfoService(logHandler, userInfoRepository));
+            locator.RegisterLazySingleton(() => new MainSignInService(gateFactory, Locator.Current.GetService<ISignInWebViewController>(), signInWorkflowFactory,
+                                                                      Locator.Current.GetService<ISignUpService>(), Locator.Current.GetService<IMainUserInfoService>(),
+                                                                      userInfoFactory, logHandler, new MainSignInValidator(logHandler, Locator.Current.GetService<INavigateService>()),
+                                                                      Locator.Current.GetService<INcClientFactory>()));
+            locator.RegisterLazySingleton(() => new SubSignInService(gateFactory, Locator.Current.GetService<ISignInWebViewController>(), signInWorkflowFactory,
+                                                                     Locator.Current.GetService<ISignUpService>(), Locator.Current.GetService<ISubUserInfoService>(),
+                                                                     userInfoFactory, logHandler, Locator.Current.GetService<IGameContext>(),
+                                                                     Locator.Current.GetService<IGameUserProvider>(), Locator.Current.GetService<INcClientFactory>(),
+                                                                     new SubSignInValidator(logHandler, Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IGameUserContext>())));
+            locator.RegisterLazySingleton<IAbTestService>(() => new AbTestService(Locator.Current.GetService<IFreeApiService>(), fileStorageService, logHandler));
+            var tokenSignInInfo = string.IsNullOrEmpty(executingOptions.AutoLogin) ? null : new TokenSignInInfo(executingOptions.AutoLogin, null, default, default, default, true);
+            locator.RegisterLazySingleton(() => new SignInRouter(
+                new Lazy<SessionSignInStep>(() => new SessionSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
+                                                                        Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IMainUserInfoService>())),
+                new Lazy<TokenSignInStep>(() => new TokenSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
+                                                                    Locator.Current.GetService<MainSignInService>(), logHandler, tokenSignInInfo, "np")),
+                new Lazy<RestartSignInStep>(() => new RestartSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
+                                                                        Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IRestartSignInInfoService>()))));
             // Issue 17: the local agent over 002 (one Remote, in the launcher's folder), the box and
             // chat modules' handlers, the games' SDK requests. The games' services (issue 13) are
-            // resolved at first use. The signed-in user is the one the sign-in activates.
-            locator.RegisterLazySingleton<IActivationProcessor<MainUser>>(() => new ActivationProcessor<MainUser>(null));
+            // resolved at first use.
             locator.RegisterLazySingleton<IPurpleSdkReceiver>(() => new PurpleSdkReceiver(new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
-                                                                                           new Lazy<ILogHandler>(() => logHandler),
-                                                                                           new Lazy<IActivationProcessor<MainUser>>(() => Locator.Current.GetService<IActivationProcessor<MainUser>>())));
+                                                                                           new Lazy<ILogHandler>(() => logHandler)));
             locator.RegisterLazySingleton<IPurpleZoneAgentService>(() =>
             {
                 var purpleBoxHandlerManager = new PurpleBoxHandlerManager();

@@ -106,9 +106,10 @@ namespace ZalvoMex.Services.Agent
         private bool _useInGameOverlay;
         private bool _isOverlayBillingTarget;
         /// <summary>
-        /// The request waiting for each command's reply; the agent's replies name only the command.
+        /// The requests waiting for each command's replies, in the order sent; the agent's replies
+        /// name only the command.
         /// </summary>
-        private readonly ConcurrentDictionary<string, TaskCompletionSource<object>> _pendingRequests = new ConcurrentDictionary<string, TaskCompletionSource<object>>();
+        private readonly ConcurrentDictionary<string, ConcurrentQueue<TaskCompletionSource<object>>> _pendingRequests = new ConcurrentDictionary<string, ConcurrentQueue<TaskCompletionSource<object>>>();
         /// <summary>
         /// Running updates by the tag the agent returns with their pushes.
         /// </summary>
@@ -165,7 +166,9 @@ namespace ZalvoMex.Services.Agent
             _mainUserGuid = mainUser.Info.UserId;
             _shortcutBossKey = _fileStorageService.Get(ShortcutBossKeyStorageKey);
             var version = typeof(AppManager).Assembly.GetName().Version.ToString();
-            if (!await Task.Run(() => _purpleZoneAgentManager.Start(_mainUserGuid, version, string.Empty, mainUser.Info.Country, _corePropertyHandler.UserFlowSessionId)))
+            // Starting and connecting wait on the agent process, so they get a thread of their own.
+            if (!await Task.Factory.StartNew(() => _purpleZoneAgentManager.Start(_mainUserGuid, version, string.Empty, mainUser.Info.Country, _corePropertyHandler.UserFlowSessionId),
+                                             TaskCreationOptions.LongRunning))
                 return;
 
             if (!string.IsNullOrEmpty(_shortcutBossKey))
@@ -265,8 +268,7 @@ namespace ZalvoMex.Services.Agent
             _mainUserGuid = null;
             _instanceNames.Clear();
             _updates.Clear();
-            foreach (var command in _pendingRequests.Keys)
-                Complete(command, null);
+            FailPendingRequests();
         }
 
         public async Task<bool> CheckUpdatingAsync(UpdateRequestParameter parameter) =>
@@ -360,15 +362,14 @@ namespace ZalvoMex.Services.Agent
             _isOverlayBillingTarget = overlay.restore_;
             var changed = _useInGameOverlay != overlay.state_;
             _useInGameOverlay = overlay.state_;
-            Complete("useGameOverlay", true);
             if (changed)
                 _agentConnectionChanged?.Invoke(this, _useInGameOverlay);
+            Complete("useGameOverlay", true);
         }
 
         protected override void OnDisconnected()
         {
-            foreach (var command in _pendingRequests.Keys)
-                Complete(command, null);
+            FailPendingRequests();
             _agentStateChanged?.Invoke(this, EventArgs.Empty);
         }
 
@@ -409,21 +410,13 @@ namespace ZalvoMex.Services.Agent
         private async Task<object> RequestAsync(string command, BaseRequest request, int timeoutSeconds = ResponseTimeout)
         {
             var pending = new TaskCompletionSource<object>(TaskCreationOptions.RunContinuationsAsynchronously);
-            _pendingRequests[command] = pending;
+            _pendingRequests.GetOrAdd(command, _ => new ConcurrentQueue<TaskCompletionSource<object>>()).Enqueue(pending);
             if (!Send(command, request))
-            {
-                Complete(command, null);
-                return null;
-            }
-
-            if (await Task.WhenAny(pending.Task, Task.Delay(TimeSpan.FromSeconds(timeoutSeconds))) != pending.Task)
-            {
-                _pendingRequests.TryRemove(command, out _);
+                pending.TrySetResult(null);
+            else if (await Task.WhenAny(pending.Task, Task.Delay(TimeSpan.FromSeconds(timeoutSeconds))) != pending.Task && pending.TrySetResult(null))
                 _purpleZoneAgentLogger.Error(command, "no reply");
-                return null;
-            }
 
-            return pending.Task.Result;
+            return await pending.Task;
         }
 
         private bool Send(string command, BaseRequest request)
@@ -436,10 +429,24 @@ namespace ZalvoMex.Services.Agent
             return true;
         }
 
+        /// <summary>
+        /// The reply goes to the oldest request of its command still waiting.
+        /// </summary>
         private void Complete(string command, object result)
         {
-            if (command != null && _pendingRequests.TryRemove(command, out var pending))
-                pending.TrySetResult(result);
+            if (command == null || !_pendingRequests.TryGetValue(command, out var queue))
+                return;
+
+            while (queue.TryDequeue(out var pending))
+                if (pending.TrySetResult(result))
+                    return;
+        }
+
+        private void FailPendingRequests()
+        {
+            foreach (var queue in _pendingRequests.Values)
+                while (queue.TryDequeue(out var pending))
+                    pending.TrySetResult(null);
         }
 
         private string GetInstanceName(string gameId, string userGuid) =>
