@@ -40,10 +40,10 @@ namespace Security.Tests
 
         public void Dispose()
         {
+            File.WriteAllText(ConfigPath, _shippedConfig);
             UserContext.SignOutAsync().Wait();
             (_agentService as IDisposable)?.Dispose();
             _agent.Dispose();
-            File.WriteAllText(ConfigPath, _shippedConfig);
             _platform.Dispose();
         }
 
