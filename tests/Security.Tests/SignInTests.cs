@@ -102,7 +102,7 @@ namespace Security.Tests
                 await apiGate.SignInAsync(server.IssueToken("user1", "secret"), true);
                 var client = Locator.Current.GetService<INcClientFactory>().CreateNcClient(apiGate, gateFactory.CreateCliGate());
 
-                var result = await client.PolicyValidationService.GetDeficientPolicyAsync(new UserInfo("user1", "One", "KR", 20), new BuildId());
+                var result = await client.PolicyValidationService.GetDeficientPolicyAsync(new UserInfo("user1", "One", "KR", 20), BuildId.FromValue("TL"));
 
                 Assert.Equal(deficientPolicy, result.DeficientPolicy);
             }

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Net.NetworkInformation;
+using Formula.Controller;
+using Formula.Controller.GamePads;
 using Formula.Core.Handlers;
 using Formula.Data.Launcher;
 using Formula.Data.Models;
@@ -35,6 +37,9 @@ using ZalvoMex.Services.SignIn;
 using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Models.GameUsers;
 using Formula.View.Core;
+using ZalvoMex.Services.Menu;
+using ZalvoMex.PolicyValidator;
+using ZalvoMex.Services.Install;
 // Issue 17
 using Formula.Agents.Managers;
 using Formula.Agents.PurpleBox;
@@ -193,6 +198,53 @@ namespace ZalvoMex.Core
                                                                     Locator.Current.GetService<MainSignInService>(), logHandler, tokenSignInInfo, "np")),
                 new Lazy<RestartSignInStep>(() => new RestartSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
                                                                         Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IRestartSignInInfoService>()))));
+            // Issue 13: games data (the catalogue, game info, the game context), the user's games, menus and navigation.
+            var gameInfoManager = new GameInfoManager();
+            locator.RegisterConstant<IGameInfoManager>(gameInfoManager);
+            locator.RegisterLazySingleton<IGameInfoService>(() => new GameInfoService(new Lazy<IUpdateInfoChecker>(() => Locator.Current.GetService<IUpdateInfoChecker>()),
+                                                                                      new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>())));
+            locator.RegisterLazySingleton(() => new GameInfoFactory(gameInfoManager, Locator.Current.GetService<IGameInfoService>(), logHandler));
+            locator.RegisterLazySingleton<IDefaultGameInfoSelector>(() => new DefaultGameInfoSelector(Locator.Current.GetService<IUserSettingContext>()));
+            locator.RegisterLazySingleton<IGameContext>(() => new GameContext(Locator.Current.GetService<IDefaultGameInfoSelector>(), new GameGroupLoadStateTracker(logHandler)));
+            locator.RegisterLazySingleton<IGameUserContext>(() => new GameUserContext(Locator.Current.GetService<IGameUserProvider>(), logHandler, Locator.Current.GetService<ISubUserController>()));
+            locator.RegisterLazySingleton<IMyGameService>(() => new MyGameService(gameInfoManager, logHandler, Locator.Current.GetService<IAppServiceContainer>()));
+            locator.RegisterLazySingleton<IGameDataService>(() => new GameDataService(
+                Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IMaintenanceHandler>(), Locator.Current.GetService<IProgressContextManager>(),
+                Locator.Current.GetService<IMyGameService>(), Locator.Current.GetService<IMenuBadgeService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()),
+                new Lazy<IRoleOptionProvider>(() => Locator.Current.GetService<IRoleOptionProvider>()), Locator.Current.GetService<GameInfoFactory>(), gameInfoManager,
+                Locator.Current.GetService<IGameMenuProvider>(), new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()),
+                new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()), new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>()),
+                Locator.Current.GetService<INavigationViewContext>(), new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>())));
+            locator.RegisterLazySingleton<IGameRequestService>(() => new GameRequestService(
+                new GameAutoService(Locator.Current.GetService<IGameUpdatableService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()), logHandler,
+                                    Locator.Current.GetService<IReservedInstallationService>(), gameInfoManager, Locator.Current.GetService<IGameUserContext>()),
+                Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameContext>(), Locator.Current.GetService<IIdentificationService>(),
+                logHandler, gameInfoManager, Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<ISubUserController>()));
+            locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
+            locator.RegisterConstant<ILogPropsBuildHandler>(new LogPropsBuildHandler(gameInfoManager));
+            locator.RegisterLazySingleton<ISpecialTooltipService>(() => new SpecialTooltipService(logHandler, fileStorageService));
+            locator.RegisterLazySingleton<IGameUserCharacterHandler>(() => new GameUserCharacterHandler(gameInfoManager, logHandler));
+            locator.RegisterLazySingleton<IGameCharacterManager>(() => new GameCharacterManager(logHandler, fileStorageService));
+            locator.RegisterLazySingleton<IGameStatusRefreshService>(() => new GameStatusRefreshService(Locator.Current.GetService<IGamePlayManager>(), logHandler,
+                                                                                                        Locator.Current.GetService<ISchedulingService>(), gameInfoManager));
+
+            // Issue 18: notifications, game pads, front views, splash router. The tray and the toast
+            // pop-ups touch WinForms and WPF: RegisterShellServices.
+            locator.RegisterLazySingleton<INotificationService>(() => new NotificationService(Locator.Current.GetService<IDimmingNativeService>(), logHandler,
+                Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<ISystemPushMessageService>(),
+                Locator.Current.GetService<ISystemTrayService>(), new NotificationSetting(appSettingService)));
+            var gamePadHandler = new GamePadHandler();
+            locator.RegisterConstant<IGamePadHandler>(gamePadHandler);
+            locator.RegisterConstant<IGamePadService>(new GamePadService(gamePadHandler, logHandler));
+            locator.RegisterLazySingleton<INewPostInquiryService>(() => new NewPostInquiryService(Locator.Current.GetService<IAppServiceContainer>(),
+                Locator.Current.GetService<IMenuStorageService>(), Locator.Current.GetService<IGameInfoManager>()));
+            // The code names no period for the chat bot's badge; a minute is the launcher's own choice.
+            locator.RegisterLazySingleton<ICustomerChatBotService>(() => new CustomerChatBotService(Locator.Current.GetService<IAppServiceContainer>(), logHandler,
+                                                                                                    TimeSpan.FromMinutes(1).TotalMilliseconds));
+            locator.RegisterConstant<IFrontViewController>(new FrontViewController(logHandler));
+            locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
+                                                                     new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
+
             // Issue 17: the local agent over 002 (one Remote, in the launcher's folder), the box and
             // chat modules' handlers, the games' SDK requests. The games' services (issue 13) are
             // resolved at first use.
@@ -234,6 +286,19 @@ namespace ZalvoMex.Core
                 Resolve<IGameContext>(), Resolve<IGameInfoManager>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(), Resolve<IMapper>(), Resolve<IModuleService>(),
                 Resolve<INavigationViewContext>(), Resolve<IPurpleOnAccountSyncService>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnGameControlHandler>(),
                 Resolve<IPurpleOnProxyManager>(), Resolve<IPurpleOnSharedMemoryBridge>(), Resolve<IPurpleOnStatusProcessor>(), Resolve<ISystemTrayService>()));
+        }
+
+        /// <summary>
+        /// Registers what touches WinForms or WPF: the start calls it, the tests don't.
+        /// </summary>
+        public static void RegisterShellServices(ILogHandler logHandler)
+        {
+            // Issue 18: the tray, the toast pop-ups of the notification service, the Windows notifications.
+            var maintenanceRoleCheckHandler = new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler);
+            Locator.CurrentMutable.RegisterConstant<ISystemTrayService>(new SystemTrayService(AppManager.Default, logHandler, maintenanceRoleCheckHandler));
+            var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
+            notificationService.SetToastNotifier(new ToastNotifier(notificationService));
+            Locator.CurrentMutable.RegisterConstant<IWindowsNotificationService>(new WindowsNotificationService(AppManager.Default, logHandler));
         }
 
         /// <summary>
