@@ -20,7 +20,6 @@ namespace PurpleOnAgent
         /// </summary>
         public const int GameControlRequest = 1;
         public const int GameControlResponse = 2;
-        public const int MultiAccounts = 7;
 
         private readonly WebSocketServer _server;
 

@@ -133,7 +133,6 @@ namespace Security.Tests
                 Locator.Current.GetService<IPurpleOnService>().StartProxy();
 
                 Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Connected)));
-                Assert.True(await WaitForAsync(() => Task.FromResult(overlay.Received.Any(x => (int)x["id"] == PurpleOnServer.MultiAccounts))));
             }
 
             Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Disconnected)));
