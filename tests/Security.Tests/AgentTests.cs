@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -20,6 +21,8 @@ using ZalvoMex.Infrastructure;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.Modules;
+using Formula.Data.Modules;
 using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Services.SignIn;
 
@@ -34,6 +37,8 @@ namespace Security.Tests
         private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
         private static readonly string ConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
         private readonly string _shippedConfig = File.ReadAllText(ConfigPath);
+        private static readonly string ModuleConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModuleConfig.json");
+        private readonly string _shippedModuleConfig = File.ReadAllText(ModuleConfigPath);
         private readonly PlatformApiServer _platform = new PlatformApiServer();
         private readonly AgentServer _agent = new AgentServer();
         private IPurpleZoneAgentService _agentService;
@@ -41,6 +46,7 @@ namespace Security.Tests
         public void Dispose()
         {
             File.WriteAllText(ConfigPath, _shippedConfig);
+            File.WriteAllText(ModuleConfigPath, _shippedModuleConfig);
             UserContext.SignOutAsync().Wait();
             (_agentService as IDisposable)?.Dispose();
             _agent.Dispose();
@@ -120,6 +126,42 @@ namespace Security.Tests
 
             Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Stopped)));
             Assert.False(_agentService.IsConnected);
+        }
+
+        /// <summary>
+        /// The module service (not in the build yet: it needs issue 15's SelfUpdateContext) is
+        /// played here: it hands each status change to the state handler.
+        /// </summary>
+        [Fact]
+        public async Task ModuleUpdatesThroughTheAgentToFinished_ThenRunsThroughItsExecutor()
+        {
+            File.WriteAllText(ModuleConfigPath, "{ \"Live\": { \"0\": [ { \"ModulePod\": \"PurpleOn\", \"GameId\": \"purple-on\", \"CompanyId\": 1, " +
+                                                "\"Address\": \"http://127.0.0.1/purple-on\", \"Directory\": \"purple-on\" } ] } }");
+            await SignInAndStartAgentAsync();
+            var moduleController = Locator.Current.GetService<IModuleController>();
+            var moduleStateHandler = Locator.Current.GetService<IModuleStateHandler>();
+            var progress = new ConcurrentQueue<string>();
+            var finished = new TaskCompletionSource<ModuleServiceStatus>();
+
+            var start = await moduleController.StartUpdateAsync(ModulePods.PurpleOn, UpdateMode.Update, e =>
+            {
+                moduleStateHandler.ModuleServiceStatusChanged(e.ModulePods, e.Status);
+                if (e.Status == ModuleServiceStatus.Updating)
+                    progress.Enqueue(e.Message);
+                else
+                    finished.TrySetResult(e.Status);
+            });
+
+            Assert.True(start.IsStart);
+            Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(Timeout)));
+            Assert.Equal(ModuleServiceStatus.CompletedUpdate, await finished.Task);
+            Assert.Equal(new[] { "0", "33", "66", "100" }, progress);
+            Assert.Equal(ModuleServiceStatus.CompletedUpdate, Locator.Current.GetService<IModuleServiceContextManager>().Get(ModulePods.PurpleOn).ServiceStatus);
+            using (new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
+            {
+                Assert.True(await moduleController.ExecuteAsync(ModulePods.PurpleOn, new ModuleExecuteContext()));
+                Assert.True(await WaitForAsync(() => Locator.Current.GetService<IModuleChecker>().CheckRunAsync(ModulePods.PurpleOn)));
+            }
         }
 
         [Fact]

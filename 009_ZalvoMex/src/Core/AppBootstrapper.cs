@@ -47,6 +47,8 @@ using Formula.Agents.PurpleOn;
 using Formula.InjectionServices.Loggers;
 using Formula.Agents.PurpleOn.Models;
 using ZalvoMex.Services.Modules;
+using Formula.Data.Modules;
+using System.Collections.Generic;
 
 namespace ZalvoMex.Core
 {
@@ -286,6 +288,19 @@ namespace ZalvoMex.Core
                 Resolve<IGameContext>(), Resolve<IGameInfoManager>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(), Resolve<IMapper>(), Resolve<IModuleService>(),
                 Resolve<INavigationViewContext>(), Resolve<IPurpleOnAccountSyncService>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnGameControlHandler>(),
                 Resolve<IPurpleOnProxyManager>(), Resolve<IPurpleOnSharedMemoryBridge>(), Resolve<IPurpleOnStatusProcessor>(), Resolve<ISystemTrayService>()));
+            // Issue 17: the modules of the network's ModuleConfig.json, each updated by the agent in
+            // its folder and run by its executor.
+            var moduleConfigs = fileConfigurationService.UpdateModuleConfig(executingOptions.ServiceNetwork, default(ServiceRegion), out var configuredModules)
+                ? configuredModules : new List<IModuleConfig>();
+            var moduleServiceContextFactory = new ModuleServiceContextFactory(Resolve<ILogHandler>());
+            var moduleServiceContextManager = new ModuleServiceContextManager(pod => moduleConfigs.Where(x => x.ModulePod == pod).Select(moduleServiceContextFactory.Create).FirstOrDefault());
+            locator.RegisterConstant<IModuleServiceContextManager>(moduleServiceContextManager);
+            locator.RegisterLazySingleton<IModuleProcessorManager>(() => new ModuleProcessorManagerFactory(
+                logHandler, Resolve<IPurpleZoneAgentService>(), Resolve<IPurpleBoxService>(), Resolve<IPurpleOnService>(), managerReloadHandler).Create(moduleConfigs));
+            locator.RegisterLazySingleton<IModuleController>(() => new ModuleController(logHandler, Locator.Current.GetService<IModuleProcessorManager>()));
+            locator.RegisterLazySingleton<IModuleChecker>(() => new ModuleChecker(logHandler, Locator.Current.GetService<IModuleProcessorManager>(), moduleServiceContextManager,
+                                                                                  Locator.Current.GetService<IRoleOptionProvider>()));
+            locator.RegisterLazySingleton<IModuleStateHandler>(() => new ModuleStateHandler(moduleServiceContextManager));
         }
 
         /// <summary>

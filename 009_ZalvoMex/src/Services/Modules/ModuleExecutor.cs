@@ -1,6 +1,7 @@
 using System;
 using Formula.Data.Modules;
 using Formula.Services.Log.Handlers;
+using System.Threading.Tasks;
 
 namespace ZalvoMex.Services.Modules
 {
@@ -14,5 +15,32 @@ namespace ZalvoMex.Services.Modules
         /// </summary>
         private readonly Lazy<ILogHandler> _lazyLogHandler;
         private readonly ModulePods _modulePod;
+
+        public ModuleExecutor(ModulePods modulePod, Lazy<ILogHandler> lazyLogHandler)
+        {
+            _modulePod = modulePod;
+            _lazyLogHandler = lazyLogHandler;
+        }
+
+        protected ModulePods ModulePod => _modulePod;
+
+        protected ILogHandler LogHandler => _lazyLogHandler.Value;
+
+        /// <summary>
+        /// A module without an executor of its own is not run by the launcher.
+        /// </summary>
+        public virtual Task<bool> ExecuteAsync(ModuleExecuteContext moduleExecuteContext)
+        {
+            LogHandler.Debug($"[ModuleExecutor] {_modulePod} is not run by the launcher");
+            return Task.FromResult(false);
+        }
+
+        public virtual Task<bool> ExitAsync()
+        {
+            LogHandler.Debug($"[ModuleExecutor] {_modulePod} is not run by the launcher");
+            return Task.FromResult(false);
+        }
+
+        public virtual Task<bool> CheckRunAsync() => Task.FromResult(false);
     }
 }

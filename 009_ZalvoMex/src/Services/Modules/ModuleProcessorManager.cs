@@ -1,7 +1,6 @@
 using Formula.Data.Modules;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
-using Autofac;
 using System;
 using Formula.Updaters;
 using ZalvoMex.Managers;
@@ -19,5 +18,32 @@ namespace ZalvoMex.Services.Modules
         /// </summary>
         private readonly IExtendedManager<ModulePods, IModuleExecutor> _moduleExecutorManager;
         private readonly IExtendedManager<ModulePods, IModuleUpdater> _moduleUpdaterManager;
+
+        public ModuleProcessorManager(Lazy<ILogHandler> lazyLogHandler, IExtendedManager<ModulePods, IModuleExecutor> moduleExecutorManager,
+                                      IExtendedManager<ModulePods, IModuleUpdater> moduleUpdaterManager)
+        {
+            _lazyLogHandler = lazyLogHandler;
+            _moduleExecutorManager = moduleExecutorManager;
+            _moduleUpdaterManager = moduleUpdaterManager;
+        }
+
+        /// <summary>
+        /// Null for a module the configuration does not name.
+        /// </summary>
+        public IModuleUpdater GetModuleUpdater(ModulePods modulePod)
+        {
+            var updater = _moduleUpdaterManager.Get(modulePod);
+            if (updater == null)
+                _lazyLogHandler.Value.WriteError($"[ModuleProcessorManager] no updater for {modulePod}");
+            return updater;
+        }
+
+        public IModuleExecutor GetModuleExecutor(ModulePods modulePod) => _moduleExecutorManager.Get(modulePod);
+
+        public void Clear()
+        {
+            _moduleUpdaterManager.RemoveAll();
+            _moduleExecutorManager.RemoveAll();
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
+using Formula.Data.Modules;
 
 namespace ZalvoMex.Services.Modules
 {
@@ -10,5 +11,16 @@ namespace ZalvoMex.Services.Modules
     public class ModuleServiceContextFactory
     {
         private readonly Lazy<ILogHandler> _lazyLogHandler;
+
+        public ModuleServiceContextFactory(Lazy<ILogHandler> lazyLogHandler)
+        {
+            _lazyLogHandler = lazyLogHandler;
+        }
+
+        public IModuleServiceContext Create(IModuleConfig moduleConfig)
+        {
+            _lazyLogHandler.Value.Debug($"[ModuleServiceContextFactory] {moduleConfig.ModulePod} ({moduleConfig.GameId})");
+            return new ModuleServiceContext(moduleConfig.ModulePod, moduleConfig.GameId);
+        }
     }
 }

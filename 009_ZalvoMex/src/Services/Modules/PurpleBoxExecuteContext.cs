@@ -12,5 +12,13 @@ namespace ZalvoMex.Services.Modules
         /// Passed as a launch option; it may be null.
         /// </summary>
         private string _option;
+
+        public PurpleBoxExecuteContext(ModuleExecuteOption executeOption = ModuleExecuteOption.Foreground, bool isAutoRun = false, string option = null)
+            : base(executeOption, isAutoRun)
+        {
+            _option = option;
+        }
+
+        public string Option => _option;
     }
 }
