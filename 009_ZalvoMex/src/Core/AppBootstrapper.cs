@@ -39,7 +39,11 @@ using ZalvoMex.Models.GameUsers;
 using Formula.View.Core;
 using ZalvoMex.Services.Menu;
 using ZalvoMex.PolicyValidator;
+using Formula.Updaters;
 using ZalvoMex.Services.Install;
+using ZalvoMex.Cef.CefHandlers;
+using ZalvoMex.Messages;
+using Formula.Utilities;
 // Issue 17
 using Formula.Agents.Managers;
 using Formula.Agents.PurpleBox;
@@ -247,6 +251,31 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
 
+            // Issue 14: the native updater (a query session per game id, the updater manager and
+            // factory), the update info checker, the install and download services.
+            locator.RegisterConstant<IManager<Formula.Updaters.TinyUpdater>>(new Manager<Formula.Updaters.TinyUpdater>(gameId => new Formula.Updaters.TinyUpdater()));
+            var tinyUpdaterManager = new UpdaterManagerFactory().Create();
+            locator.RegisterConstant(tinyUpdaterManager);
+            locator.RegisterConstant<IUpdaterManager>(tinyUpdaterManager);
+            locator.RegisterConstant(new UpdaterFactory());
+            var updateInfoChecker = new UpdateInfoChecker();
+            locator.RegisterConstant<IUpdateInfoChecker>(updateInfoChecker);
+            locator.RegisterConstant<IGameInstallService>(new GameInstallService(logHandler, updateInfoChecker));
+            locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
+
+            // Issue 19 (sign-in web views): the controllers open their pages in the web form's window, which the view side
+            // makes (IWebformPresenter); the pages' ends come back through the browser's scheme handler factory.
+            locator.RegisterConstant<ILogHandlerProvider>(new LogHandlerProvider(logHandler));
+            locator.RegisterLazySingleton(() => new SignInWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>(),
+                                                                            new Lazy<SignInWebPreloadService>(() => Locator.Current.GetService<SignInWebPreloadService>())));
+            locator.RegisterLazySingleton<ISignInWebViewController>(() => Locator.Current.GetService<SignInWebViewController>());
+            locator.RegisterLazySingleton(() => new SignUpWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>()));
+            locator.RegisterLazySingleton<ISignUpService>(() => new SignUpService(logHandler, Locator.Current.GetService<SignUpWebViewController>()));
+            locator.RegisterLazySingleton(() => new IdentificationWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>()));
+            locator.RegisterLazySingleton(() => new SchemeHandlerFactory(
+                (loginToken, authnToken, errorCode, ignoreError) => Locator.Current.GetService<SignInWebViewController>().Complete(new SignInResultMessage(loginToken, errorCode, ignoreError)),
+                () => Locator.Current.GetService<SignUpWebViewController>().Complete(new AuthResultMessageBase()),
+                () => Locator.Current.GetService<IdentificationWebViewController>().Complete(new IdentificationResultMessage())));
             // Issue 17: the local agent over 002 (one Remote, in the launcher's folder), the box and
             // chat modules' handlers, the games' SDK requests. The games' services (issue 13) are
             // resolved at first use.
@@ -342,6 +371,13 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IActiveBuildService>(), chromiumWebBrowserManager, Locator.Current.GetService<IDimmingNativeService>(),
                 Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(), logHandler,
                 Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<IPurpleBoxService>(), webContentsLoader));
+
+            // Issue 19 (sign-in web views): the web view controllers' pages open as web form dialogs; the sign-in page's preloads.
+            locator.RegisterLazySingleton<IWebformPresenter>(() => new Infrastructure.Dialogs.WebformPresenter(
+                Locator.Current.GetService<MvvmDialogs.IDialogService>(),
+                () => new ViewModels.WebformViewModel(Locator.Current.GetService<ILogHandlerProvider>(), chromiumWebBrowserManager,
+                                                      Locator.Current.GetService<IWebContentsController>())));
+            locator.RegisterLazySingleton(() => new SignInWebPreloadService(new Lazy<SignInWebViewController>(() => Locator.Current.GetService<SignInWebViewController>()), logHandler));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]
