@@ -43,14 +43,29 @@ namespace Security.Tests
         private readonly AgentServer _agent = new AgentServer();
         private IPurpleZoneAgentService _agentService;
 
+        /// <summary>
+        /// The stand-ins' websocket servers take their handshakes on pool threads; Mono adds pool
+        /// threads slowly after the earlier tests' work.
+        /// </summary>
+        static AgentTests()
+        {
+            System.Threading.ThreadPool.SetMinThreads(32, 32);
+        }
+
         public void Dispose()
         {
             File.WriteAllText(ConfigPath, _shippedConfig);
             File.WriteAllText(ModuleConfigPath, _shippedModuleConfig);
-            UserContext.SignOutAsync().Wait();
-            (_agentService as IDisposable)?.Dispose();
-            _agent.Dispose();
-            _platform.Dispose();
+            try
+            {
+                UserContext.SignOutAsync().Wait();
+            }
+            finally
+            {
+                (_agentService as IDisposable)?.Dispose();
+                _agent.Dispose();
+                _platform.Dispose();
+            }
         }
 
         [Fact]

@@ -182,7 +182,7 @@ namespace ZalvoMex.Services.Agent
             return Task.CompletedTask;
         }
 
-        public Task ExitAgentAsync() => Task.Run(() => _purpleZoneAgentManager.Remote.Stop());
+        public Task ExitAgentAsync() => Task.Factory.StartNew(_purpleZoneAgentManager.Stop, TaskCreationOptions.LongRunning);
 
         public async Task<bool> AddAccountAsync(string userGuid, string gameId)
         {

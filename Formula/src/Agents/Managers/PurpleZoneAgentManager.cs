@@ -56,6 +56,21 @@ namespace Formula.Agents.Managers
             }
         }
 
+        /// <summary>
+        /// Tells the agent to exit (the Remote connects for it if need be) and closes the link.
+        /// </summary>
+        public void Stop()
+        {
+            try
+            {
+                Remote.Stop();
+            }
+            catch (Exception e)
+            {
+                _logHandler.WriteError($"[PurpleZoneAgentManager] agent stop failed: {e.Message}");
+            }
+        }
+
         public void Dispose() => Remote.Dispose();
     }
 }
