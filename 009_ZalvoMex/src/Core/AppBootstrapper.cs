@@ -261,6 +261,10 @@ namespace ZalvoMex.Core
             var updateInfoChecker = new UpdateInfoChecker();
             locator.RegisterConstant<IUpdateInfoChecker>(updateInfoChecker);
             locator.RegisterConstant<IGameInstallService>(new GameInstallService(logHandler, updateInfoChecker));
+            // The play monitor, the agent and the uninstall registry come with the game jobs and the agent.
+            locator.RegisterLazySingleton<IGameChecker>(() => new GameChecker(Locator.Current.GetService<IGamePlayMonitor>(), logHandler, Locator.Current.GetService<IPurpleZoneAgentService>(),
+                Locator.Current.GetService<IGameUninstallRegistryService>(), Locator.Current.GetService<IGameInfoService>(), Locator.Current.GetService<IAppServiceContainer>(), updateInfoChecker));
+            locator.RegisterLazySingleton<IGameSettingStorageService>(() => new GameSettingStorageService(fileStorageService, Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>()));
             locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
 
             // Issue 19 (sign-in web views): the controllers open their pages in the web form's window, which the view side
@@ -276,6 +280,14 @@ namespace ZalvoMex.Core
                 (loginToken, authnToken, errorCode, ignoreError) => Locator.Current.GetService<SignInWebViewController>().Complete(new SignInResultMessage(loginToken, errorCode, ignoreError)),
                 () => Locator.Current.GetService<SignUpWebViewController>().Complete(new AuthResultMessageBase()),
                 () => Locator.Current.GetService<IdentificationWebViewController>().Complete(new IdentificationResultMessage())));
+
+            // Issue 13 (rest): the menu badges, over the navigation that RegisterViews registers; the game users' service states.
+            locator.RegisterLazySingleton<IMenuBadgeService>(() => new MenuBadgeService(Locator.Current.GetService<INavigationViewContext>()));
+            locator.RegisterLazySingleton<IGameUserStateHandler>(() => new GameUserStateHandler(Locator.Current.GetService<IGameUserContext>()));
+
+            // Issue 21 (view models): the screen lock's state, shared by its view model and whoever locks.
+            locator.RegisterConstant(new ZalvoMex.Services.ContextSupplier.ScreenLockContext());
+
             // Issue 17: the local agent over 002 (one Remote, in the launcher's folder), the box and
             // chat modules' handlers, the games' SDK requests. The games' services (issue 13) are
             // resolved at first use.
@@ -429,6 +441,22 @@ namespace ZalvoMex.Core
                 new Infrastructure.Dialogs.DialogNamingConventionTypeLocator(),
                 dialogType => new Infrastructure.Dialogs.CALVENIXWindowWrapper((System.Windows.Window)Activator.CreateInstance(dialogType))));
             Controls.Cache.ImageFileCache.CacheDirectory = PurpleDirectoryHelper.ImageCachePath;
+
+            // Issue 13 (rest): the menus and the navigation. Their menu items carry WPF styles, templates and images.
+            var navigationViewContext = new NavigationViewContext(new Lazy<IMyGameService>(() => Locator.Current.GetService<IMyGameService>()),
+                                                                  new Manager<System.Collections.Generic.IEnumerable<PurpleMenuItem>>(), new MenuProvider());
+            locator.RegisterConstant<INavigationViewContext>(navigationViewContext);
+            locator.RegisterConstant<IGameMenuProvider>(new GameMenuProvider(Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<ILogHandler>(), navigationViewContext));
+            locator.RegisterLazySingleton<IMenuController>(() => new MenuController(new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>()),
+                                                                                     new Lazy<IPurpleOnService>(() => Locator.Current.GetService<IPurpleOnService>()),
+                                                                                     navigationViewContext, Locator.Current.GetService<ISpecialTooltipService>()));
+            locator.RegisterLazySingleton<IEntryFlowNavigator>(() => new EntryFlowNavigator(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameContext>(),
+                                                                                             Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IMyGameService>(),
+                                                                                             navigationViewContext));
+            locator.RegisterLazySingleton<IEntryMenuHandler>(() => new EntryMenuHandler(Locator.Current.GetService<IEntryFlowNavigator>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                                                         navigationViewContext));
+            locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                                                             Locator.Current.GetService<IMyGameService>(), navigationViewContext));
         }
     }
 }
