@@ -172,7 +172,7 @@ namespace ZalvoMex.Services.Agent
                 return;
 
             if (!string.IsNullOrEmpty(_shortcutBossKey))
-                await SaveShortcutBossKeyAsync(_shortcutBossKey);
+                await RequestAsync("shortcutBosskey", new ShortcutBosskey.Request(_shortcutBossKey));
         }
 
         public Task StopAgentAsync()
