@@ -179,8 +179,12 @@ namespace Security.Tests
             }
         }
 
+        /// <summary>
+        /// The overlay agent asks to run a game; the launcher answers with the response code (the
+        /// start of a known game stands on the game play services, not in the build yet).
+        /// </summary>
         [Fact]
-        public async Task PurpleOnContextFollowsTheOverlayAgent()
+        public async Task PurpleOnContextFollowsTheOverlayAgent_AndAGameControlRequestIsAnswered()
         {
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var purpleOnContext = Locator.Current.GetService<PurpleOnContext>();
@@ -190,6 +194,12 @@ namespace Security.Tests
                 Locator.Current.GetService<IPurpleOnService>().StartProxy();
 
                 Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Connected)));
+
+                overlay.Send(PurpleOnServer.GameControlRequest, new { requestId = "r1", type = "Start", userId = "user1", appId = "no-such-app" });
+                JObject answer = null;
+                Assert.True(await WaitForAsync(() => Task.FromResult((answer = overlay.Received.FirstOrDefault(x => (int)x["id"] == PurpleOnServer.GameControlResponse)) != null)));
+                Assert.Equal("r1", (string)answer["data"]["requestId"]);
+                Assert.Equal(nameof(PurpleOnResponseCode.NotFound), (string)answer["data"]["code"]);
             }
 
             Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Disconnected)));

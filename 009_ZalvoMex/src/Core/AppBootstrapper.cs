@@ -395,6 +395,11 @@ namespace ZalvoMex.Core
                 var purpleOnContext = Locator.Current.GetService<PurpleOnContext>();
                 return new PurpleOnStatusProcessor(new PurpleOnStatusHandlerBase(purpleOnContext), new PurpleOnStatusHandlerBase(purpleOnContext), new PurpleOnStatusHandlerBase(purpleOnContext));
             });
+            locator.RegisterLazySingleton<IPurpleOnGameControlHandler>(() => new PurpleOnGameControlHandler(
+                Resolve<AppManager>(), Resolve<IGameChecker>(), Resolve<IGameDataService>(), Resolve<IGameInfoManager>(), Resolve<IGamePlayManager>(),
+                Resolve<IGamePlayValidator>(), Resolve<IGameServiceStatusProvider>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(), Resolve<IMaintenanceHandler>(),
+                Resolve<INavigationViewContext>(), Resolve<ZalvoMex.Services.IPurpleLauncherManager>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnProxyManager>(),
+                Resolve<IPurpleOnResponseSender>(), Resolve<IPurpleZoneAgentService>(), Resolve<SelfUpdateContext>(), Resolve<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
             locator.RegisterLazySingleton<IPurpleOnAccountSyncService>(() => new PurpleOnAccountSyncService(
                 Resolve<IAppServiceContainer>(), Resolve<IGameContext>(), Resolve<IGameInfoManager>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(),
                 Resolve<IMapper>(), Resolve<INavigationViewContext>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnProxyManager>()));
