@@ -282,6 +282,12 @@ namespace PlatformApi
             // Issue 18: boards, shops and the chat bot.
             if (route.StartsWith("GET /api/v1/boards/") || route == "GET /api/v1/shops/goods" || route == "GET /api/v1/chatbot/unread-count")
                 return AnswerBoardsAndShops(path, query);
+            // Issue 17: the accounts Purple On shows, kept by user.
+            if (route == "POST /api/v1/purple-on/accounts")
+            {
+                PurpleOnAccounts[account.UserId] = body;
+                return Ok(new JObject());
+            }
             return Error(404, "not_found", route);
         }
 
@@ -404,5 +410,7 @@ namespace PlatformApi
         }
 
         #endregion
+        // Issue 17: the accounts Purple On shows, as the launcher last sent them, by user.
+        public System.Collections.Concurrent.ConcurrentDictionary<string, JToken> PurpleOnAccounts { get; } = new System.Collections.Concurrent.ConcurrentDictionary<string, JToken>();
     }
 }

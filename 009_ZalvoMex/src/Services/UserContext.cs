@@ -17,6 +17,7 @@ using ReactiveUI;
 using static Formula.Core.Extensions.TaskExtensions;
 using ZalvoMex.Events;
 using ZalvoMex.Services.Agent;
+using Splat;
 
 namespace ZalvoMex.Services
 {
@@ -73,6 +74,9 @@ namespace ZalvoMex.Services
             _appServiceContainer = appServiceContainer;
         }
 
+        // Issue 17
+        private static IPurpleZoneAgentService PurpleZoneAgentService => Locator.Current.GetService<IPurpleZoneAgentService>();
+
         /// <summary>
         /// The signed-in main user; null before a sign-in and after a sign-out.
         /// </summary>
@@ -88,6 +92,8 @@ namespace ZalvoMex.Services
             {
                 mainUser = user;
                 _appServiceContainer.Update(apiGate, user.Info.UserId);
+                // Issue 17: the agent starts for the signed-in user, without holding up the sign-in.
+                _ = PurpleZoneAgentService.StartAgentAsync(user);
             }
         }
 
@@ -117,6 +123,9 @@ namespace ZalvoMex.Services
                 await mainUser.SignOutAsync();
                 mainUser = null;
                 _appServiceContainer.Cleanup();
+                // Issue 17: the agent's session ends with the user's.
+                await PurpleZoneAgentService.StopAgentAsync();
+                PurpleZoneAgentService.Cleanup();
             }
         }
     }
