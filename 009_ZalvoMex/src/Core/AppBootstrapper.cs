@@ -45,6 +45,15 @@ using ZalvoMex.Cef.CefHandlers;
 using ZalvoMex.Messages;
 using Formula.Utilities;
 using ZalvoMex.ViewModels;
+// Issue 17
+using Formula.Agents.Managers;
+using Formula.Agents.PurpleBox;
+using Formula.Agents.PurpleOn;
+using Formula.InjectionServices.Loggers;
+using Formula.Agents.PurpleOn.Models;
+using ZalvoMex.Services.Modules;
+using Formula.Data.Modules;
+using System.Collections.Generic;
 
 namespace ZalvoMex.Core
 {
@@ -354,6 +363,67 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGameArgumentsFactory>(), Locator.Current.GetService<IGameJobBuilderFactory>(), gameJobPipeline,
                 Locator.Current.GetService<IGameLogger>(), Locator.Current.GetService<IGameServiceStatusProvider>()));
 
+
+            // Issue 17: the local agent over 002 (one Remote, in the launcher's folder), the box and
+            // chat modules' handlers, the games' SDK requests. The games' services (issue 13) are
+            // resolved at first use.
+            locator.RegisterLazySingleton<IPurpleSdkReceiver>(() => new PurpleSdkReceiver(new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
+                                                                                           new Lazy<ILogHandler>(() => logHandler)));
+            locator.RegisterLazySingleton<IPurpleZoneAgentService>(() =>
+            {
+                var purpleBoxHandlerManager = new PurpleBoxHandlerManager();
+                purpleBoxHandlerManager.Add("PurpleBox", new PurpleBoxHandler(new Lazy<IPurpleBoxReceiver>(() => Locator.Current.GetService<IPurpleBoxReceiver>())));
+                purpleBoxHandlerManager.Add("talk", new PurpleTalkHandler(new Lazy<IPurpleTalkReceiver>(() => Locator.Current.GetService<IPurpleTalkReceiver>())));
+                var storeSdkHandler = new StoreSdkHandler(new Lazy<IPurpleSdkReceiver>(() => Locator.Current.GetService<IPurpleSdkReceiver>()), new Lazy<ILogHandler>(() => logHandler));
+                return new PurpleZoneAgentService(Locator.Current.GetService<ICorePropertyHandler>(), Locator.Current.GetService<IGameInfoManager>(),
+                                                  Locator.Current.GetService<IGameUserCharacterHandler>(),
+                                                  new Lazy<IAbTestService>(() => Locator.Current.GetService<IAbTestService>()),
+                                                  new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()),
+                                                  new Lazy<IPurpleTalkSender>(() => Locator.Current.GetService<IPurpleTalkSender>()),
+                                                  purpleBoxHandlerManager, new PurpleSdkHandlerManager(new IPurpleSdkHandler[] { storeSdkHandler }, logHandler),
+                                                  new PurpleZoneAgentLogger(logHandler),
+                                                  new PurpleZoneAgentManager(new PurpleAgentRemote.Remote(AppDomain.CurrentDomain.BaseDirectory), logHandler),
+                                                  fileStorageService);
+            });
+            // Issue 17: PurpleOn over 010, one YetiAgentRemote; its status handlers are the one
+            // link the code has, three times over. The games' services are resolved at first use.
+            Lazy<T> Resolve<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
+            locator.RegisterLazySingleton<IPurpleOnProxyManager>(() => new PurpleOnProxyManager(new YetiAgentRemote.NetStandard.YetiAgentRemote(), logHandler));
+            locator.RegisterLazySingleton(() => new PurpleOnContext(logHandler));
+            locator.RegisterLazySingleton(() => new PurpleOnSharedMemoryHandler());
+            locator.RegisterLazySingleton<IPurpleOnSharedMemoryBridge>(() => new PurpleOnSharedMemoryBridge(Resolve<ILogHandler>(), Resolve<PurpleOnSharedMemoryHandler>()));
+            locator.RegisterLazySingleton<IPurpleOnResponseSender>(() => new PurpleOnResponseSender(Resolve<IPurpleOnProxyManager>(), Resolve<IGameInfoManager>()));
+            locator.RegisterLazySingleton<IPurpleOnStatusProcessor>(() =>
+            {
+                var purpleOnContext = Locator.Current.GetService<PurpleOnContext>();
+                return new PurpleOnStatusProcessor(new PurpleOnStatusHandlerBase(purpleOnContext), new PurpleOnStatusHandlerBase(purpleOnContext), new PurpleOnStatusHandlerBase(purpleOnContext));
+            });
+            locator.RegisterLazySingleton<IPurpleOnGameControlHandler>(() => new PurpleOnGameControlHandler(
+                Resolve<AppManager>(), Resolve<IGameChecker>(), Resolve<IGameDataService>(), Resolve<IGameInfoManager>(), Resolve<IGamePlayManager>(),
+                Resolve<IGamePlayValidator>(), Resolve<IGameServiceStatusProvider>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(), Resolve<IMaintenanceHandler>(),
+                Resolve<INavigationViewContext>(), Resolve<ZalvoMex.Services.IPurpleLauncherManager>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnProxyManager>(),
+                Resolve<IPurpleOnResponseSender>(), Resolve<IPurpleZoneAgentService>(), Resolve<SelfUpdateContext>(), Resolve<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
+            locator.RegisterLazySingleton<IPurpleOnAccountSyncService>(() => new PurpleOnAccountSyncService(
+                Resolve<IAppServiceContainer>(), Resolve<IGameContext>(), Resolve<IGameInfoManager>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(),
+                Resolve<IMapper>(), Resolve<INavigationViewContext>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnProxyManager>()));
+            locator.RegisterLazySingleton<IPurpleOnService>(() => new PurpleOnService(
+                Resolve<IGameContext>(), Resolve<IGameInfoManager>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(), Resolve<IMapper>(), Resolve<IModuleService>(),
+                Resolve<INavigationViewContext>(), Resolve<IPurpleOnAccountSyncService>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnGameControlHandler>(),
+                Resolve<IPurpleOnProxyManager>(), Resolve<IPurpleOnSharedMemoryBridge>(), Resolve<IPurpleOnStatusProcessor>(), Resolve<ISystemTrayService>()));
+            // Issue 17: the modules of the network's ModuleConfig.json, each updated by the agent in
+            // its folder and run by its executor.
+            var moduleConfigs = fileConfigurationService.UpdateModuleConfig(executingOptions.ServiceNetwork, default(ServiceRegion), out var configuredModules)
+                ? configuredModules : new List<IModuleConfig>();
+            var moduleServiceContextFactory = new ModuleServiceContextFactory(Resolve<ILogHandler>());
+            var moduleServiceContextManager = new ModuleServiceContextManager(pod => moduleConfigs.Where(x => x.ModulePod == pod).Select(moduleServiceContextFactory.Create).FirstOrDefault());
+            locator.RegisterConstant<IModuleServiceContextManager>(moduleServiceContextManager);
+            locator.RegisterLazySingleton<IModuleProcessorManager>(() => new ModuleProcessorManagerFactory(
+                logHandler, Resolve<IPurpleZoneAgentService>(), Resolve<IPurpleBoxService>(), Resolve<IPurpleOnService>(), managerReloadHandler).Create(moduleConfigs));
+            locator.RegisterLazySingleton<IModuleController>(() => new ModuleController(logHandler, Locator.Current.GetService<IModuleProcessorManager>()));
+            locator.RegisterLazySingleton<IModuleChecker>(() => new ModuleChecker(logHandler, Locator.Current.GetService<IModuleProcessorManager>(), moduleServiceContextManager,
+                                                                                  Locator.Current.GetService<IRoleOptionProvider>()));
+            locator.RegisterLazySingleton<IModuleStateHandler>(() => new ModuleStateHandler(moduleServiceContextManager));
+
             // Issue 16: the update center, the launcher's self-update, UpdateServiceStarter. The game play manager and the
             // progress contexts come from the games area, resolved at first use. Each presenter averages its own speeds.
             locator.Register<ZalvoMex.Services.UpdateCenter.IDownloadSpeedDisplayCalculator>(() => new ZalvoMex.Services.UpdateCenter.DownloadSpeedDisplayCalculator());
@@ -527,6 +597,11 @@ namespace ZalvoMex.Core
                                                                                          navigationViewContext));
             locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(),
                                                                                              Locator.Current.GetService<IMyGameService>(), navigationViewContext));
+
+            // Issue 21 (views): the content views for their view models, which the view locator finds for the hosts.
+            locator.Register<ReactiveUI.IViewFor<AccountListViewModel>>(() => new Views.AccountListView());
+            locator.Register<ReactiveUI.IViewFor<AdornerContentHostViewModel>>(() => new Views.AdornerContentHostView());
+            locator.Register<ReactiveUI.IViewFor<MyPageViewModel>>(() => new Views.MyPageView());
         }
     }
 }

@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Formula.Core;
+using Formula.Services.Log.Handlers;
+using Newtonsoft.Json.Linq;
+using NSubstitute;
+using PlatformApi;
+using Formula.Agents.PurpleOn;
+using Formula.Agents.PurpleOn.Models;
+using PurpleAgent;
+using PurpleOnAgent;
+using PurpleAgentRemote;
+using Splat;
+using Xunit;
+using ZalvoMex;
+using ZalvoMex.Core;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Models;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.Modules;
+using Formula.Data.Modules;
+using ZalvoMex.Services.PurpleOn;
+using ZalvoMex.Services.SignIn;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The local agent's jobs through the services AppBootstrapper joins, against the agent
+    /// stand-in (stubs/PurpleAgent, in this process) and the platform stand-in for the sign-in.
+    /// </summary>
+    public class AgentTests : IDisposable
+    {
+        private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+        private static readonly string ConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+        private readonly string _shippedConfig = File.ReadAllText(ConfigPath);
+        private static readonly string ModuleConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModuleConfig.json");
+        private readonly string _shippedModuleConfig = File.ReadAllText(ModuleConfigPath);
+        private readonly PlatformApiServer _platform = new PlatformApiServer();
+        private readonly AgentServer _agent = new AgentServer();
+        private IPurpleZoneAgentService _agentService;
+
+        /// <summary>
+        /// The stand-ins' websocket servers take their handshakes on pool threads; Mono adds pool
+        /// threads slowly after the earlier tests' work.
+        /// </summary>
+        static AgentTests()
+        {
+            System.Threading.ThreadPool.SetMinThreads(32, 32);
+        }
+
+        public void Dispose()
+        {
+            File.WriteAllText(ConfigPath, _shippedConfig);
+            File.WriteAllText(ModuleConfigPath, _shippedModuleConfig);
+            try
+            {
+                UserContext.SignOutAsync().Wait();
+            }
+            finally
+            {
+                (_agentService as IDisposable)?.Dispose();
+                _agent.Dispose();
+                _platform.Dispose();
+            }
+        }
+
+        [Fact]
+        public async Task AfterSignInTheAgentIsConnected_AndAnAccountIsAddedAndRemoved()
+        {
+            await SignInAndStartAgentAsync();
+
+            Assert.Contains(_agent.Received, x => (string)x["cmd"] == "setClientInfo" && (string)x["account"] == "user1");
+            Assert.True(await _agentService.AddAccountAsync("user2", "TL"));
+            Assert.Equal("user2", _agent.Instances.Single().Value.Value);
+            Assert.True(await _agentService.RemoveAccountAsync("user2", "TL"));
+            Assert.Empty(_agent.Instances);
+            Assert.False(await _agentService.RemoveAccountAsync("user2", "TL"));
+        }
+
+        [Fact]
+        public async Task RunningGameIsSeenAndClosed()
+        {
+            await SignInAndStartAgentAsync();
+            using (var game = new Remote { GameId = "TL" })
+            {
+                Assert.True(game.Connect());
+                Assert.True(await WaitForAsync(() => _agentService.CheckRunGameAsync("TL")));
+
+                Assert.True(await _agentService.CloseOneGameAsync("TL", null));
+                Assert.True(await WaitForAsync(async () => !await _agentService.CheckRunGameAsync("TL")));
+            }
+        }
+
+        [Fact]
+        public async Task BossKeyLanguageAndOverlayReachTheAgent()
+        {
+            await SignInAndStartAgentAsync();
+            var overlayChanged = false;
+            _agentService.UseInGameOverlayChanged += (sender, useInGameOverlay) => overlayChanged = useInGameOverlay;
+
+            Assert.True(await _agentService.SaveShortcutBossKeyAsync("ctrl+q"));
+            Assert.True(await _agentService.SendPurpleLanguageAsync("ko-KR"));
+            Assert.True(await _agentService.SetUseInGameOverlayAsync(true, false));
+
+            Assert.Equal("CTRL+Q", _agent.BossKey);
+            Assert.Equal("ko-KR", _agent.Language);
+            Assert.True(_agent.OverlayState);
+            Assert.True(_agentService.UseInGameOverlay && overlayChanged);
+        }
+
+        [Fact]
+        public async Task StoreTokenRequestOfAGameIsAnsweredWithThePlatformsToken()
+        {
+            await SignInAndStartAgentAsync();
+            using (var game = new Remote { GameId = "TL", AppGroupCode = "tl" })
+            {
+                var reply = new TaskCompletionSource<string>();
+                game.OnCommonResponse += e => reply.TrySetResult(e.message_);
+                Assert.True(game.Connect());
+
+                game.Request(new PurpleAgentRemote.protocol.Common.Request("Purple", string.Empty,
+                    "{\"type\":\"requestStoreExchangeToken\",\"data\":{\"clientId\":\"client-1\"}}", "TL", string.Empty, "tl"));
+
+                Assert.Same(reply.Task, await Task.WhenAny(reply.Task, Task.Delay(Timeout)));
+                var data = JObject.Parse(await reply.Task)["data"];
+                Assert.True((bool)data["isSuccess"]);
+                Assert.Equal(32, ((string)data["token"]).Length);
+            }
+        }
+
+        [Fact]
+        public async Task QuitExitsTheAgent()
+        {
+            await SignInAndStartAgentAsync();
+
+            await AppManager.Default.ExitAsync();
+
+            Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Stopped)));
+            Assert.False(_agentService.IsConnected);
+        }
+
+        /// <summary>
+        /// The module service (not in the build yet: it needs issue 15's SelfUpdateContext) is
+        /// played here: it hands each status change to the state handler.
+        /// </summary>
+        [Fact]
+        public async Task ModuleUpdatesThroughTheAgentToFinished_ThenRunsThroughItsExecutor()
+        {
+            File.WriteAllText(ModuleConfigPath, "{ \"Live\": { \"0\": [ { \"ModulePod\": \"PurpleOn\", \"GameId\": \"purple-on\", \"CompanyId\": 1, " +
+                                                "\"Address\": \"http://127.0.0.1/purple-on\", \"Directory\": \"purple-on\" } ] } }");
+            await SignInAndStartAgentAsync();
+            var moduleController = Locator.Current.GetService<IModuleController>();
+            var moduleStateHandler = Locator.Current.GetService<IModuleStateHandler>();
+            var progress = new ConcurrentQueue<string>();
+            var finished = new TaskCompletionSource<ModuleServiceStatus>();
+
+            var start = await moduleController.StartUpdateAsync(ModulePods.PurpleOn, UpdateMode.Update, e =>
+            {
+                moduleStateHandler.ModuleServiceStatusChanged(e.ModulePods, e.Status);
+                if (e.Status == ModuleServiceStatus.Updating)
+                    progress.Enqueue(e.Message);
+                else
+                    finished.TrySetResult(e.Status);
+            });
+
+            Assert.True(start.IsStart);
+            Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(Timeout)));
+            Assert.Equal(ModuleServiceStatus.CompletedUpdate, await finished.Task);
+            Assert.Equal(new[] { "0", "33", "66", "100" }, progress);
+            Assert.Equal(ModuleServiceStatus.CompletedUpdate, Locator.Current.GetService<IModuleServiceContextManager>().Get(ModulePods.PurpleOn).ServiceStatus);
+            using (new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
+            {
+                Assert.True(await moduleController.ExecuteAsync(ModulePods.PurpleOn, new ModuleExecuteContext()));
+                Assert.True(await WaitForAsync(() => Locator.Current.GetService<IModuleChecker>().CheckRunAsync(ModulePods.PurpleOn)));
+            }
+        }
+
+        /// <summary>
+        /// The overlay agent asks to run a game; the launcher answers with the response code (the
+        /// start of a known game stands on the game play services, not in the build yet).
+        /// </summary>
+        [Fact]
+        public async Task PurpleOnContextFollowsTheOverlayAgent_AndAGameControlRequestIsAnswered()
+        {
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            var purpleOnContext = Locator.Current.GetService<PurpleOnContext>();
+            // The overlay agent is started with the port the launcher picks.
+            using (var overlay = new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
+            {
+                Locator.Current.GetService<IPurpleOnService>().StartProxy();
+
+                Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Connected)));
+
+                overlay.Send(PurpleOnServer.GameControlRequest, new { requestId = "r1", type = "Start", userId = "user1", appId = "no-such-app" });
+                JObject answer = null;
+                Assert.True(await WaitForAsync(() => Task.FromResult((answer = overlay.Received.FirstOrDefault(x => (int)x["id"] == PurpleOnServer.GameControlResponse)) != null)));
+                Assert.Equal("r1", (string)answer["data"]["requestId"]);
+                Assert.Equal(nameof(PurpleOnResponseCode.NotFound), (string)answer["data"]["code"]);
+            }
+
+            Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Disconnected)));
+        }
+
+        /// <summary>
+        /// Signs in as the sign-in does: the gates, the main user, and UserContext, which starts
+        /// the agent for the user.
+        /// </summary>
+        private async Task SignInAndStartAgentAsync()
+        {
+            _platform.AddAccount("user1", "secret", "Tester");
+            File.WriteAllText(ConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{_platform.Host}\", \"CliGateHost\": \"{_platform.Host}\" }} }} }}");
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            var gateFactory = Locator.Current.GetService<IGateFactory>();
+            var cliGate = gateFactory.CreateCliGate();
+            var apiGate = gateFactory.CreateApiGate();
+            await cliGate.SignInAsync(_platform.IssueToken("user1", "secret"));
+            await apiGate.SignInAsync(await cliGate.GetTokenAsync(), true);
+            var mainUser = new MainUser(Locator.Current.GetService<INcClientFactory>().CreateNcClient(apiGate, cliGate), new UserInfo("user1", "Tester", "KR", 20),
+                                        Locator.Current.GetService<IMainUserInfoService>(), false);
+            _agentService = Locator.Current.GetService<IPurpleZoneAgentService>();
+            await UserContext.SetMainUserAsync(mainUser, apiGate);
+
+            Assert.True(await WaitForAsync(() => Task.FromResult(_agentService.IsConnected)));
+        }
+
+        private static async Task<bool> WaitForAsync(Func<Task<bool>> condition)
+        {
+            var end = DateTime.UtcNow + Timeout;
+            while (!await condition())
+            {
+                if (DateTime.UtcNow > end)
+                    return false;
+                await Task.Delay(100);
+            }
+            return true;
+        }
+    }
+}
