@@ -51,13 +51,13 @@ namespace Security.Tests
             Install();
             Publish(2, "exe 2");
 
+            Assert.True(await Locator.Current.GetService<ISelfUpdateService>().NeedsUpdateAsync());
             Assert.Equal(SelfUpdateStatus.Finished, await RunMinorSelfUpdateAsync());
 
             var staging = Path.Combine(_server.Root, "launcher", "2");
             Assert.Equal("exe 2", File.ReadAllText(Path.Combine(staging, "Purple.exe")));
             Assert.Equal("data", File.ReadAllText(Path.Combine(staging, "data", "kept.dat")));
             Assert.Contains("NewTarget=" + staging, File.ReadAllText(Path.Combine(_server.Root, "launcher", "PurpleLauncher.ini")));
-            Assert.Equal(SelfUpdateStatus.Finished, Locator.Current.GetService<SelfUpdateContext>().MinorSelfUpdateStatus);
         }
 
         [Fact]
@@ -66,6 +66,7 @@ namespace Security.Tests
             Publish(1, "exe 1");
             Install();
 
+            Assert.False(await Locator.Current.GetService<ISelfUpdateService>().NeedsUpdateAsync());
             Assert.Equal(SelfUpdateStatus.Skip, await RunMinorSelfUpdateAsync());
             Assert.Equal(new[] { _installed }, Directory.GetDirectories(Path.Combine(_server.Root, "launcher")));
         }

@@ -456,6 +456,14 @@ namespace ZalvoMex.Core
                 return purpleMinorUpdateService;
             });
             locator.RegisterLazySingleton<ZalvoMex.Services.SelfUpdate.IPurpleUpdateCenterManager>(() => Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.PurpleMinorUpdateService>());
+            locator.RegisterLazySingleton(() => new ZalvoMex.Services.SelfUpdate.PurpleMajorUpdateService(Locator.Current.GetService<ZalvoMex.Services.Presenters.IPresenterServiceProvider>(),
+                Locator.Current.GetService<ZalvoMex.Services.IPurpleLauncherManager>(), selfUpdateLogger, Locator.Current.GetService<ISystemPushMessageService>(),
+                Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.ISelfUpdateTaskHandler>(), Locator.Current.GetService<SelfUpdateContext>(), AppManager.Default,
+                Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), Locator.Current.GetService<IGameChecker>(),
+                Locator.Current.GetService<IPurpleZoneAgentService>(), Locator.Current.GetService<ISchedulingService>()));
+            locator.RegisterLazySingleton<ZalvoMex.Services.SelfUpdate.ISelfUpdateService>(() => new ZalvoMex.Services.SelfUpdate.SelfUpdateService(Locator.Current.GetService<SelfUpdateContext>(),
+                logHandler, Locator.Current.GetService<IRoleOptionProvider>(), Locator.Current.GetService<IUpdateInfoChecker>(), launcherGameInfo.Value,
+                Locator.Current.GetService<ISchedulingService>(), Locator.Current.GetService<IProgressContextManager>(), Locator.Current.GetService<IGamePlayMonitor>()));
             // Nobody registered the play monitor yet; the game contents and the self-update's timer read it.
             locator.RegisterLazySingleton<IGamePlayMonitor>(() => new GamePlayMonitor(new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()), logHandler,
                 Locator.Current.GetService<IPurpleZoneAgentService>(), new Lazy<IGameServiceStatusProvider>(() => Locator.Current.GetService<IGameServiceStatusProvider>()),

@@ -102,6 +102,11 @@ namespace ZalvoMex.Services.SelfUpdate
         /// </summary>
         private void OnStatusChanged(object sender, SelfUpdateEventArgs e)
         {
+            OnCurrentStatusChanged(e);
+        }
+
+        protected void OnCurrentStatusChanged(SelfUpdateEventArgs e)
+        {
             _isUpdating = e.Status == SelfUpdateStatus.CheckVersion || e.Status == SelfUpdateStatus.CheckFiles
                           || e.Status == SelfUpdateStatus.CopyFiles || e.Status == SelfUpdateStatus.Updating;
             if (e.Status == SelfUpdateStatus.Finished)
