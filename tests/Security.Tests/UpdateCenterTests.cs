@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
 using Formula.Updaters;
 using Formula.Updaters.Data;
@@ -14,6 +15,7 @@ using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Game;
 using ZalvoMex.Services.SelfUpdate;
 using ZalvoMex.Services.UpdateCenter;
 
@@ -92,6 +94,24 @@ namespace Security.Tests
             Assert.True(updateErrorHandler.IsNetworkError);
         }
     
+        [Fact]
+        public void AGameIsNotUpdatedWhileTheLauncherUpdatesItself()
+        {
+            var controller = Locator.Current.GetService<IGameContentsController>();
+            controller.Start();
+            var buildId = new BuildId("TL");
+            var context = Locator.Current.GetService<IProgressContextManager>().Get(buildId);
+            var selfUpdateContext = Locator.Current.GetService<SelfUpdateContext>();
+
+            using (controller.SubscribeRefreshDisableStatus(buildId))
+            {
+                selfUpdateContext.MinorSelfUpdateStatus = SelfUpdateStatus.Updating;
+                Assert.Equal(DisabledUpdateType.PurpleUpdate, context.DisabledUpdateType);
+                selfUpdateContext.MinorSelfUpdateStatus = SelfUpdateStatus.Finished;
+                Assert.Equal(DisabledUpdateType.None, context.DisabledUpdateType);
+            }
+        }
+
         private static async Task<SelfUpdateStatus> RunMinorSelfUpdateAsync()
         {
             var service = Locator.Current.GetService<PurpleMinorUpdateService>();
