@@ -41,6 +41,7 @@ namespace Security.Tests
             appConfigurationService.Save("PurpleGameId", LauncherId);
             appConfigurationService.Save("PurpleUpdateAddress", _server.Host);
             appConfigurationService.Save("PurpleInstallPath", _installed);
+            Assert.Equal(_installed, appConfigurationService.Get("PurpleInstallPath"));
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
         }
 
@@ -132,16 +133,21 @@ namespace Security.Tests
         /// </summary>
         private void Install()
         {
-            using (var updater = Locator.Current.GetService<IUpdaterManager>().CreateUpdater(new UpdateInfo { Address = _server.Host, GameId = LauncherId, TargetDirectory = _installed }))
+            var updater = Locator.Current.GetService<IUpdaterManager>().CreateUpdater(new UpdateInfo { Address = _server.Host, GameId = LauncherId, TargetDirectory = _installed });
             using (var finished = new ManualResetEventSlim())
+            using (var closed = new ManualResetEventSlim())
             {
                 updater.UpdaterEvent += (sender, e) =>
                 {
                     if (e.Type == UpdaterEventType.Finished)
                         finished.Set();
+                    else if (e.Type == UpdaterEventType.Closed)
+                        closed.Set();
                 };
                 Assert.True(updater.Start());
                 Assert.True(finished.Wait(TimeSpan.FromSeconds(30)));
+                updater.Dispose();
+                Assert.True(closed.Wait(TimeSpan.FromSeconds(30)));
             }
         }
 
