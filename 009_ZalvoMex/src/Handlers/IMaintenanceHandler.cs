@@ -5,5 +5,9 @@ namespace ZalvoMex.Handlers
     /// </summary>
     public interface IMaintenanceHandler
     {
+        /// <summary>
+        /// Whether the game is under maintenance now.
+        /// </summary>
+        System.Threading.Tasks.Task<bool> IsMaintenanceAsync(Formula.Data.Game.GameInfo gameInfo);
     }
 }

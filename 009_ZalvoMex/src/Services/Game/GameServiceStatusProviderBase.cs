@@ -14,5 +14,12 @@ namespace ZalvoMex.Services.Game
         /// Lazy so logging is resolved on first use.
         /// </summary>
         private readonly Lazy<ILogHandler> _logHandler;
+
+        public GameServiceStatusProviderBase(Lazy<ILogHandler> logHandler)
+        {
+            _logHandler = logHandler;
+        }
+
+        protected ILogHandler LogHandler => _logHandler.Value;
     }
 }

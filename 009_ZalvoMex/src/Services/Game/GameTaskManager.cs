@@ -12,6 +12,8 @@ namespace ZalvoMex.Services.Game
         /// <summary>
         /// Concurrent so several threads can get or add a manager for a key at once.
         /// </summary>
-        private readonly ConcurrentDictionary<string, TaskManager> _taskManagers;
+        private readonly ConcurrentDictionary<string, TaskManager> _taskManagers = new ConcurrentDictionary<string, TaskManager>();
+
+        public TaskManager Get(string key) => _taskManagers.GetOrAdd(key, _ => new TaskManager());
     }
 }
