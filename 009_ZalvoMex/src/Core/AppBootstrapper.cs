@@ -350,6 +350,45 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IGamePlayController>(() => new GamePlayController(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(),
                 Locator.Current.GetService<IGameArgumentsFactory>(), Locator.Current.GetService<IGameJobBuilderFactory>(), gameJobPipeline,
                 Locator.Current.GetService<IGameLogger>(), Locator.Current.GetService<IGameServiceStatusProvider>()));
+
+            // Issue 15 (rest): running a game, the play manager and the status services, the reserved install. The dialogs,
+            // the navigation, the module service (issue 17), the maintenance handler, the update center's supplier (issue 16)
+            // and the cloud sync come from their areas, resolved at first use.
+            locator.RegisterLazySingleton<IInternetCafeHandler>(() => new InternetCafeHandler(appSetting));
+            locator.RegisterLazySingleton<IGamePlayValidator>(() => new GamePlayValidator(logHandler, updateInfoChecker));
+            locator.RegisterLazySingleton<IGameServiceStatusCoreProvider>(() => new GameServiceStatusCoreProvider(Locator.Current.GetService<IGameChecker>(),
+                Locator.Current.GetService<IGameInfoService>(), Locator.Current.GetService<IGamePlayValidator>(), Locator.Current.GetService<IMaintenanceHandler>(),
+                Locator.Current.GetService<SelfUpdateContext>(), new Lazy<ILogHandler>(() => logHandler)));
+            locator.RegisterLazySingleton<IGameServiceStatusProvider>(() => new GameServiceStatusProvider(Locator.Current.GetService<IGameDataService>(),
+                Locator.Current.GetService<IGamePlayValidator>(), Locator.Current.GetService<IGameServiceStatusCoreProvider>(), Locator.Current.GetService<IGameUserContext>(),
+                progressContextManager, Locator.Current.GetService<ZalvoMex.Services.Install.IReservedInstallationService>(), Locator.Current.GetService<SelfUpdateContext>(),
+                new Lazy<ILogHandler>(() => logHandler)));
+            locator.RegisterLazySingleton<IGameStatusManager>(() => new GameStatusManager(Locator.Current.GetService<IGameServiceStatusProvider>(),
+                Locator.Current.GetService<IGameUserStateHandler>(), progressContextManager, Locator.Current.GetService<SelfUpdateContext>(),
+                Locator.Current.GetService<ZalvoMex.Services.Presenters.IPresenterServiceProvider>(), Locator.Current.GetService<IGameUserContext>(),
+                Locator.Current.GetService<IGameChecker>(), logHandler, new GameTaskManager()));
+            locator.RegisterLazySingleton<IGamePlayPreparationService>(() => new GamePlayPreparationService(Locator.Current.GetService<IGameDataService>(),
+                Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), Locator.Current.GetService<IGameInfoService>(),
+                Locator.Current.GetService<IGameLogger>(), Locator.Current.GetService<IGamePlayValidator>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()),
+                Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IInternetCafeHandler>(),
+                new Lazy<IGameRequestService>(() => Locator.Current.GetService<IGameRequestService>())));
+            locator.RegisterLazySingleton<IGameRunService>(() => new GameRunService(Locator.Current.GetService<AppSettingProcessor>(), Locator.Current.GetService<ICloudFileSyncController>(),
+                Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IGameDataService>(),
+                Locator.Current.GetService<IGameLogger>(), Locator.Current.GetService<IGamePlayController>(), Locator.Current.GetService<IGamePlayPreparationService>(),
+                Locator.Current.GetService<IGameServiceStatusProvider>(), Locator.Current.GetService<IGameStatusManager>(), Locator.Current.GetService<IGameUserContext>(),
+                Locator.Current.GetService<IMaintenanceHandler>(), Locator.Current.GetService<ZalvoMex.Services.Modules.IModuleService>(), Locator.Current.GetService<INavigateService>(),
+                Locator.Current.GetService<IPurpleScriptService>(), Locator.Current.GetService<IRequirementPackageService>(), updateInfoChecker));
+            locator.RegisterLazySingleton<IGamePlayManager>(() => new GamePlayManager(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(),
+                Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<IGameInfoManager>(),
+                Locator.Current.GetService<IGameInfoService>(), Locator.Current.GetService<IGameLogger>(), Locator.Current.GetService<IGamePlayController>(),
+                Locator.Current.GetService<IGamePlayPreparationService>(), Locator.Current.GetService<IGameRunService>(), Locator.Current.GetService<IGameServiceStatusProvider>(),
+                Locator.Current.GetService<IGameStatusManager>(), Locator.Current.GetService<IMyGameService>(), Locator.Current.GetService<INavigateService>(),
+                Locator.Current.GetService<ISystemPushMessageService>(), Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
+            locator.RegisterLazySingleton<IGameUpdatableService>(() => new GameUpdatableService(Locator.Current.GetService<IMyGameService>(), Locator.Current.GetService<IGameInfoManager>(),
+                Locator.Current.GetService<IGamePlayManager>(), logHandler, progressContextManager));
+            locator.RegisterLazySingleton(() => new GameAutoService(Locator.Current.GetService<IGameUpdatableService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()),
+                logHandler, Locator.Current.GetService<ZalvoMex.Services.Install.IReservedInstallationService>(), Locator.Current.GetService<IGameInfoManager>(),
+                Locator.Current.GetService<IGameUserContext>()));
         }
 
         /// <summary>

@@ -48,5 +48,18 @@ namespace ZalvoMex.Services.Game
             _logHandler.Debug($"[GameAutoService] auto update of {gameInfo.GameId}");
             await _lazyGamePlayManager.Value.StartUpdateAsync(_gameUserContext.GetMainGameUser(gameInfo.BuildId)?.UserId, gameInfo, UpdateRequestType.AutoUpdate);
         }
+
+        /// <summary>
+        /// Every build the main user reserved and has not installed yet is installed, into the
+        /// folder its update info names.
+        /// </summary>
+        public async Task InstallReservedGamesAsync()
+        {
+            foreach (var gameInfo in await _reservedInstallationService.GetReservedInstallationGameIdsAsync())
+            {
+                _logHandler.Debug($"[GameAutoService] reserved install of {gameInfo.GameId}");
+                await _lazyGamePlayManager.Value.StartInstallAsync(gameInfo, UpdateRequestType.AutoUpdate);
+            }
+        }
     }
 }
