@@ -5,21 +5,32 @@ using System.Linq;
 using System.Threading.Tasks;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
+using Formula.Domain;
+using Formula.Data.Modules;
 using Formula.Services.Log.Handlers;
 using Formula.States.Configuration;
 using Formula.Updaters.Data;
+using NSubstitute;
 using PatchServer;
+using PlatformApi;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
+using ZalvoMex.Handlers;
+using ZalvoMex.Managers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
 using ZalvoMex.Models.Install;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.GameJobs;
+using ZalvoMex.Services.Install;
+using ZalvoMex.Services.Modules;
 using ZalvoMex.Services.Presenters;
+using ZalvoMex.Services.SignIn;
 
 namespace Security.Tests
 {
@@ -35,14 +46,18 @@ namespace Security.Tests
         private readonly GameInfo _gameInfo;
         private readonly IGameJobBuilderFactory _factory;
         private readonly IGameJobPipeline _pipeline;
+        private static readonly string LauncherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+        private PlatformApiServer _platform;
+        private string _shippedLauncherConfig;
 
         public GameJobsTests()
         {
             AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
             _factory = Locator.Current.GetService<IGameJobBuilderFactory>();
             _pipeline = Locator.Current.GetService<IGameJobPipeline>();
-            _gameInfo = new GameInfo { BuildId = new BuildId(_gameId), GameId = _gameId, UpdateInfo = new UpdateInfo { Address = _server.Host, GameId = _gameId, CompanyId = 1, TargetDirectory = Path.Combine(_server.Root, "installed") } };
+            _gameInfo = new GameInfo { BuildId = new BuildId(_gameId), GroupId = new GroupId(_gameId), GameId = _gameId, AppGroupCode = _gameId.ToLowerInvariant(), AppId = _gameId, Name = _gameId, IsInService = true, UpdateInfo = new UpdateInfo { Address = _server.Host, GameId = _gameId, CompanyId = 1, TargetDirectory = Path.Combine(_server.Root, "installed") } };
             Publish(1, "a 1");
+            File.WriteAllText(Path.Combine(_server.Root, _gameId, "service.txt"), "exeFileName=Game.exe\n");
         }
 
         [Fact]
@@ -135,9 +150,110 @@ namespace Security.Tests
             Assert.Equal("a 1", File.ReadAllText(PathOf("data/a.pak")));
         }
 
+        /// <summary>
+        /// An allowed user with the game bought plays it: the game starts with the arguments the
+        /// factory makes for the user, and the user plays until the game ends.
+        /// </summary>
+        [Fact]
+        public async Task Run_StartsTheGameWithItsArgumentsAndPlaysUntilItEnds()
+        {
+            await UpdateAsync();
+            var gameUser = await SignInAsync(allowed: true);
+
+            await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, _gameInfo);
+
+            var arguments = PathOf("arguments.txt");
+            await Until(() => File.Exists(arguments) && File.ReadAllText(arguments).Length > 0);
+            var expected = (await Locator.Current.GetService<IGameArgumentsFactory>().CreateAsync(_gameInfo, gameUser, "TOKEN", null, 0)).ToArguments();
+            Assert.Matches("^" + System.Text.RegularExpressions.Regex.Escape(expected).Replace("TOKEN", "\\S+") + "$", File.ReadAllText(arguments));
+            Assert.Equal(GamePlayingStatus.Playing, gameUser.PlayingStatus);
+            Assert.True(gameUser.IsRunningProcess);
+            File.WriteAllText(PathOf("end"), string.Empty);
+            await Until(() => gameUser.PlayingStatus == GamePlayingStatus.None);
+            Assert.False(gameUser.IsRunningProcess);
+        }
+
+        /// <summary>
+        /// A game the user has not bought stops at the check before play, and the user is told.
+        /// </summary>
+        [Fact]
+        public async Task Run_OfAnUnpurchasedGameStopsAtThePolicyCheck()
+        {
+            await UpdateAsync();
+            var gameUser = await SignInAsync(allowed: false);
+
+            await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, _gameInfo);
+
+            Locator.Current.GetService<IDialogMessageService>().Received().ShowAlertMessage(Arg.Is<string>(x => x.Contains(nameof(ZalvoMex.PolicyValidator.DeficientPolicy.NeedPurchase))));
+            Assert.False(File.Exists(PathOf("arguments.txt")));
+            Assert.False(gameUser.IsRunningProcess);
+        }
+
+        /// <summary>
+        /// GameAutoService installs the build the user reserved, and the reservation is completed.
+        /// </summary>
+        [Fact]
+        public async Task ReservedInstall_IsRunByGameAutoService()
+        {
+            await SignInAsync(allowed: true);
+            var reservations = Locator.Current.GetService<IReservedInstallationService>();
+            Assert.True(await reservations.ReserveAsync(_gameInfo));
+
+            await Locator.Current.GetService<GameAutoService>().InstallReservedGamesAsync();
+
+            await Until(() => Locator.Current.GetService<IGameChecker>().CheckInstallation(_gameInfo));
+            Assert.Equal("a 1", File.ReadAllText(PathOf("data/a.pak")));
+            await Until(() => UserContext.MainUser.NcClient.GetReservedInstallationGameInfoAsync(_gameInfo.AppGroupCode).GetAwaiter().GetResult().IsCompleted);
+        }
+
         public void Dispose()
         {
             _server.Dispose();
+            _platform?.Dispose();
+            if (_shippedLauncherConfig != null)
+                File.WriteAllText(LauncherConfigPath, _shippedLauncherConfig);
+        }
+
+        /// <summary>
+        /// A new start on the platform stand-in's hosts, whose catalogue holds the game, with the
+        /// user signed in on the web page and the game's users made; allowed, the user passes every
+        /// check before play and has the game bought. The dialogs are played; the module service and
+        /// checker, the agent (issue 17) and the maintenance handler (none yet) are played too.
+        /// </summary>
+        private async Task<GameUser> SignInAsync(bool allowed)
+        {
+            _platform = new PlatformApiServer();
+            var userId = Guid.NewGuid().ToString("N");
+            _platform.AddAccount(userId, "secret", "Player");
+            _platform.AddGame(_gameId, _gameInfo.AppGroupCode, _gameId);
+            foreach (var what in allowed ? new[] { "allowed/allgameapps", "allowed/" + _gameInfo.AppGroupCode, "playtime/" + _gameInfo.AppGroupCode, "playable/" + _gameInfo.AppGroupCode } : new[] { "allowed/allgameapps", "allowed/" + _gameInfo.AppGroupCode, "playtime/" + _gameInfo.AppGroupCode })
+                _platform.Allow(userId, what.Split('/')[0], what.Split('/')[1]);
+            _shippedLauncherConfig = File.ReadAllText(LauncherConfigPath);
+            File.WriteAllText(LauncherConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{_platform.Host}\", \"CliGateHost\": \"{_platform.Host}\" }} }} }}");
+            AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
+            var signInWebViewController = Substitute.For<ISignInWebViewController>();
+            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(_platform.IssueToken(userId, "secret"), 0, null));
+            Locator.CurrentMutable.RegisterConstant(signInWebViewController);
+            Locator.CurrentMutable.RegisterConstant(Substitute.For<IDialogMessageService>());
+            Locator.CurrentMutable.RegisterConstant(Substitute.For<IModuleService>());
+            Locator.CurrentMutable.RegisterConstant(Substitute.For<IModuleChecker>());
+            Locator.CurrentMutable.RegisterConstant(Substitute.For<IPurpleZoneAgentService>());
+            Locator.CurrentMutable.RegisterConstant(Substitute.For<IMaintenanceHandler>());
+            Locator.Current.GetService<IGameInfoManager>().Add(_gameInfo.GroupId, new GameGroupInfo(_gameInfo.GroupId, new[] { _gameInfo }));
+            Assert.True((await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+            await Locator.Current.GetService<IGameUserContext>().AddOrUpdateGameUserAsync(_gameInfo.GroupId, new[] { _gameInfo }, new GameProcessInfo[0]);
+            await Locator.Current.GetService<IGamePlayManager>().StartAsync();
+            return Locator.Current.GetService<IGameUserContext>().GetMainGameUser(_gameInfo.BuildId);
+        }
+
+        private static async Task Until(Func<bool> condition)
+        {
+            var waited = Task.Delay(TimeSpan.FromSeconds(30));
+            while (!condition())
+            {
+                Assert.False(waited.IsCompleted, "the condition was not met in time");
+                await Task.Delay(50);
+            }
         }
 
         private string PathOf(string file) => Path.Combine(_gameInfo.UpdateInfo.TargetDirectory, file);

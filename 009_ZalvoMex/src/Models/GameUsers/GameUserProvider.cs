@@ -65,7 +65,7 @@ namespace ZalvoMex.Models.GameUsers
             foreach (var gameInfo in gameInfos)
             {
                 if (mainUser != null)
-                    await AddOrUpdateAsync(mainUser.Info.UserId, gameInfo.BuildId).ConfigureAwait(false);
+                    await AddOrUpdateAsync(mainUser, gameInfo.BuildId).ConfigureAwait(false);
                 foreach (var subUser in subUsers.Where(x => x.Info.RegisteredGameList.Any(g => g.Id == gameInfo.GameId)))
                     await AddOrUpdateAsync(subUser, gameInfo.BuildId).ConfigureAwait(false);
             }
@@ -84,7 +84,7 @@ namespace ZalvoMex.Models.GameUsers
         /// </summary>
         public async Task AddOrUpdateAsync(SubUser subUser, BuildId buildId)
         {
-            var gameUser = await AddOrUpdateAsync(subUser.Info.UserId, buildId).ConfigureAwait(false);
+            var gameUser = await AddOrUpdateAsync((IPurpleUser)subUser, buildId).ConfigureAwait(false);
             _lazySubUserController.Value.SetGameUserInfo(subUser, gameUser);
         }
 
@@ -103,15 +103,17 @@ namespace ZalvoMex.Models.GameUsers
         }
 
         /// <summary>
-        /// The user's game user of the build, new or as it stands, with its game and the character
-        /// kept for it.
+        /// The user's game user of the build, new or as it stands, with its signed-in user, its game
+        /// and the character kept for it.
         /// </summary>
-        private async Task<GameUser> AddOrUpdateAsync(string userId, BuildId buildId)
+        private async Task<GameUser> AddOrUpdateAsync(IPurpleUser purpleUser, BuildId buildId)
         {
+            var userId = purpleUser.Info.UserId;
             var gameUser = _gameUserList.Items.FirstOrDefault(x => x.UserId == userId && Equals(x.BuildId, buildId));
             var isNew = gameUser == null;
             if (isNew)
                 gameUser = new GameUser(buildId, userId);
+            gameUser.PurpleUser = purpleUser;
             gameUser.GameId = _gameInfoManager.GetGameInfo(buildId)?.GameId;
             var gameCharacterData = await _gameCharacterManager.Value.GameCharacterFromStorageAsync(gameUser).ConfigureAwait(false);
             if (gameCharacterData != null)

@@ -173,11 +173,12 @@ namespace ZalvoMex.Services.Game
         }
 
         /// <summary>
-        /// The game is installed, where its update info says.
+        /// The game is installed, where its update info says; its install info is read anew.
         /// </summary>
         public bool ValidateInstallInfo(GameInfo gameInfo)
         {
-            return gameInfo.UpdateInfo != null && _gameChecker.CheckInstallation(gameInfo);
+            _gameInfoService.SetGameInstallInfo(gameInfo);
+            return gameInfo.EmConfigInfo.IsInstalled;
         }
     }
 
