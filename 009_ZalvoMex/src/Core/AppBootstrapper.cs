@@ -389,6 +389,9 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton(() => new GameAutoService(Locator.Current.GetService<IGameUpdatableService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()),
                 logHandler, Locator.Current.GetService<ZalvoMex.Services.Install.IReservedInstallationService>(), Locator.Current.GetService<IGameInfoManager>(),
                 Locator.Current.GetService<IGameUserContext>()));
+            locator.RegisterLazySingleton<IGameUninstallController>(() => new GameUninstallController(Locator.Current.GetService<IGameChecker>(), progressContextManager,
+                Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IMyGameService>(),
+                Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameRequestService>()));
         }
 
         /// <summary>

@@ -1,17 +1,14 @@
 using Formula.Core.Handlers;
-using Formula.Data.Common.Game;
 using Formula.Data.Game;
-using Formula.Services.Infra.Services.Manager;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform;
-using Formula.Services.ReusableServices;
 using Formula.View.Core;
 using ZalvoMex.Exceptions;
 using ZalvoMex.Models;
-using ZalvoMex.Models.Updates;
-using ZalvoMex.Services.ServiceProvider;
 using System.Windows;
 using ZalvoMex.Services.Dialog;
+using System.Linq;
+using System.Threading.Tasks;
 
 namespace ZalvoMex.Services.Game
 {
@@ -32,5 +29,44 @@ namespace ZalvoMex.Services.Game
         /// Placeholder token replaced by the game's build in uninstall messages.
         /// </summary>
         private const string GameBuild = "{GameBuild}";
+
+        /// <summary>
+        /// One dialog service serves both of the fields that hold it.
+        /// </summary>
+        public GameUninstallController(IGameChecker gameChecker, IProgressContextManager progressContextManager, IDialogMessageService dialogMessageService,
+            INavigateService navigateService, IMyGameService myGameService, IGamePlayManager gamePlayManager, IGameRequestService gameRequestService)
+        {
+            _gameChecker = gameChecker;
+            _progressContextManager = progressContextManager;
+            _dialogMessage = dialogMessageService;
+            _navigateService = navigateService;
+            _myGameService = myGameService;
+            _dialogMessageService = dialogMessageService;
+            _gamePlayManager = gamePlayManager;
+            _gameRequestService = gameRequestService;
+        }
+
+        /// <summary>
+        /// Each installed build of the group whose service has ended is offered for removal.
+        /// </summary>
+        public async Task UninstallEosGameAsync(GameGroupInfo gameGroupInfo)
+        {
+            foreach (var gameInfo in gameGroupInfo.GameInfos.Where(_gameChecker.CheckInstallation))
+            {
+                await UninstallEosGameAsync(gameInfo).ConfigureAwait(false);
+            }
+        }
+
+        /// <summary>
+        /// The user confirms; the build is then removed through the play manager.
+        /// </summary>
+        public async Task UninstallEosGameAsync(GameInfo gameInfo)
+        {
+            var message = $"The service of {GameBuild} has ended. Remove it from this PC?".Replace(GameBuild, gameInfo.Name ?? gameInfo.GameId);
+            if (await _dialogMessageService.ShowDialogMessageAsync(message, "Remove", "Cancel").ConfigureAwait(false) == true)
+            {
+                await _gamePlayManager.UninstallGameAsync(gameInfo).ConfigureAwait(false);
+            }
+        }
     }
 }
