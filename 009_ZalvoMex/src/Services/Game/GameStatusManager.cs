@@ -14,6 +14,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using ZalvoMex.Services.GameJobs;
+using ZalvoMex.Services.SelfUpdate;
 
 namespace ZalvoMex.Services.Game
 {
@@ -102,14 +103,25 @@ namespace ZalvoMex.Services.Game
         }
 
         /// <summary>
-        /// Whether an update waits is the checker's answer; the status is worked out anew for the
-        /// game's context.
+        /// An update is kept back while the launcher checks or updates itself, and while the game
+        /// runs for one of its users.
         /// </summary>
-        public async Task UpdateUpdatableStatusAsync(GameInfo gameInfo)
+        public Task UpdateUpdatableStatusAsync(GameInfo gameInfo)
         {
-            var needsUpdate = _gameChecker.CheckInstallation(gameInfo) && await _gameChecker.NeedsUpdateAsync(gameInfo).ConfigureAwait(false);
-            _logHandler.Debug($"[GameStatusManager] {gameInfo.GameId}: needs update {needsUpdate}");
-            await UpdateStatusAsync(gameInfo, updateContext: true).ConfigureAwait(false);
+            var selfUpdateStatus = _selfUpdateContext.MinorSelfUpdateStatus;
+            var disabledUpdateType = selfUpdateStatus == SelfUpdateStatus.CheckVersion ? DisabledUpdateType.PurpleCheck
+                : selfUpdateStatus == SelfUpdateStatus.CopyFiles || selfUpdateStatus == SelfUpdateStatus.CheckFiles || selfUpdateStatus == SelfUpdateStatus.Updating ? DisabledUpdateType.PurpleUpdate
+                : _gameUserContext.GetGameUsersByGameId(gameInfo.GameId).Any(x => x.IsRunningProcess) ? DisabledUpdateType.Running
+                : DisabledUpdateType.None;
+            return RunAsync(gameInfo, () =>
+            {
+                if (Context(gameInfo) is UpdateStatusContext context)
+                {
+                    context.DisabledUpdateType = disabledUpdateType;
+                }
+
+                return Task.FromResult(disabledUpdateType);
+            });
         }
 
         /// <summary>
