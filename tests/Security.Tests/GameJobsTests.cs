@@ -174,6 +174,27 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// A game with an update waiting is not run as it stands: once the user agrees, the update
+        /// runs and the game starts after it.
+        /// </summary>
+        [Fact]
+        public async Task Run_OfAGameWithAnUpdateWaitingUpdatesFirstThenRuns()
+        {
+            await UpdateAsync();
+            Publish(2, "a 2");
+            var gameUser = await SignInAsync(allowed: true);
+            var dialogs = Locator.Current.GetService<IDialogMessageService>();
+            dialogs.ShowDialogMessageAsync(default, default).ReturnsForAnyArgs(true);
+
+            await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, _gameInfo);
+
+            await Until(() => gameUser.IsRunningProcess);
+            Assert.Equal("a 2", File.ReadAllText(PathOf("data/a.pak")));
+            File.WriteAllText(PathOf("end"), string.Empty);
+            await Until(() => !gameUser.IsRunningProcess);
+        }
+
+        /// <summary>
         /// A game the user has not bought stops at the check before play, and the user is told.
         /// </summary>
         [Fact]
