@@ -7,7 +7,8 @@ namespace MadeUpGame
 {
     /// <summary>
     /// The game of the tests: writes its arguments to arguments.txt beside it, then waits until a
-    /// file named "end" appears there. With /exit it ends at once (a prerequisite's installer).
+    /// file named "end" appears there, or its folder is gone. With /exit it ends at once (a
+    /// prerequisite's installer).
     /// </summary>
     public static class Program
     {
@@ -15,7 +16,7 @@ namespace MadeUpGame
         {
             var folder = AppDomain.CurrentDomain.BaseDirectory;
             File.WriteAllText(Path.Combine(folder, "arguments.txt"), string.Join(" ", args));
-            while (!args.Contains("/exit") && !File.Exists(Path.Combine(folder, "end")))
+            while (!args.Contains("/exit") && !File.Exists(Path.Combine(folder, "end")) && Directory.Exists(folder))
             {
                 Thread.Sleep(50);
             }
