@@ -470,7 +470,7 @@ namespace ZalvoMex.Core
             locator.Register<ZalvoMex.Services.UpdateCenter.IDownloadSpeedDisplayCalculator>(() => new ZalvoMex.Services.UpdateCenter.DownloadSpeedDisplayCalculator());
             locator.RegisterConstant<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(updateCenterContextSupplier);
             locator.RegisterLazySingleton(() => new ZalvoMex.Services.UpdateCenter.UpdateErrorHandlerFactory(
-                new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>())));
+                new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()), new Lazy<ModuleUpdateHandlerManager>(() => Locator.Current.GetService<ModuleUpdateHandlerManager>())));
             locator.RegisterLazySingleton<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>(() => new ZalvoMex.Services.UpdateCenter.UpdateCenterTaskHandler(
                 Locator.Current.GetService<ZalvoMex.Services.GameJobs.IGameJobPipeline>(), Locator.Current.GetService<IGamePlayManager>(),
                 Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.IPurpleUpdateCenterManager>(),
@@ -513,6 +513,12 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGamePlayMonitor>(),
                 Locator.Current.GetService<IGameUserContext>(), logHandler, Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IProgressContextManager>(),
                 Locator.Current.GetService<SelfUpdateContext>()));
+            // Issues 16 and 17 (rest): the module service, each module's updates going through it.
+            locator.RegisterLazySingleton(() => new ModuleService(logHandler, Locator.Current.GetService<IModuleChecker>(), Locator.Current.GetService<IModuleController>(),
+                Locator.Current.GetService<IModuleServiceContextManager>(), Locator.Current.GetService<IModuleStateHandler>(), Locator.Current.GetService<SelfUpdateContext>(),
+                Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.UpdateErrorHandlerFactory>()));
+            locator.RegisterLazySingleton<IModuleService>(() => Locator.Current.GetService<ModuleService>());
+            locator.RegisterLazySingleton(() => new ModuleUpdateHandlerManager(_ => Locator.Current.GetService<ModuleService>()));
         }
 
         /// <summary>

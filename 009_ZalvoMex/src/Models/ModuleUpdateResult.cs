@@ -9,5 +9,20 @@ namespace ZalvoMex.Models {
         private readonly bool _isSucceeded;
         private readonly bool _throwError;
         private readonly ModuleServiceStatus _status;
+
+        public ModuleUpdateResult(ModulePods pod, bool isSucceeded, bool throwError, ModuleServiceStatus status) {
+            _pod = pod;
+            _isSucceeded = isSucceeded;
+            _throwError = throwError;
+            _status = status;
+        }
+
+        public ModulePods Pod => _pod;
+
+        public bool IsSucceeded => _isSucceeded;
+
+        public bool ThrowError => _throwError;
+
+        public ModuleServiceStatus Status => _status;
     }
 }

@@ -1,8 +1,4 @@
 using System;
-using Formula.Data.Modules;
-using Formula.Services.Log;
-using Formula.Services.Log.Models.Logis.Params;
-using ZalvoMex.Constants;
 using ZalvoMex.Models;
 
 namespace ZalvoMex.Services.Modules
@@ -25,5 +21,48 @@ namespace ZalvoMex.Services.Modules
         /// </summary>
         private ModuleServiceStatus? _finishedStatus;
         private ModuleUpdateStartResult _startResult;
+
+        public ModuleUpdateCompletion(Action<ModuleUpdateResult> completeHandler)
+        {
+            _completeHandler = completeHandler;
+        }
+
+        /// <summary>
+        /// A start that failed completes at once; one that started waits for its final status,
+        /// which may have come before.
+        /// </summary>
+        public void Started(ModuleUpdateStartResult startResult)
+        {
+            ModuleServiceStatus? finishedStatus;
+            lock (_lock)
+            {
+                _startResult = startResult;
+                finishedStatus = startResult.IsStart ? _finishedStatus : ModuleServiceStatus.FailedUpdate;
+            }
+            if (finishedStatus != null)
+                Complete(finishedStatus.Value);
+        }
+
+        public void Finished(ModuleServiceStatus status)
+        {
+            lock (_lock)
+            {
+                _finishedStatus = status;
+                if (_startResult == null)
+                    return;
+            }
+            Complete(status);
+        }
+
+        private void Complete(ModuleServiceStatus status)
+        {
+            lock (_lock)
+            {
+                if (_completed)
+                    return;
+                _completed = true;
+            }
+            _completeHandler?.Invoke(new ModuleUpdateResult(_startResult.Pod, status == ModuleServiceStatus.CompletedUpdate, _startResult.ThrowError, status));
+        }
     }
 }

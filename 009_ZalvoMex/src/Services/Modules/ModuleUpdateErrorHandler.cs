@@ -1,6 +1,4 @@
-using Formula.Data.Modules;
 using Formula.Updaters.Data;
-using ZalvoMex.Constants;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
 
@@ -17,5 +15,12 @@ namespace ZalvoMex.Services.Modules
         /// The retry uses the same update mode as the failed update.
         /// </summary>
         private readonly UpdateMode _updateMode;
+
+        public ModuleUpdateErrorHandler(UpdateError error, IModuleUpdateHandler moduleUpdateHandler, UpdateMode updateMode)
+        {
+            _error = error;
+            _moduleUpdateHandler = moduleUpdateHandler;
+            _updateMode = updateMode;
+        }
     }
 }

@@ -3,6 +3,8 @@ using Formula.Updaters.Data;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Game;
+using ZalvoMex.Services.Modules;
+using Formula.Data.Modules;
 
 namespace ZalvoMex.Services.UpdateCenter
 {
@@ -13,10 +15,20 @@ namespace ZalvoMex.Services.UpdateCenter
     public class UpdateErrorHandlerFactory
     {
         private readonly Lazy<IGamePlayManager> _lazyGamePlayManager;
+        private readonly Lazy<ModuleUpdateHandlerManager> _lazyModuleUpdateHandlerManager;
 
-        public UpdateErrorHandlerFactory(Lazy<IGamePlayManager> lazyGamePlayManager)
+        public UpdateErrorHandlerFactory(Lazy<IGamePlayManager> lazyGamePlayManager, Lazy<ModuleUpdateHandlerManager> lazyModuleUpdateHandlerManager)
         {
             _lazyGamePlayManager = lazyGamePlayManager;
+            _lazyModuleUpdateHandlerManager = lazyModuleUpdateHandlerManager;
+        }
+
+        /// <summary>
+        /// A module's error is retried through the module's update handler.
+        /// </summary>
+        public IUpdateErrorHandler Create(ModulePods modulePod, UpdateMode updateMode, UpdateError updateError)
+        {
+            return new ModuleUpdateErrorHandler(updateError, _lazyModuleUpdateHandlerManager.Value.Get(modulePod), updateMode);
         }
 
         public IUpdateErrorHandler Create(string userId, string gameId, UpdateMode updateMode, UpdateError updateError)
