@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
 using System.Threading.Tasks;
@@ -10,7 +11,7 @@ using ZalvoMex.Services.SelfUpdate;
 using ZalvoMex.Services.UpdateCenter;
 using ZalvoMex.Models;
 using ZalvoMex.Services.SignIn;
-using ZalvoMex.Services.Login;
+using ReactiveUI;
 using static Formula.Core.Extensions.TaskExtensions;
 
 namespace ZalvoMex.Services
@@ -71,5 +72,143 @@ namespace ZalvoMex.Services
         /// </summary>
         [SuppressMessage("ReSharper", "LocalizableElement")]
         private const int WaitStopServiceTimeout = 3;
+
+        public UpdateServiceStarter(GameAutoService gameAutoService, IGameRequestService gameRequestService, IGamePlayManager gamePlayManager,
+                                    IGameStatusRefreshService gameStatusRefreshService, ILogHandler logHandler, IModuleService moduleService,
+                                    IModuleStateHandler moduleStateHandler, ModuleUpdateHandlerManager moduleUpdateHandlerManager, SelfUpdateContext selfUpdateContext,
+                                    ISelfUpdateService selfUpdateService, IUpdateCenterTaskHandler updateCenterTaskHandler)
+        {
+            _gameAutoService = gameAutoService;
+            _gameRequestService = gameRequestService;
+            _gamePlayManager = gamePlayManager;
+            _gameStatusRefreshService = gameStatusRefreshService;
+            _lock = new object();
+            _logHandler = logHandler;
+            _moduleService = moduleService;
+            _moduleStateHandler = moduleStateHandler;
+            _moduleUpdateHandlerManager = moduleUpdateHandlerManager;
+            _selfUpdateContext = selfUpdateContext;
+            _selfUpdateService = selfUpdateService;
+            _updateCenterTaskHandler = updateCenterTaskHandler;
+        }
+
+        /// <summary>
+        /// Starts the launcher's self-update, the module updates, the game services and the update
+        /// center, once; a later call gets the first one's result.
+        /// </summary>
+        public Task<bool> StartServicesAsync()
+        {
+            lock (_lock)
+            {
+                if (_isStarted || _disposed)
+                {
+                    return _startTaskCompletionSource?.Task ?? Task.FromResult(false);
+                }
+
+                _isStarted = true;
+                _startCancellationSource = new CancellationTokenSource();
+                _startTaskCompletionSource = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            }
+
+            _ = StartAsync(_startCancellationSource.Token);
+            return _startTaskCompletionSource.Task;
+        }
+
+        /// <summary>
+        /// Ends a start in progress and stops what it started, once, waiting at most
+        /// <see cref="WaitStopServiceTimeout"/> seconds.
+        /// </summary>
+        public Task<bool> StopServicesAsync()
+        {
+            lock (_lock)
+            {
+                if (!_isStarted || _stopTaskCompletionSource != null)
+                {
+                    return _stopTaskCompletionSource?.Task ?? Task.FromResult(false);
+                }
+
+                _stopTaskCompletionSource = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+                _startCancellationSource.Cancel();
+            }
+
+            _ = StopAsync();
+            return _stopTaskCompletionSource.Task;
+        }
+
+        public void Dispose()
+        {
+            lock (_lock)
+            {
+                if (_disposed)
+                {
+                    return;
+                }
+
+                _disposed = true;
+                _startCancellationSource?.Cancel();
+            }
+
+            _purpleMajorUpdateDisposable?.Dispose();
+        }
+
+        private async Task StartAsync(CancellationToken cancellationToken)
+        {
+            try
+            {
+                // While the launcher's major update runs, the modules are not updated.
+                _purpleMajorUpdateDisposable = _selfUpdateContext.PurpleMajorUpdateContext.WhenAnyValue(x => x.SelfUpdateStatus).Subscribe(status =>
+                {
+                    foreach (var modulePod in ModuleService.AllModulePods)
+                    {
+                        _moduleStateHandler.ModuleDisabledStatusChanged(modulePod, status != SelfUpdateStatus.None ? status : _selfUpdateContext.MinorSelfUpdateStatus);
+                    }
+                });
+                await _selfUpdateService.StartAsync().ConfigureAwait(false);
+                cancellationToken.ThrowIfCancellationRequested();
+
+                _moduleService.Initialize();
+                _ = _moduleService.StartUpdateAllAsync(completeHandler: result => _moduleStateHandler.AutoUpdateCompleted(result.Pod), cancellationToken: cancellationToken);
+
+                await _gameAutoService.InstallReservedGamesAsync().ConfigureAwait(false);
+                cancellationToken.ThrowIfCancellationRequested();
+                _gameRequestService.Start();
+                await _gamePlayManager.StartAsync().ConfigureAwait(false);
+                await _gameStatusRefreshService.RefreshGameStatusAllAsync(cancellationToken).ConfigureAwait(false);
+                cancellationToken.ThrowIfCancellationRequested();
+
+                _updateCenterTaskHandler.IsEnabled = true;
+                _startTaskCompletionSource.TrySetResult(true);
+            }
+            catch (Exception e)
+            {
+                _logHandler.WriteError($"[UpdateServiceStarter] start: {e.Message}");
+                _startTaskCompletionSource.TrySetResult(false);
+            }
+        }
+
+        private async Task StopAsync()
+        {
+            try
+            {
+                await StopServicesCoreAsync().WithTimeout(TimeSpan.FromSeconds(WaitStopServiceTimeout)).ConfigureAwait(false);
+                _stopTaskCompletionSource.TrySetResult(true);
+            }
+            catch (Exception e)
+            {
+                _logHandler.WriteError($"[UpdateServiceStarter] stop: {e.Message}");
+                _stopTaskCompletionSource.TrySetResult(false);
+            }
+        }
+
+        private async Task StopServicesCoreAsync()
+        {
+            await _startTaskCompletionSource.Task.ConfigureAwait(false);
+            _purpleMajorUpdateDisposable?.Dispose();
+            _gameRequestService.Stop();
+            await Task.WhenAll(ModuleService.AllModulePods.Where(x => _moduleService.GetModuleServiceContext(x)?.ServiceStatus == ModuleServiceStatus.Updating)
+                                                          .Select(x => _moduleUpdateHandlerManager.Get(x).StopUpdateAsync(x))
+                                                          .Concat(new[] { _selfUpdateService.StopAsync(), _gamePlayManager.StopAsync(), _updateCenterTaskHandler.StopUpdateCenterTaskAsync() }))
+                      .ConfigureAwait(false);
+        }
     }
 }
