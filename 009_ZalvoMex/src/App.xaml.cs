@@ -10,10 +10,12 @@ using Formula.Domain;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Core;
+using ZalvoMex.Core.Enums;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Infrastructure.IPC;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
+using ZalvoMex.ViewModels;
 using ZalvoMex.Views;
 using Splat;
 
@@ -38,8 +40,8 @@ namespace ZalvoMex
         private ILogHandler _mLogHandler;
 
         /// <summary>
-        /// Starts the program: error handlers, command line, connection limit, services, and the
-        /// single instance. The shell windows are not in the build yet, so the start ends here.
+        /// Starts the program: error handlers, command line, connection limit, services, the single
+        /// instance, then the shell window in its splash phase.
         /// </summary>
         protected override void OnStartup(StartupEventArgs e)
         {
@@ -68,7 +70,15 @@ namespace ZalvoMex
                 var activate = new IpcCommand(IpcCommandType.Activate, string.Join(" ", e.Args), executingOptions.PushCommand);
                 _mLogHandler.Debug($"Earlier instance activated: {IpcServer.Send(null, activate, WaitForPreviousInstanceTimeoutMilliseconds)}");
                 Shutdown();
+                return;
             }
+
+            // The shell: one window whose phases follow from the splash's sign-in.
+            var shellViewModel = Locator.Current.GetService<IntegratedShellViewModel>();
+            var shellWindow = new IntegratedShellWindow(shellViewModel);
+            MainWindow = shellWindow;
+            shellWindow.Show();
+            _ = shellViewModel.EnterPhaseAsync(AppShellPhase.Splash);
         }
 
         #region Properties

@@ -12,7 +12,9 @@ using Formula.Storage;
 using Formula.View.Core;
 using ZalvoMex.Controls;
 using ZalvoMex.Cef;
+using ZalvoMex.Core.Enums;
 using ZalvoMex.Services;
+using ZalvoMex.ViewModels;
 
 using ZalvoMex.Views.Bases;
 
@@ -41,5 +43,48 @@ namespace ZalvoMex
         /// Kept separate from _applyWindowLayout; the two flags are not interchangeable.
         /// </summary>
         private bool _isApplyingWindowPlacement;
+
+        public IntegratedShellWindow(IntegratedShellViewModel viewModel)
+        {
+            InitializeComponent();
+            ViewModel = viewModel;
+            this.WhenAnyValue(x => x.ViewModel.MainShell).Subscribe(x => MainShellHost.ViewModel = x);
+            this.WhenAnyValue(x => x.ViewModel.SplashShell).Subscribe(x => SplashRoutedViewHost.Router = x?.Router);
+            this.WhenAnyValue(x => x.ViewModel.SignInShell).Subscribe(x => SignInRoutedViewHost.Router = x?.Router);
+            this.WhenAnyValue(x => x.ViewModel.GuideShell).Subscribe(x => GuideRoutedViewHost.Router = x?.Router);
+            this.WhenAnyValue(x => x.ViewModel.CurrentPhase).Subscribe(ShowPhase);
+            MinimizeButton.Click += (sender, e) => WindowState = WindowState.Minimized;
+            MaximizeButton.Click += (sender, e) => WindowState = WindowState == WindowState.Maximized ? WindowState.Normal : WindowState.Maximized;
+        }
+
+        public IScreen SplashShell => ViewModel.SplashShell;
+
+        public IScreen SignInShell => ViewModel.SignInShell;
+
+        public IScreen MainShell => ViewModel.MainShell;
+
+        public IScreen GuideShell => ViewModel.GuideShell;
+
+        public void RecreateSplashShell() => ViewModel.RecreateSplashShell();
+
+        public void RecreateSignInShell() => ViewModel.RecreateSignInShell();
+
+        public void RecreateGuideShell() => ViewModel.RecreateGuideShell();
+
+        public void RecreateMainShell() => ViewModel.RecreateMainShell();
+
+        /// <summary>
+        /// Each phase shows its overlay over the main shell; the splash placeholder goes once the
+        /// splash is over.
+        /// </summary>
+        private void ShowPhase(AppShellPhase phase)
+        {
+            SplashOverlay.Visibility = phase == AppShellPhase.Splash ? Visibility.Visible : Visibility.Collapsed;
+            SignInOverlay.Visibility = phase == AppShellPhase.SignIn ? Visibility.Visible : Visibility.Collapsed;
+            GuideOverlay.Visibility = phase == AppShellPhase.Guide ? Visibility.Visible : Visibility.Collapsed;
+            LogoutView.Visibility = phase == AppShellPhase.Logout ? Visibility.Visible : Visibility.Collapsed;
+            if (phase != AppShellPhase.Splash)
+                Views.SplashPlaceholder.DestorySplash();
+        }
     }
 }

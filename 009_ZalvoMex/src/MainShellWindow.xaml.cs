@@ -1,31 +1,18 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using ArtCore.Formula.Models;
 using AutoMapper.Configuration;
 using Formula.View.Core;
-using Formula.View.Core.Ext;
-using Formula.Domain.Core;
 using Formula.Services.Log;
 using Formula.Services.Log.Handlers;
-using Formula.Data.Services;
-using Formula.Services.Platform.Enums;
-using Formula.Data.Services.Platform.Notifications;
 using ZalvoMex.Extensions;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Modules;
-using ZalvoMex.Services.PurpleBox;
-using ZalvoMex.Services.PurpleBox.DTO;
-using ZalvoMex.Services.UI;
-using ZalvoMex.Services.UI.Effects;
-using ZalvoMex.Utils;
 using ZalvoMex.Views;
 using ZalvoMex.Views.Bases;
-using ZalvoMex.Views.MultiUser;
-using ZalvoMex.ViewModels.Social;
 using ReactiveUI;
 
 namespace ZalvoMex
@@ -45,6 +32,12 @@ namespace ZalvoMex
             typeof(bool),
             typeof(MainShellWindow),
             new PropertyMetadata(default(bool)));
+
+        public bool IsLeftCommandsVisible
+        {
+            get => (bool)GetValue(IsLeftCommandsVisibleProperty);
+            set => SetValue(IsLeftCommandsVisibleProperty, value);
+        }
         #endregion IsLeftCommandsVisible
 
         #region IsRightCommandsVisible
@@ -60,6 +53,12 @@ namespace ZalvoMex
             typeof(MainShellWindow),
             new PropertyMetadata(true));
 
+        public bool IsRightCommandsVisible
+        {
+            get => (bool)GetValue(IsRightCommandsVisibleProperty);
+            set => SetValue(IsRightCommandsVisibleProperty, value);
+        }
+
         #endregion
 
         #region IsWindowCommandsVisible
@@ -73,6 +72,12 @@ namespace ZalvoMex
             typeof(bool),
             typeof(MainShellWindow),
             new PropertyMetadata(true));
+
+        public bool IsWindowCommandsVisible
+        {
+            get => (bool)GetValue(IsWindowCommandsVisibleProperty);
+            set => SetValue(IsWindowCommandsVisibleProperty, value);
+        }
 
         #endregion
 

@@ -9,6 +9,7 @@ using PlatformApi;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
+using ZalvoMex.Core.Enums;
 using ZalvoMex.Handlers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Infrastructure.IPC;
@@ -45,22 +46,30 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// Without a saved session the splash does not sign in; the sign-in shell stays signed in,
-        /// so at the next start the splash signs in with the saved session.
+        /// Without a saved session the splash goes on to the sign-in; the sign-in shell stays signed
+        /// in, so at the next start the splash signs in with the saved session and goes to the main shell.
         /// </summary>
         [Fact]
-        public async Task SplashSignsInOnlyWithTheSessionTheSignInShellSaved()
+        public async Task SplashGoesToSignInWithoutSessionAndToMainWhenAutoSignInSucceeds()
         {
             using (var server = new PlatformApiServer())
             {
                 server.AddAccount("user1", "secret", "One");
                 Start(server);
+                var shell = Locator.Current.GetService<IntegratedShellViewModel>();
 
-                Assert.False(await Locator.Current.GetService<SplashShellViewModel>().SignInAsync());
-                Assert.True(await Locator.Current.GetService<SignInShellViewModel>().SignInAsync());
+                await shell.EnterPhaseAsync(AppShellPhase.Splash);
+
+                Assert.Equal(AppShellPhase.SignIn, shell.CurrentPhase);
+                Assert.True(await shell.SignInShell.SignInAsync());
 
                 Start(server);
-                Assert.True(await Locator.Current.GetService<SplashShellViewModel>().SignInAsync());
+                shell = Locator.Current.GetService<IntegratedShellViewModel>();
+                await shell.EnterPhaseAsync(AppShellPhase.Splash);
+
+                Assert.Equal(AppShellPhase.Main, shell.CurrentPhase);
+                Assert.NotNull(shell.MainShell);
+                Assert.Equal("user1", UserContext.MainUser.Info.UserId);
             }
         }
 

@@ -44,6 +44,7 @@ using ZalvoMex.Services.Install;
 using ZalvoMex.Cef.CefHandlers;
 using ZalvoMex.Messages;
 using Formula.Utilities;
+using ZalvoMex.Services.Dialog;
 using ZalvoMex.ViewModels;
 
 namespace ZalvoMex.Core
@@ -281,10 +282,19 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton(() => new AppActivationHandler(LazyOf<IAppConfigurationService>(), LazyOf<IAppLanguageController>(), LazyOf<IFileStorageService>(),
                 LazyOf<IFreeApiService>(), LazyOf<IRoleOptionProvider>(), LazyOf<IIpcService>(), LazyOf<ILogHandler>(), LazyOf<ISystemTrayService>(), LazyOf<AppManager>(),
                 LazyOf<IEntryFlowNavigator>(), LazyOf<IGameInfoManager>(), LazyOf<IGameRequestService>(), LazyOf<INavigationViewContext>(), LazyOf<IPurpleOnService>()));
-            // Each phase of the shell gets a new shell view model.
+            // Each phase of the shell gets a new shell view model. AppSettingProcessor, the sign-in page's preload
+            // (with the browser services), UpdateServiceStarter (issue 16), the menus and navigation (issue 13) come
+            // from the locator at first use.
             locator.Register(() => new SplashShellViewModel(Locator.Current.GetService<SignInRouter>(), executingOptions));
             locator.Register(() => new SignInShellViewModel(Locator.Current.GetService<MainSignInService>()));
             locator.Register(() => new GuideShellViewModel());
+            locator.Register(() => new MainShellViewModel(LazyOf<AppManager>(), LazyOf<IChangeAccountHandler>(), LazyOf<ChromiumWebBrowserManager>(),
+                LazyOf<IDialogMessageService>(), LazyOf<IDimmingNativeService>(), LazyOf<IGameDataService>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(),
+                LazyOf<IMenuController>(), LazyOf<INavigationViewContext>(), LazyOf<INotificationService>(), LazyOf<UpdateServiceStarter>(),
+                LazyOf<IWebContentsController>(), LazyOf<IWindowsNotificationService>()));
+            locator.RegisterLazySingleton(() => new IntegratedShellViewModel(() => Locator.Current.GetService<SplashShellViewModel>(),
+                () => Locator.Current.GetService<SignInShellViewModel>(), () => Locator.Current.GetService<GuideShellViewModel>(),
+                () => Locator.Current.GetService<MainShellViewModel>(), LazyOf<AppSettingProcessor>(), LazyOf<SignInWebPreloadService>()));
             // The navigation view's menu click handlers.
             locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
         }
@@ -402,6 +412,9 @@ namespace ZalvoMex.Core
                                                                                          navigationViewContext));
             locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(),
                                                                                              Locator.Current.GetService<IMyGameService>(), navigationViewContext));
+
+            // Issue 21: the shells' views for their view models.
+            locator.Register<ReactiveUI.IViewFor<MainShellViewModel>>(() => new Views.MainShellView());
         }
     }
 }

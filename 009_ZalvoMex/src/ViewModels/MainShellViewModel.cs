@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Formula.Core;
 using Formula.Services.Log.Handlers;
@@ -10,6 +11,8 @@ using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Menu;
 using ZalvoMex.Services.WebService;
 using ZalvoMex.ViewModels.Bases;
+using Nito.AsyncEx;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {
@@ -91,5 +94,121 @@ namespace ZalvoMex.ViewModels
 
         [SuppressMessage("ReSharper", "UnusedMember.Local")]
         private readonly ICommand launchGameInfocommand;
+
+        /// <summary>
+        /// When the last refresh started, for the refresh interval.
+        /// </summary>
+        private DateTime _lastRefreshTime = DateTime.MinValue;
+
+        public MainShellViewModel(Lazy<AppManager> appManager, Lazy<IChangeAccountHandler> changeAccountHandler,
+                                  Lazy<ZalvoMex.Cef.ChromiumWebBrowserManager> chromiumWebBrowserManager, Lazy<IDialogMessageService> dialogMessageService,
+                                  Lazy<IDimmingNativeService> dimmingNativeService, Lazy<IGameDataService> gameDataService, Lazy<IGameRequestService> gameRequestService,
+                                  Lazy<ILogHandler> logHandler, Lazy<IMenuController> menuController, Lazy<INavigationViewContext> navigationViewContext,
+                                  Lazy<INotificationService> notificationService, Lazy<UpdateServiceStarter> updateServiceStarter,
+                                  Lazy<IWebContentsController> webContentsController, Lazy<IWindowsNotificationService> windowsNotificationService)
+        {
+            _appManager = appManager;
+            _changeAccountHandler = changeAccountHandler;
+            _chromiumWebBrowserManager = chromiumWebBrowserManager;
+            _dialogMessageService = dialogMessageService;
+            _dimmingNativeService = dimmingNativeService;
+            _gameDataService = gameDataService;
+            _gameRequestService = gameRequestService;
+            _logHandler = logHandler;
+            _menuController = menuController;
+            _navigationViewContext = navigationViewContext;
+            _notificationService = notificationService;
+            _updateServiceStarter = updateServiceStarter;
+            _webContentsController = webContentsController;
+            _windowsNotificationService = windowsNotificationService;
+        }
+
+        public bool IsLoggingOut
+        {
+            get => _isLoggingOut;
+            private set => this.RaiseAndSetIfChanged(ref _isLoggingOut, value);
+        }
+
+        public bool IsRefreshing
+        {
+            get => _isRefreshing;
+            private set => this.RaiseAndSetIfChanged(ref _isRefreshing, value);
+        }
+
+        /// <summary>
+        /// The main shell is shown: the game requests run, the update services start.
+        /// </summary>
+        public override void OnOpened()
+        {
+            _gameRequestService.Value.Start();
+            _updateServiceStarter.Value?.StartAsync();
+        }
+
+        /// <summary>
+        /// The main shell is closed: the game requests stop, and late callbacks leave it alone.
+        /// </summary>
+        public override void OnClosed()
+        {
+            lock (_lock)
+            {
+                if (_isClosed)
+                    return;
+                _isClosed = true;
+            }
+
+            _gameRequestService.Value.Stop();
+        }
+
+        /// <summary>
+        /// Stops the update services and signs the main user out; a logout that takes longer than
+        /// its time is given up. A second logout while one runs does nothing.
+        /// </summary>
+        public async Task LogoutAsync()
+        {
+            lock (_lock)
+            {
+                if (_isLoggingOut)
+                    return;
+                IsLoggingOut = true;
+            }
+
+            try
+            {
+                using (await _asyncLock.LockAsync())
+                {
+                    var logout = Task.WhenAll(_updateServiceStarter.Value?.StopAsync() ?? Task.FromResult(true), UserContext.SignOutAsync());
+                    if (await Task.WhenAny(logout, Task.Delay(TimeSpan.FromSeconds(LogoutTimeoutSeconds))) != logout)
+                        _logHandler.Value.WriteError($"Logout took longer than {LogoutTimeoutSeconds} s and was given up.");
+                }
+            }
+            finally
+            {
+                IsLoggingOut = false;
+            }
+        }
+
+        /// <summary>
+        /// Reloads the menus and the game data; a refresh sooner than the interval after the last
+        /// one is not repeated.
+        /// </summary>
+        public async Task RefreshAsync()
+        {
+            using (await _asyncLock.LockAsync())
+            {
+                if (DateTime.Now - _lastRefreshTime < TimeSpan.FromSeconds(RefreshIntervalSeconds))
+                    return;
+                _lastRefreshTime = DateTime.Now;
+                IsRefreshing = true;
+                try
+                {
+                    await _menuController.Value.ReloadConfigAsync();
+                    await _gameDataService.Value.InitializeGameInfosAsync();
+                }
+                finally
+                {
+                    IsRefreshing = false;
+                }
+            }
+        }
     }
 }

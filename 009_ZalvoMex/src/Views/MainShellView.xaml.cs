@@ -3,19 +3,12 @@ using Akavache;
 using Formula.Services.Log.Handlers;
 using Formula.View.Core;
 using Formula.View.Core.Extensions;
-using Formula.View.Core.Helpers;
-using Formula.View.Core.Navigation.Helpers;
 using ZalvoMex.Behaviours;
 using ZalvoMex.Infrastructure;
-using ZalvoMex.Infrastructure.Attributes;
 using ZalvoMex.Managers;
 using ZalvoMex.Services;
-using ZalvoMex.Services.Chromium;
 using ZalvoMex.ViewModels;
-using ZalvoMex.ViewModels.Interfaces;
-using ZalvoMex.ViewModels.Supports;
 using ZalvoMex.Views.Bases;
-using ZalvoMex.Views.Modals;
 using RestSharp;
 using ReactiveUI;
 
@@ -32,5 +25,10 @@ namespace ZalvoMex.Views
         /// </summary>
         private INavigationViewContext _navigationViewContext;
         private INavigateService _navigateService;
+
+        public MainShellView()
+        {
+            InitializeComponent();
+        }
     }
 }
