@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Formula.Data.Game;
@@ -9,6 +10,7 @@ using Formula.Updaters.Data;
 using Formula.Updaters.Events;
 using NSubstitute;
 using PatchServer;
+using ReactiveUI;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
@@ -111,6 +113,28 @@ namespace Security.Tests
                 selfUpdateContext.MinorSelfUpdateStatus = SelfUpdateStatus.Finished;
                 Assert.Equal(DisabledUpdateType.None, context.DisabledUpdateType);
             }
+        }
+
+        [Fact]
+        public async Task TheMainShellsStarterRunsTheSelfUpdateAndStopsOnce()
+        {
+            Publish(1, "exe 1");
+            Install();
+            Publish(2, "exe 2");
+            var starter = Locator.Current.GetService<UpdateServiceStarter>();
+            var updated = new TaskCompletionSource<SelfUpdateStatus>();
+            using (Locator.Current.GetService<SelfUpdateContext>().WhenAnyValue(x => x.MinorSelfUpdateStatus)
+                          .Where(x => x == SelfUpdateStatus.Finished || x == SelfUpdateStatus.Error).Subscribe(x => updated.TrySetResult(x)))
+            {
+                Assert.True(await starter.StartServicesAsync());
+                Assert.Same(updated.Task, await Task.WhenAny(updated.Task, Task.Delay(TimeSpan.FromMinutes(1))));
+            }
+
+            Assert.Equal(SelfUpdateStatus.Finished, updated.Task.Result);
+            var stop = starter.StopServicesAsync();
+            Assert.Same(stop, starter.StopServicesAsync());
+            Assert.True(await stop);
+            Assert.False(Locator.Current.GetService<IUpdateCenterTaskHandler>().IsEnabled);
         }
 
         private static async Task<SelfUpdateStatus> RunMinorSelfUpdateAsync()
