@@ -182,22 +182,24 @@ namespace CalteVik.Stomp
         /// </summary>
         private void Clear()
         {
-            if (_heartBeatTimer != null)
+            // The socket's close handler clears on its own thread while Dispose may too: each
+            // field is taken once.
+            var heartBeatTimer = System.Threading.Interlocked.Exchange(ref _heartBeatTimer, null);
+            if (heartBeatTimer != null)
             {
-                _heartBeatTimer.Stop();
-                _heartBeatTimer.Elapsed -= HeartBeatTimerOnElapsed;
-                _heartBeatTimer.Dispose();
-                _heartBeatTimer = null;
+                heartBeatTimer.Stop();
+                heartBeatTimer.Elapsed -= HeartBeatTimerOnElapsed;
+                heartBeatTimer.Dispose();
             }
 
-            if (_webSocket != null)
+            var webSocket = System.Threading.Interlocked.Exchange(ref _webSocket, null);
+            if (webSocket != null)
             {
-                _webSocket.OnError -= WebSocketOnError;
-                _webSocket.OnMessage -= WebSocketOnOnMessage;
-                _webSocket.OnClose -= WebSocketOnOnClose;
-                _webSocket.OnOpen -= WebSocketOnOnOpen;
-                ((IDisposable)_webSocket)?.Dispose();
-                _webSocket = null;
+                webSocket.OnError -= WebSocketOnError;
+                webSocket.OnMessage -= WebSocketOnOnMessage;
+                webSocket.OnClose -= WebSocketOnOnClose;
+                webSocket.OnOpen -= WebSocketOnOnOpen;
+                ((IDisposable)webSocket).Dispose();
             }
         }
 
