@@ -36,6 +36,16 @@ namespace PurpleAgent
         private readonly ConcurrentDictionary<string, Client> _clients = new ConcurrentDictionary<string, Client>();
         private int _instanceCount;
 
+        /// <summary>
+        /// The server and the clients in this process take their TLS handshakes and pings on pool
+        /// threads and block others waiting for them; Mono adds pool threads slowly. Set before
+        /// the first server, whichever test starts it.
+        /// </summary>
+        static AgentServer()
+        {
+            ThreadPool.SetMinThreads(32, 32);
+        }
+
         public AgentServer()
         {
             var listener = new TcpListener(IPAddress.IPv6Loopback, 0);

@@ -43,15 +43,6 @@ namespace Security.Tests
         private readonly AgentServer _agent = new AgentServer();
         private IPurpleZoneAgentService _agentService;
 
-        /// <summary>
-        /// The stand-ins' websocket servers take their handshakes on pool threads; Mono adds pool
-        /// threads slowly after the earlier tests' work.
-        /// </summary>
-        static AgentTests()
-        {
-            System.Threading.ThreadPool.SetMinThreads(32, 32);
-        }
-
         public void Dispose()
         {
             File.WriteAllText(ConfigPath, _shippedConfig);
