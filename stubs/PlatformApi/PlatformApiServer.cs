@@ -120,11 +120,17 @@ namespace PlatformApi
                 }
 
                 var bytes = Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
-                context.Response.StatusCode = status;
-                context.Response.ContentType = "application/json";
-                context.Response.ContentLength64 = bytes.Length;
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
+                try {
+                    context.Response.StatusCode = status;
+                    context.Response.ContentType = "application/json";
+                    context.Response.ContentLength64 = bytes.Length;
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+                catch (Exception) {
+                    // Dispose closed the listener, and the request in hand with it, while it was
+                    // being answered: the caller is gone, and this thread must not fail the process.
+                }
             }
         }
 
