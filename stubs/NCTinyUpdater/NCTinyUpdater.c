@@ -384,7 +384,9 @@ static int get_manifest(endpoint *e, const char *game_id, uint32_t version, mani
     }
     size_t cap_items = 16;
     m->items = malloc(cap_items * sizeof *m->items);
-    for (char *line = strtok(m->text, "\n"); line; line = strtok(NULL, "\n")) {
+    /* strtok_r: a job thread and a caller's query may read manifests at once. */
+    char *next;
+    for (char *line = strtok_r(m->text, "\n", &next); line; line = strtok_r(NULL, "\n", &next)) {
         entry it;
         unsigned long long size;
         int used = 0;
