@@ -37,13 +37,20 @@ namespace PurpleAgent
         private int _instanceCount;
 
         /// <summary>
-        /// The server and the clients in this process take their TLS handshakes and pings on pool
-        /// threads and block others waiting for them; Mono adds pool threads slowly. Set before
-        /// the first server, whichever test starts it.
+        /// Each TLS connection in this process holds a pool thread in Mono's blocking read, and the
+        /// handshakes and pings (five seconds) wait on others. Past its first few, Mono starts a
+        /// pool thread only every half second whatever the floor says, and keeps them up to the
+        /// floor; so before the first server, whichever test starts it, the pool is grown to 16.
         /// </summary>
         static AgentServer()
         {
             ThreadPool.SetMinThreads(32, 32);
+            var started = new CountdownEvent(16);
+            var release = new ManualResetEventSlim();
+            for (var i = 0; i < 16; i++)
+                ThreadPool.QueueUserWorkItem(_ => { started.Signal(); release.Wait(); });
+            started.Wait();
+            release.Set();
         }
 
         public AgentServer()
