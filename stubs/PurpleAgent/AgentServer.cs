@@ -36,6 +36,23 @@ namespace PurpleAgent
         private readonly ConcurrentDictionary<string, Client> _clients = new ConcurrentDictionary<string, Client>();
         private int _instanceCount;
 
+        /// <summary>
+        /// Each TLS connection in this process holds a pool thread in Mono's blocking read, and the
+        /// handshakes and pings (five seconds) wait on others. Past its first few, Mono starts a
+        /// pool thread only every half second whatever the floor says, and keeps them up to the
+        /// floor; so before the first server, whichever test starts it, the pool is grown to 16.
+        /// </summary>
+        static AgentServer()
+        {
+            ThreadPool.SetMinThreads(32, 32);
+            var started = new CountdownEvent(16);
+            var release = new ManualResetEventSlim();
+            for (var i = 0; i < 16; i++)
+                ThreadPool.QueueUserWorkItem(_ => { started.Signal(); release.Wait(); });
+            started.Wait();
+            release.Set();
+        }
+
         public AgentServer()
         {
             var listener = new TcpListener(IPAddress.IPv6Loopback, 0);
