@@ -171,29 +171,37 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The overlay agent asks to run a game; the launcher answers with the response code (the
-        /// start of a known game stands on the game play services, not in the build yet).
+        /// The overlay agent asks to run an installed game the user bought (GameJobsTests' made-up
+        /// game, with the agent played there); the launcher starts it and answers with Success.
         /// </summary>
         [Fact]
-        public async Task PurpleOnContextFollowsTheOverlayAgent_AndAGameControlRequestIsAnswered()
+        public async Task PurpleOnContextFollowsTheOverlayAgent_AndAGameControlRequestRunsTheGame()
         {
-            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
-            var purpleOnContext = Locator.Current.GetService<PurpleOnContext>();
-            // The overlay agent is started with the port the launcher picks.
-            using (var overlay = new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
+            using (var game = new GameJobsTests())
             {
-                Locator.Current.GetService<IPurpleOnService>().StartProxy();
+                await game.UpdateAsync();
+                var gameUser = await game.SignInAsync(allowed: true);
+                var purpleOnContext = Locator.Current.GetService<PurpleOnContext>();
+                // The overlay agent is started with the port the launcher picks.
+                using (var overlay = new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
+                {
+                    Locator.Current.GetService<IPurpleOnService>().StartProxy();
 
-                Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Connected)));
+                    Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Connected)));
 
-                overlay.Send(PurpleOnServer.GameControlRequest, new { requestId = "r1", type = "Start", userId = "user1", appId = "no-such-app" });
-                JObject answer = null;
-                Assert.True(await WaitForAsync(() => Task.FromResult((answer = overlay.Received.FirstOrDefault(x => (int)x["id"] == PurpleOnServer.GameControlResponse)) != null)));
-                Assert.Equal("r1", (string)answer["data"]["requestId"]);
-                Assert.Equal(nameof(PurpleOnResponseCode.NotFound), (string)answer["data"]["code"]);
+                    overlay.Send(PurpleOnServer.GameControlRequest, new { requestId = "r1", type = "Start", userId = gameUser.UserId, appId = game._gameInfo.AppId });
+                    JObject answer = null;
+                    Assert.True(await WaitForAsync(() => Task.FromResult((answer = overlay.Received.FirstOrDefault(x => (int)x["id"] == PurpleOnServer.GameControlResponse)) != null)));
+                    Assert.Equal("r1", (string)answer["data"]["requestId"]);
+                    Assert.Equal(nameof(PurpleOnResponseCode.Success), (string)answer["data"]["code"]);
+                    Assert.True(await WaitForAsync(() => Task.FromResult(gameUser.IsRunningProcess && File.Exists(game.PathOf("arguments.txt")))));
+                    File.WriteAllText(game.PathOf("end"), string.Empty);
+                    Assert.True(await WaitForAsync(() => Task.FromResult(!gameUser.IsRunningProcess)));
+                }
+
+                Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Disconnected)));
+                await UserContext.SignOutAsync();
             }
-
-            Assert.True(await WaitForAsync(() => Task.FromResult(purpleOnContext.Status == PurpleOnStatus.Disconnected)));
         }
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace Security.Tests
         private static readonly byte[] _game = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MadeUpGame.exe"));
         private readonly string _gameId = "game" + Guid.NewGuid().ToString("N").Substring(0, 8);
         private readonly PatchFileServer _server = new PatchFileServer();
-        private readonly GameInfo _gameInfo;
+        internal readonly GameInfo _gameInfo;
         private readonly IGameJobBuilderFactory _factory;
         private readonly IGameJobPipeline _pipeline;
         private static readonly string LauncherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
@@ -241,7 +241,7 @@ namespace Security.Tests
         /// check before play and has the game bought. The dialogs are played; the module service and
         /// checker, the agent (issue 17) and the maintenance handler (none yet) are played too.
         /// </summary>
-        private async Task<GameUser> SignInAsync(bool allowed)
+        internal async Task<GameUser> SignInAsync(bool allowed)
         {
             _platform = new PlatformApiServer();
             var userId = Guid.NewGuid().ToString("N");
@@ -277,7 +277,7 @@ namespace Security.Tests
             }
         }
 
-        private string PathOf(string file) => Path.Combine(_gameInfo.UpdateInfo.TargetDirectory, file);
+        internal string PathOf(string file) => Path.Combine(_gameInfo.UpdateInfo.TargetDirectory, file);
 
         private void Publish(int version, string pak)
         {
@@ -287,7 +287,7 @@ namespace Security.Tests
             File.WriteAllText(Path.Combine(folder, "data", "a.pak"), pak);
         }
 
-        private async Task<JobRecorder> UpdateAsync()
+        internal async Task<JobRecorder> UpdateAsync()
         {
             var job = new JobRecorder();
             await _pipeline.StartAsync(_gameInfo.BuildId, _factory.Get(new GameUpdateContext(_gameInfo, UpdateMode.Update, UpdateRequestType.Normal), job.UpdateHandler(_gameInfo)));
@@ -298,7 +298,7 @@ namespace Security.Tests
         /// <summary>
         /// Plays the callbacks a job's handler hands on: it keeps the progress and the result.
         /// </summary>
-        private sealed class JobRecorder
+        internal sealed class JobRecorder
         {
             private readonly TaskCompletionSource<GameJobResult> _result = new TaskCompletionSource<GameJobResult>();
             private readonly IPresenterServiceProvider _presenters;
