@@ -36,6 +36,9 @@ namespace PatchServer
 
         private readonly HttpListener _listener = new HttpListener();
         private readonly HashSet<string> _failing = new HashSet<string>();
+        private readonly ManualResetEventSlim _held = new ManualResetEventSlim();
+        private readonly ManualResetEventSlim _released = new ManualResetEventSlim();
+        private volatile string _holding;
 
         public PatchFileServer()
         {
@@ -70,6 +73,18 @@ namespace PatchServer
                 _failing.Add(segment);
             }
         }
+
+        /// <summary>
+        /// The next file request with this path segment waits before its first byte until
+        /// <see cref="Release"/>; the returned event is set once it waits.
+        /// </summary>
+        public ManualResetEventSlim Hold(string segment)
+        {
+            _holding = segment;
+            return _held;
+        }
+
+        public void Release() => _released.Set();
 
         private void Serve()
         {
@@ -123,6 +138,13 @@ namespace PatchServer
             }
             else if (segments.Length > 3 && segments[2] == "files" && File.Exists(Inside(game, segments.Where((_, i) => i != 0 && i != 2).ToArray())))
             {
+                if (_holding != null && segments.Contains(_holding))
+                {
+                    _holding = null;
+                    _held.Set();
+                    _released.Wait();
+                }
+
                 Send(response, 200, File.ReadAllBytes(Inside(game, segments.Where((_, i) => i != 0 && i != 2).ToArray())));
             }
             else if (segments.Length == 3 && (segments[1] == "installer" || segments[1] == "requirements") && File.Exists(Inside(game, segments[1], segments[2])))
@@ -199,6 +221,7 @@ namespace PatchServer
 
         public void Dispose()
         {
+            _released.Set();
             _listener.Close();
             Directory.Delete(Root, true);
         }

@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Formula.Data.Game;
+using Formula.Data.GameServices;
 using Formula.Services.Log.Handlers;
 using Formula.Updaters;
 using Formula.Updaters.Data;
@@ -137,6 +139,36 @@ namespace Security.Tests
             Assert.False(Locator.Current.GetService<IUpdateCenterTaskHandler>().IsEnabled);
         }
 
+        /// <summary>
+        /// Two installed games with version 2 waiting are put in the update center and updated
+        /// there; the second is paused before its first byte and resumed. The center's items
+        /// (UpdateCenterContext) are not made here: the class holds a WPF BitmapImage, which
+        /// Mono cannot load.
+        /// </summary>
+        [Fact]
+        public async Task TwoGamesAreUpdatedInTheCenterOnePausedAndResumed()
+        {
+            var games = new[] { InstalledGame("one"), InstalledGame("two") };
+            var handler = Locator.Current.GetService<IUpdateCenterTaskHandler>();
+            var gamePlayManager = Locator.Current.GetService<IGamePlayManager>();
+            var progress = Locator.Current.GetService<IProgressContextManager>();
+            await gamePlayManager.StartAsync();
+
+            var held = _server.Hold(games[1].GameId);
+            await handler.StartUpdateAsync(UpdateRequestType.Normal, games);
+            Assert.True(held.Wait(TimeSpan.FromMinutes(1)));
+            var pause = handler.PauseAsync(games[1]);
+            _server.Release();
+            await pause;
+            Assert.Equal(GameServiceStatus.Updating, progress.Get(games[1].BuildId).GameServiceStatus);
+            Assert.Equal("a 1", File.ReadAllText(Path.Combine(games[1].UpdateInfo.TargetDirectory, "data", "a.pak")));
+            Assert.True(File.Exists(Path.Combine(games[1].UpdateInfo.TargetDirectory, "data", "a.pak.part")));
+
+            await handler.ResumeAsync(games[1]);
+            await Until(() => games.All(x => progress.Get(x.BuildId).ProgressContext.IsDownloadCompleted));
+            Assert.All(games, x => Assert.Equal("a 2", File.ReadAllText(Path.Combine(x.UpdateInfo.TargetDirectory, "data", "a.pak"))));
+        }
+
         private static async Task<SelfUpdateStatus> RunMinorSelfUpdateAsync()
         {
             var service = Locator.Current.GetService<PurpleMinorUpdateService>();
@@ -155,9 +187,11 @@ namespace Security.Tests
         /// <summary>
         /// The launcher's version folder as its installer leaves it.
         /// </summary>
-        private void Install()
+        private void Install() => Install(LauncherId, _installed);
+
+        private void Install(string gameId, string target)
         {
-            var updater = Locator.Current.GetService<IUpdaterManager>().CreateUpdater(new UpdateInfo { Address = _server.Host, GameId = LauncherId, TargetDirectory = _installed });
+            var updater = Locator.Current.GetService<IUpdaterManager>().CreateUpdater(new UpdateInfo { Address = _server.Host, GameId = gameId, TargetDirectory = target });
             using (var finished = new ManualResetEventSlim())
             using (var closed = new ManualResetEventSlim())
             {
@@ -172,6 +206,35 @@ namespace Security.Tests
                 Assert.True(finished.Wait(TimeSpan.FromSeconds(30)));
                 updater.Dispose();
                 Assert.True(closed.Wait(TimeSpan.FromSeconds(30)));
+            }
+        }
+
+        /// <summary>
+        /// A game installed at version 1 from the patch stand-in, with version 2 published.
+        /// </summary>
+        private GameInfo InstalledGame(string name)
+        {
+            var gameId = name + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var gameInfo = new GameInfo { BuildId = new BuildId(gameId), GroupId = new GroupId(gameId), GameId = gameId, AppGroupCode = gameId, AppId = gameId, Name = gameId, IsInService = true, UpdateInfo = new UpdateInfo { Address = _server.Host, GameId = gameId, CompanyId = 1, TargetDirectory = Path.Combine(_server.Root, "installed", gameId) } };
+            foreach (var version in new[] { 1, 2 })
+            {
+                var folder = Path.Combine(_server.Root, gameId, version.ToString());
+                Directory.CreateDirectory(Path.Combine(folder, "data"));
+                File.WriteAllText(Path.Combine(folder, "data", "a.pak"), "a " + version);
+                if (version == 1)
+                    Install(gameId, gameInfo.UpdateInfo.TargetDirectory);
+            }
+
+            return gameInfo;
+        }
+
+        private static async Task Until(Func<bool> condition)
+        {
+            var waited = Task.Delay(TimeSpan.FromMinutes(1));
+            while (!condition())
+            {
+                Assert.False(waited.IsCompleted, "the condition was not met in time");
+                await Task.Delay(50);
             }
         }
 
