@@ -64,7 +64,8 @@ namespace Security.Tests
         {
             await SignInAndStartAgentAsync();
 
-            Assert.Contains(_agent.Received, x => (string)x["cmd"] == "setClientInfo" && (string)x["account"] == "user1");
+            // The agent answers the connection's pings before its message loop has taken setClientInfo.
+            Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Received.Any(x => (string)x["cmd"] == "setClientInfo" && (string)x["account"] == "user1"))));
             Assert.True(await _agentService.AddAccountAsync("user2", "TL"));
             Assert.Equal("user2", _agent.Instances.Single().Value.Value);
             Assert.True(await _agentService.RemoveAccountAsync("user2", "TL"));
