@@ -40,14 +40,14 @@ namespace PurpleAgent
         /// Each TLS connection in this process holds a pool thread in Mono's blocking read, and the
         /// handshakes and pings (five seconds) wait on others. Past its first few, Mono starts a
         /// pool thread only every half second whatever the floor says, and keeps them up to the
-        /// floor; so before the first server, whichever test starts it, the pool is grown to 16.
+        /// floor; so before the first server, whichever test starts it, the pool is grown to the floor.
         /// </summary>
         static AgentServer()
         {
             ThreadPool.SetMinThreads(32, 32);
-            var started = new CountdownEvent(16);
+            var started = new CountdownEvent(32);
             var release = new ManualResetEventSlim();
-            for (var i = 0; i < 16; i++)
+            for (var i = 0; i < 32; i++)
                 ThreadPool.QueueUserWorkItem(_ => { started.Signal(); release.Wait(); });
             started.Wait();
             release.Set();
