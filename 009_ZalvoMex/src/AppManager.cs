@@ -14,6 +14,7 @@ using ZalvoMex.Services;
 using ZalvoMex.Services.Modules;
 using Splat;
 using System.Threading;
+using System.Linq;
 
 namespace ZalvoMex
 {
@@ -48,9 +49,10 @@ namespace ZalvoMex
         /// </summary>
         public static AppManager Default { get; } = new AppManager();
 
-        // Issue 17: the quit path's exit of the agent.
+        // Issue 17: the quit path's exit of the modules and the agent.
         /// <summary>
-        /// Exits the local agent once, however many times the quit is asked for.
+        /// Exits the modules, then the local agent that runs them, once, however many times the
+        /// quit is asked for.
         /// </summary>
         public async Task ExitAsync()
         {
@@ -58,6 +60,7 @@ namespace ZalvoMex
                 return;
 
             _logHandler.Value.Debug("[AppManager] exit");
+            await Task.WhenAll(ModuleService.AllModulePods.Select(_moduleService.Value.ExitAsync));
             await _purpleZoneAgentService.Value.ExitAgentAsync();
         }
     }

@@ -25,6 +25,7 @@ using ZalvoMex.Services.Modules;
 using Formula.Data.Modules;
 using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Services.SignIn;
+using ZalvoMex.Services.Menu;
 
 namespace Security.Tests
 {
@@ -133,6 +134,49 @@ namespace Security.Tests
 
             Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Stopped)));
             Assert.False(_agentService.IsConnected);
+            // The modules are exited first, through the agent (the box's executor closes the boxes).
+            Assert.Equal(new[] { "closeAllPurpleBox", "stopAgent" }, _agent.Received.Select(x => (string)x["cmd"]).Where(x => x == "closeAllPurpleBox" || x == "stopAgent"));
+        }
+
+        [Fact]
+        public async Task PurpleBoxRunsThroughTheModuleService_WithTheUsersToken()
+        {
+            await SignInAndStartAgentAsync(PurpleBoxModuleConfig);
+
+            Assert.True(await Locator.Current.GetService<IModuleService>().ExecuteAsync(ModulePods.PurpleBox, new PurpleBoxExecuteContext()));
+
+            var run = _agent.Received.Single(x => (string)x["cmd"] == "runPurpleBox");
+            Assert.Equal("PurpleBox", (string)run["purpleBoxCode"]);
+            Assert.Equal(32, ((string)run["token"]).Length);
+            Assert.True(await Locator.Current.GetService<IModuleChecker>().CheckRunAsync(ModulePods.PurpleBox));
+        }
+
+        /// <summary>
+        /// The chat module (a client of the box, played here) gets its token and answers with its
+        /// alarm count, which reaches the menu badges (played: their menu items are WPF types).
+        /// </summary>
+        [Fact]
+        public async Task ChatModuleGetsItsToken_AndItsAlarmCountReachesTheMenuBadge()
+        {
+            await SignInAndStartAgentAsync(PurpleBoxModuleConfig);
+            var menuBadgeService = Substitute.For<IMenuBadgeService>();
+            Locator.CurrentMutable.RegisterConstant(menuBadgeService);
+            using (var box = new Remote { GameId = "PurpleBox" })
+            {
+                var message = new TaskCompletionSource<JObject>();
+                box.OnCommonResponse += e => message.TrySetResult(JObject.Parse(e.message_));
+                Assert.True(box.Connect());
+                Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Received.Any(x => (string)x["cmd"] == "setClientInfo" && (string)x["gameId"] == "PurpleBox"))));
+
+                await Locator.Current.GetService<IPurpleBoxService>().SendPurpleTalkTokenAsync();
+
+                Assert.Same(message.Task, await Task.WhenAny(message.Task, Task.Delay(Timeout)));
+                Assert.Equal("SetToken", (string)(await message.Task)["Function"]);
+                Assert.Equal(32, ((string)(await message.Task)["Arg"]).Length);
+                box.Request(new PurpleAgentRemote.protocol.Common.Request("Purple", "talk", "{\"Function\":\"SetChattingAlarmCount\",\"Arg\":\"5\"}", "PurpleBox"));
+                Assert.True(await WaitForAsync(() => Task.FromResult(menuBadgeService.ReceivedCalls().Any())));
+                menuBadgeService.Received().SetTalkMenuBadge(5);
+            }
         }
 
         /// <summary>
@@ -209,8 +253,10 @@ namespace Security.Tests
         /// Signs in as the sign-in does: the gates, the main user, and UserContext, which starts
         /// the agent for the user.
         /// </summary>
-        private async Task SignInAndStartAgentAsync()
+        private async Task SignInAndStartAgentAsync(string moduleConfig = null)
         {
+            if (moduleConfig != null)
+                File.WriteAllText(ModuleConfigPath, moduleConfig);
             _platform.AddAccount("user1", "secret", "Tester");
             File.WriteAllText(ConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{_platform.Host}\", \"CliGateHost\": \"{_platform.Host}\" }} }} }}");
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
@@ -226,6 +272,9 @@ namespace Security.Tests
 
             Assert.True(await WaitForAsync(() => Task.FromResult(_agentService.IsConnected)));
         }
+
+        private const string PurpleBoxModuleConfig = "{ \"Live\": { \"0\": [ { \"ModulePod\": \"PurpleBox\", \"GameId\": \"purple-box\", \"CompanyId\": 1, " +
+                                                     "\"Address\": \"http://127.0.0.1/purple-box\", \"Directory\": \"purple-box\" } ] } }";
 
         private static async Task<bool> WaitForAsync(Func<Task<bool>> condition)
         {

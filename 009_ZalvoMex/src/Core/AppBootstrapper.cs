@@ -533,6 +533,18 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameStatusRefreshService>(), logHandler, Locator.Current.GetService<IModuleService>(),
                 Locator.Current.GetService<IModuleStateHandler>(), Locator.Current.GetService<ModuleUpdateHandlerManager>(), Locator.Current.GetService<SelfUpdateContext>(),
                 Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.ISelfUpdateService>(), Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>()));
+
+            // Issue 17 (rest): the box and its chat module through the agent, by the box codes their handlers are
+            // registered with; the box runs through the module service, the chat badge through the menu badges. The
+            // dialogs and the web contents come from the view side, resolved at first use.
+            locator.RegisterLazySingleton<IPurpleBoxSender>(() => new PurpleBoxSender(Locator.Current.GetService<IPurpleZoneAgentService>(), "PurpleBox"));
+            locator.RegisterLazySingleton<IPurpleTalkSender>(() => new PurpleTalkSender(Locator.Current.GetService<IPurpleZoneAgentService>(), "talk"));
+            locator.RegisterLazySingleton<IPurpleBoxService>(() => new PurpleBoxService(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), logHandler,
+                Locator.Current.GetService<IModuleChecker>(), Locator.Current.GetService<IModuleService>(), Locator.Current.GetService<IModuleServiceContextManager>(),
+                Locator.Current.GetService<IPurpleBoxSender>(), Locator.Current.GetService<IPurpleTalkSender>(), Locator.Current.GetService<IPurpleZoneAgentService>()));
+            locator.RegisterLazySingleton<IPurpleBoxReceiver>(() => new PurpleBoxReceiver(new Lazy<IPurpleBoxService>(() => Locator.Current.GetService<IPurpleBoxService>())));
+            locator.RegisterLazySingleton<IPurpleTalkReceiver>(() => new PurpleTalkReceiver(Locator.Current.GetService<IMenuBadgeService>(), Locator.Current.GetService<IPurpleBoxService>(),
+                Locator.Current.GetService<IWebContentsController>(), AppManager.Default));
         }
 
         /// <summary>

@@ -1,18 +1,11 @@
-using Formula.Agents.Extensions;
-using Formula.Agents.Interfaces;
 using Formula.Agents.Models;
 using Formula.Core.Extensions;
 using Formula.Services.Log.Handlers;
 using Microsoft.Win32;
 using ZalvoMex.Common;
-using ZalvoMex.Common.AgentCommand;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Modules;
-using ZalvoMex.UI.InGameBrowser.Prints;
-using ZalvoMex.Utility.Printer;
-using ZalvoMex.Utility.TempFileStreamer;
 using System;
-using static Formula.Core.Extensions.ProcessExtensions;
 using PrintDialog = System.Windows.Controls.PrintDialog;
 
 namespace ZalvoMex.Services.Agent
@@ -26,5 +19,15 @@ namespace ZalvoMex.Services.Agent
         /// Resolved at first use.
         /// </summary>
         private readonly Lazy<IPurpleBoxService> _lazyPurpleBoxService;
+
+        public PurpleBoxReceiver(Lazy<IPurpleBoxService> lazyPurpleBoxService)
+        {
+            _lazyPurpleBoxService = lazyPurpleBoxService;
+        }
+
+        /// <summary>
+        /// The box asks for its token; it gets a new one.
+        /// </summary>
+        public void GetToken(string arg) => _lazyPurpleBoxService.Value.SendPurpleBoxTokenAsync();
     }
 }

@@ -1,11 +1,9 @@
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Services.Menu;
 using ZalvoMex.Services.WebService;
-using Formula.Agents.Extensions;
 using Formula.Core.Extensions;
 using ZalvoMex.Models;
-using Formula.Services.Platform.Data.NicoTalkTool;
-using static Formula.Core.Extensions.ProcessExtensions;
+using ZalvoMex.Core.Enums;
 
 namespace ZalvoMex.Services.Agent
 {
@@ -24,5 +22,29 @@ namespace ZalvoMex.Services.Agent
         private readonly IWebContentsController _webContentsController;
 
         private readonly AppManager _appManager;
+
+        public PurpleTalkReceiver(IMenuBadgeService menuBadgeService, IPurpleBoxService purpleBoxService, IWebContentsController webContentsController, AppManager appManager)
+        {
+            _menuBadgeService = menuBadgeService;
+            _purpleBoxService = purpleBoxService;
+            _webContentsController = webContentsController;
+            _appManager = appManager;
+        }
+
+        public void SetChattingAlarmCount(string count)
+        {
+            if (int.TryParse(count, out var alarmCount))
+                _menuBadgeService.SetTalkMenuBadge(alarmCount);
+        }
+
+        /// <summary>
+        /// The chat module asks for its token; it gets a new one.
+        /// </summary>
+        public void GetToken(string arg) => _purpleBoxService.SendPurpleTalkTokenAsync();
+
+        /// <summary>
+        /// The chat module sends the user to a page, which opens in the launcher's home browser.
+        /// </summary>
+        public void GoTo(string url) => _webContentsController.Navigate(BrowserContextName.Home, url);
     }
 }

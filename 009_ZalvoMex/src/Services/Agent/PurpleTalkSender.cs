@@ -2,14 +2,10 @@ using Formula.Agents.Models;
 using Formula.Core;
 using Formula.Core.Extensions;
 using Formula.Domain;
-using Formula.Services.Platform.Data.NicoTalkTool;
 using Newtonsoft.Json.Linq;
 using System;
-using ZalvoMex.Common.Talk;
 using Newtonsoft.Json;
-using Formula.Services.Platform.Common;
 using ZalvoMex.Models;
-using Formula.View.Core.Win32.Notification;
 using Formula.View.Core;
 
 namespace ZalvoMex.Services.Agent
@@ -37,5 +33,24 @@ namespace ZalvoMex.Services.Agent
 
             };
         #endregion
+
+        public PurpleTalkSender(IPurpleZoneAgentService purpleZoneAgentService, string purpleBoxCode)
+            : base(purpleZoneAgentService, purpleBoxCode)
+        {
+        }
+
+        public PurpleBoxCommonMessage GetPurpleTalkSettingCommonMessage(PurpleTalkSettingCommand purpleTalkSettingCommand) =>
+            new PurpleBoxCommonMessage { Function = "Setting", Arg = GetCommonMessageString(purpleTalkSettingCommand) };
+
+        /// <summary>
+        /// A setting command carries only the setting that changed.
+        /// </summary>
+        public void SetPushNotifyState(bool pushNotifyState) =>
+            Send(GetPurpleTalkSettingCommonMessage(new PurpleTalkSettingCommand { PushNotifyState = pushNotifyState }));
+
+        public void SetPushPosition(AlarmPosition alarmPosition) =>
+            Send(GetPurpleTalkSettingCommonMessage(new PurpleTalkSettingCommand { PushPosition = alarmPosition }));
+
+        public string GetCommonMessageString(object info) => JsonConvert.SerializeObject(info, _settings);
     }
 }
