@@ -685,6 +685,16 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<MyPageViewModel>>(() => new Views.MyPageView());
             // Issue 21: the shells' views for their view models.
             locator.Register<ReactiveUI.IViewFor<MainShellViewModel>>(() => new Views.MainShellView());
+
+            // Issue 17 (rest): the menu status handlers of the modules, PurpleOn and the update center, by menu id (the
+            // module's name, "updateCenter": the code names none); their menu items are WPF types.
+            var menuStatusHandlerManager = new MenuStatusHandlerManager();
+            foreach (var modulePod in ModuleService.AllModulePods.Where(x => x != ModulePods.PurpleOn))
+                menuStatusHandlerManager.Add(modulePod.ToString(), new ModuleServiceMenuStatusHandler(modulePod));
+            menuStatusHandlerManager.Add(ModulePods.PurpleOn.ToString(), new PurpleOnMenuStatusHandler(Locator.Current.GetService<PurpleOnContext>()));
+            menuStatusHandlerManager.Add("updateCenter", new ZalvoMex.Services.UpdateCenter.UpdateCenterMenuStatusHandler(
+                Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
+            locator.RegisterConstant(menuStatusHandlerManager);
         }
     }
 }

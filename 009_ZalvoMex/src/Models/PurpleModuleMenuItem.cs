@@ -1,4 +1,5 @@
 using Formula.Data.Modules;
+using ReactiveUI;
 
 namespace ZalvoMex.Models {
     /// <summary>
@@ -7,5 +8,7 @@ namespace ZalvoMex.Models {
     public class PurpleModuleMenuItem : PurpleBadgedMenuItem {
         private ModulePods _modulePod;
         private ModuleServiceStatus _moduleServiceStatus;
+
+        public ModuleServiceStatus ModuleServiceStatus { get => _moduleServiceStatus; set => this.RaiseAndSetIfChanged(ref _moduleServiceStatus, value); }
     }
 }

@@ -1,4 +1,5 @@
 using Formula.Agents.PurpleOn.Models;
+using ReactiveUI;
 
 namespace ZalvoMex.Models {
     /// <summary>
@@ -6,5 +7,7 @@ namespace ZalvoMex.Models {
     /// </summary>
     public class PurpleOnMenuItem : PurpleModuleMenuItem {
         private PurpleOnStatus _purpleOnStatus;
+
+        public PurpleOnStatus PurpleOnStatus { get => _purpleOnStatus; set => this.RaiseAndSetIfChanged(ref _purpleOnStatus, value); }
     }
 }

@@ -1,18 +1,14 @@
 using Formula.Data.Game;
 using Formula.Data.Modules;
-using ZalvoMex.Common.Collection;
-using ZalvoMex.Constants;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
 using ZalvoMex.Services.GameJobs;
 using Splat;
 using System;
 using System.Reactive.Linq;
+using ReactiveUI;
 using ZalvoMex.Managers;
 using ZalvoMex.Services.Menu;
-using Formula.Services.CALVENIXMenu;
-using Formula.Services.CALVENIXMenu.Events;
-using static Formula.Core.Constants.PurpleCoreConstants;
 
 namespace ZalvoMex.Services.Modules
 {
@@ -31,5 +27,27 @@ namespace ZalvoMex.Services.Modules
         /// Module whose menu item this handler drives.
         /// </summary>
         private readonly ModulePods _modulePod;
+
+        public ModuleServiceMenuStatusHandler(ModulePods modulePod)
+        {
+            _modulePod = modulePod;
+        }
+
+        /// <summary>
+        /// The module's menu item shows the status of the module's context, while the module is
+        /// configured.
+        /// </summary>
+        public virtual void Initialize(PurpleBadgedMenuItem menuItem)
+        {
+            _disposable?.Dispose();
+            _purpleModuleMenuItem = menuItem as PurpleModuleMenuItem;
+            var context = Locator.Current.GetService<IModuleServiceContextManager>().Get(_modulePod);
+            if (_purpleModuleMenuItem == null || context == null)
+                return;
+
+            _disposable = context.WhenAnyValue(x => x.ServiceStatus).Subscribe(status => _purpleModuleMenuItem.ModuleServiceStatus = status);
+        }
+
+        public virtual void Dispose() => _disposable?.Dispose();
     }
 }
