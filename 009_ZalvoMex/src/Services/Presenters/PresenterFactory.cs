@@ -15,6 +15,12 @@ namespace ZalvoMex.Services.Presenters
     /// </summary>
     public class PresenterFactory : IPresenterManager
     {
+        /// <summary>
+        /// PurpleOn hears a game's progress in steps of this many percent; the code names no step,
+        /// so this is the launcher's own choice.
+        /// </summary>
+        private const int PurpleOnProgressSplit = 10;
+
         private readonly Lazy<ILogHandler> _lazyLogHandler;
 
         /// <summary>
@@ -43,18 +49,26 @@ namespace ZalvoMex.Services.Presenters
         public void Clear() => _presenters.Clear();
 
         /// <summary>
-        /// The game's progress presenter; the other types' presenters are not in the build, so
-        /// they have none.
+        /// The game's progress presenter and PurpleOn's; the other types' presenters are not in the
+        /// build, so they have none.
         /// </summary>
         private IPresenter Create(BuildId buildId, PresenterType presenterType)
         {
-            if (presenterType != PresenterType.Game)
+            IPresenter presenter;
+            switch (presenterType)
             {
-                _lazyLogHandler.Value.Debug($"[PresenterFactory] no {presenterType} presenter.");
-                return null;
+                case PresenterType.Game:
+                    presenter = new GameProgressContextPresenter(IoC.Resolve<IProgressContextManager>());
+                    break;
+                case PresenterType.PurpleOn:
+                    presenter = new PurpleOnPresenter(new Lazy<PurpleOn.PurpleOnContext>(IoC.Resolve<PurpleOn.PurpleOnContext>),
+                        new Lazy<PurpleOn.IPurpleOnService>(IoC.Resolve<PurpleOn.IPurpleOnService>), PurpleOnProgressSplit);
+                    break;
+                default:
+                    _lazyLogHandler.Value.Debug($"[PresenterFactory] no {presenterType} presenter.");
+                    return null;
             }
 
-            var presenter = new GameProgressContextPresenter(IoC.Resolve<IProgressContextManager>());
             presenter.Initialize(buildId, presenterType);
             return presenter;
         }
