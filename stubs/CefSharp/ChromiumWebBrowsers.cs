@@ -38,6 +38,8 @@ namespace CefSharp.Wpf
 
         public void Forward() => _browser.Forward();
 
+        public IBrowser GetBrowser() => _browser;
+
         public void Dispose()
         {
         }
@@ -84,5 +86,7 @@ namespace CefSharp.WinForms
         public void Back() => _browser.Back();
 
         public void Forward() => _browser.Forward();
+
+        public IBrowser GetBrowser() => _browser;
     }
 }

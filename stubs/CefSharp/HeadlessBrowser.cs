@@ -1,6 +1,7 @@
 // Stands in for the Chromium renderer behind both ChromiumWebBrowser controls: it draws nothing; it keeps the address it
 // is told to load (with the back and forward history), tells its display handler and raises AddressChanged, FrameLoadStart and FrameLoadEnd, hands a
-// custom scheme's request to its scheme handler factory, and takes the status of an http(s) page from a GET of it.
+// custom scheme's request to its scheme handler factory, and takes the status of an http(s) page from a GET of it. It runs no
+// script: each it is given to evaluate is answered as done, with no result.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -27,6 +28,14 @@ namespace CefSharp.Internals
         public RequestContext RequestContext { get; } = new RequestContext();
 
         public JavascriptObjectRepository JavascriptObjectRepository { get; } = new JavascriptObjectRepository();
+
+        public IFrame MainFrame => this;
+
+        public Task<JavascriptResponse> EvaluateScriptAsync(string script, string scriptUrl = "about:blank", int startLine = 1, TimeSpan? timeout = null,
+                                                            bool useImmediatelyInvokedFuncExpression = false)
+        {
+            return Task.FromResult(new JavascriptResponse { Success = true });
+        }
 
         public void Load(string url)
         {

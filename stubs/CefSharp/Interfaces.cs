@@ -1,5 +1,6 @@
 // Stands in for CefSharp's browser interfaces and event arguments: only the members the program calls.
 using System;
+using System.Threading.Tasks;
 
 namespace CefSharp
 {
@@ -32,14 +33,26 @@ namespace CefSharp
         void Back();
 
         void Forward();
+
+        IBrowser GetBrowser();
     }
 
     public interface IBrowser
     {
+        IFrame MainFrame { get; }
     }
 
     public interface IFrame
     {
+        Task<JavascriptResponse> EvaluateScriptAsync(string script, string scriptUrl = "about:blank", int startLine = 1, TimeSpan? timeout = null,
+                                                     bool useImmediatelyInvokedFuncExpression = false);
+    }
+
+    public class JavascriptResponse
+    {
+        public bool Success { get; set; }
+
+        public string Message { get; set; }
     }
 
     public interface IRequest

@@ -599,6 +599,9 @@ namespace ZalvoMex.Core
                 () => new ViewModels.WebformViewModel(Locator.Current.GetService<ILogHandlerProvider>(), chromiumWebBrowserManager,
                                                       Locator.Current.GetService<IWebContentsController>())));
             locator.RegisterLazySingleton(() => new SignInWebPreloadService(new Lazy<SignInWebViewController>(() => Locator.Current.GetService<SignInWebViewController>()), logHandler));
+            // Issue 15 (wt15): the active build service, which the home page's bound object holds; it sends to the home browser.
+            locator.RegisterLazySingleton<IActiveBuildService>(() => new ActiveBuildService(chromiumWebBrowserManager, Locator.Current.GetService<IGameContext>(),
+                Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<INavigationViewContext>(), logHandler));
         }
 
         private static ILogisCategoryDefinition[] LogisDefinitions => new ILogisCategoryDefinition[]

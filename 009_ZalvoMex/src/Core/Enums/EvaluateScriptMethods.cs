@@ -15,5 +15,14 @@ namespace ZalvoMex.Core.Enums
         public static readonly string SetActiveBuild;
 
         public static readonly string WindowOpenMethod;
+
+        /// <summary>
+        /// The code gives the page's methods no values but their names, as BrowserContextName's
+        /// are; only the one in use gets its name.
+        /// </summary>
+        static EvaluateScriptMethods()
+        {
+            SetActiveBuild = nameof(SetActiveBuild);
+        }
     }
 }
