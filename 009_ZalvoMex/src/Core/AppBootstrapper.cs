@@ -673,6 +673,8 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<MyPageViewModel>>(() => new Views.MyPageView());
             // Issue 21: the shells' views for their view models.
             locator.Register<ReactiveUI.IViewFor<MainShellViewModel>>(() => new Views.MainShellView());
+            // Issue 21 (settings): the setting screens' views for their view models.
+            locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GeneralSettingViewModel>>(() => new Views.Settings.GeneralSettingView());
         }
     }
 }

@@ -1,21 +1,25 @@
 using System.Windows.Input;
 using ZalvoMex.ViewModels.Bases;
-using ZalvoMex.Configuration;
 using Formula.Utilities;
 using Formula.Core.Extensions;
 using Formula.Core.IoC;
 using MvvmDialogs;
 using ZalvoMex.Services;
-using Formula.Core.Diagnostics;
 using ZalvoMex.Cef;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Agent;
-using ZalvoMex.Services.Analytics;
 
 namespace ZalvoMex.ViewModels.Settings
 {
+    using System;
+    using System.Diagnostics;
     using System.IO;
+    using System.Threading.Tasks;
+    using ReactiveUI;
+    using Formula.View.Core;
+    using ZalvoMex.Infrastructure;
+    using ZalvoMex.Services.SelfUpdate;
 
     public partial class GeneralSettingViewModel : SettingViewModelBase<GeneralSetting>
     {
@@ -61,6 +65,11 @@ namespace ZalvoMex.ViewModels.Settings
 
         private bool _useInGameOverlay;
 
+        public PurpleVersionStatus PurpleVersionStatus { get => _purpleVersionStatus; private set => this.RaiseAndSetIfChanged(ref _purpleVersionStatus, value); }
+
+        public bool ShowPurpleVersionNotification { get => _showPurpleVersionNotification; private set => this.RaiseAndSetIfChanged(ref _showPurpleVersionNotification, value); }
+
+        public bool UseInGameOverlay { get => _useInGameOverlay; set => this.RaiseAndSetIfChanged(ref _useInGameOverlay, value); }
 
         #endregion
 
@@ -75,6 +84,43 @@ namespace ZalvoMex.ViewModels.Settings
 
         #region Methods
 
+        /// <summary>
+        /// The launcher's version state and the agent's overlay choice are read each time the tab opens.
+        /// </summary>
+        public override void OnOpened()
+        {
+            base.OnOpened();
+            PurpleVersionStatus = _selfUpdateContext.MinorSelfUpdateStatus == SelfUpdateStatus.Updating ? PurpleVersionStatus.UpdatingVersion
+                : _selfUpdateContext.IsLatestVersionAvailable ? PurpleVersionStatus.LatestVersionAvailable : PurpleVersionStatus.LatestVersion;
+            ShowPurpleVersionNotification = _selfUpdateContext.ShowLatestVersionNotification;
+            UseInGameOverlay = _purpleZoneAgentService.UseInGameOverlay;
+        }
+
+        /// <summary>
+        /// Writes the setting (the language with it), then tells the agent the language and, when it changed, the overlay choice.
+        /// </summary>
+        private async Task OnGeneralSettingSaveAction()
+        {
+            OnCommandSettingAction();
+            await _purpleZoneAgentService.SendPurpleLanguageAsync(Setting.AppLanguage.ToString());
+            if (_useInGameOverlay != _purpleZoneAgentService.UseInGameOverlay)
+                await _purpleZoneAgentService.SetUseInGameOverlayAsync(_useInGameOverlay, false);
+        }
+
+        /// <summary>
+        /// Opens the folder that holds the log files (the program's own, where the start points the log).
+        /// </summary>
+        private void OnGetLogFileAction() => Process.Start(AppDomain.CurrentDomain.BaseDirectory);
+
+        /// <summary>
+        /// Puts the general setting back to its defaults and writes it.
+        /// </summary>
+        private void OnInitPurpleAction()
+        {
+            Setting.AppLanguage = SettingDefaultValue.General.AppLanguage;
+            Setting.GameInstallPath = SettingDefaultValue.General.GameInstallPath;
+            OnCommandSettingAction();
+        }
 
         #endregion
 

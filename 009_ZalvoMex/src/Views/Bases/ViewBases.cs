@@ -10,4 +10,7 @@ namespace ZalvoMex.Views.Bases
     public class AdornerContentHostViewBase : PurpleUserControlBase<AdornerContentHostViewModel> { }
 
     public class MyPageViewBase : PurpleUserControlBase<MyPageViewModel> { }
+
+    // Issue 21 (settings): the setting screens' roots.
+    public class GeneralSettingViewBase : PurpleUserControlBase<ViewModels.Settings.GeneralSettingViewModel> { }
 }

@@ -4,10 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using ZalvoMex.Extensions;
 using ZalvoMex.Services;
-using ZalvoMex.Utilities;
 using ZalvoMex.ViewModels.Settings;
 using ZalvoMex.Views.Bases;
-using ZalvoMex.Views.Modals;
 using ReactiveUI;
 
 namespace ZalvoMex.Views.Settings
@@ -17,5 +15,9 @@ namespace ZalvoMex.Views.Settings
     /// </summary>
     public partial class GeneralSettingView : GeneralSettingViewBase
     {
+        public GeneralSettingView()
+        {
+            InitializeComponent();
+        }
     }
 }

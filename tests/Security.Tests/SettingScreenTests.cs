@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using Formula.Domain;
+using Formula.Services.Log.Handlers;
+using NSubstitute;
+using Splat;
+using Xunit;
+using ZalvoMex;
+using ZalvoMex.Core;
+using ZalvoMex.Handlers;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.Models;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Agent;
+using ZalvoMex.ViewModels.Settings;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The setting screens' view models over the services as AppBootstrapper joins them; the dialog service and the
+    /// navigation, which the view side registers, are played. The data folder is the test's own (XDG_DATA_HOME).
+    /// </summary>
+    public class SettingScreenTests : IDisposable
+    {
+        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+
+        public SettingScreenTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
+            if (Directory.Exists(_dataHome))
+                Directory.Delete(_dataHome, true);
+        }
+
+        /// <summary>
+        /// The general tab's save writes the language with the rest of its setting, which the next start reads.
+        /// </summary>
+        [Fact]
+        public void GeneralSettingSavesTheLanguage()
+        {
+            var viewModel = new GeneralSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<AppManager>(), null,
+                                                        Locator.Current.GetService<IAppLanguageController>(), Locator.Current.GetService<ILogDHandler>(),
+                                                        Substitute.For<INavigationViewContext>(), Locator.Current.GetService<IPurpleZoneAgentService>(),
+                                                        Locator.Current.GetService<SelfUpdateContext>());
+            viewModel.Setting.AppLanguage = AppLanguage.English;
+            viewModel.Setting.GameInstallPath = "/games";
+            viewModel.GeneralSettingSaveCommand.Execute(null);
+
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            var readBack = Locator.Current.GetService<AppSettingService>().GetSetting<GeneralSetting>();
+            Assert.NotSame(viewModel.Setting, readBack);
+            Assert.Equal(AppLanguage.English, readBack.AppLanguage);
+            Assert.Equal("/games", readBack.GameInstallPath);
+        }
+    }
+}
