@@ -1,23 +1,18 @@
 using System.Windows.Input;
-using Formula.Data.Agent;
-using Formula.Domain.Agent;
-using Formula.Domain.Analytics;
 using Formula.View.Core;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Install;
 using ZalvoMex.ViewModels.Bases;
-using ZalvoMex.Configuration;
 using Formula.Core;
 using ZalvoMex.Properties;
 using ZalvoMex.Services;
 using Formula.Data;
-using ZalvoMex.Services.Analytics;
-using ZalvoMex.Services.Install.PhysicalDisk;
-using NotificationConfig = ZalvoMex.Configuration.NotificationConfig;
 using Formula.Core.Extensions;
 using MvvmDialogs;
 using Formula.Services.Log.Handlers;
 using Formula.Utilities;
+using Formula.Core.IoC;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels.Settings.OptionControls
 {
@@ -38,9 +33,20 @@ namespace ZalvoMex.ViewModels.Settings.OptionControls
 
         private long _availableDiskSize;
 
+        public long AvailableDiskSize { get => _availableDiskSize; private set => this.RaiseAndSetIfChanged(ref _availableDiskSize, value); }
+
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// The free space of the drive that holds the games' install path.
+        /// </summary>
+        private void OnInitialize()
+        {
+            _gameInstallService = IoC.Resolve<IGameInstallService>();
+            AvailableDiskSize = _gameInstallService.GetAvailableDiskSize(IoC.Resolve<AppSettingService>().GetSetting<GeneralSetting>().GameInstallPath);
+        }
 
         #endregion
 

@@ -5,11 +5,9 @@ using System.Windows.Controls;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform;
 using MvvmDialogs;
-using ZalvoMex.Controls.Bases;
 using ZalvoMex.Services;
-using ZalvoMex.ViewModels.Supports;
-using ZalvoMex.Views.Modals;
 using ZalvoMex.Views.Bases;
+using ZalvoMex.ViewModels.Settings.OptionControls;
 
 namespace ZalvoMex.Views.Settings.OptionControls
 {
@@ -37,5 +35,27 @@ namespace ZalvoMex.Views.Settings.OptionControls
                 typeof(string),
                 typeof(OptionGameInstallPathView),
                 new PropertyMetadata(default(string)));
+
+        /// <summary>
+        /// The view makes its own view model and loads it when shown.
+        /// </summary>
+        public OptionGameInstallPathView()
+        {
+            InitializeComponent();
+            ViewModel = new OptionGameInstallPathViewModel();
+            Loaded += (sender, e) => ViewModel.InitializeCommand.Execute(null);
+        }
+
+        public string Title
+        {
+            get => (string)GetValue(TitleProperty);
+            set => SetValue(TitleProperty, value);
+        }
+
+        public string InstallPath
+        {
+            get => (string)GetValue(InstallPathProperty);
+            set => SetValue(InstallPathProperty, value);
+        }
     }
 }

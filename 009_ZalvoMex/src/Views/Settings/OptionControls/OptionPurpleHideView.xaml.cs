@@ -3,16 +3,12 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Windows;
 using System.Windows.Controls;
-using Formula.Infrastructure.Logging;
 using MvvmDialogs;
-using ZalvoMex.Controls.Bases;
-using Microsoft.Xaml.Behaviors;
 using ZalvoMex.Properties;
 using ZalvoMex.Services;
-using ZalvoMex.Utilities;
 using ZalvoMex.ViewModels.Settings;
+using ZalvoMex.ViewModels.Settings.OptionControls;
 using ZalvoMex.Views.Bases;
-using ZalvoMex.Views.Modals;
 
 namespace ZalvoMex.Views.Settings.OptionControls
 {
@@ -34,5 +30,29 @@ namespace ZalvoMex.Views.Settings.OptionControls
                 typeof(string),
                 typeof(OptionPurpleHideView),
                 new PropertyMetadata(default(string)));
+
+        /// <summary>
+        /// The view makes its own view model, over the agent.
+        /// </summary>
+        public OptionPurpleHideView()
+        {
+            InitializeComponent();
+            ViewModel = new OptionPurpleHideViewModel();
+            ShortcutBox.PreviewKeyDown += (sender, e) => ViewModel.KeyDownCommand.Execute(e);
+            ShortcutBox.GotFocus += (sender, e) => ViewModel.GotFocusCommand.Execute(null);
+            ShortcutBox.LostFocus += (sender, e) => ViewModel.LostFocusCommand.Execute(null);
+        }
+
+        public string ShortcutKey
+        {
+            get => (string)GetValue(ShortcutKeyProperty);
+            set => SetValue(ShortcutKeyProperty, value);
+        }
+
+        public string Title
+        {
+            get => (string)GetValue(TitleProperty);
+            set => SetValue(TitleProperty, value);
+        }
     }
 }
