@@ -58,5 +58,19 @@ namespace Security.Tests
             Assert.Equal(AppLanguage.English, readBack.AppLanguage);
             Assert.Equal("/games", readBack.GameInstallPath);
         }
+
+        /// <summary>
+        /// Turning the controller's input mapping on writes it at once, without a save command.
+        /// </summary>
+        [Fact]
+        public void ControllerSettingWritesTheInputMappingWhenItChanges()
+        {
+            var viewModel = new ControllerSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<ILogHandler>(),
+                                                           Locator.Current.GetService<IGamePadService>(), Locator.Current.GetService<IPurpleZoneAgentService>());
+            viewModel.Setting.IsEnableInputMapping = true;
+
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            Assert.True(Locator.Current.GetService<AppSettingService>().GetSetting<ControllerSetting>().IsEnableInputMapping);
+        }
     }
 }

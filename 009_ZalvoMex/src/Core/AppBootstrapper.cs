@@ -675,6 +675,7 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<MainShellViewModel>>(() => new Views.MainShellView());
             // Issue 21 (settings): the setting screens' views for their view models.
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GeneralSettingViewModel>>(() => new Views.Settings.GeneralSettingView());
+            locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.ControllerSettingViewModel>>(() => new Views.Settings.ControllerSettingView());
         }
     }
 }

@@ -20,5 +20,9 @@ namespace ZalvoMex.Models
         private GamePadConnectionStatus _gamePadConnectionStatus;
 
         #endregion Fields
+
+        public int GamePadOrder { get => _gamePadOrder; set => this.RaiseAndSetIfChanged(ref _gamePadOrder, value); }
+
+        public bool IsConnected { get => _isConnected; set => this.RaiseAndSetIfChanged(ref _isConnected, value); }
     }
 }
