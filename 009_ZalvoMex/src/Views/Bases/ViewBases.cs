@@ -18,5 +18,10 @@ namespace ZalvoMex.Views.Bases
 
     public class OptionGameInstallPathViewBase : PurpleUserControlBase<ViewModels.Settings.OptionControls.OptionGameInstallPathViewModel> { }
 
+    /// <summary>
+    /// The toggle option holds no view model of its own: it shows the values it is given.
+    /// </summary>
+    public class OptionToggleViewBase : PurpleUserControlBase<object> { }
+
     public class OptionPurpleHideViewBase : PurpleUserControlBase<ViewModels.Settings.OptionControls.OptionPurpleHideViewModel> { }
 }
