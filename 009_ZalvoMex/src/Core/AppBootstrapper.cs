@@ -676,6 +676,7 @@ namespace ZalvoMex.Core
             // Issue 21 (settings): the setting screens' views for their view models.
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GeneralSettingViewModel>>(() => new Views.Settings.GeneralSettingView());
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.ControllerSettingViewModel>>(() => new Views.Settings.ControllerSettingView());
+            locator.Register<ReactiveUI.IViewFor<GameSettingViewModel>>(() => new Views.GameSettingView());
         }
     }
 }

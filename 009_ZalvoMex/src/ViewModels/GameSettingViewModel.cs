@@ -10,6 +10,7 @@ using ZalvoMex.Handlers;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
+using Splat;
 
 namespace ZalvoMex.ViewModels
 {
@@ -28,6 +29,17 @@ namespace ZalvoMex.ViewModels
         /// Resolved lazily so logging is not created until first use.
         /// </summary>
         private readonly Lazy<ILogHandler> _lazyLogHandler;
+
+        public GameSettingViewModel(IGameChecker gameChecker, IGameContentsController gameContentsController, IGamePlayManager gamePlayManager,
+                                    IProgressContextManager progressContextManager, SelfUpdateContext selfUpdateContext)
+        {
+            _gameChecker = gameChecker;
+            _gameContentsController = gameContentsController;
+            _gamePlayManager = gamePlayManager;
+            _progressContextManager = progressContextManager;
+            _selfUpdateContext = selfUpdateContext;
+            _lazyLogHandler = new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>());
+        }
 
         private IUpdateStatusContext _updateStatusContext;
 

@@ -1,12 +1,10 @@
 using System;
 using System.Windows;
+using System.Windows.Input;
 using Formula.View.Core.Extensions;
-using ZalvoMex.Infrastructure.Attributes;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
 using ZalvoMex.Views.Interfaces;
-using DependencyObjectExtensions = WPFLocalizeExtension.Extensions.DependencyObjectExtensions;
-using FrameworkElementExtensions = WPFLocalizeExtension.Extensions.FrameworkElementExtensions;
 using ToggleButtonExtensions = Formula.View.Core.Extensions.ToggleButtonExtensions;
 
 namespace ZalvoMex.Views
@@ -31,5 +29,16 @@ namespace ZalvoMex.Views
         /// Holds one handler for quick off, so the same delegate can later be detached.
         /// </summary>
         private Action _quickOffHandler;
+
+        public IGameSettingUpdateStatusContext UpdateStatusContext
+        {
+            get => (IGameSettingUpdateStatusContext)GetValue(UpdateStatusContextProperty);
+            set => SetValue(UpdateStatusContextProperty, value);
+        }
+
+        /// <summary>
+        /// Nothing of the view closes on a click elsewhere, so the mouse down is left to the shell.
+        /// </summary>
+        public bool HandleMouseDownEvent(MouseButtonEventArgs args) => false;
     }
 }

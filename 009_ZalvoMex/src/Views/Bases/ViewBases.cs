@@ -14,6 +14,8 @@ namespace ZalvoMex.Views.Bases
     // Issue 21 (settings): the setting screens' roots.
     public class GeneralSettingViewBase : PurpleUserControlBase<ViewModels.Settings.GeneralSettingViewModel> { }
 
+    public class GameSettingViewBase : PurpleUserControlBase<GameSettingViewModel> { }
+
     public class ControllerSettingViewBase : PurpleUserControlBase<ViewModels.Settings.ControllerSettingViewModel> { }
 
     public class OptionGameInstallPathViewBase : PurpleUserControlBase<ViewModels.Settings.OptionControls.OptionGameInstallPathViewModel> { }
