@@ -698,6 +698,10 @@ namespace ZalvoMex.Core
             menuStatusHandlerManager.Add("updateCenter", new ZalvoMex.Services.UpdateCenter.UpdateCenterMenuStatusHandler(
                 Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
             locator.RegisterConstant(menuStatusHandlerManager);
+            // Issue 21 (settings): the setting screens' views for their view models.
+            locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GeneralSettingViewModel>>(() => new Views.Settings.GeneralSettingView());
+            locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.ControllerSettingViewModel>>(() => new Views.Settings.ControllerSettingView());
+            locator.Register<ReactiveUI.IViewFor<GameSettingViewModel>>(() => new Views.GameSettingView());
         }
     }
 }

@@ -10,4 +10,20 @@ namespace ZalvoMex.Views.Bases
     public class AdornerContentHostViewBase : PurpleUserControlBase<AdornerContentHostViewModel> { }
 
     public class MyPageViewBase : PurpleUserControlBase<MyPageViewModel> { }
+
+    // Issue 21 (settings): the setting screens' roots.
+    public class GeneralSettingViewBase : PurpleUserControlBase<ViewModels.Settings.GeneralSettingViewModel> { }
+
+    public class GameSettingViewBase : PurpleUserControlBase<GameSettingViewModel> { }
+
+    public class ControllerSettingViewBase : PurpleUserControlBase<ViewModels.Settings.ControllerSettingViewModel> { }
+
+    public class OptionGameInstallPathViewBase : PurpleUserControlBase<ViewModels.Settings.OptionControls.OptionGameInstallPathViewModel> { }
+
+    /// <summary>
+    /// The toggle option holds no view model of its own: it shows the values it is given.
+    /// </summary>
+    public class OptionToggleViewBase : PurpleUserControlBase<object> { }
+
+    public class OptionPurpleHideViewBase : PurpleUserControlBase<ViewModels.Settings.OptionControls.OptionPurpleHideViewModel> { }
 }
