@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Input;
 using Formula.Services.Platform.Services;
 using Formula.View.Core;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {
@@ -26,5 +27,21 @@ namespace ZalvoMex.ViewModels
         private string switchToLocalProfileCommandMessage;
 
         private bool canSwitchToLocalProfile;
+
+        public ConflictSaveFileViewModel(INavigateService navigateService, DateTime cloudDateTime, DateTime localDateTime)
+        {
+            _navigateService = navigateService;
+            _cloudDateTime = cloudDateTime;
+            _localDateTime = localDateTime;
+        }
+
+        public DateTime CloudDateTime => _cloudDateTime;
+
+        public DateTime LocalDateTime => _localDateTime;
+
+        /// <summary>
+        /// The copy the user chose to keep; the cloud's until the user picks the PC's.
+        /// </summary>
+        public FileSyncDirection FileSyncDirection { get => _fileSyncDirection; set => this.RaiseAndSetIfChanged(ref _fileSyncDirection, value); }
     }
 }

@@ -1,6 +1,7 @@
 using System.Reactive.Disposables;
 using System.Windows;
 using System.Windows.Controls;
+using Formula.Services.Platform.Services;
 using Formula.View.Core;
 using ZalvoMex.Views.Bases;
 using ReactiveUI;
@@ -14,5 +15,14 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class ConflictSaveFileView : ConflictSaveFileViewBase
     {
+        /// <summary>
+        /// Each radio button chooses its direction of the sync.
+        /// </summary>
+        public ConflictSaveFileView()
+        {
+            InitializeComponent();
+            FromCloudToPCRadioBtn.Checked += (sender, e) => ViewModel.FileSyncDirection = FileSyncDirection.FromCloudToPC;
+            FromPCToCloudRadioBtn.Checked += (sender, e) => ViewModel.FileSyncDirection = FileSyncDirection.FromPCToCloud;
+        }
     }
 }

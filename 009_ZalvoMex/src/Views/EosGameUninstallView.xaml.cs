@@ -13,5 +13,9 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class EosGameUninstallView : EosGameUninstallViewBase
     {
+        public EosGameUninstallView()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -1,5 +1,9 @@
+using System;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Documents;
+using ZalvoMex.Models;
 using Formula.View.Core;
 using ZalvoMex.Views.Bases;
 using ReactiveUI;
@@ -7,7 +11,6 @@ using System.Windows.Markup;
 using System.Reactive.Disposables;
 using Formula.Lottie;
 using Formula.Data.Game;
-using Formula.Domain.Game;
 
 namespace ZalvoMex.Views
 {
@@ -16,5 +19,26 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class GameEulaView : GameEulaViewBase
     {
+        /// <summary>
+        /// Each terms document is shown from its file (RTF) once the view model has it.
+        /// </summary>
+        public GameEulaView()
+        {
+            InitializeComponent();
+            this.WhenActivated(d =>
+            {
+                this.WhenAnyValue(x => x.ViewModel.TermsInfo).Subscribe(x => ShowDocument(EulaRichTextBox, x)).DisposeWith(d);
+                this.WhenAnyValue(x => x.ViewModel.SecondTermsInfo).Subscribe(x => ShowDocument(SecondEulaRichTextBox, x)).DisposeWith(d);
+            });
+        }
+
+        private static void ShowDocument(RichTextBox richTextBox, TermsInfo termsInfo)
+        {
+            richTextBox.Document = new FlowDocument();
+            if (termsInfo == null)
+                return;
+            using (var stream = File.OpenRead(termsInfo.DocumentPath))
+                new TextRange(richTextBox.Document.ContentStart, richTextBox.Document.ContentEnd).Load(stream, DataFormats.Rtf);
+        }
     }
 }

@@ -3,7 +3,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Formula.Data.GameBuilds;
 using Formula.View.Core;
 using Formula.View.Core.Extensions;
 using ZalvoMex.Views.Bases;
@@ -17,5 +16,20 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class GameInstallationOptionsView : GameInstallationOptionsViewBase
     {
+        /// <summary>
+        /// The change button picks the install folder.
+        /// </summary>
+        public GameInstallationOptionsView()
+        {
+            InitializeComponent();
+            ChangeButton.Click += (sender, e) =>
+            {
+                using (var dialog = new System.Windows.Forms.FolderBrowserDialog { SelectedPath = ViewModel?.InstallPath })
+                {
+                    if (ViewModel != null && dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                        ViewModel.InstallPath = dialog.SelectedPath;
+                }
+            };
+        }
     }
 }

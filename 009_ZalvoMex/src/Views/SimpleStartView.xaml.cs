@@ -6,10 +6,8 @@ using Akavache;
 using Formula.Core.Extensions;
 using ZalvoMex.Properties;
 using ZalvoMex.Services;
-using ZalvoMex.Utilities;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
-using PurpleAgentUtil;
 using Splat;
 using ReactiveUI;
 

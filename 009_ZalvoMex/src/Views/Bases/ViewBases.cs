@@ -10,4 +10,20 @@ namespace ZalvoMex.Views.Bases
     public class AdornerContentHostViewBase : PurpleUserControlBase<AdornerContentHostViewModel> { }
 
     public class MyPageViewBase : PurpleUserControlBase<MyPageViewModel> { }
+
+    // Issue 21 (game screens): the install options, EULA, EOS uninstall and save-file conflict views; the game content
+    // host and the simple start show whatever game content they are given (no view model of their own is written).
+    public class GameInstallationOptionsViewBase : PurpleUserControlBase<GameInstallationOptionsViewModel> { }
+
+    public class SimpleGameInstallationOptionsViewBase : PurpleUserControlBase<SimpleGameInstallationOptionsViewModel> { }
+
+    public class GameEulaViewBase : PurpleUserControlBase<GameEulaViewModel> { }
+
+    public class EosGameUninstallViewBase : PurpleUserControlBase<EosGameUninstallViewModel> { }
+
+    public class ConflictSaveFileViewBase : PurpleUserControlBase<ConflictSaveFileViewModel> { }
+
+    public class GameContentViewBase : PurpleUserControlBase<object> { }
+
+    public class SimpleStartViewBase : PurpleUserControlBase<object> { }
 }

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Formula.Data.GameServices;
+using Formula.Services.Log.Handlers;
+using NSubstitute;
+using Splat;
+using Xunit;
+using ZalvoMex.Models;
+using ZalvoMex.Services.Game;
+using ZalvoMex.Services.Install;
+using ZalvoMex.ViewModels;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The game screens' main commands over the play manager as AppBootstrapper joins it, on
+    /// GameJobsTests' game and patch stand-in.
+    /// </summary>
+    public class GameScreensTests : IDisposable
+    {
+        private readonly GameJobsTests _game = new GameJobsTests();
+
+        public void Dispose() => _game.Dispose();
+
+        /// <summary>
+        /// Once the update server tells the game's size, confirming installs the game into the folder the user chose.
+        /// </summary>
+        [Fact]
+        public async Task InstallOptionsConfirmInstallsIntoTheChosenFolder()
+        {
+            var gameInfo = _game._gameInfo;
+            var root = Path.GetDirectoryName(gameInfo.UpdateInfo.TargetDirectory);
+            Directory.CreateDirectory(Path.Combine(root, gameInfo.GameId, "installer"));
+            File.WriteAllText(Path.Combine(root, gameInfo.GameId, "installer", "setup.exe"), "0123456789");
+            var playManager = Locator.Current.GetService<IGamePlayManager>();
+            await playManager.StartAsync();
+            var viewModel = new GameInstallationOptionsViewModel(null, Locator.Current.GetService<IGameInstallService>());
+            viewModel.Initialize(gameInfo, options => playManager.StartInstallAsync(gameInfo, UpdateRequestType.Normal, options));
+            await Until(() => viewModel.UpdateServerConnectStatus == UpdateServerConnectStatus.Success);
+            Assert.Equal(10, viewModel.InstalledFullSize);
+            var folder = Path.Combine(root, "chosen");
+
+            viewModel.InstallPath = folder;
+            viewModel.ConfirmCommand.Execute(null);
+
+            var pak = Path.Combine(folder, "data", "a.pak");
+            await Until(() => File.Exists(pak) && Locator.Current.GetService<IGameChecker>().CheckInstallation(gameInfo));
+            Assert.Equal("a 1", File.ReadAllText(pak));
+        }
+
+        /// <summary>
+        /// The retired game is removed, and the host that shows the screen closes once it is.
+        /// </summary>
+        [Fact]
+        public async Task EosUninstallRemovesTheGameAndClosesTheHost()
+        {
+            await _game.UpdateAsync();
+            var playManager = Locator.Current.GetService<IGamePlayManager>();
+            await playManager.StartAsync();
+            var host = new AdornerContentHostViewModel(null);
+            var viewModel = new EosGameUninstallViewModel(null, playManager, host, Substitute.For<ILogHandler>(), new[] { _game._gameInfo });
+            host.ContentViewModel = viewModel;
+
+            viewModel.UninstallCommand.Execute(null);
+
+            Assert.True(await viewModel.Completion);
+            Assert.Null(host.ContentViewModel);
+            await Until(() => !Directory.Exists(_game._gameInfo.UpdateInfo.TargetDirectory));
+            Assert.False(Locator.Current.GetService<IGameChecker>().CheckInstallation(_game._gameInfo));
+        }
+
+        private static async Task Until(Func<bool> condition)
+        {
+            var waited = Task.Delay(TimeSpan.FromSeconds(30));
+            while (!condition())
+            {
+                Assert.False(waited.IsCompleted, "the condition was not met in time");
+                await Task.Delay(50);
+            }
+        }
+    }
+}
