@@ -6,9 +6,13 @@ using Formula.Services.Log.Handlers;
 using NSubstitute;
 using Splat;
 using Xunit;
+using ZalvoMex.Managers;
 using ZalvoMex.Models;
+using ZalvoMex.Models.GameUsers;
+using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Install;
+using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.ViewModels;
 
 namespace Security.Tests
@@ -68,6 +72,29 @@ namespace Security.Tests
             Assert.Null(host.ContentViewModel);
             await Until(() => !Directory.Exists(_game._gameInfo.UpdateInfo.TargetDirectory));
             Assert.False(Locator.Current.GetService<IGameChecker>().CheckInstallation(_game._gameInfo));
+        }
+
+        /// <summary>
+        /// The checked user of the game's users plays it; the others stay as they are.
+        /// </summary>
+        [Fact]
+        public async Task MultiPlayRunsTheGameForTheCheckedUser()
+        {
+            await _game.UpdateAsync();
+            var gameUser = await _game.SignInAsync(allowed: true);
+            var viewModel = new MultiPlayViewModel(Locator.Current.GetService<IGameCharacterManager>(), Locator.Current.GetService<IGameInfoManager>(),
+                Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameUserCharacterHandler>(), Locator.Current.GetService<IGameUserContext>(),
+                Locator.Current.GetService<IGameUserProvider>(), null, Substitute.For<ILogHandler>(), null, Locator.Current.GetService<IProgressContextManager>(),
+                Locator.Current.GetService<IPurpleOnAccountSyncService>(), Locator.Current.GetService<ISubUserInfoService>());
+            viewModel.GameInfo = _game._gameInfo;
+            await Until(() => viewModel.MultiPlayUsers.Contains(gameUser));
+
+            gameUser.IsSelected = true;
+            viewModel.CheckedPlayCommand.Execute(null);
+
+            await Until(() => gameUser.IsRunningProcess);
+            File.WriteAllText(_game.PathOf("end"), string.Empty);
+            await Until(() => !gameUser.IsRunningProcess);
         }
 
         private static async Task Until(Func<bool> condition)

@@ -673,12 +673,13 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<MyPageViewModel>>(() => new Views.MyPageView());
             // Issue 21: the shells' views for their view models.
             locator.Register<ReactiveUI.IViewFor<MainShellViewModel>>(() => new Views.MainShellView());
-            // Issue 21 (game screens): the views of the install options, the EULA, the EOS uninstall and the save-file conflict.
+            // Issue 21 (game screens): the views of the install options, the EULA, the EOS uninstall, the save-file conflict and the multi-play.
             locator.Register<ReactiveUI.IViewFor<GameInstallationOptionsViewModel>>(() => new Views.GameInstallationOptionsView());
             locator.Register<ReactiveUI.IViewFor<SimpleGameInstallationOptionsViewModel>>(() => new Views.SimpleGameInstallationOptionsView());
             locator.Register<ReactiveUI.IViewFor<GameEulaViewModel>>(() => new Views.GameEulaView());
             locator.Register<ReactiveUI.IViewFor<EosGameUninstallViewModel>>(() => new Views.EosGameUninstallView());
             locator.Register<ReactiveUI.IViewFor<ConflictSaveFileViewModel>>(() => new Views.ConflictSaveFileView());
+            locator.Register<ReactiveUI.IViewFor<MultiPlayViewModel>>(() => new Views.MultiPlayView());
         }
     }
 }

@@ -1,4 +1,8 @@
+using System;
 using System.Collections.ObjectModel;
+using System.Linq;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
@@ -9,6 +13,8 @@ using ZalvoMex.PolicyValidator;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.PurpleOn;
+using DynamicData;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {
@@ -64,5 +70,84 @@ namespace ZalvoMex.ViewModels
         private ICommand changeTitleClickedCommand;
 
         private ICommand checkedPlayCommand;
+
+        private IDisposable _gameUsersSubscription;
+
+        public MultiPlayViewModel(IGameCharacterManager gameCharacterManager, IGameInfoManager gameInfoManager, IGamePlayManager gamePlayManager,
+            IGameUserCharacterHandler gameUserCharacterHandler, IGameUserContext gameUserContext, IGameUserProvider gameUserProvider, IIdentificationService identificationService,
+            ILogHandler logHandler, INavigateService navigateService, IProgressContextManager progressContextManager, IPurpleOnAccountSyncService purpleOnAccountSyncService,
+            ISubUserInfoService subUserInfoService)
+        {
+            _gameCharacterManager = gameCharacterManager;
+            _gameInfoManager = gameInfoManager;
+            _gamePlayManager = gamePlayManager;
+            _gameUserCharacterHandler = gameUserCharacterHandler;
+            _gameUserContext = gameUserContext;
+            _gameUserProvider = gameUserProvider;
+            _identificationService = identificationService;
+            _logHandler = logHandler;
+            _navigateService = navigateService;
+            _progressContextManager = progressContextManager;
+            _purpleOnAccountSyncService = purpleOnAccountSyncService;
+            _subUserInfoService = subUserInfoService;
+            _multiPlayUsers = new ObservableCollection<GameUser>();
+        }
+
+        /// <summary>
+        /// The game whose users are shown; setting it follows that build's users and status.
+        /// </summary>
+        public GameInfo GameInfo
+        {
+            get => _gameInfo;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _gameInfo, value);
+                _gameUsersSubscription?.Dispose();
+                _multiPlayUsers.Clear();
+                UpdateStatusContext = _progressContextManager.Get(value.BuildId);
+                _gameUsersSubscription = _gameUserContext.GetGameUsersChangeSetObservable(value).ObserveOn(ReactiveUI.RxApp.MainThreadScheduler).Subscribe(changes =>
+                {
+                    if (_disposed)
+                    {
+                        return;
+                    }
+
+                    _multiPlayUsers.Clone(changes);
+                    HasGameUser = _multiPlayUsers.Any();
+                    HasMultiAccount = _multiPlayUsers.Count > 1;
+                    ShowButton = HasGameUser && HasMultiAccount;
+                });
+            }
+        }
+
+        public ObservableCollection<GameUser> MultiPlayUsers => _multiPlayUsers;
+
+        public IUpdateStatusContext UpdateStatusContext { get => _updateStatusContext; private set => this.RaiseAndSetIfChanged(ref _updateStatusContext, value); }
+
+        public bool HasGameUser { get => _hasGameUser; private set => this.RaiseAndSetIfChanged(ref _hasGameUser, value); }
+
+        public bool HasMultiAccount { get => _hasMultiAccount; private set => this.RaiseAndSetIfChanged(ref _hasMultiAccount, value); }
+
+        public bool ShowButton { get => _showButton; private set => this.RaiseAndSetIfChanged(ref _showButton, value); }
+
+        /// <summary>
+        /// Runs the game for each checked user whose game is not running yet.
+        /// </summary>
+        public ICommand CheckedPlayCommand => checkedPlayCommand ?? (checkedPlayCommand = CommandFactory.Create(ct => PlayCheckedAsync()));
+
+        protected override void DisposeManagedResource()
+        {
+            _disposed = true;
+            _gameUsersSubscription?.Dispose();
+            base.DisposeManagedResource();
+        }
+
+        private async Task PlayCheckedAsync()
+        {
+            foreach (var gameUser in _multiPlayUsers.Where(x => x.IsSelected && !x.IsRunningProcess).ToArray())
+            {
+                await _gamePlayManager.RunGameAsync(gameUser.UserId, _gameInfo);
+            }
+        }
     }
 }

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Input;
 using Formula.View.Core;
 using Formula.View.Core.Extensions;
-using Formula.View.Core.Navigation.Helpers;
-using ZalvoMex.Infrastructure.Attributes;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
 
@@ -55,5 +53,29 @@ namespace ZalvoMex.Views
                 typeof(bool),
                 typeof(MultiPlayView),
                 new PropertyMetadata(false));
+
+        public ICommand RunGameCommand
+        {
+            get => (ICommand)GetValue(RunGameCommandProperty);
+            set => SetValue(RunGameCommandProperty, value);
+        }
+
+        public ICommand IdentifyCommand
+        {
+            get => (ICommand)GetValue(IdentifyCommandProperty);
+            set => SetValue(IdentifyCommandProperty, value);
+        }
+
+        public IMultiPlayUpdateStatusContext UpdateStatusContext
+        {
+            get => (IMultiPlayUpdateStatusContext)GetValue(UpdateStatusContextProperty);
+            set => SetValue(UpdateStatusContextProperty, value);
+        }
+
+        public bool ShowButton
+        {
+            get => (bool)GetValue(ShowButtonProperty);
+            set => SetValue(ShowButtonProperty, value);
+        }
     }
 }

@@ -124,5 +124,14 @@ namespace ZalvoMex.Models.GameUsers
             get => _processId;
             set => this.RaiseAndSetIfChanged(ref _processId, value);
         }
+
+        /// <summary>
+        /// Checked in the multi-play list, to play with the others checked.
+        /// </summary>
+        public bool IsSelected
+        {
+            get => _isSelected;
+            set => this.RaiseAndSetIfChanged(ref _isSelected, value);
+        }
     }
 }

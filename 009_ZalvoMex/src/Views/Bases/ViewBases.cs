@@ -26,4 +26,6 @@ namespace ZalvoMex.Views.Bases
     public class GameContentViewBase : PurpleUserControlBase<object> { }
 
     public class SimpleStartViewBase : PurpleUserControlBase<object> { }
+
+    public class MultiPlayViewBase : PurpleUserControlBase<MultiPlayViewModel> { }
 }
