@@ -1,32 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Input;
 
 using Formula.Data.Game;
-using MvvmDialogs;
-using ZalvoMex.Core.Domain.Services;
-using ZalvoMex.Core.Domain.Services.Generic;
-using ZalvoMex.Handlers;
+using Formula.Services.Platform;
+using ReactiveUI;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameCard;
 using ZalvoMex.Services;
 using ZalvoMex.ViewModels.Bases;
-using ZalvoMex.ViewModels.Containers;
-using ZalvoMex.ViewModels.OrderSettings;
-using ZalvoMex.Views.OrderSettings;
-using ZalvoMex.Views.Popups;
-
-using Formula.Domain;
-using Formula.Services.Platform;
-using Formula.Services.Platform.Data.Contents;
-using Formula.Services.Platform.Game;
-using ZalvoMex.Core.Constants;
-using ZalvoMex.Core.Enums;
-using ZalvoMex.Managers;
-using ZalvoMex.Services.Setting;
-using ZalvoMex.ViewModels.Popups;
-using ZalvoMex.ViewModels.Settings;
-using ZalvoMex.Views.Settings;
-using ZalvoMex.Views.Settings.OptionControls;
 
 namespace ZalvoMex.ViewModels
 {
@@ -72,5 +54,43 @@ namespace ZalvoMex.ViewModels
         private CachedImageItem _nextBackgroundImageItem;
         private readonly ICommand _firstCommand;
         private readonly ICommand _secondCommand;
+
+        public AllGameViewModel(Lazy<INcContentService> ncContentService, Lazy<Services.WebService.IWebContentsController> webContentsController,
+                                Lazy<IGameDataService> gameDataService)
+        {
+            _ncContentService = ncContentService;
+            _webContentsController = webContentsController;
+            _lazyGameDataService = gameDataService;
+            _random = new Random();
+            _titleLabel = DefaultTitleLabel;
+        }
+
+        public string TitleLabel { get => _titleLabel; set => this.RaiseAndSetIfChanged(ref _titleLabel, value); }
+
+        public TopBannerItem BannerItem { get => _bannerItem; private set => this.RaiseAndSetIfChanged(ref _bannerItem, value); }
+
+        public GameGroupInfo[] RecommendGameItems { get => _recommendGameItems; private set => this.RaiseAndSetIfChanged(ref _recommendGameItems, value); }
+
+        /// <summary>
+        /// The catalogue's live games, in its order.
+        /// </summary>
+        protected override IEnumerable<GameGroupInfo> OrderedGames => GameInfoManager.GetLiveGameGroupInfos();
+
+        /// <summary>
+        /// Shows the cards, then fetches the banner and the recommended games.
+        /// </summary>
+        public override async void OnOpened()
+        {
+            UpdateCardItems();
+            try
+            {
+                BannerItem = await MyGameService.GetTopBannerItemAsync();
+                RecommendGameItems = await MyGameService.GetRecommendGameGroupInfosAsync(new GroupId[0]);
+            }
+            catch (Exception e)
+            {
+                LogHandler.WriteError($"The banner or the recommended games could not be fetched: {e}");
+            }
+        }
     }
 }

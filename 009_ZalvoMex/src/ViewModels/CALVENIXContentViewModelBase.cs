@@ -1,14 +1,5 @@
-using System.Reactive.Disposables;
-using Akavache;
 using Formula.View.Core;
-using ZalvoMex.Constants.Strings;
-using ZalvoMex.Core.Util;
-using ZalvoMex.Messages;
-using ZalvoMex.Models;
-using ZalvoMex.Services.Mapping;
-using ZalvoMex.Services.Mapping.Authentication;
-using ZalvoMex.Services.Update;
-using Splat;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {
@@ -19,5 +10,9 @@ namespace ZalvoMex.ViewModels
     {
         string _tabIndex;
         private string _tabIndexVisibility;
+
+        public string TabIndex { get => _tabIndex; set => this.RaiseAndSetIfChanged(ref _tabIndex, value); }
+
+        public string TabIndexVisibility { get => _tabIndexVisibility; set => this.RaiseAndSetIfChanged(ref _tabIndexVisibility, value); }
     }
 }

@@ -1,39 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Windows.Input;
 
-using Formula.ServiceLocation;
-using Formula.Services.Platform;
-using Formula.Services.Platform.Dialog;
-using Formula.Services.Platform.Game;
-using MvvmDialogs;
-using ZalvoMex.Core.Diagnostics.Guards;
-using ZalvoMex.Core.Domain.Services;
-using ZalvoMex.Core.Domain.Services.Generic;
-using ZalvoMex.Core.Enums;
-using ZalvoMex.Extensions;
-using ZalvoMex.Handlers;
-using ZalvoMex.Managers;
+using Formula.Data.Game;
+using Formula.View.Core;
+using ReactiveUI;
 using ZalvoMex.Models.GameCard;
-using ZalvoMex.Services;
-using ZalvoMex.Services.Agent;
-using ZalvoMex.Services.Dialog;
-using ZalvoMex.Services.Event;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.PurpleApp;
-using ZalvoMex.Services.Setting;
-using ZalvoMex.Services.WebService;
-using ZalvoMex.Utilities;
-using ZalvoMex.ViewModels.AppManagerSettings;
 using ZalvoMex.ViewModels.Bases;
-using ZalvoMex.ViewModels.OrderSettings;
-using ZalvoMex.ViewModels.Popups;
-using ZalvoMex.ViewModels.Settings;
-using ZalvoMex.Views.AppManagerSettings;
-using ZalvoMex.Views.OrderSettings;
-using ZalvoMex.Views.Popups;
-using ZalvoMex.Views.Settings;
-using ZalvoMex.Views.Settings.OptionControls;
 
 namespace ZalvoMex.ViewModels
 {
@@ -48,5 +24,29 @@ namespace ZalvoMex.ViewModels
         /// Command bound from the view.
         /// </summary>
         private readonly ICommand _command;
+
+        public InstalledGameViewModel(Lazy<IGameUninstallController> gameUninstallController)
+        {
+            _gameUninstallController = gameUninstallController;
+            _command = CommandFactory.Create<GameCardItem>((item, ct) => _gameUninstallController.Value.UninstallEosGameAsync(item.GameGroupInfo));
+            this.WhenActivated(disposables =>
+                Observable.FromEventPattern<EventArgs>(h => MyGameService.OnUpdated += h, h => MyGameService.OnUpdated -= h)
+                          .ObserveOn(RxApp.MainThreadScheduler)
+                          .Subscribe(_ => UpdateCardItems())
+                          .DisposeWith(disposables));
+        }
+
+        /// <summary>
+        /// Uninstalls the game of an ended card.
+        /// </summary>
+        public ICommand Command => _command;
+
+        /// <summary>
+        /// Every installed game, in the order the user's games are kept; those whose service ended
+        /// show as ended.
+        /// </summary>
+        protected override IEnumerable<GameGroupInfo> OrderedGames => MyGameService.AllInstalledGames;
+
+        public override void OnOpened() => UpdateCardItems();
     }
 }

@@ -1,15 +1,3 @@
-using ZalvoMex.Core.Util;
-using ZalvoMex.Messages;
-using ZalvoMex.Newsets.Model;
-using ZalvoMex.Services.Common;
-using ZalvoMex.Services.Mapping;
-using ZalvoMex.ViewModels.Bases;
-using Splat;
-using Formula.Domain.Notices.Services;
-using ZalvoMex.HardcodeCall.Activators;
-using ZalvoMex.Models;
-using JsonSerializer = Formula.Core.Serializing.JsonSerializer;
-
 namespace ZalvoMex.ViewModels
 {
     /// <summary>
@@ -18,5 +6,15 @@ namespace ZalvoMex.ViewModels
     public class NotificationWebViewModel : PurpleWebContentViewModelBase
     {
         private readonly string _dispatcherMenu;
+
+        public NotificationWebViewModel(string dispatcherMenu)
+        {
+            _dispatcherMenu = dispatcherMenu;
+        }
+
+        /// <summary>
+        /// The menu whose notifications the page shows.
+        /// </summary>
+        public string DispatcherMenu => _dispatcherMenu;
     }
 }

@@ -1,19 +1,6 @@
 using System;
-using System.Reactive.Concurrency;
-using System.Reactive.Disposables;
-using System.Reactive.Linq;
-using System.Security.Cryptography.X509Certificates;
-using ZalvoMex.Core.Enums;
-using ZalvoMex.Core.Js;
-using ZalvoMex.Core.Util;
-using ZalvoMex.Messages;
-using ZalvoMex.Models;
-using ZalvoMex.Services.Mapping;
-using ZalvoMex.Services.Agent;
-using ZalvoMex.Services.Tracking;
-using ZalvoMex.Services.WebService;
+using ReactiveUI;
 using Splat;
-using Timer = System.Windows.Forms.Timer;
 
 namespace ZalvoMex.ViewModels
 {
@@ -32,6 +19,35 @@ namespace ZalvoMex.ViewModels
 
         private string _path;
 
-        private readonly ILogger _logger;
+        private readonly ILogger _logger = Locator.Current.GetService<ILogger>();
+
+        public bool Clicked { get; set; }
+
+        public event EventHandler<EventArgs> HomeUriChanged { add => _homeUriChanged += value; remove => _homeUriChanged -= value; }
+
+        public string HomeUri => _path;
+
+        public bool IsAttached { get => _isAttached; set => this.RaiseAndSetIfChanged(ref _isAttached, value); }
+
+        /// <summary>
+        /// Keeps the home address and tells the subscribers; the web content goes there when asked
+        /// to navigate.
+        /// </summary>
+        public void SetHomeUri(string homeUri, bool navigate)
+        {
+            _logger?.Write($"{GetType().Name} home: {homeUri} (navigate: {navigate})", LogLevel.Debug);
+            _path = homeUri;
+            this.RaisePropertyChanged(nameof(HomeUri));
+            _homeUriChanged?.Invoke(this, EventArgs.Empty);
+            if (navigate)
+                Navigate(homeUri);
+        }
+
+        /// <summary>
+        /// Shows the address in the web content; a content with a browser of its own does it.
+        /// </summary>
+        protected virtual void Navigate(string uri)
+        {
+        }
     }
 }

@@ -10,6 +10,10 @@ namespace ZalvoMex.Models.GameCard {
         private string _imageUri;
         private string _title;
 
+        public CardItemType CardItemType { get => _cardItemType; protected set => this.RaiseAndSetIfChanged(ref _cardItemType, value); }
+
+        public string Title { get => _title; protected set => this.RaiseAndSetIfChanged(ref _title, value); }
+
         public bool Equals(CardItem other) => other != null && _cardItemType == other._cardItemType && _imageUri == other._imageUri && _title == other._title;
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Input;
 
 using Formula.Data.Game;
@@ -79,5 +80,21 @@ namespace ZalvoMex.ViewModels.Bases
         public bool IsCardUpdating { get => _isCardUpdating; set => this.RaiseAndSetIfChanged(ref _isCardUpdating, value); }
 
         public bool IsPartnersApiSuccessful { get => _isPartnersApiSuccessful; set => this.RaiseAndSetIfChanged(ref _isPartnersApiSuccessful, value); }
+
+        protected IMyGameService MyGameService => _myGameService.Value;
+
+        protected IGameInfoManager GameInfoManager => _gameInfoManager.Value;
+
+        /// <summary>
+        /// Shows the games as cards, in the list's order.
+        /// </summary>
+        protected void UpdateCardItems()
+        {
+            IsCardUpdating = true;
+            _cardItems.Clear();
+            foreach (var gameGroupInfo in OrderedGames ?? Enumerable.Empty<GameGroupInfo>())
+                _cardItems.Add(new GameCardItem(gameGroupInfo));
+            IsCardUpdating = false;
+        }
     }
 }
