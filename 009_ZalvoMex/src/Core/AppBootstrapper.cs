@@ -673,6 +673,13 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<MyPageViewModel>>(() => new Views.MyPageView());
             // Issue 21: the shells' views for their view models.
             locator.Register<ReactiveUI.IViewFor<MainShellViewModel>>(() => new Views.MainShellView());
+            // Issue 21 (navigation, game lists, web contents): their views for their view models.
+            locator.Register<ReactiveUI.IViewFor<HomeWebContentViewModel>>(() => new Views.HomeWebContentView());
+            locator.Register<ReactiveUI.IViewFor<NotificationWebViewModel>>(() => new Views.NotificationWebView());
+            locator.Register<ReactiveUI.IViewFor<TutorialViewModel>>(() => new Views.TutorialView());
+            locator.Register<ReactiveUI.IViewFor<MyGameViewModel>>(() => new Views.MyGameView());
+            locator.Register<ReactiveUI.IViewFor<AllGameViewModel>>(() => new Views.AllGameView());
+            locator.Register<ReactiveUI.IViewFor<InstalledGameViewModel>>(() => new Views.InstalledGameView());
         }
     }
 }

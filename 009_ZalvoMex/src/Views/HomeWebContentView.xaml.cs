@@ -14,6 +14,8 @@ namespace ZalvoMex.Views
         public HomeWebContentView()
         {
             InitializeComponent();
+            // The home browser goes into the view's host when it loads.
+            Loaded += (sender, e) => ViewModel?.Attach(BrowserHost);
         }
     }
 }

@@ -23,5 +23,11 @@ namespace ZalvoMex.Views
                 typeof(double),
                 typeof(MyGameView),
                 new PropertyMetadata(default(double)));
+
+        public double ContentSize
+        {
+            get => (double)GetValue(ContentSizeProperty);
+            set => SetValue(ContentSizeProperty, value);
+        }
     }
 }

@@ -1,37 +1,6 @@
-using System.Reactive.Concurrency;
-using System.Reactive.Disposables;
-using System.Windows.Controls;
-using ZalvoMex.Constants;
-using ZalvoMex.Constants.Strings;
-using ZalvoMex.Core.Enums;
-using ZalvoMex.Core.WebForm;
-using ZalvoMex.Newsets.View;
-using ZalvoMex.Newsets.ViewModel;
-using ZalvoMex.ViewModels;
-using System.Reactive.Subjects;
-using Formula.View.Widgets.WebBrowsers;
-using ZalvoMex.Core.Js;
-using ZalvoMex.Services;
-using ZalvoMex.Services.Agent;
-using ZalvoMex.Services.LocalApi;
-using ZalvoMex.Services.SelfUpdate;
-using Splat;
-using ZalvoMex.Ad.Interfaces;
-using ZalvoMex.Constants.Strings.GeneralMenu;
-using ZalvoMex.Core.Util;
-using ZalvoMex.ViewModels.Bases;
-using Formula.View.Core;
-using Formula.View.Widgets;
-using Formula.Domain.GameNotices;
-using Formula.Domain.Notices;
-using Formula.Domain.WhatsNews;
-using Formula.Infrastructure.ApplicationInsights;
-using log4net;
-using ZalvoMex.Events;
-using ZalvoMex.Services.View;
+using ZalvoMex.Cef;
 using ZalvoMex.Services.WebService;
-using ZalvoMex.Views.Controls.Common;
-using ZalvoMex.Services.CodeRegister.LocalApi;
+using Splat;
 
 namespace ZalvoMex.Views
 {
@@ -46,5 +15,21 @@ namespace ZalvoMex.Views
       private readonly ILogger _logger;
 
       private readonly IWebContentsController _webContentsController;
+
+      public NotificationWebView()
+      {
+         InitializeComponent();
+         _logger = Locator.Current.GetService<ILogger>();
+         _webContentsController = Locator.Current.GetService<IWebContentsController>();
+         // The dispatcher menu's browser goes into the web view, on the page's home address.
+         Loaded += (sender, e) =>
+         {
+            if (ViewModel == null)
+               return;
+            _logger?.Write($"Notification page of {ViewModel.DispatcherMenu}: {ViewModel.HomeUri}", LogLevel.Debug);
+            Locator.Current.GetService<ChromiumWebBrowserManager>().GetOrCreate(new WebBrowserKey(ViewModel.DispatcherMenu, false, BrowserPlatform.Wpf)).Attach(GeneralWebView);
+            _webContentsController.Navigate(ViewModel.DispatcherMenu, ViewModel.HomeUri);
+         };
+      }
    }
 }

@@ -2,7 +2,6 @@ using Formula.View.Core;
 using System.Windows;
 using System.Windows.Controls;
 using ZalvoMex.ViewModels;
-using Formula.View.Core.MessageBoxEx;
 using ZalvoMex.Services;
 using ZalvoMex.Managers;
 using ZalvoMex.ViewModels.Bases;
@@ -15,5 +14,9 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class TutorialView : TutorialViewBase
     {
+        public TutorialView()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -10,4 +10,17 @@ namespace ZalvoMex.Views.Bases
     public class AdornerContentHostViewBase : PurpleUserControlBase<AdornerContentHostViewModel> { }
 
     public class MyPageViewBase : PurpleUserControlBase<MyPageViewModel> { }
+
+    // Issue 21 (navigation, game lists, web contents).
+    public class HomeWebContentViewBase : PurpleUserControlBase<HomeWebContentViewModel> { }
+
+    public class NotificationWebViewBase : PurpleUserControlBase<NotificationWebViewModel> { }
+
+    public class TutorialViewBase : PurpleUserControlBase<TutorialViewModel> { }
+
+    public class MyGameViewBase : PurpleUserControlBase<MyGameViewModel> { }
+
+    public class AllGameViewBase : PurpleUserControlBase<AllGameViewModel> { }
+
+    public class InstalledGameViewBase : PurpleUserControlBase<InstalledGameViewModel> { }
 }
