@@ -680,6 +680,7 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<MyGameViewModel>>(() => new Views.MyGameView());
             locator.Register<ReactiveUI.IViewFor<AllGameViewModel>>(() => new Views.AllGameView());
             locator.Register<ReactiveUI.IViewFor<InstalledGameViewModel>>(() => new Views.InstalledGameView());
+            locator.Register<ReactiveUI.IViewFor<PurpleOnViewModel>>(() => new Views.PurpleOnView());
         }
     }
 }

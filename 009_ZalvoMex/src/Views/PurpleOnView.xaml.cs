@@ -1,16 +1,6 @@
-using System.Reactive.Disposables;
-using System.Reactive.Linq;
-using System.Windows;
-using System.Windows.Controls;
+using System.Windows.Input;
 using Formula.Services.Log.Handlers;
-using Formula.Services.Platform;
-using Formula.View.Core;
-using Formula.View.Core.Extensions;
-using Formula.View.Core.Navigation;
-using Formula.View.Core.Navigation.Helpers;
-using ZalvoMex.Infrastructure.Attributes;
 using ZalvoMex.ViewModels;
-using ZalvoMex.ViewModels.GameStreaming;
 using ZalvoMex.Views.Bases;
 using ZalvoMex.Views.Interfaces;
 
@@ -25,5 +15,15 @@ namespace ZalvoMex.Views
         /// Readonly, so it must be assigned in the constructor.
         /// </summary>
         private readonly ILogHandler _logHandler;
+
+        public PurpleOnView()
+        {
+            _logHandler = LogHandler;
+        }
+
+        /// <summary>
+        /// Nothing of the panel closes on a click elsewhere, so the mouse down is left to the shell.
+        /// </summary>
+        public bool HandleMouseDownEvent(MouseButtonEventArgs args) => false;
     }
 }

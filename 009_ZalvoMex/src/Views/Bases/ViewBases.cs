@@ -23,4 +23,6 @@ namespace ZalvoMex.Views.Bases
     public class AllGameViewBase : PurpleUserControlBase<AllGameViewModel> { }
 
     public class InstalledGameViewBase : PurpleUserControlBase<InstalledGameViewModel> { }
+
+    public class PurpleOnViewBase : PurpleUserControlBase<PurpleOnViewModel> { }
 }
