@@ -56,5 +56,11 @@ namespace ZalvoMex.Views
         /// </summary>
         private readonly Storyboard _firstStoryboard;
         private readonly Storyboard _secondStoryboard;
+
+        public AllGameView()
+        {
+            // The cards, the banner and the recommended games are fetched each time the view shows.
+            Loaded += (sender, e) => ViewModel?.OnOpened();
+        }
     }
 }

@@ -9,5 +9,10 @@ namespace ZalvoMex.Views
     /// </summary>
     public class InstalledGameView : InstalledGameViewBase
     {
+        public InstalledGameView()
+        {
+            // The cards are made each time the list shows.
+            Loaded += (sender, e) => ViewModel?.OnOpened();
+        }
     }
 }

@@ -24,6 +24,13 @@ namespace ZalvoMex.Views
                 typeof(MyGameView),
                 new PropertyMetadata(default(double)));
 
+        public MyGameView()
+        {
+            // The categories follow the user's games while the view shows.
+            Loaded += (sender, e) => ViewModel?.OnOpened();
+            Unloaded += (sender, e) => ViewModel?.OnClosed();
+        }
+
         public double ContentSize
         {
             get => (double)GetValue(ContentSizeProperty);
