@@ -96,8 +96,7 @@ namespace ZalvoMex.ViewModels
             if (!IsAttached)
                 return;
 
-            _homeUri = HomeUri;
-            _webContentsController.Value.Navigate(BrowserContextName.Home, _targetUri ?? _homeUri);
+            _webContentsController.Value.Navigate(BrowserContextName.Home, _targetUri ?? HomeUri);
             _targetUri = null;
         }
 
