@@ -709,6 +709,14 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<EosGameUninstallViewModel>>(() => new Views.EosGameUninstallView());
             locator.Register<ReactiveUI.IViewFor<ConflictSaveFileViewModel>>(() => new Views.ConflictSaveFileView());
             locator.Register<ReactiveUI.IViewFor<MultiPlayViewModel>>(() => new Views.MultiPlayView());
+            // Issue 21 (navigation, game lists, web contents): their views for their view models.
+            locator.Register<ReactiveUI.IViewFor<HomeWebContentViewModel>>(() => new Views.HomeWebContentView());
+            locator.Register<ReactiveUI.IViewFor<NotificationWebViewModel>>(() => new Views.NotificationWebView());
+            locator.Register<ReactiveUI.IViewFor<TutorialViewModel>>(() => new Views.TutorialView());
+            locator.Register<ReactiveUI.IViewFor<MyGameViewModel>>(() => new Views.MyGameView());
+            locator.Register<ReactiveUI.IViewFor<AllGameViewModel>>(() => new Views.AllGameView());
+            locator.Register<ReactiveUI.IViewFor<InstalledGameViewModel>>(() => new Views.InstalledGameView());
+            locator.Register<ReactiveUI.IViewFor<PurpleOnViewModel>>(() => new Views.PurpleOnView());
         }
     }
 }

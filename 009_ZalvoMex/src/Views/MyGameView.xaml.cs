@@ -23,5 +23,18 @@ namespace ZalvoMex.Views
                 typeof(double),
                 typeof(MyGameView),
                 new PropertyMetadata(default(double)));
+
+        public MyGameView()
+        {
+            // The categories follow the user's games while the view shows.
+            Loaded += (sender, e) => ViewModel?.OnOpened();
+            Unloaded += (sender, e) => ViewModel?.OnClosed();
+        }
+
+        public double ContentSize
+        {
+            get => (double)GetValue(ContentSizeProperty);
+            set => SetValue(ContentSizeProperty, value);
+        }
     }
 }

@@ -43,4 +43,18 @@ namespace ZalvoMex.Views.Bases
     public class SimpleStartViewBase : PurpleUserControlBase<object> { }
 
     public class MultiPlayViewBase : PurpleUserControlBase<MultiPlayViewModel> { }
+    // Issue 21 (navigation, game lists, web contents).
+    public class HomeWebContentViewBase : PurpleUserControlBase<HomeWebContentViewModel> { }
+
+    public class NotificationWebViewBase : PurpleUserControlBase<NotificationWebViewModel> { }
+
+    public class TutorialViewBase : PurpleUserControlBase<TutorialViewModel> { }
+
+    public class MyGameViewBase : PurpleUserControlBase<MyGameViewModel> { }
+
+    public class AllGameViewBase : PurpleUserControlBase<AllGameViewModel> { }
+
+    public class InstalledGameViewBase : PurpleUserControlBase<InstalledGameViewModel> { }
+
+    public class PurpleOnViewBase : PurpleUserControlBase<PurpleOnViewModel> { }
 }
