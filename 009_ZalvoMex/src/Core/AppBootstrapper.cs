@@ -533,6 +533,9 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameStatusRefreshService>(), logHandler, Locator.Current.GetService<IModuleService>(),
                 Locator.Current.GetService<IModuleStateHandler>(), Locator.Current.GetService<ModuleUpdateHandlerManager>(), Locator.Current.GetService<SelfUpdateContext>(),
                 Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.ISelfUpdateService>(), Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>()));
+
+            // Issue 21 (dialogs): the storage server that LauncherAppConfig.json names, where the error reports' attachments go.
+            locator.RegisterConstant<Formula.Storage.Blob.IBlobStorageService>(new Formula.Storage.Blob.BlobStorageService(launcherAppConfig.StorageHost ?? string.Empty));
         }
 
         /// <summary>

@@ -39,5 +39,10 @@ namespace Formula.Data.Launcher
         /// Base address of the launcher's web pages (home, games, store), with its scheme.
         /// </summary>
         public string WebHost { get; set; }
+
+        /// <summary>
+        /// Base address of the storage server that error reports' attachments are uploaded to, with its scheme.
+        /// </summary>
+        public string StorageHost { get; set; }
     }
 }

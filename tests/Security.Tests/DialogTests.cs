@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using Formula.Services.Log.Handlers;
+using Formula.Storage.Blob;
+using NSubstitute;
+using Splat;
+using StorageServer;
+using Xunit;
+using ZalvoMex.Core;
+using ZalvoMex.Handlers;
+using ZalvoMex.Infrastructure;
+using ZalvoMex.ViewModels;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The dialogs' jobs over the services as AppBootstrapper joins them; their windows are not made.
+    /// </summary>
+    public class DialogTests
+    {
+        /// <summary>
+        /// A file over the size limit is refused; the report goes up with its attachment, zipped, to
+        /// the error reports' folder of the storage server that LauncherAppConfig.json names.
+        /// </summary>
+        [Fact]
+        public void ErrorReportUploadsItsAttachmentToTheStorageServer()
+        {
+            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+            var shippedConfig = File.ReadAllText(configPath);
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            using (var server = new BlobServer())
+            {
+                try
+                {
+                    File.WriteAllText(configPath, "{ \"Live\": { \"0\": { \"StorageHost\": \"" + server.Host + "\" } } }");
+                    AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+                }
+                finally
+                {
+                    File.WriteAllText(configPath, shippedConfig);
+                }
+
+                File.WriteAllText(Path.Combine(folder, "big.log"), new string('x', 2000));
+                File.WriteAllText(Path.Combine(folder, "game.log"), "crashed at start");
+                var viewModel = new ErrorReportViewModel(Locator.Current.GetService<IBlobStorageService>(), Locator.Current.GetService<ILogDHandler>(), 1000);
+                viewModel.ReportContent = "The game closes at once.";
+
+                viewModel.AttachFileCommand.Execute(Path.Combine(folder, "big.log"));
+                Assert.True(viewModel.IsWarningMessageVisible);
+                Assert.False(viewModel.IsFileAttached);
+                viewModel.AttachFileCommand.Execute(Path.Combine(folder, "game.log"));
+                viewModel.SendCommand.Execute(null);
+
+                Assert.True(SpinWait.SpinUntil(() => viewModel.DialogResult == true, TimeSpan.FromSeconds(30)));
+                var upload = server.Objects.Single();
+                Assert.StartsWith("errorreport/", upload.Key);
+                using (var archive = new ZipArchive(new MemoryStream(upload.Value)))
+                {
+                    Assert.Equal("crashed at start", new StreamReader(archive.GetEntry("game.log").Open()).ReadToEnd());
+                    Assert.Contains("The game closes at once.", new StreamReader(archive.GetEntry("report.json").Open()).ReadToEnd());
+                }
+            }
+
+            Directory.Delete(folder, true);
+        }
+    }
+}
