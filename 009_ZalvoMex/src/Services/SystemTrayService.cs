@@ -10,6 +10,11 @@ using ZalvoMex.Controls;
 using Formula.Core.IoC;
 using ZalvoMex.Helpers;
 using System.Diagnostics.CodeAnalysis;
+using System.ComponentModel;
+using System.Threading.Tasks;
+using Formula.Storage.Blob;
+using MvvmDialogs;
+using ZalvoMex.ViewModels;
 using System.Drawing;
 using System.Windows;
 using ZalvoMex.Common;
@@ -69,8 +74,8 @@ namespace ZalvoMex.Services
         public event EventHandler Normalized;
 
         /// <summary>
-        /// Puts the icon in the tray with its menu: open, shutdown. The error report item, offered
-        /// to maintenance roles, waits for the report dialog (ErrorReportViewModel).
+        /// Puts the icon in the tray with its menu: open, shutdown, and for maintenance roles the
+        /// error report.
         /// </summary>
         public void Create()
         {
@@ -85,6 +90,29 @@ namespace ZalvoMex.Services
             _notify = new System.Windows.Forms.NotifyIcon { Icon = _ico, ContextMenu = menu, Text = $"PURPLE {VersionHelper.Version}", Visible = true };
             _notify.DoubleClick += (sender, args) => Normalize();
             SetTrayText();
+            _ = OfferErrorReportAsync();
+        }
+
+        // Issue 21 (dialogs): the error report item.
+        /// <summary>
+        /// Adds the error report item at the top of the menu once the user is known to hold a
+        /// maintenance role; it opens the report dialog over the main window.
+        /// </summary>
+        private async Task OfferErrorReportAsync()
+        {
+            _isEnableReport = await _maintenanceRoleCheckHandler.HasNonSessionMaintenanceRoleAsync();
+            if (!_isEnableReport || _notify == null)
+                return;
+
+            var l10NService = IoC.Resolve<IL10NService>();
+            var item = new TrayMenuItem(SendInternalErrorReportKey, (sender, args) => IoC.Resolve<IDialogService>().ShowDialog(
+                Application.Current.MainWindow?.DataContext as INotifyPropertyChanged,
+                new ErrorReportViewModel(IoC.Resolve<IBlobStorageService>(), IoC.Resolve<ILogDHandler>(), ErrorReportViewModel.DefaultFileSizeLimit)
+                {
+                    Title = l10NService.GetValueOrKey(SendInternalErrorReportKey)
+                }));
+            item.UpdateText(l10NService);
+            _notify.ContextMenu.MenuItems.Add(0, item);
         }
 
         /// <summary>

@@ -1,6 +1,12 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows.Input;
+using Formula.Core.IoC;
+using Formula.Storage.Blob;
+using Formula.View.Core;
 using MvvmDialogs;
+using ReactiveUI;
+using ZalvoMex.Handlers;
 using ZalvoMex.ViewModels.Bases;
 
 namespace ZalvoMex.ViewModels
@@ -24,5 +30,34 @@ namespace ZalvoMex.ViewModels
         /// The exception the detail message is built from.
         /// </summary>
         private Exception exception;
+
+        public ErrorDialogViewModel(IDialogService dialogService, string message, Exception exception, string trackingId)
+        {
+            _dialogService = dialogService;
+            Message = message;
+            this.exception = exception;
+            _detailMessage = exception?.ToString();
+            _trackingId = trackingId;
+            copyDetailMessageCommand = CommandFactory.Create(() => OnCopyAction(_detailMessage));
+            copyTrackingIdCommand = CommandFactory.Create(() => OnCopyAction(_trackingId));
+        }
+
+        public string DetailMessage { get => _detailMessage; set => this.RaiseAndSetIfChanged(ref _detailMessage, value); }
+
+        public string TrackingId { get => _trackingId; set => this.RaiseAndSetIfChanged(ref _trackingId, value); }
+
+        public ICommand CopyDetailMessageCommand => copyDetailMessageCommand;
+
+        public ICommand CopyTrackingIdCommand => copyTrackingIdCommand;
+
+        /// <summary>
+        /// Opens the error report of the exception over the dialog.
+        /// </summary>
+        public Task ShowMemoAsync()
+        {
+            _dialogService.ShowDialog(this, new ErrorReportViewModel(IoC.Resolve<IBlobStorageService>(), IoC.Resolve<ILogDHandler>(),
+                                                                     ErrorReportViewModel.DefaultFileSizeLimit, exception));
+            return Task.CompletedTask;
+        }
     }
 }

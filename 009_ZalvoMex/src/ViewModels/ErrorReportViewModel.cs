@@ -26,6 +26,10 @@ namespace ZalvoMex.ViewModels
         /// </summary>
         private const string UploadFolderName = "errorreport";
         /// <summary>
+        /// The size limit the program's report dialogs take: 10 MB (the code names none; the launcher's own choice).
+        /// </summary>
+        public const long DefaultFileSizeLimit = 10 * 1024 * 1024;
+        /// <summary>
         /// Largest attachment size allowed, in bytes.
         /// </summary>
         private readonly long _fileSizeLimit;

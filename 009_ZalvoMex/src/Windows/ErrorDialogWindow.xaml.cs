@@ -1,23 +1,20 @@
 using System;
 using System.Reactive.Linq;
 using System.Windows;
-using Formula.Data.Errors;
 using Formula.Domain;
-using Formula.Domain.Errors;
-using Formula.Infrastructure.Logging;
 using log4net;
 using ZalvoMex.Data.LocalStorage.Models;
 using ZalvoMex.Infrastructure.Dialogs;
 using ZalvoMex.Services;
 using ZalvoMex.ViewModels;
 using ReactiveUI;
+using Formula.View.Core;
 using Reactive = System.Reactive.Unit;
 
 namespace ZalvoMex.Windows {
     public partial class ErrorDialogWindow : Views.Bases.ErrorDialogViewBase {
 
-        public ErrorDialogWindow(ErrorDialogViewModel viewModel)
-            : base(Observable.Return(Reactive.Default), null, null) {
+        public ErrorDialogWindow(ErrorDialogViewModel viewModel) {
 
             this.InitializeComponent();
 

@@ -1,5 +1,4 @@
 using System.Windows;
-using ZalvoMex.Constants.Strings;
 using ZalvoMex.ViewModels;
 
 namespace ZalvoMex.Windows
@@ -9,5 +8,19 @@ namespace ZalvoMex.Windows
    /// </summary>
    public partial class ErrorReportWindow
    {
+       public ErrorReportWindow()
+       {
+           InitializeComponent();
+       }
+
+       /// <summary>
+       /// The file the user picks is attached.
+       /// </summary>
+       private void AttachFileButton_OnClick(object sender, RoutedEventArgs e)
+       {
+           var dialog = new Microsoft.Win32.OpenFileDialog();
+           if (dialog.ShowDialog(this) == true)
+               ViewModel.AttachFileCommand.Execute(dialog.FileName);
+       }
    }
 }

@@ -10,16 +10,16 @@ using ZalvoMex.Services;
 using ZalvoMex.ViewModels;
 using PurpleStyles;
 using ReactiveUI;
+using Formula.View.Core;
 using Reactive = System.Reactive.Unit;
 
 namespace ZalvoMex.Windows {
     /// <summary>
     /// MessageBoxWindow.xaml에 대한 상호 작용 논리
     /// </summary>
-    public partial class MessageBoxWindow : Bases.MessageBoxWindowBase {
+    public partial class MessageBoxWindow : Views.Bases.MessageBoxWindowBase {
 
-        public MessageBoxWindow(MessageBoxViewModel viewModel)
-            : base(Observable.Return(Reactive.Default), null, null) {
+        public MessageBoxWindow(MessageBoxViewModel viewModel) {
 
             this.InitializeComponent();
 

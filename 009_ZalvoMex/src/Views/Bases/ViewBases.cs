@@ -10,4 +10,11 @@ namespace ZalvoMex.Views.Bases
     public class AdornerContentHostViewBase : PurpleUserControlBase<AdornerContentHostViewModel> { }
 
     public class MyPageViewBase : PurpleUserControlBase<MyPageViewModel> { }
+
+    // Issue 21 (dialogs): the dialog windows' roots.
+    public class MessageBoxWindowBase : MessageDialogWindow<MessageBoxViewModel> { }
+
+    public class ErrorDialogViewBase : MessageDialogWindow<ErrorDialogViewModel> { }
+
+    public class ErrorReportWindowBase : DialogWindowBase<ErrorReportViewModel> { }
 }
