@@ -60,5 +60,27 @@ namespace ZalvoMex
             _logHandler.Value.Debug("[AppManager] exit");
             await _purpleZoneAgentService.Value.ExitAgentAsync();
         }
+
+        // Issue 21 (dialogs): the screen lock's restart and exit.
+        /// <summary>
+        /// Starts the program again, signed in as now (--restart-sign-in): the sign-in is kept and
+        /// the pipe let go for the new start, then this one ends.
+        /// </summary>
+        public async Task RestartAsync()
+        {
+            await _restartSignInInfoService.Value.SaveAsync();
+            _ipcService.Value.StopIpcServer();
+            System.Diagnostics.Process.Start(System.Reflection.Assembly.GetEntryAssembly().Location, Infrastructure.ExecutingOptionNames.RestartSignIn);
+            await ShutdownAsync();
+        }
+
+        /// <summary>
+        /// Ends the program after the agent.
+        /// </summary>
+        public async Task ShutdownAsync()
+        {
+            await ExitAsync();
+            Application.Current.Shutdown();
+        }
     }
 }

@@ -10,6 +10,7 @@ using Splat;
 using StorageServer;
 using Xunit;
 using ZalvoMex.Core;
+using ZalvoMex.Core.Enums;
 using ZalvoMex.Handlers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.ViewModels;
@@ -65,6 +66,32 @@ namespace Security.Tests
             }
 
             Directory.Delete(folder, true);
+        }
+    
+        /// <summary>
+        /// The PIN box tells the whole PIN once its last cell is filled, after a deleted digit,
+        /// and is empty again for the next entry.
+        /// </summary>
+        [Fact]
+        public void PasswordBoxTellsThePinOnceComplete()
+        {
+            var viewModel = new PasswordBoxViewModel(4);
+            string entered = null;
+            viewModel.PasswordStatusChanged += (sender, e) =>
+            {
+                if (e.Status == PasswordStatus.Complete)
+                    entered = e.Value;
+            };
+
+            foreach (var digit in new[] { 2, 5, 9 })
+                viewModel.FirstCommand.Execute(digit);
+            viewModel.SecondCommand.Execute(null);
+            foreach (var digit in new[] { 8, 0 })
+                viewModel.FirstCommand.Execute(digit);
+            Assert.Equal("2580", entered);
+
+            viewModel.ClearAll();
+            Assert.Equal(new int?[] { -1, null, null, null }, viewModel.Items);
         }
     }
 }

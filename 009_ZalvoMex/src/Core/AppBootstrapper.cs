@@ -676,6 +676,8 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<MyPageViewModel>>(() => new Views.MyPageView());
             // Issue 21: the shells' views for their view models.
             locator.Register<ReactiveUI.IViewFor<MainShellViewModel>>(() => new Views.MainShellView());
+            // Issue 21 (dialogs): the screen lock's view, shown in the adorner host.
+            locator.Register<ReactiveUI.IViewFor<ScreenLockViewModel>>(() => new Views.ScreenLockView());
         }
     }
 }

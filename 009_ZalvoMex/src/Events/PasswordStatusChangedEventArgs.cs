@@ -18,5 +18,24 @@ namespace ZalvoMex.Events
         private readonly string _value;
 
         #endregion Fields
+
+        public PasswordStatusChangedEventArgs(PasswordStatus status, int index, string value)
+        {
+            _status = status;
+            _index = index;
+            _value = value;
+        }
+
+        public PasswordStatus Status => _status;
+
+        /// <summary>
+        /// 바뀐 자리.
+        /// </summary>
+        public int Index => _index;
+
+        /// <summary>
+        /// 입력된 숫자, 완료면 패스워드 전체.
+        /// </summary>
+        public string Value => _value;
     }
 }

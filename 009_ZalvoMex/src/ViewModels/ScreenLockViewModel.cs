@@ -77,6 +77,8 @@ namespace ZalvoMex.ViewModels
             _consecutiveRegex = new Regex("0123|1234|2345|3456|4567|5678|6789|9876|8765|7654|6543|5432|4321|3210");
             _repeatedRegex = new Regex(@"(\d)\1\1\1");
             _authenticateCommand = CommandFactory.Create(Authenticate);
+            _restartCommand = CommandFactory.Create(ct => _appManager.RestartAsync());
+            _exitCommand = CommandFactory.Create(ct => _appManager.ShutdownAsync());
         }
 
         /// <summary>
@@ -89,6 +91,13 @@ namespace ZalvoMex.ViewModels
         public int UnlockTriedCount { get => _unlockTriedCount; private set => this.RaiseAndSetIfChanged(ref _unlockTriedCount, value); }
 
         public ICommand AuthenticateCommand => _authenticateCommand;
+
+        /// <summary>
+        /// Starts the program again, signed in as now.
+        /// </summary>
+        public ICommand RestartCommand => _restartCommand;
+
+        public ICommand ExitCommand => _exitCommand;
 
         public override void OnOpened()
         {

@@ -11,10 +11,14 @@ namespace ZalvoMex.Views.Bases
 
     public class MyPageViewBase : PurpleUserControlBase<MyPageViewModel> { }
 
-    // Issue 21 (dialogs): the dialog windows' roots.
+    // Issue 21 (dialogs): the dialog windows' roots, the PIN box and the screen lock.
     public class MessageBoxWindowBase : MessageDialogWindow<MessageBoxViewModel> { }
 
     public class ErrorDialogViewBase : MessageDialogWindow<ErrorDialogViewModel> { }
 
     public class ErrorReportWindowBase : DialogWindowBase<ErrorReportViewModel> { }
+
+    public class PasswordBoxViewBase : PurpleUserControlBase<PasswordBoxViewModel> { }
+
+    public class ScreenLockViewBase : PurpleUserControlBase<ScreenLockViewModel> { }
 }
