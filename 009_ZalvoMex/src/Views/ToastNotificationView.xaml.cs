@@ -4,15 +4,12 @@ using System.Windows;
 using System.Windows.Controls;
 using Formula.View.Core;
 using Formula.View.Core.Extensions;
-using Formula.View.Core.Navigation;
-using Formula.View.Core.Navigation.Helpers;
 using MvvmDialogs;
 using ZalvoMex.Events;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Infrastructure.Dialogs;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
-using ZalvoMex.Views.Modals;
 using ReactiveUI;
 
 namespace ZalvoMex.Views
@@ -22,5 +19,14 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class ToastNotificationView : ToastNotificationViewBase
     {
+        /// <summary>
+        /// A click on the toast (not on its buttons) runs its action and closes it.
+        /// </summary>
+        protected override void OnMouseLeftButtonUp(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            ViewModel?.ClickAction?.Invoke();
+            ViewModel?.CommandNotificationClosedCommand.Execute(null);
+            base.OnMouseLeftButtonUp(e);
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace ZalvoMex.Views.Bases
 
     public class MyPageViewBase : PurpleUserControlBase<MyPageViewModel> { }
 
-    // Issue 21 (dialogs): the dialog windows' roots, the PIN box and the screen lock.
+    // Issue 21 (dialogs): the dialog windows' roots, the PIN box, the screen lock and the toast.
     public class MessageBoxWindowBase : MessageDialogWindow<MessageBoxViewModel> { }
 
     public class ErrorDialogViewBase : MessageDialogWindow<ErrorDialogViewModel> { }
@@ -21,4 +21,6 @@ namespace ZalvoMex.Views.Bases
     public class PasswordBoxViewBase : PurpleUserControlBase<PasswordBoxViewModel> { }
 
     public class ScreenLockViewBase : PurpleUserControlBase<ScreenLockViewModel> { }
+
+    public class ToastNotificationViewBase : PurpleUserControlBase<ToastNotificationViewModel> { }
 }
