@@ -1,25 +1,18 @@
 using AutoMapper;
 using System.Windows;
 using System.Windows.Controls;
-using Formula.View.Animation;
 using Formula.View.Core;
 using Formula.Data.Game;
 using Formula.Infrastructure.ApplicationInsights;
 using ZalvoMex.Attributes;
-using ZalvoMex.Constants;
-using ZalvoMex.Core.Util;
 using ZalvoMex.Events;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.LocalApi;
-using ZalvoMex.Services.LocalApi.Api;
 using ZalvoMex.Styles;
 using ZalvoMex.ViewModels;
 using ZalvoMex.ViewModels.Bases;
-using ZalvoMex.ViewModels.Intefaces;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using ZalvoMex.Models.GameModels.Enums;
 
 namespace ZalvoMex.Views
 {
@@ -28,5 +21,9 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class GameContentView
     {
+        public GameContentView()
+        {
+            InitializeComponent();
+        }
     }
 }

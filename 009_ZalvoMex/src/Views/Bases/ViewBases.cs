@@ -11,7 +11,7 @@ namespace ZalvoMex.Views.Bases
 
     public class MyPageViewBase : PurpleUserControlBase<MyPageViewModel> { }
 
-    // Issue 21 (dialogs): the dialog windows' roots, the PIN box, the screen lock and the toast.
+    // Issue 21 (dialogs): the dialog windows' roots, the PIN box, the screen lock, the toast and the game content.
     public class MessageBoxWindowBase : MessageDialogWindow<MessageBoxViewModel> { }
 
     public class ErrorDialogViewBase : MessageDialogWindow<ErrorDialogViewModel> { }
@@ -23,4 +23,9 @@ namespace ZalvoMex.Views.Bases
     public class ScreenLockViewBase : PurpleUserControlBase<ScreenLockViewModel> { }
 
     public class ToastNotificationViewBase : PurpleUserControlBase<ToastNotificationViewModel> { }
+
+    /// <summary>
+    /// The root of GameContentView.xaml (which named GameContentViewModelBase): it hosts a game's content and has no view model of its own.
+    /// </summary>
+    public class GameContentViewBase : PurpleUserControlBase<object> { }
 }
