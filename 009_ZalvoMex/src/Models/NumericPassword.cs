@@ -74,7 +74,7 @@ namespace ZalvoMex.Models
         /// <summary>
         /// 마지막 숫자를 지운다; 비어 있으면 false.
         /// </summary>
-        public bool Clear()
+        public bool ClearLast()
         {
             lock (_lock)
             {

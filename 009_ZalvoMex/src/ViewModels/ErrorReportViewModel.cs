@@ -1,18 +1,25 @@
 using System;
 using System.IO;
 using System.IO.Compression;
-using System.Threading;
-using System.Threading.Tasks;
+using System.Net.NetworkInformation;
+using System.Windows;
 using System.Windows.Input;
-using Formula.Services.Log.Models.Logis;
-using Formula.Services.Log.Models.Logis.Payloads;
+using AutoMapper;
+using Formula.Infrastructure.ApplicationInsights;
 using Formula.Storage.Blob;
-using Formula.View.Core;
-using ZalvoMex.Handlers;
+using ZalvoMex.Services.Agent;
 using ZalvoMex.ViewModels.Bases;
-using ReactiveUI;
+using Splat;
 using Timer = System.Threading.Timer;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Formula.Services.Log.Models.Logis;
+using Formula.Services.Log.Models.Logis.Payloads;
+using Formula.View.Core;
+using ZalvoMex.Handlers;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {

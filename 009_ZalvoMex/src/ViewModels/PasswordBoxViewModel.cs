@@ -73,7 +73,7 @@ namespace ZalvoMex.ViewModels
 
         private void Clear()
         {
-            if (_items.Clear())
+            if (_items.ClearLast())
                 Raise(PasswordStatus.Clear, _items.CurrentIndex, null);
         }
 
