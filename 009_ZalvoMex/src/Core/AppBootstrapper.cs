@@ -545,6 +545,8 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IPurpleBoxReceiver>(() => new PurpleBoxReceiver(new Lazy<IPurpleBoxService>(() => Locator.Current.GetService<IPurpleBoxService>())));
             locator.RegisterLazySingleton<IPurpleTalkReceiver>(() => new PurpleTalkReceiver(Locator.Current.GetService<IMenuBadgeService>(), Locator.Current.GetService<IPurpleBoxService>(),
                 Locator.Current.GetService<IWebContentsController>(), AppManager.Default));
+            // Issue 21 (dialogs): the storage server that LauncherAppConfig.json names, where the error reports' attachments go.
+            locator.RegisterConstant<Formula.Storage.Blob.IBlobStorageService>(new Formula.Storage.Blob.BlobStorageService(launcherAppConfig.StorageHost ?? string.Empty));
         }
 
         /// <summary>
@@ -717,6 +719,8 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<AllGameViewModel>>(() => new Views.AllGameView());
             locator.Register<ReactiveUI.IViewFor<InstalledGameViewModel>>(() => new Views.InstalledGameView());
             locator.Register<ReactiveUI.IViewFor<PurpleOnViewModel>>(() => new Views.PurpleOnView());
+            // Issue 21 (dialogs): the screen lock's view, shown in the adorner host.
+            locator.Register<ReactiveUI.IViewFor<ScreenLockViewModel>>(() => new Views.ScreenLockView());
         }
     }
 }

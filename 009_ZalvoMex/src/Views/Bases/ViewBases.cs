@@ -57,4 +57,17 @@ namespace ZalvoMex.Views.Bases
     public class InstalledGameViewBase : PurpleUserControlBase<InstalledGameViewModel> { }
 
     public class PurpleOnViewBase : PurpleUserControlBase<PurpleOnViewModel> { }
+    // Issue 21 (dialogs): the dialog windows' roots, the PIN box, the screen lock, the toast and the game content.
+    public class MessageBoxWindowBase : MessageDialogWindow<MessageBoxViewModel> { }
+
+    public class ErrorDialogViewBase : MessageDialogWindow<ErrorDialogViewModel> { }
+
+    public class ErrorReportWindowBase : DialogWindowBase<ErrorReportViewModel> { }
+
+    public class PasswordBoxViewBase : PurpleUserControlBase<PasswordBoxViewModel> { }
+
+    public class ScreenLockViewBase : PurpleUserControlBase<ScreenLockViewModel> { }
+
+    public class ToastNotificationViewBase : PurpleUserControlBase<ToastNotificationViewModel> { }
+
 }
