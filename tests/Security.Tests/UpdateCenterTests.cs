@@ -17,6 +17,7 @@ using Splat;
 using Xunit;
 using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
@@ -167,6 +168,35 @@ namespace Security.Tests
             await handler.ResumeAsync(games[1]);
             await Until(() => games.All(x => progress.Get(x.BuildId).ProgressContext.IsDownloadCompleted));
             Assert.All(games, x => Assert.Equal("a 2", File.ReadAllText(Path.Combine(x.UpdateInfo.TargetDirectory, "data", "a.pak"))));
+        }
+
+        /// <summary>
+        /// The update center's pause all (UpdateCenterViewModel's PauseAllCommand, through the game
+        /// checker): the update in progress stops before its first file is in, and goes on when resumed.
+        /// </summary>
+        [Fact]
+        public async Task PauseAllPausesTheUpdateInProgress()
+        {
+            var game = InstalledGame("one");
+            Locator.Current.GetService<IGameInfoManager>().Add(game.GroupId, new GameGroupInfo(game.GroupId, new[] { game }));
+            var handler = Locator.Current.GetService<IUpdateCenterTaskHandler>();
+            Func<bool> completed = () => Locator.Current.GetService<IProgressContextManager>().Get(game.BuildId).ProgressContext.IsDownloadCompleted;
+            await Locator.Current.GetService<IGamePlayManager>().StartAsync();
+
+            var held = _server.Hold(game.GameId);
+            await handler.StartUpdateAsync(UpdateRequestType.Normal, game);
+            Assert.True(held.Wait(TimeSpan.FromMinutes(1)));
+            Locator.Current.GetService<IGameChecker>().StopAllDownload();
+            _server.Release();
+            // The center's requests run in turn, so this one ends after the pause; unpaused, the
+            // last file would be in within the second.
+            await handler.StartUpdateAsync(UpdateRequestType.Normal);
+            Assert.False(SpinWait.SpinUntil(completed, TimeSpan.FromSeconds(1)));
+            Assert.Equal("a 1", File.ReadAllText(Path.Combine(game.UpdateInfo.TargetDirectory, "data", "a.pak")));
+
+            await handler.ResumeAsync(game);
+            await Until(completed);
+            Assert.Equal("a 2", File.ReadAllText(Path.Combine(game.UpdateInfo.TargetDirectory, "data", "a.pak")));
         }
 
         private static async Task<SelfUpdateStatus> RunMinorSelfUpdateAsync()

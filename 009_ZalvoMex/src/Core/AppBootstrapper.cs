@@ -265,7 +265,8 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IGameInstallService>(new GameInstallService(logHandler, updateInfoChecker));
             // The play monitor, the agent and the uninstall registry come with the game jobs and the agent.
             locator.RegisterLazySingleton<IGameChecker>(() => new GameChecker(Locator.Current.GetService<IGamePlayMonitor>(), logHandler, Locator.Current.GetService<IPurpleZoneAgentService>(),
-                Locator.Current.GetService<IGameUninstallRegistryService>(), Locator.Current.GetService<IGameInfoService>(), Locator.Current.GetService<IAppServiceContainer>(), updateInfoChecker));
+                Locator.Current.GetService<IGameUninstallRegistryService>(), Locator.Current.GetService<IGameInfoService>(), Locator.Current.GetService<IAppServiceContainer>(), updateInfoChecker,
+                new Lazy<IProgressContextManager>(() => Locator.Current.GetService<IProgressContextManager>()), new Lazy<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>(() => Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>())));
             locator.RegisterLazySingleton<IGameSettingStorageService>(() => new GameSettingStorageService(fileStorageService, Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>()));
             locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
 

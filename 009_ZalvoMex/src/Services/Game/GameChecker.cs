@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Formula.Core;
 using Formula.Data.Game;
+using Formula.Data.GameServices;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Exceptions;
 using Formula.Services.Platform.Services;
@@ -9,6 +11,7 @@ using Formula.Updaters.Data;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
 using ZalvoMex.Services.Agent;
+using ZalvoMex.Services.UpdateCenter;
 using ZalvoMex.Services.UpdateSystem;
 
 namespace ZalvoMex.Services.Game
@@ -28,10 +31,13 @@ namespace ZalvoMex.Services.Game
         /// Used to compare local and latest global versions.
         /// </summary>
         private readonly IUpdateInfoChecker _updateInfoChecker;
+        private readonly Lazy<IProgressContextManager> _lazyProgressContextManager;
+        private readonly Lazy<IUpdateCenterTaskHandler> _lazyUpdateCenterTaskHandler;
 
         public GameChecker(IGamePlayMonitor gamePlayMonitor, ILogHandler logHandler, IPurpleZoneAgentService purpleZoneAgentService,
                            IGameUninstallRegistryService gameUninstallRegistryService, IGameInfoService gameInfoService,
-                           IAppServiceContainer appServiceContainer, IUpdateInfoChecker updateInfoChecker)
+                           IAppServiceContainer appServiceContainer, IUpdateInfoChecker updateInfoChecker,
+                           Lazy<IProgressContextManager> lazyProgressContextManager, Lazy<IUpdateCenterTaskHandler> lazyUpdateCenterTaskHandler)
         {
             _gamePlayMonitor = gamePlayMonitor;
             _logHandler = logHandler;
@@ -40,7 +46,13 @@ namespace ZalvoMex.Services.Game
             _gameInfoService = gameInfoService;
             _appServiceContainer = appServiceContainer;
             _updateInfoChecker = updateInfoChecker;
+            _lazyProgressContextManager = lazyProgressContextManager;
+            _lazyUpdateCenterTaskHandler = lazyUpdateCenterTaskHandler;
+            // A game the agent no longer sees running is no longer playing.
+            _gamePlayMonitor.GameUserMonitoringStopped += (sender, e) => GameStatusChanged?.Invoke(this, EventArgs.Empty);
         }
+
+        public event EventHandler<EventArgs> GameStatusChanged;
 
         /// <summary>
         /// Whether the agent sees the game running, for any user.
@@ -133,6 +145,17 @@ namespace ZalvoMex.Services.Game
                 _logHandler.WriteError($"[{nameof(GetUpdateSignedUrlAsync)}] {e.Message}");
                 Enum.TryParse(e.ErrorContext?.Code, true, out SignedUrlErrorCode errorCode);
                 return new SignedUrlResult(errorCode, e.ErrorContext?.Message);
+            }
+        }
+
+        /// <summary>
+        /// Each build that is updating is paused through the update center's requests, in their order.
+        /// </summary>
+        public void StopAllDownload()
+        {
+            foreach (var context in _lazyProgressContextManager.Value.GetAll().Where(x => x.GameServiceStatus == GameServiceStatus.Updating))
+            {
+                _ = _lazyUpdateCenterTaskHandler.Value.PauseAsync(context.GameInfo);
             }
         }
     }

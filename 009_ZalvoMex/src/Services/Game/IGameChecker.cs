@@ -2,6 +2,7 @@ using Formula.Data.Game;
 using Formula.Updaters.Data;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
+using System;
 using System.Threading.Tasks;
 
 namespace ZalvoMex.Services.Game
@@ -33,5 +34,13 @@ namespace ZalvoMex.Services.Game
         bool IsSupportSilentUninstall(GameInfo gameInfo);
         bool IsDownloadInstall(GameInfo gameInfo);
         Task<SignedUrlResult> GetUpdateSignedUrlAsync(GameInfo gameInfo);
+        /// <summary>
+        /// Raised when a game's status changes (the update center's commands ask again).
+        /// </summary>
+        event EventHandler<EventArgs> GameStatusChanged;
+        /// <summary>
+        /// Pauses every game download in progress (the update center's pause all).
+        /// </summary>
+        void StopAllDownload();
     }
 }
