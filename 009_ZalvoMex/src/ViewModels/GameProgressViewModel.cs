@@ -172,5 +172,38 @@ namespace ZalvoMex.ViewModels
         private readonly ICommand gameDetailCommand;
 
         private GroupId groupId;
+
+        public GameProgressViewModel(ICloudFileSyncController cloudFileSyncController, IGameCharacterManager gameCharacterManager, IGameChecker gameChecker,
+            IGameContentsController gameContentsController, IGameContext gameContext, IGameInfoManager gameInfoManager, GameMaintenanceMonitor gameMaintenanceMonitor,
+            IGamePlayManager gamePlayManager, IGameRequestService gameRequestService, IGameServiceStatusProvider gameServiceStatusProvider,
+            IGameUserCharacterHandler gameUserCharacterHandler, IGameUserContext gameUserContext, IIdentificationService identificationService,
+            LanguageChangedHandler languageChangedHandler, ILogDHandler logDHandler, ILogHandler logHandler, IMyGameService myGameService,
+            IProgressContextManager progressContextManager, IReservedInstallationService reservedInstallationService, SelfUpdateContext selfUpdateContext,
+            IUpdateCenterTaskHandler updateCenterTaskHandler, IUserSettingContext userSettingContext, IWebContentsController webContentsController)
+        {
+            _cloudFileSyncController = cloudFileSyncController;
+            _gameCharacterManager = gameCharacterManager;
+            _gameChecker = gameChecker;
+            _gameContentsController = gameContentsController;
+            _gameContext = gameContext;
+            _gameInfoManager = gameInfoManager;
+            _gameMaintenanceMonitor = gameMaintenanceMonitor;
+            _gamePlayManager = gamePlayManager;
+            _gameRequestService = gameRequestService;
+            _gameServiceStatusProvider = gameServiceStatusProvider;
+            _gameUserCharacterHandler = gameUserCharacterHandler;
+            _gameUserContext = gameUserContext;
+            _identificationService = identificationService;
+            _languageChangedHandler = languageChangedHandler;
+            _logDHandler = logDHandler;
+            _logHandler = logHandler;
+            _myGameService = myGameService;
+            _progressContextManager = progressContextManager;
+            _reservedInstallationService = reservedInstallationService;
+            _selfUpdateContext = selfUpdateContext;
+            _updateCenterTaskHandler = updateCenterTaskHandler;
+            _userSettingContext = userSettingContext;
+            _webContentsController = webContentsController;
+        }
     }
 }

@@ -27,5 +27,21 @@ namespace ZalvoMex.Services.Game
         private CompositeDisposable _compositeDisposable;
         private GameMaintenanceEventArgs _lastMaintenanceEventArgs;
         private EventHandler<GameMaintenanceEventArgs> _maintenanceChanged;
+
+        public GameMaintenanceMonitor(ILogHandler logHandler, IMaintenanceHandler maintenanceHandler)
+        {
+            _lock = new object();
+            _logHandler = logHandler;
+            _maintenanceHandler = maintenanceHandler;
+            _compositeDisposable = new CompositeDisposable();
+        }
+
+        public void Dispose()
+        {
+            lock (_lock)
+            {
+                _compositeDisposable.Dispose();
+            }
+        }
     }
 }
