@@ -717,6 +717,12 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<AllGameViewModel>>(() => new Views.AllGameView());
             locator.Register<ReactiveUI.IViewFor<InstalledGameViewModel>>(() => new Views.InstalledGameView());
             locator.Register<ReactiveUI.IViewFor<PurpleOnViewModel>>(() => new Views.PurpleOnView());
+            // Issue 21 (main navigation): the navigation of the main shell that hosts it (its menu items are WPF types), and its view.
+            Lazy<T> LazyOf<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
+            locator.RegisterConstant<Func<ReactiveUI.IScreen, MainNavigationViewModel>>(screen => new MainNavigationViewModel(LazyOf<IAdvertisementService>(),
+                LazyOf<MenuStatusHandlerManager>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(), LazyOf<IMenuStorageService>(), LazyOf<INavigationViewContext>(),
+                LazyOf<IDimmingNativeService>(), LazyOf<ISpecialTooltipService>(), LazyOf<IWebContentsController>(), screen));
+            locator.Register<ReactiveUI.IViewFor<MainNavigationViewModel>>(() => new Views.MainNavigationView());
         }
     }
 }

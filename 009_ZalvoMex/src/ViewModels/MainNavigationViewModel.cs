@@ -1,5 +1,9 @@
 using System;
+using System.Reactive.Disposables;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
 using System.Windows.Input;
+using Formula.Data.Menu;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data.Contents;
 using Formula.View.Core;
@@ -9,6 +13,7 @@ using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Menu;
 using ZalvoMex.Services.WebService;
+using Purple.Services.Menu.Constants;
 using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
@@ -68,5 +73,159 @@ namespace ZalvoMex.ViewModels
         private readonly ICommand itemSelectedCommand;
 
         private readonly IScreen screen;
+
+        public MainNavigationViewModel(Lazy<IAdvertisementService> advertisementService, Lazy<MenuStatusHandlerManager> menuStatusHandlerManager,
+                                       Lazy<IGameRequestService> gameRequestService, Lazy<ILogHandler> logHandler, Lazy<IMenuStorageService> menuStorageService,
+                                       Lazy<INavigationViewContext> navigationViewContext, Lazy<IDimmingNativeService> dimmingNativeService,
+                                       Lazy<ISpecialTooltipService> specialTooltipService, Lazy<IWebContentsController> webContentsController, IScreen screen)
+        {
+            _advertisementService = advertisementService;
+            _menuStatusHandlerManager = menuStatusHandlerManager;
+            _gameRequestService = gameRequestService;
+            _logHandler = logHandler;
+            _menuStorageService = menuStorageService;
+            _navigationViewContext = navigationViewContext;
+            _dimmingNativeService = dimmingNativeService;
+            _specialTooltipService = specialTooltipService;
+            _webContentsController = webContentsController;
+            this.screen = screen;
+            toggleGnbCommand = CommandFactory.Create(ct => SetGnbOpenedAsync(!IsGnbOpened));
+            itemSelectedCommand = CommandFactory.Create(x => _navigationViewContext.Value.SetCurrentMenu((PurpleBadgedMenuItem)x));
+            this.WhenActivated(disposables =>
+            {
+                var context = _navigationViewContext.Value;
+                context.WhenAnyValue(x => x.CurrentGameMenu).Subscribe(x => CurrentGameMenu = x).DisposeWith(disposables);
+                // The panel's selection follows the current menu, whoever chose it.
+                Observable.FromEventPattern<Events.MenuChangedEventArgs>(h => context.CurrentMenuChanged += h, h => context.CurrentMenuChanged -= h)
+                          .Subscribe(x => CurrentGnbSelectionMenuItem = x.EventArgs.Menu.LastMenuItem).DisposeWith(disposables);
+                // Each menu with a status handler shows the status of the service it stands for while the navigation shows.
+                foreach (var menu in context.GetAll<PurpleBadgedMenuItem>())
+                    _menuStatusHandlerManager.Value.Get(menu.Id)?.DisposeWith(disposables).Initialize(menu);
+                context.GetBadgedMenu(MenuIds.Talk)?.WhenAnyValue(x => x.Count).Subscribe(x => TalkNotificationCount = x).DisposeWith(disposables);
+            });
+        }
+
+        public IScreen HostScreen => screen;
+
+        public string UrlPathSegment => nameof(MainNavigationViewModel);
+
+        /// <summary>
+        /// The menus of the navigation, for the bars and the panel.
+        /// </summary>
+        public INavigationViewContext NavigationViewContext => _navigationViewContext.Value;
+
+        /// <summary>
+        /// The current game menu, for the game bar.
+        /// </summary>
+        public NavigationBarMenu CurrentGameMenu { get => _currentGameMenu; private set => this.RaiseAndSetIfChanged(ref _currentGameMenu, value); }
+
+        /// <summary>
+        /// The panel's selection: the current menu.
+        /// </summary>
+        public PurpleBadgedMenuItem CurrentGnbSelectionMenuItem
+        {
+            get => _currentGnbSelectionMenuItem;
+            private set => this.RaiseAndSetIfChanged(ref _currentGnbSelectionMenuItem, value);
+        }
+
+        /// <summary>
+        /// The Purple works group's expansion, kept in the menu storage.
+        /// </summary>
+        public bool IsPurpleWorksMenuGroupExpanded
+        {
+            get => _isPurpleWorksMenuGroupExpanded;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _isPurpleWorksMenuGroupExpanded, value);
+                _menuStorageService.Value.SaveMenuSubGroupExpansionAsync(MenuSubGroup.PurpleWorks, value);
+            }
+        }
+
+        public bool IsGnbOpened { get => _isGnbOpened; private set => this.RaiseAndSetIfChanged(ref _isGnbOpened, value); }
+
+        public bool ShowGnbToggleRedDot { get => _showGnbToggleRedDot; private set => this.RaiseAndSetIfChanged(ref _showGnbToggleRedDot, value); }
+
+        /// <summary>
+        /// The special tooltip, while the user has not dismissed it.
+        /// </summary>
+        public SpecialTooltipItem SpecialTooltipContent { get => _specialTooltipContent; private set => this.RaiseAndSetIfChanged(ref _specialTooltipContent, value); }
+
+        /// <summary>
+        /// The talk menu's count of unread alarms.
+        /// </summary>
+        public int TalkNotificationCount
+        {
+            get => _talkNotificationCount;
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref _talkNotificationCount, value);
+                UpdateGnbToggleRedDot();
+            }
+        }
+
+        /// <summary>
+        /// Opens or closes the global nav panel.
+        /// </summary>
+        public ICommand ToggleGnbCommand => toggleGnbCommand;
+
+        /// <summary>
+        /// The chosen menu item becomes the current menu.
+        /// </summary>
+        public ICommand ItemSelectedCommand => itemSelectedCommand;
+
+        /// <summary>
+        /// The navigation shows: the menus follow the services, the panel opens as the user left it, the Purple works
+        /// group is expanded as it was, and an undismissed special tooltip shows.
+        /// </summary>
+        public override async void OnOpened()
+        {
+            Activator.Activate();
+            var specialTooltip = _specialTooltipService.Value.ContentInfo;
+            _hasUndismissedSpecialTooltip = specialTooltip != null && !_specialTooltipService.Value.IsRedDotDismissed(specialTooltip);
+            SpecialTooltipContent = _hasUndismissedSpecialTooltip ? specialTooltip : null;
+            UpdateGnbToggleRedDot();
+            try
+            {
+                var gnbOpenedVersion = _gnbOpenedVersion;
+                var isGnbOpened = await _menuStorageService.Value.LoadGnbOpenedAsync();
+                // A panel opened meanwhile by the user stays as it is.
+                if (gnbOpenedVersion == _gnbOpenedVersion)
+                    IsGnbOpened = isGnbOpened;
+                _isPurpleWorksMenuGroupExpanded = await _menuStorageService.Value.LoadMenuSubGroupExpansionAsync(MenuSubGroup.PurpleWorks);
+                this.RaisePropertyChanged(nameof(IsPurpleWorksMenuGroupExpanded));
+            }
+            catch (Exception e)
+            {
+                _logHandler.Value.WriteError($"The navigation's saved state could not be read: {e}");
+            }
+        }
+
+        public override void OnClosed() => Deactivate();
+
+        /// <summary>
+        /// Opens or closes the panel and keeps its state. Opening it shows the user what its red dot stood for: the talk
+        /// alarms count as seen and the special tooltip as dismissed.
+        /// </summary>
+        private async Task SetGnbOpenedAsync(bool isOpened)
+        {
+            IsGnbOpened = isOpened;
+            if (isOpened)
+            {
+                _gnbOpenedVersion++;
+                _seenTalkNotificationCount = _talkNotificationCount;
+                if (_hasUndismissedSpecialTooltip)
+                {
+                    _specialTooltipService.Value.SetRedDotDismissed(_specialTooltipContent);
+                    _hasUndismissedSpecialTooltip = false;
+                    SpecialTooltipContent = null;
+                }
+
+                UpdateGnbToggleRedDot();
+            }
+
+            await _menuStorageService.Value.SaveGnbOpenedAsync(isOpened);
+        }
+
+        private void UpdateGnbToggleRedDot() => ShowGnbToggleRedDot = _talkNotificationCount > _seenTalkNotificationCount || _hasUndismissedSpecialTooltip;
     }
 }

@@ -5,6 +5,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using DynamicData;
 using DynamicData.Binding;
 using Formula.Services.Log.Handlers;
@@ -12,26 +13,20 @@ using Formula.Services.Platform;
 using Formula.Services.Platform.Data.Contents;
 using Formula.View.Core;
 using Formula.View.Core.Extensions;
-using Formula.View.Core.Navigation;
 using ZalvoMex.Behaviours;
-using ZalvoMex.Drawings.Helpers;
 using ZalvoMex.Events;
 using ZalvoMex.Infrastructure;
-using ZalvoMex.Infrastructure.Attributes;
-using ZalvoMex.Infrastructure.Markups;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
-using ZalvoMex.Native;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Menu;
 using ZalvoMex.Services.SelfUpdate;
-using ZalvoMex.Utilities;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
 using ZalvoMex.Views.Interfaces;
 using ReactiveUI;
-using DependencyObjectExtensions = WPFLocalizeExtension.Extensions.DependencyObjectExtensions;
+using Splat;
 
 namespace ZalvoMex.Views
 {
@@ -111,5 +106,65 @@ namespace ZalvoMex.Views
         /// The navigation bar menu that was active before, kept so the view can return to it.
         /// </summary>
         private NavigationBarMenu _previousNavigationBarMenu;
+
+        public MainNavigationView()
+        {
+            InitializeComponent();
+            _navigationViewContext = new Lazy<INavigationViewContext>(() => Locator.Current.GetService<INavigationViewContext>());
+            _contents = new Manager<Tuple<IViewFor, object>>();
+            _homeWebContentViewModel = new HomeWebContentViewModel(new Lazy<Cef.ChromiumWebBrowserManager>(() => Locator.Current.GetService<Cef.ChromiumWebBrowserManager>()),
+                                                                   new Lazy<Services.WebService.IWebContentsController>(() => Locator.Current.GetService<Services.WebService.IWebContentsController>()),
+                                                                   new Lazy<ISystemTrayService>(() => Locator.Current.GetService<ISystemTrayService>()));
+            // The navigation follows the services while it shows; the current menu's content shows beside it.
+            Loaded += (sender, e) =>
+            {
+                ViewModel?.OnOpened();
+                _navigationViewContext.Value.CurrentMenuChanged += OnCurrentMenuChanged;
+            };
+            Unloaded += (sender, e) =>
+            {
+                _navigationViewContext.Value.CurrentMenuChanged -= OnCurrentMenuChanged;
+                ViewModel?.OnClosed();
+            };
+        }
+
+        public PurpleBadgedMenuItem CurrentContentMenuItem
+        {
+            get => (PurpleBadgedMenuItem)GetValue(CurrentContentMenuItemProperty);
+            set => SetValue(CurrentContentMenuItemProperty, value);
+        }
+
+        public NavigationItemBase SpecialTooltipBindingElement
+        {
+            get => (NavigationItemBase)GetValue(SpecialTooltipBindingElementProperty);
+            set => SetValue(SpecialTooltipBindingElementProperty, value);
+        }
+
+        public bool HandleMouseDownEvent(MouseButtonEventArgs args) => false;
+
+        private void OnCurrentMenuChanged(object sender, MenuChangedEventArgs e) => Dispatcher.Invoke(() => ShowContent(e.Menu));
+
+        /// <summary>
+        /// Shows the menu's content: the view model of the type the menu leads to, made once and kept, else the menu's
+        /// address in the home web content, which the web menus share. The content showing already is not shown again.
+        /// </summary>
+        private void ShowContent(NavigationBarMenu menu)
+        {
+            var menuItem = menu.LastMenuItem;
+            if (menuItem.Type == null)
+                _homeWebContentViewModel.SetHomeUri(menuItem.DisplayUri ?? menuItem.Uri, true);
+            var content = _contents.GetOrAdd(menuItem.Type == null ? nameof(HomeWebContentViewModel) : menuItem.Id, () =>
+            {
+                var viewModel = menuItem.Type == null ? _homeWebContentViewModel : Locator.Current.GetService(menuItem.Type);
+                return Tuple.Create(ViewLocator.Current.ResolveView(viewModel), viewModel);
+            });
+            CurrentContentMenuItem = menuItem;
+            if (Equals(_currentContentViewModel, content.Item2))
+                return;
+
+            _currentContentViewModel = content.Item2;
+            content.Item1.ViewModel = content.Item2;
+            ContentHost.Content = content.Item1;
+        }
     }
 }

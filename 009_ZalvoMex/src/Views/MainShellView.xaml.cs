@@ -1,3 +1,5 @@
+using System;
+using System.Reactive.Linq;
 using System.Windows.Controls;
 using Akavache;
 using Formula.Services.Log.Handlers;
@@ -11,6 +13,7 @@ using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
 using RestSharp;
 using ReactiveUI;
+using Splat;
 
 namespace ZalvoMex.Views
 {
@@ -29,6 +32,9 @@ namespace ZalvoMex.Views
         public MainShellView()
         {
             InitializeComponent();
+            // The main shell's router shows the navigation, made for the shell that hosts it.
+            this.WhenAnyValue(x => x.ViewModel).Where(x => x != null)
+                .Subscribe(x => x.Router.Navigate.Execute(Locator.Current.GetService<Func<IScreen, MainNavigationViewModel>>()(x)).Subscribe());
         }
     }
 }

@@ -57,4 +57,6 @@ namespace ZalvoMex.Views.Bases
     public class InstalledGameViewBase : PurpleUserControlBase<InstalledGameViewModel> { }
 
     public class PurpleOnViewBase : PurpleUserControlBase<PurpleOnViewModel> { }
+    // Issue 21 (main navigation).
+    public class MainNavigationViewBase : PurpleUserControlBase<MainNavigationViewModel> { }
 }
