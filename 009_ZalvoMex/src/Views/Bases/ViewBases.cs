@@ -70,4 +70,6 @@ namespace ZalvoMex.Views.Bases
 
     public class ToastNotificationViewBase : PurpleUserControlBase<ToastNotificationViewModel> { }
 
+    // Issue 21 (main navigation).
+    public class MainNavigationViewBase : PurpleUserControlBase<MainNavigationViewModel> { }
 }
