@@ -164,6 +164,9 @@ namespace PlatformApi
                 _mapLogs.Add(body.ToString(Formatting.None));
                 return Ok(new JObject());
             }
+            // Issue 16: the purple data of an app's configuration, as a test set it; an app without any has none.
+            if (route == "GET /api/v1/app-config/purple")
+                return Ok(_appConfigPurpleData.TryGetValue(query["appId"] ?? string.Empty, out var purpleData) ? JToken.Parse(purpleData) : new JObject());
 
             // The rest needs a live session of its gate.
             var header = request.Headers["Authorization"] ?? string.Empty;
@@ -418,5 +421,13 @@ namespace PlatformApi
         #endregion
         // Issue 17: the accounts Purple On shows, as the launcher last sent them, by user.
         public System.Collections.Concurrent.ConcurrentDictionary<string, JToken> PurpleOnAccounts { get; } = new System.Collections.Concurrent.ConcurrentDictionary<string, JToken>();
+
+        // Issue 16: the purple data of each app's configuration (isMaintenance, switchVersion, switchRate), by app id.
+        private readonly Dictionary<string, string> _appConfigPurpleData = new Dictionary<string, string>();
+
+        public void SetAppConfigPurpleData(string appId, string json)
+        {
+            lock (_lock) _appConfigPurpleData[appId] = json;
+        }
     }
 }

@@ -12,6 +12,7 @@ using Formula.Updaters.Data;
 using Formula.Updaters.Events;
 using NSubstitute;
 using PatchServer;
+using PlatformApi;
 using ReactiveUI;
 using Splat;
 using Xunit;
@@ -167,6 +168,35 @@ namespace Security.Tests
             await handler.ResumeAsync(games[1]);
             await Until(() => games.All(x => progress.Get(x.BuildId).ProgressContext.IsDownloadCompleted));
             Assert.All(games, x => Assert.Equal("a 2", File.ReadAllText(Path.Combine(x.UpdateInfo.TargetDirectory, "data", "a.pak"))));
+        }
+
+        /// <summary>
+        /// The switch check answers from the launcher's custom fields and the roles (none) that the
+        /// platform stand-in holds: a switch rate of 100 always switches, one of 0 never does.
+        /// </summary>
+        [Theory]
+        [InlineData(100, true)]
+        [InlineData(0, false)]
+        public async Task TheSwitchCheckDrawsWithinTheRateOfTheLatestSwitchVersion(int rate, bool switches)
+        {
+            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+            var shipped = File.ReadAllText(configPath);
+            using (var platform = new PlatformApiServer())
+            {
+                platform.SetAppConfigPurpleData(LauncherId, $"{{ \"switchVersion\": 3, \"switchRate\": {rate} }}");
+                File.WriteAllText(configPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{platform.Host}\", \"CliGateHost\": \"{platform.Host}\" }} }} }}");
+                try
+                {
+                    AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+                    var result = await Locator.Current.GetService<IPurpleSwitchService>().CheckSwitchUpdateAsync();
+                    Assert.Equal(switches, result.IsNeedUpdate);
+                    Assert.Equal(3, result.LatestSwitchVer);
+                }
+                finally
+                {
+                    File.WriteAllText(configPath, shipped);
+                }
+            }
         }
 
         private static async Task<SelfUpdateStatus> RunMinorSelfUpdateAsync()

@@ -533,6 +533,15 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameStatusRefreshService>(), logHandler, Locator.Current.GetService<IModuleService>(),
                 Locator.Current.GetService<IModuleStateHandler>(), Locator.Current.GetService<ModuleUpdateHandlerManager>(), Locator.Current.GetService<SelfUpdateContext>(),
                 Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.ISelfUpdateService>(), Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>()));
+
+            // Issue 16 (rest): the maintenance handler over the app configurations' purple data (the launcher's is its game
+            // id's), the custom fields kept from it, and the switch check.
+            locator.RegisterLazySingleton<IMaintenanceHandler>(() => new MaintenanceHandler(Locator.Current.GetService<IFreeApiService>(), launcherGameInfo.Value.GameId));
+            locator.RegisterLazySingleton<ZalvoMex.Services.IPurpleCustomFieldProvider>(() => new ZalvoMex.Services.PurpleCustomFieldProvider(logHandler,
+                Locator.Current.GetService<IMaintenanceHandler>(), Locator.Current.GetService<IRoleOptionProvider>()));
+            locator.RegisterLazySingleton<ZalvoMex.Services.IPurpleSwitchService>(() => new ZalvoMex.Services.PurpleSwitchService(logHandler,
+                Locator.Current.GetService<ZalvoMex.Services.IPurpleCustomFieldProvider>(), Locator.Current.GetService<ZalvoMex.Services.IPurpleLauncherManager>(),
+                Locator.Current.GetService<IRoleOptionProvider>()));
         }
 
         /// <summary>

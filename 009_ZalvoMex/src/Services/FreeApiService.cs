@@ -98,6 +98,8 @@ namespace ZalvoMex.Services
             }
         }
 
+        public async Task<AppConfigPurpleDataResult> GetAppConfigPurpleDataAsync(string appId) => await (await GetGateAsync()).GetAppConfigPurpleDataAsync(appId);
+
         public void Dispose()
         {
             _disposed = true;

@@ -29,5 +29,10 @@ namespace ZalvoMex.Services
         /// The waiting token is optional and defaults to null.
         /// </summary>
         Task<WaitingRoomResult> GetWaitingRoomAsync(string appId, string waitingToken = null);
+
+        /// <summary>
+        /// The purple data of the app's configuration (issue 16).
+        /// </summary>
+        Task<AppConfigPurpleDataResult> GetAppConfigPurpleDataAsync(string appId);
     }
 }

@@ -294,5 +294,13 @@ namespace Formula.Services.Platform.Services
         public Task SyncPurpleOnAccountsAsync(Formula.Agents.PurpleOn.Models.MultiAccountsResult accounts) => PostAsync<object>(PurpleOnAccounts, accounts);
 
         #endregion
+
+        #region Issue 16: the purple data of an app's configuration (maintenance, the launcher's switch version), without a session
+
+        private const string AppConfigPurpleData = "/api/v1/app-config/purple?appId={0}";
+
+        public Task<AppConfigPurpleDataResult> GetAppConfigPurpleDataAsync(string appId) => GetAsync<AppConfigPurpleDataResult>(Format(AppConfigPurpleData, appId));
+
+        #endregion
     }
 }
