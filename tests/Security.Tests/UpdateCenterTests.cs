@@ -118,6 +118,27 @@ namespace Security.Tests
             }
         }
 
+        /// <summary>
+        /// Once the controller is started, a game that begins playing shows as playing in its
+        /// build's progress context, and no longer once it ends.
+        /// </summary>
+        [Fact]
+        public async Task AGameThatBeginsPlayingShowsAsPlaying()
+        {
+            using (var jobs = new GameJobsTests())
+            {
+                await jobs.UpdateAsync();
+                var gameUser = await jobs.SignInAsync(allowed: true);
+                var context = Locator.Current.GetService<IProgressContextManager>().Get(jobs._gameInfo.BuildId);
+                Locator.Current.GetService<IGameContentsController>().Start();
+
+                await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, jobs._gameInfo);
+                await Until(() => context.GamePlayingStatus == GamePlayingStatus.Playing);
+                File.WriteAllText(jobs.PathOf("end"), string.Empty);
+                await Until(() => context.GamePlayingStatus == GamePlayingStatus.None);
+            }
+        }
+
         [Fact]
         public async Task TheMainShellsStarterRunsTheSelfUpdateAndStopsOnce()
         {
