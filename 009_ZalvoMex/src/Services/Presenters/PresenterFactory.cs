@@ -37,10 +37,29 @@ namespace ZalvoMex.Services.Presenters
         /// </summary>
         public IEnumerable<T> GetPresenters<T>(BuildId buildId, PresenterType presenterType) where T : IPresenter
         {
-            return _presenters.GetOrAdd((buildId, presenterType), key => Create(key.Item1, key.Item2)) is T presenter ? new[] { presenter } : new T[0];
+            var presenters = new[] { _presenters.GetOrAdd((buildId, presenterType), key => Create(key.Item1, key.Item2)) };
+            return (presenterType == PresenterType.Game ? presenters.Append(_updateCenterPresenters.GetOrAdd(buildId, CreateUpdateCenterPresenter)) : presenters).OfType<T>().ToArray();
         }
 
-        public void Clear() => _presenters.Clear();
+        public void Clear()
+        {
+            _presenters.Clear();
+            _updateCenterPresenters.Clear();
+        }
+
+        #region Issue 16: a game's jobs also reach its update center item, through the presenter no type names
+
+        private readonly ConcurrentDictionary<BuildId, IPresenter> _updateCenterPresenters = new ConcurrentDictionary<BuildId, IPresenter>();
+
+        private IPresenter CreateUpdateCenterPresenter(BuildId buildId)
+        {
+            var presenter = new UpdateCenterPresenter(IoC.Resolve<UpdateCenter.IUpdateCenterContextSupplier>(), IoC.Resolve<UpdateCenter.UpdateErrorHandlerFactory>(),
+                IoC.Resolve<INavigationViewContext>(), IoC.Resolve<UpdateCenter.IDownloadSpeedDisplayCalculator>());
+            presenter.Initialize(buildId, PresenterType.Game);
+            return presenter;
+        }
+
+        #endregion
 
         /// <summary>
         /// The game's progress presenter; the other types' presenters are not in the build, so
