@@ -12,6 +12,7 @@ using Formula.Updaters.Data;
 using Formula.Updaters.Events;
 using NSubstitute;
 using PatchServer;
+using PlatformApi;
 using ReactiveUI;
 using Splat;
 using Xunit;
@@ -118,6 +119,27 @@ namespace Security.Tests
             }
         }
 
+        /// <summary>
+        /// Once the controller is started, a game that begins playing shows as playing in its
+        /// build's progress context, and no longer once it ends.
+        /// </summary>
+        [Fact]
+        public async Task AGameThatBeginsPlayingShowsAsPlaying()
+        {
+            using (var jobs = new GameJobsTests())
+            {
+                await jobs.UpdateAsync();
+                var gameUser = await jobs.SignInAsync(allowed: true);
+                var context = Locator.Current.GetService<IProgressContextManager>().Get(jobs._gameInfo.BuildId);
+                Locator.Current.GetService<IGameContentsController>().Start();
+
+                await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, jobs._gameInfo);
+                await Until(() => context.GamePlayingStatus == GamePlayingStatus.Playing);
+                File.WriteAllText(jobs.PathOf("end"), string.Empty);
+                await Until(() => context.GamePlayingStatus == GamePlayingStatus.None);
+            }
+        }
+
         [Fact]
         public async Task TheMainShellsStarterRunsTheSelfUpdateAndStopsOnce()
         {
@@ -197,6 +219,35 @@ namespace Security.Tests
             await handler.ResumeAsync(game);
             await Until(completed);
             Assert.Equal("a 2", File.ReadAllText(Path.Combine(game.UpdateInfo.TargetDirectory, "data", "a.pak")));
+        }
+
+        /// <summary>
+        /// The switch check answers from the launcher's custom fields and the roles (none) that the
+        /// platform stand-in holds: a switch rate of 100 always switches, one of 0 never does.
+        /// </summary>
+        [Theory]
+        [InlineData(100, true)]
+        [InlineData(0, false)]
+        public async Task TheSwitchCheckDrawsWithinTheRateOfTheLatestSwitchVersion(int rate, bool switches)
+        {
+            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
+            var shipped = File.ReadAllText(configPath);
+            using (var platform = new PlatformApiServer())
+            {
+                platform.SetAppConfigPurpleData(LauncherId, $"{{ \"switchVersion\": 3, \"switchRate\": {rate} }}");
+                File.WriteAllText(configPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{platform.Host}\", \"CliGateHost\": \"{platform.Host}\" }} }} }}");
+                try
+                {
+                    AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+                    var result = await Locator.Current.GetService<IPurpleSwitchService>().CheckSwitchUpdateAsync();
+                    Assert.Equal(switches, result.IsNeedUpdate);
+                    Assert.Equal(3, result.LatestSwitchVer);
+                }
+                finally
+                {
+                    File.WriteAllText(configPath, shipped);
+                }
+            }
         }
 
         private static async Task<SelfUpdateStatus> RunMinorSelfUpdateAsync()

@@ -548,6 +548,14 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IWebContentsController>(), AppManager.Default));
             // Issue 21 (dialogs): the storage server that LauncherAppConfig.json names, where the error reports' attachments go.
             locator.RegisterConstant<Formula.Storage.Blob.IBlobStorageService>(new Formula.Storage.Blob.BlobStorageService(launcherAppConfig.StorageHost ?? string.Empty));
+            // Issue 16 (rest): the maintenance handler over the app configurations' purple data (the launcher's is its game
+            // id's), the custom fields kept from it, and the switch check.
+            locator.RegisterLazySingleton<IMaintenanceHandler>(() => new MaintenanceHandler(Locator.Current.GetService<IFreeApiService>(), launcherGameInfo.Value.GameId));
+            locator.RegisterLazySingleton<ZalvoMex.Services.IPurpleCustomFieldProvider>(() => new ZalvoMex.Services.PurpleCustomFieldProvider(logHandler,
+                Locator.Current.GetService<IMaintenanceHandler>(), Locator.Current.GetService<IRoleOptionProvider>()));
+            locator.RegisterLazySingleton<ZalvoMex.Services.IPurpleSwitchService>(() => new ZalvoMex.Services.PurpleSwitchService(logHandler,
+                Locator.Current.GetService<ZalvoMex.Services.IPurpleCustomFieldProvider>(), Locator.Current.GetService<ZalvoMex.Services.IPurpleLauncherManager>(),
+                Locator.Current.GetService<IRoleOptionProvider>()));
         }
 
         /// <summary>
