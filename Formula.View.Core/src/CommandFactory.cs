@@ -40,5 +40,11 @@ namespace Formula.View.Core
             command.RaiseCanExecuteChangedOn(canExecuteChanged);
             return command;
         }
+
+        /// <summary>
+        /// A command that runs its action, then its asynchronous work.
+        /// </summary>
+        public static ICommand Create(Action executeAction, Func<CancellationToken, Task> executeAsync) =>
+            Create(async ct => { executeAction(); await executeAsync(ct); });
     }
 }

@@ -702,6 +702,8 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GeneralSettingViewModel>>(() => new Views.Settings.GeneralSettingView());
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.ControllerSettingViewModel>>(() => new Views.Settings.ControllerSettingView());
             locator.Register<ReactiveUI.IViewFor<GameSettingViewModel>>(() => new Views.GameSettingView());
+            // Issue 21 (settings, rest): the game order and alarm tabs' views.
+            locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GameOrderSettingViewModel>>(() => new Views.Settings.GameOrderSettingView());
         }
     }
 }

@@ -27,5 +27,19 @@ namespace ZalvoMex.Models {
         public string GameCode { get => _gameCode; set => this.RaiseAndSetIfChanged(ref _gameCode, value); }
 
         public GameGroupType GameGroupType { get => _gameGroupType; set => this.RaiseAndSetIfChanged(ref _gameGroupType, value); }
+
+        /// <summary>
+        /// The game's package is known by its game code, the game's id.
+        /// </summary>
+        public string GamePackageId => _gameCode;
+
+        /// <summary>
+        /// A copy of the item, so that changes to it leave this one as it is.
+        /// </summary>
+        public object Clone() => new PurpleHomeMenuItem
+        {
+            Id = Id, LabelId = LabelId, Uri = Uri, IsEnable = IsEnable, MenuGroup = MenuGroup, Type = Type,
+            GroupId = _groupId, GameCode = _gameCode, GameGroupType = _gameGroupType
+        };
     }
 }

@@ -48,5 +48,10 @@ namespace ZalvoMex.Services.Game
         /// </summary>
         Task<GameGroupInfo[]> GetRecommendGameGroupInfosAsync(GroupId[] excludeGameGroupIds);
         Task<TopBannerItem> GetTopBannerItemAsync();
+
+        /// <summary>
+        /// The game menus, of the purchased games only when isPurchased, without those that except matches.
+        /// </summary>
+        IEnumerable<PurpleHomeMenuItem> GetAllMenuItem(bool isPurchased, Func<PurpleHomeMenuItem, bool> except);
     }
 }

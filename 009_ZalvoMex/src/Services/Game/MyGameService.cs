@@ -360,6 +360,15 @@ namespace ZalvoMex.Services.Game
 
         public async Task<TopBannerItem> GetTopBannerItemAsync() => await _appServiceContainer.GameService.GetTopBannerItemAsync();
 
+        /// <summary>
+        /// The navigation's game menus, of the purchased games only when isPurchased, without those that except matches.
+        /// </summary>
+        public IEnumerable<PurpleHomeMenuItem> GetAllMenuItem(bool isPurchased, Func<PurpleHomeMenuItem, bool> except) =>
+            Formula.Core.IoC.IoC.Resolve<INavigationViewContext>().GetAllGameMenus()
+                .Where(x => !isPurchased || PurchaseGames?.Any(g => Equals(g.GroupId, x.GroupId)) == true)
+                .Where(x => !except(x))
+                .ToArray();
+
         private void OnMyGameDataStatusChanged(MyGameDataStatusChangedEventArgs e) => MyGameDataStatusChanged?.Invoke(this, e);
         // ----------------------------------------------------------------------------------------------------------
     }

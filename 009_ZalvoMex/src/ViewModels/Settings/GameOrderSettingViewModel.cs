@@ -10,6 +10,7 @@ using Formula.Core.Extensions;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services;
 using ZalvoMex.ViewModels.Bases;
+using ZalvoMex.Configuration;
 using Formula.Utilities;
 using Formula.View.Core;
 using ZalvoMex.Models;
@@ -30,6 +31,7 @@ namespace ZalvoMex.ViewModels.Settings
             _myGameService = myGameService;
             _navigationViewContext = navigationViewContext;
             _gameMenus = new ObservableCollectionExtended<PurpleHomeMenuItem>();
+            ItemsChanged = new ItemsChangedNotifier { Changed = OnItemsChanged };
 
             GameOrderSettingReloadCommand = CommandFactory.Create(
                 () =>
@@ -40,7 +42,7 @@ namespace ZalvoMex.ViewModels.Settings
                         var menueItemList = new List<PurpleHomeMenuItem>();
                         _myGameService
                             .GetAllMenuItem(true, m => m.GamePackageId == PurpleApplicationSettings.PurpleLauncherProdGameId)
-                            .Iter(m => menueItemList.Add(m.Clone() as PurpleHomeMenuItem));
+                            .ForEach(m => menueItemList.Add(m.Clone() as PurpleHomeMenuItem));
                         
                         // Items are ordered by group id before being shown.
                         _gameMenus.AddRange(menueItemList.OrderBy(x => x.GroupId));
@@ -96,5 +98,24 @@ namespace ZalvoMex.ViewModels.Settings
         public ICommand GameOrderSettingReloadCommand { get; }
 
         #endregion
+
+        /// <summary>
+        /// The games' menus in the order shown.
+        /// </summary>
+        public IObservableCollection<PurpleHomeMenuItem> GameMenus => _gameMenus;
+
+        /// <summary>
+        /// Told when the list is reloaded and when its order is saved.
+        /// </summary>
+        public ItemsChangedNotifier ItemsChanged { get; }
+
+        /// <summary>
+        /// A saved order becomes the user's order of the games.
+        /// </summary>
+        private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.Action == NotifyCollectionChangedAction.Move)
+                _myGameService.UpdateCustomizedGameOrder(_gameMenus.Select(x => x.GroupId));
+        }
     }
 }

@@ -26,4 +26,7 @@ namespace ZalvoMex.Views.Bases
     public class OptionToggleViewBase : PurpleUserControlBase<object> { }
 
     public class OptionPurpleHideViewBase : PurpleUserControlBase<ViewModels.Settings.OptionControls.OptionPurpleHideViewModel> { }
+
+    // Issue 21 (settings, rest): the game order and alarm tabs' roots.
+    public class GameOrderSettingViewBase : PurpleUserControlBase<ViewModels.Settings.GameOrderSettingViewModel> { }
 }

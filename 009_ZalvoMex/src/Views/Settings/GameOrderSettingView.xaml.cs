@@ -16,5 +16,10 @@ namespace ZalvoMex.Views.Settings
         /// Held in a field so the same handler can be detached.
         /// </summary>
         private DraggedEventHandler _draggedHandler;
+
+        public GameOrderSettingView()
+        {
+            InitializeComponent();
+        }
     }
 }
