@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Formula.Domain;
+using Formula.Services.Platform;
 using Formula.Services.Log.Handlers;
 using NSubstitute;
 using Splat;
@@ -71,6 +72,41 @@ namespace Security.Tests
 
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             Assert.True(Locator.Current.GetService<AppSettingService>().GetSetting<ControllerSetting>().IsEnableInputMapping);
+        }
+
+        /// <summary>
+        /// The alarm tab's save writes the alarm setting; on a PC (no emulator setting) the chat module's setting shows.
+        /// </summary>
+        [Fact]
+        public void AlarmSettingSavesTheAlarm()
+        {
+            var viewModel = new AlarmSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<IPurpleBoxService>());
+            Assert.True(viewModel.ShowPurpleTalkSetting);
+            viewModel.Setting.UseAlarm = false;
+            viewModel.AlarmSettingSaveCommand.Execute(null);
+
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            Assert.False(Locator.Current.GetService<AppSettingService>().GetSetting<AlarmSetting>().UseAlarm);
+        }
+
+        /// <summary>
+        /// A launcher given an emulator setting runs on a cloud PC, where the chat module's setting is hidden.
+        /// </summary>
+        [Fact]
+        public void AlarmSettingHidesTheChatSettingOnACloudPc()
+        {
+            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");
+            var shippedConfig = File.ReadAllText(configPath);
+            try
+            {
+                Locator.Current.GetService<IAppConfigurationService>().Save(EmulatorConfig.Key, "1");
+                var viewModel = new AlarmSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<IPurpleBoxService>());
+                Assert.False(viewModel.ShowPurpleTalkSetting);
+            }
+            finally
+            {
+                File.WriteAllText(configPath, shippedConfig);
+            }
         }
     }
 }

@@ -545,6 +545,9 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IPurpleBoxReceiver>(() => new PurpleBoxReceiver(new Lazy<IPurpleBoxService>(() => Locator.Current.GetService<IPurpleBoxService>())));
             locator.RegisterLazySingleton<IPurpleTalkReceiver>(() => new PurpleTalkReceiver(Locator.Current.GetService<IMenuBadgeService>(), Locator.Current.GetService<IPurpleBoxService>(),
                 Locator.Current.GetService<IWebContentsController>(), AppManager.Default));
+
+            // Issue 21 (settings, rest): the setting items of PurpleDome.config, which the alarm tab reads.
+            locator.RegisterLazySingleton<Formula.Services.Platform.ISettingService>(() => new SettingService(Locator.Current.GetService<IAppConfigurationService>()));
         }
 
         /// <summary>

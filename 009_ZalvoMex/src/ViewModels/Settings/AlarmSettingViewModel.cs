@@ -11,6 +11,10 @@ using Formula.Utilities;
 using ZalvoMex.Services.Agent;
 using Formula.Services.Platform;
 using Formula.Core.IoC;
+using Formula.View.Core;
+using Formula.Agents.Models;
+using ReactiveUI;
+using System.Threading.Tasks;
 
 namespace ZalvoMex.ViewModels.Settings
 {
@@ -41,6 +45,8 @@ namespace ZalvoMex.ViewModels.Settings
         #region NotifyProperty
 
         private bool _showPurpleTalkSetting;
+
+        public bool ShowPurpleTalkSetting { get => _showPurpleTalkSetting; private set => this.RaiseAndSetIfChanged(ref _showPurpleTalkSetting, value); }
         #endregion
 
         #region Commands
@@ -49,5 +55,22 @@ namespace ZalvoMex.ViewModels.Settings
         public ICommand AlarmSettingSaveCommand => _alarmSettingSaveCommand ?? (_alarmSettingSaveCommand = CommandFactory.Create(() => OnAlarmSettingSaveAction()));
         #endregion
 
+        /// <summary>
+        /// "CloudPC" where the launcher is given an emulator setting, else "PC".
+        /// </summary>
+        private readonly string PLATFORM;
+
+        public OptionAlarmThemeViewModel OptionAlarmThemeViewModel { get; } = new OptionAlarmThemeViewModel();
+
+        public OptionVolumeViewModel OptionAlarmVolumeViewModel { get; } = new OptionVolumeViewModel();
+
+        /// <summary>
+        /// Writes the alarm setting, then tells the chat module whether to push its alarms and where.
+        /// </summary>
+        private async Task OnAlarmSettingSaveAction()
+        {
+            OnCommandSettingAction();
+            await _purpleBoxService.SendPurpleTalkSettingCommandAsync(new PurpleTalkSettingCommand { PushNotifyState = Setting.UseAlarm, PushPosition = Setting.AlarmPosition });
+        }
     }
 }
