@@ -707,6 +707,7 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<GameSettingViewModel>>(() => new Views.GameSettingView());
             // Issue 21 (settings, rest): the game order and alarm tabs' views.
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GameOrderSettingViewModel>>(() => new Views.Settings.GameOrderSettingView());
+            locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.AlarmSettingViewModel>>(() => new Views.Settings.AlarmSettingView());
         }
     }
 }

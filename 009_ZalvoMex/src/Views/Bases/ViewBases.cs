@@ -29,4 +29,11 @@ namespace ZalvoMex.Views.Bases
 
     // Issue 21 (settings, rest): the game order and alarm tabs' roots.
     public class GameOrderSettingViewBase : PurpleUserControlBase<ViewModels.Settings.GameOrderSettingViewModel> { }
+
+    public class AlarmSettingViewBase : PurpleUserControlBase<ViewModels.Settings.AlarmSettingViewModel> { }
+
+    /// <summary>
+    /// The enum choice option holds no view model of its own: it shows the values it is given.
+    /// </summary>
+    public class OptionEnumComboViewBase : PurpleUserControlBase<object> { }
 }

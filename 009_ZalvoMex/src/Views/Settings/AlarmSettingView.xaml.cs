@@ -3,9 +3,6 @@ using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Formula.View.Core.Extensions;
-using ZalvoMex.Infrastructure.Behaviours;
-using ZalvoMex.Stores;
-using ZalvoMex.Utilities;
 using ZalvoMex.ViewModels.Settings;
 using ZalvoMex.Views.Bases;
 using ReactiveUI;
@@ -18,5 +15,9 @@ namespace ZalvoMex.Views.Settings
     /// </summary>
     public partial class AlarmSettingView : AlarmSettingViewBase
     {
+        public AlarmSettingView()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -30,5 +30,18 @@ namespace ZalvoMex.Views.Settings.OptionControls
         /// </summary>
         public static readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register("ItemsSource", typeof(Array), typeof(OptionEnumComboView), new PropertyMetadata(default(Array)));
+
+        public OptionEnumComboView()
+        {
+            InitializeComponent();
+        }
+
+        public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
+
+        public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
+
+        public bool IsComboBoxEnabled { get => (bool)GetValue(IsComboBoxEnabledProperty); set => SetValue(IsComboBoxEnabledProperty, value); }
+
+        public Array ItemsSource { get => (Array)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
     }
 }
