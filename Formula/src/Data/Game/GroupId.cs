@@ -1,9 +1,11 @@
+using System;
+
 namespace Formula.Data.Game
 {
     /// <summary>
     /// Identifier of a game group.
     /// </summary>
-    public class GroupId
+    public class GroupId : IComparable<GroupId>
     {
         public GroupId(string value)
         {
@@ -19,5 +21,10 @@ namespace Formula.Data.Game
         public override int GetHashCode() => Value?.GetHashCode() ?? 0;
 
         public override string ToString() => Value;
+
+        /// <summary>
+        /// Groups are ordered by their values (the game order setting shows them so).
+        /// </summary>
+        public int CompareTo(GroupId other) => string.CompareOrdinal(Value, other?.Value);
     }
 }
