@@ -55,8 +55,7 @@ namespace ZalvoMex.ViewModels.Settings
                         }
 
                         ItemsChanged.Changed(this,
-                            new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset,
-                                null, null));
+                            new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
                         _isChanged = false;
                     },
                 ct => Task.CompletedTask);
@@ -85,8 +84,8 @@ namespace ZalvoMex.ViewModels.Settings
                         // Save only raises a Move notification for listeners to persist; it is
                         // enabled only while _isChanged is set.
                         ItemsChanged.Changed(this,
-                            new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Move, null,
-                                null));
+                            new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Move, _gameMenus.ToList(), 0,
+                                0));
 
                         _isChanged = false;
                     },

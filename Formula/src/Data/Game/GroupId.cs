@@ -5,7 +5,7 @@ namespace Formula.Data.Game
     /// <summary>
     /// Identifier of a game group.
     /// </summary>
-    public class GroupId : IComparable<GroupId>
+    public class GroupId : IComparable
     {
         public GroupId(string value)
         {
@@ -25,6 +25,6 @@ namespace Formula.Data.Game
         /// <summary>
         /// Groups are ordered by their values (the game order setting shows them so).
         /// </summary>
-        public int CompareTo(GroupId other) => string.CompareOrdinal(Value, other?.Value);
+        public int CompareTo(object obj) => string.CompareOrdinal(Value, (obj as GroupId)?.Value);
     }
 }
