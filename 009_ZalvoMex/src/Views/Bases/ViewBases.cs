@@ -27,7 +27,7 @@ namespace ZalvoMex.Views.Bases
 
     public class OptionPurpleHideViewBase : PurpleUserControlBase<ViewModels.Settings.OptionControls.OptionPurpleHideViewModel> { }
 
-    // Issue 21 (settings, rest): the game order and alarm tabs' roots.
+    // Issue 21 (settings, rest): the game order and alarm tabs' roots, and the enum choice option's.
     public class GameOrderSettingViewBase : PurpleUserControlBase<ViewModels.Settings.GameOrderSettingViewModel> { }
 
     public class AlarmSettingViewBase : PurpleUserControlBase<ViewModels.Settings.AlarmSettingViewModel> { }
