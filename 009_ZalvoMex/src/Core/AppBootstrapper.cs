@@ -556,6 +556,9 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<ZalvoMex.Services.IPurpleSwitchService>(() => new ZalvoMex.Services.PurpleSwitchService(logHandler,
                 Locator.Current.GetService<ZalvoMex.Services.IPurpleCustomFieldProvider>(), Locator.Current.GetService<ZalvoMex.Services.IPurpleLauncherManager>(),
                 Locator.Current.GetService<IRoleOptionProvider>()));
+
+            // Issue 21 (settings, rest): the setting items of PurpleDome.config, which the alarm tab reads.
+            locator.RegisterLazySingleton<Formula.Services.Platform.ISettingService>(() => new SettingService(Locator.Current.GetService<IAppConfigurationService>()));
         }
 
         /// <summary>
@@ -736,6 +739,9 @@ namespace ZalvoMex.Core
                 LazyOf<MenuStatusHandlerManager>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(), LazyOf<IMenuStorageService>(), LazyOf<INavigationViewContext>(),
                 LazyOf<IDimmingNativeService>(), LazyOf<ISpecialTooltipService>(), LazyOf<IWebContentsController>(), screen));
             locator.Register<ReactiveUI.IViewFor<MainNavigationViewModel>>(() => new Views.MainNavigationView());
+            // Issue 21 (settings, rest): the game order and alarm tabs' views.
+            locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GameOrderSettingViewModel>>(() => new Views.Settings.GameOrderSettingView());
+            locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.AlarmSettingViewModel>>(() => new Views.Settings.AlarmSettingView());
         }
     }
 }

@@ -72,4 +72,14 @@ namespace ZalvoMex.Views.Bases
 
     // Issue 21 (main navigation).
     public class MainNavigationViewBase : PurpleUserControlBase<MainNavigationViewModel> { }
+
+    // Issue 21 (settings, rest): the game order and alarm tabs' roots, and the enum choice option's.
+    public class GameOrderSettingViewBase : PurpleUserControlBase<ViewModels.Settings.GameOrderSettingViewModel> { }
+
+    public class AlarmSettingViewBase : PurpleUserControlBase<ViewModels.Settings.AlarmSettingViewModel> { }
+
+    /// <summary>
+    /// The enum choice option holds no view model of its own: it shows the values it is given.
+    /// </summary>
+    public class OptionEnumComboViewBase : PurpleUserControlBase<object> { }
 }
