@@ -722,6 +722,10 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<PurpleOnViewModel>>(() => new Views.PurpleOnView());
             // Issue 21 (dialogs): the screen lock's view, shown in the adorner host.
             locator.Register<ReactiveUI.IViewFor<ScreenLockViewModel>>(() => new Views.ScreenLockView());
+            // Issue 21 (game home, control and progress): their views for their view models.
+            locator.Register<ReactiveUI.IViewFor<GameHomeViewModel>>(() => new Views.GameHomeView());
+            locator.Register<ReactiveUI.IViewFor<GameControlViewModel>>(() => new Views.GameControlView());
+            locator.Register<ReactiveUI.IViewFor<GameProgressViewModel>>(() => new Views.GameProgressView());
         }
     }
 }

@@ -1,27 +1,17 @@
 using System.Reactive;
+using System.Windows.Controls;
+using ReactiveUI;
 using System.Reactive.Concurrency;
 using System.Reactive.Linq;
-using ZalvoMex.Constants;
-using ZalvoMex.Constants.Strings;
 using ZalvoMex.Core.Enums;
 using Formula.Data.Game;
-using Formula.Domain.Auth;
-using Formula.Domain.WhatsNews;
-using ZalvoMex.Core.Util;
 using ZalvoMex.Handlers;
 using ZalvoMex.Messages;
 using ZalvoMex.Services;
-using ZalvoMex.Services.Activators;
 using ZalvoMex.Models;
-using ZalvoMex.ViewModels.Interfaces;
-using ZalvoMex.Services.Common;
-using ZalvoMex.Models.GameModels;
-using ZalvoMex.Services.Mapping;
 using Splat;
-using ZalvoMex.Services.Error;
 using ZalvoMex.Services.Agent;
 using ZalvoMex.ViewModels.Bases;
-using ExceptionType = ZalvoMex.Handlers.ExceptionType;
 using Formula.View.Core;
 using ZalvoMex.Views;
 
@@ -60,5 +50,53 @@ namespace ZalvoMex.ViewModels
       private GamePods _currentPods;
 
       private string _gameId;
+
+      public GameHomeViewModel(IOpenBrowserHandler browserHandler, Cef.ChromiumWebBrowserManager chromiumWebBrowserManager, IMaintenanceHandler maintenanceHandler,
+         INavigationViewContext navigationViewContext, GameProgressViewModel gameProgressViewModel, GameSettingViewModel gameSettingViewModel,
+         MultiPlayViewModel multiPlayViewModel)
+      {
+         _browserHandler = browserHandler;
+         _chromiumWebBrowserManager = chromiumWebBrowserManager;
+         _maintenanceHandler = maintenanceHandler;
+         _navigationViewContext = navigationViewContext;
+         _gameProgressViewModel = gameProgressViewModel;
+         _gameSettingViewModel = gameSettingViewModel;
+         _multiPlayViewModel = multiPlayViewModel;
+      }
+
+      public GamePods GamePod { get => _currentPods; set => this.RaiseAndSetIfChanged(ref _currentPods, value); }
+
+      public GameProgressViewModel GameProgressViewModel => _gameProgressViewModel;
+
+      public GameSettingViewModel GameSettingViewModel => _gameSettingViewModel;
+
+      public MultiPlayViewModel MultiPlayViewModel => _multiPlayViewModel;
+
+      /// <summary>
+      /// The game the home shows; its progress and multi-play panels follow it. Its page's browser
+      /// is its menu's, named by the app group code as the game menus are.
+      /// </summary>
+      public GameInfo GameInfo
+      {
+         get => _gameProgressViewModel.GameInfo;
+         set
+         {
+            _gameId = value.AppGroupCode;
+            _gameProgressViewModel.GameInfo = value;
+            _multiPlayViewModel.GameInfo = value;
+            this.RaisePropertyChanged();
+         }
+      }
+
+      public string BrowserContextName => _gameId;
+
+      /// <summary>
+      /// Puts the game's browser into the view's host.
+      /// </summary>
+      public void Attach(ContentControl parent)
+      {
+         _chromiumWebBrowserManager.GetOrCreate(new Cef.WebBrowserKey(_gameId, false, Cef.BrowserPlatform.Wpf)).Attach(parent);
+         IsAttached = true;
+      }
    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using DynamicData.Binding;
 using Formula.Data.Game;
@@ -17,6 +18,7 @@ using ZalvoMex.Services.Install;
 using ZalvoMex.Services.UpdateCenter;
 using ZalvoMex.Services.WebService;
 using Formula.Data.GameServices;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {
@@ -204,6 +206,69 @@ namespace ZalvoMex.ViewModels
             _updateCenterTaskHandler = updateCenterTaskHandler;
             _userSettingContext = userSettingContext;
             _webContentsController = webContentsController;
+            InstallCommand = CommandFactory.Create(ct => _gamePlayManager.StartInstallAsync(_gameInfo, UpdateRequestType.Normal));
+            UpdateCommand = CommandFactory.Create(ct => _gamePlayManager.StartUpdateAsync(_mainGameUser?.UserId, _gameInfo, UpdateRequestType.Normal));
+            CheckFilesCommand = CommandFactory.Create(ct => _gamePlayManager.StartCheckFilesAsync(_mainGameUser?.UserId, _gameInfo, UpdateRequestType.Normal));
+            PauseCommand = CommandFactory.Create(ct => _updateCenterTaskHandler.PauseAsync(_gameInfo));
+            ResumeCommand = CommandFactory.Create(ct => _updateCenterTaskHandler.ResumeAsync(_gameInfo));
+            PlayCommand = CommandFactory.Create(ct => _gamePlayManager.RunGameAsync(_mainGameUser?.UserId, _gameInfo));
+            ReserveInstallationCommand = CommandFactory.Create(ct => _reservedInstallationService.ReserveAsync(_gameInfo));
+            UninstallCommand = CommandFactory.Create(ct => _gamePlayManager.StartUninstallAsync(_gameInfo));
+            ReinstallCommand = CommandFactory.Create(ct => _gamePlayManager.StartReinstallAsync(_gameInfo));
         }
+
+        /// <summary>
+        /// The game whose progress is shown: its build's status and progress, and the main user of
+        /// the build, for whom it is updated, checked and played.
+        /// </summary>
+        public GameInfo GameInfo
+        {
+            get => _gameInfo;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _gameInfo, value);
+                UpdateStatusContext = _progressContextManager.Get(value.BuildId);
+                _mainGameUser = _gameUserContext.GetMainGameUser(value.BuildId);
+            }
+        }
+
+        public IUpdateStatusContext UpdateStatusContext { get => _updateStatusContext; private set => this.RaiseAndSetIfChanged(ref _updateStatusContext, value); }
+
+        /// <summary>
+        /// Whether the multi-play panel or the build list is open beside the progress.
+        /// </summary>
+        public bool IsOpenMultiPlay { get => _isOpenMultiPlay; set => this.RaiseAndSetIfChanged(ref _isOpenMultiPlay, value); }
+
+        public bool ShowGameBuildList { get => _showGameBuildList; set => this.RaiseAndSetIfChanged(ref _showGameBuildList, value); }
+
+        /// <summary>
+        /// Installs the game into the folder its update info names.
+        /// </summary>
+        public ICommand InstallCommand { get; }
+
+        public ICommand UpdateCommand { get; }
+
+        public ICommand CheckFilesCommand { get; }
+
+        /// <summary>
+        /// Pause and resume go through the update center's requests, so its list follows them.
+        /// </summary>
+        public ICommand PauseCommand { get; }
+
+        public ICommand ResumeCommand { get; }
+
+        /// <summary>
+        /// Runs the game for the build's main user; an update it needs first is asked for.
+        /// </summary>
+        public ICommand PlayCommand { get; }
+
+        public ICommand ReserveInstallationCommand { get; }
+
+        public ICommand UninstallCommand { get; }
+
+        /// <summary>
+        /// Removes the game, then installs it again.
+        /// </summary>
+        public ICommand ReinstallCommand { get; }
     }
 }

@@ -1,18 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using AutoMapper;
-using Formula.View.Animation;
-using Formula.View.UserControls.Triggers;
-using Formula.View.Widgets.WebBrowsers;
-using ZalvoMex.Constants.Strings;
-using ZalvoMex.Constants.Uri;
-using ZalvoMex.Core.Util;
-using ZalvoMex.Core.WebForm;
-using ZalvoMex.Core.WebForm.ExtendedJs;
 using ZalvoMex.Handlers;
-using ZalvoMex.Models.GameModels;
-using ZalvoMex.Services.Mapping;
-using ZalvoMex.Services.Mapping.Authentication;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Controls;
 using Formula.View.Core;
@@ -20,20 +9,15 @@ using JetBrains.Annotations;
 using ZalvoMex.Attributes;
 using ZalvoMex.Behaviours;
 using ZalvoMex.Cef;
-using ZalvoMex.Constants;
 using ZalvoMex.Core.Enums;
 using ZalvoMex.Events;
 using ZalvoMex.Messages;
-using ZalvoMex.Newsets.View;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Agent;
 using Formula.Infrastructure.ApplicationInsights;
 using ZalvoMex.Services.Dialog;
-using ZalvoMex.Services.Downloaders;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.LocalApi;
 using ZalvoMex.Services.SelfUpdate;
-using ZalvoMex.Services.View;
 using ZalvoMex.Services.WebService;
 using ZalvoMex.ViewModels.Bases;
 using Splat;
@@ -57,5 +41,28 @@ namespace ZalvoMex.Views
       private readonly StoryBoardBeginHandler _storyBoardBeginHandler;
 
       private readonly IWebContentsController _webContentsController;
+
+      public GameHomeView()
+      {
+         InitializeComponent();
+         _logger = Locator.Current.GetService<ILogger>();
+         _webContentsController = Locator.Current.GetService<IWebContentsController>();
+         // The panels show the home's own view models.
+         DataContextChanged += (sender, e) =>
+         {
+            GameProgressView.ViewModel = ViewModel?.GameProgressViewModel;
+            MultiPlayView.ViewModel = ViewModel?.MultiPlayViewModel;
+            GameSettingView.ViewModel = ViewModel?.GameSettingViewModel;
+         };
+         // The game's browser goes into the web view, on the page's home address.
+         Loaded += (sender, e) =>
+         {
+            if (ViewModel?.GameInfo == null)
+               return;
+            _logger?.Write($"Game home of {ViewModel.BrowserContextName}: {ViewModel.HomeUri}", LogLevel.Debug);
+            ViewModel.Attach(HomeWebView);
+            _webContentsController.Navigate(ViewModel.BrowserContextName, ViewModel.HomeUri);
+         };
+      }
    }
 }

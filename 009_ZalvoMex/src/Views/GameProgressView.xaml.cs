@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using ZalvoMex.Core.Extensions;
 using ZalvoMex.Handlers;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
@@ -47,5 +46,37 @@ namespace ZalvoMex.Views
                 new PropertyMetadata(OnIsOpenPurpleMobileChanged));
 
         #endregion DependencyProperty
+
+        public GameProgressView()
+        {
+            InitializeComponent();
+            // The view's own toggles open and close the panels the flags stand for.
+            BtnOpenMultiAccount.Click += (s, e) => IsOpenMultiPlay = BtnOpenMultiAccount.IsChecked == true;
+            BtnGameSetting.Click += (s, e) => IsOpenGameSettingView = BtnGameSetting.IsChecked == true;
+            BtnOpenPurpleMobileApp.Click += (s, e) => IsOpenPurpleMobile = BtnOpenPurpleMobileApp.IsChecked == true;
+        }
+
+        public bool IsOpenMultiPlay { get => (bool)GetValue(IsOpenMultiPlayProperty); set => SetValue(IsOpenMultiPlayProperty, value); }
+
+        public bool IsOpenGameSettingView { get => (bool)GetValue(IsOpenGameSettingViewProperty); set => SetValue(IsOpenGameSettingViewProperty, value); }
+
+        public bool IsOpenGameBuildList { get => (bool)GetValue(IsOpenGameBuildListProperty); set => SetValue(IsOpenGameBuildListProperty, value); }
+
+        public bool IsOpenPurpleMobile { get => (bool)GetValue(IsOpenPurpleMobileProperty); set => SetValue(IsOpenPurpleMobileProperty, value); }
+
+        /// <summary>
+        /// Each flag shows on its own toggle; the build list is the view's own panel.
+        /// </summary>
+        private static void OnIsOpenMultiPlayChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) =>
+            ((GameProgressView)d).BtnOpenMultiAccount.IsChecked = (bool)e.NewValue;
+
+        private static void OnIsOpenGameSettingViewChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) =>
+            ((GameProgressView)d).BtnGameSetting.IsChecked = (bool)e.NewValue;
+
+        private static void OnIsOpenGameBuildListChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) =>
+            ((GameProgressView)d).DeveloperGameBuildList.Visibility = (bool)e.NewValue ? Visibility.Visible : Visibility.Collapsed;
+
+        private static void OnIsOpenPurpleMobileChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) =>
+            ((GameProgressView)d).BtnOpenPurpleMobileApp.IsChecked = (bool)e.NewValue;
     }
 }

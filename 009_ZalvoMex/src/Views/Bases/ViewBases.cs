@@ -69,5 +69,11 @@ namespace ZalvoMex.Views.Bases
     public class ScreenLockViewBase : PurpleUserControlBase<ScreenLockViewModel> { }
 
     public class ToastNotificationViewBase : PurpleUserControlBase<ToastNotificationViewModel> { }
+    // Issue 21 (game home, control and progress).
+    public class GameHomeViewBase : PurpleUserControlBase<GameHomeViewModel> { }
+
+    public class GameControlViewBase : PurpleUserControlBase<GameControlViewModel> { }
+
+    public class GameProgressViewBase : PurpleUserControlBase<GameProgressViewModel> { }
 
 }
