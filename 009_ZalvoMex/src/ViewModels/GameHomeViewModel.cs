@@ -81,21 +81,20 @@ namespace ZalvoMex.ViewModels
          get => _gameProgressViewModel.GameInfo;
          set
          {
-            _gameId = value.AppGroupCode;
             _gameProgressViewModel.GameInfo = value;
             _multiPlayViewModel.GameInfo = value;
             this.RaisePropertyChanged();
          }
       }
 
-      public string BrowserContextName => _gameId;
+      public string BrowserContextName => GameInfo?.AppGroupCode;
 
       /// <summary>
       /// Puts the game's browser into the view's host.
       /// </summary>
       public void Attach(ContentControl parent)
       {
-         _chromiumWebBrowserManager.GetOrCreate(new Cef.WebBrowserKey(_gameId, false, Cef.BrowserPlatform.Wpf)).Attach(parent);
+         _chromiumWebBrowserManager.GetOrCreate(new Cef.WebBrowserKey(BrowserContextName, false, Cef.BrowserPlatform.Wpf)).Attach(parent);
          IsAttached = true;
       }
    }
