@@ -742,6 +742,10 @@ namespace ZalvoMex.Core
             // Issue 21 (settings, rest): the game order and alarm tabs' views.
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GameOrderSettingViewModel>>(() => new Views.Settings.GameOrderSettingView());
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.AlarmSettingViewModel>>(() => new Views.Settings.AlarmSettingView());
+            // Issue 21 (game home, control and progress): their views for their view models.
+            locator.Register<ReactiveUI.IViewFor<GameHomeViewModel>>(() => new Views.GameHomeView());
+            locator.Register<ReactiveUI.IViewFor<GameControlViewModel>>(() => new Views.GameControlView());
+            locator.Register<ReactiveUI.IViewFor<GameProgressViewModel>>(() => new Views.GameProgressView());
         }
     }
 }

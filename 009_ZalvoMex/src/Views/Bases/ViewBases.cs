@@ -69,6 +69,12 @@ namespace ZalvoMex.Views.Bases
     public class ScreenLockViewBase : PurpleUserControlBase<ScreenLockViewModel> { }
 
     public class ToastNotificationViewBase : PurpleUserControlBase<ToastNotificationViewModel> { }
+    // Issue 21 (game home, control and progress).
+    public class GameHomeViewBase : PurpleUserControlBase<GameHomeViewModel> { }
+
+    public class GameControlViewBase : PurpleUserControlBase<GameControlViewModel> { }
+
+    public class GameProgressViewBase : PurpleUserControlBase<GameProgressViewModel> { }
 
     // Issue 21 (main navigation).
     public class MainNavigationViewBase : PurpleUserControlBase<MainNavigationViewModel> { }
