@@ -736,6 +736,8 @@ namespace ZalvoMex.Core
                 LazyOf<MenuStatusHandlerManager>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(), LazyOf<IMenuStorageService>(), LazyOf<INavigationViewContext>(),
                 LazyOf<IDimmingNativeService>(), LazyOf<ISpecialTooltipService>(), LazyOf<IWebContentsController>(), screen));
             locator.Register<ReactiveUI.IViewFor<MainNavigationViewModel>>(() => new Views.MainNavigationView());
+            // Issue 21 (the rest of Views/): the tooltip view for its view model; the other views of this work have no view model.
+            locator.Register<ReactiveUI.IViewFor<ToolTipViewModel>>(() => new Views.ToolTipView());
         }
     }
 }

@@ -21,6 +21,10 @@ namespace ZalvoMex.Models
 
         #endregion Fields
 
+        public string ImageUrl { get => _imageUrl; set => _imageUrl = value; }
+
+        public bool IsVisible { get => _isVisible; set => _isVisible = value; }
+
         public bool Equals(TopBannerItem other) => other != null && _id == other._id && _imageUrl == other._imageUrl && _isNew == other._isNew && _isVisible == other._isVisible && _linkUrl == other._linkUrl;
 
         public override bool Equals(object obj) => Equals(obj as TopBannerItem);

@@ -2,12 +2,11 @@ using System.Windows;
 using Formula.Infrastructure.ApplicationInsights;
 using Formula.View.Core;
 using ZalvoMex.Core.Js;
-using ZalvoMex.Core.Util;
 using ZalvoMex.Messages;
 using ZalvoMex.Models;
-using ZalvoMex.Services.Mapping;
 using ZalvoMex.ViewModels.Bases;
 using Splat;
+using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {
@@ -22,5 +21,9 @@ namespace ZalvoMex.ViewModels
         private Style _contentStyle;
         private string _text;
         private PurpleTooltipModel _tooltip;
+
+        public Style ContentStyle { get => _contentStyle; set => this.RaiseAndSetIfChanged(ref _contentStyle, value); }
+
+        public string Text { get => _text; set => this.RaiseAndSetIfChanged(ref _text, value); }
     }
 }

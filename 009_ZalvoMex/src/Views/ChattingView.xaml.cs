@@ -9,5 +9,9 @@ namespace ZalvoMex.Views
    /// </summary>
    public partial class ChattingView
    {
+      public ChattingView()
+      {
+         InitializeComponent();
+      }
    }
 }

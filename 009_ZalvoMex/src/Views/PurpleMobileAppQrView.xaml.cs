@@ -1,6 +1,6 @@
 using System.Windows;
+using System.Windows.Input;
 using System.Windows.Controls;
-using ZalvoMex.Services.ThirdPartySignIn;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
 using ZalvoMex.Views.Interfaces;
@@ -17,5 +17,10 @@ namespace ZalvoMex.Views
         /// first.
         /// </summary>
         private bool _isHiding;
+
+        /// <summary>
+        /// When the code hides the QR view is written nowhere, so the mouse down is left to the shell.
+        /// </summary>
+        public bool HandleMouseDownEvent(MouseButtonEventArgs args) => false;
     }
 }

@@ -1,8 +1,7 @@
 using System.Windows;
-using ZalvoMex.Services.ThirdPartySignIn;
+using System.Windows.Input;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
-using Formula.View.Core.Navigation;
 using ZalvoMex.Views.Interfaces;
 
 namespace ZalvoMex.Views
@@ -12,5 +11,9 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class PurpleMobileAppView : PurpleMobileAppViewBase, IViewMouseEvent
     {
+        /// <summary>
+        /// Nothing of the view closes on a click elsewhere, so the mouse down is left to the shell.
+        /// </summary>
+        public bool HandleMouseDownEvent(MouseButtonEventArgs args) => false;
     }
 }

@@ -16,5 +16,13 @@ namespace ZalvoMex.Views
         /// Service behind the do-not-notify button.
         /// </summary>
         private INotificationDialogService _notificationDialogService;
+
+        /// <summary>
+        /// What the do-not-notify button does is written nowhere, so it is not wired.
+        /// </summary>
+        public ToastNotificationSettingView()
+        {
+            InitializeComponent();
+        }
     }
 }

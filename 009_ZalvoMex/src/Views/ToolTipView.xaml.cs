@@ -16,5 +16,10 @@ namespace ZalvoMex.Views
         /// </summary>
         public static readonly DependencyProperty StyleProperty = DependencyProperty.Register("Style", typeof(Style), typeof(ToolTipView));
         public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(string), typeof(ToolTipView));
+
+        public ToolTipView()
+        {
+            InitializeComponent();
+        }
     }
 }

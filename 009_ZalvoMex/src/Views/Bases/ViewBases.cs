@@ -72,4 +72,24 @@ namespace ZalvoMex.Views.Bases
 
     // Issue 21 (main navigation).
     public class MainNavigationViewBase : PurpleUserControlBase<MainNavigationViewModel> { }
+    // Issue 21 (the rest of Views/): views that no view model of theirs is written for show what they are given; the tooltip view.
+    public class GeneralHomeViewBase : PurpleUserControlBase<object> { }
+
+    public class ProfileViewBase : PurpleUserControlBase<object> { }
+
+    public class ChattingViewBase : PurpleUserControlBase<object> { }
+
+    public class DataFetchFailedRetryViewBase : PurpleUserControlBase<object> { }
+
+    public class PurchasedGameViewBase : PurpleUserControlBase<object> { }
+
+    public class PurpleMobileAppViewBase : PurpleUserControlBase<object> { }
+
+    public class TopBarBannerViewBase : PurpleUserControlBase<object> { }
+
+    public class ToastNotificationSettingViewBase : PurpleUserControlBase<object> { }
+
+    public class UpdateProgressViewBase : PurpleUserControlBase<object> { }
+
+    public class ToolTipViewBase : PurpleUserControlBase<ToolTipViewModel> { }
 }

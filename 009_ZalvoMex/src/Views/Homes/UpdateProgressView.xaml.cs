@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Akavache;
 using ZalvoMex.ViewModels;
-using ZalvoMex.ViewModels.SelfUpdate;
 using ZalvoMex.Views.Bases;
 
 namespace ZalvoMex.Views.Homes
@@ -59,5 +58,35 @@ namespace ZalvoMex.Views.Homes
         /// </summary>
         private bool _isAutoExpanded;
         private bool _isExpanded;
+
+        public double ProgressValue
+        {
+            get => (double)GetValue(ProgressValueProperty);
+            set => SetValue(ProgressValueProperty, value);
+        }
+
+        public bool ShowExpandedProgress
+        {
+            get => (bool)GetValue(ShowExpandedProgressProperty);
+            set => SetValue(ShowExpandedProgressProperty, value);
+        }
+
+        public double ExpandDelay
+        {
+            get => (double)GetValue(ExpandDelayProperty);
+            set => SetValue(ExpandDelayProperty, value);
+        }
+
+        public double AutoExpandedTime
+        {
+            get => (double)GetValue(AutoExpandedTimeProperty);
+            set => SetValue(AutoExpandedTimeProperty, value);
+        }
+
+        /// <summary>
+        /// What the expanded view shows is written nowhere: the view keeps whether it is expanded.
+        /// </summary>
+        private static void OnShowExpandedProgressChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) =>
+            ((UpdateProgressView)d)._isExpanded = (bool)e.NewValue;
     }
 }
