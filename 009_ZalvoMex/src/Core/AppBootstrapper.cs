@@ -746,6 +746,8 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<GameHomeViewModel>>(() => new Views.GameHomeView());
             locator.Register<ReactiveUI.IViewFor<GameControlViewModel>>(() => new Views.GameControlView());
             locator.Register<ReactiveUI.IViewFor<GameProgressViewModel>>(() => new Views.GameProgressView());
+            // Issue 21 (the rest of Views/): the tooltip view for its view model; the other views of this work have no view model.
+            locator.Register<ReactiveUI.IViewFor<ToolTipViewModel>>(() => new Views.ToolTipView());
         }
     }
 }
