@@ -556,6 +556,10 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<ZalvoMex.Services.IPurpleSwitchService>(() => new ZalvoMex.Services.PurpleSwitchService(logHandler,
                 Locator.Current.GetService<ZalvoMex.Services.IPurpleCustomFieldProvider>(), Locator.Current.GetService<ZalvoMex.Services.IPurpleLauncherManager>(),
                 Locator.Current.GetService<IRoleOptionProvider>()));
+            // Issue 21 (advertisement popups): the ad popup from the platform's contents; its window is opened by the
+            // view side's opener (RegisterViews).
+            locator.RegisterLazySingleton<IAdvertisementService>(() => new AdvertisementService(Locator.Current.GetService<IFileStorageService>(),
+                Locator.Current.GetService<IGameInfoManager>(), logHandler, Locator.Current.GetService<IAppServiceContainer>()));
         }
 
         /// <summary>
@@ -736,6 +740,9 @@ namespace ZalvoMex.Core
                 LazyOf<MenuStatusHandlerManager>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(), LazyOf<IMenuStorageService>(), LazyOf<INavigationViewContext>(),
                 LazyOf<IDimmingNativeService>(), LazyOf<ISpecialTooltipService>(), LazyOf<IWebContentsController>(), screen));
             locator.Register<ReactiveUI.IViewFor<MainNavigationViewModel>>(() => new Views.MainNavigationView());
+            // Issue 21 (advertisement popups): the ad popup's window, opened on the UI thread over the main window.
+            locator.RegisterConstant<Action<AdvertisementViewModel>>(viewModel => System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                new Windows.AdvertisementWindow(viewModel) { Owner = System.Windows.Application.Current.MainWindow }.Show()));
         }
     }
 }

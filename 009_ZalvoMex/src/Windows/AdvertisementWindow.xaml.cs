@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using CefSharp;
 using Formula;
-using Formula.Data.Advertisement;
-using Formula.Domain.Accesses.Messages;
 using MvvmDialogs;
 using ZalvoMex.Behaviours;
 using ZalvoMex.Infrastructure.Dialogs;
@@ -42,6 +40,30 @@ namespace ZalvoMex.Windows {
             // Resolved from the Splat locator; null if no IWindowLayoutController was registered.
             this._layoutController = Locator.Current.GetService<IWindowLayoutController>();
 
+            this._rollingTimer = new Timer(DefaultRollingSecond * 1000);
+            this._rollingTimer.Elapsed += (sender, e) => this.Dispatcher.Invoke(() => this.ViewModel.NextCommand.Execute(null));
+            this.Loaded += (sender, e) => {
+                this.PlaceAtBottomRight();
+                this._rollingTimer.Start();
+            };
+            this.Closed += (sender, e) => this._rollingTimer.Dispose();
+        }
+
+        /// <summary>
+        /// The popup sits in the bottom right corner of its owner, or of the screen's work area without one.
+        /// </summary>
+        private void PlaceAtBottomRight() {
+            var area = this.Owner != null ? new Rect(this.Owner.Left, this.Owner.Top, this.Owner.ActualWidth, this.Owner.ActualHeight) : SystemParameters.WorkArea;
+            this.Left = area.Right - this.ActualWidth - WindowMargin;
+            this.Top = area.Bottom - this.ActualHeight - WindowMargin;
+        }
+
+        /// <summary>
+        /// The close command keeps the "ignore today" choice; the window then closes.
+        /// </summary>
+        private void CloseButton_OnClick(object sender, RoutedEventArgs e) {
+            this.ViewModel.CloseCommand.Execute(null);
+            this.Close();
         }
 
     }

@@ -72,4 +72,6 @@ namespace ZalvoMex.Views.Bases
 
     // Issue 21 (main navigation).
     public class MainNavigationViewBase : PurpleUserControlBase<MainNavigationViewModel> { }
+    // Issue 21 (advertisement popups): the ad popup's window root (its view model is no dialog's).
+    public class AdvertisementViewBase : Formula.View.Core.ShellWindow<AdvertisementViewModel> { }
 }

@@ -5,5 +5,9 @@ namespace Formula.Services.Platform.Data.Contents
     /// </summary>
     public class AdvertisementInfo
     {
+        /// <summary>
+        /// The advertisements the popup pages through, in order.
+        /// </summary>
+        public AdvertisementItemInfo[] Items { get; set; }
     }
 }
