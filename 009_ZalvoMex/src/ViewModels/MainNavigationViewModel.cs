@@ -175,7 +175,8 @@ namespace ZalvoMex.ViewModels
 
         /// <summary>
         /// The navigation shows: the menus follow the services, the panel opens as the user left it, the Purple works
-        /// group is expanded as it was, and an undismissed special tooltip shows.
+        /// group is expanded as it was, and an undismissed special tooltip shows; then the advertisement popup, when the
+        /// platform has one.
         /// </summary>
         public override async void OnOpened()
         {
@@ -198,6 +199,8 @@ namespace ZalvoMex.ViewModels
             {
                 _logHandler.Value.WriteError($"The navigation's saved state could not be read: {e}");
             }
+
+            await _advertisementService.Value.ShowWhenAvailableAsync();
         }
 
         public override void OnClosed() => Deactivate();
