@@ -559,6 +559,10 @@ namespace ZalvoMex.Core
 
             // Issue 21 (settings, rest): the setting items of PurpleDome.config, which the alarm tab reads.
             locator.RegisterLazySingleton<Formula.Services.Platform.ISettingService>(() => new SettingService(Locator.Current.GetService<IAppConfigurationService>()));
+            // Issue 21 (advertisement popups): the ad popup from the platform's contents; its window is opened by the
+            // view side's opener (RegisterViews).
+            locator.RegisterLazySingleton<IAdvertisementService>(() => new AdvertisementService(Locator.Current.GetService<IFileStorageService>(),
+                Locator.Current.GetService<IGameInfoManager>(), logHandler, Locator.Current.GetService<IAppServiceContainer>()));
         }
 
         /// <summary>
@@ -748,6 +752,9 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<GameProgressViewModel>>(() => new Views.GameProgressView());
             // Issue 21 (the rest of Views/): the tooltip view for its view model; the other views of this work have no view model.
             locator.Register<ReactiveUI.IViewFor<ToolTipViewModel>>(() => new Views.ToolTipView());
+            // Issue 21 (advertisement popups): the ad popup's window, opened on the UI thread over the main window.
+            locator.RegisterConstant<Action<AdvertisementViewModel>>(viewModel => System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                new Windows.AdvertisementWindow(viewModel) { Owner = System.Windows.Application.Current.MainWindow }.Show()));
         }
     }
 }

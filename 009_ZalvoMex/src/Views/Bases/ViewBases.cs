@@ -108,4 +108,6 @@ namespace ZalvoMex.Views.Bases
     public class UpdateProgressViewBase : PurpleUserControlBase<object> { }
 
     public class ToolTipViewBase : PurpleUserControlBase<ToolTipViewModel> { }
+    // Issue 21 (advertisement popups): the ad popup's window root (its view model is no dialog's).
+    public class AdvertisementViewBase : Formula.View.Core.ShellWindow<AdvertisementViewModel> { }
 }
