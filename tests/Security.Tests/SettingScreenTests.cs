@@ -47,7 +47,7 @@ namespace Security.Tests
         {
             var viewModel = new GeneralSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<AppManager>(), null,
                                                         Locator.Current.GetService<IAppLanguageController>(), Locator.Current.GetService<ILogDHandler>(),
-                                                        Substitute.For<INavigationViewContext>(), Locator.Current.GetService<IPurpleZoneAgentService>(),
+                                                        null, Locator.Current.GetService<IPurpleZoneAgentService>(),
                                                         Locator.Current.GetService<SelfUpdateContext>());
             viewModel.Setting.AppLanguage = AppLanguage.English;
             viewModel.Setting.GameInstallPath = "/games";
