@@ -35,6 +35,8 @@ namespace Security.Tests
         private const string LauncherId = "purple";
         private readonly PatchFileServer _server = new PatchFileServer();
         private readonly string _installed;
+        private readonly string _configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");
+        private readonly string _shippedConfig;
 
         /// <summary>
         /// The patch stand-in serves the launcher as a game, which runs from a version folder that
@@ -43,6 +45,7 @@ namespace Security.Tests
         public UpdateCenterTests()
         {
             _installed = Path.Combine(_server.Root, "launcher", "current");
+            _shippedConfig = File.ReadAllText(_configPath);
             var appConfigurationService = new AppConfigurationService(AppDomain.CurrentDomain.BaseDirectory);
             appConfigurationService.Save("PurpleGameId", LauncherId);
             appConfigurationService.Save("PurpleUpdateAddress", _server.Host);
@@ -51,7 +54,11 @@ namespace Security.Tests
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
         }
 
-        public void Dispose() => _server.Dispose();
+        public void Dispose()
+        {
+            File.WriteAllText(_configPath, _shippedConfig);
+            _server.Dispose();
+        }
 
         [Fact]
         public async Task MinorSelfUpdateBringsVersion2BesideTheLauncherAndStartsItNext()
