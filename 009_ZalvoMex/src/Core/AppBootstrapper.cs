@@ -755,6 +755,16 @@ namespace ZalvoMex.Core
             // Issue 21 (advertisement popups): the ad popup's window, opened on the UI thread over the main window.
             locator.RegisterConstant<Action<AdvertisementViewModel>>(viewModel => System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 new Windows.AdvertisementWindow(viewModel) { Owner = System.Windows.Application.Current.MainWindow }.Show()));
+            // Issue 21 (settings, navigation): the setting page, which takes its tabs from here, and its view; a setting menu
+            // that leads to the page's type shows it. The general tab needs the dialog service and the navigation of the view side.
+            locator.Register(() => new ViewModels.Settings.GeneralSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<AppManager>(),
+                Locator.Current.GetService<MvvmDialogs.IDialogService>(), Locator.Current.GetService<IAppLanguageController>(), Locator.Current.GetService<ILogDHandler>(),
+                navigationViewContext, Locator.Current.GetService<IPurpleZoneAgentService>(), Locator.Current.GetService<SelfUpdateContext>()));
+            locator.Register(() => new ViewModels.Settings.ControllerSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<ILogHandler>(),
+                Locator.Current.GetService<IGamePadService>(), Locator.Current.GetService<IPurpleZoneAgentService>()));
+            locator.Register(() => new ViewModels.Settings.AlarmSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<IPurpleBoxService>()));
+            locator.Register(() => new SettingNavigationViewModel(navigationViewContext, Locator.Current.GetService<IMyGameService>()));
+            locator.Register<ReactiveUI.IViewFor<SettingNavigationViewModel>>(() => new Views.Settings.SettingNavigationView());
         }
     }
 }

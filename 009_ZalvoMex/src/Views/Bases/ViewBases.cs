@@ -110,4 +110,17 @@ namespace ZalvoMex.Views.Bases
     public class ToolTipViewBase : PurpleUserControlBase<ToolTipViewModel> { }
     // Issue 21 (advertisement popups): the ad popup's window root (its view model is no dialog's).
     public class AdvertisementViewBase : Formula.View.Core.ShellWindow<AdvertisementViewModel> { }
+    // Issue 21 (settings, navigation and options): the setting page's root; the option controls hold no view model of
+    // their own: they show the values they are given.
+    public class SettingNavigationViewBase : PurpleUserControlBase<SettingNavigationViewModel> { }
+
+    public class OptionBrowsingViewBase : PurpleUserControlBase<object> { }
+
+    public class OptionComboViewBase : PurpleUserControlBase<object> { }
+
+    public class OptionContainerViewBase : PurpleUserControlBase<object> { }
+
+    public class OptionKeypadBoxViewBase : PurpleUserControlBase<object> { }
+
+    public class OptionSliderViewBase : PurpleUserControlBase<object> { }
 }

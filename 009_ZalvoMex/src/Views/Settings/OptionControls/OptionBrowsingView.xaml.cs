@@ -11,10 +11,16 @@ namespace ZalvoMex.Views.Settings.OptionControls
         /// <summary>
         /// Dependency properties for the title, the selected path and the button text.
         /// </summary>
-        public static readonly DependencyProperty TitleProperty;
+        public static readonly DependencyProperty TitleProperty = DependencyProperty.Register(nameof(Title), typeof(string), typeof(OptionBrowsingView));
 
-        public static readonly DependencyProperty SelectedPathProperty;
+        public static readonly DependencyProperty SelectedPathProperty = DependencyProperty.Register(nameof(SelectedPath), typeof(string), typeof(OptionBrowsingView));
 
-        public static readonly DependencyProperty ButtonTextProperty;
+        public static readonly DependencyProperty ButtonTextProperty = DependencyProperty.Register(nameof(ButtonText), typeof(string), typeof(OptionBrowsingView));
+
+        public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
+
+        public string SelectedPath { get => (string)GetValue(SelectedPathProperty); set => SetValue(SelectedPathProperty, value); }
+
+        public string ButtonText { get => (string)GetValue(ButtonTextProperty); set => SetValue(ButtonTextProperty, value); }
     }
 }

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ZalvoMex.Services.Setting;
 using ZalvoMex.Models;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
@@ -13,10 +12,16 @@ namespace ZalvoMex.Views.Settings.OptionControls
         /// <summary>
         /// Dependency properties for the title, the selected item and the item source.
         /// </summary>
-        public static readonly DependencyProperty TitleProperty;
+        public static readonly DependencyProperty TitleProperty = DependencyProperty.Register(nameof(Title), typeof(string), typeof(OptionComboView));
 
-        public static readonly DependencyProperty SelectedItemProperty;
+        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(OptionComboView));
 
-        public static readonly DependencyProperty ItemsSourceProperty;
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(System.Collections.IEnumerable), typeof(OptionComboView));
+
+        public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
+
+        public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
+
+        public System.Collections.IEnumerable ItemsSource { get => (System.Collections.IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
     }
 }

@@ -6,11 +6,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using Formula.Domain;
-using ZalvoMex.Core.Constants;
 using ZalvoMex.Core.Enums;
-using ZalvoMex.Diagnostics.Logging;
 using ZalvoMex.Events;
-using ZalvoMex.A11y;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
 
@@ -29,10 +26,10 @@ namespace ZalvoMex.Views.Settings.OptionControls
         private static readonly IEnumerable<Key> _blockKeys;
 
         //: 사용자 언어 선택시 변경될 글씨 처리
-        public static readonly DependencyProperty TitleProperty;
+        public static readonly DependencyProperty TitleProperty = DependencyProperty.Register(nameof(Title), typeof(string), typeof(OptionKeypadBoxView));
 
         //: 원래 설정되어 있던 단축키
-        public static readonly DependencyProperty ShortcutKeyProperty;
+        public static readonly DependencyProperty ShortcutKeyProperty = DependencyProperty.Register(nameof(ShortcutKey), typeof(ShortcutKey), typeof(OptionKeypadBoxView));
 
         /// <summary>
         /// Keys pressed while capturing a shortcut, made of modifier keys plus one key.
@@ -43,5 +40,9 @@ namespace ZalvoMex.Views.Settings.OptionControls
         /// </summary>
         private ShortcutKey _newShortcutKey;
         private EventHandler<KeyPadChangingEventArgs> _keyPadChanging;
+
+        public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
+
+        public ShortcutKey ShortcutKey { get => (ShortcutKey)GetValue(ShortcutKeyProperty); set => SetValue(ShortcutKeyProperty, value); }
     }
 }

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using ZalvoMex.Models;
-using ZalvoMex.Services.Setting;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
 
@@ -13,8 +12,12 @@ namespace ZalvoMex.Views.Settings.OptionControls
         /// <summary>
         /// Dependency properties for the title and the slider value.
         /// </summary>
-        public static readonly DependencyProperty TitleProperty;
+        public static readonly DependencyProperty TitleProperty = DependencyProperty.Register(nameof(Title), typeof(string), typeof(OptionSliderView));
 
-        public static readonly DependencyProperty SliderValueProperty;
+        public static readonly DependencyProperty SliderValueProperty = DependencyProperty.Register(nameof(SliderValue), typeof(double), typeof(OptionSliderView));
+
+        public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
+
+        public double SliderValue { get => (double)GetValue(SliderValueProperty); set => SetValue(SliderValueProperty, value); }
     }
 }
