@@ -765,6 +765,26 @@ namespace ZalvoMex.Core
             locator.Register(() => new ViewModels.Settings.AlarmSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<IPurpleBoxService>()));
             locator.Register(() => new SettingNavigationViewModel(navigationViewContext, Locator.Current.GetService<IMyGameService>()));
             locator.Register<ReactiveUI.IViewFor<SettingNavigationViewModel>>(() => new Views.Settings.SettingNavigationView());
+            // Issue 21 (game menus): a game menu leads to the game home, made for each menu with its own panels. The browser
+            // handler, cloud sync, identification and navigate services have no implementation (their members aren't called),
+            // the language changed handler none registered (it has no member).
+            T Service<T>() => Locator.Current.GetService<T>();
+            GameMenuProvider.GameContentViewModelType = typeof(GameHomeViewModel);
+            locator.Register(() => new GameHomeViewModel(Service<IOpenBrowserHandler>(), Service<ChromiumWebBrowserManager>(), Service<IMaintenanceHandler>(),
+                navigationViewContext, Service<GameProgressViewModel>(), Service<GameSettingViewModel>(), Service<MultiPlayViewModel>()));
+            locator.Register(() => new GameProgressViewModel(Service<ICloudFileSyncController>(), Service<IGameCharacterManager>(), Service<IGameChecker>(),
+                Service<IGameContentsController>(), Service<IGameContext>(), Service<IGameInfoManager>(),
+                new GameMaintenanceMonitor(Service<ILogHandler>(), Service<IMaintenanceHandler>()), Service<IGamePlayManager>(), Service<IGameRequestService>(),
+                Service<IGameServiceStatusProvider>(), Service<IGameUserCharacterHandler>(), Service<IGameUserContext>(), Service<IIdentificationService>(),
+                Service<LanguageChangedHandler>(), Service<ILogDHandler>(), Service<ILogHandler>(), Service<IMyGameService>(), Service<IProgressContextManager>(),
+                Service<IReservedInstallationService>(), Service<SelfUpdateContext>(), Service<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>(),
+                Service<IUserSettingContext>(), Service<IWebContentsController>()));
+            locator.Register(() => new GameSettingViewModel(Service<IGameChecker>(), Service<IGameContentsController>(), Service<IGamePlayManager>(),
+                Service<IProgressContextManager>(), Service<SelfUpdateContext>()));
+            locator.Register(() => new MultiPlayViewModel(Service<IGameCharacterManager>(), Service<IGameInfoManager>(), Service<IGamePlayManager>(),
+                Service<IGameUserCharacterHandler>(), Service<IGameUserContext>(), Service<IGameUserProvider>(), Service<IIdentificationService>(),
+                Service<ILogHandler>(), Service<INavigateService>(), Service<IProgressContextManager>(), Service<IPurpleOnAccountSyncService>(),
+                Service<ISubUserInfoService>()));
         }
     }
 }

@@ -62,6 +62,10 @@ namespace ZalvoMex.ViewModels
          _gameProgressViewModel = gameProgressViewModel;
          _gameSettingViewModel = gameSettingViewModel;
          _multiPlayViewModel = multiPlayViewModel;
+         // The navigation makes a menu's content as the menu becomes the current one: the home shows the game menu's group.
+         _gameProgressViewModel.GroupId = ((PurpleHomeMenuItem)_navigationViewContext.CurrentGameMenu.LastMenuItem).GroupId;
+         if (_gameProgressViewModel.GameInfo != null)
+            GameInfo = _gameProgressViewModel.GameInfo;
       }
 
       public GamePods GamePod { get => _currentPods; set => this.RaiseAndSetIfChanged(ref _currentPods, value); }

@@ -232,6 +232,23 @@ namespace ZalvoMex.ViewModels
             }
         }
 
+        /// <summary>
+        /// The group whose game is shown: the game selected in it, else the group's own; while the group's games are
+        /// not loaded the game stays as it is.
+        /// </summary>
+        public GroupId GroupId
+        {
+            get => groupId;
+            set
+            {
+                groupId = value;
+                var selected = _gameContext.SelectedGameInfo;
+                var gameInfo = Equals(selected?.GroupId, value) ? selected : _gameInfoManager.GetGameGroupInfo(value)?.GameDataInfo;
+                if (gameInfo != null)
+                    GameInfo = gameInfo;
+            }
+        }
+
         public IUpdateStatusContext UpdateStatusContext { get => _updateStatusContext; private set => this.RaiseAndSetIfChanged(ref _updateStatusContext, value); }
 
         /// <summary>
