@@ -23,11 +23,5 @@ namespace Formula.Core
                 _semaphore.Release();
             }
         }
-
-        public Task RunAsync(Func<Task> work) => RunAsync(async () =>
-        {
-            await work().ConfigureAwait(false);
-            return true;
-        });
     }
 }

@@ -6,8 +6,6 @@ namespace Formula.Agents.PurpleOn.Models
     public enum PurpleRunStatus
     {
         None,
-        SignInSucceeded,
-        SignInFailed,
         Already
     }
 }
