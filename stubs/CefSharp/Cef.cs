@@ -34,14 +34,6 @@ namespace CefSharp
 
     public class CefSettings
     {
-        public string Locale { get; set; }
-
-        public string AcceptLanguageList { get; set; }
-
-        public string UserAgent { get; set; }
-
-        public string CachePath { get; set; }
-
         public IList<CefCustomScheme> CefCustomSchemes { get; } = new List<CefCustomScheme>();
 
         public void RegisterScheme(CefCustomScheme scheme) => CefCustomSchemes.Add(scheme);

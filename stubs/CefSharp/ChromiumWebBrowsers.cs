@@ -18,15 +18,11 @@ namespace CefSharp.Wpf
 
         public string Address => _browser.Address;
 
-        public bool IsBrowserInitialized => true;
-
         public ILifeSpanHandler LifeSpanHandler { get; set; }
 
         public IKeyboardHandler KeyboardHandler { get; set; }
 
         public IDisplayHandler DisplayHandler { get; set; }
-
-        public IRequestContext RequestContext => _browser.RequestContext;
 
         public IJavascriptObjectRepository JavascriptObjectRepository => _browser.JavascriptObjectRepository;
 
@@ -67,15 +63,11 @@ namespace CefSharp.WinForms
 
         public string Address => _browser.Address;
 
-        public bool IsBrowserInitialized => true;
-
         public ILifeSpanHandler LifeSpanHandler { get; set; }
 
         public IKeyboardHandler KeyboardHandler { get; set; }
 
         public IDisplayHandler DisplayHandler { get; set; }
-
-        public IRequestContext RequestContext => _browser.RequestContext;
 
         public IJavascriptObjectRepository JavascriptObjectRepository => _browser.JavascriptObjectRepository;
 

@@ -14,15 +14,15 @@ namespace CefSharp.Handler
     {
     }
 
-    public class LoadHandler : ILoadHandler
+    public class LoadHandler
     {
     }
 
-    public class DownloadHandler : IDownloadHandler
+    public class DownloadHandler
     {
     }
 
-    public class RequestHandler : IRequestHandler
+    public class RequestHandler
     {
     }
 

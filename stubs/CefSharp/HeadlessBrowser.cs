@@ -1,6 +1,6 @@
 // Stands in for the Chromium renderer behind both ChromiumWebBrowser controls: it draws nothing; it keeps the address it
 // is told to load (with the back and forward history), tells its display handler and raises AddressChanged, FrameLoadStart and FrameLoadEnd, hands a
-// custom scheme's request to its scheme handler factory, and takes the status of an http(s) page from a GET of it. It runs no
+// custom scheme's request to the scheme handler factory Cef.Initialize was given, and takes the status of an http(s) page from a GET of it. It runs no
 // script: each it is given to evaluate is answered as done, with no result.
 using System;
 using System.Collections.Generic;
@@ -24,8 +24,6 @@ namespace CefSharp.Internals
         public event EventHandler<AddressChangedEventArgs> AddressChanged;
 
         public string Address { get; private set; }
-
-        public RequestContext RequestContext { get; } = new RequestContext();
 
         public JavascriptObjectRepository JavascriptObjectRepository { get; } = new JavascriptObjectRepository();
 
@@ -85,9 +83,7 @@ namespace CefSharp.Internals
                 return;
             }
 
-            var factory = RequestContext.GetSchemeHandlerFactory(uri.Scheme);
-            if (factory == null)
-                Cef.IsCustomScheme(uri.Scheme, out factory);
+            Cef.IsCustomScheme(uri.Scheme, out var factory);
             factory?.Create(this, this, uri.Scheme, new Request { Url = url });
             FrameLoadEnd?.Invoke(_owner, new FrameLoadEndEventArgs(url, factory != null ? 200 : 0));
         }
@@ -107,23 +103,6 @@ namespace CefSharp.Internals
             {
                 return 0;
             }
-        }
-    }
-
-    public sealed class RequestContext : IRequestContext
-    {
-        private readonly Dictionary<string, ISchemeHandlerFactory> _factories = new Dictionary<string, ISchemeHandlerFactory>(StringComparer.OrdinalIgnoreCase);
-
-        public void RegisterSchemeHandlerFactory(string schemeName, string domainName, ISchemeHandlerFactory factory)
-        {
-            lock (_factories)
-                _factories[schemeName] = factory;
-        }
-
-        internal ISchemeHandlerFactory GetSchemeHandlerFactory(string schemeName)
-        {
-            lock (_factories)
-                return _factories.TryGetValue(schemeName, out var factory) ? factory : null;
         }
     }
 

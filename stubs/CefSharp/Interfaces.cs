@@ -14,15 +14,11 @@ namespace CefSharp
 
         string Address { get; }
 
-        bool IsBrowserInitialized { get; }
-
         ILifeSpanHandler LifeSpanHandler { get; set; }
 
         IKeyboardHandler KeyboardHandler { get; set; }
 
         IDisplayHandler DisplayHandler { get; set; }
-
-        IRequestContext RequestContext { get; }
 
         IJavascriptObjectRepository JavascriptObjectRepository { get; }
 
@@ -74,11 +70,6 @@ namespace CefSharp
         IResourceHandler Create(IBrowser browser, IFrame frame, string schemeName, IRequest request);
     }
 
-    public interface IRequestContext
-    {
-        void RegisterSchemeHandlerFactory(string schemeName, string domainName, ISchemeHandlerFactory factory);
-    }
-
     public interface IJavascriptObjectRepository
     {
         void Register(string name, object objectToBind, bool isAsync = false);
@@ -95,28 +86,13 @@ namespace CefSharp
         void OnAddressChanged(IWebBrowser chromiumWebBrowser, AddressChangedEventArgs addressChangedArgs);
     }
 
-    public interface ILoadHandler
-    {
-    }
-
-    public interface IRequestHandler
-    {
-    }
-
     public interface IResourceRequestHandler
-    {
-    }
-
-    public interface IDownloadHandler
     {
     }
 
     public enum KeyType
     {
-        RawKeyDown,
-        KeyDown,
-        KeyUp,
-        Char
+        RawKeyDown
     }
 
     [Flags]

@@ -28,7 +28,6 @@ namespace PlatformApi
         private readonly Dictionary<string, Session> _sessions = new Dictionary<string, Session>();
         private readonly Dictionary<string, JObject> _games = new Dictionary<string, JObject>();
         private readonly Dictionary<string, string> _contents = new Dictionary<string, string>();
-        private readonly List<string> _mapLogs = new List<string>();
 
         public PlatformApiServer()
         {
@@ -44,11 +43,6 @@ namespace PlatformApi
         }
 
         public string Host { get; }
-
-        /// <summary>
-        /// The map log records the API gate wrote, as sent.
-        /// </summary>
-        public IReadOnlyList<string> MapLogs { get { lock (_lock) return _mapLogs.ToArray(); } }
 
         public void AddAccount(string userId, string password, string nickname, string country = "KR", int age = 20)
         {
@@ -160,10 +154,8 @@ namespace PlatformApi
                 return Ok(new JObject { ["waitingInfo"] = new JObject { ["ticket"] = (string)body["ticket"] ?? Guid.NewGuid().ToString("N"), ["myRank"] = 0, ["totalRank"] = 0 } });
             if (route == "GET /api/v1/roles" && request.Headers["Authorization"] == null)
                 return Ok(new JObject { ["appId"] = query["appId"], ["roles"] = new JArray() });
-            if (route == "POST /api/v1/map-log") {
-                _mapLogs.Add(body.ToString(Formatting.None));
+            if (route == "POST /api/v1/map-log")
                 return Ok(new JObject());
-            }
             // Issue 16: the purple data of an app's configuration, as a test set it; an app without any has none.
             if (route == "GET /api/v1/app-config/purple")
                 return Ok(_appConfigPurpleData.TryGetValue(query["appId"] ?? string.Empty, out var purpleData) ? JToken.Parse(purpleData) : new JObject());
@@ -291,12 +283,9 @@ namespace PlatformApi
             // Issue 18: boards, shops and the chat bot.
             if (route.StartsWith("GET /api/v1/boards/") || route == "GET /api/v1/shops/goods" || route == "GET /api/v1/chatbot/unread-count")
                 return AnswerBoardsAndShops(path, query);
-            // Issue 17: the accounts Purple On shows, kept by user.
+            // Issue 17: the accounts Purple On shows.
             if (route == "POST /api/v1/purple-on/accounts")
-            {
-                PurpleOnAccounts[account.UserId] = body;
                 return Ok(new JObject());
-            }
             return Error(404, "not_found", route);
         }
 
@@ -419,9 +408,6 @@ namespace PlatformApi
         }
 
         #endregion
-        // Issue 17: the accounts Purple On shows, as the launcher last sent them, by user.
-        public System.Collections.Concurrent.ConcurrentDictionary<string, JToken> PurpleOnAccounts { get; } = new System.Collections.Concurrent.ConcurrentDictionary<string, JToken>();
-
         // Issue 16: the purple data of each app's configuration (isMaintenance, switchVersion, switchRate), by app id.
         private readonly Dictionary<string, string> _appConfigPurpleData = new Dictionary<string, string>();
 

@@ -92,8 +92,6 @@ namespace PurpleAgent
 
         public string Language { get; private set; }
 
-        public string ControllerState { get; private set; }
-
         public bool? OverlayState { get; private set; }
 
         /// <summary>
@@ -223,7 +221,6 @@ namespace PurpleAgent
                         Reply(command, new JObject());
                         break;
                     case "setPurpleControllerState":
-                        Agent.ControllerState = (string)request["controllerState"];
                         Reply(command, new JObject());
                         break;
                     case "useGameOverlay":

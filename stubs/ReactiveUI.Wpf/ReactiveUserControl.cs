@@ -16,8 +16,6 @@ namespace ReactiveUI
             DataContextChanged += (s, e) => ViewModel = e.NewValue as TViewModel;
         }
 
-        public TViewModel BindingRoot => ViewModel;
-
         public TViewModel ViewModel
         {
             get => (TViewModel)GetValue(ViewModelProperty);
