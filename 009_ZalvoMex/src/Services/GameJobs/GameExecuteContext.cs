@@ -23,7 +23,5 @@ namespace ZalvoMex.Services.GameJobs
         public GameArgumentsInfo GameArgumentsInfo => _gameArgumentsInfo;
 
         public GameExeFileInfo GameExeFileInfo => _gameExeFileInfo;
-
-        public Formula.Services.Platform.Data.AppConfigPurpleDataResult Manifest => _manifest;
     }
 }

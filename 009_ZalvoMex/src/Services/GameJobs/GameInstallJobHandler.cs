@@ -37,8 +37,6 @@ namespace ZalvoMex.Services.GameJobs
             _nextJobFactory = nextJobFactory;
         }
 
-        public GameInstallerType GameInstallerType => _gameInstallerType;
-
         public GameInstallationOptions GameInstallationOptions => _gameInstallationOptions;
 
         /// <summary>

@@ -25,18 +25,16 @@ namespace ZalvoMex.Services.GameJobs
         }
 
         /// <summary>
-        /// download, movedDataSize and patching are percentages of their phase.
+        /// download is a percentage of its phase.
         /// </summary>
         public GameStateProgress(GameProgressStatus gameProgressStatus, GameServiceStatus gameServiceStatus, UpdateProgressType updateProgressType,
-            UpdateProgressInfo updateProgressInfo = null, int download = 0, int movedDataSize = 0, int patching = 0)
+            UpdateProgressInfo updateProgressInfo = null, int download = 0)
         {
             _gameProgressStatus = gameProgressStatus;
             _gameServiceStatus = gameServiceStatus;
             _updateProgressType = updateProgressType;
             _updateProgressInfo = updateProgressInfo;
             _download = download;
-            _movedDataSize = movedDataSize;
-            _patching = patching;
         }
 
         public GameProgressStatus GameProgressStatus
@@ -50,10 +48,6 @@ namespace ZalvoMex.Services.GameJobs
         public UpdateProgressType UpdateProgressType => _updateProgressType;
 
         public int Download => _download;
-
-        public int MovedDataSize => _movedDataSize;
-
-        public int Patching => _patching;
 
         public GameServiceStatus GameServiceStatus
         {

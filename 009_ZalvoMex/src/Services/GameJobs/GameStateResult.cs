@@ -32,20 +32,6 @@ namespace ZalvoMex.Services.GameJobs
         /// </summary>
         private string _gameServiceError;
 
-        public GameStateResult()
-        {
-        }
-
-        public GameStateResult(GameInfo baseGameInfo, GameServiceStatus baseGameServiceStatus)
-        {
-            _baseGameInfo = baseGameInfo;
-            _baseGameServiceStatus = baseGameServiceStatus;
-        }
-
-        public GameInfo BaseGameInfo => _baseGameInfo;
-
-        public GameServiceStatus BaseGameServiceStatus => _baseGameServiceStatus;
-
         public TimeSpan TotalTime
         {
             get => _totalTime;
@@ -70,22 +56,10 @@ namespace ZalvoMex.Services.GameJobs
             set => _totalSize = value;
         }
 
-        public int ReconnectCount
-        {
-            get => _reconnectCount;
-            set => _reconnectCount = value;
-        }
-
         public TinyUpdateMode TinyUpdateMode
         {
             get => _tinyUpdateMode;
             set => _tinyUpdateMode = value;
-        }
-
-        public PurpleOnResponseCode DownloadResponseCode
-        {
-            get => _downloadResponseCode;
-            set => _downloadResponseCode = value;
         }
 
         public string GameServiceError

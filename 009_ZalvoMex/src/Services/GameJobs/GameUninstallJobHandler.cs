@@ -31,8 +31,6 @@ namespace ZalvoMex.Services.GameJobs
 
         public bool IsForceUninstall => _isForceUninstall;
 
-        public bool IsShowNoti => _isShowNoti;
-
         public string KeepFilePattern => _keepFilePattern;
     }
 }
