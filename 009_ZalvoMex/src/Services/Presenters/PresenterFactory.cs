@@ -28,6 +28,11 @@ namespace ZalvoMex.Services.Presenters
         /// </summary>
         private readonly ConcurrentDictionary<(BuildId, PresenterType), IPresenter> _presenters = new ConcurrentDictionary<(BuildId, PresenterType), IPresenter>();
 
+        /// <summary>
+        /// The update center presenters made, per build.
+        /// </summary>
+        private readonly ConcurrentDictionary<BuildId, IPresenter> _updateCenterPresenters = new ConcurrentDictionary<BuildId, IPresenter>();
+
         public PresenterFactory(Lazy<ILogHandler> lazyLogHandler)
         {
             _lazyLogHandler = lazyLogHandler;
@@ -53,10 +58,9 @@ namespace ZalvoMex.Services.Presenters
             _updateCenterPresenters.Clear();
         }
 
-        #region Issue 16: a game's jobs also reach its update center item, through the presenter no type names
-
-        private readonly ConcurrentDictionary<BuildId, IPresenter> _updateCenterPresenters = new ConcurrentDictionary<BuildId, IPresenter>();
-
+        /// <summary>
+        /// A game's jobs also reach its update center item, through a presenter that no type names.
+        /// </summary>
         private IPresenter CreateUpdateCenterPresenter(BuildId buildId)
         {
             var presenter = new UpdateCenterPresenter(IoC.Resolve<UpdateCenter.IUpdateCenterContextSupplier>(), IoC.Resolve<UpdateCenter.UpdateErrorHandlerFactory>(),
@@ -64,8 +68,6 @@ namespace ZalvoMex.Services.Presenters
             presenter.Initialize(buildId, PresenterType.Game);
             return presenter;
         }
-
-        #endregion
 
         /// <summary>
         /// The game's progress presenter and PurpleOn's; the other types' presenters are not in the
