@@ -67,10 +67,6 @@ namespace ZalvoMex.Services.GameJobs
             _lock = new object();
         }
 
-        public string JobId => _jobId;
-
-        public GameInfo GameInfo => _gameInfo;
-
         public UpdateRequestType UpdateRequestType => _updateRequestType;
 
         public Task OnStartedAsync()

@@ -28,8 +28,6 @@ namespace ZalvoMex.Services.GameJobs
             _innerProgress = innerProgress;
         }
 
-        public string JobId => _jobId;
-
         public GameInfo GameInfo => _gameInfo;
 
         public UpdateMode UpdateMode => _updateMode;

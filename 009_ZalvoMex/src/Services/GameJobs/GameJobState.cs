@@ -31,8 +31,6 @@ namespace ZalvoMex.Services.GameJobs
             _setIsRunningProcess = setIsRunningProcess;
         }
 
-        public string JobId => _jobId;
-
         public GameInfo GameInfo
         {
             get => _gameInfo;

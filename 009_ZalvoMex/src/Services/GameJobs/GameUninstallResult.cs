@@ -21,7 +21,5 @@ namespace ZalvoMex.Services.GameJobs
             _gameUninstallException = gameUninstallException;
             Exception = gameUninstallException;
         }
-
-        public GameUninstallException GameUninstallException => _gameUninstallException;
     }
 }
