@@ -22,25 +22,5 @@ namespace ZalvoMex.AttachedProperties
         /// </summary>
         private static readonly DependencyProperty SubscribedWindowProperty = DependencyProperty.RegisterAttached("SubscribedWindow", typeof(Window), typeof(CompactMarginController));
         private static readonly DependencyProperty SizeChangedHandlerProperty = DependencyProperty.RegisterAttached("SizeChangedHandler", typeof(SizeChangedEventHandler), typeof(CompactMarginController));
-
-        public static Thickness GetCompactMargin(DependencyObject element) => (Thickness)element.GetValue(CompactMarginProperty);
-
-        public static void SetCompactMargin(DependencyObject element, Thickness value) => element.SetValue(CompactMarginProperty, value);
-
-        private static Thickness GetNormalMargin(DependencyObject element) => (Thickness)element.GetValue(NormalMarginProperty);
-
-        private static void SetNormalMargin(DependencyObject element, Thickness value) => element.SetValue(NormalMarginProperty, value);
-
-        private static bool GetHasNormalMargin(DependencyObject element) => (bool)element.GetValue(HasNormalMarginProperty);
-
-        private static void SetHasNormalMargin(DependencyObject element, bool value) => element.SetValue(HasNormalMarginProperty, value);
-
-        private static Window GetSubscribedWindow(DependencyObject element) => (Window)element.GetValue(SubscribedWindowProperty);
-
-        private static void SetSubscribedWindow(DependencyObject element, Window value) => element.SetValue(SubscribedWindowProperty, value);
-
-        private static SizeChangedEventHandler GetSizeChangedHandler(DependencyObject element) => (SizeChangedEventHandler)element.GetValue(SizeChangedHandlerProperty);
-
-        private static void SetSizeChangedHandler(DependencyObject element, SizeChangedEventHandler value) => element.SetValue(SizeChangedHandlerProperty, value);
     }
 }

@@ -103,25 +103,5 @@ namespace ZalvoMex.AttachedProperties
         #endregion
 
         #endregion
-
-        public static DataTemplate GetDragAdornerTemplate(DependencyObject element) => (DataTemplate)element.GetValue(DragAdornerTemplateProperty);
-
-        public static void SetDragAdornerTemplate(DependencyObject element, DataTemplate value) => element.SetValue(DragAdornerTemplateProperty, value);
-
-        public static Cursor GetDraggingCursor(DependencyObject element) => (Cursor)element.GetValue(DraggingCursorProperty);
-
-        public static void SetDraggingCursor(DependencyObject element, Cursor value) => element.SetValue(DraggingCursorProperty, value);
-
-        public static bool GetIsDraggable(DependencyObject element) => (bool)element.GetValue(IsDraggableProperty);
-
-        public static void SetIsDraggable(DependencyObject element, bool value) => element.SetValue(IsDraggableProperty, value);
-
-        public static double GetDragHeight(DependencyObject element) => (double)element.GetValue(DragHeightProperty);
-
-        public static void SetDragHeight(DependencyObject element, double value) => element.SetValue(DragHeightProperty, value);
-
-        public static bool GetShowDragAdorner(DependencyObject element) => (bool)element.GetValue(ShowDragAdornerProperty);
-
-        public static void SetShowDragAdorner(DependencyObject element, bool value) => element.SetValue(ShowDragAdornerProperty, value);
     }
 }

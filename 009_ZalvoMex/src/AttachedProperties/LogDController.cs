@@ -37,41 +37,5 @@ namespace ZalvoMex.AttachedProperties
         /// Not initialised here, so null until assigned.
         /// </summary>
         private static ILogDHandler _logDHandler;
-
-        public static bool GetUseLogD(DependencyObject element) => (bool)element.GetValue(UseLogDProperty);
-
-        public static void SetUseLogD(DependencyObject element, bool value) => element.SetValue(UseLogDProperty, value);
-
-        public static EntityButtonType GetEntityButtonType(DependencyObject element) => (EntityButtonType)element.GetValue(EntityButtonTypeProperty);
-
-        public static void SetEntityButtonType(DependencyObject element, EntityButtonType value) => element.SetValue(EntityButtonTypeProperty, value);
-
-        public static uint? GetGameId(DependencyObject element) => (uint?)element.GetValue(GameIdProperty);
-
-        public static void SetGameId(DependencyObject element, uint? value) => element.SetValue(GameIdProperty, value);
-
-        public static bool GetIsEnableValue(DependencyObject element) => (bool)element.GetValue(IsEnableValueProperty);
-
-        public static void SetIsEnableValue(DependencyObject element, bool value) => element.SetValue(IsEnableValueProperty, value);
-
-        public static EntityButtonType GetContractEntityButtonType(DependencyObject element) => (EntityButtonType)element.GetValue(ContractEntityButtonTypeProperty);
-
-        public static void SetContractEntityButtonType(DependencyObject element, EntityButtonType value) => element.SetValue(ContractEntityButtonTypeProperty, value);
-
-        public static EntityButtonType GetExpandEntityButtonType(DependencyObject element) => (EntityButtonType)element.GetValue(ExpandEntityButtonTypeProperty);
-
-        public static void SetExpandEntityButtonType(DependencyObject element, EntityButtonType value) => element.SetValue(ExpandEntityButtonTypeProperty, value);
-
-        public static string GetAdsItemKey(DependencyObject element) => (string)element.GetValue(AdsItemKeyProperty);
-
-        public static void SetAdsItemKey(DependencyObject element, string value) => element.SetValue(AdsItemKeyProperty, value);
-
-        public static string GetAdsTypeKey(DependencyObject element) => (string)element.GetValue(AdsTypeKeyProperty);
-
-        public static void SetAdsTypeKey(DependencyObject element, string value) => element.SetValue(AdsTypeKeyProperty, value);
-
-        public static string GetCustomString2(DependencyObject element) => (string)element.GetValue(CustomString2Property);
-
-        public static void SetCustomString2(DependencyObject element, string value) => element.SetValue(CustomString2Property, value);
     }
 }

@@ -13,9 +13,5 @@ namespace ZalvoMex.AttachedProperties
         /// DevTools 창 표시를 설정(활성/비활성) 하는 AttachedProperty
         /// </summary>
         public static readonly DependencyProperty IsSupportProperty = DependencyProperty.RegisterAttached("IsSupport", typeof(bool), typeof(ShowDevTools), new UIPropertyMetadata(OnShowDevToolsChanged));
-
-        public static bool GetIsSupport(DependencyObject element) => (bool)element.GetValue(IsSupportProperty);
-
-        public static void SetIsSupport(DependencyObject element, bool value) => element.SetValue(IsSupportProperty, value);
     }
 }

@@ -43,25 +43,5 @@ namespace ZalvoMex.AttachedProperties
         /// There is no default, so this is null unless bound.
         /// </summary>
         public static readonly DependencyProperty TooltipClosedCommandProperty = DependencyProperty.RegisterAttached("TooltipClosedCommand", typeof(RenderCommand), typeof(SpecialTooltipController));
-
-        public static ToolTipInfo GetContentInfo(DependencyObject element) => (ToolTipInfo)element.GetValue(ContentInfoProperty);
-
-        public static void SetContentInfo(DependencyObject element, ToolTipInfo value) => element.SetValue(ContentInfoProperty, value);
-
-        public static Style GetTooltipStyle(DependencyObject element) => (Style)element.GetValue(TooltipStyleProperty);
-
-        public static void SetTooltipStyle(DependencyObject element, Style value) => element.SetValue(TooltipStyleProperty, value);
-
-        public static UIElement GetLayerElement(DependencyObject element) => (UIElement)element.GetValue(LayerElementProperty);
-
-        public static void SetLayerElement(DependencyObject element, UIElement value) => element.SetValue(LayerElementProperty, value);
-
-        public static Guid GetTargetElement(DependencyObject element) => (Guid)element.GetValue(TargetElementProperty);
-
-        public static void SetTargetElement(DependencyObject element, Guid value) => element.SetValue(TargetElementProperty, value);
-
-        public static RenderCommand GetTooltipClosedCommand(DependencyObject element) => (RenderCommand)element.GetValue(TooltipClosedCommandProperty);
-
-        public static void SetTooltipClosedCommand(DependencyObject element, RenderCommand value) => element.SetValue(TooltipClosedCommandProperty, value);
     }
 }

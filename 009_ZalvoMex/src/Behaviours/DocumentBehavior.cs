@@ -28,9 +28,5 @@ namespace ZalvoMex.Behaviours
         private ILogHandler _logHandler;
         private IDisposable _layoutFailureSubscription;
         private bool _isHiddenByLayoutFailure;
-
-        public static TermsInfo GetTermsInfo(DependencyObject element) => (TermsInfo)element.GetValue(TermsInfoProperty);
-
-        public static void SetTermsInfo(DependencyObject element, TermsInfo value) => element.SetValue(TermsInfoProperty, value);
     }
 }

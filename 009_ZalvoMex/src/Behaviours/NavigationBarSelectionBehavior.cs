@@ -23,17 +23,5 @@ namespace ZalvoMex.Behaviours
         /// </summary>
         public static readonly DependencyProperty CurrentSelectionMenuProperty = DependencyProperty.Register("CurrentSelectionMenu", typeof(Menu), typeof(NavigationBarSelectionBehavior));
 
-
-        public Menu CurrentMenu
-        {
-            get => (Menu)GetValue(CurrentMenuProperty);
-            set => SetValue(CurrentMenuProperty, value);
-        }
-
-        public Menu CurrentSelectionMenu
-        {
-            get => (Menu)GetValue(CurrentSelectionMenuProperty);
-            set => SetValue(CurrentSelectionMenuProperty, value);
-        }
     }
 }

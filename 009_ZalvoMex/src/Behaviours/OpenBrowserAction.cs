@@ -17,17 +17,5 @@ namespace ZalvoMex.Behaviours
         /// SSO is on unless NeedSso is set to false.
         /// </summary>
         public static readonly DependencyProperty NeedSsoProperty = DependencyProperty.Register("NeedSso", typeof(bool), typeof(OpenBrowserAction), new UIPropertyMetadata(true));
-
-        public string Uri
-        {
-            get => (string)GetValue(UriProperty);
-            set => SetValue(UriProperty, value);
-        }
-
-        public bool NeedSso
-        {
-            get => (bool)GetValue(NeedSsoProperty);
-            set => SetValue(NeedSsoProperty, value);
-        }
     }
 }

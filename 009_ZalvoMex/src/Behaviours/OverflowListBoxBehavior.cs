@@ -62,23 +62,5 @@ namespace ZalvoMex.Behaviours
         #endregion HideItemsSource
 
         #endregion Dependency Properties
-
-        public bool IsOverflow
-        {
-            get => (bool)GetValue(IsOverflowProperty);
-            set => SetValue(IsOverflowProperty, value);
-        }
-
-        public object CollapsedSelectedValue
-        {
-            get => (object)GetValue(CollapsedSelectedValueProperty);
-            set => SetValue(CollapsedSelectedValueProperty, value);
-        }
-
-        public object HideItemsSource
-        {
-            get => (object)GetValue(HideItemsSourceProperty);
-            set => SetValue(HideItemsSourceProperty, value);
-        }
     }
 }

@@ -18,29 +18,5 @@ namespace ZalvoMex.Behaviours
         /// 컨텐츠 높이보다 viewPort 높이가 작은 경우 특정 Y좌표로 스크롤해준다
         /// </summary>
         public static readonly DependencyProperty ScrollToVerticalOffsetProperty = DependencyProperty.Register("ScrollToVerticalOffset", typeof(int), typeof(ScrollToBehavior));
-
-        public Menu CurrentMenu
-        {
-            get => (Menu)GetValue(CurrentMenuProperty);
-            set => SetValue(CurrentMenuProperty, value);
-        }
-
-        public int ScrollDuration
-        {
-            get => (int)GetValue(ScrollDurationProperty);
-            set => SetValue(ScrollDurationProperty, value);
-        }
-
-        public int ScrollMargin
-        {
-            get => (int)GetValue(ScrollMarginProperty);
-            set => SetValue(ScrollMarginProperty, value);
-        }
-
-        public int ScrollToVerticalOffset
-        {
-            get => (int)GetValue(ScrollToVerticalOffsetProperty);
-            set => SetValue(ScrollToVerticalOffsetProperty, value);
-        }
     }
 }

@@ -15,17 +15,5 @@ namespace ZalvoMex.Behaviours
         /// </summary>
         public static readonly DependencyProperty OriginalTextProperty = DependencyProperty.Register("OriginalText", typeof(string), typeof(TextBlockBindingBoldBehaviour), new PropertyMetadata(OnOriginalTextPropertyChanged));
         public static readonly DependencyProperty ParentVisibilityProperty = DependencyProperty.Register("ParentVisibility", typeof(UIElement), typeof(TextBlockBindingBoldBehaviour), new PropertyMetadata(OnParentVisibilityPropertyChanged));
-
-        public string OriginalText
-        {
-            get => (string)GetValue(OriginalTextProperty);
-            set => SetValue(OriginalTextProperty, value);
-        }
-
-        public UIElement ParentVisibility
-        {
-            get => (UIElement)GetValue(ParentVisibilityProperty);
-            set => SetValue(ParentVisibilityProperty, value);
-        }
     }
 }

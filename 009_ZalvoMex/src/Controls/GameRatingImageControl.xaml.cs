@@ -20,17 +20,5 @@ namespace ZalvoMex.Controls
                 nameof(GameDisplayRatingSystems),
                 typeof(GameDisplayRatingSystems),
                 typeof(GameRatingImageControl));
-
-        public GameRatingSystem GameRatingSystem
-        {
-            get => (GameRatingSystem)GetValue(GameRatingSystemProperty);
-            set => SetValue(GameRatingSystemProperty, value);
-        }
-
-        public GameDisplayRatingSystems GameDisplayRatingSystems
-        {
-            get => (GameDisplayRatingSystems)GetValue(GameDisplayRatingSystemsProperty);
-            set => SetValue(GameDisplayRatingSystemsProperty, value);
-        }
     }
 }

@@ -29,23 +29,5 @@ namespace ZalvoMex.Controls
         public static readonly DependencyProperty RecentGameCardItemsProperty =
             DependencyProperty.Register(nameof(RecentGameCardItems), typeof(IGameCardItemCovers),
                 typeof(RecentGameCardControl));
-
-        public bool HasRecentGames
-        {
-            get => (bool)GetValue(HasRecentGamesProperty);
-            set => SetValue(HasRecentGamesProperty, value);
-        }
-
-        public ICommand SelectCardItemCommand
-        {
-            get => (ICommand)GetValue(SelectCardItemCommandProperty);
-            set => SetValue(SelectCardItemCommandProperty, value);
-        }
-
-        public IGameCardItemCovers RecentGameCardItems
-        {
-            get => (IGameCardItemCovers)GetValue(RecentGameCardItemsProperty);
-            set => SetValue(RecentGameCardItemsProperty, value);
-        }
     }
 }

@@ -69,47 +69,5 @@ namespace ZalvoMex.Controls
         private const int SmallWindowWidth = 960;
 
         private const int MediumWindowWidth = 1462;
-
-        public Action<RecommendGameItem> SelectCardItemCommand
-        {
-            get => (Action<RecommendGameItem>)GetValue(SelectCardItemCommandProperty);
-            set => SetValue(SelectCardItemCommandProperty, value);
-        }
-
-        public IEnumerable<RecommendGameItem> RecommendGameItems
-        {
-            get => (IEnumerable<RecommendGameItem>)GetValue(RecommendGameItemsProperty);
-            set => SetValue(RecommendGameItemsProperty, value);
-        }
-
-        public RecommendGameItem Game1Item
-        {
-            get => (RecommendGameItem)GetValue(Game1ItemProperty);
-            set => SetValue(Game1ItemProperty, value);
-        }
-
-        public RecommendGameItem Game2Item
-        {
-            get => (RecommendGameItem)GetValue(Game2ItemProperty);
-            set => SetValue(Game2ItemProperty, value);
-        }
-
-        public double CardSpacing
-        {
-            get => (double)GetValue(CardSpacingProperty);
-            set => SetValue(CardSpacingProperty, value);
-        }
-
-        public int RecommendTitleFontSize
-        {
-            get => (int)GetValue(RecommendTitleFontSizeProperty);
-            set => SetValue(RecommendTitleFontSizeProperty, value);
-        }
-
-        public int GameTitleFontSize
-        {
-            get => (int)GetValue(GameTitleFontSizeProperty);
-            set => SetValue(GameTitleFontSizeProperty, value);
-        }
     }
 }

@@ -115,41 +115,5 @@ namespace ZalvoMex.Controls
         /// </summary>
         private EventHandler<object> _tabChangedHandler;
         #endregion Fields
-
-        public IEnumerable ItemsSource
-        {
-            get => (IEnumerable)GetValue(ItemsSourceProperty);
-            set => SetValue(ItemsSourceProperty, value);
-        }
-
-        public DataTemplate ItemTemplate
-        {
-            get => (DataTemplate)GetValue(ItemTemplateProperty);
-            set => SetValue(ItemTemplateProperty, value);
-        }
-
-        public Style ComboBoxStyle
-        {
-            get => (Style)GetValue(ComboBoxStyleProperty);
-            set => SetValue(ComboBoxStyleProperty, value);
-        }
-
-        public object SelectedValue
-        {
-            get => (object)GetValue(SelectedValueProperty);
-            set => SetValue(SelectedValueProperty, value);
-        }
-
-        public int SelectedIndex
-        {
-            get => (int)GetValue(SelectedIndexProperty);
-            set => SetValue(SelectedIndexProperty, value);
-        }
-
-        public DataTemplate ComboBoxItemTemplate
-        {
-            get => (DataTemplate)GetValue(ComboBoxItemTemplateProperty);
-            set => SetValue(ComboBoxItemTemplateProperty, value);
-        }
     }
 }
