@@ -45,29 +45,5 @@ namespace ZalvoMex.Controls
         /// lines up with the target.
         /// </summary>
         private const double ToolTipShadowMargin = 20d;
-
-        public double VerticalOffset
-        {
-            get => (double)GetValue(VerticalOffsetProperty);
-            set => SetValue(VerticalOffsetProperty, value);
-        }
-
-        public double HorizontalOffset
-        {
-            get => (double)GetValue(HorizontalOffsetProperty);
-            set => SetValue(HorizontalOffsetProperty, value);
-        }
-
-        public PlacementMode Placement
-        {
-            get => (PlacementMode)GetValue(PlacementProperty);
-            set => SetValue(PlacementProperty, value);
-        }
-
-        public bool IsRightAligned
-        {
-            get => (bool)GetValue(IsRightAlignedProperty);
-            set => SetValue(IsRightAlignedProperty, value);
-        }
     }
 }
