@@ -95,11 +95,6 @@ namespace ZalvoMex.ViewModels
         [SuppressMessage("ReSharper", "UnusedMember.Local")]
         private readonly ICommand launchGameInfocommand;
 
-        /// <summary>
-        /// When the last refresh started, for the refresh interval.
-        /// </summary>
-        private DateTime _lastRefreshTime = DateTime.MinValue;
-
         public MainShellViewModel(Lazy<AppManager> appManager, Lazy<IChangeAccountHandler> changeAccountHandler,
                                   Lazy<ZalvoMex.Cef.ChromiumWebBrowserManager> chromiumWebBrowserManager, Lazy<IDialogMessageService> dialogMessageService,
                                   Lazy<IDimmingNativeService> dimmingNativeService, Lazy<IGameDataService> gameDataService, Lazy<IGameRequestService> gameRequestService,
@@ -127,12 +122,6 @@ namespace ZalvoMex.ViewModels
         {
             get => _isLoggingOut;
             private set => this.RaiseAndSetIfChanged(ref _isLoggingOut, value);
-        }
-
-        public bool IsRefreshing
-        {
-            get => _isRefreshing;
-            private set => this.RaiseAndSetIfChanged(ref _isRefreshing, value);
         }
 
         /// <summary>
@@ -184,30 +173,6 @@ namespace ZalvoMex.ViewModels
             finally
             {
                 IsLoggingOut = false;
-            }
-        }
-
-        /// <summary>
-        /// Reloads the menus and the game data; a refresh sooner than the interval after the last
-        /// one is not repeated.
-        /// </summary>
-        public async Task RefreshAsync()
-        {
-            using (await _asyncLock.LockAsync())
-            {
-                if (DateTime.Now - _lastRefreshTime < TimeSpan.FromSeconds(RefreshIntervalSeconds))
-                    return;
-                _lastRefreshTime = DateTime.Now;
-                IsRefreshing = true;
-                try
-                {
-                    await _menuController.Value.ReloadConfigAsync();
-                    await _gameDataService.Value.InitializeGameInfosAsync();
-                }
-                finally
-                {
-                    IsRefreshing = false;
-                }
             }
         }
     }

@@ -82,28 +82,7 @@ namespace ZalvoMex.ViewModels.Bases
 
         public string CountdownMessage { get => _countdownMessage; set => this.RaiseAndSetIfChanged(ref _countdownMessage, value); }
 
-        public string CheckBoxMessage { get => _checkBoxMessage; set => this.RaiseAndSetIfChanged(ref _checkBoxMessage, value); }
-
-        /// <summary>
-        /// The check box's action, when there is one, is told each new state.
-        /// </summary>
-        public bool IsCheckBoxChecked
-        {
-            get => _isCheckBoxChecked;
-            set
-            {
-                this.RaiseAndSetIfChanged(ref _isCheckBoxChecked, value);
-                _checkBoxAction?.Invoke(value);
-            }
-        }
-
         public bool ShowCloseButton { get => _showCloseButton; set => this.RaiseAndSetIfChanged(ref _showCloseButton, value); }
-
-        public bool ShowErrorReport { get => _showErrorReport; set => this.RaiseAndSetIfChanged(ref _showErrorReport, value); }
-
-        public bool ShowOutLinkIcon { get => _showOutLinkIcon; set => this.RaiseAndSetIfChanged(ref _showOutLinkIcon, value); }
-
-        public bool UseCompanyTopBar { get => _useCompanyTopBar; set => this.RaiseAndSetIfChanged(ref _useCompanyTopBar, value); }
 
         /// <summary>
         /// Setting it closes the dialog with that result.
