@@ -62,10 +62,7 @@ namespace ZalvoMex.ViewModels
             _webContentsController = webContentsController;
             _lazyGameDataService = gameDataService;
             _random = new Random();
-            _titleLabel = DefaultTitleLabel;
         }
-
-        public string TitleLabel { get => _titleLabel; set => this.RaiseAndSetIfChanged(ref _titleLabel, value); }
 
         public TopBannerItem BannerItem { get => _bannerItem; private set => this.RaiseAndSetIfChanged(ref _bannerItem, value); }
 

@@ -1,5 +1,4 @@
 using Formula.View.Core;
-using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {
@@ -10,9 +9,5 @@ namespace ZalvoMex.ViewModels
     {
         string _tabIndex;
         private string _tabIndexVisibility;
-
-        public string TabIndex { get => _tabIndex; set => this.RaiseAndSetIfChanged(ref _tabIndex, value); }
-
-        public string TabIndexVisibility { get => _tabIndexVisibility; set => this.RaiseAndSetIfChanged(ref _tabIndexVisibility, value); }
     }
 }

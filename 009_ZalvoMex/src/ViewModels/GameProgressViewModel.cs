@@ -256,8 +256,6 @@ namespace ZalvoMex.ViewModels
         /// </summary>
         public bool IsOpenMultiPlay { get => _isOpenMultiPlay; set => this.RaiseAndSetIfChanged(ref _isOpenMultiPlay, value); }
 
-        public bool ShowGameBuildList { get => _showGameBuildList; set => this.RaiseAndSetIfChanged(ref _showGameBuildList, value); }
-
         /// <summary>
         /// Installs the game into the folder its update info names.
         /// </summary>

@@ -75,11 +75,7 @@ namespace ZalvoMex.ViewModels.Bases
 
         public ObservableCollection<CardItem> CardItems => _cardItems;
 
-        public string InstanceName { get => _instanceName; set => this.RaiseAndSetIfChanged(ref _instanceName, value); }
-
         public bool IsCardUpdating { get => _isCardUpdating; set => this.RaiseAndSetIfChanged(ref _isCardUpdating, value); }
-
-        public bool IsPartnersApiSuccessful { get => _isPartnersApiSuccessful; set => this.RaiseAndSetIfChanged(ref _isPartnersApiSuccessful, value); }
 
         protected IMyGameService MyGameService => _myGameService.Value;
 
