@@ -10,6 +10,23 @@ using ReactiveUI;
 
 namespace ZalvoMex.ViewModels
 {
+    /// <summary>
+    /// The members imply the order: check, then PreShowAsync, ShowAsync, PostShowAsync. Close ends
+    /// the view.
+    /// </summary>
+    public interface IFrontViewModel
+    {
+        Task<bool> CheckIfNeedShowAsync();
+
+        Task PreShowAsync();
+
+        Task ShowAsync();
+
+        Task PostShowAsync();
+
+        void Close();
+    }
+
     public interface IGameContentViewModel
     {
         GamePods GamePod { get; set; }
