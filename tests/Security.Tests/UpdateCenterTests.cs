@@ -104,8 +104,7 @@ namespace Security.Tests
             var factory = Locator.Current.GetService<UpdateErrorHandlerFactory>();
 
             Assert.IsType<GameCheckFilesErrorHandler>(factory.Create("user", "TL", UpdateMode.CheckFiles, UpdateError.FileHashMismatch));
-            var updateErrorHandler = Assert.IsType<GameUpdateErrorHandler>(factory.Create("user", "TL", UpdateMode.Update, UpdateError.ConnectionFailed));
-            Assert.True(updateErrorHandler.IsNetworkError);
+            Assert.IsType<GameUpdateErrorHandler>(factory.Create("user", "TL", UpdateMode.Update, UpdateError.ConnectionFailed));
         }
     
         [Fact]

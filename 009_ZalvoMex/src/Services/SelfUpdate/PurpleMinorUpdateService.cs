@@ -43,8 +43,6 @@ namespace ZalvoMex.Services.SelfUpdate
             _gameJobPipeline = gameJobPipeline;
         }
 
-        public GameServiceStatus PurpleServiceStatus => _purpleServiceStatus;
-
         /// <summary>
         /// Queues the launcher's update on the update channel; its progress goes to the launcher's
         /// presenter.

@@ -43,8 +43,6 @@ namespace ZalvoMex.Services.SelfUpdate
 
         protected SelfUpdateContext SelfUpdateContext => _selfUpdateContext;
 
-        protected ILogHandler LogHandler => _logHandler;
-
         /// <summary>
         /// The update service that runs, or ran last; null before the first start.
         /// </summary>

@@ -34,7 +34,5 @@ namespace ZalvoMex.Services.UpdateCenter
             _isNetworkError = isNetworkError;
             _gamePlayManager = gamePlayManager;
         }
-
-        public bool IsNetworkError => _isNetworkError;
     }
 }
