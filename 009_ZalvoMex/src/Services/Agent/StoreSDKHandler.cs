@@ -53,8 +53,7 @@ namespace ZalvoMex.Services.Agent
         }
 
         /// <summary>
-        /// The SDK message type of a store token request; the game's SDK and the agent stand-in
-        /// use the same.
+        /// The SDK message type of a store token request.
         /// </summary>
         public string Type => "requestStoreExchangeToken";
 
