@@ -41,8 +41,6 @@ namespace ZalvoMex.Services.SelfUpdate
 
         protected Formula.Data.Game.GameInfo GameInfo => _gameInfo;
 
-        protected SelfUpdateContext SelfUpdateContext => _selfUpdateContext;
-
         /// <summary>
         /// The update service that runs, or ran last; null before the first start.
         /// </summary>
