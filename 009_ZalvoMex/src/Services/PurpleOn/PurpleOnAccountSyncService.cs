@@ -25,6 +25,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using ZalvoMex.Models.GameUsers;
+
 namespace ZalvoMex.Services.PurpleOn
 {
     /// <summary>

@@ -29,6 +29,7 @@ using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Services.Modules;
 using ZalvoMex.Services.Script;
 using System.Collections.ObjectModel;
+
 namespace ZalvoMex.Services.PurpleOn
 {
     /// <summary>

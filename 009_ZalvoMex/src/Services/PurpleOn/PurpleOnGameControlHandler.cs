@@ -20,6 +20,7 @@ using System.Security.Cryptography;
 using System.Threading.Tasks;
 using ZalvoMex.Models;
 using ZalvoMex.Services.GameJobs;
+
 namespace ZalvoMex.Services.PurpleOn
 {
     /// <summary>

@@ -3,6 +3,7 @@ using System.Windows;
 using Formula.Data.Models;
 using Formula.Domain;
 using Newtonsoft.Json;
+
 namespace ZalvoMex.Services.PurpleOn
 {
     /// <summary>

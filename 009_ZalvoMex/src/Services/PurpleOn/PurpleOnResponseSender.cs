@@ -5,6 +5,7 @@ using Formula.Agents.PurpleOn.Models;
 using ZalvoMex.Managers;
 using ZalvoMex.Properties;
 using Newtonsoft.Json.Linq;
+
 namespace ZalvoMex.Services.PurpleOn
 {
     /// <summary>

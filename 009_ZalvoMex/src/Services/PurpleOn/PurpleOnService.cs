@@ -47,6 +47,7 @@ using Newtonsoft.Json.Linq;
 using YetiAgentRemote.NetStandard;
 using Formula.Data.Modules;
 using ZalvoMex.Services.GameJobs;
+
 namespace ZalvoMex.Services.PurpleOn
 {
     /// <summary>
