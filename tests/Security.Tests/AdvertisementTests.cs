@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Formula.Services.Log.Handlers;
@@ -22,22 +21,18 @@ namespace Security.Tests
     /// </summary>
     public class AdvertisementTests : IDisposable
     {
-        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly TestSettings _settings = new TestSettings();
         private readonly PlatformApiServer _server = new PlatformApiServer();
 
         public AdvertisementTests()
         {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
         }
 
         public void Dispose()
         {
             _server.Dispose();
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
-            if (Directory.Exists(_dataHome))
-                Directory.Delete(_dataHome, true);
+            _settings.Dispose();
         }
 
         /// <summary>

@@ -20,8 +20,12 @@ namespace Security.Tests
     /// The start of 009 (App.OnStartup) through the classes it calls: command line, single
     /// instance over the named pipe, fatal error log.
     /// </summary>
-    public class AppStartTests
+    public class AppStartTests : IDisposable
     {
+        private readonly TestSettings _settings = new TestSettings();
+
+        public void Dispose() => _settings.Dispose();
+
         [Theory]
         [InlineData(new[] { "--game-detail", "7", "--no-such-option" }, "7")]
         [InlineData(new[] { "--game-detail", "7;calc" }, null)]
@@ -69,6 +73,7 @@ namespace Security.Tests
             new UnhandledExceptionHandler(new RecordingLogHandler()).Handle(new InvalidOperationException("fatal-42"));
 
             Assert.Contains("fatal-42", File.ReadAllText(path));
+            File.Delete(path);
         }
 
         private sealed class RecordingLogHandler : ILogHandler

@@ -20,8 +20,12 @@ namespace Security.Tests
     /// <summary>
     /// The dialogs' jobs over the services as AppBootstrapper joins them; their windows are not made.
     /// </summary>
-    public class DialogTests
+    public class DialogTests : IDisposable
     {
+        private readonly TestSettings _settings = new TestSettings();
+
+        public void Dispose() => _settings.Dispose();
+
         /// <summary>
         /// A file over the size limit is refused; the report goes up with its attachment, zipped, to
         /// the error reports' folder of the storage server that LauncherAppConfig.json names.
@@ -29,21 +33,11 @@ namespace Security.Tests
         [Fact]
         public void ErrorReportUploadsItsAttachmentToTheStorageServer()
         {
-            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
-            var shippedConfig = File.ReadAllText(configPath);
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
             using (var server = new BlobServer())
             {
-                try
-                {
-                    File.WriteAllText(configPath, "{ \"Live\": { \"0\": { \"StorageHost\": \"" + server.Host + "\" } } }");
-                    AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
-                }
-                finally
-                {
-                    File.WriteAllText(configPath, shippedConfig);
-                }
-
+                TestSettings.WriteLauncherAppConfig("\"StorageHost\": \"" + server.Host + "\"");
+                AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
                 File.WriteAllText(Path.Combine(folder, "big.log"), new string('x', 2000));
                 File.WriteAllText(Path.Combine(folder, "game.log"), "crashed at start");
                 var viewModel = new ErrorReportViewModel(Locator.Current.GetService<IBlobStorageService>(), Locator.Current.GetService<ILogDHandler>(), 1000);

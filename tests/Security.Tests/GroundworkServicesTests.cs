@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Formula.Data.Game;
 using System.Threading;
@@ -20,8 +19,12 @@ namespace Security.Tests
     /// <summary>
     /// The groundwork services of 009: the launcher's registry values and the scheduling timers.
     /// </summary>
-    public class GroundworkServicesTests
+    public class GroundworkServicesTests : IDisposable
     {
+        private readonly TestSettings _settings = new TestSettings();
+
+        public void Dispose() => _settings.Dispose();
+
         [Theory]
         [InlineData(1042, "ko-KR")]
         [InlineData(1034, "es-ES")]
@@ -45,24 +48,14 @@ namespace Security.Tests
         [Fact]
         public void GameEventReachesTheLogServer()
         {
-            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
-            var shippedConfig = File.ReadAllText(configPath);
             using (var server = new LogServer())
             {
-                try
-                {
-                    File.WriteAllText(configPath, "{ \"Live\": { \"0\": { \"LogisHost\": \"" + server.Host + "\", \"PublisherName\": \"purple\" } } }");
-                    AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+                TestSettings.WriteLauncherAppConfig("\"LogisHost\": \"" + server.Host + "\", \"PublisherName\": \"purple\"");
+                AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
 
-                    Locator.Current.GetService<IGameLogger>().LogRunGameStarted(new GameInfo { GameId = "TL", AppGroupCode = "tl-group" }, new UserInfo());
+                Locator.Current.GetService<IGameLogger>().LogRunGameStarted(new GameInfo { GameId = "TL", AppGroupCode = "tl-group" }, new UserInfo());
 
-                    Assert.True(server.WaitForRequests(1, TimeSpan.FromSeconds(10)));
-                }
-                finally
-                {
-                    File.WriteAllText(configPath, shippedConfig);
-                }
-
+                Assert.True(server.WaitForRequests(1, TimeSpan.FromSeconds(10)));
                 var record = (JObject)JArray.Parse(server.Requests.Single().Body).Single();
                 Assert.Equal("lcGame", (string)record["logName"]);
                 Assert.Equal("RunGameStarted", (string)record["actorMessage"]["name"]);

@@ -23,8 +23,12 @@ namespace Security.Tests
     /// The presenters as AppBootstrapper joins them: a job's events go through IPresenterServiceProvider, as
     /// the game status manager passes them.
     /// </summary>
-    public class PresenterTests
+    public class PresenterTests : IDisposable
     {
+        private readonly TestSettings _settings = new TestSettings();
+
+        public void Dispose() => _settings.Dispose();
+
         [Fact]
         public void GameProgressReachesPurpleOnInSteps_OnlyForTheGamesItSupports()
         {

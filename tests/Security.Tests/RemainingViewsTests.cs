@@ -19,6 +19,7 @@ namespace Security.Tests
     /// </summary>
     public class RemainingViewsTests : IDisposable
     {
+        private readonly TestSettings _settings = new TestSettings();
         private readonly PlatformApiServer _server = new PlatformApiServer();
 
         public RemainingViewsTests()
@@ -26,7 +27,11 @@ namespace Security.Tests
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
         }
 
-        public void Dispose() => _server.Dispose();
+        public void Dispose()
+        {
+            _server.Dispose();
+            _settings.Dispose();
+        }
 
         /// <summary>
         /// The top banner shows the image of the platform's banner content, if the content shows it.

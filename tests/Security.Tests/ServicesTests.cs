@@ -28,29 +28,19 @@ namespace Security.Tests
     /// </summary>
     public class ServicesTests : IDisposable
     {
-        private static readonly string LauncherAppConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
-        private readonly string _shippedLauncherAppConfig = File.ReadAllText(LauncherAppConfigPath);
-        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly TestSettings _settings = new TestSettings();
         private readonly PlatformApiServer _platform = new PlatformApiServer();
 
-        /// <summary>
-        /// The settings go to a data folder of the test's own.
-        /// </summary>
         public ServicesTests()
         {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
             _platform.AddAccount("user1", "secret", "Tester");
         }
 
         public void Dispose()
         {
             Locator.Current.GetService<IAppServiceContainer>()?.Cleanup();
-            File.WriteAllText(LauncherAppConfigPath, _shippedLauncherAppConfig);
             _platform.Dispose();
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
-            if (Directory.Exists(_dataHome))
-                Directory.Delete(_dataHome, true);
+            _settings.Dispose();
         }
 
         private static void Start() => AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
@@ -111,26 +101,17 @@ namespace Security.Tests
         [Fact]
         public void SplashRoutesToTheChosenRegionOnce()
         {
-            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");
-            var shippedConfig = File.ReadAllText(configPath);
-            try
-            {
-                Start();
-                var navigateService = Substitute.For<INavigateService>();
-                Locator.CurrentMutable.RegisterConstant(navigateService);
-                var router = Locator.Current.GetService<ISplashRouter>();
+            Start();
+            var navigateService = Substitute.For<INavigateService>();
+            Locator.CurrentMutable.RegisterConstant(navigateService);
+            var router = Locator.Current.GetService<ISplashRouter>();
 
-                Assert.Equal(ServiceRegionType.India, router.SupportedCountries[0]);
-                Assert.False(router.NavigateToRegionWhenCompanyChanged(ServiceRegionType.Korea));
-                Assert.True(router.NavigateToRegionWhenCompanyChanged(ServiceRegionType.Japan));
-                Assert.False(router.NavigateToRegionWhenCompanyChanged(ServiceRegionType.Japan));
-                Assert.Equal(ServiceRegionType.Japan, router.CurrentCountry);
-                navigateService.Received(1).NavigateToSplash(Arg.Any<ServiceRegionType>());
-            }
-            finally
-            {
-                File.WriteAllText(configPath, shippedConfig);
-            }
+            Assert.Equal(ServiceRegionType.India, router.SupportedCountries[0]);
+            Assert.False(router.NavigateToRegionWhenCompanyChanged(ServiceRegionType.Korea));
+            Assert.True(router.NavigateToRegionWhenCompanyChanged(ServiceRegionType.Japan));
+            Assert.False(router.NavigateToRegionWhenCompanyChanged(ServiceRegionType.Japan));
+            Assert.Equal(ServiceRegionType.Japan, router.CurrentCountry);
+            navigateService.Received(1).NavigateToSplash(Arg.Any<ServiceRegionType>());
         }
 
         [Fact]
@@ -183,8 +164,7 @@ namespace Security.Tests
         /// </summary>
         private async Task SignInAsync(string limeHost = "")
         {
-            File.WriteAllText(LauncherAppConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{_platform.Host}\", \"CliGateHost\": \"{_platform.Host}\", " +
-                                                     $"\"LimeApiServiceInfo\": {{ \"Version\": \"1.0\", \"HostWithProtocol\": \"{limeHost}\" }} }} }} }}");
+            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(_platform.Host) + $", \"LimeApiServiceInfo\": {{ \"Version\": \"1.0\", \"HostWithProtocol\": \"{limeHost}\" }}");
             Start();
             var apiGate = Locator.Current.GetService<IGateFactory>().CreateApiGate();
             await apiGate.SignInAsync(_platform.IssueToken("user1", "secret"), false);

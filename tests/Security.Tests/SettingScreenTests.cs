@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Formula.Domain;
 using Formula.Services.Platform;
 using Formula.Services.Log.Handlers;
@@ -19,25 +18,18 @@ namespace Security.Tests
 {
     /// <summary>
     /// The setting screens' view models over the services as AppBootstrapper joins them; the dialog service and the
-    /// navigation, which the view side registers, are played. The data folder is the test's own (XDG_DATA_HOME).
+    /// navigation, which the view side registers, are played. The data folder is the test's own.
     /// </summary>
     public class SettingScreenTests : IDisposable
     {
-        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly TestSettings _settings = new TestSettings();
 
         public SettingScreenTests()
         {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
         }
 
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
-            if (Directory.Exists(_dataHome))
-                Directory.Delete(_dataHome, true);
-        }
+        public void Dispose() => _settings.Dispose();
 
         /// <summary>
         /// The general tab's save writes the language with the rest of its setting, which the next start reads.
@@ -95,18 +87,9 @@ namespace Security.Tests
         [Fact]
         public void AlarmSettingHidesTheChatSettingOnACloudPc()
         {
-            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");
-            var shippedConfig = File.ReadAllText(configPath);
-            try
-            {
-                Locator.Current.GetService<IAppConfigurationService>().Save(EmulatorConfig.Key, "1");
-                var viewModel = new AlarmSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<IPurpleBoxService>());
-                Assert.False(viewModel.ShowPurpleTalkSetting);
-            }
-            finally
-            {
-                File.WriteAllText(configPath, shippedConfig);
-            }
+            Locator.Current.GetService<IAppConfigurationService>().Save(EmulatorConfig.Key, "1");
+            var viewModel = new AlarmSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<IPurpleBoxService>());
+            Assert.False(viewModel.ShowPurpleTalkSetting);
         }
     }
 }

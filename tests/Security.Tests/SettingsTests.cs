@@ -20,51 +20,31 @@ namespace Security.Tests
     /// </summary>
     public class SettingsTests : IDisposable
     {
-        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly TestSettings _settings = new TestSettings();
 
-        public SettingsTests()
-        {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
-        }
-
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
-            if (Directory.Exists(_dataHome))
-                Directory.Delete(_dataHome, true);
-        }
+        public void Dispose() => _settings.Dispose();
 
         [Fact]
         public void SavedSettingsAreReadBackByANewStart()
         {
-            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");
-            var shippedConfig = File.ReadAllText(configPath);
-            try
-            {
-                Start();
-                var appSetting = Locator.Current.GetService<AppSetting>();
-                appSetting.GeneralSetting.GameInstallPath = "/games";
-                appSetting.AlarmSetting.UseAlarm = false;
-                var appSettingService = Locator.Current.GetService<AppSettingService>();
-                appSettingService.SaveSetting(appSetting.GeneralSetting);
-                appSettingService.SaveSetting(appSetting.AlarmSetting);
-                var appConfigurationService = Locator.Current.GetService<IAppConfigurationService>();
-                appConfigurationService.Save("LastUser", "user-1");
-                Assert.Equal("user-1", appConfigurationService.Get("LastUser"));
+            Start();
+            var appSetting = Locator.Current.GetService<AppSetting>();
+            appSetting.GeneralSetting.GameInstallPath = "/games";
+            appSetting.AlarmSetting.UseAlarm = false;
+            var appSettingService = Locator.Current.GetService<AppSettingService>();
+            appSettingService.SaveSetting(appSetting.GeneralSetting);
+            appSettingService.SaveSetting(appSetting.AlarmSetting);
+            var appConfigurationService = Locator.Current.GetService<IAppConfigurationService>();
+            appConfigurationService.Save("LastUser", "user-1");
+            Assert.Equal("user-1", appConfigurationService.Get("LastUser"));
 
-                Start();
-                var readBack = Locator.Current.GetService<AppSetting>();
-                Assert.NotSame(appSetting, readBack);
-                Assert.Equal("/games", readBack.GeneralSetting.GameInstallPath);
-                Assert.False(readBack.AlarmSetting.UseAlarm);
-                Assert.Equal(AlarmPosition.BottomRight, readBack.AlarmSetting.AlarmPosition);
-                Assert.Equal("user-1", Locator.Current.GetService<IAppConfigurationService>().Get("LastUser"));
-            }
-            finally
-            {
-                File.WriteAllText(configPath, shippedConfig);
-            }
+            Start();
+            var readBack = Locator.Current.GetService<AppSetting>();
+            Assert.NotSame(appSetting, readBack);
+            Assert.Equal("/games", readBack.GeneralSetting.GameInstallPath);
+            Assert.False(readBack.AlarmSetting.UseAlarm);
+            Assert.Equal(AlarmPosition.BottomRight, readBack.AlarmSetting.AlarmPosition);
+            Assert.Equal("user-1", Locator.Current.GetService<IAppConfigurationService>().Get("LastUser"));
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Formula.Domain;
@@ -26,24 +25,9 @@ namespace Security.Tests
     /// </summary>
     public class ShellTests : IDisposable
     {
-        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-        private readonly string _launcherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
-        private readonly string _shippedLauncherConfig;
+        private readonly TestSettings _settings = new TestSettings();
 
-        public ShellTests()
-        {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
-            _shippedLauncherConfig = File.ReadAllText(_launcherConfigPath);
-        }
-
-        public void Dispose()
-        {
-            File.WriteAllText(_launcherConfigPath, _shippedLauncherConfig);
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
-            if (Directory.Exists(_dataHome))
-                Directory.Delete(_dataHome, true);
-        }
+        public void Dispose() => _settings.Dispose();
 
         /// <summary>
         /// Without a saved session the splash goes on to the sign-in; the sign-in shell stays signed
@@ -98,9 +82,9 @@ namespace Security.Tests
         /// A start on the platform stand-in's hosts; the web sign-in page (played here) ends with a
         /// login token the stand-in issued.
         /// </summary>
-        private void Start(PlatformApiServer server)
+        private static void Start(PlatformApiServer server)
         {
-            File.WriteAllText(_launcherConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{server.Host}\", \"CliGateHost\": \"{server.Host}\" }} }} }}");
+            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(server.Host));
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var signInWebViewController = Substitute.For<ISignInWebViewController>();
             signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken("user1", "secret"), 0, null));

@@ -29,6 +29,7 @@ namespace Security.Tests
     public class UpdaterTests : IDisposable
     {
         private const string GameId = "game1";
+        private readonly TestSettings _settings = new TestSettings();
         private readonly PatchFileServer _server = new PatchFileServer();
         private readonly UpdateInfo _updateInfo;
         private readonly IUpdateInfoChecker _updateInfoChecker;
@@ -126,6 +127,7 @@ namespace Security.Tests
         public void Dispose()
         {
             _server.Dispose();
+            _settings.Dispose();
         }
 
         private void Publish(int version, params (string Path, string Text)[] files)

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -29,21 +28,14 @@ namespace Security.Tests
     /// </summary>
     public class ViewModelTests : IDisposable
     {
-        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly TestSettings _settings = new TestSettings();
 
         public ViewModelTests()
         {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
         }
 
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
-            if (Directory.Exists(_dataHome))
-                Directory.Delete(_dataHome, true);
-        }
+        public void Dispose() => _settings.Dispose();
 
         /// <summary>
         /// The list shows the saved accounts; signing in with one hands that account to the shell.

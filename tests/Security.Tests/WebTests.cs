@@ -29,26 +29,15 @@ namespace Security.Tests
     /// </summary>
     public class WebTests : IDisposable
     {
-        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-        private readonly string _launcherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
-        private readonly string _shippedLauncherConfig;
+        private readonly TestSettings _settings = new TestSettings();
         private readonly IDisposable _webform = Substitute.For<IDisposable>();
 
         public WebTests()
         {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
-            _shippedLauncherConfig = File.ReadAllText(_launcherConfigPath);
-            AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
         }
 
-        public void Dispose()
-        {
-            File.WriteAllText(_launcherConfigPath, _shippedLauncherConfig);
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
-            if (Directory.Exists(_dataHome))
-                Directory.Delete(_dataHome, true);
-        }
+        public void Dispose() => _settings.Dispose();
 
         [Fact]
         public async Task SignInPageWithALoginTokenSignsTheMainUserIn()
@@ -95,19 +84,9 @@ namespace Security.Tests
         [Fact]
         public void WebPagesAreOnTheWebHostOfTheSettings()
         {
-            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
-            var shippedConfig = File.ReadAllText(configPath);
-            WebContentsProvider webContentsProvider;
-            try
-            {
-                File.WriteAllText(configPath, "{ \"Live\": { \"0\": { \"WebHost\": \"https://web.test/\" } } }");
-                AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
-                webContentsProvider = Locator.Current.GetService<WebContentsProvider>();
-            }
-            finally
-            {
-                File.WriteAllText(configPath, shippedConfig);
-            }
+            TestSettings.WriteLauncherAppConfig("\"WebHost\": \"https://web.test/\"");
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            var webContentsProvider = Locator.Current.GetService<WebContentsProvider>();
 
             Assert.Equal("https://web.test/main", webContentsProvider.GetUri(null));
             Assert.Equal("https://web.test/cart", webContentsProvider.GetUri(WebContentsProvider.Cart));
@@ -160,9 +139,8 @@ namespace Security.Tests
         /// </summary>
         private List<string> StartWithPageEndingOn(PlatformApiServer server, string endAddress)
         {
-            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json"),
-                              $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{server?.Host}\", \"CliGateHost\": \"{server?.Host}\", \"WebHost\": \"https://web.test\" }} }} }}");
-            AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
+            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(server?.Host) + ", \"WebHost\": \"https://web.test\"");
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var opened = new List<string>();
             var presenter = Substitute.For<IWebformPresenter>();
             presenter.Show(null, null, 0, 0, null).ReturnsForAnyArgs(call =>
@@ -173,17 +151,6 @@ namespace Security.Tests
             });
             Locator.CurrentMutable.RegisterConstant(presenter);
             return opened;
-        }
-
-        private sealed class NullLogHandler : ILogHandler
-        {
-            public void Debug(string message)
-            {
-            }
-
-            public void WriteError(string message)
-            {
-            }
         }
     }
 }

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using System.Linq;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// What a test's starts of 009 change outside the test, put back on Dispose: the settings files beside the
+    /// program (a start keeps its user key in PurpleDome.config; tests write their hosts into LauncherAppConfig.json
+    /// and ModuleConfig.json), and the data folder, one of the test's own (Mono takes it from XDG_DATA_HOME).
+    /// </summary>
+    internal sealed class TestSettings : IDisposable
+    {
+        private static readonly string[] Files = { "LauncherAppConfig.json", "PurpleDome.config", "ModuleConfig.json" };
+        private readonly string[] _shipped = Files.Select(x => File.ReadAllText(PathOf(x))).ToArray();
+        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+
+        public TestSettings()
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
+        }
+
+        public static string PathOf(string file) => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file);
+
+        /// <summary>
+        /// Writes LauncherAppConfig.json with the given settings (JSON members) for the live network's region 0.
+        /// </summary>
+        public static void WriteLauncherAppConfig(string settings) =>
+            File.WriteAllText(PathOf("LauncherAppConfig.json"), "{ \"Live\": { \"0\": { " + settings + " } } }");
+
+        /// <summary>
+        /// The settings of the platform's hosts.
+        /// </summary>
+        public static string PlatformHosts(string host) => $"\"ApiGateHost\": \"{host}\", \"CliGateHost\": \"{host}\"";
+
+        public void Dispose()
+        {
+            for (var i = 0; i < Files.Length; i++)
+                File.WriteAllText(PathOf(Files[i]), _shipped[i]);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
+            if (Directory.Exists(_dataHome))
+                Directory.Delete(_dataHome, true);
+        }
+    }
+}
