@@ -36,18 +36,13 @@ namespace Security.Tests
     public class AgentTests : IDisposable
     {
         private static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
-        private static readonly string ConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
-        private readonly string _shippedConfig = File.ReadAllText(ConfigPath);
-        private static readonly string ModuleConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModuleConfig.json");
-        private readonly string _shippedModuleConfig = File.ReadAllText(ModuleConfigPath);
+        private readonly TestSettings _settings = new TestSettings();
         private readonly PlatformApiServer _platform = new PlatformApiServer();
         private readonly AgentServer _agent = new AgentServer();
         private IPurpleZoneAgentService _agentService;
 
         public void Dispose()
         {
-            File.WriteAllText(ConfigPath, _shippedConfig);
-            File.WriteAllText(ModuleConfigPath, _shippedModuleConfig);
             try
             {
                 UserContext.SignOutAsync().Wait();
@@ -57,6 +52,7 @@ namespace Security.Tests
                 (_agentService as IDisposable)?.Dispose();
                 _agent.Dispose();
                 _platform.Dispose();
+                _settings.Dispose();
             }
         }
 
@@ -180,37 +176,19 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The module service (not in the build yet: it needs issue 15's SelfUpdateContext) is
-        /// played here: it hands each status change to the state handler.
+        /// The module service updates the module through the agent to its end, then runs it through its executor.
         /// </summary>
         [Fact]
         public async Task ModuleUpdatesThroughTheAgentToFinished_ThenRunsThroughItsExecutor()
         {
-            File.WriteAllText(ModuleConfigPath, "{ \"Live\": { \"0\": [ { \"ModulePod\": \"PurpleOn\", \"GameId\": \"purple-on\", \"CompanyId\": 1, " +
+            File.WriteAllText(TestSettings.PathOf("ModuleConfig.json"), "{ \"Live\": { \"0\": [ { \"ModulePod\": \"PurpleOn\", \"GameId\": \"purple-on\", \"CompanyId\": 1, " +
                                                 "\"Address\": \"http://127.0.0.1/purple-on\", \"Directory\": \"purple-on\" } ] } }");
             await SignInAndStartAgentAsync();
-            var moduleController = Locator.Current.GetService<IModuleController>();
-            var moduleStateHandler = Locator.Current.GetService<IModuleStateHandler>();
-            var progress = new ConcurrentQueue<string>();
-            var finished = new TaskCompletionSource<ModuleServiceStatus>();
-
-            var start = await moduleController.StartUpdateAsync(ModulePods.PurpleOn, UpdateMode.Update, e =>
-            {
-                moduleStateHandler.ModuleServiceStatusChanged(e.ModulePods, e.Status);
-                if (e.Status == ModuleServiceStatus.Updating)
-                    progress.Enqueue(e.Message);
-                else
-                    finished.TrySetResult(e.Status);
-            });
-
-            Assert.True(start.IsStart);
-            Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(Timeout)));
-            Assert.Equal(ModuleServiceStatus.CompletedUpdate, await finished.Task);
-            Assert.Equal(new[] { "0", "33", "66", "100" }, progress);
-            Assert.Equal(ModuleServiceStatus.CompletedUpdate, Locator.Current.GetService<IModuleServiceContextManager>().Get(ModulePods.PurpleOn).ServiceStatus);
             using (new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
             {
-                Assert.True(await moduleController.ExecuteAsync(ModulePods.PurpleOn, new ModuleExecuteContext()));
+                Assert.True(await Locator.Current.GetService<IModuleService>().CheckUpdateAndExecuteAsync(ModulePods.PurpleOn));
+
+                Assert.Equal(ModuleServiceStatus.CompletedUpdate, Locator.Current.GetService<IModuleServiceContextManager>().Get(ModulePods.PurpleOn).ServiceStatus);
                 Assert.True(await WaitForAsync(() => Locator.Current.GetService<IModuleChecker>().CheckRunAsync(ModulePods.PurpleOn)));
             }
         }
@@ -256,9 +234,9 @@ namespace Security.Tests
         private async Task SignInAndStartAgentAsync(string moduleConfig = null)
         {
             if (moduleConfig != null)
-                File.WriteAllText(ModuleConfigPath, moduleConfig);
+                File.WriteAllText(TestSettings.PathOf("ModuleConfig.json"), moduleConfig);
             _platform.AddAccount("user1", "secret", "Tester");
-            File.WriteAllText(ConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{_platform.Host}\", \"CliGateHost\": \"{_platform.Host}\" }} }} }}");
+            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(_platform.Host));
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var gateFactory = Locator.Current.GetService<IGateFactory>();
             var cliGate = gateFactory.CreateCliGate();

@@ -45,13 +45,7 @@ namespace Security.Tests
 
             viewModel.InstallCommand.Execute(null);
 
-            var waited = Task.Delay(TimeSpan.FromSeconds(30));
-            while (!(File.Exists(_game.PathOf("data/a.pak")) && Get<IGameChecker>().CheckInstallation(gameInfo)))
-            {
-                Assert.False(waited.IsCompleted, "the game was not installed in time");
-                await Task.Delay(50);
-            }
-
+            await GameJobsTests.Until(() => File.Exists(_game.PathOf("data/a.pak")) && Get<IGameChecker>().CheckInstallation(gameInfo));
             Assert.Equal("a 1", File.ReadAllText(_game.PathOf("data/a.pak")));
         }
 

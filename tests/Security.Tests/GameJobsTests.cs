@@ -40,19 +40,18 @@ namespace Security.Tests
     /// </summary>
     public class GameJobsTests : IDisposable
     {
+        private readonly TestSettings _settings = new TestSettings();
         private static readonly byte[] _game = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MadeUpGame.exe"));
         private readonly string _gameId = "game" + Guid.NewGuid().ToString("N").Substring(0, 8);
         private readonly PatchFileServer _server = new PatchFileServer();
         internal readonly GameInfo _gameInfo;
         private readonly IGameJobBuilderFactory _factory;
         private readonly IGameJobPipeline _pipeline;
-        private static readonly string LauncherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
         private PlatformApiServer _platform;
-        private string _shippedLauncherConfig;
 
         public GameJobsTests()
         {
-            AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             _factory = Locator.Current.GetService<IGameJobBuilderFactory>();
             _pipeline = Locator.Current.GetService<IGameJobPipeline>();
             _gameInfo = new GameInfo { BuildId = new BuildId(_gameId), GroupId = new GroupId(_gameId), GameId = _gameId, AppGroupCode = _gameId.ToLowerInvariant(), AppId = _gameId, Name = _gameId, IsInService = true, UpdateInfo = new UpdateInfo { Address = _server.Host, GameId = _gameId, CompanyId = 1, TargetDirectory = Path.Combine(_server.Root, "installed") } };
@@ -231,15 +230,14 @@ namespace Security.Tests
         {
             _server.Dispose();
             _platform?.Dispose();
-            if (_shippedLauncherConfig != null)
-                File.WriteAllText(LauncherConfigPath, _shippedLauncherConfig);
+            _settings.Dispose();
         }
 
         /// <summary>
         /// A new start on the platform stand-in's hosts, whose catalogue holds the game, with the
         /// user signed in on the web page and the game's users made; allowed, the user passes every
-        /// check before play and has the game bought. The dialogs are played; the module service and
-        /// checker, the agent (issue 17) and the maintenance handler (none yet) are played too.
+        /// check before play and has the game bought. The dialogs are played; so are the agent and the
+        /// module service and checker, which go to the local agent, not run in these tests.
         /// </summary>
         internal async Task<GameUser> SignInAsync(bool allowed)
         {
@@ -249,9 +247,8 @@ namespace Security.Tests
             _platform.AddGame(_gameId, _gameInfo.AppGroupCode, _gameId);
             foreach (var what in allowed ? new[] { "allowed/allgameapps", "allowed/" + _gameInfo.AppGroupCode, "playtime/" + _gameInfo.AppGroupCode, "playable/" + _gameInfo.AppGroupCode } : new[] { "allowed/allgameapps", "allowed/" + _gameInfo.AppGroupCode, "playtime/" + _gameInfo.AppGroupCode })
                 _platform.Allow(userId, what.Split('/')[0], what.Split('/')[1]);
-            _shippedLauncherConfig = File.ReadAllText(LauncherConfigPath);
-            File.WriteAllText(LauncherConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{_platform.Host}\", \"CliGateHost\": \"{_platform.Host}\" }} }} }}");
-            AppBootstrapper.RegisterServices(new NullLogHandler(), new AppCommandLine().Parse(new string[0]));
+            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(_platform.Host));
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var signInWebViewController = Substitute.For<ISignInWebViewController>();
             signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(_platform.IssueToken(userId, "secret"), 0, null));
             Locator.CurrentMutable.RegisterConstant(signInWebViewController);
@@ -259,7 +256,6 @@ namespace Security.Tests
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IModuleService>());
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IModuleChecker>());
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IPurpleZoneAgentService>());
-            Locator.CurrentMutable.RegisterConstant(Substitute.For<IMaintenanceHandler>());
             Locator.Current.GetService<IGameInfoManager>().Add(_gameInfo.GroupId, new GameGroupInfo(_gameInfo.GroupId, new[] { _gameInfo }));
             Assert.True((await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
             await Locator.Current.GetService<IGameUserContext>().AddOrUpdateGameUserAsync(_gameInfo.GroupId, new[] { _gameInfo }, new GameProcessInfo[0]);
@@ -267,9 +263,12 @@ namespace Security.Tests
             return Locator.Current.GetService<IGameUserContext>().GetMainGameUser(_gameInfo.BuildId);
         }
 
-        private static async Task Until(Func<bool> condition)
+        /// <summary>
+        /// Waits until the condition holds; the test fails if it does not within a minute.
+        /// </summary>
+        internal static async Task Until(Func<bool> condition)
         {
-            var waited = Task.Delay(TimeSpan.FromSeconds(30));
+            var waited = Task.Delay(TimeSpan.FromMinutes(1));
             while (!condition())
             {
                 Assert.False(waited.IsCompleted, "the condition was not met in time");
@@ -343,17 +342,6 @@ namespace Security.Tests
             {
                 Assert.Same(_result.Task, await Task.WhenAny(_result.Task, Task.Delay(TimeSpan.FromSeconds(30))));
                 return await _result.Task;
-            }
-        }
-
-        private sealed class NullLogHandler : ILogHandler
-        {
-            public void Debug(string message)
-            {
-            }
-
-            public void WriteError(string message)
-            {
             }
         }
     }

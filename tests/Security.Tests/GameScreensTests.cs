@@ -41,7 +41,7 @@ namespace Security.Tests
             await playManager.StartAsync();
             var viewModel = new GameInstallationOptionsViewModel(null, Locator.Current.GetService<IGameInstallService>());
             viewModel.Initialize(gameInfo, options => playManager.StartInstallAsync(gameInfo, UpdateRequestType.Normal, options));
-            await Until(() => viewModel.UpdateServerConnectStatus == UpdateServerConnectStatus.Success);
+            await GameJobsTests.Until(() => viewModel.UpdateServerConnectStatus == UpdateServerConnectStatus.Success);
             Assert.Equal(10, viewModel.InstalledFullSize);
             var folder = Path.Combine(root, "chosen");
 
@@ -49,7 +49,7 @@ namespace Security.Tests
             viewModel.ConfirmCommand.Execute(null);
 
             var pak = Path.Combine(folder, "data", "a.pak");
-            await Until(() => File.Exists(pak) && Locator.Current.GetService<IGameChecker>().CheckInstallation(gameInfo));
+            await GameJobsTests.Until(() => File.Exists(pak) && Locator.Current.GetService<IGameChecker>().CheckInstallation(gameInfo));
             Assert.Equal("a 1", File.ReadAllText(pak));
         }
 
@@ -70,7 +70,7 @@ namespace Security.Tests
 
             Assert.True(await viewModel.Completion);
             Assert.Null(host.ContentViewModel);
-            await Until(() => !Directory.Exists(_game._gameInfo.UpdateInfo.TargetDirectory));
+            await GameJobsTests.Until(() => !Directory.Exists(_game._gameInfo.UpdateInfo.TargetDirectory));
             Assert.False(Locator.Current.GetService<IGameChecker>().CheckInstallation(_game._gameInfo));
         }
 
@@ -87,24 +87,14 @@ namespace Security.Tests
                 Locator.Current.GetService<IGameUserProvider>(), null, Substitute.For<ILogHandler>(), null, Locator.Current.GetService<IProgressContextManager>(),
                 Locator.Current.GetService<IPurpleOnAccountSyncService>(), Locator.Current.GetService<ISubUserInfoService>());
             viewModel.GameInfo = _game._gameInfo;
-            await Until(() => viewModel.MultiPlayUsers.Contains(gameUser));
+            await GameJobsTests.Until(() => viewModel.MultiPlayUsers.Contains(gameUser));
 
             gameUser.IsSelected = true;
             viewModel.CheckedPlayCommand.Execute(null);
 
-            await Until(() => gameUser.IsRunningProcess);
+            await GameJobsTests.Until(() => gameUser.IsRunningProcess);
             File.WriteAllText(_game.PathOf("end"), string.Empty);
-            await Until(() => !gameUser.IsRunningProcess);
-        }
-
-        private static async Task Until(Func<bool> condition)
-        {
-            var waited = Task.Delay(TimeSpan.FromSeconds(30));
-            while (!condition())
-            {
-                Assert.False(waited.IsCompleted, "the condition was not met in time");
-                await Task.Delay(50);
-            }
+            await GameJobsTests.Until(() => !gameUser.IsRunningProcess);
         }
     }
 }

@@ -15,15 +15,17 @@ using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
+using ZalvoMex.ViewModels;
 
 namespace Security.Tests
 {
     /// <summary>
     /// The games data as AppBootstrapper joins them, against the platform stand-in: the catalogue and the
-    /// signed-in user's games, and a game asked for on the command line.
+    /// signed-in user's games on the my-games screen, and a game asked for on the command line. The data folder is the test's own.
     /// </summary>
     public class GamesDataTests : IDisposable
     {
+        private readonly TestSettings _settings = new TestSettings();
         private readonly PlatformApiServer _server = new PlatformApiServer();
 
         public GamesDataTests()
@@ -34,7 +36,11 @@ namespace Security.Tests
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
         }
 
-        public void Dispose() => _server.Dispose();
+        public void Dispose()
+        {
+            _server.Dispose();
+            _settings.Dispose();
+        }
 
         [Fact]
         public async Task CatalogueReachesTheGameInfoManager()
@@ -63,8 +69,12 @@ namespace Security.Tests
             Assert.Empty(Locator.Current.GetService<IGameInfoManager>().GetGameInfos());
         }
 
+        /// <summary>
+        /// The my-games screen shows the user's purchased games in the order the user set, and
+        /// those in testing apart.
+        /// </summary>
         [Fact]
-        public async Task MyGamesAreTheUsersInTheOrderTheUserSet()
+        public async Task MyGamesShowThePurchasedGamesInTheUsersOrder()
         {
             var userId = await SignInAsync();
             _server.Allow(userId, "purchased", "TL");
@@ -72,14 +82,17 @@ namespace Security.Tests
             _server.Allow(userId, "testing", "AION");
             await Locator.Current.GetService<IGameDataService>().InitializeGameInfosAsync();
             var myGameService = Locator.Current.GetService<IMyGameService>();
-
             myGameService.UpdateCustomizedGameOrder(new[] { GroupId.FromValue("bns"), GroupId.FromValue("tl") });
             await myGameService.InitializeMyGamesAsync();
+            Lazy<T> LazyOf<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
+            var viewModel = new MyGameViewModel(null, null, null, null, LazyOf<IMyGameService>(), null, LazyOf<ILogHandler>(), null, null);
 
-            Assert.Equal(new[] { "bns", "tl" }, myGameService.PurchaseGames.Select(x => x.AppGroupCode));
-            Assert.Equal(new[] { "aion" }, myGameService.TestingGames.Select(x => x.AppGroupCode));
-            Assert.Empty(myGameService.AllInstalledGames);
-            Assert.Equal(GameDataStatus.Loaded, myGameService.PurchaseGamesStatus);
+            viewModel.OnOpened();
+
+            var played = viewModel.MyGameCategories.Single(x => x.GameCategory == MyGameCategory.PlayGames);
+            Assert.Equal(new[] { "Blade", "Throne" }, played.CategoryItems.Select(x => x.Title));
+            Assert.Equal(new[] { "Aion" }, viewModel.MyGameCategories.Single(x => x.GameCategory == MyGameCategory.TestingGames).CategoryItems.Select(x => x.Title));
+            Assert.Equal(GameDataStatus.Loaded, viewModel.GameDataStatus);
         }
 
         [Fact]

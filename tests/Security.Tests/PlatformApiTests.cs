@@ -1,24 +1,19 @@
 using System;
-using System.Collections.Concurrent;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Formula.Data.Models;
 using Formula.Domain;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Exceptions;
-using Formula.Services.Platform.Sts.Data;
 using LimeGateway;
 using NSubstitute;
 using PlatformApi;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
-using ZalvoMex.Events;
 using ZalvoMex.Handlers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Services;
-using ZalvoMex.Services.Notifications;
 
 namespace Security.Tests
 {
@@ -28,8 +23,7 @@ namespace Security.Tests
     /// </summary>
     public class PlatformApiTests : IDisposable
     {
-        private static readonly string ConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
-        private readonly string _shippedConfig = File.ReadAllText(ConfigPath);
+        private readonly TestSettings _settings = new TestSettings();
         private readonly PlatformApiServer _server = new PlatformApiServer();
         private readonly ILogHandler _log = Substitute.For<ILogHandler>();
 
@@ -42,8 +36,8 @@ namespace Security.Tests
         public void Dispose()
         {
             Locator.Current.GetService<IAppServiceContainer>()?.Cleanup();
-            File.WriteAllText(ConfigPath, _shippedConfig);
             _server.Dispose();
+            _settings.Dispose();
         }
 
         [Fact]
@@ -59,8 +53,11 @@ namespace Security.Tests
             Assert.Equal("invalid_token", error.ErrorContext.Code);
         }
 
+        /// <summary>
+        /// An expired session asks for a new sign-in (a kick is SignInTests', through the main user).
+        /// </summary>
         [Fact]
-        public async Task ExpiredSessionAsksForSignInAndKickTellsItsReason()
+        public async Task ExpiredSessionAsksForSignIn()
         {
             var expired = await SignInAsync();
             var needResignIn = false;
@@ -70,14 +67,6 @@ namespace Security.Tests
             Assert.Equal(string.Empty, await expired.GetTokenOrEmptyAsync("app1"));
             Assert.True(needResignIn);
             Assert.False(expired.IsLogged);
-
-            var kicked = await SignInAsync();
-            KickReason? reason = null;
-            kicked.SignInKicked += (sender, e) => reason = e;
-            _server.Kick("user1", "Admin");
-
-            await Assert.ThrowsAsync<GateException>(() => kicked.GetUserProfileAsync());
-            Assert.Equal(KickReason.Admin, reason);
         }
 
         [Fact]
@@ -110,29 +99,19 @@ namespace Security.Tests
             Assert.Equal("Game One", result.Data.Single().Name);
         }
 
+        /// <summary>
+        /// The user's push connects through the Lime gateway only when the broker takes its credentials; a message
+        /// that comes through it is ServicesTests'.
+        /// </summary>
         [Fact]
-        public async Task PushOfTheSignedInUserReachesTheSystemPushMessagesThroughLime()
+        public async Task PushOfTheSignedInUserConnectsThroughLimeOnlyWhenTheBrokerTakesIt()
         {
             var topic = "/topic/lime." + Guid.NewGuid().ToString("N");
             using (var refusing = new LimeGatewayServer("ws://127.0.0.1:15674/ws", "guest", "wrong", topic))
             using (var gateway = new LimeGatewayServer("ws://127.0.0.1:15674/ws", "guest", "guest", topic))
             {
-                var container = await UpdateContainerAsync(refusing);
-                Assert.False(container.MobilePushHandler.IsConnected);
-
-                container = await UpdateContainerAsync(gateway);
-                Assert.True(container.MobilePushHandler.IsConnected);
-                var received = new ConcurrentQueue<SystemPushMessageEventArgs>();
-                Locator.Current.GetService<ISystemPushMessageService>().MessageReceived += (sender, e) => received.Enqueue(e);
-
-                // The client subscribes once CONNECTED has come, so the push repeats until it gets through.
-                for (var i = 0; i < 25 && received.IsEmpty; i++) {
-                    LimeTests.Publish(topic, LimeTests.Push("message", "method", "/chat/sendMessage", "t1", true));
-                    await Task.Delay(200);
-                }
-
-                Assert.True(received.TryPeek(out var message));
-                Assert.Equal("hello", message.Message);
+                Assert.False((await UpdateContainerAsync(refusing)).MobilePushHandler.IsConnected);
+                Assert.True((await UpdateContainerAsync(gateway)).MobilePushHandler.IsConnected);
             }
         }
 
@@ -166,8 +145,7 @@ namespace Security.Tests
 
         private void Register(string limeHost = "")
         {
-            File.WriteAllText(ConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{_server.Host}\", \"CliGateHost\": \"{_server.Host}\", " +
-                                          $"\"LimeApiServiceInfo\": {{ \"Version\": \"1.0\", \"HostWithProtocol\": \"{limeHost}\" }} }} }} }}");
+            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(_server.Host) + $", \"LimeApiServiceInfo\": {{ \"Version\": \"1.0\", \"HostWithProtocol\": \"{limeHost}\" }}");
             AppBootstrapper.RegisterServices(_log, new AppCommandLine().Parse(new string[0]));
         }
     }

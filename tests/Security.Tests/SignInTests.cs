@@ -32,33 +32,14 @@ namespace Security.Tests
     /// </summary>
     public class SignInTests : IDisposable
     {
-        private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-        private readonly string _configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");
-        private readonly string _shippedConfig;
-        private readonly string _launcherConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
-        private readonly string _shippedLauncherConfig;
+        private readonly TestSettings _settings = new TestSettings();
 
         /// <summary>
         /// The account the web sign-in page signs in.
         /// </summary>
         private string _webSignInUserId = "user1";
 
-        public SignInTests()
-        {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
-            _shippedConfig = File.ReadAllText(_configPath);
-            _shippedLauncherConfig = File.ReadAllText(_launcherConfigPath);
-        }
-
-        public void Dispose()
-        {
-            File.WriteAllText(_configPath, _shippedConfig);
-            File.WriteAllText(_launcherConfigPath, _shippedLauncherConfig);
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
-            if (Directory.Exists(_dataHome))
-                Directory.Delete(_dataHome, true);
-        }
+        public void Dispose() => _settings.Dispose();
 
         [Fact]
         public async Task SavedAccountsAreListedRemovedAndKeptEncryptedWithTheSettingsKey()
@@ -261,7 +242,7 @@ namespace Security.Tests
 
         /// <summary>
         /// A maintenance role the platform gives without a session switches the updates off; other
-        /// roles leave them on. The platform client (issue 11) is played here.
+        /// roles leave them on. IFreeApiService is played here: the platform stand-in gives no roles without a session.
         /// </summary>
         [Theory]
         [InlineData("GM", true)]
@@ -303,16 +284,14 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A start on the platform stand-in's hosts, with the game "tl" (TL) in the games area's
-        /// place, which is not in the build yet.
+        /// A start on the platform stand-in's hosts, with the game "tl" (TL) in the games.
         /// </summary>
         private void Start(PlatformApiServer server, params string[] args)
         {
-            File.WriteAllText(_launcherConfigPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{server.Host}\", \"CliGateHost\": \"{server.Host}\" }} }} }}");
+            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(server.Host));
             Start(args);
-            var gameInfoManager = Substitute.For<IGameInfoManager>();
-            gameInfoManager.GetGameInfo(Arg.Any<BuildId>()).Returns(new GameInfo { GameId = "TL", AppGroupCode = "tl" });
-            Locator.CurrentMutable.RegisterConstant(gameInfoManager);
+            var gameInfo = new GameInfo { BuildId = BuildId.FromValue("TL"), GroupId = GroupId.FromValue("tl"), GameId = "TL", AppGroupCode = "tl" };
+            Locator.Current.GetService<IGameInfoManager>().Add(gameInfo.GroupId, new GameGroupInfo(gameInfo.GroupId, new[] { gameInfo }));
             // The web sign-in page (issue 19) ends with a login token the stand-in issued.
             var signInWebViewController = Substitute.For<ISignInWebViewController>();
             signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken(_webSignInUserId, "secret"), 0, null));

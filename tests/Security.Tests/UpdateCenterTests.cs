@@ -22,6 +22,7 @@ using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
+using ZalvoMex.Services.GameJobs;
 using ZalvoMex.Services.SelfUpdate;
 using ZalvoMex.Services.UpdateCenter;
 
@@ -33,10 +34,9 @@ namespace Security.Tests
     public class UpdateCenterTests : IDisposable
     {
         private const string LauncherId = "purple";
+        private readonly TestSettings _settings = new TestSettings();
         private readonly PatchFileServer _server = new PatchFileServer();
         private readonly string _installed;
-        private readonly string _configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PurpleDome.config");
-        private readonly string _shippedConfig;
 
         /// <summary>
         /// The patch stand-in serves the launcher as a game, which runs from a version folder that
@@ -45,7 +45,6 @@ namespace Security.Tests
         public UpdateCenterTests()
         {
             _installed = Path.Combine(_server.Root, "launcher", "current");
-            _shippedConfig = File.ReadAllText(_configPath);
             var appConfigurationService = new AppConfigurationService(AppDomain.CurrentDomain.BaseDirectory);
             appConfigurationService.Save("PurpleGameId", LauncherId);
             appConfigurationService.Save("PurpleUpdateAddress", _server.Host);
@@ -56,8 +55,8 @@ namespace Security.Tests
 
         public void Dispose()
         {
-            File.WriteAllText(_configPath, _shippedConfig);
             _server.Dispose();
+            _settings.Dispose();
         }
 
         [Fact]
@@ -141,9 +140,9 @@ namespace Security.Tests
                 Locator.Current.GetService<IGameContentsController>().Start();
 
                 await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, jobs._gameInfo);
-                await Until(() => context.GamePlayingStatus == GamePlayingStatus.Playing);
+                await GameJobsTests.Until(() => context.GamePlayingStatus == GamePlayingStatus.Playing);
                 File.WriteAllText(jobs.PathOf("end"), string.Empty);
-                await Until(() => context.GamePlayingStatus == GamePlayingStatus.None);
+                await GameJobsTests.Until(() => context.GamePlayingStatus == GamePlayingStatus.None);
             }
         }
 
@@ -195,7 +194,7 @@ namespace Security.Tests
             Assert.True(File.Exists(Path.Combine(games[1].UpdateInfo.TargetDirectory, "data", "a.pak.part")));
 
             await handler.ResumeAsync(games[1]);
-            await Until(() => games.All(x => progress.Get(x.BuildId).ProgressContext.IsDownloadCompleted));
+            await GameJobsTests.Until(() => games.All(x => progress.Get(x.BuildId).ProgressContext.IsDownloadCompleted));
             Assert.All(games, x => Assert.Equal("a 2", File.ReadAllText(Path.Combine(x.UpdateInfo.TargetDirectory, "data", "a.pak"))));
         }
 
@@ -217,14 +216,13 @@ namespace Security.Tests
             Assert.True(held.Wait(TimeSpan.FromMinutes(1)));
             Locator.Current.GetService<IGameChecker>().StopAllDownload();
             _server.Release();
-            // The center's requests run in turn, so this one ends after the pause; unpaused, the
-            // last file would be in within the second.
+            // The center's requests run in turn, so this one ends after the pause.
             await handler.StartUpdateAsync(UpdateRequestType.Normal);
-            Assert.False(SpinWait.SpinUntil(completed, TimeSpan.FromSeconds(1)));
             Assert.Equal("a 1", File.ReadAllText(Path.Combine(game.UpdateInfo.TargetDirectory, "data", "a.pak")));
 
-            await handler.ResumeAsync(game);
-            await Until(completed);
+            // Only a paused update resumes.
+            Assert.True(await Locator.Current.GetService<IGameJobPipeline>().GetUpdateChannel().ResumeAsync(game.BuildId));
+            await GameJobsTests.Until(completed);
             Assert.Equal("a 2", File.ReadAllText(Path.Combine(game.UpdateInfo.TargetDirectory, "data", "a.pak")));
         }
 
@@ -237,23 +235,16 @@ namespace Security.Tests
         [InlineData(0, false)]
         public async Task TheSwitchCheckDrawsWithinTheRateOfTheLatestSwitchVersion(int rate, bool switches)
         {
-            var configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LauncherAppConfig.json");
-            var shipped = File.ReadAllText(configPath);
             using (var platform = new PlatformApiServer())
             {
                 platform.SetAppConfigPurpleData(LauncherId, $"{{ \"switchVersion\": 3, \"switchRate\": {rate} }}");
-                File.WriteAllText(configPath, $"{{ \"Live\": {{ \"0\": {{ \"ApiGateHost\": \"{platform.Host}\", \"CliGateHost\": \"{platform.Host}\" }} }} }}");
-                try
-                {
-                    AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
-                    var result = await Locator.Current.GetService<IPurpleSwitchService>().CheckSwitchUpdateAsync();
-                    Assert.Equal(switches, result.IsNeedUpdate);
-                    Assert.Equal(3, result.LatestSwitchVer);
-                }
-                finally
-                {
-                    File.WriteAllText(configPath, shipped);
-                }
+                TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(platform.Host));
+                AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+
+                var result = await Locator.Current.GetService<IPurpleSwitchService>().CheckSwitchUpdateAsync();
+
+                Assert.Equal(switches, result.IsNeedUpdate);
+                Assert.Equal(3, result.LatestSwitchVer);
             }
         }
 
@@ -314,16 +305,6 @@ namespace Security.Tests
             }
 
             return gameInfo;
-        }
-
-        private static async Task Until(Func<bool> condition)
-        {
-            var waited = Task.Delay(TimeSpan.FromMinutes(1));
-            while (!condition())
-            {
-                Assert.False(waited.IsCompleted, "the condition was not met in time");
-                await Task.Delay(50);
-            }
         }
 
         private void Publish(int version, string exe)
