@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Formula.Core;
 using Formula.Services.Log.Handlers;
 using Newtonsoft.Json.Linq;
 using NSubstitute;

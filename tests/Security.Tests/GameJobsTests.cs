@@ -16,7 +16,6 @@ using PlatformApi;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
-using ZalvoMex.Handlers;
 using ZalvoMex.Managers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Models;
