@@ -108,6 +108,7 @@ namespace ZalvoMex.Core
                 foreach (var settingType in appSettingMapping.SettingTypes)
                     config.CreateMap(settingType, settingType);
             }).CreateMapper();
+            locator.RegisterConstant(mapper);
             var appSettingService = new AppSettingService(appSettingMapping, fileStorageService, logHandler, mapper);
             locator.RegisterConstant(appSettingService);
             locator.RegisterConstant<IUserSettingContext>(new UserSettingContext(appSettingService, new Manager<UserGameGroupSetting>()));
@@ -223,9 +224,7 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGameMenuProvider>(), new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()),
                 new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()), new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>()),
                 Locator.Current.GetService<INavigationViewContext>(), new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>())));
-            locator.RegisterLazySingleton<IGameRequestService>(() => new GameRequestService(
-                new GameAutoService(Locator.Current.GetService<IGameUpdatableService>(), new Lazy<IGamePlayManager>(() => Locator.Current.GetService<IGamePlayManager>()), logHandler,
-                                    Locator.Current.GetService<IReservedInstallationService>(), gameInfoManager, Locator.Current.GetService<IGameUserContext>()),
+            locator.RegisterLazySingleton<IGameRequestService>(() => new GameRequestService(Locator.Current.GetService<GameAutoService>(),
                 Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameContext>(), Locator.Current.GetService<IIdentificationService>(),
                 logHandler, gameInfoManager, Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<ISubUserController>()));
             locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
@@ -323,7 +322,7 @@ namespace ZalvoMex.Core
             // Issue 15: game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
             // each job's processor anew from here (Register, not a singleton). The update center's supplier, the game user
             // context, the module checker, the dialogs and the reservations' game data come from their areas, resolved at
-            // first use; until the update center is in, the update channel keeps queue order.
+            // first use; the update channel follows the update center's order.
             var updateCenterContextSupplier = new ZalvoMex.Services.UpdateCenter.UpdateCenterContextSupplier(new ZalvoMex.Services.UpdateCenter.UpdateCenterContextFactory(
                 new Lazy<IProgressContextManager>(() => Locator.Current.GetService<IProgressContextManager>())), new Lazy<IGameUpdatableService>(() => Locator.Current.GetService<IGameUpdatableService>()),
                 new Lazy<ZalvoMex.Services.GameJobs.IGameJobPipeline>(() => Locator.Current.GetService<ZalvoMex.Services.GameJobs.IGameJobPipeline>()));
@@ -516,7 +515,7 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<ZalvoMex.Services.SelfUpdate.ISelfUpdateService>(() => new ZalvoMex.Services.SelfUpdate.SelfUpdateService(Locator.Current.GetService<SelfUpdateContext>(),
                 logHandler, Locator.Current.GetService<IRoleOptionProvider>(), Locator.Current.GetService<IUpdateInfoChecker>(), launcherGameInfo.Value,
                 Locator.Current.GetService<ISchedulingService>(), Locator.Current.GetService<IProgressContextManager>(), Locator.Current.GetService<IGamePlayMonitor>()));
-            // Nobody registered the play monitor yet; the game contents and the self-update's timer read it.
+            // The play monitor, which the game contents and the self-update's timer read.
             locator.RegisterLazySingleton<IGamePlayMonitor>(() => new GamePlayMonitor(new Lazy<IGameUserContext>(() => Locator.Current.GetService<IGameUserContext>()), logHandler,
                 Locator.Current.GetService<IPurpleZoneAgentService>(), new Lazy<IGameServiceStatusProvider>(() => Locator.Current.GetService<IGameServiceStatusProvider>()),
                 Locator.Current.GetService<IGameInfoManager>()));
