@@ -15,10 +15,5 @@ namespace ZalvoMex.Models
         {
             _isActivated = isActivated;
         }
-
-        /// <summary>
-        /// True when the running launcher is the version that the launcher's ini starts.
-        /// </summary>
-        public bool IsActivated => _isActivated;
     }
 }

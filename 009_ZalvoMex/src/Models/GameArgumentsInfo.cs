@@ -38,29 +38,11 @@ namespace ZalvoMex.Models {
             _gamePodServerIp = gamePodServerIp;
         }
 
-        public string GameServerId => _gameServerId;
-
-        public string GameServerHost => _gameServerHost;
-
-        public string GameServerPort => _gameServerPort;
-
-        public string EncryptionVenderCode => _encryptionVenderCode;
-
         public UserInfo UserInfo => _userInfo;
-
-        public string EncryptedAccessToken => _encryptedAccessToken;
-
-        public string NcLinkAuthKey => _ncLinkAuthKey;
-
-        public string NcLinkAuthCode => _ncLinkAuthCode;
 
         public int PlaySecond => _playSecond;
 
         public string PublisherAccountId => _publisherAccountId;
-
-        public string GamePodUrl => _gamePodUrl;
-
-        public string GamePodServerIp => _gamePodServerIp;
 
         /// <summary>
         /// The game's command line: a /Name:value pair for each value that is set.

@@ -12,6 +12,5 @@ namespace ZalvoMex.Models {
             _shouldCloseDashboard = shouldCloseDashboard;
         }
         public GroupId GroupId => _groupId;
-        public bool ShouldCloseDashboard => _shouldCloseDashboard;
     }
 }

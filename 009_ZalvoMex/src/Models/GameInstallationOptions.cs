@@ -29,13 +29,5 @@ namespace ZalvoMex.Models {
         public GameInfo GameInfo => _gameInfo;
 
         public string InstalledPath => _installedPath;
-
-        public string PublicClientInstallType => _publicClientInstallType;
-
-        public bool OnlyStart => _onlyStart;
-
-        public long DownloadSpeedLimit => _downloadSpeedLimit;
-
-        public bool IsNewInstaller => _isNewInstaller;
     }
 }

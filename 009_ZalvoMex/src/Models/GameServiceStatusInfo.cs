@@ -18,8 +18,6 @@ namespace ZalvoMex.Models {
 
         public GameServiceStatus CurrentGameServiceStatus => _currentGameServiceStatus;
 
-        public GameServiceStatus? ServiceStatusBeforePlaying => _serviceStatusBeforePlaying;
-
         public PlayStatus PlayStatus => _playStatus;
     }
 }

@@ -28,12 +28,5 @@ namespace ZalvoMex.Models {
 
         public EntityButtonType EntityButtonType => _entityButtonType;
         public PurpleBadgedMenuItem LastMenuItem => _lastMenuItem;
-        /// <summary>
-        /// The menu item when it is a game's home menu.
-        /// </summary>
-        public PurpleHomeMenuItem LastHomeItem => _lastHomeItem;
-        public bool ShouldUpdateBeforePlaying => _shouldUpdateBeforePlaying;
-        public bool NeedGoWebAppStoreAfterUpdateFinished => _needGoWebAppStoreAfterUpdateFinished;
-        public string PurchasedGameCode => _purchasedGameCode;
     }
 }

@@ -13,7 +13,5 @@ namespace ZalvoMex.Models {
         }
 
         public UserInfo UserInfo => _userInfo;
-
-        public string FingerPrint => _fingerPrint;
     }
 }

@@ -8,7 +8,5 @@ namespace ZalvoMex.Models {
         public SignInValidationResult(string verifyToken) {
             _verifyToken = verifyToken;
         }
-
-        public string VerifyToken => _verifyToken;
     }
 }

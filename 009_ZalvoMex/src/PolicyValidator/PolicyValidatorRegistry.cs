@@ -38,10 +38,6 @@ namespace ZalvoMex.PolicyValidator
             typeof(UnplayableGameTimeValidator),
         };
 
-        public static IReadOnlyList<Type> BanTimeAgeValidatorTypes => _banTimeAgeValidatorTypes;
-
-        public static IReadOnlyList<Type> BanTimeValidatorTypes => _banTimeValidatorTypes;
-
         /// <summary>
         /// The validators that apply to the run, in order, less those of the excluded types (a base
         /// type excludes all that derive from it); the flagged ones' requests are started at once.
