@@ -58,7 +58,7 @@ namespace ZalvoMex.Services
         private System.Windows.Forms.NotifyIcon _notify;
 
         /// <summary>
-        /// The tray menu's shutdown: it ends the program.
+        /// The tray menu's shutdown: it ends the program after the modules and the agent.
         /// </summary>
         private EventHandler _shutdownRequested;
 
@@ -68,7 +68,7 @@ namespace ZalvoMex.Services
             _ico = Icon.ExtractAssociatedIcon(Assembly.GetEntryAssembly().Location);
             _logHandler = logHandler;
             _maintenanceRoleCheckHandler = maintenanceRoleCheckHandler;
-            _shutdownRequested = (sender, args) => Application.Current.Shutdown();
+            _shutdownRequested = (sender, args) => _ = _appManager.ShutdownAsync();
         }
 
         public event EventHandler Normalized;
