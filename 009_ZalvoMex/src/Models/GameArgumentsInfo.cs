@@ -40,10 +40,6 @@ namespace ZalvoMex.Models {
 
         public UserInfo UserInfo => _userInfo;
 
-        public int PlaySecond => _playSecond;
-
-        public string PublisherAccountId => _publisherAccountId;
-
         /// <summary>
         /// The game's command line: a /Name:value pair for each value that is set.
         /// </summary>
