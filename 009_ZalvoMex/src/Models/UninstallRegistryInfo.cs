@@ -17,18 +17,6 @@ namespace ZalvoMex.Models {
             set => _subKey = value;
         }
 
-        public BinaryType ArchType
-        {
-            get => _archType;
-            set => _archType = value;
-        }
-
-        public string WindowsInstallerValueName
-        {
-            get => _windowsInstallerValueName;
-            set => _windowsInstallerValueName = value;
-        }
-
         public string UninstallStringValueName
         {
             get => _uninstallStringValueName;

@@ -27,12 +27,6 @@ namespace ZalvoMex.Services
 
         private bool _isMajorUpdateAvailable;
 
-        public bool IsProgressExpanded
-        {
-            get => _isProgressExpanded;
-            set => this.RaiseAndSetIfChanged(ref _isProgressExpanded, value);
-        }
-
         public SelfUpdateStatus SelfUpdateStatus
         {
             get => _selfUpdateStatus;
