@@ -178,7 +178,8 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IMainUserInfoService>(new MainUserInfoService(logHandler, userInfoRepository, 5));
             locator.RegisterConstant<ISubUserInfoService>(new SubUserInfoService(logHandler, userInfoRepository));
             // The role switches ask the platform without a session, through IFreeApiService (issue 11).
-            locator.RegisterLazySingleton<IRoleOptionProvider>(() => new RoleOptionProvider(new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler)));
+            locator.RegisterLazySingleton(() => new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler));
+            locator.RegisterLazySingleton<IRoleOptionProvider>(() => new RoleOptionProvider(Locator.Current.GetService<MaintenanceRoleCheckHandler>()));
 
             // Issue 12 (sign-in flow): each sign-in makes its own gates on the settings' hosts. The web sign-in page
             // (ISignInWebViewController), the sign-up, the navigation, PurpleOn and the games' contexts come from
@@ -397,38 +398,37 @@ namespace ZalvoMex.Core
             });
             // Issue 17: PurpleOn over 010, one YetiAgentRemote; its status handlers are the one
             // link the code has, three times over. The games' services are resolved at first use.
-            Lazy<T> Resolve<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
             locator.RegisterLazySingleton<IPurpleOnProxyManager>(() => new PurpleOnProxyManager(new YetiAgentRemote.NetStandard.YetiAgentRemote(), logHandler));
             locator.RegisterLazySingleton(() => new PurpleOnContext(logHandler));
             locator.RegisterLazySingleton(() => new PurpleOnSharedMemoryHandler());
-            locator.RegisterLazySingleton<IPurpleOnSharedMemoryBridge>(() => new PurpleOnSharedMemoryBridge(Resolve<ILogHandler>(), Resolve<PurpleOnSharedMemoryHandler>()));
-            locator.RegisterLazySingleton<IPurpleOnResponseSender>(() => new PurpleOnResponseSender(Resolve<IPurpleOnProxyManager>(), Resolve<IGameInfoManager>()));
+            locator.RegisterLazySingleton<IPurpleOnSharedMemoryBridge>(() => new PurpleOnSharedMemoryBridge(LazyOf<ILogHandler>(), LazyOf<PurpleOnSharedMemoryHandler>()));
+            locator.RegisterLazySingleton<IPurpleOnResponseSender>(() => new PurpleOnResponseSender(LazyOf<IPurpleOnProxyManager>(), LazyOf<IGameInfoManager>()));
             locator.RegisterLazySingleton<IPurpleOnStatusProcessor>(() =>
             {
                 var purpleOnContext = Locator.Current.GetService<PurpleOnContext>();
                 return new PurpleOnStatusProcessor(new PurpleOnStatusHandlerBase(purpleOnContext), new PurpleOnStatusHandlerBase(purpleOnContext), new PurpleOnStatusHandlerBase(purpleOnContext));
             });
             locator.RegisterLazySingleton<IPurpleOnGameControlHandler>(() => new PurpleOnGameControlHandler(
-                Resolve<AppManager>(), Resolve<IGameChecker>(), Resolve<IGameDataService>(), Resolve<IGameInfoManager>(), Resolve<IGamePlayManager>(),
-                Resolve<IGamePlayValidator>(), Resolve<IGameServiceStatusProvider>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(), Resolve<IMaintenanceHandler>(),
-                Resolve<INavigationViewContext>(), Resolve<ZalvoMex.Services.IPurpleLauncherManager>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnProxyManager>(),
-                Resolve<IPurpleOnResponseSender>(), Resolve<IPurpleZoneAgentService>(), Resolve<SelfUpdateContext>(), Resolve<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
+                LazyOf<AppManager>(), LazyOf<IGameChecker>(), LazyOf<IGameDataService>(), LazyOf<IGameInfoManager>(), LazyOf<IGamePlayManager>(),
+                LazyOf<IGamePlayValidator>(), LazyOf<IGameServiceStatusProvider>(), LazyOf<IGameUserContext>(), LazyOf<ILogHandler>(), LazyOf<IMaintenanceHandler>(),
+                LazyOf<INavigationViewContext>(), LazyOf<ZalvoMex.Services.IPurpleLauncherManager>(), LazyOf<PurpleOnContext>(), LazyOf<IPurpleOnProxyManager>(),
+                LazyOf<IPurpleOnResponseSender>(), LazyOf<IPurpleZoneAgentService>(), LazyOf<SelfUpdateContext>(), LazyOf<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
             locator.RegisterLazySingleton<IPurpleOnAccountSyncService>(() => new PurpleOnAccountSyncService(
-                Resolve<IAppServiceContainer>(), Resolve<IGameContext>(), Resolve<IGameInfoManager>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(),
-                Resolve<IMapper>(), Resolve<INavigationViewContext>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnProxyManager>()));
+                LazyOf<IAppServiceContainer>(), LazyOf<IGameContext>(), LazyOf<IGameInfoManager>(), LazyOf<IGameUserContext>(), LazyOf<ILogHandler>(),
+                LazyOf<IMapper>(), LazyOf<INavigationViewContext>(), LazyOf<PurpleOnContext>(), LazyOf<IPurpleOnProxyManager>()));
             locator.RegisterLazySingleton<IPurpleOnService>(() => new PurpleOnService(
-                Resolve<IGameContext>(), Resolve<IGameInfoManager>(), Resolve<IGameUserContext>(), Resolve<ILogHandler>(), Resolve<IMapper>(), Resolve<IModuleService>(),
-                Resolve<INavigationViewContext>(), Resolve<IPurpleOnAccountSyncService>(), Resolve<PurpleOnContext>(), Resolve<IPurpleOnGameControlHandler>(),
-                Resolve<IPurpleOnProxyManager>(), Resolve<IPurpleOnSharedMemoryBridge>(), Resolve<IPurpleOnStatusProcessor>(), Resolve<ISystemTrayService>()));
+                LazyOf<IGameContext>(), LazyOf<IGameInfoManager>(), LazyOf<IGameUserContext>(), LazyOf<ILogHandler>(), LazyOf<IMapper>(), LazyOf<IModuleService>(),
+                LazyOf<INavigationViewContext>(), LazyOf<IPurpleOnAccountSyncService>(), LazyOf<PurpleOnContext>(), LazyOf<IPurpleOnGameControlHandler>(),
+                LazyOf<IPurpleOnProxyManager>(), LazyOf<IPurpleOnSharedMemoryBridge>(), LazyOf<IPurpleOnStatusProcessor>(), LazyOf<ISystemTrayService>()));
             // Issue 17: the modules of the network's ModuleConfig.json, each updated by the agent in
             // its folder and run by its executor.
             var moduleConfigs = fileConfigurationService.UpdateModuleConfig(executingOptions.ServiceNetwork, default(ServiceRegion), out var configuredModules)
                 ? configuredModules : new List<IModuleConfig>();
-            var moduleServiceContextFactory = new ModuleServiceContextFactory(Resolve<ILogHandler>());
+            var moduleServiceContextFactory = new ModuleServiceContextFactory(LazyOf<ILogHandler>());
             var moduleServiceContextManager = new ModuleServiceContextManager(pod => moduleConfigs.Where(x => x.ModulePod == pod).Select(moduleServiceContextFactory.Create).FirstOrDefault());
             locator.RegisterConstant<IModuleServiceContextManager>(moduleServiceContextManager);
             locator.RegisterLazySingleton<IModuleProcessorManager>(() => new ModuleProcessorManagerFactory(
-                logHandler, Resolve<IPurpleZoneAgentService>(), Resolve<IPurpleBoxService>(), Resolve<IPurpleOnService>(), managerReloadHandler).Create(moduleConfigs));
+                logHandler, LazyOf<IPurpleZoneAgentService>(), LazyOf<IPurpleBoxService>(), LazyOf<IPurpleOnService>(), managerReloadHandler).Create(moduleConfigs));
             locator.RegisterLazySingleton<IModuleController>(() => new ModuleController(logHandler, Locator.Current.GetService<IModuleProcessorManager>()));
             locator.RegisterLazySingleton<IModuleChecker>(() => new ModuleChecker(logHandler, Locator.Current.GetService<IModuleProcessorManager>(), moduleServiceContextManager,
                                                                                   Locator.Current.GetService<IRoleOptionProvider>()));
@@ -588,8 +588,7 @@ namespace ZalvoMex.Core
         public static void RegisterShellServices(ILogHandler logHandler)
         {
             // Issue 18: the tray, the toast pop-ups of the notification service, the Windows notifications.
-            var maintenanceRoleCheckHandler = new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler);
-            Locator.CurrentMutable.RegisterConstant<ISystemTrayService>(new SystemTrayService(AppManager.Default, logHandler, maintenanceRoleCheckHandler));
+            Locator.CurrentMutable.RegisterConstant<ISystemTrayService>(new SystemTrayService(AppManager.Default, logHandler, Locator.Current.GetService<MaintenanceRoleCheckHandler>()));
             var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
             notificationService.SetToastNotifier(new ToastNotifier(notificationService));
             Locator.CurrentMutable.RegisterConstant<IWindowsNotificationService>(new WindowsNotificationService(AppManager.Default, logHandler));
