@@ -56,7 +56,7 @@ namespace ZalvoMex
             var executingOptions = new AppCommandLine().Parse(e.Args);
             ServicePointManager.DefaultConnectionLimit = DefaultMaxConnectionsPerClient;
             AppBootstrapper.RegisterServices(_mLogHandler, executingOptions);
-            // Issue 19: the browser services, apart from the services the tests build.
+            // The browser services, apart from the services the tests build.
             AppBootstrapper.RegisterBrowserServices(_mLogHandler);
             AppBootstrapper.RegisterViews();
             AppBootstrapper.RegisterShellServices(_mLogHandler);

@@ -49,7 +49,7 @@ namespace ZalvoMex
         /// </summary>
         public static AppManager Default { get; } = new AppManager();
 
-        // Issue 17: the quit path's exit of the modules and the agent.
+        // The quit path's exit of the modules and the agent.
         /// <summary>
         /// Exits the modules, then the local agent that runs them, once, however many times the
         /// quit is asked for.
@@ -64,7 +64,7 @@ namespace ZalvoMex
             await _purpleZoneAgentService.Value.ExitAgentAsync();
         }
 
-        // Issue 21 (dialogs): the screen lock's restart and exit.
+        // The screen lock's restart and exit.
         /// <summary>
         /// Starts the program again, signed in as now (--restart-sign-in): the sign-in is kept and
         /// the pipe let go for the new start, then this one ends.

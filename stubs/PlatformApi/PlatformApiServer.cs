@@ -156,7 +156,7 @@ namespace PlatformApi
                 return Ok(new JObject { ["appId"] = query["appId"], ["roles"] = new JArray() });
             if (route == "POST /api/v1/map-log")
                 return Ok(new JObject());
-            // Issue 16: the purple data of an app's configuration, as a test set it; an app without any has none.
+            // The purple data of an app's configuration, as a test set it; an app without any has none.
             if (route == "GET /api/v1/app-config/purple")
                 return Ok(_appConfigPurpleData.TryGetValue(query["appId"] ?? string.Empty, out var purpleData) ? JToken.Parse(purpleData) : new JObject());
 
@@ -263,13 +263,13 @@ namespace PlatformApi
                     account.Reservations[last] = false;
                 return Value(known);
             }
-            // Issue 12: play time ("playtime" of Allow, denied until set) and opening dates, before play.
+            // Play time ("playtime" of Allow, denied until set) and opening dates, before play.
             if (route == "GET /api/v1/policy/play-time")
                 return Value(account.Allowed.Contains("playtime/" + code));
             if (route == "GET /api/v1/policy/open-date")
                 return Value(_openDates.TryGetValue(code, out var openDate) ? openDate : (DateTime?)null);
 
-            // Issue 13: the games the user applied to test (set with Allow(userId, "testing", gameId)) and the order of the user's games.
+            // The games the user applied to test (set with Allow(userId, "testing", gameId)) and the order of the user's games.
             if (route == "GET /api/v1/testing-games")
                 return Ok(new JArray(account.Allowed.Where(x => x.StartsWith("testing/")).Select(x => x.Substring(8))));
             if (route == "GET /api/v1/game-orders")
@@ -280,10 +280,10 @@ namespace PlatformApi
                 return Value(true);
             }
 
-            // Issue 18: boards, shops and the chat bot.
+            // Boards, shops and the chat bot.
             if (route.StartsWith("GET /api/v1/boards/") || route == "GET /api/v1/shops/goods" || route == "GET /api/v1/chatbot/unread-count")
                 return AnswerBoardsAndShops(path, query);
-            // Issue 17: the accounts Purple On shows.
+            // The accounts Purple On shows.
             if (route == "POST /api/v1/purple-on/accounts")
                 return Ok(new JObject());
             return Error(404, "not_found", route);
@@ -350,7 +350,7 @@ namespace PlatformApi
             public string UserId, Gate, SessionToken, SyncToken, EndCode, KickReason;
         }
 
-        // Issue 12: the opening date of an app group; one without a date is open.
+        // The opening date of an app group; one without a date is open.
         private readonly Dictionary<string, DateTime> _openDates = new Dictionary<string, DateTime>();
 
         public void SetOpenDate(string appGroupCode, DateTime openDate)
@@ -358,7 +358,7 @@ namespace PlatformApi
             lock (_lock) _openDates[appGroupCode] = openDate;
         }
 
-        #region Boards, shops and the chat bot (issue 18)
+        #region Boards, shops and the chat bot
 
         private readonly Dictionary<string, List<JObject>> _articles = new Dictionary<string, List<JObject>>();
         private readonly List<JObject> _goods = new List<JObject>();
@@ -408,7 +408,7 @@ namespace PlatformApi
         }
 
         #endregion
-        // Issue 16: the purple data of each app's configuration (isMaintenance, switchVersion, switchRate), by app id.
+        // The purple data of each app's configuration (isMaintenance, switchVersion, switchRate), by app id.
         private readonly Dictionary<string, string> _appConfigPurpleData = new Dictionary<string, string>();
 
         public void SetAppConfigPurpleData(string appId, string json)

@@ -48,7 +48,7 @@ namespace Security.Tests
         {
             var log = new RecordingLogHandler();
             AppBootstrapper.RegisterServices(log, new AppCommandLine().Parse(new string[0]));
-            // Issue 21: the activation goes on to the navigation (issue 13's), played here.
+            // The activation goes on to the navigation, played here.
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IEntryFlowNavigator>());
             Locator.CurrentMutable.RegisterConstant(Substitute.For<INavigationViewContext>());
             var handler = Locator.Current.GetService<IIpcCommandHandler>();

@@ -23,7 +23,7 @@ using ZalvoMex.ViewModels;
 namespace Security.Tests
 {
     /// <summary>
-    /// The services of issue 18 (notifications, notice board, splash, front views, game pads) as
+    /// The notifications, notice board, splash, front views and game pads as
     /// AppBootstrapper joins them.
     /// </summary>
     public class ServicesTests : IDisposable

@@ -292,7 +292,7 @@ namespace Security.Tests
             Start(args);
             var gameInfo = new GameInfo { BuildId = BuildId.FromValue("TL"), GroupId = GroupId.FromValue("tl"), GameId = "TL", AppGroupCode = "tl" };
             Locator.Current.GetService<IGameInfoManager>().Add(gameInfo.GroupId, new GameGroupInfo(gameInfo.GroupId, new[] { gameInfo }));
-            // The web sign-in page (issue 19) ends with a login token the stand-in issued.
+            // The web sign-in page ends with a login token the stand-in issued.
             var signInWebViewController = Substitute.For<ISignInWebViewController>();
             signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken(_webSignInUserId, "secret"), 0, null));
             Locator.CurrentMutable.RegisterConstant(signInWebViewController);

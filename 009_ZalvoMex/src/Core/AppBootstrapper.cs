@@ -46,7 +46,6 @@ using ZalvoMex.Messages;
 using Formula.Utilities;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.ViewModels;
-// Issue 17
 using Formula.Agents.Managers;
 using Formula.Agents.PurpleBox;
 using Formula.Agents.PurpleOn;
@@ -77,7 +76,7 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IIpcService>(new IpcService(ipcCommandHandler, logHandler));
             locator.RegisterConstant(AppManager.Default);
 
-            // Groundwork (issue 10): reload handler, scheduling, L10N, region settings, dimming, AppsFlyer, Purple data.
+            // Groundwork: reload handler, scheduling, L10N, region settings, dimming, AppsFlyer, Purple data.
             // The code names no timer intervals; these are the launcher's own choice.
             var managerReloadHandler = new ManagerReloadHandler();
             locator.RegisterConstant<IManagerReloadHandler>(managerReloadHandler);
@@ -128,7 +127,7 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<ILogDHandler>(logDHandler);
             locator.RegisterLazySingleton<IGameLogger>(() => new GameLogger(Locator.Current.GetService<IAppsFlyerHandlerManager>(), Locator.Current.GetService<IGameUserContext>(), logDHandler, logHandler));
 
-            // Issue 11: the platform client. Gates and the signed-in client are made per sign-in on the hosts LauncherAppConfig.json
+            // The platform client. Gates and the signed-in client are made per sign-in on the hosts LauncherAppConfig.json
             // names; the user's service container (content, partner data, MAP log, push over Lime) follows the signed-in gate.
             // 005's latency measuring resolves the log and Application Insights from here.
             locator.RegisterConstant<ILogger>(new ActionLogger((message, level) => WriteLog(logHandler, message, level),
@@ -159,12 +158,12 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<INcClientFactory>(() => new NcClientFactory(fileStorageService, logHandler, Locator.Current.GetService<IGameInfoManager>(),
                                                                                       Locator.Current.GetService<IGameDataService>(), ncIdOAuthService, termsConfigManager));
 
-            // Issue 19: web contents and the browser; the game folder's install and uninstall scripts.
+            // Web contents and the browser; the game folder's install and uninstall scripts.
             locator.RegisterLazySingleton<IPurpleScriptService>(() => new PurpleScriptService(Locator.Current.GetService<IUpdateInfoChecker>(), logHandler));
             locator.RegisterConstant(new WebContentsProvider(launcherAppConfig.WebHost, logHandler));
             locator.RegisterLazySingleton<IAppLanguageController>(() => new AppLanguageController());
 
-            // Issue 12 (part): the saved user records, encrypted with the key that PurpleDome.config
+            // The saved user records, encrypted with the key that PurpleDome.config
             // holds (the code has none; a start that finds none makes one and keeps it there).
             const string encryptKeyName = "UserInfoEncryptKey";
             var appConfiguration = Locator.Current.GetService<IAppConfigurationService>();
@@ -177,11 +176,11 @@ namespace ZalvoMex.Core
             // The cap on saved main accounts is the launcher's own choice: the code names none.
             locator.RegisterConstant<IMainUserInfoService>(new MainUserInfoService(logHandler, userInfoRepository, 5));
             locator.RegisterConstant<ISubUserInfoService>(new SubUserInfoService(logHandler, userInfoRepository));
-            // The role switches ask the platform without a session, through IFreeApiService (issue 11).
+            // The role switches ask the platform without a session, through IFreeApiService.
             locator.RegisterLazySingleton(() => new MaintenanceRoleCheckHandler(Locator.Current.GetService<IFreeApiService>(), logHandler));
             locator.RegisterLazySingleton<IRoleOptionProvider>(() => new RoleOptionProvider(Locator.Current.GetService<MaintenanceRoleCheckHandler>()));
 
-            // Issue 12 (sign-in flow): each sign-in makes its own gates on the settings' hosts. The web sign-in page
+            // Each sign-in makes its own gates on the settings' hosts. The web sign-in page
             // (ISignInWebViewController), the sign-up, the navigation, PurpleOn and the games' contexts come from
             // their areas, resolved at first use; a token given with --auto-login signs in through the token step.
             UserContext.Initialize(appServiceContainer);
@@ -208,7 +207,7 @@ namespace ZalvoMex.Core
                                                                     Locator.Current.GetService<MainSignInService>(), logHandler, tokenSignInInfo, "np")),
                 new Lazy<RestartSignInStep>(() => new RestartSignInStep(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IPurpleOnService>(),
                                                                         Locator.Current.GetService<MainSignInService>(), logHandler, Locator.Current.GetService<IRestartSignInInfoService>()))));
-            // Issue 13: games data (the catalogue, game info, the game context), the user's games, menus and navigation.
+            // Games data (the catalogue, game info, the game context), the user's games, menus and navigation.
             var gameInfoManager = new GameInfoManager();
             locator.RegisterConstant<IGameInfoManager>(gameInfoManager);
             locator.RegisterLazySingleton<IGameInfoService>(() => new GameInfoService(new Lazy<IUpdateInfoChecker>(() => Locator.Current.GetService<IUpdateInfoChecker>()),
@@ -236,7 +235,7 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IGameStatusRefreshService>(() => new GameStatusRefreshService(Locator.Current.GetService<IGamePlayManager>(), logHandler,
                                                                                                         Locator.Current.GetService<ISchedulingService>(), gameInfoManager));
 
-            // Issue 18: notifications, game pads, front views, splash router. The tray and the toast
+            // Notifications, game pads, front views, splash router. The tray and the toast
             // pop-ups touch WinForms and WPF: RegisterShellServices.
             locator.RegisterLazySingleton<INotificationService>(() => new NotificationService(Locator.Current.GetService<IDimmingNativeService>(), logHandler,
                 Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<ISystemPushMessageService>(),
@@ -253,7 +252,7 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<ISplashRouter>(new SplashRouter(new Lazy<IAppConfigurationService>(() => Locator.Current.GetService<IAppConfigurationService>()),
                                                                      new Lazy<INavigateService>(() => Locator.Current.GetService<INavigateService>())));
 
-            // Issue 14: the native updater (a query session per game id, the updater manager and
+            // The native updater (a query session per game id, the updater manager and
             // factory), the update info checker, the install and download services.
             locator.RegisterConstant<IManager<Formula.Updaters.TinyUpdater>>(new Manager<Formula.Updaters.TinyUpdater>(gameId => new Formula.Updaters.TinyUpdater()));
             var tinyUpdaterManager = new UpdaterManagerFactory().Create();
@@ -270,7 +269,7 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IGameSettingStorageService>(() => new GameSettingStorageService(fileStorageService, Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>()));
             locator.RegisterConstant<IDownloadService>(new DownloadService(logHandler));
 
-            // Issue 19 (sign-in web views): the controllers open their pages in the web form's window, which the view side
+            // The controllers open their pages in the web form's window, which the view side
             // makes (IWebformPresenter); the pages' ends come back through the browser's scheme handler factory.
             locator.RegisterConstant<ILogHandlerProvider>(new LogHandlerProvider(logHandler));
             locator.RegisterLazySingleton(() => new SignInWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>(), Locator.Current.GetService<WebContentsProvider>(),
@@ -284,14 +283,14 @@ namespace ZalvoMex.Core
                 () => Locator.Current.GetService<SignUpWebViewController>().Complete(new AuthResultMessageBase()),
                 () => Locator.Current.GetService<IdentificationWebViewController>().Complete(new IdentificationResultMessage())));
 
-            // Issue 13 (rest): the menu badges, over the navigation that RegisterViews registers; the game users' service states.
+            // The menu badges, over the navigation that RegisterViews registers; the game users' service states.
             locator.RegisterLazySingleton<IMenuBadgeService>(() => new MenuBadgeService(Locator.Current.GetService<INavigationViewContext>()));
             locator.RegisterLazySingleton<IGameUserStateHandler>(() => new GameUserStateHandler(Locator.Current.GetService<IGameUserContext>()));
 
-            // Issue 21 (view models): the screen lock's state, shared by its view model and whoever locks.
+            // The screen lock's state, shared by its view model and whoever locks.
             locator.RegisterConstant(new ZalvoMex.Services.ContextSupplier.ScreenLockContext());
-            // Issue 12 (rest): the game users of the signed-in users (multi-play) and the sub-users' controller, which tells
-            // the agent (issue 17) a game's sub-users.
+            // The game users of the signed-in users (multi-play) and the sub-users' controller, which tells
+            // the agent a game's sub-users.
             locator.RegisterLazySingleton<IGameUserProvider>(() => new GameUserProvider(logHandler, Locator.Current.GetService<IGameInfoManager>(),
                 new Lazy<ISubUserController>(() => Locator.Current.GetService<ISubUserController>()),
                 new Lazy<IGameUserCharacterHandler>(() => Locator.Current.GetService<IGameUserCharacterHandler>()),
@@ -300,13 +299,13 @@ namespace ZalvoMex.Core
                 new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()), Locator.Current.GetService<IGameInfoManager>(),
                 new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
                 new Lazy<ISubUserInfoService>(() => Locator.Current.GetService<ISubUserInfoService>()), logHandler, mapper));
-            // Issue 21: the activation path (a later start's arguments over the pipe) and the shells' view models.
+            // The activation path (a later start's arguments over the pipe) and the shells' view models.
             Lazy<T> LazyOf<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
             locator.RegisterLazySingleton(() => new AppActivationHandler(LazyOf<IAppConfigurationService>(), LazyOf<IAppLanguageController>(), LazyOf<IFileStorageService>(),
                 LazyOf<IFreeApiService>(), LazyOf<IRoleOptionProvider>(), LazyOf<IIpcService>(), LazyOf<ILogHandler>(), LazyOf<ISystemTrayService>(), LazyOf<AppManager>(),
                 LazyOf<IEntryFlowNavigator>(), LazyOf<IGameInfoManager>(), LazyOf<IGameRequestService>(), LazyOf<INavigationViewContext>(), LazyOf<IPurpleOnService>()));
             // Each phase of the shell gets a new shell view model. AppSettingProcessor, the sign-in page's preload
-            // (with the browser services), UpdateServiceStarter (issue 16), the menus and navigation (issue 13) come
+            // (with the browser services), UpdateServiceStarter, the menus and navigation come
             // from the locator at first use.
             locator.Register(() => new SplashShellViewModel(Locator.Current.GetService<SignInRouter>(), executingOptions));
             locator.Register(() => new SignInShellViewModel(Locator.Current.GetService<MainSignInService>()));
@@ -320,7 +319,7 @@ namespace ZalvoMex.Core
                 () => Locator.Current.GetService<MainShellViewModel>(), LazyOf<AppSettingProcessor>(), LazyOf<SignInWebPreloadService>()));
             // The navigation view's menu click handlers.
             locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
-            // Issue 15: game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
+            // Game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
             // each job's processor anew from here (Register, not a singleton). The update center's supplier, the game user
             // context, the module checker, the dialogs and the reservations' game data come from their areas, resolved at
             // first use; the update channel follows the update center's order.
@@ -375,8 +374,8 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGameLogger>(), Locator.Current.GetService<IGameServiceStatusProvider>()));
 
 
-            // Issue 17: the local agent over 002 (one Remote, in the launcher's folder), the box and
-            // chat modules' handlers, the games' SDK requests. The games' services (issue 13) are
+            // The local agent over 002 (one Remote, in the launcher's folder), the box and
+            // chat modules' handlers, the games' SDK requests. The games' services are
             // resolved at first use.
             locator.RegisterLazySingleton<IPurpleSdkReceiver>(() => new PurpleSdkReceiver(new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
                                                                                            new Lazy<ILogHandler>(() => logHandler)));
@@ -396,7 +395,7 @@ namespace ZalvoMex.Core
                                                   new PurpleZoneAgentManager(new PurpleAgentRemote.Remote(AppDomain.CurrentDomain.BaseDirectory), logHandler),
                                                   fileStorageService);
             });
-            // Issue 17: PurpleOn over 010, one YetiAgentRemote; its status handlers are the one
+            // PurpleOn over 010, one YetiAgentRemote; its status handlers are the one
             // link the code has, three times over. The games' services are resolved at first use.
             locator.RegisterLazySingleton<IPurpleOnProxyManager>(() => new PurpleOnProxyManager(new YetiAgentRemote.NetStandard.YetiAgentRemote(), logHandler));
             locator.RegisterLazySingleton(() => new PurpleOnContext(logHandler));
@@ -420,7 +419,7 @@ namespace ZalvoMex.Core
                 LazyOf<IGameContext>(), LazyOf<IGameInfoManager>(), LazyOf<IGameUserContext>(), LazyOf<ILogHandler>(), LazyOf<IMapper>(), LazyOf<IModuleService>(),
                 LazyOf<INavigationViewContext>(), LazyOf<IPurpleOnAccountSyncService>(), LazyOf<PurpleOnContext>(), LazyOf<IPurpleOnGameControlHandler>(),
                 LazyOf<IPurpleOnProxyManager>(), LazyOf<IPurpleOnSharedMemoryBridge>(), LazyOf<IPurpleOnStatusProcessor>(), LazyOf<ISystemTrayService>()));
-            // Issue 17: the modules of the network's ModuleConfig.json, each updated by the agent in
+            // The modules of the network's ModuleConfig.json, each updated by the agent in
             // its folder and run by its executor.
             var moduleConfigs = fileConfigurationService.UpdateModuleConfig(executingOptions.ServiceNetwork, default(ServiceRegion), out var configuredModules)
                 ? configuredModules : new List<IModuleConfig>();
@@ -433,8 +432,8 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IModuleChecker>(() => new ModuleChecker(logHandler, Locator.Current.GetService<IModuleProcessorManager>(), moduleServiceContextManager,
                                                                                   Locator.Current.GetService<IRoleOptionProvider>()));
             locator.RegisterLazySingleton<IModuleStateHandler>(() => new ModuleStateHandler(moduleServiceContextManager));
-            // Issue 15 (rest): running a game, the play manager and the status services, the reserved install. The dialogs,
-            // the navigation, the module service (issue 17), the maintenance handler, the update center's supplier (issue 16)
+            // Running a game, the play manager and the status services, the reserved install. The dialogs,
+            // the navigation, the module service, the maintenance handler, the update center's supplier
             // and the cloud sync come from their areas, resolved at first use.
             locator.RegisterLazySingleton<IInternetCafeHandler>(() => new InternetCafeHandler(appSetting));
             locator.RegisterLazySingleton<IGamePlayValidator>(() => new GamePlayValidator(logHandler, updateInfoChecker));
@@ -475,7 +474,7 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IMyGameService>(),
                 Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameRequestService>()));
 
-            // Issue 16: the update center, the launcher's self-update, UpdateServiceStarter. The game play manager and the
+            // The update center, the launcher's self-update, UpdateServiceStarter. The game play manager and the
             // progress contexts come from the games area, resolved at first use. Each presenter averages its own speeds.
             locator.Register<ZalvoMex.Services.UpdateCenter.IDownloadSpeedDisplayCalculator>(() => new ZalvoMex.Services.UpdateCenter.DownloadSpeedDisplayCalculator());
             locator.RegisterConstant<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(updateCenterContextSupplier);
@@ -534,7 +533,7 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IModuleStateHandler>(), Locator.Current.GetService<ModuleUpdateHandlerManager>(), Locator.Current.GetService<SelfUpdateContext>(),
                 Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.ISelfUpdateService>(), Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>()));
 
-            // Issue 17 (rest): the box and its chat module through the agent, by the box codes their handlers are
+            // The box and its chat module through the agent, by the box codes their handlers are
             // registered with; the box runs through the module service, the chat badge through the menu badges. The
             // dialogs and the web contents come from the view side, resolved at first use.
             locator.RegisterLazySingleton<IPurpleBoxSender>(() => new PurpleBoxSender(Locator.Current.GetService<IPurpleZoneAgentService>(), "PurpleBox"));
@@ -545,9 +544,9 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IPurpleBoxReceiver>(() => new PurpleBoxReceiver(new Lazy<IPurpleBoxService>(() => Locator.Current.GetService<IPurpleBoxService>())));
             locator.RegisterLazySingleton<IPurpleTalkReceiver>(() => new PurpleTalkReceiver(Locator.Current.GetService<IMenuBadgeService>(), Locator.Current.GetService<IPurpleBoxService>(),
                 Locator.Current.GetService<IWebContentsController>(), AppManager.Default));
-            // Issue 21 (dialogs): the storage server that LauncherAppConfig.json names, where the error reports' attachments go.
+            // The storage server that LauncherAppConfig.json names, where the error reports' attachments go.
             locator.RegisterConstant<Formula.Storage.Blob.IBlobStorageService>(new Formula.Storage.Blob.BlobStorageService(launcherAppConfig.StorageHost ?? string.Empty));
-            // Issue 16 (rest): the maintenance handler over the app configurations' purple data (the launcher's is its game
+            // The maintenance handler over the app configurations' purple data (the launcher's is its game
             // id's), the custom fields kept from it, and the switch check.
             locator.RegisterLazySingleton<IMaintenanceHandler>(() => new MaintenanceHandler(Locator.Current.GetService<IFreeApiService>(), launcherGameInfo.Value.GameId));
             locator.RegisterLazySingleton<ZalvoMex.Services.IPurpleCustomFieldProvider>(() => new ZalvoMex.Services.PurpleCustomFieldProvider(logHandler,
@@ -556,9 +555,9 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<ZalvoMex.Services.IPurpleCustomFieldProvider>(), Locator.Current.GetService<ZalvoMex.Services.IPurpleLauncherManager>(),
                 Locator.Current.GetService<IRoleOptionProvider>()));
 
-            // Issue 21 (settings, rest): the setting items of PurpleDome.config, which the alarm tab reads.
+            // The setting items of PurpleDome.config, which the alarm tab reads.
             locator.RegisterLazySingleton<Formula.Services.Platform.ISettingService>(() => new SettingService(Locator.Current.GetService<IAppConfigurationService>()));
-            // Issue 21 (advertisement popups): the ad popup from the platform's contents; its window is opened by the
+            // The ad popup from the platform's contents; its window is opened by the
             // view side's opener (RegisterViews).
             locator.RegisterLazySingleton<IAdvertisementService>(() => new AdvertisementService(Locator.Current.GetService<IFileStorageService>(),
                 Locator.Current.GetService<IGameInfoManager>(), logHandler, Locator.Current.GetService<IAppServiceContainer>()));
@@ -587,7 +586,7 @@ namespace ZalvoMex.Core
         /// </summary>
         public static void RegisterShellServices(ILogHandler logHandler)
         {
-            // Issue 18: the tray, the toast pop-ups of the notification service, the Windows notifications.
+            // The tray, the toast pop-ups of the notification service, the Windows notifications.
             Locator.CurrentMutable.RegisterConstant<ISystemTrayService>(new SystemTrayService(AppManager.Default, logHandler, Locator.Current.GetService<MaintenanceRoleCheckHandler>()));
             var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
             notificationService.SetToastNotifier(new ToastNotifier(notificationService));
@@ -606,7 +605,7 @@ namespace ZalvoMex.Core
         }
 
         /// <summary>
-        /// Registers the browser services (issue 19). Their browsers are WPF and WinForms controls,
+        /// Registers the browser services. Their browsers are WPF and WinForms controls,
         /// so the start calls this apart from RegisterServices, and the tests don't.
         /// </summary>
         public static void RegisterBrowserServices(ILogHandler logHandler)
@@ -621,13 +620,13 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(), logHandler,
                 Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<IPurpleBoxService>(), webContentsLoader));
 
-            // Issue 19 (sign-in web views): the web view controllers' pages open as web form dialogs; the sign-in page's preloads.
+            // The web view controllers' pages open as web form dialogs; the sign-in page's preloads.
             locator.RegisterLazySingleton<IWebformPresenter>(() => new Infrastructure.Dialogs.WebformPresenter(
                 Locator.Current.GetService<MvvmDialogs.IDialogService>(),
                 () => new ViewModels.WebformViewModel(Locator.Current.GetService<ILogHandlerProvider>(), chromiumWebBrowserManager,
                                                       Locator.Current.GetService<IWebContentsController>())));
             locator.RegisterLazySingleton(() => new SignInWebPreloadService(new Lazy<SignInWebViewController>(() => Locator.Current.GetService<SignInWebViewController>()), logHandler));
-            // Issue 15 (wt15): the active build service, which the home page's bound object holds; it sends to the home browser.
+            // The active build service, which the home page's bound object holds; it sends to the home browser.
             locator.RegisterLazySingleton<IActiveBuildService>(() => new ActiveBuildService(chromiumWebBrowserManager, Locator.Current.GetService<IGameContext>(),
                 Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<INavigationViewContext>(), logHandler));
         }
@@ -666,7 +665,7 @@ namespace ZalvoMex.Core
                                    .FirstOrDefault(x => x.Length > 0) ?? string.Empty;
         }
 
-        // Issue 20 (UI groundwork): the view side.
+        // The view side.
         /// <summary>
         /// Registers what the views need, apart from the services since it touches WPF: the view
         /// activation of the WPF views, the dialog service with its type locator (a dialog's window
@@ -682,7 +681,7 @@ namespace ZalvoMex.Core
                 dialogType => new Infrastructure.Dialogs.CALVENIXWindowWrapper((System.Windows.Window)Activator.CreateInstance(dialogType))));
             Controls.Cache.ImageFileCache.CacheDirectory = PurpleDirectoryHelper.ImageCachePath;
 
-            // Issue 13 (rest): the menus and the navigation. Their menu items carry WPF styles, templates and images.
+            // The menus and the navigation. Their menu items carry WPF styles, templates and images.
             var navigationViewContext = new NavigationViewContext(new Lazy<IMyGameService>(() => Locator.Current.GetService<IMyGameService>()),
                                                                   new Manager<System.Collections.Generic.IEnumerable<PurpleMenuItem>>(), new MenuProvider());
             locator.RegisterConstant<INavigationViewContext>(navigationViewContext);
@@ -698,14 +697,14 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(),
                                                                                              Locator.Current.GetService<IMyGameService>(), navigationViewContext));
 
-            // Issue 21 (views): the content views for their view models, which the view locator finds for the hosts.
+            // The content views for their view models, which the view locator finds for the hosts.
             locator.Register<ReactiveUI.IViewFor<AccountListViewModel>>(() => new Views.AccountListView());
             locator.Register<ReactiveUI.IViewFor<AdornerContentHostViewModel>>(() => new Views.AdornerContentHostView());
             locator.Register<ReactiveUI.IViewFor<MyPageViewModel>>(() => new Views.MyPageView());
-            // Issue 21: the shells' views for their view models.
+            // The shells' views for their view models.
             locator.Register<ReactiveUI.IViewFor<MainShellViewModel>>(() => new Views.MainShellView());
 
-            // Issue 17 (rest): the menu status handlers of the modules, PurpleOn and the update center, by menu id (the
+            // The menu status handlers of the modules, PurpleOn and the update center, by menu id (the
             // module's name, "updateCenter": the code names none); their menu items are WPF types.
             var menuStatusHandlerManager = new MenuStatusHandlerManager();
             foreach (var modulePod in ModuleService.AllModulePods.Where(x => x != ModulePods.PurpleOn))
@@ -714,18 +713,18 @@ namespace ZalvoMex.Core
             menuStatusHandlerManager.Add("updateCenter", new ZalvoMex.Services.UpdateCenter.UpdateCenterMenuStatusHandler(
                 Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
             locator.RegisterConstant(menuStatusHandlerManager);
-            // Issue 21 (settings): the setting screens' views for their view models.
+            // The setting screens' views for their view models.
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GeneralSettingViewModel>>(() => new Views.Settings.GeneralSettingView());
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.ControllerSettingViewModel>>(() => new Views.Settings.ControllerSettingView());
             locator.Register<ReactiveUI.IViewFor<GameSettingViewModel>>(() => new Views.GameSettingView());
-            // Issue 21 (game screens): the views of the install options, the EULA, the EOS uninstall, the save-file conflict and the multi-play.
+            // The views of the install options, the EULA, the EOS uninstall, the save-file conflict and the multi-play.
             locator.Register<ReactiveUI.IViewFor<GameInstallationOptionsViewModel>>(() => new Views.GameInstallationOptionsView());
             locator.Register<ReactiveUI.IViewFor<SimpleGameInstallationOptionsViewModel>>(() => new Views.SimpleGameInstallationOptionsView());
             locator.Register<ReactiveUI.IViewFor<GameEulaViewModel>>(() => new Views.GameEulaView());
             locator.Register<ReactiveUI.IViewFor<EosGameUninstallViewModel>>(() => new Views.EosGameUninstallView());
             locator.Register<ReactiveUI.IViewFor<ConflictSaveFileViewModel>>(() => new Views.ConflictSaveFileView());
             locator.Register<ReactiveUI.IViewFor<MultiPlayViewModel>>(() => new Views.MultiPlayView());
-            // Issue 21 (navigation, game lists, web contents): their views for their view models.
+            // The game lists, web contents, tutorial and PurpleOn panel: their views for their view models.
             locator.Register<ReactiveUI.IViewFor<HomeWebContentViewModel>>(() => new Views.HomeWebContentView());
             locator.Register<ReactiveUI.IViewFor<NotificationWebViewModel>>(() => new Views.NotificationWebView());
             locator.Register<ReactiveUI.IViewFor<TutorialViewModel>>(() => new Views.TutorialView());
@@ -733,27 +732,27 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<AllGameViewModel>>(() => new Views.AllGameView());
             locator.Register<ReactiveUI.IViewFor<InstalledGameViewModel>>(() => new Views.InstalledGameView());
             locator.Register<ReactiveUI.IViewFor<PurpleOnViewModel>>(() => new Views.PurpleOnView());
-            // Issue 21 (dialogs): the screen lock's view, shown in the adorner host.
+            // The screen lock's view, shown in the adorner host.
             locator.Register<ReactiveUI.IViewFor<ScreenLockViewModel>>(() => new Views.ScreenLockView());
-            // Issue 21 (main navigation): the navigation of the main shell that hosts it (its menu items are WPF types), and its view.
+            // The navigation of the main shell that hosts it (its menu items are WPF types), and its view.
             Lazy<T> LazyOf<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
             locator.RegisterConstant<Func<ReactiveUI.IScreen, MainNavigationViewModel>>(screen => new MainNavigationViewModel(LazyOf<IAdvertisementService>(),
                 LazyOf<MenuStatusHandlerManager>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(), LazyOf<IMenuStorageService>(), LazyOf<INavigationViewContext>(),
                 LazyOf<IDimmingNativeService>(), LazyOf<ISpecialTooltipService>(), LazyOf<IWebContentsController>(), screen));
             locator.Register<ReactiveUI.IViewFor<MainNavigationViewModel>>(() => new Views.MainNavigationView());
-            // Issue 21 (settings, rest): the game order and alarm tabs' views.
+            // The game order and alarm tabs' views.
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GameOrderSettingViewModel>>(() => new Views.Settings.GameOrderSettingView());
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.AlarmSettingViewModel>>(() => new Views.Settings.AlarmSettingView());
-            // Issue 21 (game home, control and progress): their views for their view models.
+            // The game home, control and progress: their views for their view models.
             locator.Register<ReactiveUI.IViewFor<GameHomeViewModel>>(() => new Views.GameHomeView());
             locator.Register<ReactiveUI.IViewFor<GameControlViewModel>>(() => new Views.GameControlView());
             locator.Register<ReactiveUI.IViewFor<GameProgressViewModel>>(() => new Views.GameProgressView());
-            // Issue 21 (the rest of Views/): the tooltip view for its view model; the other views of this work have no view model.
+            // The tooltip view for its view model; the other views beside it have no view model of theirs.
             locator.Register<ReactiveUI.IViewFor<ToolTipViewModel>>(() => new Views.ToolTipView());
-            // Issue 21 (advertisement popups): the ad popup's window, opened on the UI thread over the main window.
+            // The ad popup's window, opened on the UI thread over the main window.
             locator.RegisterConstant<Action<AdvertisementViewModel>>(viewModel => System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 new Windows.AdvertisementWindow(viewModel) { Owner = System.Windows.Application.Current.MainWindow }.Show()));
-            // Issue 21 (settings, navigation): the setting page, which takes its tabs from here, and its view; a setting menu
+            // The setting page, which takes its tabs from here, and its view; a setting menu
             // that leads to the page's type shows it. The general tab needs the dialog service and the navigation of the view side.
             locator.Register(() => new ViewModels.Settings.GeneralSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<AppManager>(),
                 Locator.Current.GetService<MvvmDialogs.IDialogService>(), Locator.Current.GetService<IAppLanguageController>(), Locator.Current.GetService<ILogDHandler>(),
@@ -763,7 +762,7 @@ namespace ZalvoMex.Core
             locator.Register(() => new ViewModels.Settings.AlarmSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<IPurpleBoxService>()));
             locator.Register(() => new SettingNavigationViewModel(navigationViewContext, Locator.Current.GetService<IMyGameService>()));
             locator.Register<ReactiveUI.IViewFor<SettingNavigationViewModel>>(() => new Views.Settings.SettingNavigationView());
-            // Issue 21 (game menus): a game menu leads to the game home, made for each menu with its own panels. The browser
+            // A game menu leads to the game home, made for each menu with its own panels. The browser
             // handler, cloud sync, identification and navigate services have no implementation (their members aren't called),
             // the language changed handler none registered (it has no member).
             T Service<T>() => Locator.Current.GetService<T>();

@@ -95,7 +95,7 @@ namespace ZalvoMex.Services
             _gameService = null;
         }
 
-        #region Issue 13: the user's games and the log, which MyGameService reads
+        #region The user's games and the log, which MyGameService reads
 
         private readonly Lazy<IGameInfoManager> _lazyGameInfoManager = new Lazy<IGameInfoManager>(() => Locator.Current.GetService<IGameInfoManager>());
 

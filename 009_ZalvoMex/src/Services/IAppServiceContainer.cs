@@ -21,7 +21,7 @@ namespace ZalvoMex.Services
 
         void Cleanup();
 
-        // Issue 13: what MyGameService reads.
+        // What MyGameService reads.
         IGameService GameService { get; }
 
         ILogHandler LogHandler { get; }

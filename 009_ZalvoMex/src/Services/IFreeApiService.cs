@@ -31,7 +31,7 @@ namespace ZalvoMex.Services
         Task<WaitingRoomResult> GetWaitingRoomAsync(string appId, string waitingToken = null);
 
         /// <summary>
-        /// The purple data of the app's configuration (issue 16).
+        /// The purple data of the app's configuration.
         /// </summary>
         Task<AppConfigPurpleDataResult> GetAppConfigPurpleDataAsync(string appId);
     }

@@ -93,7 +93,7 @@ namespace ZalvoMex.Services
             _ = OfferErrorReportAsync();
         }
 
-        // Issue 21 (dialogs): the error report item.
+        // The error report item.
         /// <summary>
         /// Adds the error report item at the top of the menu once the user is known to hold a
         /// maintenance role; it opens the report dialog over the main window.

@@ -74,7 +74,6 @@ namespace ZalvoMex.Services
             _appServiceContainer = appServiceContainer;
         }
 
-        // Issue 17
         private static IPurpleZoneAgentService PurpleZoneAgentService => Locator.Current.GetService<IPurpleZoneAgentService>();
 
         /// <summary>
@@ -92,7 +91,7 @@ namespace ZalvoMex.Services
             {
                 mainUser = user;
                 _appServiceContainer.Update(apiGate, user.Info.UserId);
-                // Issue 17: the agent starts for the signed-in user, without holding up the sign-in.
+                // The agent starts for the signed-in user, without holding up the sign-in.
                 _ = PurpleZoneAgentService.StartAgentAsync(user);
             }
         }
@@ -123,7 +122,7 @@ namespace ZalvoMex.Services
                 await mainUser.SignOutAsync();
                 mainUser = null;
                 _appServiceContainer.Cleanup();
-                // Issue 17: the agent's session ends with the user's.
+                // The agent's session ends with the user's.
                 await PurpleZoneAgentService.StopAgentAsync();
                 PurpleZoneAgentService.Cleanup();
             }

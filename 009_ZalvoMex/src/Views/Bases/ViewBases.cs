@@ -11,7 +11,7 @@ namespace ZalvoMex.Views.Bases
 
     public class MyPageViewBase : PurpleUserControlBase<MyPageViewModel> { }
 
-    // Issue 21 (settings): the setting screens' roots.
+    // The setting screens' roots.
     public class GeneralSettingViewBase : PurpleUserControlBase<ViewModels.Settings.GeneralSettingViewModel> { }
 
     public class GameSettingViewBase : PurpleUserControlBase<GameSettingViewModel> { }
@@ -26,7 +26,7 @@ namespace ZalvoMex.Views.Bases
     public class OptionToggleViewBase : PurpleUserControlBase<object> { }
 
     public class OptionPurpleHideViewBase : PurpleUserControlBase<ViewModels.Settings.OptionControls.OptionPurpleHideViewModel> { }
-    // Issue 21 (game screens): the install options, EULA, EOS uninstall and save-file conflict views; the game content
+    // The install options, EULA, EOS uninstall and save-file conflict views; the game content
     // host and the simple start show whatever game content they are given (no view model of their own is written).
     public class GameInstallationOptionsViewBase : PurpleUserControlBase<GameInstallationOptionsViewModel> { }
 
@@ -43,7 +43,7 @@ namespace ZalvoMex.Views.Bases
     public class SimpleStartViewBase : PurpleUserControlBase<object> { }
 
     public class MultiPlayViewBase : PurpleUserControlBase<MultiPlayViewModel> { }
-    // Issue 21 (navigation, game lists, web contents).
+    // Navigation, game lists, web contents.
     public class HomeWebContentViewBase : PurpleUserControlBase<HomeWebContentViewModel> { }
 
     public class NotificationWebViewBase : PurpleUserControlBase<NotificationWebViewModel> { }
@@ -57,7 +57,7 @@ namespace ZalvoMex.Views.Bases
     public class InstalledGameViewBase : PurpleUserControlBase<InstalledGameViewModel> { }
 
     public class PurpleOnViewBase : PurpleUserControlBase<PurpleOnViewModel> { }
-    // Issue 21 (dialogs): the dialog windows' roots, the PIN box, the screen lock, the toast and the game content.
+    // The dialog windows' roots, the PIN box, the screen lock, the toast and the game content.
     public class MessageBoxWindowBase : MessageDialogWindow<MessageBoxViewModel> { }
 
     public class ErrorDialogViewBase : MessageDialogWindow<ErrorDialogViewModel> { }
@@ -69,17 +69,17 @@ namespace ZalvoMex.Views.Bases
     public class ScreenLockViewBase : PurpleUserControlBase<ScreenLockViewModel> { }
 
     public class ToastNotificationViewBase : PurpleUserControlBase<ToastNotificationViewModel> { }
-    // Issue 21 (game home, control and progress).
+    // Game home, control and progress.
     public class GameHomeViewBase : PurpleUserControlBase<GameHomeViewModel> { }
 
     public class GameControlViewBase : PurpleUserControlBase<GameControlViewModel> { }
 
     public class GameProgressViewBase : PurpleUserControlBase<GameProgressViewModel> { }
 
-    // Issue 21 (main navigation).
+    // Main navigation.
     public class MainNavigationViewBase : PurpleUserControlBase<MainNavigationViewModel> { }
 
-    // Issue 21 (settings, rest): the game order and alarm tabs' roots, and the enum choice option's.
+    // The game order and alarm tabs' roots, and the enum choice option's.
     public class GameOrderSettingViewBase : PurpleUserControlBase<ViewModels.Settings.GameOrderSettingViewModel> { }
 
     public class AlarmSettingViewBase : PurpleUserControlBase<ViewModels.Settings.AlarmSettingViewModel> { }
@@ -88,7 +88,7 @@ namespace ZalvoMex.Views.Bases
     /// The enum choice option holds no view model of its own: it shows the values it is given.
     /// </summary>
     public class OptionEnumComboViewBase : PurpleUserControlBase<object> { }
-    // Issue 21 (the rest of Views/): views that no view model of theirs is written for show what they are given; the tooltip view.
+    // Views that no view model of theirs is written for show what they are given; the tooltip view.
     public class GeneralHomeViewBase : PurpleUserControlBase<object> { }
 
     public class ProfileViewBase : PurpleUserControlBase<object> { }
@@ -108,9 +108,9 @@ namespace ZalvoMex.Views.Bases
     public class UpdateProgressViewBase : PurpleUserControlBase<object> { }
 
     public class ToolTipViewBase : PurpleUserControlBase<ToolTipViewModel> { }
-    // Issue 21 (advertisement popups): the ad popup's window root (its view model is no dialog's).
+    // The ad popup's window root (its view model is no dialog's).
     public class AdvertisementViewBase : Formula.View.Core.ShellWindow<AdvertisementViewModel> { }
-    // Issue 21 (settings, navigation and options): the setting page's root; the option controls hold no view model of
+    // The setting page's root; the option controls hold no view model of
     // their own: they show the values they are given.
     public class SettingNavigationViewBase : PurpleUserControlBase<SettingNavigationViewModel> { }
 

@@ -218,7 +218,7 @@ namespace Formula.Services.Platform.Services
 
         #endregion
 
-        #region Issue 13: the user's games in testing and the order of the user's games
+        #region The user's games in testing and the order of the user's games
 
         private const string TestingGames = "/api/v1/testing-games";
         private const string GameOrders = "/api/v1/game-orders";
@@ -243,7 +243,7 @@ namespace Formula.Services.Platform.Services
         private static string Format(string path, params string[] values) =>
             string.Format(path, Array.ConvertAll(values, x => Uri.EscapeDataString(x ?? string.Empty)));
 
-        #region Issue 12: play time and opening date, for the policy check before play
+        #region Play time and opening date, for the policy check before play
 
         private const string PlayTimeAllowed = "/api/v1/policy/play-time?appGroupCode={0}";
         private const string OpenDate = "/api/v1/policy/open-date?appGroupCode={0}";
@@ -260,7 +260,7 @@ namespace Formula.Services.Platform.Services
 
         #endregion
 
-        #region Boards, shops and the chat bot (issue 18)
+        #region Boards, shops and the chat bot
 
         private const string BoardArticles = "/api/v1/boards/{0}/{1}/articles?locale={2}";
         private const string DisplayGoods = "/api/v1/shops/goods?shopCodes={0}";
@@ -287,7 +287,7 @@ namespace Formula.Services.Platform.Services
 
         #endregion
 
-        #region Issue 17: the accounts Purple On shows, kept on the server
+        #region The accounts Purple On shows, kept on the server
 
         private const string PurpleOnAccounts = "/api/v1/purple-on/accounts";
 
@@ -295,7 +295,7 @@ namespace Formula.Services.Platform.Services
 
         #endregion
 
-        #region Issue 16: the purple data of an app's configuration (maintenance, the launcher's switch version), without a session
+        #region The purple data of an app's configuration (maintenance, the launcher's switch version), without a session
 
         private const string AppConfigPurpleData = "/api/v1/app-config/purple?appId={0}";
 
