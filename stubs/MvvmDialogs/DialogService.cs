@@ -47,8 +47,10 @@ namespace MvvmDialogs
 
         private IWindow Create(INotifyPropertyChanged ownerViewModel, INotifyPropertyChanged viewModel)
         {
+            // The owner is found before the dialog's window exists, so that a window never owns itself.
+            var owner = Application.Current?.Windows.Cast<Window>().FirstOrDefault(x => ReferenceEquals(x.DataContext, ownerViewModel));
             var dialog = _createDialog(_dialogTypeLocator.Locate(viewModel));
-            dialog.Owner = Application.Current?.Windows.Cast<Window>().FirstOrDefault(x => ReferenceEquals(x.DataContext, ownerViewModel));
+            dialog.Owner = owner;
             dialog.DataContext = viewModel;
             return dialog;
         }

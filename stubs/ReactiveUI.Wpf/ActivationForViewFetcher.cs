@@ -1,5 +1,6 @@
 // Stands in for ReactiveUI.Wpf's activation of views: a FrameworkElement is active while it is loaded, which WhenActivated follows.
 using System;
+using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Windows;
 using Splat;
@@ -21,11 +22,19 @@ namespace ReactiveUI
 
     /// <summary>
     /// The registrations of this assembly. ReactiveUI finds the real assembly's by its strong name,
-    /// which this one has not: the program's view-side registration calls it.
+    /// which this one has not: the program's view-side registration calls it, on the UI thread.
     /// </summary>
     public static class WpfRegistrations
     {
-        public static void Register(IMutableDependencyResolver resolver) =>
+        /// <summary>
+        /// The view activation and the observation of dependency properties; the main thread scheduler
+        /// becomes the calling thread's dispatcher, the WPF UI thread's.
+        /// </summary>
+        public static void Register(IMutableDependencyResolver resolver)
+        {
             resolver.RegisterConstant<IActivationForViewFetcher>(new ActivationForViewFetcher());
+            resolver.RegisterConstant<ICreatesObservableForProperty>(new DependencyObjectObservableForProperty());
+            RxApp.MainThreadScheduler = DispatcherScheduler.Current;
+        }
     }
 }
