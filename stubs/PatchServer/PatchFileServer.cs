@@ -1,6 +1,7 @@
 // Stands in for the patch server that the native updater (NCTinyUpdater) talks to: per game id the service info, a manifest per version and the files, from a folder the test fills.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -14,7 +15,7 @@ namespace PatchServer
     /// An HTTP listener on 127.0.0.1 with a free port that serves what <see cref="Root"/> holds:
     /// <c>{gameId}/{version}/</c> the files of each version (the highest is the global version),
     /// <c>{gameId}/service.txt</c> optional key=value lines handed on in the service info (exeFileName,
-    /// exeArgument, gameArgument, ...), <c>{gameId}/installer/{name}</c> an optional full installer, and
+    /// exeArgument, gameArgument, ...), <c>{gameId}/installer/{name}</c> an optional full installer (its file version is the full download's), and
     /// <c>{gameId}/requirements/{name}</c> the packages the game needs (their <c>list</c> and installers).
     /// The paths, the same in stubs/NCTinyUpdater: GET <c>/{gameId}/info</c>,
     /// <c>/{gameId}/{version}/manifest</c> (a line a file: level size crc32 path; the server keeps no
@@ -158,7 +159,8 @@ namespace PatchServer
         }
 
         /// <summary>
-        /// The global version is the highest version folder; the full download is the installer, if any.
+        /// The global version is the highest version folder; the full download is the installer, if any, with
+        /// the file version the installer carries (none when it carries none).
         /// </summary>
         private string ServiceInfo(string gameId, string game)
         {
@@ -178,8 +180,10 @@ namespace PatchServer
             if (installer != null)
             {
                 text.Append($"fullDownloadUrl={Host}/{gameId}/installer/{Uri.EscapeDataString(Path.GetFileName(installer))}\n")
-                    .Append($"fullDownloadSize={new FileInfo(installer).Length}\n")
-                    .Append($"fullDownloadVersion={globalVersion}\n");
+                    .Append($"fullDownloadSize={new FileInfo(installer).Length}\n");
+                var installerVersion = FileVersionInfo.GetVersionInfo(installer).FileVersion;
+                if (!string.IsNullOrEmpty(installerVersion))
+                    text.Append($"fullDownloadVersion={installerVersion}\n");
             }
 
             return text.ToString();

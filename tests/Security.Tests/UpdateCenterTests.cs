@@ -86,6 +86,20 @@ namespace Security.Tests
             Assert.Equal(new[] { _installed }, Directory.GetDirectories(Path.Combine(_server.Root, "launcher")));
         }
 
+        /// <summary>
+        /// The server's full package carries a newer major version than the launcher's (Newtonsoft.Json's file, version 13, plays it).
+        /// </summary>
+        [Fact]
+        public async Task FullPackageOfANewerMajorVersionIsAMajorUpdate()
+        {
+            var installer = Path.Combine(_server.Root, LauncherId, "installer", "PurpleSetup.exe");
+            Directory.CreateDirectory(Path.GetDirectoryName(installer));
+            File.Copy(typeof(Newtonsoft.Json.JsonConvert).Assembly.Location, installer);
+
+            Assert.True(await Locator.Current.GetService<ISelfUpdateService>().HasMajorUpdateAsync());
+            Assert.True(Locator.Current.GetService<SelfUpdateContext>().PurpleMajorUpdateContext.IsMajorUpdateAvailable);
+        }
+
         [Fact]
         public void ShownSpeedIsTheAverageOfTheLastThreeSamples()
         {
