@@ -11,8 +11,10 @@ using System.Net.Sockets;
 using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using TinyUpdater.NET;
 using WebSocketSharp;
 using WebSocketSharp.Server;
 
@@ -35,6 +37,11 @@ namespace PurpleAgent
         /// </summary>
         private readonly ConcurrentDictionary<string, Client> _clients = new ConcurrentDictionary<string, Client>();
         private int _instanceCount;
+        /// <summary>
+        /// The updates startUpdate runs, by target directory: each a session of the native updater
+        /// (stubs/NCTinyUpdater), which copies the game's version from the patch server into the folder.
+        /// </summary>
+        private readonly ConcurrentDictionary<string, IntPtr> _updates = new ConcurrentDictionary<string, IntPtr>();
 
         /// <summary>
         /// Each TLS connection in this process holds a pool thread in Mono's blocking read, and the
@@ -99,13 +106,16 @@ namespace PurpleAgent
         /// </summary>
         public bool Stopped { get; private set; }
 
-        /// <summary>
-        /// Progress pushes an update sends before it finishes.
-        /// </summary>
-        public int UpdateSteps { get; set; } = 3;
-
         public void Dispose()
         {
+            foreach (var target in _updates.Keys)
+            {
+                IntPtr update;
+                lock (_updates)
+                    if (!_updates.TryRemove(target, out update))
+                        continue;
+                USNativeMethods.Close(update, null);
+            }
             _mutex.Dispose();
             _portFile.Dispose();
             _server.Stop();
@@ -147,6 +157,11 @@ namespace PurpleAgent
             }
         }
 
+        /// <summary>
+        /// The job state the native updater reports for a stopped job.
+        /// </summary>
+        private const uint JobStopped = 2;
+
         private class Client
         {
             public string GameId;
@@ -169,6 +184,7 @@ namespace PurpleAgent
                 var command = (string)request["cmd"];
                 var gameId = (string)request["gameId"];
                 var instanceName = (string)request["instanceName"] ?? string.Empty;
+                var targetDirectory = (string)request["targetDirectory"];
                 Agent.Received.Enqueue(request);
                 switch (command)
                 {
@@ -240,8 +256,17 @@ namespace PurpleAgent
                             Sessions.SendTo(message.ToString(Formatting.None), client.Key);
                         break;
                     case "runPurpleBox":
-                        Agent.Boxes[(string)request["purpleBoxCode"]] = true;
-                        Reply(command, new JObject { ["code"] = 0 });
+                        // The box comes up when its client (the destination) has registered; the agent waits the request's delay for it.
+                        Task.Run(async () =>
+                        {
+                            var until = DateTime.UtcNow.AddSeconds((int?)request["delay"] ?? 30);
+                            while (!Agent._clients.Values.Any(x => x.GameId == (string)request["dest"]) && DateTime.UtcNow < until)
+                                await Task.Delay(100);
+                            var cameUp = Agent._clients.Values.Any(x => x.GameId == (string)request["dest"]);
+                            if (cameUp)
+                                Agent.Boxes[(string)request["purpleBoxCode"]] = true;
+                            Reply(command, new JObject { ["code"] = cameUp ? 0 : 1 });
+                        });
                         break;
                     case "checkRunPurpleBox":
                         Reply(command, new JObject { ["result"] = Agent.Boxes.ContainsKey((string)request["purpleBoxCode"]) });
@@ -250,18 +275,23 @@ namespace PurpleAgent
                         Agent.Boxes.Clear();
                         break;
                     case "checkUpdating":
-                        Reply(command, new JObject { ["return"] = "false", ["targetDirectory"] = request["targetDirectory"] });
+                        Reply(command, new JObject { ["return"] = Agent._updates.ContainsKey(targetDirectory) ? "true" : "false", ["targetDirectory"] = targetDirectory });
                         break;
                     case "startUpdate":
-                        Reply(command, new JObject { ["return"] = "true", ["address"] = request["address"], ["gameId"] = gameId, ["targetDirectory"] = request["targetDirectory"] });
-                        // The update's progress, then its end, pushed with the request's tag.
-                        for (var step = 1; step <= Agent.UpdateSteps; step++)
-                            Reply("updateProgress", new JObject { ["gameId"] = gameId, ["targetDirectory"] = request["targetDirectory"], ["updated"] = step * 100,
-                                                                  ["total"] = Agent.UpdateSteps * 100, ["tag"] = request["tag"] });
-                        Reply("onUpdateFinished", new JObject { ["gameId"] = gameId, ["tag"] = request["tag"] });
+                        if (StartUpdate(request))
+                            Reply(command, new JObject { ["return"] = "true", ["address"] = request["address"], ["gameId"] = gameId, ["targetDirectory"] = targetDirectory });
+                        else
+                            Reply(command, new JObject { ["success"] = false, ["code"] = 3, ["reason"] = "an update of " + targetDirectory + " runs or could not start" });
                         break;
                     case "stopUpdate":
-                        Reply(command, new JObject());
+                        // The update ends with onUpdateStopped once the updater has stopped; under the lock its session stays open.
+                        bool stopping;
+                        lock (Agent._updates)
+                            stopping = Agent._updates.TryGetValue(targetDirectory, out var running) && USNativeMethods.Stop(running, null);
+                        if (stopping)
+                            Reply(command, new JObject { ["return"] = "true", ["targetDirectory"] = targetDirectory });
+                        else
+                            Reply(command, new JObject { ["success"] = false, ["code"] = 4, ["reason"] = "no update of " + targetDirectory });
                         break;
                     case "stopAgent":
                         Agent.Stopped = true;
@@ -279,6 +309,63 @@ namespace PurpleAgent
                 reply["cmd"] = command;
                 if (reply["success"] == null) reply["success"] = true;
                 Send(reply.ToString(Formatting.None));
+            }
+
+            /// <summary>
+            /// Starts the native updater on the request's game, address and target directory, one update a folder;
+            /// its progress goes to this client as updateProgress, and its end as onUpdateFinished, updateError or
+            /// onUpdateStopped, each with the request's tag.
+            /// </summary>
+            private bool StartUpdate(JObject request)
+            {
+                var gameId = (string)request["gameId"];
+                var target = (string)request["targetDirectory"];
+                var handle = USNativeMethods.Create();
+                if (handle == IntPtr.Zero || !Agent._updates.TryAdd(target, handle))
+                {
+                    if (handle != IntPtr.Zero)
+                        USNativeMethods.Close(handle, null);
+                    return false;
+                }
+
+                uint errorCode = 0;
+                string errorMessage = null;
+                var stopped = false;
+                var push = new Action<string, JObject>((command, reply) =>
+                {
+                    reply["gameId"] = gameId;
+                    reply["tag"] = request["tag"];
+                    // Runs on the updater's thread, which an exception must not leave: a client gone is not told.
+                    try { Reply(command, reply); } catch (Exception) { }
+                });
+                var started = USNativeMethods.Start(handle, (string)request["address"], gameId, (uint?)request["companyId"] ?? 0, target, 0, 0, false,
+                    (string)request["selectedFolders"], 0, null, null, null, null, null,
+                    (code, message) => { errorCode = code; errorMessage = message; },
+                    state => stopped |= state == JobStopped, null,
+                    (updated, total, count) => push("updateProgress", new JObject { ["targetDirectory"] = target, ["updated"] = updated, ["total"] = total }),
+                    null, null, null, null, null, null,
+                    ip =>
+                    {
+                        // The folder is free before the client hears of the end; whoever takes it off closes the session.
+                        bool ended;
+                        lock (Agent._updates)
+                            ended = Agent._updates.TryRemove(target, out _);
+                        if (stopped)
+                            push("onUpdateStopped", new JObject());
+                        else if (errorMessage != null)
+                            push("updateError", new JObject { ["code"] = errorCode, ["message"] = errorMessage });
+                        else
+                            push("onUpdateFinished", new JObject());
+                        if (ended)
+                            USNativeMethods.Close(handle, null);
+                    });
+                if (!started)
+                {
+                    lock (Agent._updates)
+                        Agent._updates.TryRemove(target, out _);
+                    USNativeMethods.Close(handle, null);
+                }
+                return started;
             }
         }
     }

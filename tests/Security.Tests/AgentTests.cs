@@ -10,6 +10,7 @@ using Formula.Agents.PurpleOn;
 using Formula.Agents.PurpleOn.Models;
 using PurpleAgent;
 using PurpleOnAgent;
+using PatchServer;
 using PurpleAgentRemote;
 using Splat;
 using Xunit;
@@ -132,17 +133,25 @@ namespace Security.Tests
             Assert.Equal(new[] { "closeAllPurpleBox", "stopAgent" }, _agent.Received.Select(x => (string)x["cmd"]).Where(x => x == "closeAllPurpleBox" || x == "stopAgent"));
         }
 
+        /// <summary>
+        /// The box (played: a client of the agent) comes up as the agent runs it.
+        /// </summary>
         [Fact]
         public async Task PurpleBoxRunsThroughTheModuleService_WithTheUsersToken()
         {
             await SignInAndStartAgentAsync(PurpleBoxModuleConfig);
+            using (var box = new Remote { GameId = "PurpleBox" })
+            {
+                var run = Locator.Current.GetService<IModuleService>().ExecuteAsync(ModulePods.PurpleBox, new PurpleBoxExecuteContext());
+                Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Received.Any(x => (string)x["cmd"] == "runPurpleBox"))));
+                Assert.True(box.Connect());
 
-            Assert.True(await Locator.Current.GetService<IModuleService>().ExecuteAsync(ModulePods.PurpleBox, new PurpleBoxExecuteContext()));
-
-            var run = _agent.Received.Single(x => (string)x["cmd"] == "runPurpleBox");
-            Assert.Equal("PurpleBox", (string)run["purpleBoxCode"]);
-            Assert.Equal(32, ((string)run["token"]).Length);
-            Assert.True(await Locator.Current.GetService<IModuleChecker>().CheckRunAsync(ModulePods.PurpleBox));
+                Assert.True(await run);
+                var request = _agent.Received.Single(x => (string)x["cmd"] == "runPurpleBox");
+                Assert.Equal("PurpleBox", (string)request["purpleBoxCode"]);
+                Assert.Equal(32, ((string)request["token"]).Length);
+                Assert.True(await Locator.Current.GetService<IModuleChecker>().CheckRunAsync(ModulePods.PurpleBox));
+            }
         }
 
         /// <summary>
@@ -174,20 +183,27 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The module service updates the module through the agent to its end, then runs it through its executor.
+        /// The module service has the agent update the module from the patch stand-in to its end, then runs it through its executor.
         /// </summary>
         [Fact]
         public async Task ModuleUpdatesThroughTheAgentToFinished_ThenRunsThroughItsExecutor()
         {
-            File.WriteAllText(TestSettings.PathOf("ModuleConfig.json"), "{ \"Live\": { \"0\": [ { \"ModulePod\": \"PurpleOn\", \"GameId\": \"purple-on\", \"CompanyId\": 1, " +
-                                                "\"Address\": \"http://127.0.0.1/purple-on\", \"Directory\": \"purple-on\" } ] } }");
-            await SignInAndStartAgentAsync();
-            using (new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
+            using (var patch = new PatchFileServer())
             {
-                Assert.True(await Locator.Current.GetService<IModuleService>().CheckUpdateAndExecuteAsync(ModulePods.PurpleOn));
+                Directory.CreateDirectory(Path.Combine(patch.Root, "purple-on", "1"));
+                File.WriteAllText(Path.Combine(patch.Root, "purple-on", "1", "PurpleOn.exe"), "module 1");
+                var installed = Path.Combine(patch.Root, "installed");
+                File.WriteAllText(TestSettings.PathOf("ModuleConfig.json"), new JObject { ["Live"] = new JObject { ["0"] = new JArray(new JObject {
+                    ["ModulePod"] = "PurpleOn", ["GameId"] = "purple-on", ["CompanyId"] = 1, ["Address"] = patch.Host, ["Directory"] = installed }) } }.ToString());
+                await SignInAndStartAgentAsync();
+                using (new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
+                {
+                    Assert.True(await Locator.Current.GetService<IModuleService>().CheckUpdateAndExecuteAsync(ModulePods.PurpleOn));
 
-                Assert.Equal(ModuleServiceStatus.CompletedUpdate, Locator.Current.GetService<IModuleServiceContextManager>().Get(ModulePods.PurpleOn).ServiceStatus);
-                Assert.True(await WaitForAsync(() => Locator.Current.GetService<IModuleChecker>().CheckRunAsync(ModulePods.PurpleOn)));
+                    Assert.Equal(ModuleServiceStatus.CompletedUpdate, Locator.Current.GetService<IModuleServiceContextManager>().Get(ModulePods.PurpleOn).ServiceStatus);
+                    Assert.Equal("module 1", File.ReadAllText(Path.Combine(installed, "PurpleOn.exe")));
+                    Assert.True(await WaitForAsync(() => Locator.Current.GetService<IModuleChecker>().CheckRunAsync(ModulePods.PurpleOn)));
+                }
             }
         }
 
