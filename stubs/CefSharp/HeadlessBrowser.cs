@@ -1,7 +1,7 @@
 // Stands in for the Chromium renderer behind both ChromiumWebBrowser controls: it draws nothing; it keeps the address it
 // is told to load (with the back and forward history), tells its display handler and raises AddressChanged, FrameLoadStart and FrameLoadEnd, hands a
 // custom scheme's request to the scheme handler factory Cef.Initialize was given, and takes the status of an http(s) page from a GET of it. It runs no
-// script: each it is given to evaluate is answered as done, with no result.
+// script: it keeps each it is given to evaluate (EvaluatedScripts) and answers it as done for the page loaded, with no result; with no page, as failed.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace CefSharp.Internals
 {
-    internal sealed class HeadlessBrowser : IBrowser, IFrame
+    public sealed class HeadlessBrowser : IBrowser, IFrame
     {
         private readonly IWebBrowser _owner;
         private readonly List<string> _history = new List<string>();
@@ -29,10 +29,17 @@ namespace CefSharp.Internals
 
         public IFrame MainFrame => this;
 
+        /// <summary>
+        /// The scripts the page was sent, in order.
+        /// </summary>
+        public List<string> EvaluatedScripts { get; } = new List<string>();
+
         public Task<JavascriptResponse> EvaluateScriptAsync(string script, string scriptUrl = "about:blank", int startLine = 1, TimeSpan? timeout = null,
                                                             bool useImmediatelyInvokedFuncExpression = false)
         {
-            return Task.FromResult(new JavascriptResponse { Success = true });
+            lock (EvaluatedScripts)
+                EvaluatedScripts.Add(script);
+            return Task.FromResult(Address != null ? new JavascriptResponse { Success = true } : new JavascriptResponse { Message = "no page is loaded" });
         }
 
         public void Load(string url)

@@ -13,22 +13,28 @@ using Newtonsoft.Json.Linq;
 namespace LimeGateway
 {
     /// <summary>
-    /// Answers the gateway's routes on a free loopback port. Login takes the Authorization header as the user's token and
-    /// opens a session whose token comes back in the Authorization header; the other routes need that session (else 401).
-    /// The subscription points at the STOMP endpoint given in the settings.
+    /// Answers the gateway's routes on a free loopback port. Login takes the Authorization header as the user's push token,
+    /// which the platform must have issued (else 401), and opens a session whose token comes back in the Authorization header;
+    /// the other routes need that session (else 401). The subscription points at the STOMP endpoint given in the settings;
+    /// each group user's push status is kept as last set.
     /// </summary>
     public sealed class LimeGatewayServer : IDisposable
     {
         private readonly HttpListener _listener = new HttpListener();
         private readonly ConcurrentDictionary<string, bool> _sessions = new ConcurrentDictionary<string, bool>();
+        private readonly ConcurrentDictionary<string, bool> _pushStatuses = new ConcurrentDictionary<string, bool>();
+        private readonly Func<string, string> _userOfPushToken;
         private readonly object _subscription;
         private readonly IDictionary<string, string> _systemMessages;
 
         /// <param name="subscribeUrl">STOMP over websocket endpoint, e.g. ws://127.0.0.1:15674/ws.</param>
         /// <param name="topicName">STOMP destination the client subscribes to.</param>
+        /// <param name="userOfPushToken">The user of a push token the platform issued, null for another token (the platform stand-in's UserOfPushToken).</param>
         /// <param name="systemMessages">System message table: code to text.</param>
-        public LimeGatewayServer(string subscribeUrl, string login, string passcode, string topicName, IDictionary<string, string> systemMessages = null)
+        public LimeGatewayServer(string subscribeUrl, string login, string passcode, string topicName, Func<string, string> userOfPushToken,
+                                 IDictionary<string, string> systemMessages = null)
         {
+            _userOfPushToken = userOfPushToken;
             _subscription = new { topicName, subscribeUrl, login, passcode };
             _systemMessages = systemMessages ?? new Dictionary<string, string>();
 
@@ -75,8 +81,8 @@ namespace LimeGateway
         {
             if (path == "/chat/login/loginCALVENIX")
             {
-                if (string.IsNullOrEmpty(authorization)) return Status(response, HttpStatusCode.Unauthorized);
-                var session = "session-" + authorization;
+                if (string.IsNullOrEmpty(authorization) || _userOfPushToken(authorization) == null) return Status(response, HttpStatusCode.Unauthorized);
+                var session = Guid.NewGuid().ToString("N");
                 _sessions[session] = true;
                 response.Headers["Authorization"] = session;
                 return new { subscriptionInfo = _subscription, feature = new { enableSubscribeTopic = true } };
@@ -92,7 +98,8 @@ namespace LimeGateway
                 case "/chat/user/getSubscriptionInfo":
                     return new { subscriptionInfo = _subscription };
                 case "/chat/updateGroupUserPushStatus":
-                    return new { groupUserId = (string)body["groupUserId"], pushStatus = (bool)body["pushStatus"] };
+                    var groupUserId = (string)body["groupUserId"];
+                    return new { groupUserId, pushStatus = _pushStatuses[groupUserId] = (bool)body["pushStatus"] };
                 case "/chat/getSystemMessagePropertiesList":
                     var list = new List<object>();
                     foreach (var message in _systemMessages) list.Add(new { systemMessageCode = message.Key, systemMessageValue = message.Value });

@@ -28,6 +28,8 @@ namespace PlatformApi
         private readonly Dictionary<string, Session> _sessions = new Dictionary<string, Session>();
         private readonly Dictionary<string, JObject> _games = new Dictionary<string, JObject>();
         private readonly Dictionary<string, string> _contents = new Dictionary<string, string>();
+        private readonly Dictionary<string, string[]> _rolesWithoutSession = new Dictionary<string, string[]>();
+        private readonly Dictionary<string, List<string>> _compassFeatures = new Dictionary<string, List<string>>();
 
         public PlatformApiServer()
         {
@@ -68,6 +70,51 @@ namespace PlatformApi
         public void Kick(string userId, string kickReason) => EndSessions(userId, "session_kicked", kickReason);
 
         public void SetRoles(string userId, string appId, params string[] roles) => With(userId, a => a.Roles[appId ?? string.Empty] = roles);
+
+        /// <summary>
+        /// The roles in the app (null: outside any app) of a caller without a session, as the platform knows this machine; none until set.
+        /// </summary>
+        public void SetRolesWithoutSession(string appId, params string[] roles)
+        {
+            lock (_lock) _rolesWithoutSession[appId ?? string.Empty] = roles;
+        }
+
+        /// <summary>
+        /// Whether the platform takes this machine for an internet cafe's; false until set.
+        /// </summary>
+        public bool InternetCafe { get; set; }
+
+        /// <summary>
+        /// The user takes part in the Compass feature.
+        /// </summary>
+        public void AddCompassFeature(string userId, string featureId)
+        {
+            lock (_lock) {
+                if (!_compassFeatures.ContainsKey(userId))
+                    _compassFeatures[userId] = new List<string>();
+                _compassFeatures[userId].Add(featureId);
+            }
+        }
+
+        /// <summary>
+        /// The user plays the app group now, or no longer; a play is the user's last presence in it.
+        /// </summary>
+        public void SetPlaying(string userId, string appGroupCode, bool playing) => With(userId, a => {
+            if (playing) {
+                a.Playing.Add(appGroupCode);
+                a.Presences[appGroupCode] = DateTime.UtcNow;
+            }
+            else
+                a.Playing.Remove(appGroupCode);
+        });
+
+        /// <summary>
+        /// The user a push token the platform issued belongs to; null for a token it did not issue.
+        /// </summary>
+        public string UserOfPushToken(string pushToken)
+        {
+            lock (_lock) return _accounts.Values.FirstOrDefault(x => x.PushTokens.ContainsValue(pushToken ?? string.Empty))?.UserId;
+        }
 
         public void AddGame(string gameCode, string appGroupCode, string name)
         {
@@ -147,13 +194,13 @@ namespace PlatformApi
                            ? (200, JToken.Parse(content))
                            : Error(404, "not_found", "no such content");
             if (route == "GET /api/v1/internet-cafe")
-                return Ok(new JObject { ["isInternetCafe"] = false });
+                return Ok(new JObject { ["isInternetCafe"] = InternetCafe });
             if (route == "GET /api/v1/compass/features")
-                return Ok(new JArray());
+                return Ok(new JArray(_compassFeatures.TryGetValue(query["userId"] ?? string.Empty, out var features) ? features.Select(x => new JObject { ["featureId"] = x }) : Enumerable.Empty<JObject>()));
             if (route == "POST /api/v1/waiting-room")
                 return Ok(new JObject { ["waitingInfo"] = new JObject { ["ticket"] = (string)body["ticket"] ?? Guid.NewGuid().ToString("N"), ["myRank"] = 0, ["totalRank"] = 0 } });
             if (route == "GET /api/v1/roles" && request.Headers["Authorization"] == null)
-                return Ok(new JObject { ["appId"] = query["appId"], ["roles"] = new JArray() });
+                return Ok(new JObject { ["appId"] = query["appId"], ["roles"] = new JArray(_rolesWithoutSession.TryGetValue(query["appId"] ?? string.Empty, out var rolesWithoutSession) ? rolesWithoutSession : new string[0]) });
             if (route == "POST /api/v1/map-log")
                 return Ok(new JObject());
             // The purple data of an app's configuration, as a test set it; an app without any has none.
@@ -187,14 +234,14 @@ namespace PlatformApi
                 case "GET /api/v1/profile/state":
                     return Value("Created");
                 case "GET /api/v1/presences":
-                    return Ok(new JArray());
+                    return Ok(new JArray(account.Presences.Select(x => new JObject { ["serviceCode"] = x.Key, ["lastPresenceTime"] = x.Value })));
                 case "GET /api/v1/push-token":
                     return Value(account.PushTokens.TryGetValue(query["appId"] ?? string.Empty, out var push) ? push : account.PushTokens[query["appId"] ?? string.Empty] = Guid.NewGuid().ToString("N"));
                 case "GET /api/v1/update-key":
                 case "GET /api/v1/store-token":
                     return Value(Guid.NewGuid().ToString("N"));
                 case "GET /api/v1/play/status":
-                    return Ok(new JObject { ["appGroupCode"] = code, ["isPlaying"] = false });
+                    return Ok(new JObject { ["appGroupCode"] = code, ["isPlaying"] = account.Playing.Contains(code) });
                 case "GET /api/v1/play/time":
                     return Ok(new JObject { ["appGroupCode"] = code, ["playMinutes"] = 0 });
                 case "GET /api/v1/purple-profile":
@@ -246,8 +293,9 @@ namespace PlatformApi
             }
             if (route.StartsWith("GET /api/v1/games/"))
                 return _games.TryGetValue(last, out var game) ? Ok(game) : Error(404, "not_found", "no such game");
+            // A build's state and tooltip: a catalogue game's build (its build id is its game code) has them, with no keys set.
             if (route.StartsWith("GET /api/v1/builds/"))
-                return Ok(new JObject());
+                return _games.ContainsKey(path.Split('/')[4]) ? Ok(new JObject()) : Error(404, "not_found", "no such build");
             if (route.StartsWith("GET /api/v1/reservations/"))
                 return account.Reservations.TryGetValue(last, out var completed) ? Ok(new JObject { ["appGroupCode"] = last, ["isCompleted"] = completed }) : Error(404, "not_found", "not reserved");
             if (route.StartsWith("POST /api/v1/reservations/") && path.EndsWith("/completed")) {
@@ -283,9 +331,9 @@ namespace PlatformApi
             // Boards, shops and the chat bot.
             if (route.StartsWith("GET /api/v1/boards/") || route == "GET /api/v1/shops/goods" || route == "GET /api/v1/chatbot/unread-count")
                 return AnswerBoardsAndShops(path, query);
-            // The accounts Purple On shows.
+            // The accounts Purple On shows, kept as the user's last sent them.
             if (route == "POST /api/v1/purple-on/accounts")
-                return Ok(new JObject());
+                return Ok(new JObject { ["accounts"] = account.PurpleOnAccounts = (JObject)body["accounts"] ?? new JObject() });
             return Error(404, "not_found", route);
         }
 
@@ -336,6 +384,7 @@ namespace PlatformApi
             public string UserId, Password, Nickname, Country;
             public int Age;
             public bool MultiCharge;
+            public JObject PurpleOnAccounts;
             public readonly Dictionary<string, string[]> Roles = new Dictionary<string, string[]>();
             public readonly HashSet<string> Allowed = new HashSet<string>();
             public readonly HashSet<string> Consents = new HashSet<string>();
@@ -343,6 +392,8 @@ namespace PlatformApi
             public readonly Dictionary<string, bool> Reservations = new Dictionary<string, bool>();
             public readonly Dictionary<string, string> PushTokens = new Dictionary<string, string>();
             public readonly List<string> GameOrders = new List<string>();
+            public readonly HashSet<string> Playing = new HashSet<string>();
+            public readonly Dictionary<string, DateTime> Presences = new Dictionary<string, DateTime>();
         }
 
         private sealed class Session

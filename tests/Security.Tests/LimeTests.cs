@@ -28,7 +28,7 @@ namespace Security.Tests
         public async Task LoginGivesSubscriptionThatDeliversPushToMessageReceived()
         {
             var topic = "/topic/lime." + Guid.NewGuid().ToString("N");
-            using (var gateway = new LimeGatewayServer(StompUrl, "guest", "guest", topic))
+            using (var gateway = new LimeGatewayServer(StompUrl, "guest", "guest", topic, IssuedToken))
             using (var client = new LimeClient(false))
             {
                 var gate = CreateGate(gateway);
@@ -61,7 +61,7 @@ namespace Security.Tests
         [Fact]
         public async Task CallAfterLogoutThrowsLimeGateException()
         {
-            using (var gateway = new LimeGatewayServer(StompUrl, "guest", "guest", "/topic/lime"))
+            using (var gateway = new LimeGatewayServer(StompUrl, "guest", "guest", "/topic/lime", IssuedToken))
             {
                 var gate = CreateGate(gateway);
                 await gate.LoginAsync("user-token");
@@ -94,6 +94,11 @@ namespace Security.Tests
 
             Assert.Equal(expected, message?.Method);
         }
+
+        /// <summary>
+        /// The one push token the platform issued here, user1's.
+        /// </summary>
+        private static string IssuedToken(string pushToken) => pushToken == "user-token" ? "user1" : null;
 
         private static ILimeGate CreateGate(LimeGatewayServer gateway) =>
             LimeFactory.CreateLimeGate(new LimeApiServiceInfo { Version = "1.0", HostWithProtocol = gateway.Host.AbsoluteUri }, false);

@@ -107,8 +107,8 @@ namespace Security.Tests
         public async Task PushOfTheSignedInUserConnectsThroughLimeOnlyWhenTheBrokerTakesIt()
         {
             var topic = "/topic/lime." + Guid.NewGuid().ToString("N");
-            using (var refusing = new LimeGatewayServer("ws://127.0.0.1:15674/ws", "guest", "wrong", topic))
-            using (var gateway = new LimeGatewayServer("ws://127.0.0.1:15674/ws", "guest", "guest", topic))
+            using (var refusing = new LimeGatewayServer("ws://127.0.0.1:15674/ws", "guest", "wrong", topic, _server.UserOfPushToken))
+            using (var gateway = new LimeGatewayServer("ws://127.0.0.1:15674/ws", "guest", "guest", topic, _server.UserOfPushToken))
             {
                 Assert.False((await UpdateContainerAsync(refusing)).MobilePushHandler.IsConnected);
                 Assert.True((await UpdateContainerAsync(gateway)).MobilePushHandler.IsConnected);

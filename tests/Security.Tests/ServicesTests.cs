@@ -68,7 +68,7 @@ namespace Security.Tests
         public async Task PushMessageOfTheSignedInUserBecomesAToast()
         {
             var topic = "/topic/lime." + Guid.NewGuid().ToString("N");
-            using (var gateway = new LimeGatewayServer("ws://127.0.0.1:15674/ws", "guest", "guest", topic))
+            using (var gateway = new LimeGatewayServer("ws://127.0.0.1:15674/ws", "guest", "guest", topic, _platform.UserOfPushToken))
             {
                 await SignInAsync(gateway.Host.AbsoluteUri);
                 var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();

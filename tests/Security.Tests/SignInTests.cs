@@ -242,22 +242,22 @@ namespace Security.Tests
 
         /// <summary>
         /// A maintenance role the platform gives without a session switches the updates off; other
-        /// roles leave them on. IFreeApiService is played here: the platform stand-in gives no roles without a session.
+        /// roles leave them on.
         /// </summary>
         [Theory]
         [InlineData("GM", true)]
         [InlineData("CBTInternetCafe", false)]
         public void MaintenanceRoleSwitchesOffTheUpdates(string role, bool noUpdate)
         {
-            Start();
-            var freeApiService = Substitute.For<IFreeApiService>();
-            freeApiService.GetRolesAsync(null).Returns(new GetRolesResult { Roles = new[] { role } });
-            Locator.CurrentMutable.RegisterConstant(freeApiService);
+            using (var server = NewServer())
+            {
+                server.SetRolesWithoutSession(null, role);
+                Start(server);
+                var roleOptionProvider = Locator.Current.GetService<IRoleOptionProvider>();
 
-            var roleOptionProvider = Locator.Current.GetService<IRoleOptionProvider>();
-
-            Assert.Equal(noUpdate, roleOptionProvider.GetNoSelfUpdate());
-            Assert.Equal(noUpdate, roleOptionProvider.GetNoModuleUpdate());
+                Assert.Equal(noUpdate, roleOptionProvider.GetNoSelfUpdate());
+                Assert.Equal(noUpdate, roleOptionProvider.GetNoModuleUpdate());
+            }
         }
 
         /// <summary>
