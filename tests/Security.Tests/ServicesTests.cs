@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using Formula.Controller;
@@ -7,13 +6,13 @@ using Formula.Controller.GamePads;
 using Formula.Data.Game;
 using Formula.Data.Models;
 using Formula.Services.Log.Handlers;
-using Formula.View.Core;
 using LimeGateway;
 using NSubstitute;
 using PlatformApi;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
+using ZalvoMex.Core.Enums;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
@@ -98,37 +97,31 @@ namespace Security.Tests
             Assert.False(await newPostInquiryService.GetHasNewNoticeAsync());
         }
 
+        /// <summary>
+        /// A region chosen through SplashRouter is kept and its splash shown through the registered
+        /// navigation, whose phase change the window's part (played here) runs; the splash's sign-in follows.
+        /// </summary>
         [Fact]
-        public void SplashRoutesToTheChosenRegionOnce()
+        public async Task SplashRouterShowsTheChosenRegionsSplashOnce()
         {
             Start();
-            var navigateService = Substitute.For<INavigateService>();
-            Locator.CurrentMutable.RegisterConstant(navigateService);
+            var phaseChanges = 0;
+            Locator.CurrentMutable.RegisterConstant<Action<Action>>(change =>
+            {
+                phaseChanges++;
+                change();
+            });
             var router = Locator.Current.GetService<ISplashRouter>();
+            var shell = Locator.Current.GetService<IntegratedShellViewModel>();
 
             Assert.Equal(ServiceRegionType.India, router.SupportedCountries[0]);
             Assert.False(router.NavigateToRegionWhenCompanyChanged(ServiceRegionType.Korea));
             Assert.True(router.NavigateToRegionWhenCompanyChanged(ServiceRegionType.Japan));
             Assert.False(router.NavigateToRegionWhenCompanyChanged(ServiceRegionType.Japan));
-            Assert.Equal(ServiceRegionType.Japan, router.CurrentCountry);
-            navigateService.Received(1).NavigateToSplash(Arg.Any<ServiceRegionType>());
-        }
 
-        [Fact]
-        public async Task FrontViewsShowInOrderWhenNeededAndOnce()
-        {
-            Start();
-            var controller = Locator.Current.GetService<IFrontViewController>();
-            var shown = new List<string>();
-            controller.Register(new FrontView("tutorial", true, shown), new FrontView("ad", false, shown), new FrontView("event", true, shown));
-
-            await controller.ShowFrontViewsAsync();
-            Assert.Equal(new[] { "tutorial", "event" }, shown);
-            Assert.Equal(FrontViewStatus.Finished, controller.Status);
-
-            await controller.ShowFrontViewsAsync();
-            Assert.Equal(2, shown.Count);
-            Assert.Equal(FrontViewStatus.Skip, controller.Status);
+            Assert.Equal(1, phaseChanges);
+            Assert.Equal(ServiceRegionType.Japan, shell.SplashShell.Region);
+            await GameJobsTests.Until(() => shell.CurrentPhase == AppShellPhase.SignIn);
         }
 
         [Fact]
@@ -171,39 +164,6 @@ namespace Security.Tests
             var container = Locator.Current.GetService<IAppServiceContainer>();
             container.Update(apiGate, "user1");
             await container.MobilePushHandler.StartAsync();
-        }
-
-        /// <summary>
-        /// A front view (tutorial, ad) as the controller sees it: whether it needs showing, and its showing.
-        /// </summary>
-        private sealed class FrontView : IFrontViewModel
-        {
-            private readonly string _name;
-            private readonly bool _needsShowing;
-            private readonly List<string> _shown;
-
-            public FrontView(string name, bool needsShowing, List<string> shown)
-            {
-                _name = name;
-                _needsShowing = needsShowing;
-                _shown = shown;
-            }
-
-            public Task<bool> CheckIfNeedShowAsync() => Task.FromResult(_needsShowing);
-
-            public Task PreShowAsync() => Task.CompletedTask;
-
-            public Task ShowAsync()
-            {
-                _shown.Add(_name);
-                return Task.CompletedTask;
-            }
-
-            public Task PostShowAsync() => Task.CompletedTask;
-
-            public void Close()
-            {
-            }
         }
     }
 }

@@ -58,6 +58,41 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// The main shell's open shows the tutorial through the front view controller until it is skipped;
+        /// the kept flag keeps the next main shell's tutorial from showing.
+        /// </summary>
+        [Fact]
+        public async Task MainShellShowsTheTutorialOnce()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                Start(server);
+                var shell = Locator.Current.GetService<IntegratedShellViewModel>();
+                var frontViewController = Locator.Current.GetService<IFrontViewController>();
+                await shell.EnterPhaseAsync(AppShellPhase.Splash);
+                shell.LoginCommand.Execute(null);
+                await GameJobsTests.Until(() => shell.CurrentPhase == AppShellPhase.Main);
+
+                var tutorial = shell.MainShell.Tutorial;
+                await GameJobsTests.Until(() => tutorial.IsShowing);
+                Assert.Equal(FrontViewStatus.Showing, frontViewController.Status);
+                tutorial.TutorialNextCommand.Execute(null);
+                Assert.Equal(2, tutorial.CurrentDisplayStep);
+                tutorial.TutorialSkipCommand.Execute(null);
+                Assert.False(tutorial.IsShowing);
+                await GameJobsTests.Until(() => frontViewController.Status == FrontViewStatus.Finished);
+
+                await shell.EnterPhaseAsync(AppShellPhase.Logout);
+                shell.LoginCommand.Execute(null);
+                await GameJobsTests.Until(() => shell.CurrentPhase == AppShellPhase.Main);
+                await GameJobsTests.Until(() => frontViewController.Status == FrontViewStatus.Skip);
+                Assert.NotSame(tutorial, shell.MainShell.Tutorial);
+                Assert.False(shell.MainShell.Tutorial.IsShowing);
+            }
+        }
+
+        /// <summary>
         /// A later start's arguments and push reach the entry flows and the menus.
         /// </summary>
         [Fact]

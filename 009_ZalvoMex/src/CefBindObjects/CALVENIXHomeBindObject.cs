@@ -47,5 +47,10 @@ namespace ZalvoMex.CefBindObjects
             _purpleBoxService = purpleBoxService;
             _webContentsController = webContentsController;
         }
+
+        /// <summary>
+        /// The page asks for a game code's active build; the answer comes to its SetActiveBuild.
+        /// </summary>
+        public void RequestActiveBuild(string gameCode) => _activeBuildService.SendActiveBuild(gameCode);
     }
 }

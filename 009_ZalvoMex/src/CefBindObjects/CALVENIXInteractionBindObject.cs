@@ -18,5 +18,10 @@ namespace ZalvoMex.CefBindObjects
         {
             _dimmingNativeService = dimmingNativeService;
         }
+
+        /// <summary>
+        /// Whether the launcher dims its window, as the page asks.
+        /// </summary>
+        public bool IsDimmed() => _dimmingNativeService.GetIsDimmed();
     }
 }

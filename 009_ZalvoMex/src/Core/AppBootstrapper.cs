@@ -307,16 +307,20 @@ namespace ZalvoMex.Core
             // Each phase of the shell gets a new shell view model. AppSettingProcessor, the sign-in page's preload
             // (with the browser services), UpdateServiceStarter, the menus and navigation come
             // from the locator at first use.
-            locator.Register(() => new SplashShellViewModel(Locator.Current.GetService<SignInRouter>(), executingOptions));
+            locator.Register(() => new SplashShellViewModel(Locator.Current.GetService<SignInRouter>(), executingOptions, Locator.Current.GetService<ISplashRouter>()));
             locator.Register(() => new SignInShellViewModel(Locator.Current.GetService<MainSignInService>()));
             locator.Register(() => new GuideShellViewModel());
             locator.Register(() => new MainShellViewModel(LazyOf<AppManager>(), LazyOf<IChangeAccountHandler>(), LazyOf<ChromiumWebBrowserManager>(),
                 LazyOf<IDialogMessageService>(), LazyOf<IDimmingNativeService>(), LazyOf<IGameDataService>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(),
                 LazyOf<IMenuController>(), LazyOf<INavigationViewContext>(), LazyOf<INotificationService>(), LazyOf<UpdateServiceStarter>(),
-                LazyOf<IWebContentsController>(), LazyOf<IWindowsNotificationService>()));
+                LazyOf<IWebContentsController>(), LazyOf<IWindowsNotificationService>(), LazyOf<IFrontViewController>(), Locator.Current.GetService<TutorialViewModel>()));
+            // The tutorial, made for each main shell; the kept flag in the file storage shows it once.
+            locator.Register(() => new TutorialViewModel(logHandler, Locator.Current.GetService<INavigationViewContext>(), fileStorageService));
             locator.RegisterLazySingleton(() => new IntegratedShellViewModel(() => Locator.Current.GetService<SplashShellViewModel>(),
                 () => Locator.Current.GetService<SignInShellViewModel>(), () => Locator.Current.GetService<GuideShellViewModel>(),
                 () => Locator.Current.GetService<MainShellViewModel>(), LazyOf<AppSettingProcessor>(), LazyOf<SignInWebPreloadService>()));
+            // The navigation between the shell's phases, shown where the view side's window follows them.
+            locator.RegisterLazySingleton<INavigateService>(() => new NavigateService(LazyOf<IntegratedShellViewModel>(), LazyOf<Action<Action>>()));
             // The navigation view's menu click handlers.
             locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
             // Game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
@@ -749,6 +753,8 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<GameProgressViewModel>>(() => new Views.GameProgressView());
             // The tooltip view for its view model; the other views beside it have no view model of theirs.
             locator.Register<ReactiveUI.IViewFor<ToolTipViewModel>>(() => new Views.ToolTipView());
+            // The shell's phases change on the UI thread, which its window follows.
+            locator.RegisterConstant<Action<Action>>(action => System.Windows.Application.Current.Dispatcher.InvokeAsync(action));
             // The ad popup's window, opened on the UI thread over the main window.
             locator.RegisterConstant<Action<AdvertisementViewModel>>(viewModel => System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 new Windows.AdvertisementWindow(viewModel) { Owner = System.Windows.Application.Current.MainWindow }.Show()));
@@ -763,7 +769,7 @@ namespace ZalvoMex.Core
             locator.Register(() => new SettingNavigationViewModel(navigationViewContext, Locator.Current.GetService<IMyGameService>()));
             locator.Register<ReactiveUI.IViewFor<SettingNavigationViewModel>>(() => new Views.Settings.SettingNavigationView());
             // A game menu leads to the game home, made for each menu with its own panels. The browser
-            // handler, cloud sync, identification and navigate services have no implementation (their members aren't called),
+            // handler, cloud sync and identification services have no implementation (their members aren't called),
             // the language changed handler none registered (it has no member).
             T Service<T>() => Locator.Current.GetService<T>();
             GameMenuProvider.GameContentViewModelType = typeof(GameHomeViewModel);

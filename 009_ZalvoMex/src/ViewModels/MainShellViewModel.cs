@@ -40,6 +40,7 @@ namespace ZalvoMex.ViewModels
         private readonly Lazy<ZalvoMex.Cef.ChromiumWebBrowserManager> _chromiumWebBrowserManager;
         private readonly Lazy<IDialogMessageService> _dialogMessageService;
         private readonly Lazy<IDimmingNativeService> _dimmingNativeService;
+        private readonly Lazy<IFrontViewController> _frontViewController;
         private readonly Lazy<IGameDataService> _gameDataService;
         private readonly Lazy<IGameRequestService> _gameRequestService;
         private readonly object _lock = new object();
@@ -100,8 +101,11 @@ namespace ZalvoMex.ViewModels
                                   Lazy<IDimmingNativeService> dimmingNativeService, Lazy<IGameDataService> gameDataService, Lazy<IGameRequestService> gameRequestService,
                                   Lazy<ILogHandler> logHandler, Lazy<IMenuController> menuController, Lazy<INavigationViewContext> navigationViewContext,
                                   Lazy<INotificationService> notificationService, Lazy<UpdateServiceStarter> updateServiceStarter,
-                                  Lazy<IWebContentsController> webContentsController, Lazy<IWindowsNotificationService> windowsNotificationService)
+                                  Lazy<IWebContentsController> webContentsController, Lazy<IWindowsNotificationService> windowsNotificationService,
+                                  Lazy<IFrontViewController> frontViewController, TutorialViewModel tutorial)
         {
+            _frontViewController = frontViewController;
+            Tutorial = tutorial;
             _appManager = appManager;
             _changeAccountHandler = changeAccountHandler;
             _chromiumWebBrowserManager = chromiumWebBrowserManager;
@@ -118,6 +122,11 @@ namespace ZalvoMex.ViewModels
             _windowsNotificationService = windowsNotificationService;
         }
 
+        /// <summary>
+        /// The front view over the main shell, shown by the front view controller while it needs showing.
+        /// </summary>
+        public TutorialViewModel Tutorial { get; }
+
         public bool IsLoggingOut
         {
             get => _isLoggingOut;
@@ -125,12 +134,16 @@ namespace ZalvoMex.ViewModels
         }
 
         /// <summary>
-        /// The main shell is shown: the game requests run, the update services start.
+        /// The main shell is shown: the game requests run, the update services start, the home
+        /// browser loads with the page's bound objects, and the front views show.
         /// </summary>
         public override void OnOpened()
         {
             _gameRequestService.Value.Start();
             _updateServiceStarter.Value?.StartServicesAsync();
+            _webContentsController.Value?.InitializeAllBrowser();
+            _frontViewController.Value.Register(Tutorial);
+            _ = _frontViewController.Value.ShowFrontViewsAsync();
         }
 
         /// <summary>

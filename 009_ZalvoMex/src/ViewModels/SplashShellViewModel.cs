@@ -1,5 +1,7 @@
 using System.Threading.Tasks;
+using Formula.Data.Models;
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Services;
 using ZalvoMex.Services.SignIn;
 using ZalvoMex.ViewModels.Bases;
 
@@ -13,11 +15,17 @@ namespace ZalvoMex.ViewModels
         private readonly SignInRouter _signInRouter;
         private readonly IExecutingOptions _executingOptions;
 
-        public SplashShellViewModel(SignInRouter signInRouter, IExecutingOptions executingOptions)
+        public SplashShellViewModel(SignInRouter signInRouter, IExecutingOptions executingOptions, ISplashRouter splashRouter)
         {
             _signInRouter = signInRouter;
             _executingOptions = executingOptions;
+            Region = splashRouter.CurrentCountry;
         }
+
+        /// <summary>
+        /// The service region whose splash this is, as SplashRouter keeps it.
+        /// </summary>
+        public ServiceRegionType Region { get; }
 
         /// <summary>
         /// Signs in without asking: what a restart kept (when the start says so), the saved
