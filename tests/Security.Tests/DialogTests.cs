@@ -3,6 +3,8 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
+using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
 using Formula.Storage.Blob;
 using NSubstitute;
@@ -13,12 +15,16 @@ using ZalvoMex.Core;
 using ZalvoMex.Core.Enums;
 using ZalvoMex.Handlers;
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Services;
+using ZalvoMex.Services.Dialog;
+using ZalvoMex.Services.Notifications;
 using ZalvoMex.ViewModels;
 
 namespace Security.Tests
 {
     /// <summary>
-    /// The dialogs' jobs over the services as AppBootstrapper joins them; their windows are not made.
+    /// The dialogs' jobs over the services as AppBootstrapper joins them; their windows are not made (the
+    /// message box window is played).
     /// </summary>
     public class DialogTests : IDisposable
     {
@@ -62,6 +68,36 @@ namespace Security.Tests
             Directory.Delete(folder, true);
         }
     
+        /// <summary>
+        /// While a message box of the dialog service is open, the main shell keeps the window dimmed and the
+        /// toasts wait; the box's negative button answers false to the caller, and the toast comes once it is closed.
+        /// </summary>
+        [Fact]
+        public void OpenMessageBoxHoldsTheToastsBackUntilItCloses()
+        {
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            var closed = new TaskCompletionSource<bool>();
+            MessageBoxViewModel messageBox = null;
+            Locator.CurrentMutable.RegisterConstant<Func<MessageBoxViewModel, Task>>(x =>
+            {
+                messageBox = x;
+                return closed.Task;
+            });
+            Locator.Current.GetService<MainShellViewModel>();
+            var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
+            bool? answer = null;
+
+            Locator.Current.GetService<IDialogMessageService>().ShowDialogMessage("Remove the game?", "Remove", "Cancel", complete: x => answer = x);
+            Locator.Current.GetService<ISystemPushMessageService>().NotifyGameUpdateCompleted(new GameInfo { GameId = "TL" });
+            Assert.Equal(("Remove the game?", "Remove", "Cancel"), (messageBox.Message, messageBox.Confirm, messageBox.Cancel));
+            Assert.False(notificationService.TryDequeue(out _));
+
+            messageBox.CancelCommand.Execute(null);
+            closed.SetResult(true);
+            Assert.True(SpinWait.SpinUntil(() => answer == false, TimeSpan.FromSeconds(30)));
+            Assert.True(notificationService.TryDequeue(out _));
+        }
+
         /// <summary>
         /// The PIN box tells the whole PIN once its last cell is filled, after a deleted digit,
         /// and is empty again for the next entry.

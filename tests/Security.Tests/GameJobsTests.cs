@@ -23,13 +23,13 @@ using ZalvoMex.Models.GameUsers;
 using ZalvoMex.Models.Install;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Agent;
-using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.GameJobs;
 using ZalvoMex.Services.Install;
 using ZalvoMex.Services.Modules;
 using ZalvoMex.Services.Presenters;
 using ZalvoMex.Services.SignIn;
+using ZalvoMex.ViewModels;
 
 namespace Security.Tests
 {
@@ -47,6 +47,12 @@ namespace Security.Tests
         private readonly IGameJobBuilderFactory _factory;
         private readonly IGameJobPipeline _pipeline;
         private PlatformApiServer _platform;
+        /// <summary>
+        /// The message boxes shown, each answered as the user would: true presses the positive button, false the
+        /// negative one, null closes the box.
+        /// </summary>
+        internal readonly ConcurrentQueue<MessageBoxViewModel> _messageBoxes = new ConcurrentQueue<MessageBoxViewModel>();
+        internal bool? _answer;
 
         public GameJobsTests()
         {
@@ -181,8 +187,7 @@ namespace Security.Tests
             await UpdateAsync();
             Publish(2, "a 2");
             var gameUser = await SignInAsync(allowed: true);
-            var dialogs = Locator.Current.GetService<IDialogMessageService>();
-            dialogs.ShowDialogMessageAsync(default, default).ReturnsForAnyArgs(true);
+            _answer = true;
 
             await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, _gameInfo);
 
@@ -193,17 +198,21 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A game the user has not bought stops at the check before play, and the user is told.
+        /// A game the user has not bought stops at the check before play: the user is told in a message
+        /// box, and its "OK" leaves the game unstarted.
         /// </summary>
         [Fact]
         public async Task Run_OfAnUnpurchasedGameStopsAtThePolicyCheck()
         {
             await UpdateAsync();
             var gameUser = await SignInAsync(allowed: false);
+            _answer = true;
 
             await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, _gameInfo);
 
-            Locator.Current.GetService<IDialogMessageService>().Received().ShowAlertMessage(Arg.Is<string>(x => x.Contains(nameof(ZalvoMex.PolicyValidator.DeficientPolicy.NeedPurchase))));
+            var messageBox = Assert.Single(_messageBoxes);
+            Assert.Contains(nameof(ZalvoMex.PolicyValidator.DeficientPolicy.NeedPurchase), messageBox.Message);
+            Assert.Equal(("OK", true), (messageBox.Confirm, messageBox.DialogResult));
             Assert.False(File.Exists(PathOf("arguments.txt")));
             Assert.False(gameUser.IsRunningProcess);
         }
@@ -235,7 +244,7 @@ namespace Security.Tests
         /// <summary>
         /// A new start on the platform stand-in's hosts, whose catalogue holds the game, with the
         /// user signed in on the web page and the game's users made; allowed, the user passes every
-        /// check before play and has the game bought. The dialogs are played; so are the agent and the
+        /// check before play and has the game bought. The message box window is played; so are the agent and the
         /// module service and checker, which go to the local agent, not run in these tests.
         /// </summary>
         internal async Task<GameUser> SignInAsync(bool allowed)
@@ -251,7 +260,12 @@ namespace Security.Tests
             var signInWebViewController = Substitute.For<ISignInWebViewController>();
             signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(_platform.IssueToken(userId, "secret"), 0, null));
             Locator.CurrentMutable.RegisterConstant(signInWebViewController);
-            Locator.CurrentMutable.RegisterConstant(Substitute.For<IDialogMessageService>());
+            Locator.CurrentMutable.RegisterConstant<Func<MessageBoxViewModel, Task>>(messageBox =>
+            {
+                _messageBoxes.Enqueue(messageBox);
+                (_answer == true ? messageBox.ConfirmCommand : _answer == false ? messageBox.CancelCommand : null)?.Execute(null);
+                return Task.CompletedTask;
+            });
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IModuleService>());
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IModuleChecker>());
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IPurpleZoneAgentService>());

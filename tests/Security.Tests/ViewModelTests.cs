@@ -16,14 +16,13 @@ using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Agent;
 using ZalvoMex.Services.ContextSupplier;
-using ZalvoMex.Services.Dialog;
 using ZalvoMex.ViewModels;
 
 namespace Security.Tests
 {
     /// <summary>
     /// The main command of each screen whose view model holds no WPF type, over the services as
-    /// AppBootstrapper joins them; the dialogs, which are windows, are played at IDialogMessageService.
+    /// AppBootstrapper joins them; the message box window, the one boundary of their dialogs, is played.
     /// The data folder is the test's own (Mono takes it from XDG_DATA_HOME).
     /// </summary>
     public class ViewModelTests : IDisposable
@@ -45,7 +44,7 @@ namespace Security.Tests
         {
             var mainUserInfoService = Locator.Current.GetService<IMainUserInfoService>();
             await mainUserInfoService.AddOrUpdateAsync(new UserInfo("user1", "One", "KR", 20), null);
-            var viewModel = new AccountListViewModel(mainUserInfoService, Substitute.For<IDialogMessageService>());
+            var viewModel = Locator.Current.GetService<AccountListViewModel>();
             UserInfo signedIn = null;
             using (MessageBus.Current.Listen<ChangeAccountMessage>().Subscribe(x => signedIn = x.UserInfo))
             {
@@ -59,24 +58,29 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A saved account is removed only once the user confirms.
+        /// A saved account is removed only once the user confirms: a box closed without an answer keeps it.
         /// </summary>
         [Fact]
         public async Task AccountListRemovesASavedAccountOnlyWhenConfirmed()
         {
             var mainUserInfoService = Locator.Current.GetService<IMainUserInfoService>();
             await mainUserInfoService.AddOrUpdateAsync(new UserInfo("user1", "One", "KR", 20), null);
-            var dialogMessageService = Substitute.For<IDialogMessageService>();
-            var viewModel = new AccountListViewModel(mainUserInfoService, dialogMessageService);
+            var confirm = false;
+            Locator.CurrentMutable.RegisterConstant<Func<MessageBoxViewModel, Task>>(messageBox =>
+            {
+                if (confirm)
+                    messageBox.ConfirmCommand.Execute(null);
+                return Task.CompletedTask;
+            });
+            var viewModel = Locator.Current.GetService<AccountListViewModel>();
             viewModel.OnOpened();
             Assert.True(SpinWait.SpinUntil(() => viewModel.HasSavedAccounts, TimeSpan.FromSeconds(30)));
             var account = viewModel.Accounts.Single();
 
-            dialogMessageService.ShowDialogMessageAsync(null, null).ReturnsForAnyArgs(false);
             viewModel.RemoveAccountCommand.Execute(account);
             Assert.Single(await mainUserInfoService.GetAllAsync());
 
-            dialogMessageService.ShowDialogMessageAsync(null, null).ReturnsForAnyArgs(true);
+            confirm = true;
             viewModel.RemoveAccountCommand.Execute(account);
             Assert.True(SpinWait.SpinUntil(() => !viewModel.HasSavedAccounts, TimeSpan.FromSeconds(30)));
             Assert.Empty(await mainUserInfoService.GetAllAsync());

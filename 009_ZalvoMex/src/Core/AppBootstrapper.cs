@@ -84,6 +84,10 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IL10NService>(new L10NService());
             locator.RegisterConstant<IRegionSettingService>(new RegionSettingService());
             locator.RegisterConstant<IDimmingNativeService>(new DimmingNativeService());
+            // The one dialog service of every service that asks or tells the user; its message box window is
+            // opened by the view side (RegisterViews).
+            locator.RegisterConstant<IDialogMessageService>(new DialogMessageService(
+                new Lazy<Func<MessageBoxViewModel, System.Threading.Tasks.Task>>(() => Locator.Current.GetService<Func<MessageBoxViewModel, System.Threading.Tasks.Task>>())));
             locator.RegisterConstant<IAppsFlyerHandlerManager>(new AppsFlyerHandlerManager(new AppsFlyerHandler()));
             locator.RegisterConstant<IPurpleDataManager>(new PurpleDataManagerFactory(managerReloadHandler).Create());
 
@@ -310,6 +314,7 @@ namespace ZalvoMex.Core
             locator.Register(() => new SplashShellViewModel(Locator.Current.GetService<SignInRouter>(), executingOptions));
             locator.Register(() => new SignInShellViewModel(Locator.Current.GetService<MainSignInService>()));
             locator.Register(() => new GuideShellViewModel());
+            locator.Register(() => new AccountListViewModel(Locator.Current.GetService<IMainUserInfoService>(), Locator.Current.GetService<IDialogMessageService>()));
             locator.Register(() => new MainShellViewModel(LazyOf<AppManager>(), LazyOf<IChangeAccountHandler>(), LazyOf<ChromiumWebBrowserManager>(),
                 LazyOf<IDialogMessageService>(), LazyOf<IDimmingNativeService>(), LazyOf<IGameDataService>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(),
                 LazyOf<IMenuController>(), LazyOf<INavigationViewContext>(), LazyOf<INotificationService>(), LazyOf<UpdateServiceStarter>(),
@@ -752,6 +757,8 @@ namespace ZalvoMex.Core
             // The ad popup's window, opened on the UI thread over the main window.
             locator.RegisterConstant<Action<AdvertisementViewModel>>(viewModel => System.Windows.Application.Current.Dispatcher.Invoke(() =>
                 new Windows.AdvertisementWindow(viewModel) { Owner = System.Windows.Application.Current.MainWindow }.Show()));
+            // The message boxes of the dialog service, each in its window (MessageBoxWindow.ShowAsync).
+            locator.RegisterConstant<Func<MessageBoxViewModel, System.Threading.Tasks.Task>>(Windows.MessageBoxWindow.ShowAsync);
             // The setting page, which takes its tabs from here, and its view; a setting menu
             // that leads to the page's type shows it. The general tab needs the dialog service and the navigation of the view side.
             locator.Register(() => new ViewModels.Settings.GeneralSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<AppManager>(),

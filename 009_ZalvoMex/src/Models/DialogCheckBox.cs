@@ -9,5 +9,15 @@ namespace ZalvoMex.Models
         /// Receives the new checked state.
         /// </summary>
         private readonly Action<bool> _onCheckedChanged = null;
+
+        public DialogCheckBox(string content, Action<bool> onCheckedChanged)
+        {
+            _content = content;
+            _onCheckedChanged = onCheckedChanged;
+        }
+
+        public string Content => _content;
+
+        public Action<bool> OnCheckedChanged => _onCheckedChanged;
     }
 }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Formula.Core;
 using Formula.Services.Log.Handlers;
+using ZalvoMex.Core.Enums;
 using ZalvoMex.Handlers;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Dialog;
@@ -80,6 +81,8 @@ namespace ZalvoMex.ViewModels
         /// </summary>
         private int _numberOfShowingMessageBoxes;
 
+        private readonly IDisposable _messageBoxSubscription;
+
         private ICommand policyDetailCommand;
 
         private ICommand cookiePolicyCommand;
@@ -116,6 +119,7 @@ namespace ZalvoMex.ViewModels
             _updateServiceStarter = updateServiceStarter;
             _webContentsController = webContentsController;
             _windowsNotificationService = windowsNotificationService;
+            _messageBoxSubscription = MessageBus.Current.Listen<bool>(DialogMessageService.MessageBoxShowingContract).Subscribe(OnMessageBoxShowingChanged);
         }
 
         public bool IsLoggingOut
@@ -145,7 +149,25 @@ namespace ZalvoMex.ViewModels
                 _isClosed = true;
             }
 
+            _messageBoxSubscription.Dispose();
             _gameRequestService.Value.Stop();
+        }
+
+        /// <summary>
+        /// A message box opened (true) or closed: the native area is dimmed from the first open box
+        /// until the last one closes, and the toasts wait meanwhile.
+        /// </summary>
+        private void OnMessageBoxShowingChanged(bool isShowing)
+        {
+            lock (_lock)
+            {
+                _numberOfShowingMessageBoxes += isShowing ? 1 : -1;
+                var isDimmed = _numberOfShowingMessageBoxes > 0;
+                if (_isNativeDimmed == isDimmed)
+                    return;
+                _isNativeDimmed = isDimmed;
+                _dimmingNativeService.Value.GetController(DimmingArea.Native).IsDimmed = isDimmed;
+            }
         }
 
         /// <summary>

@@ -22,6 +22,8 @@ namespace ZalvoMex.ViewModels
 
         private string _moreMessage;
 
+        private readonly TimeSpan? _closeAfter;
+
         /// <summary>
         /// The box shows the message, with its detail (moreMessage) for an error report; given a
         /// time, it closes itself once it is up (with no answer) and runs the action.
@@ -31,11 +33,7 @@ namespace ZalvoMex.ViewModels
             Message = message;
             _moreMessage = moreMessage;
             _action = action;
-            if (closeAfter.HasValue)
-            {
-                _timer = new DispatcherTimer { Interval = closeAfter.Value };
-                _timer.Tick += (sender, args) => Close(null);
-            }
+            _closeAfter = closeAfter;
 
             ConfirmCommand = CommandFactory.Create(() => Close(true));
             CancelCommand = CommandFactory.Create(() => Close(false));
@@ -50,10 +48,18 @@ namespace ZalvoMex.ViewModels
 
         public ICommand CancelCommand { get; }
 
+        /// <summary>
+        /// The box's window is open: the timer starts, made here so that it ticks on the window's thread.
+        /// </summary>
         public override void OnOpened()
         {
             base.OnOpened();
-            _timer?.Start();
+            if (_closeAfter.HasValue)
+            {
+                _timer = new DispatcherTimer { Interval = _closeAfter.Value };
+                _timer.Tick += (sender, args) => Close(null);
+                _timer.Start();
+            }
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Threading.Tasks;
 using System.Reactive.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -6,6 +8,7 @@ using System.Windows.Input;
 using Formula;
 using ZalvoMex.Behaviours;
 using ZalvoMex.Data.LocalStorage.Models;
+using ZalvoMex.Infrastructure.Dialogs;
 using ZalvoMex.Services;
 using ZalvoMex.ViewModels;
 using PurpleStyles;
@@ -24,6 +27,7 @@ namespace ZalvoMex.Windows {
             this.InitializeComponent();
 
             this.ViewModel = viewModel;
+            this.Loaded += (sender, e) => this.ViewModel.OnOpened();
 
             // Report button appears only in debug mode or when there is extra detail text;
             // ViewModel must be non-null here.
@@ -36,6 +40,20 @@ namespace ZalvoMex.Windows {
             };
 
         }
+
+        /// <summary>
+        /// Shows the box as a dialog on the UI thread, owned by the open window; the task ends when the
+        /// box closes, once its view model answers or the window is closed without an answer.
+        /// </summary>
+        public static Task ShowAsync(MessageBoxViewModel viewModel) => Application.Current.Dispatcher.InvokeAsync(() => {
+            var dialog = new CALVENIXWindowWrapper(new MessageBoxWindow(viewModel)) {
+                Owner = Application.Current.Windows.OfType<Window>().FirstOrDefault(x => x.IsActive) ?? Application.Current.MainWindow
+            };
+            viewModel.PropertyChanged += (sender, e) => {
+                if (e.PropertyName == nameof(viewModel.DialogResult) && viewModel.DialogResult.HasValue) dialog.DialogResult = viewModel.DialogResult;
+            };
+            dialog.ShowDialog();
+        }).Task;
 
         private void ErrorReportButton_OnClick(object sender, RoutedEventArgs e) {
             this.ViewModel.Activator.StartTask(async () => {

@@ -85,6 +85,13 @@ namespace ZalvoMex.ViewModels.Bases
         public bool ShowCloseButton { get => _showCloseButton; set => this.RaiseAndSetIfChanged(ref _showCloseButton, value); }
 
         /// <summary>
+        /// The text of the dialog's check box; none, no check box.
+        /// </summary>
+        public string CheckBoxMessage { get => _checkBoxMessage; set => this.RaiseAndSetIfChanged(ref _checkBoxMessage, value); }
+
+        public bool IsCheckBoxChecked { get => _isCheckBoxChecked; set => this.RaiseAndSetIfChanged(ref _isCheckBoxChecked, value); }
+
+        /// <summary>
         /// Setting it closes the dialog with that result.
         /// </summary>
         public bool? DialogResult { get => _dialogResult; set => this.RaiseAndSetIfChanged(ref _dialogResult, value); }
