@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
+using Formula.Data.Models;
 using Formula.Services.Log.Handlers;
 using Formula.Storage;
 using NSubstitute;
@@ -7,13 +9,14 @@ using Splat;
 using Xunit;
 using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Services;
 using ZalvoMex.ViewModels;
 
 namespace Security.Tests
 {
     /// <summary>
     /// The navigation's screens free of WPF types, over the services as AppBootstrapper joins them:
-    /// the tutorial (the user's game lists are GamesDataTests'). The data folder is the test's own.
+    /// the menus' screens and the tutorial (the user's game lists are GamesDataTests'). The data folder is the test's own.
     /// </summary>
     public class NavigationTests : IDisposable
     {
@@ -25,6 +28,20 @@ namespace Security.Tests
         }
 
         public void Dispose() => _settings.Dispose();
+
+        /// <summary>
+        /// A shipped menu leads to the screen of the type it names, as the navigation resolves it
+        /// (the menu items themselves are WPF types): all games to the game list.
+        /// </summary>
+        [Fact]
+        public void ShippedMenuLeadsToItsRegisteredViewModel()
+        {
+            Assert.True(Locator.Current.GetService<IFileConfigurationService>().UpdateMenuConfig(default(ServiceRegion), out var menuConfig));
+
+            var menu = menuConfig.Menus.Single(x => x.Id == "all");
+
+            Assert.IsType<AllGameViewModel>(Locator.Current.GetService(menu.Type));
+        }
 
         /// <summary>
         /// The tutorial shows until it is skipped; the skip ends the showing and is kept, so the

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Formula.Domain;
@@ -6,12 +7,14 @@ using Formula.Services.Log.Handlers;
 using NSubstitute;
 using PlatformApi;
 using Splat;
+using ReactiveUI;
 using Xunit;
 using ZalvoMex.Core;
 using ZalvoMex.Core.Enums;
 using ZalvoMex.Handlers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Infrastructure.IPC;
+using ZalvoMex.Messages;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Menu;
 using ZalvoMex.Services.SignIn;
@@ -58,6 +61,57 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// A saved account chosen in the account list of the main shell's user signs in with its saved
+        /// session, in place of that user, and the main shell opens for it.
+        /// </summary>
+        [Fact]
+        public async Task SavedAccountChosenInTheAccountListSignsIn()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                server.AddAccount("user2", "secret", "Two");
+                Start(server, "user2");
+                Assert.True(await SignInAsync(Locator.Current.GetService<IntegratedShellViewModel>()));
+                Start(server);
+                var shell = Locator.Current.GetService<IntegratedShellViewModel>();
+                Assert.True(await SignInAsync(shell));
+                await shell.EnterPhaseAsync(AppShellPhase.Main);
+                var accountList = Locator.Current.GetService<AccountListViewModel>();
+                accountList.OnOpened();
+                await GameJobsTests.Until(() => accountList.Accounts.Count == 2);
+
+                accountList.SignInCommand.Execute(accountList.Accounts.Single(x => x.UserId == "user2"));
+
+                await GameJobsTests.Until(() => UserContext.MainUser?.Info.UserId == "user2" && shell.CurrentPhase == AppShellPhase.Main);
+                Assert.NotNull(shell.MainShell);
+            }
+        }
+
+        /// <summary>
+        /// My page's logout (its command sends the account change without an account; the page holds
+        /// WPF types) signs the user out through the logout to the sign-in.
+        /// </summary>
+        [Fact]
+        public async Task MyPageLogoutEndsSignedOutInTheSignIn()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                Start(server);
+                var shell = Locator.Current.GetService<IntegratedShellViewModel>();
+                Assert.True(await SignInAsync(shell));
+                await shell.EnterPhaseAsync(AppShellPhase.Main);
+
+                MessageBus.Current.SendMessage(new ChangeAccountMessage());
+
+                await GameJobsTests.Until(() => shell.CurrentPhase == AppShellPhase.SignIn);
+                Assert.Null(UserContext.MainUser);
+                Assert.Null(shell.MainShell);
+            }
+        }
+
+        /// <summary>
         /// A later start's arguments and push reach the entry flows and the menus.
         /// </summary>
         [Fact]
@@ -79,15 +133,39 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A start on the platform stand-in's hosts; the web sign-in page (played here) ends with a
-        /// login token the stand-in issued.
+        /// A game id that the catalogue doesn't hold leads where no game id does: the launcher's own entry.
         /// </summary>
-        private static void Start(PlatformApiServer server)
+        [Fact]
+        public async Task ActivationWithAnUnknownGameIdTakesTheLaunchersEntry()
+        {
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            var entryFlowNavigator = Substitute.For<IEntryFlowNavigator>();
+            Locator.CurrentMutable.RegisterConstant(entryFlowNavigator);
+
+            Assert.True(await Locator.Current.GetService<IIpcCommandHandler>().HandleAsync(new IpcCommand(IpcCommandType.Activate, "--game-id nowhere", null), CancellationToken.None));
+
+            entryFlowNavigator.Received().ResolvePurpleShortcutEntryFlow();
+        }
+
+        /// <summary>
+        /// The sign-in phase's sign-in on the web page; the user stays signed in.
+        /// </summary>
+        private static async Task<bool> SignInAsync(IntegratedShellViewModel shell)
+        {
+            await shell.EnterPhaseAsync(AppShellPhase.SignIn);
+            return await shell.SignInShell.SignInAsync();
+        }
+
+        /// <summary>
+        /// A start on the platform stand-in's hosts; the web sign-in page (played here) ends with a
+        /// login token the stand-in issued for the user.
+        /// </summary>
+        private static void Start(PlatformApiServer server, string userId = "user1")
         {
             TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(server.Host));
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var signInWebViewController = Substitute.For<ISignInWebViewController>();
-            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken("user1", "secret"), 0, null));
+            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken(userId, "secret"), 0, null));
             Locator.CurrentMutable.RegisterConstant(signInWebViewController);
         }
     }

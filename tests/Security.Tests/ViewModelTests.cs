@@ -5,13 +5,11 @@ using System.Threading.Tasks;
 using Formula.Infrastructure.ApplicationInsights;
 using Formula.Services.Log.Handlers;
 using NSubstitute;
-using ReactiveUI;
 using Splat;
 using Xunit;
 using ZalvoMex;
 using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
-using ZalvoMex.Messages;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Agent;
@@ -36,27 +34,6 @@ namespace Security.Tests
         }
 
         public void Dispose() => _settings.Dispose();
-
-        /// <summary>
-        /// The list shows the saved accounts; signing in with one hands that account to the shell.
-        /// </summary>
-        [Fact]
-        public async Task AccountListSignsInWithASavedAccount()
-        {
-            var mainUserInfoService = Locator.Current.GetService<IMainUserInfoService>();
-            await mainUserInfoService.AddOrUpdateAsync(new UserInfo("user1", "One", "KR", 20), null);
-            var viewModel = new AccountListViewModel(mainUserInfoService, Substitute.For<IDialogMessageService>());
-            UserInfo signedIn = null;
-            using (MessageBus.Current.Listen<ChangeAccountMessage>().Subscribe(x => signedIn = x.UserInfo))
-            {
-                viewModel.OnOpened();
-                Assert.True(SpinWait.SpinUntil(() => viewModel.HasSavedAccounts, TimeSpan.FromSeconds(30)));
-
-                viewModel.SignInCommand.Execute(viewModel.Accounts.Single());
-            }
-
-            Assert.Equal("user1", signedIn.UserId);
-        }
 
         /// <summary>
         /// A saved account is removed only once the user confirms.

@@ -316,7 +316,17 @@ namespace ZalvoMex.Core
                 LazyOf<IWebContentsController>(), LazyOf<IWindowsNotificationService>()));
             locator.RegisterLazySingleton(() => new IntegratedShellViewModel(() => Locator.Current.GetService<SplashShellViewModel>(),
                 () => Locator.Current.GetService<SignInShellViewModel>(), () => Locator.Current.GetService<GuideShellViewModel>(),
-                () => Locator.Current.GetService<MainShellViewModel>(), LazyOf<AppSettingProcessor>(), LazyOf<SignInWebPreloadService>()));
+                () => Locator.Current.GetService<MainShellViewModel>(), LazyOf<AppSettingProcessor>(), LazyOf<SignInWebPreloadService>(), LazyOf<MainSignInService>()));
+            // The main shell's account changes go to the shell that switches the phases.
+            locator.Register<IChangeAccountHandler>(() => Locator.Current.GetService<IntegratedShellViewModel>());
+            // The screens that the navigation's menus lead to, by the type the menu names (those free of WPF types;
+            // the others with the views).
+            locator.Register(() => new MyGameViewModel(LazyOf<IWebContentsController>(), LazyOf<IGameContext>(), LazyOf<IGameDataService>(), LazyOf<INavigationViewContext>(),
+                LazyOf<IMyGameService>(), LazyOf<IGameInfoManager>(), LazyOf<ILogHandler>(), LazyOf<LanguageChangedHandler>(), LazyOf<IGameUninstallController>()));
+            locator.Register(() => new AllGameViewModel(LazyOf<INcContentService>(), LazyOf<IWebContentsController>(), LazyOf<IGameDataService>()));
+            locator.Register(() => new InstalledGameViewModel(LazyOf<IGameUninstallController>()));
+            locator.Register(() => new NotificationWebViewModel("notification"));
+            locator.Register(() => new AccountListViewModel(Locator.Current.GetService<IMainUserInfoService>(), Locator.Current.GetService<IDialogMessageService>()));
             // The navigation view's menu click handlers.
             locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
             // Game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
@@ -762,6 +772,13 @@ namespace ZalvoMex.Core
             locator.Register(() => new ViewModels.Settings.AlarmSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<IPurpleBoxService>()));
             locator.Register(() => new SettingNavigationViewModel(navigationViewContext, Locator.Current.GetService<IMyGameService>()));
             locator.Register<ReactiveUI.IViewFor<SettingNavigationViewModel>>(() => new Views.Settings.SettingNavigationView());
+            // The PurpleOn panel and my page (with its account list), which the navigation's menus lead to; they hold WPF types.
+            locator.Register(() => new PurpleOnViewModel(Locator.Current.GetService<ILogHandler>(), Locator.Current.GetService<IPurpleOnService>(),
+                Locator.Current.GetService<LanguageChangedHandler>(), Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IGameDataService>(),
+                Locator.Current.GetService<PurpleOnContext>()));
+            locator.Register(() => new MyPageViewModel(Locator.Current.GetService<ChromiumWebBrowserManager>(), Locator.Current.GetService<MvvmDialogs.IDialogService>(),
+                Locator.Current.GetService<ILogHandler>(), Locator.Current.GetService<IMainUserInfoService>(), navigationViewContext,
+                Locator.Current.GetService<IPurpleBoxService>(), Locator.Current.GetService<IWebContentsController>(), Locator.Current.GetService<AccountListViewModel>()));
             // A game menu leads to the game home, made for each menu with its own panels. The browser
             // handler, cloud sync, identification and navigate services have no implementation (their members aren't called),
             // the language changed handler none registered (it has no member).

@@ -44,21 +44,21 @@ namespace ZalvoMex.Handlers
 
         /// <summary>
         /// Brings the launcher forward and takes it where the arguments point: the uninstall of a
-        /// game, the store page of an app group (with its game detail), a game's shortcut (the game selected through the game requests), else the
-        /// launcher's own; a push command names the menu it opens.
+        /// game, the store page of an app group (with its game detail), a game's shortcut (the game selected through the game requests), else (a
+        /// game id the catalogue doesn't hold as well) the launcher's own; a push command names the menu it opens.
         /// </summary>
         public void HandleArguments(IExecutingOptions options)
         {
             _systemTrayService.Value?.Normalize();
             var entryFlowNavigator = _entryFlowNavigator.Value;
             EntryFlow entryFlow;
+            var gameInfo = string.IsNullOrEmpty(options.GameId) ? null : _gameInfoManager.Value.GetGameInfoByGameId(options.GameId);
             if (!string.IsNullOrEmpty(options.UninstallGameId))
                 entryFlow = entryFlowNavigator.ResolveUninstallEntryFlow(_gameInfoManager.Value.GetGameInfoByGameId(options.UninstallGameId));
             else if (!string.IsNullOrEmpty(options.AppGroupCode))
                 entryFlow = entryFlowNavigator.ResolveStoreEntryFlow(options.AppGroupCode, options.GameDetail);
-            else if (!string.IsNullOrEmpty(options.GameId))
+            else if (gameInfo != null)
             {
-                var gameInfo = _gameInfoManager.Value.GetGameInfoByGameId(options.GameId);
                 _gameRequestService.Value.Request(new GameIdCheckRequest(gameInfo.GroupId, gameInfo));
                 entryFlow = entryFlowNavigator.ResolveGameShortcutEntryFlow(gameInfo);
             }

@@ -1,7 +1,9 @@
 using Formula.Core.IoC;
 using Formula.Data.Menu;
 using Formula.Data.Models;
+using Formula.Data.Modules;
 using ZalvoMex.Models;
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,14 +20,27 @@ namespace ZalvoMex.Services
         public void Clear() => _defaultMenus.Clear();
 
         /// <summary>
-        /// The group's menus of MenuConfig.json, read once until Clear.
+        /// The group's menus of MenuConfig.json, read once until Clear, each leading to the type its entry names. A module's
+        /// menu (its id the module's name) is a module menu item, which its status handler follows.
         /// </summary>
         public IEnumerable<PurpleMenuItem> GetDefaultMenus(MenuGroup menuGroup) => _defaultMenus.GetOrAdd(menuGroup, group =>
         {
             IoC.Resolve<IFileConfigurationService>().UpdateMenuConfig(default(ServiceRegion), out var menuConfig);
             return (menuConfig?.Menus ?? new MenuItemConfig[0])
                    .Where(x => x.MenuGroup == group)
-                   .Select(x => new PurpleBadgedMenuItem { Id = x.Id, LabelId = x.LabelId, Uri = x.Uri, MenuGroup = x.MenuGroup, SubGroup = x.SubGroup, IsEnable = true })
+                   .Select(x =>
+                   {
+                       var menu = !Enum.TryParse(x.Id, out ModulePods modulePod) ? new PurpleBadgedMenuItem()
+                                  : modulePod == ModulePods.PurpleOn ? new PurpleOnMenuItem() : new PurpleModuleMenuItem();
+                       menu.Id = x.Id;
+                       menu.LabelId = x.LabelId;
+                       menu.Uri = x.Uri;
+                       menu.MenuGroup = x.MenuGroup;
+                       menu.SubGroup = x.SubGroup;
+                       menu.Type = x.Type;
+                       menu.IsEnable = true;
+                       return menu;
+                   })
                    .ToList<PurpleMenuItem>();
         });
     }

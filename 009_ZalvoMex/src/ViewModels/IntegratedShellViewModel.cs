@@ -2,6 +2,8 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using ZalvoMex.Core.Enums;
+using ZalvoMex.Handlers;
+using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.SignIn;
 using Formula.View.Core;
@@ -13,7 +15,7 @@ namespace ZalvoMex.ViewModels
     /// <summary>
     /// Top shell that switches among splash, sign-in, guide and main shells by app phase.
     /// </summary>
-    public class IntegratedShellViewModel : PurpleShellViewModelBase
+    public class IntegratedShellViewModel : PurpleShellViewModelBase, IChangeAccountHandler
     {
         /// <summary>
         /// Factories create a new shell for each phase entry rather than reusing one.
@@ -24,6 +26,7 @@ namespace ZalvoMex.ViewModels
         private readonly Func<MainShellViewModel> _mainShellFactory;
         private readonly Lazy<AppSettingProcessor> _appSettingProcessor;
         private readonly Lazy<SignInWebPreloadService> _signInWebPreloadService;
+        private readonly Lazy<MainSignInService> _mainSignInService;
 
         private SplashShellViewModel _splashShell;
 
@@ -44,7 +47,8 @@ namespace ZalvoMex.ViewModels
 
         public IntegratedShellViewModel(Func<SplashShellViewModel> splashShellFactory, Func<SignInShellViewModel> signInShellFactory,
                                         Func<GuideShellViewModel> guideShellFactory, Func<MainShellViewModel> mainShellFactory,
-                                        Lazy<AppSettingProcessor> appSettingProcessor, Lazy<SignInWebPreloadService> signInWebPreloadService)
+                                        Lazy<AppSettingProcessor> appSettingProcessor, Lazy<SignInWebPreloadService> signInWebPreloadService,
+                                        Lazy<MainSignInService> mainSignInService)
         {
             _splashShellFactory = splashShellFactory;
             _signInShellFactory = signInShellFactory;
@@ -52,6 +56,7 @@ namespace ZalvoMex.ViewModels
             _mainShellFactory = mainShellFactory;
             _appSettingProcessor = appSettingProcessor;
             _signInWebPreloadService = signInWebPreloadService;
+            _mainSignInService = mainSignInService;
             loginCommand = CommandFactory.Create(async ct => await LoginAsync());
         }
 
@@ -142,6 +147,17 @@ namespace ZalvoMex.ViewModels
                     await EnterPhaseAsync(AppShellPhase.SignIn);
                     break;
             }
+        }
+
+        /// <summary>
+        /// The main user logs out to the sign-in; a saved account given then signs in with its saved session and
+        /// the main shell opens for it.
+        /// </summary>
+        public async Task ChangeAccountAsync(UserInfo userInfo)
+        {
+            await EnterPhaseAsync(AppShellPhase.Logout);
+            if (userInfo != null && (await _mainSignInService.Value.SignInAsync(userInfo)).IsSuccess)
+                await EnterPhaseAsync(AppShellPhase.Main);
         }
 
         private async Task LoginAsync()

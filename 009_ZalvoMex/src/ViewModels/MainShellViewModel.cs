@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Formula.Core;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Handlers;
+using ZalvoMex.Messages;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.Game;
@@ -51,6 +52,11 @@ namespace ZalvoMex.ViewModels
         private readonly Lazy<IWebContentsController> _webContentsController;
         private readonly Lazy<IWindowsNotificationService> _windowsNotificationService;
         private ZalvoMex.Cef.WebBrowserContext _browserContext;
+
+        /// <summary>
+        /// The account changes heard while the shell is open.
+        /// </summary>
+        private IDisposable _changeAccountSubscription;
 
         private bool _isAdornerVisible;
 
@@ -125,10 +131,12 @@ namespace ZalvoMex.ViewModels
         }
 
         /// <summary>
-        /// The main shell is shown: the game requests run, the update services start.
+        /// The main shell is shown: the game requests run, the update services start, and the account changes (the
+        /// account list's sign-in, my page's logout) go to the account change handler.
         /// </summary>
         public override void OnOpened()
         {
+            _changeAccountSubscription = MessageBus.Current.Listen<ChangeAccountMessage>().Subscribe(x => _changeAccountHandler.Value.ChangeAccountAsync(x.UserInfo));
             _gameRequestService.Value.Start();
             _updateServiceStarter.Value?.StartServicesAsync();
         }
@@ -145,6 +153,7 @@ namespace ZalvoMex.ViewModels
                 _isClosed = true;
             }
 
+            _changeAccountSubscription?.Dispose();
             _gameRequestService.Value.Stop();
         }
 

@@ -1,3 +1,5 @@
+using System;
+
 namespace Formula.Data.Menu
 {
     /// <summary>
@@ -12,7 +14,7 @@ namespace Formula.Data.Menu
     }
 
     /// <summary>
-    /// One default menu: its id, label, address, group and sub group.
+    /// One default menu: its id, label, address, group, sub group and the view model type of the screen it opens.
     /// </summary>
     public class MenuItemConfig
     {
@@ -25,5 +27,7 @@ namespace Formula.Data.Menu
         public MenuGroup MenuGroup { get; set; }
 
         public MenuSubGroup SubGroup { get; set; }
+
+        public Type Type { get; set; }
     }
 }
