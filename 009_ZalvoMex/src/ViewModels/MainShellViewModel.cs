@@ -6,6 +6,7 @@ using Formula.Core;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Core.Enums;
 using ZalvoMex.Handlers;
+using ZalvoMex.Messages;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.Game;
@@ -53,6 +54,11 @@ namespace ZalvoMex.ViewModels
         private readonly Lazy<IWebContentsController> _webContentsController;
         private readonly Lazy<IWindowsNotificationService> _windowsNotificationService;
         private ZalvoMex.Cef.WebBrowserContext _browserContext;
+
+        /// <summary>
+        /// The account changes heard while the shell is open.
+        /// </summary>
+        private IDisposable _changeAccountSubscription;
 
         private bool _isAdornerVisible;
 
@@ -139,10 +145,12 @@ namespace ZalvoMex.ViewModels
 
         /// <summary>
         /// The main shell is shown: the game requests run, the update services start, the home
-        /// browser loads with the page's bound objects, and the front views show.
+        /// browser loads with the page's bound objects, the front views show, and the account changes
+        /// (the account list's sign-in, my page's logout) go to the account change handler.
         /// </summary>
         public override void OnOpened()
         {
+            _changeAccountSubscription = MessageBus.Current.Listen<ChangeAccountMessage>().Subscribe(x => _changeAccountHandler.Value.ChangeAccountAsync(x.UserInfo));
             _gameRequestService.Value.Start();
             _updateServiceStarter.Value?.StartServicesAsync();
             _webContentsController.Value?.InitializeAllBrowser();
@@ -163,6 +171,7 @@ namespace ZalvoMex.ViewModels
             }
 
             _messageBoxSubscription.Dispose();
+            _changeAccountSubscription?.Dispose();
             _gameRequestService.Value.Stop();
         }
 
