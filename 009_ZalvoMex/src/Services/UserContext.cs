@@ -6,6 +6,7 @@ using Formula.Core;
 using Formula.Core.Handlers;
 using Formula.Domain;
 using Formula.Services.Platform.Data;
+using Formula.Services.Platform.Exceptions;
 using Formula.Services.Platform.Services;
 using JetBrains.Annotations;
 using ZalvoMex.Common;
@@ -111,7 +112,9 @@ namespace ZalvoMex.Services
         }
 
         /// <summary>
-        /// Signs the main user out and forgets it.
+        /// Signs the main user out and forgets it. The platform is told last, as far as it can be: a
+        /// session it has already ended, or a platform out of reach, keeps no one signed in (the gate's
+        /// error handler logs the failed logout).
         /// </summary>
         public static async Task SignOutAsync()
         {
@@ -119,12 +122,19 @@ namespace ZalvoMex.Services
             {
                 if (mainUser == null)
                     return;
-                await mainUser.SignOutAsync();
+                var user = mainUser;
                 mainUser = null;
                 _appServiceContainer.Cleanup();
                 // The agent's session ends with the user's.
                 await PurpleZoneAgentService.StopAgentAsync();
                 PurpleZoneAgentService.Cleanup();
+                try
+                {
+                    await user.SignOutAsync();
+                }
+                catch (GateException)
+                {
+                }
             }
         }
     }

@@ -69,12 +69,13 @@ namespace ZalvoMex.Services.SignIn
         public UserKick UserKick => _userKick;
 
         /// <summary>
-        /// A signed-out user is not signed in with the saved session at the next start.
+        /// A signed-out user is not signed in with the saved session at the next start, also when the
+        /// platform's logout then fails.
         /// </summary>
         public override async Task SignOutAsync()
         {
-            await base.SignOutAsync();
             await _mainUserInfoService.DeleteSessionSecretAsync(Info);
+            await base.SignOutAsync();
         }
 
         public override Task<IEnumerable<LastPresenceService>> GetLastPresenceServicesAsync() => _ncClient.GetLastPresenceServicesAsync();
