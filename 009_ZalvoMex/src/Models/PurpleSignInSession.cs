@@ -13,5 +13,7 @@ namespace ZalvoMex.Models {
         }
 
         public UserInfo UserInfo => _userInfo;
+
+        public string FingerPrint => _fingerPrint;
     }
 }

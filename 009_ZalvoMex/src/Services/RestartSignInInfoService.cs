@@ -27,8 +27,9 @@ namespace ZalvoMex.Services
         }
 
         /// <summary>
-        /// Keeps the signed-in main user with its session (also when the user does not stay signed
-        /// in), so that the program signs in again after it restarts.
+        /// Keeps the signed-in main user with its session's sync token (also when the user does not
+        /// stay signed in), apart from the saved sessions, so that the program signs in again once
+        /// after it restarts.
         /// </summary>
         public async Task<bool> SaveAsync()
         {
@@ -40,7 +41,6 @@ namespace ZalvoMex.Services
                 return false;
             }
 
-            await _userInfoRepository.AddOrUpdateSessionSecretAsync(mainUser.Info, userSession).ConfigureAwait(false);
             await _userInfoRepository.AddOrUpdateAsync(Key, new PurpleSignInSession(mainUser.Info, userSession.SyncToken)).ConfigureAwait(false);
             return true;
         }

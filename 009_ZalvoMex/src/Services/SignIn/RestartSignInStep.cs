@@ -30,7 +30,7 @@ namespace ZalvoMex.Services.SignIn
                 return new SignInResult(null, "no restart sign-in");
 
             await _restartSignInInfoService.DeleteAsync().ConfigureAwait(false);
-            return await MainSignInService.SignInAsync(signInSession.UserInfo).ConfigureAwait(false);
+            return await MainSignInService.SignInAsync(signInSession).ConfigureAwait(false);
         }
     }
 }

@@ -79,12 +79,12 @@ namespace ZalvoMex.Services.SignIn
         /// <summary>
         /// A saved user signs in through the workflow for saved users.
         /// </summary>
-        public async Task<SignInResult> SignInAsync(UserInfo userInfo)
-        {
-            Begin(_accountType, true, _signInType);
-            var result = await _signInWorkflowFactory.Create(userInfo, _signInProvider, _userInfoService).SignInAsync(userInfo).ConfigureAwait(false);
-            return await ProcessSignInResultAsync(result).ConfigureAwait(false);
-        }
+        public Task<SignInResult> SignInAsync(UserInfo userInfo) => SignInAsync(userInfo, userInfo);
+
+        /// <summary>
+        /// The user kept across a restart signs in with the session kept for it.
+        /// </summary>
+        public Task<SignInResult> SignInAsync(PurpleSignInSession signInSession) => SignInAsync(signInSession, signInSession.UserInfo);
 
         /// <summary>
         /// The web sign-in page gives the login session, which signs in as with a token.
@@ -125,6 +125,16 @@ namespace ZalvoMex.Services.SignIn
             _apiGate = _gateFactory.CreateApiGate();
             _cliGate = _gateFactory.CreateCliGate();
             _signInProvider = new SignInProvider(_apiGate, _cliGate, _logHandler);
+        }
+
+        /// <summary>
+        /// The user stays signed in as the user chose: only then is its session among the saved ones.
+        /// </summary>
+        private async Task<SignInResult> SignInAsync<T>(T signInInfo, UserInfo userInfo) where T : ISignInInfo
+        {
+            Begin(_accountType, await _userInfoService.GetSessionSecretAsync(userInfo).ConfigureAwait(false) != null, _signInType);
+            var result = await _signInWorkflowFactory.Create(signInInfo, _signInProvider, _userInfoService).SignInAsync(signInInfo).ConfigureAwait(false);
+            return await ProcessSignInResultAsync(result).ConfigureAwait(false);
         }
 
         private async Task<SignInResult> SignInWithCliGateTokenAsync(string token)
