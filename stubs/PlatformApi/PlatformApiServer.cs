@@ -263,11 +263,13 @@ namespace PlatformApi
                     account.Reservations[last] = false;
                 return Value(known);
             }
-            // Play time ("playtime" of Allow, denied until set) and opening dates, before play.
+            // Play time ("playtime" of Allow, denied until set), opening dates and minimum ages, before play.
             if (route == "GET /api/v1/policy/play-time")
                 return Value(account.Allowed.Contains("playtime/" + code));
             if (route == "GET /api/v1/policy/open-date")
                 return Value(_openDates.TryGetValue(code, out var openDate) ? openDate : (DateTime?)null);
+            if (route == "GET /api/v1/policy/minimum-age")
+                return Value(_minimumAges.TryGetValue(code, out var minimumAge) ? minimumAge : 0);
 
             // The games the user applied to test (set with Allow(userId, "testing", gameId)) and the order of the user's games.
             if (route == "GET /api/v1/testing-games")
@@ -356,6 +358,14 @@ namespace PlatformApi
         public void SetOpenDate(string appGroupCode, DateTime openDate)
         {
             lock (_lock) _openDates[appGroupCode] = openDate;
+        }
+
+        // The minimum age of an app group's players; one without asks none.
+        private readonly Dictionary<string, int> _minimumAges = new Dictionary<string, int>();
+
+        public void SetMinimumAge(string appGroupCode, int minimumAge)
+        {
+            lock (_lock) _minimumAges[appGroupCode] = minimumAge;
         }
 
         #region Boards, shops and the chat bot

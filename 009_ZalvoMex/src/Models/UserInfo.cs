@@ -70,7 +70,5 @@ namespace ZalvoMex.Models {
         public string Country => _country;
 
         public int Age => _age;
-
-        public int MinimumAge => _minimumAge;
     }
 }

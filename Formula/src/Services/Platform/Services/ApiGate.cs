@@ -243,10 +243,11 @@ namespace Formula.Services.Platform.Services
         private static string Format(string path, params string[] values) =>
             string.Format(path, Array.ConvertAll(values, x => Uri.EscapeDataString(x ?? string.Empty)));
 
-        #region Play time and opening date, for the policy check before play
+        #region Play time, opening date and minimum age, for the policy check before play
 
         private const string PlayTimeAllowed = "/api/v1/policy/play-time?appGroupCode={0}";
         private const string OpenDate = "/api/v1/policy/open-date?appGroupCode={0}";
+        private const string MinimumAge = "/api/v1/policy/minimum-age?appGroupCode={0}";
 
         /// <summary>
         /// Whether the user's play-time limits let the user play the app group now.
@@ -257,6 +258,11 @@ namespace Formula.Services.Platform.Services
         /// When the app group opens to players; null when it names no date.
         /// </summary>
         public Task<DateTime?> GetOpenDateAsync(string appGroupCode) => GetValueAsync<DateTime?>(Format(OpenDate, appGroupCode));
+
+        /// <summary>
+        /// The age the policy asks of the app group's players; 0 when it asks none.
+        /// </summary>
+        public Task<int> GetMinimumAgeAsync(string appGroupCode) => GetValueAsync<int>(Format(MinimumAge, appGroupCode));
 
         #endregion
 
