@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace ZalvoMex.Security
 {
@@ -37,7 +39,9 @@ namespace ZalvoMex.Security
         }
 
         /// <summary>
-        /// Decrypts with the current key, else with the old one; null when neither opens it.
+        /// Decrypts with the current key, else with the old one; null when neither opens it. A key
+        /// opens a record only when it gives the JSON the records are written in: a wrong key can
+        /// still end on valid padding.
         /// </summary>
         public static string Decrypt(string cipherText) =>
             Decrypt(cipherText, _encryptKey) ?? (_oldEncryptKey == null ? null : Decrypt(cipherText, _oldEncryptKey));
@@ -51,10 +55,14 @@ namespace ZalvoMex.Security
                 {
                     aes.IV = data.Take(aes.BlockSize / 8).ToArray();
                     using (var decryptor = aes.CreateDecryptor())
-                        return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(data, aes.IV.Length, data.Length - aes.IV.Length));
+                    {
+                        var plainText = Encoding.UTF8.GetString(decryptor.TransformFinalBlock(data, aes.IV.Length, data.Length - aes.IV.Length));
+                        JToken.Parse(plainText);
+                        return plainText;
+                    }
                 }
             }
-            catch (Exception e) when (e is FormatException || e is CryptographicException || e is ArgumentException)
+            catch (Exception e) when (e is FormatException || e is CryptographicException || e is ArgumentException || e is JsonException)
             {
                 return null;
             }
