@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading.Tasks;
 using Formula.Data.Game;
 using Formula.Domain;
@@ -62,6 +64,23 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// A record the new key seems to open (its padding holds, about one key in 256) is read with
+        /// the old key, which really opens it.
+        /// </summary>
+        [Fact]
+        public async Task ARecordIsReadWithTheKeyThatReallyOpensIt()
+        {
+            SaveKeys("old-key", null);
+            Start();
+            await Locator.Current.GetService<IMainUserInfoService>().AddOrUpdateAsync(new UserInfo("user1", "One", "KR", 20), null);
+            var record = Convert.FromBase64String(File.ReadAllText(Path.Combine(PurpleDirectoryHelper.RootPath, "MainUserInfo")));
+            SaveKeys(Enumerable.Range(0, 100000).Select(i => "new-key-" + i).First(key => HasValidPadding(record, key)), "old-key");
+            Start();
+
+            Assert.Equal(new[] { "user1" }, (await Locator.Current.GetService<IMainUserInfoService>().GetAllAsync()).Select(x => x.UserId));
+        }
+
+        /// <summary>
         /// PolicyValidationService asks the registry's validators in order: the first deficient
         /// policy is the answer. The stand-in denies until the test allows.
         /// </summary>
@@ -88,6 +107,28 @@ namespace Security.Tests
                 var result = await client.PolicyValidationService.GetDeficientPolicyAsync(new UserInfo("user1", "One", "KR", 20), BuildId.FromValue("TL"));
 
                 Assert.Equal(deficientPolicy, result.DeficientPolicy);
+            }
+        }
+
+        /// <summary>
+        /// A user younger than the minimum age the platform's policy sets for the game may not play it.
+        /// </summary>
+        [Fact]
+        public async Task AUserYoungerThanTheGamesMinimumAgeMayNotPlayIt()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One", age: 12);
+                foreach (var what in new[] { "allowed/allgameapps", "allowed/tl", "playtime/tl" })
+                    server.Allow("user1", what.Split('/')[0], what.Split('/')[1]);
+                server.SetMinimumAge("tl", 15);
+                Start(server);
+                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
+                var mainUser = UserContext.MainUser;
+
+                var result = await mainUser.PolicyValidationService.GetDeficientPolicyAsync(mainUser.Info, BuildId.FromValue("TL"));
+
+                Assert.Equal(DeficientPolicy.UnplayableAge, result.DeficientPolicy);
             }
         }
 
@@ -119,7 +160,7 @@ namespace Security.Tests
 
         /// <summary>
         /// A user signed in with a token, who does not stay signed in, is signed in again after a
-        /// restart with what RestartSignInInfoService kept, once.
+        /// restart with what RestartSignInInfoService kept, once, and still not by a plain start.
         /// </summary>
         [Fact]
         public async Task RestartSignInUsesWhatWasKeptOnce()
@@ -136,6 +177,8 @@ namespace Security.Tests
                 Assert.True((await router.SignInAsync(AutoSignInStepType.Restart)).IsSuccess);
                 Assert.Equal("user1", UserContext.MainUser.Info.UserId);
                 Assert.False((await router.SignInAsync(AutoSignInStepType.Restart)).IsSuccess);
+                Start(server);
+                Assert.False((await Locator.Current.GetService<SignInRouter>().SignInAsync(AutoSignInStepType.Session)).IsSuccess);
             }
         }
 
@@ -158,6 +201,27 @@ namespace Security.Tests
                 Assert.Null(UserContext.MainUser);
                 Assert.Null(await Locator.Current.GetService<IMainUserInfoService>().GetSessionSecretAsync(mainUser.Info));
                 await Assert.ThrowsAsync<GateException>(() => new ApiGate(server.Host).SignInAsync("user1", syncToken));
+            }
+        }
+
+        /// <summary>
+        /// A user whose session the platform ended (its logout answers 401) is signed out all the same,
+        /// and the saved session is forgotten.
+        /// </summary>
+        [Fact]
+        public async Task SignOutOfASessionThePlatformEndedSignsTheUserOut()
+        {
+            using (var server = NewServer())
+            {
+                Start(server);
+                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), true);
+                var mainUser = UserContext.MainUser;
+                server.Kick("user1", "Blocked");
+
+                await UserContext.SignOutAsync();
+
+                Assert.Null(UserContext.MainUser);
+                Assert.Null(await Locator.Current.GetService<IMainUserInfoService>().GetSessionSecretAsync(mainUser.Info));
             }
         }
 
@@ -269,6 +333,28 @@ namespace Security.Tests
             appConfigurationService.Save("UserInfoEncryptKey", encryptKey);
             appConfigurationService.Save("UserInfoOldEncryptKey", oldEncryptKey);
             appConfigurationService.Get("UserInfoEncryptKey");
+        }
+
+        /// <summary>
+        /// Whether the key (made into an AES key as UserInformationCryptHelper does) decrypts the record to valid padding.
+        /// </summary>
+        private static bool HasValidPadding(byte[] record, string key)
+        {
+            using (var aes = Aes.Create())
+            using (var sha256 = SHA256.Create())
+            {
+                aes.Key = sha256.ComputeHash(Encoding.UTF8.GetBytes(key));
+                aes.IV = record.Take(16).ToArray();
+                try
+                {
+                    aes.CreateDecryptor().TransformFinalBlock(record, 16, record.Length - 16);
+                    return true;
+                }
+                catch (CryptographicException)
+                {
+                    return false;
+                }
+            }
         }
 
         private static void Start(params string[] args)
