@@ -226,6 +226,33 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// A request to run a game the user has not bought is answered with Fail: the check before
+        /// play refuses it (and tells the user), and the game does not run.
+        /// </summary>
+        [Fact]
+        public async Task AGameControlRequestForAGameNotBoughtIsAnsweredFail()
+        {
+            using (var game = new GameJobsTests())
+            {
+                await game.UpdateAsync();
+                var gameUser = await game.SignInAsync(allowed: false);
+                using (var overlay = new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
+                {
+                    Locator.Current.GetService<IPurpleOnService>().StartProxy();
+                    Assert.True(await WaitForAsync(() => Task.FromResult(Locator.Current.GetService<PurpleOnContext>().Status == PurpleOnStatus.Connected)));
+
+                    overlay.Send(PurpleOnServer.GameControlRequest, new { requestId = "r1", type = "Start", userId = gameUser.UserId, appId = game._gameInfo.AppId });
+                    JObject answer = null;
+                    Assert.True(await WaitForAsync(() => Task.FromResult((answer = overlay.Received.FirstOrDefault(x => (int)x["id"] == PurpleOnServer.GameControlResponse)) != null)));
+                    Assert.Equal(nameof(PurpleOnResponseCode.Fail), (string)answer["data"]["code"]);
+                    Assert.False(File.Exists(game.PathOf("arguments.txt")));
+                }
+
+                await UserContext.SignOutAsync();
+            }
+        }
+
+        /// <summary>
         /// Signs in as the sign-in does: the gates, the main user, and UserContext, which starts
         /// the agent for the user.
         /// </summary>

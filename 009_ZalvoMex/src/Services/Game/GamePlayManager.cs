@@ -171,7 +171,7 @@ namespace ZalvoMex.Services.Game
         /// When an update or a file check must come first, the user is asked; the game runs once
         /// the update is done.
         /// </summary>
-        public Task RunGameAsync(string userId, GameInfo gameInfo, bool isRemote = false, bool ignoreRunningProcess = false)
+        public Task<bool> RunGameAsync(string userId, GameInfo gameInfo, bool isRemote = false, bool ignoreRunningProcess = false)
         {
             return _gameRunService.RunGameAsync(userId, gameInfo, isRemote, ignoreRunningProcess, async message =>
             {

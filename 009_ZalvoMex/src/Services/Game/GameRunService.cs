@@ -78,27 +78,28 @@ namespace ZalvoMex.Services.Game
         /// the internet cafe's charge, no update waiting, the update server, the files, the exe, the
         /// prerequisites and the folder's install script. An update or file check that must come
         /// first goes to updateRequiredHandler. The process module update runs as part of the launch.
+        /// False when a check kept the game from running.
         /// </summary>
-        public async Task RunGameAsync(string userId, GameInfo gameInfo, bool isRemote, bool ignoreRunningProcess, Func<string, Task> updateRequiredHandler)
+        public async Task<bool> RunGameAsync(string userId, GameInfo gameInfo, bool isRemote, bool ignoreRunningProcess, Func<string, Task> updateRequiredHandler)
         {
             var gameUser = _gameUserContext.GetGameUser(userId, gameInfo.BuildId);
             if (gameUser?.PurpleUser == null)
             {
                 _gameLogger.WriteLog($"[GameRunService] {gameInfo.GameId}: {userId} is no signed-in user of the build");
-                return;
+                return false;
             }
 
             _gameLogger.WriteLog($"[GameRunService] {gameInfo.GameId}: run for {userId}{(isRemote ? " (remote)" : string.Empty)}");
             if (!ignoreRunningProcess && gameUser.IsRunningProcess)
             {
                 _dialogMessage.ShowAlertMessage($"{gameInfo.Name} is already running.");
-                return;
+                return false;
             }
 
             if (await _gameServiceStatusProvider.IsMaintenanceAsync(gameInfo).ConfigureAwait(false))
             {
                 _dialogMessage.ShowAlertMessage($"{gameInfo.Name} is under maintenance.");
-                return;
+                return false;
             }
 
             if (!_gamePlayPreparationService.ValidateInstallInfo(gameInfo)
@@ -106,33 +107,33 @@ namespace ZalvoMex.Services.Game
                 || !await _gamePlayPreparationService.ValidateChannelPermissionAsync(gameInfo, gameUser).ConfigureAwait(false)
                 || !await _gamePlayPreparationService.CheckInternetCafeChargeAsync(gameInfo, gameUser).ConfigureAwait(false))
             {
-                return;
+                return false;
             }
 
             if (await _updateInfoChecker.NeedsUpdateAsync(gameInfo.UpdateInfo).ConfigureAwait(false))
             {
                 await updateRequiredHandler($"{gameInfo.Name} must be updated before play.").ConfigureAwait(false);
-                return;
+                return false;
             }
 
             var companyServiceInfo = await _updateInfoChecker.GetCompanyServiceInfoAsync(gameInfo.UpdateInfo).ConfigureAwait(false);
             if (!_gamePlayPreparationService.ValidateUpdateServer(gameInfo, companyServiceInfo))
             {
-                return;
+                return false;
             }
 
             if (!await _gamePlayPreparationService.ValidateFilesAsync(gameInfo, gameUser, companyServiceInfo).ConfigureAwait(false)
                 && !await _updateInfoChecker.ValidFilesHashAsync(gameInfo.UpdateInfo).ConfigureAwait(false))
             {
                 await updateRequiredHandler($"{gameInfo.Name}: the game's files must be checked before play.").ConfigureAwait(false);
-                return;
+                return false;
             }
 
             var gameExeFileInfo = _gamePlayPreparationService.VerifyGameExeFile(gameInfo, gameUser, companyServiceInfo);
             if (gameExeFileInfo == null
                 || (_requirementPackageService.GetNeedsInstalled(gameInfo) && !await _requirementPackageService.InstallAsync(gameInfo).ConfigureAwait(false)))
             {
-                return;
+                return false;
             }
 
             var ticket = await _purpleScriptService.GetCanExecuteInstallationAsync(gameInfo).ConfigureAwait(false);
@@ -148,6 +149,7 @@ namespace ZalvoMex.Services.Game
                     await _gameStatusManager.SetErrorStateAsync(result).ConfigureAwait(false);
                 });
             await _gamePlayController.RunAsync(gameInfo, gameUser, gameExeFileInfo, handler, null, UpdateProcessModuleAsync).ConfigureAwait(false);
+            return true;
         }
 
         /// <summary>

@@ -26,9 +26,10 @@ namespace ZalvoMex.Services.Game
         Task ResumeUpdateAsync(GameInfo gameInfo);
         Task OccurUpdateErrorAsync(GameInfo gameInfo);
         /// <summary>
-        /// ignoreRunningProcess launches even when the game is already running.
+        /// ignoreRunningProcess launches even when the game is already running. False when the
+        /// game was not run.
         /// </summary>
-        Task RunGameAsync(string userId, GameInfo gameInfo, bool isRemote = false, bool ignoreRunningProcess = false);
+        Task<bool> RunGameAsync(string userId, GameInfo gameInfo, bool isRemote = false, bool ignoreRunningProcess = false);
         Task<bool> NeedsUpdateAsync(GameInfo gameInfo);
         /// <summary>
         /// predicate, when given, must return true for the status update to apply.

@@ -8,8 +8,9 @@ namespace ZalvoMex.Services.Game
     {
         /// <summary>
         /// updateRequiredHandler is called with a message when an update must come before play.
+        /// False when the game was not run.
         /// </summary>
-        Task RunGameAsync(string userId, GameInfo gameInfo, bool isRemote, bool ignoreRunningProcess,
+        Task<bool> RunGameAsync(string userId, GameInfo gameInfo, bool isRemote, bool ignoreRunningProcess,
             Func<string, Task> updateRequiredHandler);
     }
 }

@@ -155,8 +155,7 @@ namespace ZalvoMex.Services.PurpleOn
                         return PurpleOnResponseCode.AlreadyRunning;
                     if (await _gameChecker.Value.NeedsUpdateAsync(gameInfo))
                         return PurpleOnResponseCode.NeedUpdate;
-                    await _gamePlayManager.Value.RunGameAsync(request.UserId, gameInfo, true);
-                    return PurpleOnResponseCode.Success;
+                    return await _gamePlayManager.Value.RunGameAsync(request.UserId, gameInfo, true) ? PurpleOnResponseCode.Success : PurpleOnResponseCode.Fail;
             }
         }
 
