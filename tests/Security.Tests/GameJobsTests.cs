@@ -13,6 +13,7 @@ using Formula.Updaters.Data;
 using NSubstitute;
 using PatchServer;
 using PlatformApi;
+using ReactiveUI;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
@@ -105,27 +106,30 @@ namespace Security.Tests
             Assert.Null(registry.GetUninstallRegistryInfo(_gameInfo.UpdateInfo.TargetDirectory, _gameInfo));
         }
 
+        /// <summary>
+        /// The play manager's install: the prerequisite's count shows, the game stays Installing
+        /// until the download that follows as the next job.
+        /// </summary>
         [Fact]
         public async Task Install_RunsThePrerequisitesWritesTheKeyAndDownloadsThroughTheNextJob()
         {
-            var requirements = Path.Combine(_server.Root, _gameId, "requirements");
-            Directory.CreateDirectory(requirements);
-            File.WriteAllBytes(Path.Combine(requirements, "Prerequisite.exe"), _game);
-            File.WriteAllText(Path.Combine(requirements, "list"), "Runtime|Prerequisite.exe|/exit /quiet\n");
+            Require("/exit /quiet");
             var folder = Path.Combine(_server.Root, "chosen");
-            var install = new JobRecorder();
-            var download = new JobRecorder();
+            var gamePlayManager = Locator.Current.GetService<IGamePlayManager>();
+            var shown = Locator.Current.GetService<IProgressContextManager>().Get(_gameInfo.BuildId);
+            var statuses = new ConcurrentQueue<GameServiceStatus>();
+            await gamePlayManager.StartAsync();
 
-            var handler = new GameInstallJobHandler(_gameInfo, GameInstallerType.SilentDownload, new GameInstallationOptions(_gameInfo, folder, null, false, 0, true),
-                install.OnProgress, install.OnChange, install.OnDone, install.OnDone,
-                result => Task.FromResult(_factory.Get(new GameUpdateContext(result.GameInfo, UpdateMode.Update, UpdateRequestType.InstallUpdate), download.UpdateHandler(result.GameInfo))));
-            await _pipeline.StartAsync(_gameInfo.BuildId, _factory.Get(new GameInstallContext(_gameInfo, handler.GameInstallationOptions), handler));
+            using (shown.WhenAnyValue(x => x.GameServiceStatus).Subscribe(statuses.Enqueue))
+            {
+                await gamePlayManager.StartInstallAsync(_gameInfo, UpdateRequestType.Normal, new GameInstallationOptions(_gameInfo, folder, null, false, 0, true));
+                await Until(() => shown.GameServiceStatus == GameServiceStatus.Installed);
+            }
 
-            Assert.True((await install.Finished).GameStateResult.IsSuccess);
-            Assert.Contains(install.Progress, p => p.InnerProgress.UpdateProgressType == UpdateProgressType.RequirementPackage && p.InnerProgress.Download == 100);
+            Assert.Equal(new[] { GameServiceStatus.Installing, GameServiceStatus.Updating, GameServiceStatus.Installed }, statuses.SkipWhile(x => x != GameServiceStatus.Installing).ToArray());
+            Assert.Equal((1, 1), (shown.ProgressContext.RequirementPackageCount, shown.ProgressContext.TotalRequirementPackageCount));
             Assert.False(Locator.Current.GetService<IRequirementPackageService>().GetNeedsInstalled(_gameInfo));
             Assert.NotNull(Locator.Current.GetService<IGameUninstallRegistryService>().GetUninstallRegistryInfo(folder, _gameInfo));
-            Assert.True((await download.Finished).GameStateResult.IsSuccess);
             Assert.Equal("a 1", File.ReadAllText(Path.Combine(folder, "data", "a.pak")));
             Assert.True(Locator.Current.GetService<IGameChecker>().CheckInstallation(_gameInfo));
         }
@@ -209,6 +213,23 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// A prerequisite whose installer fails keeps the game from running and is not recorded
+        /// as installed, so that the next run tries it again.
+        /// </summary>
+        [Fact]
+        public async Task Run_StopsAtAPrerequisiteThatFails_WhichIsNotRecordedAsInstalled()
+        {
+            await UpdateAsync();
+            var gameUser = await SignInAsync(allowed: true);
+            Require("/fail");
+
+            Assert.False(await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, _gameInfo));
+
+            Assert.True(Locator.Current.GetService<IRequirementPackageService>().GetNeedsInstalled(_gameInfo));
+            Assert.False(File.Exists(PathOf("arguments.txt")));
+        }
+
+        /// <summary>
         /// GameAutoService installs the build the user reserved, and the reservation is completed.
         /// </summary>
         [Fact]
@@ -276,6 +297,17 @@ namespace Security.Tests
         }
 
         internal string PathOf(string file) => Path.Combine(_gameInfo.UpdateInfo.TargetDirectory, file);
+
+        /// <summary>
+        /// The game needs one package, whose installer is the made-up game run with the arguments.
+        /// </summary>
+        private void Require(string arguments)
+        {
+            var requirements = Path.Combine(_server.Root, _gameId, "requirements");
+            Directory.CreateDirectory(requirements);
+            File.WriteAllBytes(Path.Combine(requirements, "Prerequisite.exe"), _game);
+            File.WriteAllText(Path.Combine(requirements, "list"), "Runtime|Prerequisite.exe|" + arguments + "\n");
+        }
 
         private void Publish(int version, string pak)
         {

@@ -188,7 +188,15 @@ namespace ZalvoMex.Services.Game
             return Task.CompletedTask;
         }
 
-        public Task<GameServiceStatusInfo> SetInstallCompletedStateAsync(GameJobResult result) => SetCompletedStateAsync(result);
+        /// <summary>
+        /// The install's end is shown; the game keeps the install's status, since the download
+        /// follows as the install's next job.
+        /// </summary>
+        public Task<GameServiceStatusInfo> SetInstallCompletedStateAsync(GameJobResult result)
+        {
+            _presenterServiceProvider.OnProgressCompleted(result);
+            return Task.FromResult(_gameServiceStatusProvider.GetContextStatusInfo(result.GameInfo));
+        }
 
         /// <summary>
         /// The update's end is shown; the game's status is worked out anew, past the job's own.

@@ -41,7 +41,8 @@ namespace ZalvoMex.Services.Game
 
         /// <summary>
         /// Downloads and installs the packages the game lacks; startCallback comes before the first
-        /// and completeCallback after the last. False, with the user told, when one failed.
+        /// and completeCallback after the last. False, with the user told, when one failed: then
+        /// nothing is recorded, so that they are tried again.
         /// </summary>
         public async Task<bool> InstallAsync(GameInfo gameInfo, Func<Task> startCallback = null, Action completeCallback = null)
         {
@@ -63,7 +64,11 @@ namespace ZalvoMex.Services.Game
                     failedPackages.Add(e.PackageName);
                 }
 
-                SetInstalledHistory(gameInfo, packages);
+                if (failedPackages.Count == 0)
+                {
+                    SetInstalledHistory(gameInfo, packages);
+                }
+
                 completeCallback?.Invoke();
             }
 

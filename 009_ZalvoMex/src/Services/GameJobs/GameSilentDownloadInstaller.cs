@@ -78,19 +78,24 @@ namespace ZalvoMex.Services.GameJobs
             _gameUpdateParams = new GameUpdateParams(GameInfo, (int)Context.UpdateMode, Context.UpdateRequestType.ToString(), null);
             _commonProps = new StringProps { ["gameId"] = GameInfo.GameId, ["installedPath"] = GameInstallationOptions.InstalledPath };
 
-            var packages = await _requirementDownloadService.DownloadPackageInstallersAsync(GameInfo, cancellationToken: cancellationToken).ConfigureAwait(false);
+            // A package that fails is not recorded as installed, so that the run's check tries it again.
+            var failed = false;
+            var packages = await _requirementDownloadService.DownloadPackageInstallersAsync(GameInfo, onFailure: (name, e) => failed = true, cancellationToken: cancellationToken).ConfigureAwait(false);
             _packageCount = 0;
             _packageTotal = packages.Length;
             if (_packageTotal > 0)
             {
                 _requirementPackageProvider = new RequirementPackageProvider(LogHandler);
                 ReportPackageProgress();
-                await _requirementPackageProvider.InstallAllAsync(packages, onComplete: () =>
+                await _requirementPackageProvider.InstallAllAsync(packages, onFailure: (name, e) => failed = true, onComplete: () =>
                 {
                     _packageCount++;
                     ReportPackageProgress();
                 }, cancellationToken: cancellationToken).ConfigureAwait(false);
-                _requirementPackageService.SetInstalledHistory(GameInfo, packages);
+                if (!failed)
+                {
+                    _requirementPackageService.SetInstalledHistory(GameInfo, packages);
+                }
             }
 
             cancellationToken.ThrowIfCancellationRequested();
@@ -122,7 +127,7 @@ namespace ZalvoMex.Services.GameJobs
         private void ReportPackageProgress()
         {
             ReportProgress(new GameStateProgress(GameProgressStatus.Update, Formula.Data.GameServices.GameServiceStatus.Installing, UpdateProgressType.RequirementPackage,
-                download: _packageCount * 100 / _packageTotal));
+                new UpdateProgressInfo { CurrentCount = (uint)_packageCount, TotalFileCount = (uint)_packageTotal }, _packageCount * 100 / _packageTotal));
         }
     }
 }

@@ -85,6 +85,8 @@ namespace ZalvoMex.Services.Presenters
                     break;
                 case UpdateProgressType.RequirementPackage:
                     context.ProgressDisplayType = ProgressDisplayType.RequirementPackageCount;
+                    context.RequirementPackageCount = (int)info.CurrentCount;
+                    context.TotalRequirementPackageCount = (int)info.TotalFileCount;
                     break;
                 default:
                     context.ProgressDisplayType = ProgressDisplayType.OnlyProgress;
