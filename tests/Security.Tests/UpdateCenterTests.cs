@@ -5,6 +5,7 @@ using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Formula.Data.Game;
+using Formula.Data.Modules;
 using Formula.Data.GameServices;
 using Formula.Services.Log.Handlers;
 using Formula.Updaters;
@@ -23,6 +24,7 @@ using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.GameJobs;
+using ZalvoMex.Services.Modules;
 using ZalvoMex.Services.SelfUpdate;
 using ZalvoMex.Services.UpdateCenter;
 
@@ -145,12 +147,19 @@ namespace Security.Tests
             }
         }
 
+        /// <summary>
+        /// The start's module update waits for the launcher's update, which the self-update only
+        /// queues: once it ends the module's update starts (to fail here: no agent runs).
+        /// </summary>
         [Fact]
         public async Task TheMainShellsStarterRunsTheSelfUpdateAndStopsOnce()
         {
             Publish(1, "exe 1");
             Install();
             Publish(2, "exe 2");
+            File.WriteAllText(TestSettings.PathOf("ModuleConfig.json"), "{ \"Live\": { \"0\": [ { \"ModulePod\": \"PurpleBox\", \"GameId\": \"purple-box\", \"CompanyId\": 1, " +
+                                                "\"Address\": \"http://127.0.0.1/purple-box\", \"Directory\": \"purple-box\" } ] } }");
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var starter = Locator.Current.GetService<UpdateServiceStarter>();
             var updated = new TaskCompletionSource<SelfUpdateStatus>();
             using (Locator.Current.GetService<SelfUpdateContext>().WhenAnyValue(x => x.MinorSelfUpdateStatus)
@@ -161,6 +170,7 @@ namespace Security.Tests
             }
 
             Assert.Equal(SelfUpdateStatus.Finished, updated.Task.Result);
+            await GameJobsTests.Until(() => Locator.Current.GetService<IModuleServiceContextManager>().Get(ModulePods.PurpleBox).ServiceStatus != ModuleServiceStatus.None);
             var stop = starter.StopServicesAsync();
             Assert.Same(stop, starter.StopServicesAsync());
             Assert.True(await stop);

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reactive.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
 using System.Threading.Tasks;
@@ -163,11 +164,17 @@ namespace ZalvoMex.Services
                         _moduleStateHandler.ModuleDisabledStatusChanged(modulePod, status != SelfUpdateStatus.None ? status : _selfUpdateContext.MinorSelfUpdateStatus);
                     }
                 });
-                await _selfUpdateService.StartAsync().ConfigureAwait(false);
+                var purpleUpdateService = await _selfUpdateService.StartAsync().ConfigureAwait(false);
                 cancellationToken.ThrowIfCancellationRequested();
 
                 _moduleService.Initialize();
-                _ = _moduleService.StartUpdateAllAsync(completeHandler: result => _moduleStateHandler.AutoUpdateCompleted(result.Pod), cancellationToken: cancellationToken);
+                // The modules update once the launcher's own update has ended: the minor one's job is
+                // only queued (its end: Error, Canceled, Finished or Skip), the major one runs in the agent.
+                _selfUpdateContext.WhenAnyValue(x => x.MinorSelfUpdateStatus, x => x.PurpleMajorUpdateContext.SelfUpdateStatus,
+                                       (minor, major) => (purpleUpdateService?.SelfUpdateType != SelfUpdateType.Minor || minor >= SelfUpdateStatus.Error) && major != SelfUpdateStatus.Updating)
+                                  .Where(ended => ended).Take(1)
+                                  .Subscribe(_ => _moduleService.StartUpdateAllAsync(completeHandler: result => _moduleStateHandler.AutoUpdateCompleted(result.Pod), cancellationToken: cancellationToken),
+                                             cancellationToken);
 
                 await _gameAutoService.InstallReservedGamesAsync().ConfigureAwait(false);
                 cancellationToken.ThrowIfCancellationRequested();
