@@ -41,6 +41,9 @@ namespace Security.Tests
                 purpleOnService.StartProxy();
                 Assert.True(SpinWait.SpinUntil(() => purpleOnService.IsConnected, TimeSpan.FromSeconds(10)));
                 purpleOnService.UpdateSupportPurpleOnGames();
+                // The agent is told the app ids of the games it supports.
+                Assert.True(SpinWait.SpinUntil(() => overlay.Received.Any(x => (int)x["id"] == (int)PurpleOnMessageId.SupportGames), TimeSpan.FromSeconds(10)));
+                Assert.Equal(new[] { supported.AppId }, overlay.Received.Last(x => (int)x["id"] == (int)PurpleOnMessageId.SupportGames)["data"].Select(x => (string)x));
                 var presenters = Locator.Current.GetService<IPresenterServiceProvider>();
 
                 foreach (var gameInfo in new[] { other, supported })
@@ -59,7 +62,7 @@ namespace Security.Tests
 
         private static GameInfo AddGame(string id, bool supportsPurpleOn)
         {
-            var gameInfo = new GameInfo { BuildId = new BuildId(id), GroupId = new GroupId(id), GameId = id, SupportsPurpleOn = supportsPurpleOn };
+            var gameInfo = new GameInfo { BuildId = new BuildId(id), GroupId = new GroupId(id), GameId = id, AppId = "app-" + id, SupportsPurpleOn = supportsPurpleOn };
             Locator.Current.GetService<IGameInfoManager>().Add(gameInfo.GroupId, new GameGroupInfo(gameInfo.GroupId, new[] { gameInfo }));
             return gameInfo;
         }

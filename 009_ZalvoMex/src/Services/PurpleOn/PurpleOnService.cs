@@ -210,8 +210,8 @@ namespace ZalvoMex.Services.PurpleOn
         public void SendPurpleOnAutoRun(bool isPurpleOnAutoRun) => _purpleOnProxyManager.Value.Send(PurpleOnMessageId.AutoRun, isPurpleOnAutoRun);
 
         /// <summary>
-        /// The game groups that support Purple On go to the context, and to the agent while it is
-        /// connected.
+        /// The game groups that support Purple On go to the context, and the app ids of their games
+        /// that support it to the agent while it is connected.
         /// </summary>
         public void UpdateSupportPurpleOnGames()
         {
@@ -219,7 +219,7 @@ namespace ZalvoMex.Services.PurpleOn
             _purpleOnContext.Value.GroupIds = groupIds;
             _purpleOnContext.Value.IsSupportPurpleOn = groupIds.Length > 0;
             if (IsConnected)
-                _purpleOnProxyManager.Value.Send(PurpleOnMessageId.SupportGames, groupIds);
+                _purpleOnProxyManager.Value.Send(PurpleOnMessageId.SupportGames, _gameInfoManager.Value.GetGameInfos().Where(x => x.SupportsPurpleOn).Select(x => x.AppId).ToArray());
         }
 
         private void OnConnected()
