@@ -3,6 +3,7 @@ using System.Windows;
 using AutoMapper;
 using Formula.Core.Handlers;
 using Formula.Domain;
+using Formula.Infrastructure.ApplicationInsights;
 using Formula.Storage;
 using ZalvoMex.Models;
 using ZalvoMex.Services.Agent;
@@ -39,6 +40,7 @@ namespace ZalvoMex
         private readonly Lazy<IRestartSignInInfoService> _restartSignInInfoService = new Lazy<IRestartSignInInfoService>(() => Locator.Current.GetService<IRestartSignInInfoService>());
         private readonly Lazy<Services.Agent.IPurpleZoneAgentService> _purpleZoneAgentService = new Lazy<Services.Agent.IPurpleZoneAgentService>(() => Locator.Current.GetService<Services.Agent.IPurpleZoneAgentService>());
         private readonly Lazy<ILogHandler> _logHandler = new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>());
+        private readonly Lazy<IAppInsights> _appInsights = new Lazy<IAppInsights>(() => Locator.Current.GetService<IAppInsights>());
         /// <summary>
         ///     CorePropertyHandlerService 프로퍼티 스값을 변경할 시 발생
         /// </summary>
@@ -51,8 +53,8 @@ namespace ZalvoMex
 
         // The quit path's exit of the modules and the agent.
         /// <summary>
-        /// Exits the modules, then the local agent that runs them, once, however many times the
-        /// quit is asked for.
+        /// Exits the modules, then the local agent that runs them, and sends the page views still
+        /// buffered, once, however many times the quit is asked for.
         /// </summary>
         public async Task ExitAsync()
         {
@@ -60,8 +62,15 @@ namespace ZalvoMex
                 return;
 
             _logHandler.Value.Debug("[AppManager] exit");
-            await Task.WhenAll(ModuleService.AllModulePods.Select(_moduleService.Value.ExitAsync));
-            await _purpleZoneAgentService.Value.ExitAgentAsync();
+            try
+            {
+                await Task.WhenAll(ModuleService.AllModulePods.Select(_moduleService.Value.ExitAsync));
+                await _purpleZoneAgentService.Value.ExitAgentAsync();
+            }
+            finally
+            {
+                (_appInsights.Value as IDisposable)?.Dispose();
+            }
         }
 
         // The screen lock's restart and exit.

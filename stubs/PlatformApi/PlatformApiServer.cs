@@ -147,7 +147,7 @@ namespace PlatformApi
                            ? (200, JToken.Parse(content))
                            : Error(404, "not_found", "no such content");
             if (route == "GET /api/v1/internet-cafe")
-                return Ok(new JObject { ["isInternetCafe"] = false });
+                return Ok(new JObject { ["isInternetCafe"] = InternetCafe });
             if (route == "GET /api/v1/compass/features")
                 return Ok(new JArray());
             if (route == "POST /api/v1/waiting-room")
@@ -382,6 +382,11 @@ namespace PlatformApi
         /// The chat bot messages the user has not read; none until set.
         /// </summary>
         public int ChatBotUnreadCount { get; set; }
+
+        /// <summary>
+        /// Whether the caller is in an internet cafe; false until a test sets it.
+        /// </summary>
+        public bool InternetCafe { get; set; }
 
         public void AddGoods(string shopCode, string goodsId, string name)
         {

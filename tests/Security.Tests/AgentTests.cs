@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
 using System.Linq;
 using System.Threading.Tasks;
+using Formula.Infrastructure.ApplicationInsights;
+using Formula.Infrastructure.Logis;
 using Formula.Services.Log.Handlers;
 using Newtonsoft.Json.Linq;
 using NSubstitute;
@@ -119,12 +125,38 @@ namespace Security.Tests
             }
         }
 
+        /// <summary>
+        /// The quit exits the agent and sends the page views still buffered (to a listener here); the quit
+        /// runs once a process, so both are seen in this one test.
+        /// </summary>
         [Fact]
-        public async Task QuitExitsTheAgent()
+        public async Task QuitExitsTheAgentAndSendsThePageViews()
         {
-            await SignInAndStartAgentAsync();
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var endpoint = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
+            probe.Stop();
+            var pageViews = new ConcurrentQueue<string>();
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add(endpoint);
+                listener.Start();
+                _ = Task.Run(() => {
+                    while (listener.IsListening) {
+                        var context = listener.GetContext();
+                        using (var reader = new StreamReader(new GZipStream(context.Request.InputStream, CompressionMode.Decompress)))
+                            pageViews.Enqueue(reader.ReadToEnd());
+                        context.Response.Close();
+                    }
+                });
+                await SignInAndStartAgentAsync(settings: $", \"AppInsightsConnectionString\": \"InstrumentationKey=00000000-0000-0000-0000-000000000001;IngestionEndpoint={endpoint}\"");
+                Locator.Current.GetService<IAppInsights>().TrackPageView("ScreenLockView");
+                Locator.Current.GetService<IAppInsights>().TrackPageView("SettingView");
 
-            await AppManager.Default.ExitAsync();
+                await AppManager.Default.ExitAsync();
+
+                Assert.Equal(2, string.Concat(pageViews).Split(new[] { "\"baseType\":\"PageViewData\"" }, StringSplitOptions.None).Length - 1);
+            }
 
             Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Stopped)));
             Assert.False(_agentService.IsConnected);
@@ -141,6 +173,8 @@ namespace Security.Tests
 
             var run = _agent.Received.Single(x => (string)x["cmd"] == "runPurpleBox");
             Assert.Equal("PurpleBox", (string)run["purpleBoxCode"]);
+            Assert.Equal("Live", (string)run["serviceNetwork"]);
+            Assert.Equal(Locator.Current.GetService<ILogisService>().MachineId, (string)run["deviceId"]);
             Assert.Equal(32, ((string)run["token"]).Length);
             Assert.True(await Locator.Current.GetService<IModuleChecker>().CheckRunAsync(ModulePods.PurpleBox));
         }
@@ -229,12 +263,12 @@ namespace Security.Tests
         /// Signs in as the sign-in does: the gates, the main user, and UserContext, which starts
         /// the agent for the user.
         /// </summary>
-        private async Task SignInAndStartAgentAsync(string moduleConfig = null)
+        private async Task SignInAndStartAgentAsync(string moduleConfig = null, string settings = "")
         {
             if (moduleConfig != null)
                 File.WriteAllText(TestSettings.PathOf("ModuleConfig.json"), moduleConfig);
             _platform.AddAccount("user1", "secret", "Tester");
-            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(_platform.Host));
+            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(_platform.Host) + settings);
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var gateFactory = Locator.Current.GetService<IGateFactory>();
             var cliGate = gateFactory.CreateCliGate();

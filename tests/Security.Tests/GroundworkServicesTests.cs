@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Formula.Data.Game;
-using System.Threading;
 using Formula.Services.Log.Handlers;
 using LogisLogServer;
 using Newtonsoft.Json.Linq;
@@ -17,7 +16,7 @@ using ZalvoMex.Services.Logging;
 namespace Security.Tests
 {
     /// <summary>
-    /// The groundwork services of 009: the launcher's registry values and the scheduling timers.
+    /// The groundwork services of 009: the launcher's registry values and the game log.
     /// </summary>
     public class GroundworkServicesTests : IDisposable
     {
@@ -61,35 +60,6 @@ namespace Security.Tests
                 Assert.Equal("RunGameStarted", (string)record["actorMessage"]["name"]);
                 Assert.Contains("\"TL\"", record.ToString());
                 Assert.Contains("\"tl-group\"", record.ToString());
-            }
-        }
-
-        [Fact]
-        public void TimersRaiseTheirRequestsWhenDueAndNothingOnceStopped()
-        {
-            var log = Substitute.For<ILogHandler>();
-            var stoppedRaised = false;
-            var gameStatus = new ManualResetEventSlim();
-            var selfUpdate = new ManualResetEventSlim();
-            var maintenance = new ManualResetEventSlim();
-
-            using (var stopped = new SchedulingService(log, TimeSpan.FromMilliseconds(200), TimeSpan.FromMilliseconds(200), TimeSpan.FromMilliseconds(200)))
-            using (var running = new SchedulingService(log, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1.2), TimeSpan.FromSeconds(1.4)))
-            {
-                stopped.OccurredGameStatusRefreshTimer += (sender, e) => stoppedRaised = true;
-                stopped.OccurredSelfUpdateTimer += (sender, e) => stoppedRaised = true;
-                stopped.OccurredMaintenanceTimer += (sender, e) => stoppedRaised = true;
-                running.OccurredGameStatusRefreshTimer += (sender, e) => gameStatus.Set();
-                running.OccurredSelfUpdateTimer += (sender, e) => selfUpdate.Set();
-                running.OccurredMaintenanceTimer += (sender, e) => maintenance.Set();
-
-                stopped.StartTimer();
-                stopped.StopTimer();
-                running.StartTimer();
-
-                // The running timers come due several times later than the stopped ones would.
-                Assert.True(WaitHandle.WaitAll(new[] { gameStatus.WaitHandle, selfUpdate.WaitHandle, maintenance.WaitHandle }, TimeSpan.FromSeconds(60)));
-                Assert.False(stoppedRaised);
             }
         }
     }

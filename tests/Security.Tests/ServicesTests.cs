@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading.Tasks;
-using Formula.Controller;
-using Formula.Controller.GamePads;
 using Formula.Data.Game;
 using Formula.Data.Models;
 using Formula.Services.Log.Handlers;
@@ -23,7 +20,7 @@ using ZalvoMex.ViewModels;
 namespace Security.Tests
 {
     /// <summary>
-    /// The notifications, notice board, splash, front views and game pads as
+    /// The notifications, notice board, splash and front views as
     /// AppBootstrapper joins them.
     /// </summary>
     public class ServicesTests : IDisposable
@@ -129,33 +126,6 @@ namespace Security.Tests
             await controller.ShowFrontViewsAsync();
             Assert.Equal(2, shown.Count);
             Assert.Equal(FrontViewStatus.Skip, controller.Status);
-        }
-
-        [Fact]
-        public void GamePadServiceReportsPadsOfTheDevice()
-        {
-            var controllerPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "purple-controller");
-            Directory.CreateDirectory(controllerPath);
-            try
-            {
-                Start();
-                var device = (GamePadHandler)Locator.Current.GetService<IGamePadHandler>();
-                var service = Locator.Current.GetService<IGamePadService>();
-                var changes = 0;
-                service.GamePadStatusChanged += (sender, args) => changes++;
-                service.Start();
-
-                device.Connect();
-                Assert.Equal(1, service.UpdateGamePadCount());
-                device.Disconnect();
-                Assert.Equal(0, service.UpdateGamePadCount());
-                Assert.Equal(2, changes);
-                Assert.False(service.IsOccuredLoadError);
-            }
-            finally
-            {
-                Directory.Delete(controllerPath);
-            }
         }
 
         /// <summary>

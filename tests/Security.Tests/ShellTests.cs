@@ -1,7 +1,13 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Formula.Controller;
+using Formula.Controller.GamePads;
+using Formula.Data.GameServices;
 using Formula.Domain;
+using Formula.Infrastructure.Logis;
 using Formula.Services.Log.Handlers;
 using NSubstitute;
 using PlatformApi;
@@ -12,20 +18,28 @@ using ZalvoMex.Core.Enums;
 using ZalvoMex.Handlers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Infrastructure.IPC;
+using ZalvoMex.Managers;
 using ZalvoMex.Services;
+using ZalvoMex.Services.Agent;
 using ZalvoMex.Services.Menu;
 using ZalvoMex.Services.SignIn;
 using ZalvoMex.ViewModels;
+using ZalvoMex.ViewModels.Settings;
 
 namespace Security.Tests
 {
     /// <summary>
-    /// The shell's phases and the activation path, as AppBootstrapper joins them; the data folder
-    /// is the test's own (Mono takes it from XDG_DATA_HOME).
+    /// The shell's phases and the activation path, and what the main shell's open and logout start and
+    /// end, as AppBootstrapper joins them; the data folder is the test's own (Mono takes it from XDG_DATA_HOME).
     /// </summary>
     public class ShellTests : IDisposable
     {
         private readonly TestSettings _settings = new TestSettings();
+
+        /// <summary>
+        /// The account the web sign-in page signs in.
+        /// </summary>
+        private string _webSignInUserId = "user1";
 
         public void Dispose() => _settings.Dispose();
 
@@ -82,13 +96,117 @@ namespace Security.Tests
         /// A start on the platform stand-in's hosts; the web sign-in page (played here) ends with a
         /// login token the stand-in issued.
         /// </summary>
-        private static void Start(PlatformApiServer server)
+        private void Start(PlatformApiServer server)
         {
             TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(server.Host));
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var signInWebViewController = Substitute.For<ISignInWebViewController>();
-            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken("user1", "secret"), 0, null));
+            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken(_webSignInUserId, "secret"), 0, null));
             Locator.CurrentMutable.RegisterConstant(signInWebViewController);
+        }
+
+        /// <summary>
+        /// A start whose sign-in shell signs user1 in and goes on to the main shell.
+        /// </summary>
+        private async Task<IntegratedShellViewModel> OpenMainShellAsync(PlatformApiServer server)
+        {
+            server.AddAccount("user1", "secret", "One");
+            Start(server);
+            var shell = Locator.Current.GetService<IntegratedShellViewModel>();
+            await shell.EnterPhaseAsync(AppShellPhase.SignIn);
+            shell.LoginCommand.Execute(null);
+            Assert.True(SpinWait.SpinUntil(() => shell.CurrentPhase == AppShellPhase.Main, TimeSpan.FromSeconds(30)));
+            return shell;
+        }
+
+        /// <summary>
+        /// The main shell's open starts following the pads: one that connects later shows in the controller tab.
+        /// </summary>
+        [Fact]
+        public async Task PadConnectedAfterTheMainShellOpensShowsInTheControllerTab()
+        {
+            var controllerPath = TestSettings.PathOf("purple-controller");
+            Directory.CreateDirectory(controllerPath);
+            try
+            {
+                using (var server = new PlatformApiServer())
+                {
+                    await OpenMainShellAsync(server);
+                    var tab = new ControllerSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<ILogHandler>(),
+                                                             Locator.Current.GetService<IGamePadService>(), Locator.Current.GetService<IPurpleZoneAgentService>());
+                    tab.OnOpened();
+
+                    ((GamePadHandler)Locator.Current.GetService<IGamePadHandler>()).Connect();
+
+                    Assert.Equal(1, tab.ConnectedGamePadCount);
+                    Assert.True(tab.HasConnectedGamePad);
+                }
+            }
+            finally
+            {
+                Directory.Delete(controllerPath);
+            }
+        }
+
+        /// <summary>
+        /// Once the main shell is open, the status refresh timer finds an installed game whose folder was
+        /// deleted outside the launcher. The timers' periods are the test's: the program's are minutes and hours.
+        /// </summary>
+        [Fact]
+        public async Task StatusRefreshTimerFindsAGameDeletedOutsideTheLauncher()
+        {
+            using (var jobs = new GameJobsTests())
+            using (var schedulingService = new SchedulingService(Substitute.For<ILogHandler>(), TimeSpan.FromMilliseconds(300), TimeSpan.FromHours(1), TimeSpan.FromHours(1)))
+            {
+                await jobs.UpdateAsync();
+                await jobs.SignInAsync(allowed: true);
+                Locator.CurrentMutable.RegisterConstant<ISchedulingService>(schedulingService);
+                var context = Locator.Current.GetService<IProgressContextManager>().Get(jobs._gameInfo.BuildId);
+                await Locator.Current.GetService<IntegratedShellViewModel>().EnterPhaseAsync(AppShellPhase.Main);
+                await GameJobsTests.Until(() => context.GameServiceStatus == GameServiceStatus.Installed);
+
+                Directory.Delete(jobs._gameInfo.UpdateInfo.TargetDirectory, true);
+
+                await GameJobsTests.Until(() => context.GameServiceStatus == GameServiceStatus.NotInstalled);
+            }
+        }
+
+        /// <summary>
+        /// The main shell's open asks the platform for the internet cafe: the game run's check and the log see it.
+        /// </summary>
+        [Fact]
+        public async Task InternetCafeComesFromThePlatformWhenTheMainShellOpens()
+        {
+            using (var server = new PlatformApiServer { InternetCafe = true })
+            {
+                await OpenMainShellAsync(server);
+
+                Assert.True(SpinWait.SpinUntil(() => Locator.Current.GetService<IInternetCafeHandler>().IsInternetCafe, TimeSpan.FromSeconds(10)));
+                Assert.True(Locator.Current.GetService<ILogisService>().IsInternetCafe);
+            }
+        }
+
+        /// <summary>
+        /// The main shell's logout signs the sub-users out with the main user.
+        /// </summary>
+        [Fact]
+        public async Task LogoutSignsTheSubUsersOutWithTheMainUser()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("sub1", "secret", "Sub");
+                var shell = await OpenMainShellAsync(server);
+                _webSignInUserId = "sub1";
+                Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+                var subUser = UserContext.SubUsers.Single();
+
+                await shell.EnterPhaseAsync(AppShellPhase.Logout);
+
+                Assert.Equal(AppShellPhase.SignIn, shell.CurrentPhase);
+                Assert.Null(UserContext.MainUser);
+                Assert.Empty(UserContext.SubUsers);
+                Assert.False(subUser.IsLogged);
+            }
         }
     }
 }

@@ -183,7 +183,6 @@ namespace ZalvoMex.Core
             // Each sign-in makes its own gates on the settings' hosts. The web sign-in page
             // (ISignInWebViewController), the sign-up, the navigation, PurpleOn and the games' contexts come from
             // their areas, resolved at first use; a token given with --auto-login signs in through the token step.
-            UserContext.Initialize(appServiceContainer);
             var userInfoFactory = new UserInfoFactory();
             locator.RegisterConstant<IUserInfoFactory>(userInfoFactory);
             var signInWorkflowFactory = new SignInWorkflowFactory();
@@ -299,6 +298,7 @@ namespace ZalvoMex.Core
                 new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()), Locator.Current.GetService<IGameInfoManager>(),
                 new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
                 new Lazy<ISubUserInfoService>(() => Locator.Current.GetService<ISubUserInfoService>()), logHandler, mapper));
+            UserContext.Initialize(appServiceContainer, Locator.Current.GetService<ISubUserController>());
             // The activation path (a later start's arguments over the pipe) and the shells' view models.
             Lazy<T> LazyOf<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
             locator.RegisterLazySingleton(() => new AppActivationHandler(LazyOf<IAppConfigurationService>(), LazyOf<IAppLanguageController>(), LazyOf<IFileStorageService>(),
@@ -313,7 +313,7 @@ namespace ZalvoMex.Core
             locator.Register(() => new MainShellViewModel(LazyOf<AppManager>(), LazyOf<IChangeAccountHandler>(), LazyOf<ChromiumWebBrowserManager>(),
                 LazyOf<IDialogMessageService>(), LazyOf<IDimmingNativeService>(), LazyOf<IGameDataService>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(),
                 LazyOf<IMenuController>(), LazyOf<INavigationViewContext>(), LazyOf<INotificationService>(), LazyOf<UpdateServiceStarter>(),
-                LazyOf<IWebContentsController>(), LazyOf<IWindowsNotificationService>()));
+                LazyOf<IWebContentsController>(), LazyOf<IWindowsNotificationService>(), LazyOf<AppSetting>(), LazyOf<IGamePadService>()));
             locator.RegisterLazySingleton(() => new IntegratedShellViewModel(() => Locator.Current.GetService<SplashShellViewModel>(),
                 () => Locator.Current.GetService<SignInShellViewModel>(), () => Locator.Current.GetService<GuideShellViewModel>(),
                 () => Locator.Current.GetService<MainShellViewModel>(), LazyOf<AppSettingProcessor>(), LazyOf<SignInWebPreloadService>()));
@@ -530,7 +530,8 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton(() => new ModuleUpdateHandlerManager(_ => Locator.Current.GetService<ModuleService>()));
             locator.RegisterLazySingleton(() => new UpdateServiceStarter(Locator.Current.GetService<GameAutoService>(), Locator.Current.GetService<IGameRequestService>(),
                 Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameStatusRefreshService>(), logHandler, Locator.Current.GetService<IModuleService>(),
-                Locator.Current.GetService<IModuleStateHandler>(), Locator.Current.GetService<ModuleUpdateHandlerManager>(), Locator.Current.GetService<SelfUpdateContext>(),
+                Locator.Current.GetService<IModuleStateHandler>(), Locator.Current.GetService<ModuleUpdateHandlerManager>(), Locator.Current.GetService<ISchedulingService>(),
+                Locator.Current.GetService<SelfUpdateContext>(),
                 Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.ISelfUpdateService>(), Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>()));
 
             // The box and its chat module through the agent, by the box codes their handlers are
@@ -538,7 +539,7 @@ namespace ZalvoMex.Core
             // dialogs and the web contents come from the view side, resolved at first use.
             locator.RegisterLazySingleton<IPurpleBoxSender>(() => new PurpleBoxSender(Locator.Current.GetService<IPurpleZoneAgentService>(), "PurpleBox"));
             locator.RegisterLazySingleton<IPurpleTalkSender>(() => new PurpleTalkSender(Locator.Current.GetService<IPurpleZoneAgentService>(), "talk"));
-            locator.RegisterLazySingleton<IPurpleBoxService>(() => new PurpleBoxService(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), logHandler,
+            locator.RegisterLazySingleton<IPurpleBoxService>(() => new PurpleBoxService(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), logHandler, logisService,
                 Locator.Current.GetService<IModuleChecker>(), Locator.Current.GetService<IModuleService>(), Locator.Current.GetService<IModuleServiceContextManager>(),
                 Locator.Current.GetService<IPurpleBoxSender>(), Locator.Current.GetService<IPurpleTalkSender>(), Locator.Current.GetService<IPurpleZoneAgentService>()));
             locator.RegisterLazySingleton<IPurpleBoxReceiver>(() => new PurpleBoxReceiver(new Lazy<IPurpleBoxService>(() => Locator.Current.GetService<IPurpleBoxService>())));

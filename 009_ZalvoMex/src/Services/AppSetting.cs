@@ -2,6 +2,7 @@ namespace ZalvoMex.Services
 {
     using System;
     using System.Management;
+    using System.Threading.Tasks;
 
     using Formula.Data.Game;
     using Formula.Services.Log.Handlers;
@@ -34,6 +35,8 @@ namespace ZalvoMex.Services
 
         private readonly IExtendedManager<BuildId, GameSetting> _gameSettingManager;
 
+        private readonly Lazy<IFreeApiService> _freeApiService;
+
         private GeneralSetting _generalSetting;
 
         private AlarmSetting _alarmSetting;
@@ -49,6 +52,7 @@ namespace ZalvoMex.Services
             _appSettingService = new Lazy<AppSettingService>(() => Locator.Current.GetService<AppSettingService>());
             _gameSettingHandler = new Lazy<GameSettingHandler>(() => Locator.Current.GetService<GameSettingHandler>());
             _gameInfoManager = new Lazy<IGameInfoManager>(() => Locator.Current.GetService<IGameInfoManager>());
+            _freeApiService = new Lazy<IFreeApiService>(() => Locator.Current.GetService<IFreeApiService>());
             _gameSettingManager = gameSettingManager;
             _autorunSetting = autorunSetting;
         }
@@ -59,6 +63,21 @@ namespace ZalvoMex.Services
         /// Whether the launcher runs in an internet cafe, as last found out.
         /// </summary>
         public bool IsInternetCafe => _isInternetCafe == Core.Enums.IsInternetCafe.True;
+
+        /// <summary>
+        /// Asks the platform whether the launcher runs in an internet cafe; an ask that fails is kept as an error.
+        /// </summary>
+        public async Task UpdateInternetCafeAsync()
+        {
+            try
+            {
+                _isInternetCafe = (await _freeApiService.Value.GetInternetCafeAsync()).IsInternetCafe ? Core.Enums.IsInternetCafe.True : Core.Enums.IsInternetCafe.False;
+            }
+            catch (Exception)
+            {
+                _isInternetCafe = Core.Enums.IsInternetCafe.Error;
+            }
+        }
 
         public AlarmSetting AlarmSetting => _alarmSetting ?? (_alarmSetting = _appSettingService.Value.GetSetting<AlarmSetting>());
     }

@@ -39,6 +39,8 @@ namespace ZalvoMex.Services
 
         private readonly ModuleUpdateHandlerManager _moduleUpdateHandlerManager;
 
+        private readonly ISchedulingService _schedulingService;
+
         private readonly SelfUpdateContext _selfUpdateContext;
 
         private readonly ISelfUpdateService _selfUpdateService;
@@ -75,7 +77,7 @@ namespace ZalvoMex.Services
 
         public UpdateServiceStarter(GameAutoService gameAutoService, IGameRequestService gameRequestService, IGamePlayManager gamePlayManager,
                                     IGameStatusRefreshService gameStatusRefreshService, ILogHandler logHandler, IModuleService moduleService,
-                                    IModuleStateHandler moduleStateHandler, ModuleUpdateHandlerManager moduleUpdateHandlerManager, SelfUpdateContext selfUpdateContext,
+                                    IModuleStateHandler moduleStateHandler, ModuleUpdateHandlerManager moduleUpdateHandlerManager, ISchedulingService schedulingService, SelfUpdateContext selfUpdateContext,
                                     ISelfUpdateService selfUpdateService, IUpdateCenterTaskHandler updateCenterTaskHandler)
         {
             _gameAutoService = gameAutoService;
@@ -87,14 +89,15 @@ namespace ZalvoMex.Services
             _moduleService = moduleService;
             _moduleStateHandler = moduleStateHandler;
             _moduleUpdateHandlerManager = moduleUpdateHandlerManager;
+            _schedulingService = schedulingService;
             _selfUpdateContext = selfUpdateContext;
             _selfUpdateService = selfUpdateService;
             _updateCenterTaskHandler = updateCenterTaskHandler;
         }
 
         /// <summary>
-        /// Starts the launcher's self-update, the module updates, the game services and the update
-        /// center, once; a later call gets the first one's result.
+        /// Starts the launcher's self-update, the module updates, the game services, the scheduling
+        /// timers and the update center, once; a later call gets the first one's result.
         /// </summary>
         public Task<bool> StartServicesAsync()
         {
@@ -163,6 +166,9 @@ namespace ZalvoMex.Services
                         _moduleStateHandler.ModuleDisabledStatusChanged(modulePod, status != SelfUpdateStatus.None ? status : _selfUpdateContext.MinorSelfUpdateStatus);
                     }
                 });
+                // The timers repeat the status refresh and the self-update check, and raise the maintenance
+                // check, even when a first check below fails.
+                _schedulingService.StartTimer();
                 await _selfUpdateService.StartAsync().ConfigureAwait(false);
                 cancellationToken.ThrowIfCancellationRequested();
 
@@ -205,6 +211,7 @@ namespace ZalvoMex.Services
             await _startTaskCompletionSource.Task.ConfigureAwait(false);
             _purpleMajorUpdateDisposable?.Dispose();
             _gameRequestService.Stop();
+            _schedulingService.StopTimer();
             await Task.WhenAll(ModuleService.AllModulePods.Where(x => _moduleService.GetModuleServiceContext(x)?.ServiceStatus == ModuleServiceStatus.Updating)
                                                           .Select(x => _moduleUpdateHandlerManager.Get(x).StopUpdateAsync(x))
                                                           .Concat(new[] { _selfUpdateService.StopAsync(), _gamePlayManager.StopAsync(), _updateCenterTaskHandler.StopUpdateCenterTaskAsync() }))

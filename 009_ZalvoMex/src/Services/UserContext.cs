@@ -67,11 +67,13 @@ namespace ZalvoMex.Services
         private static EventHandler<MainUserUpdatedEventArgs> updated;
 
         /// <summary>
-        /// The user's services follow the signed-in main user.
+        /// The user's services follow the signed-in main user; the sub-users' controller ends their
+        /// game events at sign-out.
         /// </summary>
-        public static void Initialize(IAppServiceContainer appServiceContainer)
+        public static void Initialize(IAppServiceContainer appServiceContainer, ISubUserController subUserController)
         {
             _appServiceContainer = appServiceContainer;
+            _subUserController = subUserController;
         }
 
         private static IPurpleZoneAgentService PurpleZoneAgentService => Locator.Current.GetService<IPurpleZoneAgentService>();
@@ -111,7 +113,7 @@ namespace ZalvoMex.Services
         }
 
         /// <summary>
-        /// Signs the main user out and forgets it.
+        /// Signs the main user out with its sub-users and forgets them.
         /// </summary>
         public static async Task SignOutAsync()
         {
@@ -119,6 +121,10 @@ namespace ZalvoMex.Services
             {
                 if (mainUser == null)
                     return;
+                foreach (var subUser in subUsers)
+                    await subUser.SignOutAsync();
+                subUsers.Clear();
+                _subUserController.Clear();
                 await mainUser.SignOutAsync();
                 mainUser = null;
                 _appServiceContainer.Cleanup();

@@ -31,6 +31,7 @@ namespace ZalvoMex.ViewModels
         private const int RefreshIntervalSeconds = 3;
 
         private readonly Lazy<AppManager> _appManager;
+        private readonly Lazy<AppSetting> _appSetting;
         /// <summary>
         /// Serializes async steps such as logout and refresh; the plain lock is for synchronous
         /// sections only.
@@ -41,6 +42,7 @@ namespace ZalvoMex.ViewModels
         private readonly Lazy<IDialogMessageService> _dialogMessageService;
         private readonly Lazy<IDimmingNativeService> _dimmingNativeService;
         private readonly Lazy<IGameDataService> _gameDataService;
+        private readonly Lazy<IGamePadService> _gamePadService;
         private readonly Lazy<IGameRequestService> _gameRequestService;
         private readonly object _lock = new object();
         private readonly Lazy<ILogHandler> _logHandler;
@@ -100,7 +102,8 @@ namespace ZalvoMex.ViewModels
                                   Lazy<IDimmingNativeService> dimmingNativeService, Lazy<IGameDataService> gameDataService, Lazy<IGameRequestService> gameRequestService,
                                   Lazy<ILogHandler> logHandler, Lazy<IMenuController> menuController, Lazy<INavigationViewContext> navigationViewContext,
                                   Lazy<INotificationService> notificationService, Lazy<UpdateServiceStarter> updateServiceStarter,
-                                  Lazy<IWebContentsController> webContentsController, Lazy<IWindowsNotificationService> windowsNotificationService)
+                                  Lazy<IWebContentsController> webContentsController, Lazy<IWindowsNotificationService> windowsNotificationService,
+                                  Lazy<AppSetting> appSetting, Lazy<IGamePadService> gamePadService)
         {
             _appManager = appManager;
             _changeAccountHandler = changeAccountHandler;
@@ -116,6 +119,8 @@ namespace ZalvoMex.ViewModels
             _updateServiceStarter = updateServiceStarter;
             _webContentsController = webContentsController;
             _windowsNotificationService = windowsNotificationService;
+            _appSetting = appSetting;
+            _gamePadService = gamePadService;
         }
 
         public bool IsLoggingOut
@@ -125,12 +130,15 @@ namespace ZalvoMex.ViewModels
         }
 
         /// <summary>
-        /// The main shell is shown: the game requests run, the update services start.
+        /// The main shell is shown: the game requests run, the update services start, the game pads are
+        /// followed and the platform is asked whether the launcher runs in an internet cafe.
         /// </summary>
         public override void OnOpened()
         {
             _gameRequestService.Value.Start();
             _updateServiceStarter.Value?.StartServicesAsync();
+            _gamePadService.Value.Start();
+            _ = _appSetting.Value.UpdateInternetCafeAsync();
         }
 
         /// <summary>

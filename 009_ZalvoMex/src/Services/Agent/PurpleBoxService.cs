@@ -1,5 +1,6 @@
 using Formula.Agents.Models;
 using Formula.Core.Extensions;
+using Formula.Infrastructure.Logis;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.Modules;
@@ -42,6 +43,11 @@ namespace ZalvoMex.Services.Agent
 
         private readonly ILogHandler _logHandler;
 
+        /// <summary>
+        /// The service network and the machine's id, which the box is told with its run.
+        /// </summary>
+        private readonly ILogisService _logisService;
+
         private readonly IModuleChecker _moduleChecker;
 
         private readonly IModuleService _moduleService;
@@ -59,12 +65,13 @@ namespace ZalvoMex.Services.Agent
         /// </summary>
         private int _executionCount;
 
-        public PurpleBoxService(IDialogMessageService dialogMessageService, ILogHandler logHandler, IModuleChecker moduleChecker, IModuleService moduleService,
+        public PurpleBoxService(IDialogMessageService dialogMessageService, ILogHandler logHandler, ILogisService logisService, IModuleChecker moduleChecker, IModuleService moduleService,
                                 IModuleServiceContextManager moduleServiceContextManager, IPurpleBoxSender purpleBoxSender, IPurpleTalkSender purpleTalkSender,
                                 IPurpleZoneAgentService purpleZoneAgentService)
         {
             _dialogMessageService = dialogMessageService;
             _logHandler = logHandler;
+            _logisService = logisService;
             _moduleChecker = moduleChecker;
             _moduleService = moduleService;
             _moduleServiceContextManager = moduleServiceContextManager;
@@ -87,7 +94,8 @@ namespace ZalvoMex.Services.Agent
             var mainUser = UserContext.MainUser;
             var parameter = new PurpleBoxParameter
             {
-                Token = await GetTokenAsync(context), PurpleBoxCode = PurpleBoxCode, Language = CultureInfo.CurrentUICulture.Name,
+                Token = await GetTokenAsync(context), PurpleBoxCode = PurpleBoxCode, ServiceNetwork = _logisService.ServiceNetwork, DeviceId = _logisService.MachineId,
+                Language = CultureInfo.CurrentUICulture.Name,
                 CountryCode = mainUser?.Info.Country, IsLogin = mainUser != null, Show = purpleBoxExecuteContext.ExecuteOption != ModuleExecuteOption.Background,
                 Message = purpleBoxExecuteContext.Option ?? string.Empty
             };
