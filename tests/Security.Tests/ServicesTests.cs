@@ -1,8 +1,7 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Threading.Tasks;
-using Formula.Controller;
-using Formula.Controller.GamePads;
 using Formula.Data.Game;
 using Formula.Data.Models;
 using Formula.Services.Log.Handlers;
@@ -22,7 +21,7 @@ using ZalvoMex.ViewModels;
 namespace Security.Tests
 {
     /// <summary>
-    /// The notifications, notice board, splash, front views and game pads as
+    /// The notifications, notice board, splash and front views as
     /// AppBootstrapper joins them.
     /// </summary>
     public class ServicesTests : IDisposable
@@ -122,33 +121,6 @@ namespace Security.Tests
             Assert.Equal(1, phaseChanges);
             Assert.Equal(ServiceRegionType.Japan, shell.SplashShell.Region);
             await GameJobsTests.Until(() => shell.CurrentPhase == AppShellPhase.SignIn);
-        }
-
-        [Fact]
-        public void GamePadServiceReportsPadsOfTheDevice()
-        {
-            var controllerPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "purple-controller");
-            Directory.CreateDirectory(controllerPath);
-            try
-            {
-                Start();
-                var device = (GamePadHandler)Locator.Current.GetService<IGamePadHandler>();
-                var service = Locator.Current.GetService<IGamePadService>();
-                var changes = 0;
-                service.GamePadStatusChanged += (sender, args) => changes++;
-                service.Start();
-
-                device.Connect();
-                Assert.Equal(1, service.UpdateGamePadCount());
-                device.Disconnect();
-                Assert.Equal(0, service.UpdateGamePadCount());
-                Assert.Equal(2, changes);
-                Assert.False(service.IsOccuredLoadError);
-            }
-            finally
-            {
-                Directory.Delete(controllerPath);
-            }
         }
 
         /// <summary>

@@ -40,6 +40,8 @@ namespace ZalvoMex.Services
 
         private readonly ModuleUpdateHandlerManager _moduleUpdateHandlerManager;
 
+        private readonly ISchedulingService _schedulingService;
+
         private readonly SelfUpdateContext _selfUpdateContext;
 
         private readonly ISelfUpdateService _selfUpdateService;
@@ -76,7 +78,7 @@ namespace ZalvoMex.Services
 
         public UpdateServiceStarter(GameAutoService gameAutoService, IGameRequestService gameRequestService, IGamePlayManager gamePlayManager,
                                     IGameStatusRefreshService gameStatusRefreshService, ILogHandler logHandler, IModuleService moduleService,
-                                    IModuleStateHandler moduleStateHandler, ModuleUpdateHandlerManager moduleUpdateHandlerManager, SelfUpdateContext selfUpdateContext,
+                                    IModuleStateHandler moduleStateHandler, ModuleUpdateHandlerManager moduleUpdateHandlerManager, ISchedulingService schedulingService, SelfUpdateContext selfUpdateContext,
                                     ISelfUpdateService selfUpdateService, IUpdateCenterTaskHandler updateCenterTaskHandler)
         {
             _gameAutoService = gameAutoService;
@@ -88,14 +90,15 @@ namespace ZalvoMex.Services
             _moduleService = moduleService;
             _moduleStateHandler = moduleStateHandler;
             _moduleUpdateHandlerManager = moduleUpdateHandlerManager;
+            _schedulingService = schedulingService;
             _selfUpdateContext = selfUpdateContext;
             _selfUpdateService = selfUpdateService;
             _updateCenterTaskHandler = updateCenterTaskHandler;
         }
 
         /// <summary>
-        /// Starts the launcher's self-update, the module updates, the game services and the update
-        /// center, once; a later call gets the first one's result.
+        /// Starts the launcher's self-update, the module updates, the game services, the scheduling
+        /// timers and the update center, once; a later call gets the first one's result.
         /// </summary>
         public Task<bool> StartServicesAsync()
         {
@@ -164,6 +167,9 @@ namespace ZalvoMex.Services
                         _moduleStateHandler.ModuleDisabledStatusChanged(modulePod, status != SelfUpdateStatus.None ? status : _selfUpdateContext.MinorSelfUpdateStatus);
                     }
                 });
+                // The timers repeat the status refresh and the self-update check, and raise the maintenance
+                // check, even when a first check below fails.
+                _schedulingService.StartTimer();
                 var purpleUpdateService = await _selfUpdateService.StartAsync().ConfigureAwait(false);
                 cancellationToken.ThrowIfCancellationRequested();
 
@@ -212,6 +218,7 @@ namespace ZalvoMex.Services
             await _startTaskCompletionSource.Task.ConfigureAwait(false);
             _purpleMajorUpdateDisposable?.Dispose();
             _gameRequestService.Stop();
+            _schedulingService.StopTimer();
             await Task.WhenAll(ModuleService.AllModulePods.Where(x => _moduleService.GetModuleServiceContext(x)?.ServiceStatus == ModuleServiceStatus.Updating)
                                                           .Select(x => _moduleUpdateHandlerManager.Get(x).StopUpdateAsync(x))
                                                           .Concat(new[] { _selfUpdateService.StopAsync(), _gamePlayManager.StopAsync(), _updateCenterTaskHandler.StopUpdateCenterTaskAsync() }))

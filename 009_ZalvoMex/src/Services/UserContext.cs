@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using Formula.View.Core;
 using Formula.Core;
@@ -68,11 +69,13 @@ namespace ZalvoMex.Services
         private static EventHandler<MainUserUpdatedEventArgs> updated;
 
         /// <summary>
-        /// The user's services follow the signed-in main user.
+        /// The user's services follow the signed-in main user; the sub-users' controller ends their
+        /// game events at sign-out.
         /// </summary>
-        public static void Initialize(IAppServiceContainer appServiceContainer)
+        public static void Initialize(IAppServiceContainer appServiceContainer, ISubUserController subUserController)
         {
             _appServiceContainer = appServiceContainer;
+            _subUserController = subUserController;
         }
 
         private static IPurpleZoneAgentService PurpleZoneAgentService => Locator.Current.GetService<IPurpleZoneAgentService>();
@@ -112,9 +115,9 @@ namespace ZalvoMex.Services
         }
 
         /// <summary>
-        /// Signs the main user out and forgets it. The platform is told last, as far as it can be: a
-        /// session it has already ended, or a platform out of reach, keeps no one signed in (the gate's
-        /// error handler logs the failed logout).
+        /// Signs the main user out with its sub-users and forgets them. The platform is told last, as far
+        /// as it can be: a session it has already ended, or a platform out of reach, keeps no one signed in
+        /// (the gate's error handler logs the failed logout).
         /// </summary>
         public static async Task SignOutAsync()
         {
@@ -123,11 +126,24 @@ namespace ZalvoMex.Services
                 if (mainUser == null)
                     return;
                 var user = mainUser;
+                var signedInSubUsers = subUsers.ToList();
+                subUsers.Clear();
+                _subUserController.Clear();
                 mainUser = null;
                 _appServiceContainer.Cleanup();
                 // The agent's session ends with the user's.
                 await PurpleZoneAgentService.StopAgentAsync();
                 PurpleZoneAgentService.Cleanup();
+                foreach (var subUser in signedInSubUsers)
+                {
+                    try
+                    {
+                        await subUser.SignOutAsync();
+                    }
+                    catch (GateException)
+                    {
+                    }
+                }
                 try
                 {
                     await user.SignOutAsync();

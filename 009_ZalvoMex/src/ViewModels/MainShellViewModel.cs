@@ -33,6 +33,7 @@ namespace ZalvoMex.ViewModels
         private const int RefreshIntervalSeconds = 3;
 
         private readonly Lazy<AppManager> _appManager;
+        private readonly Lazy<AppSetting> _appSetting;
         /// <summary>
         /// Serializes async steps such as logout and refresh; the plain lock is for synchronous
         /// sections only.
@@ -44,6 +45,7 @@ namespace ZalvoMex.ViewModels
         private readonly Lazy<IDimmingNativeService> _dimmingNativeService;
         private readonly Lazy<IFrontViewController> _frontViewController;
         private readonly Lazy<IGameDataService> _gameDataService;
+        private readonly Lazy<IGamePadService> _gamePadService;
         private readonly Lazy<IGameRequestService> _gameRequestService;
         private readonly object _lock = new object();
         private readonly Lazy<ILogHandler> _logHandler;
@@ -111,7 +113,8 @@ namespace ZalvoMex.ViewModels
                                   Lazy<ILogHandler> logHandler, Lazy<IMenuController> menuController, Lazy<INavigationViewContext> navigationViewContext,
                                   Lazy<INotificationService> notificationService, Lazy<UpdateServiceStarter> updateServiceStarter,
                                   Lazy<IWebContentsController> webContentsController, Lazy<IWindowsNotificationService> windowsNotificationService,
-                                  Lazy<IFrontViewController> frontViewController, TutorialViewModel tutorial)
+                                  Lazy<IFrontViewController> frontViewController, TutorialViewModel tutorial,
+                                  Lazy<AppSetting> appSetting, Lazy<IGamePadService> gamePadService)
         {
             _frontViewController = frontViewController;
             Tutorial = tutorial;
@@ -130,6 +133,8 @@ namespace ZalvoMex.ViewModels
             _webContentsController = webContentsController;
             _windowsNotificationService = windowsNotificationService;
             _messageBoxSubscription = MessageBus.Current.Listen<bool>(DialogMessageService.MessageBoxShowingContract).Subscribe(OnMessageBoxShowingChanged);
+            _appSetting = appSetting;
+            _gamePadService = gamePadService;
         }
 
         /// <summary>
@@ -145,8 +150,9 @@ namespace ZalvoMex.ViewModels
 
         /// <summary>
         /// The main shell is shown: the game requests run, the update services start, the home
-        /// browser loads with the page's bound objects, the front views show, and the account changes
-        /// (the account list's sign-in, my page's logout) go to the account change handler.
+        /// browser loads with the page's bound objects, the front views show, the account changes
+        /// (the account list's sign-in, my page's logout) go to the account change handler, the game
+        /// pads are followed and the platform is asked whether the launcher runs in an internet cafe.
         /// </summary>
         public override void OnOpened()
         {
@@ -156,6 +162,8 @@ namespace ZalvoMex.ViewModels
             _webContentsController.Value?.InitializeAllBrowser();
             _frontViewController.Value.Register(Tutorial);
             _ = _frontViewController.Value.ShowFrontViewsAsync();
+            _gamePadService.Value.Start();
+            _ = _appSetting.Value.UpdateInternetCafeAsync();
         }
 
         /// <summary>
