@@ -212,7 +212,7 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IGameInfoManager>(gameInfoManager);
             locator.RegisterLazySingleton<IGameInfoService>(() => new GameInfoService(new Lazy<IUpdateInfoChecker>(() => Locator.Current.GetService<IUpdateInfoChecker>()),
                                                                                       new Lazy<IGameChecker>(() => Locator.Current.GetService<IGameChecker>())));
-            locator.RegisterLazySingleton(() => new GameInfoFactory(gameInfoManager, Locator.Current.GetService<IGameInfoService>(), logHandler));
+            locator.RegisterLazySingleton(() => new GameInfoFactory(gameInfoManager, Locator.Current.GetService<IGameInfoService>(), logHandler, appSettingService, launcherAppConfig));
             locator.RegisterLazySingleton<IDefaultGameInfoSelector>(() => new DefaultGameInfoSelector(Locator.Current.GetService<IUserSettingContext>()));
             locator.RegisterLazySingleton<IGameContext>(() => new GameContext(Locator.Current.GetService<IDefaultGameInfoSelector>(), new GameGroupLoadStateTracker(logHandler)));
             locator.RegisterLazySingleton<IGameUserContext>(() => new GameUserContext(Locator.Current.GetService<IGameUserProvider>(), logHandler, Locator.Current.GetService<ISubUserController>()));
@@ -368,7 +368,7 @@ namespace ZalvoMex.Core
             var presenterFactory = new ZalvoMex.Services.Presenters.PresenterFactory(new Lazy<ILogHandler>(() => logHandler));
             locator.RegisterConstant<ZalvoMex.Services.Presenters.IPresenterManager>(presenterFactory);
             locator.RegisterConstant<ZalvoMex.Services.Presenters.IPresenterServiceProvider>(new ZalvoMex.Services.Presenters.PresenterServiceProvider(presenterFactory));
-            locator.RegisterConstant<IGameArgumentsFactory>(new GameArgumentsFactory());
+            locator.RegisterConstant<IGameArgumentsFactory>(new GameArgumentsFactory(updateInfoChecker));
             locator.RegisterLazySingleton<IGamePlayController>(() => new GamePlayController(Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(),
                 Locator.Current.GetService<IGameArgumentsFactory>(), Locator.Current.GetService<IGameJobBuilderFactory>(), gameJobPipeline,
                 Locator.Current.GetService<IGameLogger>(), Locator.Current.GetService<IGameServiceStatusProvider>()));

@@ -21,8 +21,12 @@ namespace ZalvoMex.Models {
         private readonly string _publisherAccountId;
         private readonly string _gamePodUrl;
         private readonly string _gamePodServerIp;
+        /// <summary>
+        /// The game's own argument, as the update server's service info gives it.
+        /// </summary>
+        private readonly string _gameArgument;
 
-        public GameArgumentsInfo(string gameServerId, string gameServerHost, string gameServerPort, string encryptionVenderCode, UserInfo userInfo, string encryptedAccessToken, string ncLinkAuthKey, string ncLinkAuthCode, int playSecond, string publisherAccountId, string gamePodUrl, string gamePodServerIp)
+        public GameArgumentsInfo(string gameServerId, string gameServerHost, string gameServerPort, string encryptionVenderCode, UserInfo userInfo, string encryptedAccessToken, string ncLinkAuthKey, string ncLinkAuthCode, int playSecond, string publisherAccountId, string gamePodUrl, string gamePodServerIp, string gameArgument)
         {
             _gameServerId = gameServerId;
             _gameServerHost = gameServerHost;
@@ -36,12 +40,13 @@ namespace ZalvoMex.Models {
             _publisherAccountId = publisherAccountId;
             _gamePodUrl = gamePodUrl;
             _gamePodServerIp = gamePodServerIp;
+            _gameArgument = gameArgument;
         }
 
         public UserInfo UserInfo => _userInfo;
 
         /// <summary>
-        /// The game's command line: a /Name:value pair for each value that is set.
+        /// The game's command line: the service info's argument, then a /Name:value pair for each value that is set.
         /// </summary>
         public string ToArguments()
         {
@@ -51,7 +56,8 @@ namespace ZalvoMex.Models {
                 ("UserId", _userInfo?.UserId), ("AccessToken", _encryptedAccessToken), ("LinkAuthKey", _ncLinkAuthKey), ("LinkAuthCode", _ncLinkAuthCode),
                 ("PlaySecond", _playSecond), ("PublisherAccountId", _publisherAccountId), ("PodUrl", _gamePodUrl), ("PodServerIp", _gamePodServerIp),
             };
-            return string.Join(" ", values.Where(x => !string.IsNullOrEmpty(x.Value?.ToString())).Select(x => $"/{x.Name}:{x.Value}"));
+            return string.Join(" ", new[] { _gameArgument }.Concat(values.Where(x => !string.IsNullOrEmpty(x.Value?.ToString())).Select(x => $"/{x.Name}:{x.Value}"))
+                                                        .Where(x => !string.IsNullOrEmpty(x)));
         }
     }
 }

@@ -19,5 +19,11 @@ namespace ZalvoMex.Models {
             _errorCode = errorCode;
             _errorMessage = errorMessage;
         }
+
+        public bool IsSuccess => _isSuccess;
+
+        public string SignedUrl => _signedUrl;
+
+        public string ErrorMessage => _errorMessage;
     }
 }

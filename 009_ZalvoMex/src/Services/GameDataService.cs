@@ -173,7 +173,7 @@ namespace ZalvoMex.Services
                     return;
                 }
 
-                _gameInfoFactory.AddOrUpdate(new[] { result.Data });
+                await AddOrUpdateAsync(new[] { result.Data });
                 gameContext.SetGameGroupLoadState(groupId, GameGroupLoadState.Loaded);
             }
             finally
@@ -208,13 +208,25 @@ namespace ZalvoMex.Services
                     return;
                 }
 
-                _gameInfoFactory.AddOrUpdate(result.Data);
+                await AddOrUpdateAsync(result.Data);
                 SetDataStatus(GameDataStatus.Loaded);
             }
             catch (Exception e)
             {
                 _lazyLogHandler.Value.WriteError(e.ToString());
                 SetDataStatus(e.CheckNetworkError() ? GameDataStatus.NetworkError : GameDataStatus.Error);
+            }
+        }
+
+        /// <summary>
+        /// The games into the game info manager; each group's builds get the game users of the signed-in main
+        /// user and sub-users.
+        /// </summary>
+        private async Task AddOrUpdateAsync(IEnumerable<GameResponse> games)
+        {
+            foreach (var gameGroupInfo in _gameInfoFactory.AddOrUpdate(games))
+            {
+                await _lazyGameUserContext.Value.AddOrUpdateGameUserAsync(gameGroupInfo.GroupId, gameGroupInfo.GameInfos, Enumerable.Empty<GameProcessInfo>());
             }
         }
 

@@ -1,15 +1,19 @@
 using Formula.Data.Game;
+using Formula.Data.Launcher;
 using Formula.Domain;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data.PurpleConsole.Response;
+using Formula.Updaters.Data;
 
 using ZalvoMex.Managers;
 using ZalvoMex.Services.Game;
 
 using ZalvoMex.Infrastructure;
+using ZalvoMex.Models;
 
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace ZalvoMex.Services
@@ -60,11 +64,18 @@ namespace ZalvoMex.Services
 
         private readonly ILogHandler _logHandler;
 
-        public GameInfoFactory(IGameInfoManager gameInfoManager, IGameInfoService gameInfoService, ILogHandler logHandler)
+        private readonly AppSettingService _appSettingService;
+
+        private readonly LauncherAppConfig _launcherAppConfig;
+
+        public GameInfoFactory(IGameInfoManager gameInfoManager, IGameInfoService gameInfoService, ILogHandler logHandler, AppSettingService appSettingService,
+                               LauncherAppConfig launcherAppConfig)
         {
             _gameInfoManager = gameInfoManager;
             _gameInfoService = gameInfoService;
             _logHandler = logHandler;
+            _appSettingService = appSettingService;
+            _launcherAppConfig = launcherAppConfig;
         }
 
         /// <summary>
@@ -88,10 +99,12 @@ namespace ZalvoMex.Services
 
         /// <summary>
         /// A game's group is its app group; a game without builds of its own is its one build. Server builds
-        /// are left out.
+        /// are left out. Each build is updated from the service network's game update server under its game id,
+        /// into its game id's folder under the install path the user set.
         /// </summary>
         private GameGroupInfo Create(GameResponse game)
         {
+            var gameInstallPath = _appSettingService.GetSetting<GeneralSetting>().GameInstallPath;
             var groupId = GroupId.FromValue(game.AppGroupCode);
             var isDevelopment = game.Source == SourcePurpleWorks || game.Status == StatusDev;
             var services = (game.Services ?? string.Empty).Split(SplitChar);
@@ -113,6 +126,11 @@ namespace ZalvoMex.Services
                     SupportsPurpleOn = services.Contains(ServicePurpleOn),
                     LobbyUri = string.Format(LobbyUriFormat, build.GameId),
                     Locale = GetLocale(game.Locale),
+                    UpdateInfo = new UpdateInfo
+                    {
+                        Address = _launcherAppConfig.GameUpdateHost, GameId = build.GameId, CompanyId = _launcherAppConfig.GameUpdateCompanyId,
+                        TargetDirectory = Path.Combine(gameInstallPath, build.GameId),
+                    },
                 };
                 gameInfo.IsIncompatible = gameInfo.PublisherType.HasValue && _incompatiblePublishers.Contains(gameInfo.PublisherType.Value);
                 _gameInfoService.SetGameInstallInfo(gameInfo);

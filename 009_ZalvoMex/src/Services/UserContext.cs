@@ -122,6 +122,8 @@ namespace ZalvoMex.Services
                 await mainUser.SignOutAsync();
                 mainUser = null;
                 _appServiceContainer.Cleanup();
+                // The user's game users go with it; the next user's are added as the main shell opens.
+                Locator.Current.GetService<ZalvoMex.Services.Game.IGameUserContext>().Clear();
                 // The agent's session ends with the user's.
                 await PurpleZoneAgentService.StopAgentAsync();
                 PurpleZoneAgentService.Cleanup();

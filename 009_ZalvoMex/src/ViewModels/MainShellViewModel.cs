@@ -3,8 +3,10 @@ using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Formula.Core;
+using Formula.Core.IoC;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Handlers;
+using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.Game;
@@ -125,12 +127,34 @@ namespace ZalvoMex.ViewModels
         }
 
         /// <summary>
-        /// The main shell is shown: the game requests run, the update services start.
+        /// The main shell is shown: the game requests run; the signed-in user's games load, then the update
+        /// services start.
         /// </summary>
-        public override void OnOpened()
+        public override async void OnOpened()
         {
             _gameRequestService.Value.Start();
+            await LoadGamesAsync();
             _updateServiceStarter.Value?.StartServicesAsync();
+        }
+
+        /// <summary>
+        /// The catalogue with its game users, and the builds' tooltips; then the user's games, which the menus
+        /// list and count, the menus again from their configuration, the game menus with their titles, and the
+        /// menus of the user's games. The menus are the view side's (RegisterViews): without it there are none.
+        /// </summary>
+        private async Task LoadGamesAsync()
+        {
+            var gameDataService = _gameDataService.Value;
+            var appLanguage = IoC.Resolve<AppSettingService>().GetSetting<GeneralSetting>().AppLanguage;
+            await gameDataService.InitializeGameInfosAsync();
+            await gameDataService.LoadGameTooltipInfosAsync(appLanguage);
+            var menuController = _menuController.Value;
+            if (menuController == null)
+                return;
+            await gameDataService.ReloadMyGameAsync(true);
+            await menuController.ReloadConfigAsync();
+            await gameDataService.LoadGameTitleInfosAsync(appLanguage);
+            menuController.UpdateMyGameMenus();
         }
 
         /// <summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using System.Threading.Tasks;
 using Formula.Data.GameServices;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Log.Models.Logis;
@@ -64,6 +66,19 @@ namespace ZalvoMex.Services.GameJobs
         }
 
         protected override ErrorMapperBase ErrorMapper => _errorMapper;
+
+        /// <summary>
+        /// The job runs on the update's signed address, which the user's platform session gives anew each
+        /// time; a refusal ends the job with the platform's message.
+        /// </summary>
+        protected override async Task<GameStateResult> ProcessGameAsync(GameUpdateContext context, CancellationToken cancellationToken)
+        {
+            var signedUrl = await _gameChecker.Value.GetUpdateSignedUrlAsync(context.GameInfo).ConfigureAwait(false);
+            if (!signedUrl.IsSuccess)
+                return new GameStateResult { IsSuccess = false, GameServiceError = signedUrl.ErrorMessage };
+            context.GameInfo.UpdateInfo.SignedUrl = signedUrl.SignedUrl;
+            return await base.ProcessGameAsync(context, cancellationToken).ConfigureAwait(false);
+        }
 
         protected override GameServiceStatus WorkingStatus => GameServiceStatus.Updating;
 

@@ -44,5 +44,15 @@ namespace Formula.Data.Launcher
         /// Base address of the storage server that error reports' attachments are uploaded to, with its scheme.
         /// </summary>
         public string StorageHost { get; set; }
+
+        /// <summary>
+        /// Base address of the games' update server (the patch server), with its scheme.
+        /// </summary>
+        public string GameUpdateHost { get; set; }
+
+        /// <summary>
+        /// The company id the games' update server knows the games under.
+        /// </summary>
+        public uint GameUpdateCompanyId { get; set; }
     }
 }
