@@ -200,8 +200,8 @@ namespace Security.Tests
         {
             using (var game = new GameJobsTests())
             {
-                await game.UpdateAsync();
                 var gameUser = await game.SignInAsync(allowed: true);
+                await game.UpdateAsync();
                 var purpleOnContext = Locator.Current.GetService<PurpleOnContext>();
                 // The overlay agent is started with the port the launcher picks.
                 using (var overlay = new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))

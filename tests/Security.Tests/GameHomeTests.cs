@@ -31,12 +31,12 @@ namespace Security.Tests
         [Fact]
         public async Task ProgressInstallCommandInstallsTheGame()
         {
+            await _game.SignInAsync(allowed: true);
             var gameInfo = _game._gameInfo;
-            var installer = Path.Combine(Path.GetDirectoryName(gameInfo.UpdateInfo.TargetDirectory), gameInfo.GameId, "installer");
+            var installer = _game.ServedPath("installer");
             Directory.CreateDirectory(installer);
             File.WriteAllText(Path.Combine(installer, "setup.exe"), "0123456789");
             var playManager = Locator.Current.GetService<IGamePlayManager>();
-            await playManager.StartAsync();
             var viewModel = new GameProgressViewModel(null, Get<IGameCharacterManager>(), Get<IGameChecker>(), Get<IGameContentsController>(), Get<IGameContext>(),
                 Get<IGameInfoManager>(), null, playManager, Get<IGameRequestService>(), Get<IGameServiceStatusProvider>(), Get<IGameUserCharacterHandler>(),
                 Get<IGameUserContext>(), null, null, Get<ILogDHandler>(), Substitute.For<ILogHandler>(), Get<IMyGameService>(), Get<IProgressContextManager>(),

@@ -9,13 +9,13 @@ using Formula.Domain;
 using Formula.Data.Modules;
 using Formula.Services.Log.Handlers;
 using Formula.States.Configuration;
-using Formula.Updaters.Data;
 using NSubstitute;
 using PatchServer;
 using PlatformApi;
 using Splat;
 using Xunit;
 using ZalvoMex.Core;
+using ZalvoMex.Core.Enums;
 using ZalvoMex.Managers;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Models;
@@ -30,12 +30,14 @@ using ZalvoMex.Services.Install;
 using ZalvoMex.Services.Modules;
 using ZalvoMex.Services.Presenters;
 using ZalvoMex.Services.SignIn;
+using ZalvoMex.ViewModels;
 
 namespace Security.Tests
 {
     /// <summary>
     /// The game jobs as AppBootstrapper joins them, through the pipeline's channels, against the
-    /// patch stand-in and the native updater's stand-in; the game is tests/MadeUpGame.
+    /// patch stand-in and the native updater's stand-in, on the game of the platform stand-in's catalogue
+    /// that the main shell's open loads after a sign-in; the game is tests/MadeUpGame.
     /// </summary>
     public class GameJobsTests : IDisposable
     {
@@ -43,24 +45,40 @@ namespace Security.Tests
         private static readonly byte[] _game = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MadeUpGame.exe"));
         private readonly string _gameId = "game" + Guid.NewGuid().ToString("N").Substring(0, 8);
         private readonly PatchFileServer _server = new PatchFileServer();
-        internal readonly GameInfo _gameInfo;
-        private readonly IGameJobBuilderFactory _factory;
-        private readonly IGameJobPipeline _pipeline;
-        private PlatformApiServer _platform;
+        private readonly PlatformApiServer _platform = new PlatformApiServer();
+        private readonly string _userId = Guid.NewGuid().ToString("N");
 
+        /// <summary>
+        /// The game as the program loaded it; set by the sign-in.
+        /// </summary>
+        internal GameInfo _gameInfo;
+
+        /// <summary>
+        /// The platform stand-in sells the catalogue's game to the user; the patch stand-in serves it,
+        /// with its service info's exe and argument.
+        /// </summary>
         public GameJobsTests()
         {
-            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
-            _factory = Locator.Current.GetService<IGameJobBuilderFactory>();
-            _pipeline = Locator.Current.GetService<IGameJobPipeline>();
-            _gameInfo = new GameInfo { BuildId = new BuildId(_gameId), GroupId = new GroupId(_gameId), GameId = _gameId, AppGroupCode = _gameId.ToLowerInvariant(), AppId = _gameId, Name = _gameId, IsInService = true, UpdateInfo = new UpdateInfo { Address = _server.Host, GameId = _gameId, CompanyId = 1, TargetDirectory = Path.Combine(_server.Root, "installed") } };
+            _platform.AddAccount(_userId, "secret", "Player");
+            _platform.AddGame(_gameId, _gameId.ToLowerInvariant(), _gameId);
+            _platform.Allow(_userId, "purchased", _gameId);
             Publish(1, "a 1");
-            File.WriteAllText(Path.Combine(_server.Root, _gameId, "service.txt"), "exeFileName=Game.exe\n");
+            File.WriteAllText(Path.Combine(_server.Root, _gameId, "service.txt"), "exeFileName=Game.exe\ngameArgument=-realm x\n");
         }
+
+        /// <summary>
+        /// Where the patch stand-in serves the game's files from.
+        /// </summary>
+        internal string ServedPath(string path) => Path.Combine(_server.Root, _gameId, path);
+
+        private IGameJobBuilderFactory _factory => Locator.Current.GetService<IGameJobBuilderFactory>();
+
+        private IGameJobPipeline _pipeline => Locator.Current.GetService<IGameJobPipeline>();
 
         [Fact]
         public async Task Update_BringsVersion2ThroughTheUpdateChannelWithTheProgressThePresentersShow()
         {
+            await SignInAsync(allowed: true);
             await UpdateAsync();
             Publish(2, "a 2");
 
@@ -77,6 +95,7 @@ namespace Security.Tests
         [Fact]
         public async Task CheckFiles_RepairsACorruptedFile()
         {
+            await SignInAsync(allowed: true);
             await UpdateAsync();
             File.WriteAllText(PathOf("data/a.pak"), "broken");
 
@@ -90,6 +109,7 @@ namespace Security.Tests
         [Fact]
         public async Task Uninstall_RemovesTheFilesAndTheUninstallKey()
         {
+            await SignInAsync(allowed: true);
             await UpdateAsync();
             var registry = Locator.Current.GetService<IGameUninstallRegistryService>();
             registry.CreateUninstallRegistry(_gameInfo);
@@ -108,6 +128,7 @@ namespace Security.Tests
         [Fact]
         public async Task Install_RunsThePrerequisitesWritesTheKeyAndDownloadsThroughTheNextJob()
         {
+            await SignInAsync(allowed: true);
             var requirements = Path.Combine(_server.Root, _gameId, "requirements");
             Directory.CreateDirectory(requirements);
             File.WriteAllBytes(Path.Combine(requirements, "Prerequisite.exe"), _game);
@@ -131,12 +152,14 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The controller queues no job before its start; once started, the job runs on the build's channel.
+        /// The controller queues no job while stopped; once started again, the job runs on the build's channel.
         /// </summary>
         [Fact]
-        public async Task Controller_QueuesJobsOnlyOnceStarted()
+        public async Task Controller_QueuesJobsOnlyWhileStarted()
         {
+            await SignInAsync(allowed: true);
             var controller = Locator.Current.GetService<IGamePlayController>();
+            await controller.StopAsync();
             await controller.UpdateAsync(_gameInfo, new JobRecorder().UpdateHandler(_gameInfo));
             Assert.False(_pipeline.IsExistedJob(new GameUser(_gameInfo.BuildId, "user1")));
 
@@ -149,20 +172,25 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// An allowed user with the game bought plays it: the game starts with the arguments the
-        /// factory makes for the user, and the user plays until the game ends.
+        /// After the sign-in and the main shell's open, the catalogue's game that the user bought installs into
+        /// the install path the user set, and runs for the user with its service info's argument and the
+        /// arguments the factory makes for the user, until the game ends.
         /// </summary>
         [Fact]
-        public async Task Run_StartsTheGameWithItsArgumentsAndPlaysUntilItEnds()
+        public async Task CatalogueGame_InstallsAndRunsWithItsServiceInfosArgumentUntilItEnds()
         {
-            await UpdateAsync();
             var gameUser = await SignInAsync(allowed: true);
+            var playManager = Locator.Current.GetService<IGamePlayManager>();
+            await playManager.StartInstallAsync(_gameInfo, UpdateRequestType.Normal, null);
+            await Until(() => File.Exists(PathOf("data/a.pak")) && Locator.Current.GetService<IGameChecker>().CheckInstallation(_gameInfo));
+            Assert.Equal(Path.Combine(_server.Root, "installed", _gameId), _gameInfo.UpdateInfo.TargetDirectory);
 
-            await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, _gameInfo);
+            await playManager.RunGameAsync(gameUser.UserId, _gameInfo);
 
             var arguments = PathOf("arguments.txt");
             await Until(() => File.Exists(arguments) && File.ReadAllText(arguments).Length > 0);
             var expected = (await Locator.Current.GetService<IGameArgumentsFactory>().CreateAsync(_gameInfo, gameUser, "TOKEN", null, 0)).ToArguments();
+            Assert.StartsWith("-realm x /", File.ReadAllText(arguments));
             Assert.Matches("^" + System.Text.RegularExpressions.Regex.Escape(expected).Replace("TOKEN", "\\S+") + "$", File.ReadAllText(arguments));
             Assert.Equal(GamePlayingStatus.Playing, gameUser.PlayingStatus);
             Assert.True(gameUser.IsRunningProcess);
@@ -178,9 +206,9 @@ namespace Security.Tests
         [Fact]
         public async Task Run_OfAGameWithAnUpdateWaitingUpdatesFirstThenRuns()
         {
+            var gameUser = await SignInAsync(allowed: true);
             await UpdateAsync();
             Publish(2, "a 2");
-            var gameUser = await SignInAsync(allowed: true);
             var dialogs = Locator.Current.GetService<IDialogMessageService>();
             dialogs.ShowDialogMessageAsync(default, default).ReturnsForAnyArgs(true);
 
@@ -193,13 +221,13 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A game the user has not bought stops at the check before play, and the user is told.
+        /// A game whose play the user's billing does not allow stops at the check before play, and the user is told.
         /// </summary>
         [Fact]
         public async Task Run_OfAnUnpurchasedGameStopsAtThePolicyCheck()
         {
-            await UpdateAsync();
             var gameUser = await SignInAsync(allowed: false);
+            await UpdateAsync();
 
             await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, _gameInfo);
 
@@ -228,38 +256,64 @@ namespace Security.Tests
         public void Dispose()
         {
             _server.Dispose();
-            _platform?.Dispose();
+            _platform.Dispose();
             _settings.Dispose();
         }
 
         /// <summary>
-        /// A new start on the platform stand-in's hosts, whose catalogue holds the game, with the
-        /// user signed in on the web page and the game's users made; allowed, the user passes every
-        /// check before play and has the game bought. The dialogs are played; so are the agent and the
-        /// module service and checker, which go to the local agent, not run in these tests.
+        /// A new start on the platform stand-in's hosts and the patch stand-in's, with the user's install path
+        /// in the patch stand-in's folder; the user signs in on the web page and the main shell opens, which
+        /// loads the catalogue and the user's game users, then starts the update services. Allowed, the user
+        /// passes every check before play. The dialogs are played; so are the agent and the module service and
+        /// checker, which go to the local agent, not run in these tests.
         /// </summary>
         internal async Task<GameUser> SignInAsync(bool allowed)
         {
-            _platform = new PlatformApiServer();
-            var userId = Guid.NewGuid().ToString("N");
-            _platform.AddAccount(userId, "secret", "Player");
-            _platform.AddGame(_gameId, _gameInfo.AppGroupCode, _gameId);
-            foreach (var what in allowed ? new[] { "allowed/allgameapps", "allowed/" + _gameInfo.AppGroupCode, "playtime/" + _gameInfo.AppGroupCode, "playable/" + _gameInfo.AppGroupCode } : new[] { "allowed/allgameapps", "allowed/" + _gameInfo.AppGroupCode, "playtime/" + _gameInfo.AppGroupCode })
-                _platform.Allow(userId, what.Split('/')[0], what.Split('/')[1]);
-            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(_platform.Host));
-            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
+            var appGroupCode = _gameId.ToLowerInvariant();
+            foreach (var what in allowed ? new[] { "allowed/allgameapps", "allowed/" + appGroupCode, "playtime/" + appGroupCode, "playable/" + appGroupCode } : new[] { "allowed/allgameapps", "allowed/" + appGroupCode, "playtime/" + appGroupCode })
+                _platform.Allow(_userId, what.Split('/')[0], what.Split('/')[1]);
+            var gameUserContext = await OpenAsync(_platform, _userId, _server.Host, Path.Combine(_server.Root, "installed"));
+            await Until(() => (_gameInfo = Locator.Current.GetService<IGameInfoManager>().GetGameInfoByGameId(_gameId)) != null && gameUserContext.GetMainGameUser(_gameInfo.BuildId) != null);
+            Assert.True(await Locator.Current.GetService<UpdateServiceStarter>().StartServicesAsync());
+            return gameUserContext.GetMainGameUser(_gameInfo.BuildId);
+        }
+
+        /// <summary>
+        /// A start on the platform stand-in's and the patch stand-in's hosts, with the user's install path; the
+        /// user signs in on the web page (played) and the main shell opens.
+        /// </summary>
+        internal static async Task<IGameUserContext> OpenAsync(PlatformApiServer platform, string userId, string patchHost, string gameInstallPath)
+        {
+            await StartAndSignInAsync(platform, userId, patchHost, gameInstallPath, new string[0]);
+            await Locator.Current.GetService<IntegratedShellViewModel>().EnterPhaseAsync(AppShellPhase.Main);
+            return Locator.Current.GetService<IGameUserContext>();
+        }
+
+        /// <summary>
+        /// A start with the arguments on the platform stand-in's and the patch stand-in's hosts (the games' and the
+        /// launcher's update server), with the user's install path, and the user's sign-in on the web page (played). The dialogs, the agent and the module
+        /// service and checker are played.
+        /// </summary>
+        internal static async Task StartAndSignInAsync(PlatformApiServer platform, string userId, string patchHost, string gameInstallPath, string[] arguments)
+        {
+            TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(platform.Host) + $", \"GameUpdateHost\": \"{patchHost}\"");
+            // The launcher's own game on the same update server, which the update services ask first.
+            var appConfigurationService = new AppConfigurationService(AppDomain.CurrentDomain.BaseDirectory);
+            appConfigurationService.Save("PurpleGameId", "purple");
+            appConfigurationService.Save("PurpleUpdateAddress", patchHost);
+            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(arguments));
+            var appSettingService = Locator.Current.GetService<AppSettingService>();
+            var generalSetting = appSettingService.GetSetting<GeneralSetting>();
+            generalSetting.GameInstallPath = gameInstallPath;
+            appSettingService.SaveSetting(generalSetting);
             var signInWebViewController = Substitute.For<ISignInWebViewController>();
-            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(_platform.IssueToken(userId, "secret"), 0, null));
+            signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(platform.IssueToken(userId, "secret"), 0, null));
             Locator.CurrentMutable.RegisterConstant(signInWebViewController);
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IDialogMessageService>());
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IModuleService>());
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IModuleChecker>());
             Locator.CurrentMutable.RegisterConstant(Substitute.For<IPurpleZoneAgentService>());
-            Locator.Current.GetService<IGameInfoManager>().Add(_gameInfo.GroupId, new GameGroupInfo(_gameInfo.GroupId, new[] { _gameInfo }));
             Assert.True((await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
-            await Locator.Current.GetService<IGameUserContext>().AddOrUpdateGameUserAsync(_gameInfo.GroupId, new[] { _gameInfo }, new GameProcessInfo[0]);
-            await Locator.Current.GetService<IGamePlayManager>().StartAsync();
-            return Locator.Current.GetService<IGameUserContext>().GetMainGameUser(_gameInfo.BuildId);
         }
 
         /// <summary>

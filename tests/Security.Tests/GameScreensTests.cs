@@ -33,17 +33,16 @@ namespace Security.Tests
         [Fact]
         public async Task InstallOptionsConfirmInstallsIntoTheChosenFolder()
         {
+            await _game.SignInAsync(allowed: true);
             var gameInfo = _game._gameInfo;
-            var root = Path.GetDirectoryName(gameInfo.UpdateInfo.TargetDirectory);
-            Directory.CreateDirectory(Path.Combine(root, gameInfo.GameId, "installer"));
-            File.WriteAllText(Path.Combine(root, gameInfo.GameId, "installer", "setup.exe"), "0123456789");
+            Directory.CreateDirectory(_game.ServedPath("installer"));
+            File.WriteAllText(_game.ServedPath("installer/setup.exe"), "0123456789");
             var playManager = Locator.Current.GetService<IGamePlayManager>();
-            await playManager.StartAsync();
             var viewModel = new GameInstallationOptionsViewModel(null, Locator.Current.GetService<IGameInstallService>());
             viewModel.Initialize(gameInfo, options => playManager.StartInstallAsync(gameInfo, UpdateRequestType.Normal, options));
             await GameJobsTests.Until(() => viewModel.UpdateServerConnectStatus == UpdateServerConnectStatus.Success);
             Assert.Equal(10, viewModel.InstalledFullSize);
-            var folder = Path.Combine(root, "chosen");
+            var folder = _game.ServedPath("chosen");
 
             viewModel.InstallPath = folder;
             viewModel.ConfirmCommand.Execute(null);
@@ -59,9 +58,9 @@ namespace Security.Tests
         [Fact]
         public async Task EosUninstallRemovesTheGameAndClosesTheHost()
         {
+            await _game.SignInAsync(allowed: true);
             await _game.UpdateAsync();
             var playManager = Locator.Current.GetService<IGamePlayManager>();
-            await playManager.StartAsync();
             var host = new AdornerContentHostViewModel(null);
             var viewModel = new EosGameUninstallViewModel(null, playManager, host, Substitute.For<ILogHandler>(), new[] { _game._gameInfo });
             host.ContentViewModel = viewModel;
@@ -80,8 +79,8 @@ namespace Security.Tests
         [Fact]
         public async Task MultiPlayRunsTheGameForTheCheckedUser()
         {
-            await _game.UpdateAsync();
             var gameUser = await _game.SignInAsync(allowed: true);
+            await _game.UpdateAsync();
             var viewModel = new MultiPlayViewModel(Locator.Current.GetService<IGameCharacterManager>(), Locator.Current.GetService<IGameInfoManager>(),
                 Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameUserCharacterHandler>(), Locator.Current.GetService<IGameUserContext>(),
                 Locator.Current.GetService<IGameUserProvider>(), null, Substitute.For<ILogHandler>(), null, Locator.Current.GetService<IProgressContextManager>(),

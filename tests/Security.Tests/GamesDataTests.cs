@@ -1,15 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
-using Formula.Services.Platform.Services;
-using NSubstitute;
 using PlatformApi;
 using Splat;
 using Xunit;
-using ZalvoMex.Core;
+using ZalvoMex.Core.Enums;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
@@ -20,8 +19,9 @@ using ZalvoMex.ViewModels;
 namespace Security.Tests
 {
     /// <summary>
-    /// The games data as AppBootstrapper joins them, against the platform stand-in: the catalogue and the
-    /// signed-in user's games on the my-games screen, and a game asked for on the command line. The data folder is the test's own.
+    /// The games data as AppBootstrapper joins them, against the platform stand-in: the catalogue that the main
+    /// shell's open loads after the sign-in, the signed-in user's games on the my-games screen, and a game asked for
+    /// on the command line. The data folder is the test's own.
     /// </summary>
     public class GamesDataTests : IDisposable
     {
@@ -33,7 +33,6 @@ namespace Security.Tests
             _server.AddGame("TL", "tl", "Throne");
             _server.AddGame("BNS", "bns", "Blade");
             _server.AddGame("AION", "aion", "Aion");
-            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
         }
 
         public void Dispose()
@@ -50,8 +49,9 @@ namespace Security.Tests
             var states = new List<GameDataStatus>();
             gameDataService.DataStatusChanged += (sender, status) => states.Add(status);
 
-            await gameDataService.InitializeGameInfosAsync();
+            await OpenAsync();
 
+            await GameJobsTests.Until(() => gameDataService.DataStatus == GameDataStatus.Loaded);
             Assert.Equal(new List<GameDataStatus> { GameDataStatus.Loading, GameDataStatus.Loaded }, states);
             Assert.Equal("bns", Locator.Current.GetService<IGameInfoManager>().GetGameInfoByGameId("BNS").AppGroupCode);
         }
@@ -63,9 +63,9 @@ namespace Security.Tests
             _server.Dispose();
             var gameDataService = Locator.Current.GetService<IGameDataService>();
 
-            await gameDataService.InitializeGameInfosAsync();
+            await OpenAsync();
 
-            Assert.Equal(GameDataStatus.NetworkError, gameDataService.DataStatus);
+            await GameJobsTests.Until(() => gameDataService.DataStatus == GameDataStatus.NetworkError);
             Assert.Empty(Locator.Current.GetService<IGameInfoManager>().GetGameInfos());
         }
 
@@ -80,7 +80,8 @@ namespace Security.Tests
             _server.Allow(userId, "purchased", "TL");
             _server.Allow(userId, "purchased", "BNS");
             _server.Allow(userId, "testing", "AION");
-            await Locator.Current.GetService<IGameDataService>().InitializeGameInfosAsync();
+            await OpenAsync();
+            await GameJobsTests.Until(() => Locator.Current.GetService<IGameDataService>().DataStatus == GameDataStatus.Loaded);
             var myGameService = Locator.Current.GetService<IMyGameService>();
             myGameService.UpdateCustomizedGameOrder(new[] { GroupId.FromValue("bns"), GroupId.FromValue("tl") });
             await myGameService.InitializeMyGamesAsync();
@@ -98,10 +99,10 @@ namespace Security.Tests
         [Fact]
         public async Task GameIdOfTheCommandLineIsSelectedThroughTheGameRequests()
         {
-            var options = new AppCommandLine().Parse(new[] { "--game-id", "BNS" });
-            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), options);
-            await SignInAsync();
-            await Locator.Current.GetService<IGameDataService>().InitializeGameInfosAsync();
+            await SignInAsync("--game-id", "BNS");
+            var options = Locator.Current.GetService<IExecutingOptions>();
+            await OpenAsync();
+            await GameJobsTests.Until(() => Locator.Current.GetService<IGameDataService>().DataStatus == GameDataStatus.Loaded);
             var gameContext = Locator.Current.GetService<IGameContext>();
             var selected = new TaskCompletionSource<GameInfo>();
             gameContext.CurrentSelectedGameInfoChanged += (sender, gameInfo) => selected.TrySetResult(gameInfo);
@@ -109,23 +110,26 @@ namespace Security.Tests
             var gameRequestService = Locator.Current.GetService<IGameRequestService>();
 
             gameRequestService.Request(new GameIdCheckRequest(requested.GroupId, requested));
-            gameRequestService.Start();
 
             Assert.Same(selected.Task, await Task.WhenAny(selected.Task, Task.Delay(TimeSpan.FromSeconds(10))));
             Assert.Equal("BNS", gameContext.SelectedGameInfo.GameId);
         }
 
         /// <summary>
-        /// A new user each time, so no cache of an earlier test answers for the platform.
+        /// A start with the arguments and a new user's sign-in, a new user each time, so no cache of an earlier
+        /// test answers for the platform.
         /// </summary>
-        private async Task<string> SignInAsync()
+        private async Task<string> SignInAsync(params string[] arguments)
         {
             var userId = Guid.NewGuid().ToString("N");
             _server.AddAccount(userId, "secret", "Tester");
-            var apiGate = new ApiGate(_server.Host);
-            await apiGate.SignInAsync(_server.IssueToken(userId, "secret"), true);
-            Locator.Current.GetService<IAppServiceContainer>().Update(apiGate, userId);
+            await GameJobsTests.StartAndSignInAsync(_server, userId, string.Empty, Path.GetTempPath(), arguments);
             return userId;
         }
+
+        /// <summary>
+        /// The main shell's open, which loads the catalogue.
+        /// </summary>
+        private static Task OpenAsync() => Locator.Current.GetService<IntegratedShellViewModel>().EnterPhaseAsync(AppShellPhase.Main);
     }
 }

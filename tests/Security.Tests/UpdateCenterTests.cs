@@ -37,6 +37,7 @@ namespace Security.Tests
         private readonly TestSettings _settings = new TestSettings();
         private readonly PatchFileServer _server = new PatchFileServer();
         private readonly string _installed;
+        private PlatformApiServer _platform;
 
         /// <summary>
         /// The patch stand-in serves the launcher as a game, which runs from a version folder that
@@ -56,6 +57,7 @@ namespace Security.Tests
         public void Dispose()
         {
             _server.Dispose();
+            _platform?.Dispose();
             _settings.Dispose();
         }
 
@@ -133,8 +135,8 @@ namespace Security.Tests
         {
             using (var jobs = new GameJobsTests())
             {
-                await jobs.UpdateAsync();
                 var gameUser = await jobs.SignInAsync(allowed: true);
+                await jobs.UpdateAsync();
                 var context = Locator.Current.GetService<IProgressContextManager>().Get(jobs._gameInfo.BuildId);
                 Locator.Current.GetService<IGameContentsController>().Start();
 
@@ -176,11 +178,9 @@ namespace Security.Tests
         [Fact]
         public async Task TwoGamesAreUpdatedInTheCenterOnePausedAndResumed()
         {
-            var games = new[] { InstalledGame("one"), InstalledGame("two") };
+            var games = await InstalledGamesAsync("one", "two");
             var handler = Locator.Current.GetService<IUpdateCenterTaskHandler>();
-            var gamePlayManager = Locator.Current.GetService<IGamePlayManager>();
             var progress = Locator.Current.GetService<IProgressContextManager>();
-            await gamePlayManager.StartAsync();
 
             var held = _server.Hold(games[1].GameId);
             await handler.StartUpdateAsync(UpdateRequestType.Normal, games);
@@ -204,11 +204,9 @@ namespace Security.Tests
         [Fact]
         public async Task PauseAllPausesTheUpdateInProgress()
         {
-            var game = InstalledGame("one");
-            Locator.Current.GetService<IGameInfoManager>().Add(game.GroupId, new GameGroupInfo(game.GroupId, new[] { game }));
+            var game = (await InstalledGamesAsync("one")).Single();
             var handler = Locator.Current.GetService<IUpdateCenterTaskHandler>();
             Func<bool> completed = () => Locator.Current.GetService<IProgressContextManager>().Get(game.BuildId).ProgressContext.IsDownloadCompleted;
-            await Locator.Current.GetService<IGamePlayManager>().StartAsync();
 
             var held = _server.Hold(game.GameId);
             await handler.StartUpdateAsync(UpdateRequestType.Normal, game);
@@ -288,22 +286,40 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A game installed at version 1 from the patch stand-in, with version 2 published.
+        /// Games of the platform stand-in's catalogue that the user bought, as the main shell's open loads them
+        /// after the sign-in: each installed at version 1 from the patch stand-in in the folder the program
+        /// gives it, with version 2 published.
         /// </summary>
-        private GameInfo InstalledGame(string name)
+        private async Task<GameInfo[]> InstalledGamesAsync(params string[] names)
         {
-            var gameId = name + Guid.NewGuid().ToString("N").Substring(0, 8);
-            var gameInfo = new GameInfo { BuildId = new BuildId(gameId), GroupId = new GroupId(gameId), GameId = gameId, AppGroupCode = gameId, AppId = gameId, Name = gameId, IsInService = true, UpdateInfo = new UpdateInfo { Address = _server.Host, GameId = gameId, CompanyId = 1, TargetDirectory = Path.Combine(_server.Root, "installed", gameId) } };
-            foreach (var version in new[] { 1, 2 })
+            _platform = new PlatformApiServer();
+            var userId = Guid.NewGuid().ToString("N");
+            _platform.AddAccount(userId, "secret", "Tester");
+            var gameIds = names.Select(x => x + Guid.NewGuid().ToString("N").Substring(0, 8)).ToArray();
+            foreach (var gameId in gameIds)
             {
-                var folder = Path.Combine(_server.Root, gameId, version.ToString());
-                Directory.CreateDirectory(Path.Combine(folder, "data"));
-                File.WriteAllText(Path.Combine(folder, "data", "a.pak"), "a " + version);
-                if (version == 1)
-                    Install(gameId, gameInfo.UpdateInfo.TargetDirectory);
+                _platform.AddGame(gameId, gameId, gameId);
+                _platform.Allow(userId, "purchased", gameId);
             }
 
-            return gameInfo;
+            await GameJobsTests.OpenAsync(_platform, userId, _server.Host, Path.Combine(_server.Root, "installed"));
+            var gameInfoManager = Locator.Current.GetService<IGameInfoManager>();
+            await GameJobsTests.Until(() => gameIds.All(x => gameInfoManager.GetGameInfoByGameId(x) != null));
+            await Locator.Current.GetService<UpdateServiceStarter>().StartServicesAsync();
+            var games = gameIds.Select(gameInfoManager.GetGameInfoByGameId).ToArray();
+            foreach (var version in new[] { 1, 2 })
+            {
+                foreach (var game in games)
+                {
+                    var folder = Path.Combine(_server.Root, game.GameId, version.ToString());
+                    Directory.CreateDirectory(Path.Combine(folder, "data"));
+                    File.WriteAllText(Path.Combine(folder, "data", "a.pak"), "a " + version);
+                    if (version == 1)
+                        Install(game.GameId, game.UpdateInfo.TargetDirectory);
+                }
+            }
+
+            return games;
         }
 
         private void Publish(int version, string exe)
