@@ -54,14 +54,13 @@ namespace Security.Tests
         internal GameInfo _gameInfo;
 
         /// <summary>
-        /// The platform stand-in sells the catalogue's game to the user; the patch stand-in serves it,
-        /// with its service info's exe and argument.
+        /// The platform stand-in's catalogue holds the game; the patch stand-in serves it, with its service
+        /// info's exe and argument.
         /// </summary>
         public GameJobsTests()
         {
             _platform.AddAccount(_userId, "secret", "Player");
             _platform.AddGame(_gameId, _gameId.ToLowerInvariant(), _gameId);
-            _platform.Allow(_userId, "purchased", _gameId);
             Publish(1, "a 1");
             File.WriteAllText(Path.Combine(_server.Root, _gameId, "service.txt"), "exeFileName=Game.exe\ngameArgument=-realm x\n");
         }
@@ -149,6 +148,22 @@ namespace Security.Tests
             Assert.True((await download.Finished).GameStateResult.IsSuccess);
             Assert.Equal("a 1", File.ReadAllText(Path.Combine(folder, "data", "a.pak")));
             Assert.True(Locator.Current.GetService<IGameChecker>().CheckInstallation(_gameInfo));
+        }
+
+        /// <summary>
+        /// The platform signs no update of a game the user has not bought: the update ends with its refusal,
+        /// and nothing is installed.
+        /// </summary>
+        [Fact]
+        public async Task Update_OfAGameTheUserHasNotBoughtEndsWithThePlatformsRefusal()
+        {
+            await SignInAsync(allowed: true, bought: false);
+
+            var result = (await (await UpdateAsync()).Finished).GameStateResult;
+
+            Assert.False(result.IsSuccess);
+            Assert.Equal("the game is not the user's", result.GameServiceError);
+            Assert.False(Locator.Current.GetService<IGameChecker>().CheckInstallation(_gameInfo));
         }
 
         /// <summary>
@@ -263,13 +278,14 @@ namespace Security.Tests
         /// <summary>
         /// A new start on the platform stand-in's hosts and the patch stand-in's, with the user's install path
         /// in the patch stand-in's folder; the user signs in on the web page and the main shell opens, which
-        /// loads the catalogue and the user's game users, then starts the update services. Allowed, the user
-        /// passes every check before play. The dialogs are played; so are the agent and the module service and
-        /// checker, which go to the local agent, not run in these tests.
+        /// loads the catalogue and the user's game users, then starts the update services. The platform stand-in
+        /// sells the game to the user unless told not to; allowed, the user passes every check before play.
         /// </summary>
-        internal async Task<GameUser> SignInAsync(bool allowed)
+        internal async Task<GameUser> SignInAsync(bool allowed, bool bought = true)
         {
             var appGroupCode = _gameId.ToLowerInvariant();
+            if (bought)
+                _platform.Allow(_userId, "purchased", _gameId);
             foreach (var what in allowed ? new[] { "allowed/allgameapps", "allowed/" + appGroupCode, "playtime/" + appGroupCode, "playable/" + appGroupCode } : new[] { "allowed/allgameapps", "allowed/" + appGroupCode, "playtime/" + appGroupCode })
                 _platform.Allow(_userId, what.Split('/')[0], what.Split('/')[1]);
             var gameUserContext = await OpenAsync(_platform, _userId, _server.Host, Path.Combine(_server.Root, "installed"));

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
 using Formula.Updaters;
 using Formula.Updaters.Data;
@@ -16,7 +15,6 @@ using ZalvoMex.Core;
 using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Services;
-using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Install;
 using ZalvoMex.Services.UpdateSystem;
 
@@ -47,12 +45,10 @@ namespace Security.Tests
         {
             Run(u => u.Start());
             Publish(2, ("Game.exe", "exe 2"), ("data/a.pak", "a 1"), ("data/b.pak", "b"));
-            var gameChecker = Locator.Current.GetService<IGameChecker>();
-            var gameInfo = new GameInfo { GameId = GameId, UpdateInfo = _updateInfo };
-            Assert.True(gameChecker.NeedsUpdateAsync(gameInfo).Result);
+            Assert.True(_updateInfoChecker.NeedsUpdateAsync(_updateInfo).Result);
 
             Run(u => u.Start());
-            Assert.False(gameChecker.NeedsUpdateAsync(gameInfo).Result);
+            Assert.False(_updateInfoChecker.NeedsUpdateAsync(_updateInfo).Result);
         }
 
         [Fact]
@@ -115,7 +111,7 @@ namespace Security.Tests
             File.WriteAllText(installer, "0123456789");
             var gameInstallService = Locator.Current.GetService<IGameInstallService>();
 
-            Assert.Equal(10, gameInstallService.GetInstalledFullSizeWithTimeOutAsync(new GameInfo { GameId = GameId, UpdateInfo = _updateInfo }).Result);
+            Assert.Equal("10", _updateInfoChecker.GetFullDownloadSizeAsync(_updateInfo).Result);
             Assert.True(gameInstallService.GetAvailableDiskSize(_server.Root) > 0);
 
             var fullDownloadUrl = _updateInfoChecker.GetInstallPackageInfoAsync(_updateInfo).Result.FullDownloadUrl;

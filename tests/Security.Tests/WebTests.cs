@@ -6,7 +6,6 @@ using CefSharp;
 using Formula.Data.Game;
 using Formula.Domain;
 using Formula.Services.Log.Handlers;
-using Formula.Updaters.Data;
 using Microsoft.Win32;
 using NSubstitute;
 using PlatformApi;
@@ -37,7 +36,13 @@ namespace Security.Tests
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
         }
 
-        public void Dispose() => _settings.Dispose();
+        private GameJobsTests _game;
+
+        public void Dispose()
+        {
+            _game?.Dispose();
+            _settings.Dispose();
+        }
 
         [Fact]
         public async Task SignInPageWithALoginTokenSignsTheMainUserIn()
@@ -99,7 +104,7 @@ namespace Security.Tests
         public async Task InstallScriptRunsItsSteps()
         {
             var keyName = $@"HKEY_CURRENT_USER\Software\SecurityTests\{Guid.NewGuid():N}";
-            var gameInfo = MakeGame("[{\"ExecutionType\":\"Install\",\"RegistryKey\":\"" + keyName.Replace(@"\", @"\\") + "\",\"RegistryValueName\":\"Installed\"},"
+            var gameInfo = await MakeGameAsync("[{\"ExecutionType\":\"Install\",\"RegistryKey\":\"" + keyName.Replace(@"\", @"\\") + "\",\"RegistryValueName\":\"Installed\"},"
                                     + "{\"ExecutionType\":\"Install\",\"FilePath\":\"/bin/sh\",\"Arguments\":\"-c \\\"echo ok > '%INSTALLDIR%/ran.txt'\\\"\"},"
                                     + "{\"ExecutionType\":\"Uninstall\",\"FilePath\":\"/bin/sh\",\"Arguments\":\"-c \\\"exit 1\\\"\"}]");
             var scriptService = Locator.Current.GetService<IPurpleScriptService>();
@@ -114,7 +119,7 @@ namespace Security.Tests
         [Fact]
         public async Task ScriptProcessExitingNonZeroFailsTheStep()
         {
-            var gameInfo = MakeGame("[{\"ExecutionType\":\"Install\",\"FilePath\":\"/bin/sh\",\"Arguments\":\"-c \\\"exit 3\\\"\"}]");
+            var gameInfo = await MakeGameAsync("[{\"ExecutionType\":\"Install\",\"FilePath\":\"/bin/sh\",\"Arguments\":\"-c \\\"exit 3\\\"\"}]");
             var scriptService = Locator.Current.GetService<IPurpleScriptService>();
 
             var ticket = await scriptService.GetCanExecuteInstallationAsync(gameInfo);
@@ -123,14 +128,16 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A made-up game installed in a fresh folder that holds the given script.
+        /// GameJobsTests' game as the program loads it after the sign-in and the main shell's open, its folder
+        /// holding the given script.
         /// </summary>
-        private static GameInfo MakeGame(string script)
+        private async Task<GameInfo> MakeGameAsync(string script)
         {
-            var folder = Path.Combine(Path.GetTempPath(), "SecurityTests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "setup.pisf"), script);
-            return new GameInfo { GameId = "TL", UpdateInfo = new UpdateInfo { GameId = "TL", TargetDirectory = folder } };
+            _game = new GameJobsTests();
+            await _game.SignInAsync(allowed: true);
+            Directory.CreateDirectory(_game._gameInfo.UpdateInfo.TargetDirectory);
+            File.WriteAllText(_game.PathOf("setup.pisf"), script);
+            return _game._gameInfo;
         }
 
         /// <summary>
