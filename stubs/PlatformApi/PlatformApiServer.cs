@@ -69,9 +69,12 @@ namespace PlatformApi
 
         public void SetRoles(string userId, string appId, params string[] roles) => With(userId, a => a.Roles[appId ?? string.Empty] = roles);
 
-        public void AddGame(string gameCode, string appGroupCode, string name)
+        /// <summary>
+        /// A game of the catalogue; services lists the launcher services it supports, joined by '#'.
+        /// </summary>
+        public void AddGame(string gameCode, string appGroupCode, string name, string services = null)
         {
-            lock (_lock) _games[gameCode] = new JObject { ["gameCode"] = gameCode, ["appGroupCode"] = appGroupCode, ["name"] = name };
+            lock (_lock) _games[gameCode] = new JObject { ["gameCode"] = gameCode, ["appGroupCode"] = appGroupCode, ["name"] = name, ["services"] = services };
         }
 
         /// <summary>

@@ -167,6 +167,28 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// After a logout, the next user's sign-in and the main shell's open give the game's users of that user,
+        /// none of the last one's.
+        /// </summary>
+        [Fact]
+        public async Task AfterALogoutTheNextUsersOpenHasThatUsersGameUsersOnly()
+        {
+            var last = await SignInAsync(allowed: true);
+            var shell = Locator.Current.GetService<IntegratedShellViewModel>();
+            await shell.EnterPhaseAsync(AppShellPhase.Logout);
+            var next = Guid.NewGuid().ToString("N");
+            _platform.AddAccount(next, "secret", "Next");
+            Locator.Current.GetService<ISignInWebViewController>().ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(_platform.IssueToken(next, "secret"), 0, null));
+
+            Assert.True(await shell.SignInShell.SignInAsync());
+            await shell.EnterPhaseAsync(AppShellPhase.Main);
+
+            var gameUserContext = Locator.Current.GetService<IGameUserContext>();
+            await Until(() => gameUserContext.GetMainGameUser(_gameInfo.BuildId)?.UserId == next);
+            Assert.DoesNotContain(gameUserContext.AllGameUsers, x => x.UserId == last.UserId);
+        }
+
+        /// <summary>
         /// The controller queues no job while stopped; once started again, the job runs on the build's channel.
         /// </summary>
         [Fact]

@@ -1,16 +1,15 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Formula.Agents.PurpleOn;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
-using Formula.Services.Log.Handlers;
-using NSubstitute;
+using PlatformApi;
 using PurpleOnAgent;
 using Splat;
 using Xunit;
-using ZalvoMex.Core;
-using ZalvoMex.Infrastructure;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
 using ZalvoMex.Services.GameJobs;
@@ -26,15 +25,28 @@ namespace Security.Tests
     public class PresenterTests : IDisposable
     {
         private readonly TestSettings _settings = new TestSettings();
+        private readonly PlatformApiServer _platform = new PlatformApiServer();
 
-        public void Dispose() => _settings.Dispose();
-
-        [Fact]
-        public void GameProgressReachesPurpleOnInSteps_OnlyForTheGamesItSupports()
+        public void Dispose()
         {
-            AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
-            var supported = AddGame("on" + Guid.NewGuid().ToString("N"), true);
-            var other = AddGame("off" + Guid.NewGuid().ToString("N"), false);
+            _platform.Dispose();
+            _settings.Dispose();
+        }
+
+        /// <summary>
+        /// Of the catalogue that the main shell's open loads after the sign-in, the game whose services name
+        /// PurpleOn has its progress sent to the overlay agent, the other not.
+        /// </summary>
+        [Fact]
+        public async Task GameProgressReachesPurpleOnInSteps_OnlyForTheGamesItSupports()
+        {
+            var (supported, other) = ("on" + Guid.NewGuid().ToString("N"), "off" + Guid.NewGuid().ToString("N"));
+            _platform.AddAccount("user1", "secret", "One");
+            _platform.AddGame(supported, supported, supported, "purple_on");
+            _platform.AddGame(other, other, other);
+            await GameJobsTests.OpenAsync(_platform, "user1", string.Empty, Path.GetTempPath());
+            var gameInfoManager = Locator.Current.GetService<IGameInfoManager>();
+            await GameJobsTests.Until(() => gameInfoManager.GetGameInfoByGameId(supported) != null && gameInfoManager.GetGameInfoByGameId(other) != null);
             var purpleOnService = Locator.Current.GetService<IPurpleOnService>();
             using (var overlay = new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
             {
@@ -43,7 +55,7 @@ namespace Security.Tests
                 purpleOnService.UpdateSupportPurpleOnGames();
                 var presenters = Locator.Current.GetService<IPresenterServiceProvider>();
 
-                foreach (var gameInfo in new[] { other, supported })
+                foreach (var gameInfo in new[] { other, supported }.Select(gameInfoManager.GetGameInfoByGameId))
                 {
                     presenters.OnProgressChanged(Progress(gameInfo, GameProgressStatus.Start, 0));
                     foreach (var download in new[] { 5, 12, 19, 100 })
@@ -53,15 +65,8 @@ namespace Security.Tests
                 var sent = overlay.Received.Where(x => (int)x["id"] == (int)PurpleOnMessageId.GameProgress).Select(x => x["data"]);
                 Assert.True(SpinWait.SpinUntil(() => sent.Any(x => (int)x["progress"] == 100), TimeSpan.FromSeconds(10)));
                 Assert.Equal(new[] { 0, 10, 100 }, sent.Select(x => (int)x["progress"]));
-                Assert.All(sent, x => Assert.Equal((supported.GameId, "Update"), ((string)x["gameId"], (string)x["type"])));
+                Assert.All(sent, x => Assert.Equal((supported, "Update"), ((string)x["gameId"], (string)x["type"])));
             }
-        }
-
-        private static GameInfo AddGame(string id, bool supportsPurpleOn)
-        {
-            var gameInfo = new GameInfo { BuildId = new BuildId(id), GroupId = new GroupId(id), GameId = id, SupportsPurpleOn = supportsPurpleOn };
-            Locator.Current.GetService<IGameInfoManager>().Add(gameInfo.GroupId, new GameGroupInfo(gameInfo.GroupId, new[] { gameInfo }));
-            return gameInfo;
         }
 
         private static GameJobProgress Progress(GameInfo gameInfo, GameProgressStatus status, int download) =>

@@ -80,12 +80,9 @@ namespace Security.Tests
                 if (opensTomorrow)
                     server.SetOpenDate("tl", DateTime.Now.AddDays(1));
                 Start(server);
-                var gateFactory = Locator.Current.GetService<IGateFactory>();
-                var apiGate = gateFactory.CreateApiGate();
-                await apiGate.SignInAsync(server.IssueToken("user1", "secret"), true);
-                var client = Locator.Current.GetService<INcClientFactory>().CreateNcClient(apiGate, gateFactory.CreateCliGate());
+                await SignInAndOpenAsync();
 
-                var result = await client.PolicyValidationService.GetDeficientPolicyAsync(new UserInfo("user1", "One", "KR", 20), BuildId.FromValue("TL"));
+                var result = await UserContext.MainUser.NcClient.PolicyValidationService.GetDeficientPolicyAsync(new UserInfo("user1", "One", "KR", 20), BuildId.FromValue("TL"));
 
                 Assert.Equal(deficientPolicy, result.DeficientPolicy);
             }
@@ -195,9 +192,9 @@ namespace Security.Tests
             {
                 server.AddAccount("sub1", "secret", "Sub");
                 Start(server);
-                await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
+                await SignInAndOpenAsync();
                 _webSignInUserId = "sub1";
-                Locator.Current.GetService<IGameContext>().SetCurrentSelectedGameInfo(new GameInfo { BuildId = BuildId.FromValue("TL"), GameId = "TL" });
+                Locator.Current.GetService<IGameContext>().SetCurrentSelectedGameInfo(Locator.Current.GetService<IGameInfoManager>().GetGameInfoByGameId("TL"));
 
                 Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
 
@@ -284,14 +281,23 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A start on the platform stand-in's hosts, with the game "tl" (TL) in the games.
+        /// The web sign-in page's user signs in, and the main shell's open loads the catalogue.
+        /// </summary>
+        private static async Task SignInAndOpenAsync()
+        {
+            Assert.True((await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+            await Locator.Current.GetService<ZalvoMex.ViewModels.IntegratedShellViewModel>().EnterPhaseAsync(ZalvoMex.Core.Enums.AppShellPhase.Main);
+            await GameJobsTests.Until(() => Locator.Current.GetService<IGameInfoManager>().GetGameInfoByGameId("TL") != null);
+        }
+
+        /// <summary>
+        /// A start on the platform stand-in's hosts, with the game "tl" (TL) in its catalogue.
         /// </summary>
         private void Start(PlatformApiServer server, params string[] args)
         {
+            server.AddGame("TL", "tl", "Throne");
             TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(server.Host));
             Start(args);
-            var gameInfo = new GameInfo { BuildId = BuildId.FromValue("TL"), GroupId = GroupId.FromValue("tl"), GameId = "TL", AppGroupCode = "tl" };
-            Locator.Current.GetService<IGameInfoManager>().Add(gameInfo.GroupId, new GameGroupInfo(gameInfo.GroupId, new[] { gameInfo }));
             // The web sign-in page ends with a login token the stand-in issued.
             var signInWebViewController = Substitute.For<ISignInWebViewController>();
             signInWebViewController.ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(server.IssueToken(_webSignInUserId, "secret"), 0, null));
