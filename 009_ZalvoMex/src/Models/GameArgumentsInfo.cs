@@ -56,8 +56,8 @@ namespace ZalvoMex.Models {
                 ("UserId", _userInfo?.UserId), ("AccessToken", _encryptedAccessToken), ("LinkAuthKey", _ncLinkAuthKey), ("LinkAuthCode", _ncLinkAuthCode),
                 ("PlaySecond", _playSecond), ("PublisherAccountId", _publisherAccountId), ("PodUrl", _gamePodUrl), ("PodServerIp", _gamePodServerIp),
             };
-            return string.Join(" ", new[] { _gameArgument }.Concat(values.Where(x => !string.IsNullOrEmpty(x.Value?.ToString())).Select(x => $"/{x.Name}:{x.Value}"))
-                                                        .Where(x => !string.IsNullOrEmpty(x)));
+            var pairs = values.Where(x => !string.IsNullOrEmpty(x.Value?.ToString())).Select(x => $"/{x.Name}:{x.Value}");
+            return string.Join(" ", string.IsNullOrEmpty(_gameArgument) ? pairs : new[] { _gameArgument }.Concat(pairs));
         }
     }
 }

@@ -67,6 +67,8 @@ namespace ZalvoMex.Services.GameJobs
 
         protected override ErrorMapperBase ErrorMapper => _errorMapper;
 
+        protected override GameServiceStatus WorkingStatus => GameServiceStatus.Updating;
+
         /// <summary>
         /// The job runs on the update's signed address, which the user's platform session gives anew each
         /// time; a refusal ends the job with the platform's message.
@@ -79,8 +81,6 @@ namespace ZalvoMex.Services.GameJobs
             context.GameInfo.UpdateInfo.SignedUrl = signedUrl.SignedUrl;
             return await base.ProcessGameAsync(context, cancellationToken).ConfigureAwait(false);
         }
-
-        protected override GameServiceStatus WorkingStatus => GameServiceStatus.Updating;
 
         /// <summary>
         /// The log key the job's start, end and error go under.
