@@ -116,9 +116,12 @@ namespace PlatformApi
             lock (_lock) return _accounts.Values.FirstOrDefault(x => x.PushTokens.ContainsValue(pushToken ?? string.Empty))?.UserId;
         }
 
-        public void AddGame(string gameCode, string appGroupCode, string name)
+        /// <summary>
+        /// A game of the catalogue; services lists the launcher services it supports, joined by '#'.
+        /// </summary>
+        public void AddGame(string gameCode, string appGroupCode, string name, string services = null)
         {
-            lock (_lock) _games[gameCode] = new JObject { ["gameCode"] = gameCode, ["appGroupCode"] = appGroupCode, ["name"] = name };
+            lock (_lock) _games[gameCode] = new JObject { ["gameCode"] = gameCode, ["appGroupCode"] = appGroupCode, ["name"] = name, ["services"] = services };
         }
 
         /// <summary>

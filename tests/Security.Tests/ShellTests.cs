@@ -270,11 +270,10 @@ namespace Security.Tests
             using (var jobs = new GameJobsTests())
             using (var schedulingService = new SchedulingService(Substitute.For<ILogHandler>(), TimeSpan.FromMilliseconds(300), TimeSpan.FromHours(1), TimeSpan.FromHours(1)))
             {
-                await jobs.UpdateAsync();
+                jobs._afterStart = () => Locator.CurrentMutable.RegisterConstant<ISchedulingService>(schedulingService);
                 await jobs.SignInAsync(allowed: true);
-                Locator.CurrentMutable.RegisterConstant<ISchedulingService>(schedulingService);
+                await jobs.UpdateAsync();
                 var context = Locator.Current.GetService<IProgressContextManager>().Get(jobs._gameInfo.BuildId);
-                await Locator.Current.GetService<IntegratedShellViewModel>().EnterPhaseAsync(AppShellPhase.Main);
                 await GameJobsTests.Until(() => context.GameServiceStatus == GameServiceStatus.Installed);
 
                 Directory.Delete(jobs._gameInfo.UpdateInfo.TargetDirectory, true);

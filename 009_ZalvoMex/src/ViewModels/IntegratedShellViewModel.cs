@@ -150,11 +150,13 @@ namespace ZalvoMex.ViewModels
         }
 
         /// <summary>
-        /// The main user logs out to the sign-in; a saved account given then signs in with its saved session and
-        /// the main shell opens for it.
+        /// The main user logs out of the main shell to the sign-in; a saved account given then signs in with its
+        /// saved session and the main shell opens for it.
         /// </summary>
         public async Task ChangeAccountAsync(UserInfo userInfo)
         {
+            if (CurrentPhase != AppShellPhase.Main)
+                return;
             await EnterPhaseAsync(AppShellPhase.Logout);
             if (userInfo != null && (await _mainSignInService.Value.SignInAsync(userInfo)).IsSuccess)
                 await EnterPhaseAsync(AppShellPhase.Main);

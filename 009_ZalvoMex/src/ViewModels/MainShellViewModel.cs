@@ -3,10 +3,12 @@ using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Formula.Core;
+using Formula.Core.IoC;
 using Formula.Services.Log.Handlers;
 using ZalvoMex.Core.Enums;
 using ZalvoMex.Handlers;
 using ZalvoMex.Messages;
+using ZalvoMex.Models;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.Game;
@@ -149,21 +151,42 @@ namespace ZalvoMex.ViewModels
         }
 
         /// <summary>
-        /// The main shell is shown: the game requests run, the update services start, the home
-        /// browser loads with the page's bound objects, the front views show, the account changes
-        /// (the account list's sign-in, my page's logout) go to the account change handler, the game
-        /// pads are followed and the platform is asked whether the launcher runs in an internet cafe.
+        /// The main shell is shown: the game requests run, the home browser loads with the page's bound
+        /// objects, the front views show, the account changes (the account list's sign-in, my page's logout)
+        /// go to the account change handler, the game pads are followed and the platform is asked whether the
+        /// launcher runs in an internet cafe; the signed-in user's games load, then the update services start.
         /// </summary>
-        public override void OnOpened()
+        public override async void OnOpened()
         {
             _changeAccountSubscription = MessageBus.Current.Listen<ChangeAccountMessage>().Subscribe(x => _changeAccountHandler.Value.ChangeAccountAsync(x.UserInfo));
             _gameRequestService.Value.Start();
-            _updateServiceStarter.Value?.StartServicesAsync();
             _webContentsController.Value?.InitializeAllBrowser();
             _frontViewController.Value.Register(Tutorial);
             _ = _frontViewController.Value.ShowFrontViewsAsync();
             _gamePadService.Value.Start();
             _ = _appSetting.Value.UpdateInternetCafeAsync();
+            await LoadGamesAsync();
+            _updateServiceStarter.Value?.StartServicesAsync();
+        }
+
+        /// <summary>
+        /// The catalogue with its game users, and the builds' tooltips; then the user's games, which the menus
+        /// list and count, the menus again from their configuration, the game menus with their titles, and the
+        /// menus of the user's games. The menus are the view side's (RegisterViews): without it there are none.
+        /// </summary>
+        private async Task LoadGamesAsync()
+        {
+            var gameDataService = _gameDataService.Value;
+            var appLanguage = IoC.Resolve<AppSettingService>().GetSetting<GeneralSetting>().AppLanguage;
+            await gameDataService.InitializeGameInfosAsync();
+            await gameDataService.LoadGameTooltipInfosAsync(appLanguage);
+            var menuController = _menuController.Value;
+            if (menuController == null)
+                return;
+            await gameDataService.ReloadMyGameAsync(true);
+            await menuController.ReloadConfigAsync();
+            await gameDataService.LoadGameTitleInfosAsync(appLanguage);
+            menuController.UpdateMyGameMenus();
         }
 
         /// <summary>
