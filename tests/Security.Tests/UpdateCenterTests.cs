@@ -25,6 +25,7 @@ using ZalvoMex.Services.Game;
 using ZalvoMex.Services.GameJobs;
 using ZalvoMex.Services.SelfUpdate;
 using ZalvoMex.Services.UpdateCenter;
+using ZalvoMex.ViewModels;
 
 namespace Security.Tests
 {
@@ -212,8 +213,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The update center's pause all (UpdateCenterViewModel's PauseAllCommand, through the game
-        /// checker): the update in progress stops before its first file is in, and goes on when resumed.
+        /// The update center's pause all (its view model's PauseAllCommand, through the game checker):
+        /// the update in progress stops before its first file is in, and goes on when resumed.
         /// </summary>
         [Fact]
         public async Task PauseAllPausesTheUpdateInProgress()
@@ -227,7 +228,7 @@ namespace Security.Tests
             var held = _server.Hold(game.GameId);
             await handler.StartUpdateAsync(UpdateRequestType.Normal, game);
             Assert.True(held.Wait(TimeSpan.FromMinutes(1)));
-            Locator.Current.GetService<IGameChecker>().StopAllDownload();
+            Locator.Current.GetService<UpdateCenterViewModel>().PauseAllCommand.Execute(null);
             _server.Release();
             // The center's requests run in turn, so this one ends after the pause.
             await handler.StartUpdateAsync(UpdateRequestType.Normal);

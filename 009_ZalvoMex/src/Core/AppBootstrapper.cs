@@ -488,6 +488,10 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<ZalvoMex.Services.GameJobs.IGameJobPipeline>(), Locator.Current.GetService<IGamePlayManager>(),
                 Locator.Current.GetService<ZalvoMex.Services.SelfUpdate.IPurpleUpdateCenterManager>(),
                 Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
+            // The update center's screen, which its menu leads to (it reads WPF's types only in its tooltip command's work).
+            locator.Register(() => new UpdateCenterViewModel(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IMyGameService>(), logHandler,
+                Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>(), Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>(),
+                Locator.Current.GetService<SelfUpdateContext>(), Locator.Current.GetService<IProgressContextManager>()));
             // The launcher updates itself as a game of its update server; it runs from a version folder beside the others.
             var launcherGameInfo = new Lazy<GameInfo>(() => CreateLauncherGameInfo(Locator.Current.GetService<IAppConfigurationService>()));
             var selfUpdateLogger = new ZalvoMex.Services.SelfUpdate.SelfUpdateLogger(logHandler);
@@ -751,6 +755,8 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<GameHomeViewModel>>(() => new Views.GameHomeView());
             locator.Register<ReactiveUI.IViewFor<GameControlViewModel>>(() => new Views.GameControlView());
             locator.Register<ReactiveUI.IViewFor<GameProgressViewModel>>(() => new Views.GameProgressView());
+            // The update center's view.
+            locator.Register<ReactiveUI.IViewFor<UpdateCenterViewModel>>(() => new Views.UpdateCenterView());
             // The tooltip view for its view model; the other views beside it have no view model of theirs.
             locator.Register<ReactiveUI.IViewFor<ToolTipViewModel>>(() => new Views.ToolTipView());
             // The shell's phases change on the UI thread, which its window follows.

@@ -1,28 +1,32 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Formula.Core;
 using Formula.Core.Extensions;
 using Formula.Data;
-using Formula.Data.Agent;
 using Formula.Data.Game;
 using Formula.Data.GameServices;
 using Formula.Services.Log.Handlers;
 using Formula.View.Core;
+using DynamicData;
 using DynamicData.Binding;
+using ReactiveUI;
 using ZalvoMex.Models;
 using ZalvoMex.Models.GameUsers;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
+using ZalvoMex.Services.GameJobs;
+using ZalvoMex.Services.SelfUpdate;
 using ZalvoMex.Services.UpdateCenter;
 using System.ComponentModel;
-using Formula.Domain.Game;
 using Formula.Utilities;
 using ZalvoMex.ViewModels.Bases;
 
@@ -30,6 +34,11 @@ namespace ZalvoMex.ViewModels
 {
     public partial class UpdateCenterViewModel : CALVENIXViewModelBase
     {
+        /// <summary>
+        /// A tooltip keeps this margin on each side of its trigger grid.
+        /// </summary>
+        private const double TOOLTIP_HORIZONTAL_MARGIN = 10;
+
         private readonly IGameChecker _gameChecker;
 
         private readonly IMyGameService _myGameService;
@@ -42,13 +51,16 @@ namespace ZalvoMex.ViewModels
 
         private readonly SelfUpdateContext _selfUpdateContext;
 
+        private readonly IProgressContextManager _progressContextManager;
+
         public UpdateCenterViewModel(
             IGameChecker gameChecker,
             IMyGameService myGameService, 
             ILogHandler logHandler,
             IUpdateCenterContextSupplier updateCenterContextSupplier,
             IUpdateCenterTaskHandler updateCenterTaskHandler,
-            SelfUpdateContext selfUpdateContext)
+            SelfUpdateContext selfUpdateContext,
+            IProgressContextManager progressContextManager)
         {
             _gameChecker = gameChecker;
             _myGameService = myGameService;
@@ -56,36 +68,24 @@ namespace ZalvoMex.ViewModels
             _updateCenterContextSupplier = updateCenterContextSupplier;
             _updateCenterTaskHandler = updateCenterTaskHandler;
             _selfUpdateContext = selfUpdateContext;
+            _progressContextManager = progressContextManager;
+            _updateCenterItems = new ObservableCollectionExtended<UpdateCenterItem>();
+            _isLoading = true;
 
-            // Vietnamese culture stops every playing game that is ready; other cultures stop only
-            // games that are update-available, downloading or not installed.
+            // Every entry of the update center is cancelled, the waiting jobs first (the task
+            // handler's cancel all).
             CancelAllCommand = CommandFactory.Create(
                 () => 
                     {
-                        switch (_cultureContext.PlayingCulture.Value)
-                        {
-                            case PlayingCulture.Vi:
-                                Execute(
-                                    DelegateCommand.Create(
-                                        disposeList: null,
-                                        executeAction: () => _gameChecker.GetPlayingGames((g) => g.IsReady).Iter((g) => _appMessageBus.StopDownload(g))),
-                                    new CallerInfo(nameof(UpdateCenterViewModel))).Subscribe();
-                                break;
-                            default:
-                                Execute(
-                                    DelegateCommand.Create(
-                                        disposeList: null,
-                                        executeAction: () => _gameChecker.GetPlayingGames((g) => g.GameStatus == GameStatus.UpdateAvailable || g.GameStatus == GameStatus.Downloading || g.GameStatus == GameStatus.NotInstalled).Iter((g) => _appMessageBus.StopDownload(g))),
-                                    new CallerInfo(nameof(UpdateCenterViewModel))).Subscribe();
-                                break;
-                        }
-                        // Progress bars are cleared right after the stop requests are queued,
-                        // without waiting for them to complete.
-                        ClearAllProgress();
+                        Execute(
+                            DelegateCommand.Create(
+                                disposeList: null,
+                                executeAction: () => _updateCenterTaskHandler.CancelAllAsync()),
+                            new CallerInfo(nameof(UpdateCenterViewModel))).Subscribe();
                     });
 
             ClearCommand = CommandFactory.Create(
-                () => _updateCenterTaskHandler.Put(new UpdateCenterTask(_updateCenterContext.UpdateCanceling, _logHandler)));
+                () => _updateCenterTaskHandler.Put(new UpdateCenterTask(UpdateCanceling, _logHandler)));
 
             StartCommand = CommandFactory.Create(
                 () =>
@@ -94,37 +94,9 @@ namespace ZalvoMex.ViewModels
                         // changes to IsEnabledStartCommand so this does not re-trigger it.
                         IsEnabledStartCommand = false;
 
-                        switch (_cultureContext.PlayingCulture.Value)
-                        {
-                            // Vietnamese culture also resumes paused downloads; other cultures
-                            // start only update-available and not-installed games.
-                            case PlayingCulture.Vi:
-                                _gameChecker.GetPlayingGames((g) => g.GameStatus == GameStatus.UpdateAvailable || g.GameStatus == GameStatus.NotInstalled || g.GameStatus == GameStatus.PauseDownloading)
-                                    .Iter(
-                                        g =>
-                                            {
-                                                var gameName = g.GameInfoWithEula.GameInfo.GameTitle.BestMatchCultureString();
-                                                Execute(
-                                                    DelegateCommand.Create(
-                                                        disposeList: null,
-                                                        executeAction: () => gameName.InvokeMainThread(title => _appMessageBus.StartDownload(g))),
-                                                    new CallerInfo(nameof(UpdateCenterViewModel))).Subscribe();
-                                            });
-                                break;
-                            default:
-                                _gameChecker.GetPlayingGames((g) => g.GameStatus == GameStatus.UpdateAvailable || g.GameStatus == GameStatus.NotInstalled)
-                                    .Iter(
-                                        g =>
-                                            {
-                                                var gameName = g.GameInfoWithEula.GameInfo.GameTitle.BestMatchCultureString();
-                                                Execute(
-                                                    DelegateCommand.Create(
-                                                        disposeList: null,
-                                                        executeAction: () => gameName.InvokeMainThread(title => _appMessageBus.StartDownload(g))),
-                                                    new CallerInfo(nameof(UpdateCenterViewModel))).Subscribe();
-                                            });
-                                break;
-                        }
+                        // The entries that are not started, updatable or not installed, start.
+                        _updateCenterItems.Where((g) => g.IsUpdatable || g.IsInstallable).ToList()
+                            .ForEach(ProceedUpdateCenterItemAction);
                     },
                 Observable.FromEventPattern(this, nameof(PropertyChanged)).Select(x => x.EventArgs as PropertyChangedEventArgs)
                     .Where(x => x != null)
@@ -138,13 +110,15 @@ namespace ZalvoMex.ViewModels
                     .Where(propertyName => propertyName != nameof(IsEnabledStartCommand)),
                 new CallerInfo(nameof(UpdateCenterViewModel)));
 
-            ClearingItemCommand = CommandFactory.Create(param => OnClearingItemAction(param as ClearingUpdateCenterItem));
+            ClearingItemCommand = CommandFactory.Create(param => OnClearingItemAction(param as UpdateCenterItem));
 
             PauseAllCommand = CommandFactory.Create(() => _gameChecker.StopAllDownload());
 
-            ToolTipOpenedCommand = CommandFactory.Create<System.Windows.Controls.ToolTipEventArgs>(
-                args =>
+            // The argument is read as WPF's type only when the command runs.
+            ToolTipOpenedCommand = CommandFactory.Create(
+                param =>
                     {
+                        var args = param as System.Windows.Controls.ToolTipEventArgs;
                         // Tooltip events from sources that are not dependency objects are ignored.
                         if (args == null || !(args.OriginalSource is DependencyObject d))
                         {
@@ -152,8 +126,13 @@ namespace ZalvoMex.ViewModels
                         }
 
                         var toolTip = d as System.Windows.Controls.ToolTip;
-                        var anchorElement = toolTip.GetPropertyValue<System.Windows.Controls.Control>(nameof(toolTip.PlacementTarget));
+                        var anchorElement = toolTip?.PlacementTarget as System.Windows.Controls.Control;
                         var triggerElementGrid = FindParent<System.Windows.Controls.Grid>(anchorElement);
+                        if (triggerElementGrid == null)
+                        {
+                            return;
+                        }
+
                         // The tooltip is capped to the trigger grid's width minus a margin on each
                         // side; e.g. a 400 wide grid with margin 10 gives at most 380.
                         var tooltipMaxWidth = triggerElementGrid.ActualWidth - 2 * TOOLTIP_HORIZONTAL_MARGIN;
@@ -170,14 +149,32 @@ namespace ZalvoMex.ViewModels
                         {
                             tooltipContentElement.MaxWidth = tooltipMaxWidth;
                         }
-                    },
-                () => IgnoreTooltip == false);
+                    });
 
+            // Once the view is loaded, the center takes its games in.
             UpdateCenterLoadedCommand = CommandFactory.Create(
-                () => updateCenterLoaded.InvokeMainThread(() => IsLoading = false));
+                () => { ResetUpdateCenter(); IsLoading = false; });
 
             AllClickCommand = CommandFactory.Create(
-                () => OnUpdateCenterItemAction(_updateCenterItemProcessingGameOn.Value));
+                () => OnUpdateCenterItemAction(_updateCenterItems.FirstOrDefault(x => x.UpdateCenterItemType == UpdateCenterItemType.Working)));
+
+            UpdateCenterItemCommand = CommandFactory.Create(param => OnUpdateCenterItemAction(param as UpdateCenterItem));
+
+            // The list follows the center's entries; while the view is shown, a game that ends or a
+            // changed game list takes the center's games in again.
+            Observable.FromEventPattern<EventArgs>(h => _updateCenterContextSupplier.UpdateContextCollectionChanged += h,
+                                                   h => _updateCenterContextSupplier.UpdateContextCollectionChanged -= h)
+                      .StartWith(default(EventPattern<EventArgs>))
+                      .ObserveOn(ReactiveUI.RxApp.MainThreadScheduler)
+                      .Subscribe(_ => ResetUpdateCenterItems());
+            _updateCenterItems.ToObservableChangeSet<IObservableCollection<UpdateCenterItem>, UpdateCenterItem>().AutoRefresh(x => x.UpdateCenterItemType)
+                              .ObserveOn(ReactiveUI.RxApp.MainThreadScheduler)
+                              .Subscribe(_ => ResetItemStates());
+            this.WhenActivated(disposables =>
+                Observable.FromEventPattern<EventArgs>(_gameChecker, nameof(IGameChecker.GameStatusChanged))
+                          .Merge(Observable.FromEventPattern<EventArgs>(_myGameService, nameof(IMyGameService.OnUpdated)))
+                          .Subscribe(_ => ResetUpdateCenter())
+                          .DisposeWith(disposables));
         }
 
         #region NotifyProperty
@@ -186,13 +183,16 @@ namespace ZalvoMex.ViewModels
         
 
         private bool _hasPendingItems;
-        
+
+        public bool HasPendingItems { get => _hasPendingItems; private set => this.RaiseAndSetIfChanged(ref _hasPendingItems, value); }
 
         private bool _hasUpdatableItems;
-        
+
+        public bool HasUpdatableItems { get => _hasUpdatableItems; private set => this.RaiseAndSetIfChanged(ref _hasUpdatableItems, value); }
 
         private bool _hasUpdateCenterItems;
-        
+
+        public bool HasUpdateCenterItems { get => _hasUpdateCenterItems; private set => this.RaiseAndSetIfChanged(ref _hasUpdateCenterItems, value); }
 
         private bool _isOpen;
 
@@ -206,13 +206,18 @@ namespace ZalvoMex.ViewModels
 
         
         private bool _isEmpty;
-        
+
+        public bool IsEmpty { get => _isEmpty; private set => this.RaiseAndSetIfChanged(ref _isEmpty, value); }
 
         
 
         private bool _isEnabledStartCommand;
 
-        
+        /// <summary>
+        /// The start is enabled while an entry waits to be started and the launcher's major update
+        /// does not run.
+        /// </summary>
+        public bool IsEnabledStartCommand { get => _isEnabledStartCommand; private set => this.RaiseAndSetIfChanged(ref _isEnabledStartCommand, value); }
 
         private bool _isGameInstalling;
 
@@ -220,15 +225,23 @@ namespace ZalvoMex.ViewModels
 
         private bool _isLoading;
 
-        
+        public bool IsLoading { get => _isLoading; private set => this.RaiseAndSetIfChanged(ref _isLoading, value); }
         private bool _isMajorSelfUpdating;
-        
+
+        public bool IsMajorSelfUpdating { get => _isMajorSelfUpdating; private set => this.RaiseAndSetIfChanged(ref _isMajorSelfUpdating, value); }
 
         private IUpdateCenterContext _updateCenterContext;
 
         
 
         private IObservableCollection<UpdateCenterItem> _updateCenterItems;
+
+        /// <summary>
+        /// The center's entries in its order: working, pending and updatable.
+        /// </summary>
+        public IObservableCollection<UpdateCenterItem> UpdateCenterItems => _updateCenterItems;
+
+        private IEnumerable<UpdateCenterItem> PendingItems => _updateCenterItems.Where(item => item.UpdateCenterItemType == UpdateCenterItemType.Pending);
 
         private bool _showCancelButton;
 
@@ -244,47 +257,23 @@ namespace ZalvoMex.ViewModels
 
         #region Event Processing
 
-        private void OnGameDownloadProgressSerivceChanged(object sender, EventArgs e)
-        {
-            var progressBar = sender as ProgressBar;
-
-            switch (progressBar.GameServiceCategory)
-            {
-                case GameServiceCategory.Agent:
-                    PurpleBoxProgressSize = new ProgressSize(progressBar);
-                    PurpleBoxProgressValue = new ProgressValue(progressBar);
-                    break;
-                default:
-                    GameFileProgressSize = new ProgressSize(progressBar);
-                    GameFileProgressValue = new ProgressValue(progressBar);
-                    break;
-            }
-
-            // Status and category flags are combined into one value so the view can tell agent
-            // progress from game-file progress.
-            ProgressServiceStatus = (GameServiceStatus)((int)progressBar.GameServiceStatus | (int)progressBar.GameServiceCategory);
-
-            // Any status other than None counts as active progress.
-            HasProgress = progressBar.GameServiceStatus != GameServiceStatus.None;
-        }
-
         /// <summary>
         /// Min and Max throw on an empty list, so this needs at least one pending item.
         /// </summary>
         private void ResetPendingItems()
         {
-            ServiceStatusPriority[] allServiceStatus = PendingItems.Select(item => item.ServiceStatusPriority).ToArray();
+            int[] allServiceStatus = PendingItems.Select(item => item.Number).ToArray();
             var minValue = allServiceStatus.Min();
             var maxValue = allServiceStatus.Max();
 
-            // Highest priority is cleared before the lowest is set, so with a single priority
-            // level every item ends up marked as the longest wait.
-            foreach (var item in PendingItems.Where(item => item.ServiceStatusPriority == maxValue))
+            // The first pending item in the center's order has waited longest; the last is cleared
+            // before the first is set, so a single pending item ends up marked as the longest wait.
+            foreach (var item in PendingItems.Where(item => item.Number == maxValue))
             {
                 item.LongestWaitTime = false;
             }
 
-            foreach (var item in PendingItems.Where(item => item.ServiceStatusPriority == minValue))
+            foreach (var item in PendingItems.Where(item => item.Number == minValue))
             {
                 item.LongestWaitTime = true;
             }
@@ -292,38 +281,64 @@ namespace ZalvoMex.ViewModels
 
         private void ProceedUpdateCenterItemAction(UpdateCenterItem item)
         {
-            var cultureGameTitle = item.GameInfo.GameTitle.BestMatchCultureString();
-            
             switch (item)
             {
-                // Install or update goes first; pause is tried before resume when an item allows
-                // both.
+                // Install or update goes first (the entry then waits in the center's queue); a
+                // waiting entry starts now; pause is tried before resume when an item allows both.
                 case UpdateCenterItem updateCenterItem when updateCenterItem.IsInstallable
                                                             || updateCenterItem.IsUpdatable:
                     Execute(
                         DelegateCommand.Create(
                             disposeList: null,
-                            executeAction: () => cultureGameTitle.InvokeMainThread(
-                                title => updateCenterItem.Progress(updateCenterItem.AddTaskTarget, title))),
+                            executeAction: () => AddTaskTarget(updateCenterItem.IsInstallable
+                                ? _updateCenterTaskHandler.ForceInstallAsync(updateCenterItem.GameInfo)
+                                : _updateCenterTaskHandler.StartUpdateAsync(UpdateRequestType.Normal, updateCenterItem.GameInfo))),
                         new CallerInfo(nameof(UpdateCenterViewModel))).Subscribe();
                     break;
-                case CancelableUpdateCenterItem cancelableUpdateCenterItem when cancelableUpdateCenterItem.IsPausable:
+                case UpdateCenterItem pendingUpdateCenterItem when pendingUpdateCenterItem.UpdateCenterItemType == UpdateCenterItemType.Pending:
                     Execute(
                         DelegateCommand.Create(
                             disposeList: null,
-                            executeAction: () => cultureGameTitle.InvokeMainThread(
-                                title => cancelableUpdateCenterItem.Pause(title))),
+                            executeAction: () => _updateCenterTaskHandler.ForceStartAsync(pendingUpdateCenterItem.GameInfo)),
                         new CallerInfo(nameof(UpdateCenterViewModel))).Subscribe();
                     break;
-                case CancelableUpdateCenterItem cancelableUpdateCenterItem when cancelableUpdateCenterItem.IsResumable:
+                case UpdateCenterItem cancelableUpdateCenterItem when cancelableUpdateCenterItem.IsPausable:
                     Execute(
                         DelegateCommand.Create(
                             disposeList: null,
-                            executeAction: () => cultureGameTitle.InvokeMainThread(
-                                title => cancelableUpdateCenterItem.Resume(title))),
+                            executeAction: () => _updateCenterTaskHandler.PauseAsync(cancelableUpdateCenterItem.GameInfo)),
+                        new CallerInfo(nameof(UpdateCenterViewModel))).Subscribe();
+                    break;
+                case UpdateCenterItem cancelableUpdateCenterItem when cancelableUpdateCenterItem.IsResumable:
+                    Execute(
+                        DelegateCommand.Create(
+                            disposeList: null,
+                            executeAction: () => _updateCenterTaskHandler.ResumeAsync(cancelableUpdateCenterItem.GameInfo)),
                         new CallerInfo(nameof(UpdateCenterViewModel))).Subscribe();
                     break;
             }
+        }
+
+        private void OnUpdateCenterItemAction(UpdateCenterItem item)
+        {
+            if (item != null)
+            {
+                ProceedUpdateCenterItemAction(item);
+            }
+        }
+
+        /// <summary>
+        /// The entry's job is cancelled and the entry leaves the center.
+        /// </summary>
+        private void OnClearingItemAction(UpdateCenterItem item)
+        {
+            if (item == null)
+            {
+                return;
+            }
+
+            _ = _updateCenterTaskHandler.CancelAsync(item.GameInfo);
+            _updateCenterTaskHandler.Put(new UpdateCenterTask(() => Delete(item.Context), _logHandler));
         }
 
         #endregion
@@ -331,15 +346,74 @@ namespace ZalvoMex.ViewModels
         #region Methods
 
         /// <summary>
-        /// Resets both the game-file bars and the agent bars to their default values.
+        /// The installed games that need an update join the center, then the games with a job,
+        /// waiting or at work, with the job's status.
         /// </summary>
-        private void ClearAllProgress()
+        private void ResetUpdateCenter()
         {
-            GameFileProgressValue = default;
-            GameFileProgressSize = default;
+            using (_updateCenterContextSupplier.SuspendNotifications())
+            {
+                _updateCenterContextSupplier.ResetUpdateRequiredContextList();
+                foreach (var context in _progressContextManager.GetAll().Where(x => IsWorking(x.GameServiceStatus)
+                             && _updateCenterContextSupplier.GetUpdateContext(x.GameInfo.BuildId)?.ServiceStatus != x.GameServiceStatus))
+                {
+                    _updateCenterContextSupplier.AddUpdateContext(new GameJobState(null, context.GameInfo, context.UpdateMode, UpdateRequestType.Normal, context.GameServiceStatus));
+                }
+            }
+        }
 
-            PurpleBoxProgressValue = default;
-            PurpleBoxProgressSize = default;
+        /// <summary>
+        /// Once the request is made, the game joins the center with its job.
+        /// </summary>
+        private void AddTaskTarget(Task request)
+        {
+            _updateCenterTaskHandler.Put(new UpdateCenterTask(async () =>
+            {
+                await request.ConfigureAwait(false);
+                ResetUpdateCenter();
+            }, _logHandler));
+        }
+
+        /// <summary>
+        /// The entries whose update was cancelled leave the center.
+        /// </summary>
+        private Task UpdateCanceling()
+        {
+            return Delete(_updateCenterContextSupplier.UpdateContextList.Where(x => x.UpdateCenterRequest == UpdateCenterRequest.Cancel).ToArray());
+        }
+
+        private Task Delete(params IUpdateCenterContext[] contexts)
+        {
+            _updateCenterContextSupplier.DeleteUpdateContext(contexts.Select(x => x.GameInfo.BuildId).ToArray());
+            return Task.CompletedTask;
+        }
+
+        private void ResetUpdateCenterItems()
+        {
+            _updateCenterItems.Load(_updateCenterContextSupplier.UpdateContextList.Select((context, index) => new UpdateCenterItem(context, index + 1)));
+        }
+
+        private void ResetItemStates()
+        {
+            HasUpdateCenterItems = _updateCenterItems.Count > 0;
+            IsEmpty = !HasUpdateCenterItems;
+            HasPendingItems = PendingItems.Any();
+            HasUpdatableItems = _updateCenterItems.Any(x => x.IsUpdatable || x.IsInstallable);
+            IsMajorSelfUpdating = _selfUpdateContext.PurpleMajorUpdateContext.SelfUpdateStatus != SelfUpdateStatus.None;
+            IsEnabledStartCommand = HasUpdatableItems && !IsMajorSelfUpdating;
+            if (HasPendingItems)
+            {
+                ResetPendingItems();
+            }
+        }
+
+        private static bool IsWorking(GameServiceStatus status) =>
+            status == GameServiceStatus.Installing || status == GameServiceStatus.Updating || status == GameServiceStatus.CheckingFiles;
+
+        private static T FindParent<T>(DependencyObject child) where T : DependencyObject
+        {
+            var parent = child == null ? null : System.Windows.Media.VisualTreeHelper.GetParent(child);
+            return parent == null || parent is T ? parent as T : FindParent<T>(parent);
         }
 
         #endregion
@@ -359,6 +433,11 @@ namespace ZalvoMex.ViewModels
         private readonly ICommand _resumeAllCommand;
 
         public ICommand ToolTipOpenedCommand { get; }
+
+        /// <summary>
+        /// An entry's own action: install or update, start now, pause or resume.
+        /// </summary>
+        public ICommand UpdateCenterItemCommand { get; }
 
         public ICommand UpdateCenterLoadedCommand { get; }
         

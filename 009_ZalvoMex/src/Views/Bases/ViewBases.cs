@@ -76,6 +76,8 @@ namespace ZalvoMex.Views.Bases
 
     public class GameProgressViewBase : PurpleUserControlBase<GameProgressViewModel> { }
 
+    public class UpdateCenterViewBase : PurpleUserControlBase<UpdateCenterViewModel> { }
+
     // Main navigation.
     public class MainNavigationViewBase : PurpleUserControlBase<MainNavigationViewModel> { }
 
