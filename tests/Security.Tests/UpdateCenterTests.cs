@@ -27,6 +27,7 @@ using ZalvoMex.Services.GameJobs;
 using ZalvoMex.Services.Modules;
 using ZalvoMex.Services.SelfUpdate;
 using ZalvoMex.Services.UpdateCenter;
+using ZalvoMex.ViewModels;
 
 namespace Security.Tests
 {
@@ -222,8 +223,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The update center's pause all (UpdateCenterViewModel's PauseAllCommand, through the game
-        /// checker): the update in progress stops before its first file is in, and goes on when resumed.
+        /// The update center's pause all (its view model's PauseAllCommand, through the game checker):
+        /// the update in progress stops before its first file is in, and goes on when resumed.
         /// </summary>
         [Fact]
         public async Task PauseAllPausesTheUpdateInProgress()
@@ -235,7 +236,7 @@ namespace Security.Tests
             var held = _server.Hold(game.GameId);
             await handler.StartUpdateAsync(UpdateRequestType.Normal, game);
             Assert.True(held.Wait(TimeSpan.FromMinutes(1)));
-            Locator.Current.GetService<IGameChecker>().StopAllDownload();
+            Locator.Current.GetService<UpdateCenterViewModel>().PauseAllCommand.Execute(null);
             _server.Release();
             // The center's requests run in turn, so this one ends after the pause.
             await handler.StartUpdateAsync(UpdateRequestType.Normal);
