@@ -38,6 +38,7 @@ using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Models.GameUsers;
 using Formula.View.Core;
 using ZalvoMex.Services.Menu;
+using Purple.Services.Menu.Constants;
 using ZalvoMex.PolicyValidator;
 using Formula.Updaters;
 using ZalvoMex.Services.Install;
@@ -729,12 +730,12 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<MainShellViewModel>>(() => new Views.MainShellView());
 
             // The menu status handlers of the modules, PurpleOn and the update center, by menu id (the
-            // module's name, "updateCenter": the code names none); their menu items are WPF types.
+            // module's name, MenuIds.UpdateCenter); their menu items are WPF types.
             var menuStatusHandlerManager = new MenuStatusHandlerManager();
             foreach (var modulePod in ModuleService.AllModulePods.Where(x => x != ModulePods.PurpleOn))
                 menuStatusHandlerManager.Add(modulePod.ToString(), new ModuleServiceMenuStatusHandler(modulePod));
             menuStatusHandlerManager.Add(ModulePods.PurpleOn.ToString(), new PurpleOnMenuStatusHandler(Locator.Current.GetService<PurpleOnContext>()));
-            menuStatusHandlerManager.Add("updateCenter", new ZalvoMex.Services.UpdateCenter.UpdateCenterMenuStatusHandler(
+            menuStatusHandlerManager.Add(MenuIds.UpdateCenter, new ZalvoMex.Services.UpdateCenter.UpdateCenterMenuStatusHandler(
                 Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterContextSupplier>()));
             locator.RegisterConstant(menuStatusHandlerManager);
             // The setting screens' views for their view models.

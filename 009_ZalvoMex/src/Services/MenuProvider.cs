@@ -3,6 +3,7 @@ using Formula.Data.Menu;
 using Formula.Data.Models;
 using Formula.Data.Modules;
 using ZalvoMex.Models;
+using Purple.Services.Menu.Constants;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -21,7 +22,8 @@ namespace ZalvoMex.Services
 
         /// <summary>
         /// The group's menus of MenuConfig.json, read once until Clear, each leading to the type its entry names. A module's
-        /// menu (its id the module's name) is a module menu item, which its status handler follows.
+        /// menu (its id the module's name) is a module menu item, the update center's an update center menu item, which their
+        /// status handlers follow.
         /// </summary>
         public IEnumerable<PurpleMenuItem> GetDefaultMenus(MenuGroup menuGroup) => _defaultMenus.GetOrAdd(menuGroup, group =>
         {
@@ -30,7 +32,8 @@ namespace ZalvoMex.Services
                    .Where(x => x.MenuGroup == group)
                    .Select(x =>
                    {
-                       var menu = !Enum.TryParse(x.Id, out ModulePods modulePod) ? new PurpleBadgedMenuItem()
+                       var menu = x.Id == MenuIds.UpdateCenter ? new UpdateCenterMenuItem()
+                                  : !Enum.TryParse(x.Id, out ModulePods modulePod) ? new PurpleBadgedMenuItem()
                                   : modulePod == ModulePods.PurpleOn ? new PurpleOnMenuItem() : new PurpleModuleMenuItem();
                        menu.Id = x.Id;
                        menu.LabelId = x.LabelId;

@@ -10,5 +10,7 @@ namespace Purple.Services.Menu.Constants
         public const string GamesInDevelopment = "gamesInDevelopment";
 
         public const string ChangeLanguage = "changeLanguage";
+
+        public const string UpdateCenter = "updateCenter";
     }
 }
