@@ -191,6 +191,7 @@ namespace Security.Tests
             await shell.EnterPhaseAsync(AppShellPhase.Logout);
             var next = Guid.NewGuid().ToString("N");
             _platform.AddAccount(next, "secret", "Next");
+            _platform.Allow(next, "purchased", _gameId);
             Locator.Current.GetService<ISignInWebViewController>().ShowAsync(Arg.Any<AccountType>()).Returns(_ => new LoginWebSignInResult(_platform.IssueToken(next, "secret"), 0, null));
 
             Assert.True(await shell.SignInShell.SignInAsync());
@@ -199,6 +200,10 @@ namespace Security.Tests
             var gameUserContext = Locator.Current.GetService<IGameUserContext>();
             await Until(() => gameUserContext.GetMainGameUser(_gameInfo.BuildId)?.UserId == next);
             Assert.DoesNotContain(gameUserContext.AllGameUsers, x => x.UserId == last.UserId);
+            // The update services, stopped at the logout, start again with the next user's main shell.
+            await Until(() => Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>().IsEnabled);
+            await Locator.Current.GetService<IGamePlayManager>().StartInstallAsync(_gameInfo, UpdateRequestType.Normal);
+            await Until(() => Locator.Current.GetService<IGameChecker>().CheckInstallation(_gameInfo));
         }
 
         /// <summary>
@@ -363,18 +368,14 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A start with the arguments on the platform stand-in's and the patch stand-in's hosts (the games' and the
-        /// launcher's update server), with the user's install path, and the user's sign-in on the web page (played). The dialogs, the agent and the module
+        /// A start with the arguments on the platform stand-in's and the patch stand-in's hosts (the games' update
+        /// server; the launcher's own is the shipped PurpleDome.config's), with the user's install path, and the user's sign-in on the web page (played). The dialogs, the agent and the module
         /// service and checker are played.
         /// </summary>
         internal static async Task StartAndSignInAsync(PlatformApiServer platform, string userId, string patchHost, string gameInstallPath, string[] arguments,
                                                        Func<MessageBoxViewModel, Task> messageBoxWindow = null, Action afterStart = null)
         {
             TestSettings.WriteLauncherAppConfig(TestSettings.PlatformHosts(platform.Host) + $", \"GameUpdateHost\": \"{patchHost}\"");
-            // The launcher's own game on the same update server, which the update services ask first.
-            var appConfigurationService = new AppConfigurationService(AppDomain.CurrentDomain.BaseDirectory);
-            appConfigurationService.Save("PurpleGameId", "purple");
-            appConfigurationService.Save("PurpleUpdateAddress", patchHost);
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(arguments));
             afterStart?.Invoke();
             var appSettingService = Locator.Current.GetService<AppSettingService>();

@@ -546,7 +546,7 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGamePlayMonitor>(),
                 Locator.Current.GetService<IGameUserContext>(), logHandler, Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IProgressContextManager>(),
                 Locator.Current.GetService<SelfUpdateContext>()));
-            // Issues 16 and 17 (rest): the module service, each module's updates going through it, and UpdateServiceStarter.
+            // The module service, each module's updates going through it, and UpdateServiceStarter.
             locator.RegisterLazySingleton(() => new ModuleService(logHandler, Locator.Current.GetService<IModuleChecker>(), Locator.Current.GetService<IModuleController>(),
                 Locator.Current.GetService<IModuleServiceContextManager>(), Locator.Current.GetService<IModuleStateHandler>(), Locator.Current.GetService<SelfUpdateContext>(),
                 Locator.Current.GetService<ZalvoMex.Services.UpdateCenter.UpdateErrorHandlerFactory>()));

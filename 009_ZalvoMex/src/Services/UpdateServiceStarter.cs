@@ -98,18 +98,20 @@ namespace ZalvoMex.Services
 
         /// <summary>
         /// Starts the launcher's self-update, the module updates, the game services, the scheduling
-        /// timers and the update center, once; a later call gets the first one's result.
+        /// timers and the update center, once until they are stopped; a later call gets that start's
+        /// result. Once stopped (the main shell's logout), the next main shell's start runs anew.
         /// </summary>
         public Task<bool> StartServicesAsync()
         {
             lock (_lock)
             {
-                if (_isStarted || _disposed)
+                if (_isStarted && _stopTaskCompletionSource?.Task.IsCompleted != true || _disposed)
                 {
                     return _startTaskCompletionSource?.Task ?? Task.FromResult(false);
                 }
 
                 _isStarted = true;
+                _stopTaskCompletionSource = null;
                 _startCancellationSource = new CancellationTokenSource();
                 _startTaskCompletionSource = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             }
@@ -119,7 +121,7 @@ namespace ZalvoMex.Services
         }
 
         /// <summary>
-        /// Ends a start in progress and stops what it started, once, waiting at most
+        /// Ends a start in progress and stops what it started, once a start, waiting at most
         /// <see cref="WaitStopServiceTimeout"/> seconds.
         /// </summary>
         public Task<bool> StopServicesAsync()
