@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -273,6 +274,31 @@ namespace Security.Tests
                 Assert.Equal(BuildId.FromValue("TL"), gameUser.BuildId);
                 Assert.Equal("TL", gameUser.GameId);
                 Assert.Equal(new[] { "TL" }, subUser.Info.RegisteredGameList.Select(x => x.Id));
+            }
+        }
+
+        /// <summary>
+        /// A sub-user who signs in to the chosen game is added to the agent as an account of that game.
+        /// </summary>
+        [Fact]
+        public async Task SubUserSignedInToAGameIsAddedToTheAgent()
+        {
+            using (var agent = new PurpleAgent.AgentServer())
+            using (var server = NewServer())
+            {
+                server.AddAccount("sub1", "secret", "Sub");
+                Start(server);
+                await SignInAndOpenAsync();
+                var game = Locator.Current.GetService<IGameInfoManager>().GetGameInfoByGameId("TL");
+                Locator.Current.GetService<IGameRequestService>().Request(new GameIdCheckRequest(game.GroupId, game));
+                await GameJobsTests.Until(() => Locator.Current.GetService<IGameContext>().SelectedGameInfo != null
+                                                && Locator.Current.GetService<ZalvoMex.Services.Agent.IPurpleZoneAgentService>().IsConnected);
+                _webSignInUserId = "sub1";
+
+                Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+
+                await GameJobsTests.Until(() => agent.Instances.Count == 1);
+                Assert.Equal(new KeyValuePair<string, string>("TL", "sub1"), agent.Instances.Single().Value);
             }
         }
 

@@ -52,6 +52,11 @@ namespace ZalvoMex.Services
 
         private IEnumerable<GameUserInfo> _gameUserInfos;
 
+        /// <summary>
+        /// The builds whose game events are registered, each once until Clear.
+        /// </summary>
+        private readonly HashSet<BuildId> _registeredBuildIds = new HashSet<BuildId>();
+
         public SubUserController(Lazy<IGameUserContext> lazyGameUserContext, Lazy<IGameContext> lazyGameContext, IGameInfoManager gameInfoManager,
                                  Lazy<IPurpleZoneAgentService> lazyPurpleZoneAgentService, Lazy<ISubUserInfoService> lazySubUserInfoService,
                                  ILogHandler logHandler, IMapper mapper)
@@ -83,8 +88,12 @@ namespace ZalvoMex.Services
 
         public void Clear()
         {
-            _userDisposables?.Dispose();
-            _userDisposables = null;
+            lock (_registeredBuildIds)
+            {
+                _userDisposables?.Dispose();
+                _userDisposables = null;
+                _registeredBuildIds.Clear();
+            }
         }
 
         /// <summary>
@@ -93,12 +102,17 @@ namespace ZalvoMex.Services
         /// </summary>
         public void RegisterEvent(GameInfo gameInfo)
         {
-            (_userDisposables ?? (_userDisposables = new CompositeDisposable())).Add(
-                _lazyGameUserContext.Value.GetGameUsersChangeSetObservable(gameInfo)
-                                    .Filter(x => x.UserId != UserContext.MainUser?.Info.UserId)
-                                    .OnItemAdded(x => _lazyPurpleZoneAgentService.Value.AddAccountAsync(x.UserId, gameInfo.GameId))
-                                    .OnItemRemoved(x => _lazyPurpleZoneAgentService.Value.RemoveAccountAsync(x.UserId, gameInfo.GameId), false)
-                                    .Subscribe());
+            lock (_registeredBuildIds)
+            {
+                if (!_registeredBuildIds.Add(gameInfo.BuildId))
+                    return;
+                (_userDisposables ?? (_userDisposables = new CompositeDisposable())).Add(
+                    _lazyGameUserContext.Value.GetGameUsersChangeSetObservable(gameInfo)
+                                        .Filter(x => x.UserId != UserContext.MainUser?.Info.UserId)
+                                        .OnItemAdded(x => _lazyPurpleZoneAgentService.Value.AddAccountAsync(x.UserId, gameInfo.GameId))
+                                        .OnItemRemoved(x => _lazyPurpleZoneAgentService.Value.RemoveAccountAsync(x.UserId, gameInfo.GameId), false)
+                                        .Subscribe());
+            }
         }
     }
 }

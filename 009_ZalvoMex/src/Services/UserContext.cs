@@ -87,7 +87,8 @@ namespace ZalvoMex.Services
 
         /// <summary>
         /// The main user of a sign-in takes the place of the one before; the user's services move
-        /// to its API gate.
+        /// to its API gate. The saved sub-users sign in again beside it with their kept sessions, for the
+        /// next multi-play; one whose session has ended stays out.
         /// </summary>
         public static async Task SetMainUserAsync(MainUser user, ApiGate apiGate)
         {
@@ -97,6 +98,17 @@ namespace ZalvoMex.Services
                 _appServiceContainer.Update(apiGate, user.Info.UserId);
                 // The agent starts for the signed-in user, without holding up the sign-in.
                 _ = PurpleZoneAgentService.StartAgentAsync(user);
+            }
+
+            foreach (var userInfo in await _subUserController.PopulateAsync())
+            {
+                try
+                {
+                    await Locator.Current.GetService<SubSignInService>().SignInAsync(userInfo);
+                }
+                catch (GateException)
+                {
+                }
             }
         }
 

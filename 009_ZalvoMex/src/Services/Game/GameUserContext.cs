@@ -52,10 +52,15 @@ namespace ZalvoMex.Services.Game
         }
 
         /// <summary>
-        /// The signed-in main user and sub-users of the group, with its running processes.
+        /// The signed-in main user and sub-users of the group, with its running processes; the sub-users who join
+        /// the group's games, now or later, are told to the agent.
         /// </summary>
-        public Task AddOrUpdateGameUserAsync(GroupId groupId, GameInfo[] gameInfos, IEnumerable<GameProcessInfo> gameProcessInfos) =>
-            _gameUserProvider.AddOrUpdateAsync(groupId, gameInfos, UserContext.MainUser, UserContext.SubUsers.ToArray(), gameProcessInfos);
+        public Task AddOrUpdateGameUserAsync(GroupId groupId, GameInfo[] gameInfos, IEnumerable<GameProcessInfo> gameProcessInfos)
+        {
+            foreach (var gameInfo in gameInfos)
+                _subUserController.RegisterEvent(gameInfo);
+            return _gameUserProvider.AddOrUpdateAsync(groupId, gameInfos, UserContext.MainUser, UserContext.SubUsers.ToArray(), gameProcessInfos);
+        }
 
         /// <summary>
         /// The users of the game's builds leave the list.
