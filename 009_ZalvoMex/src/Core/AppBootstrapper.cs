@@ -334,7 +334,7 @@ namespace ZalvoMex.Core
                 LazyOf<IMyGameService>(), LazyOf<IGameInfoManager>(), LazyOf<ILogHandler>(), LazyOf<LanguageChangedHandler>(), LazyOf<IGameUninstallController>()));
             locator.Register(() => new AllGameViewModel(LazyOf<INcContentService>(), LazyOf<IWebContentsController>(), LazyOf<IGameDataService>()));
             locator.Register(() => new InstalledGameViewModel(LazyOf<IGameUninstallController>()));
-            locator.Register(() => new NotificationWebViewModel("notification"));
+            locator.Register(() => new NotificationWebViewModel(MenuIds.Notice));
             // The navigation between the shell's phases, shown where the view side's window follows them.
             locator.RegisterLazySingleton<INavigateService>(() => new NavigateService(LazyOf<IntegratedShellViewModel>(), LazyOf<Action<Action>>()));
             // The navigation view's menu click handlers.
@@ -759,11 +759,13 @@ namespace ZalvoMex.Core
             locator.Register<ReactiveUI.IViewFor<PurpleOnViewModel>>(() => new Views.PurpleOnView());
             // The screen lock's view, shown in the adorner host.
             locator.Register<ReactiveUI.IViewFor<ScreenLockViewModel>>(() => new Views.ScreenLockView());
-            // The navigation of the main shell that hosts it (its menu items are WPF types), and its view.
+            // The navigation of the main shell that hosts it (its menu items are WPF types), with the chat bot's and the
+            // notice board's badges, and its view.
             Lazy<T> LazyOf<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
             locator.RegisterConstant<Func<ReactiveUI.IScreen, MainNavigationViewModel>>(screen => new MainNavigationViewModel(LazyOf<IAdvertisementService>(),
                 LazyOf<MenuStatusHandlerManager>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(), LazyOf<IMenuStorageService>(), LazyOf<INavigationViewContext>(),
-                LazyOf<IDimmingNativeService>(), LazyOf<ISpecialTooltipService>(), LazyOf<IWebContentsController>(), screen));
+                LazyOf<IDimmingNativeService>(), LazyOf<ISpecialTooltipService>(), LazyOf<IWebContentsController>(), LazyOf<ICustomerChatBotService>(),
+                LazyOf<INewPostInquiryService>(), screen));
             locator.Register<ReactiveUI.IViewFor<MainNavigationViewModel>>(() => new Views.MainNavigationView());
             // The game order and alarm tabs' views.
             locator.Register<ReactiveUI.IViewFor<ViewModels.Settings.GameOrderSettingViewModel>>(() => new Views.Settings.GameOrderSettingView());

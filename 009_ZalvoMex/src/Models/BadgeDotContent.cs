@@ -13,6 +13,11 @@ namespace ZalvoMex.Models
         /// Count shown in the badge.
         /// </summary>
         private int _notificationCount;
+
+        /// <summary>
+        /// The dot shows that something new waits behind the item.
+        /// </summary>
+        public bool HasNotification { get => _hasNotification; set => this.RaiseAndSetIfChanged(ref _hasNotification, value); }
     }
 
     public enum BadgeDotType

@@ -48,6 +48,11 @@ namespace ZalvoMex.Models {
         public Type Type { get => _type; set => this.RaiseAndSetIfChanged(ref _type, value); }
 
         /// <summary>
+        /// The item's badge dot.
+        /// </summary>
+        public BadgeDotContent BadgeContent => _badgeContent ?? (_badgeContent = new BadgeDotContent());
+
+        /// <summary>
         /// Menu items are the same item when their ids match.
         /// </summary>
         public bool Equals(PurpleMenuItem other) => other != null && _id == other._id;

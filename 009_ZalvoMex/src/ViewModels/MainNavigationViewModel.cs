@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
@@ -7,6 +10,7 @@ using Formula.Data.Menu;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data.Contents;
 using Formula.View.Core;
+using ZalvoMex.Configuration;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
 using ZalvoMex.Services;
@@ -32,6 +36,8 @@ namespace ZalvoMex.ViewModels
         private readonly Lazy<IDimmingNativeService> _dimmingNativeService;
         private readonly Lazy<ISpecialTooltipService> _specialTooltipService;
         private readonly Lazy<IWebContentsController> _webContentsController;
+        private readonly Lazy<ICustomerChatBotService> _customerChatBotService;
+        private readonly Lazy<INewPostInquiryService> _newPostInquiryService;
 
         private NavigationBarMenu _currentGameMenu;
 
@@ -77,7 +83,8 @@ namespace ZalvoMex.ViewModels
         public MainNavigationViewModel(Lazy<IAdvertisementService> advertisementService, Lazy<MenuStatusHandlerManager> menuStatusHandlerManager,
                                        Lazy<IGameRequestService> gameRequestService, Lazy<ILogHandler> logHandler, Lazy<IMenuStorageService> menuStorageService,
                                        Lazy<INavigationViewContext> navigationViewContext, Lazy<IDimmingNativeService> dimmingNativeService,
-                                       Lazy<ISpecialTooltipService> specialTooltipService, Lazy<IWebContentsController> webContentsController, IScreen screen)
+                                       Lazy<ISpecialTooltipService> specialTooltipService, Lazy<IWebContentsController> webContentsController,
+                                       Lazy<ICustomerChatBotService> customerChatBotService, Lazy<INewPostInquiryService> newPostInquiryService, IScreen screen)
         {
             _advertisementService = advertisementService;
             _menuStatusHandlerManager = menuStatusHandlerManager;
@@ -88,6 +95,8 @@ namespace ZalvoMex.ViewModels
             _dimmingNativeService = dimmingNativeService;
             _specialTooltipService = specialTooltipService;
             _webContentsController = webContentsController;
+            _customerChatBotService = customerChatBotService;
+            _newPostInquiryService = newPostInquiryService;
             this.screen = screen;
             toggleGnbCommand = CommandFactory.Create(ct => SetGnbOpenedAsync(!IsGnbOpened));
             itemSelectedCommand = CommandFactory.Create(x => _navigationViewContext.Value.SetCurrentMenu((PurpleBadgedMenuItem)x));
@@ -97,7 +106,23 @@ namespace ZalvoMex.ViewModels
                 context.WhenAnyValue(x => x.CurrentGameMenu).Subscribe(x => CurrentGameMenu = x).DisposeWith(disposables);
                 // The panel's selection follows the current menu, whoever chose it.
                 Observable.FromEventPattern<Events.MenuChangedEventArgs>(h => context.CurrentMenuChanged += h, h => context.CurrentMenuChanged -= h)
-                          .Subscribe(x => CurrentGnbSelectionMenuItem = x.EventArgs.Menu.LastMenuItem).DisposeWith(disposables);
+                          .Subscribe(x => OnCurrentMenuChanged(x.EventArgs.Menu.LastMenuItem)).DisposeWith(disposables);
+                // The badges follow the platform on the menus the navigation holds, again as the main shell makes them
+                // anew (the configuration's menus, then the game menus).
+                var menusLoaded = Observable.FromEventPattern<NotifyCollectionChangedEventHandler, NotifyCollectionChangedEventArgs>(
+                    h => context.InstalledGameMenus.CollectionChanged += h, h => context.InstalledGameMenus.CollectionChanged -= h).Select(_ => Unit.Default).StartWith(Unit.Default);
+                // The home menu, the launcher's own game among the game menus, counts the chat bot's unread messages.
+                menusLoaded.Select(_ => context.GetAllGameMenus().FirstOrDefault(x => x.GamePackageId == PurpleApplicationSettings.PurpleLauncherProdGameId))
+                           .Where(x => x != null).DistinctUntilChanged().Subscribe(x =>
+                           {
+                               _customerChatBotService.Value.StartTimer(x);
+                               RefreshBadge(() => _customerChatBotService.Value.UpdateUnreadMessageBadgeAsync(x));
+                           }).DisposeWith(disposables);
+                Disposable.Create(() => _customerChatBotService.Value.StopTimer()).DisposeWith(disposables);
+                // The notices menu shows a dot while the notice board holds a post newer than the user read.
+                menusLoaded.Select(_ => context.GetBadgedMenu(MenuIds.Notice)).Where(x => x != null).DistinctUntilChanged()
+                           .Subscribe(x => RefreshBadge(async () => x.BadgeContent.HasNotification = await _newPostInquiryService.Value.GetHasNewNoticeAsync()))
+                           .DisposeWith(disposables);
                 // Each menu with a status handler shows the status of the service it stands for while the navigation shows.
                 foreach (var menu in context.GetAll<PurpleBadgedMenuItem>())
                     _menuStatusHandlerManager.Value.Get(menu.Id)?.DisposeWith(disposables).Initialize(menu);
@@ -227,6 +252,33 @@ namespace ZalvoMex.ViewModels
             }
 
             await _menuStorageService.Value.SaveGnbOpenedAsync(isOpened);
+        }
+
+        /// <summary>
+        /// The panel's selection is the current menu; the notices menu chosen reads the notice board's posts.
+        /// </summary>
+        private void OnCurrentMenuChanged(PurpleBadgedMenuItem menu)
+        {
+            CurrentGnbSelectionMenuItem = menu;
+            if (menu.Id != MenuIds.Notice)
+                return;
+            _newPostInquiryService.Value.ReadNewPost(menu.Id);
+            menu.BadgeContent.HasNotification = false;
+        }
+
+        /// <summary>
+        /// A badge's refresh from the platform; one that fails leaves the badge as it was.
+        /// </summary>
+        private async void RefreshBadge(Func<Task> refresh)
+        {
+            try
+            {
+                await refresh();
+            }
+            catch (Exception e)
+            {
+                _logHandler.Value.WriteError($"A menu badge could not be refreshed: {e}");
+            }
         }
 
         private void UpdateGnbToggleRedDot() => ShowGnbToggleRedDot = _talkNotificationCount > _seenTalkNotificationCount || _hasUndismissedSpecialTooltip;

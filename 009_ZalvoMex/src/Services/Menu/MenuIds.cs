@@ -12,5 +12,10 @@ namespace Purple.Services.Menu.Constants
         public const string ChangeLanguage = "changeLanguage";
 
         public const string UpdateCenter = "updateCenter";
+
+        /// <summary>
+        /// The notices menu: its id is the notice board's alias, under which its posts' read time is kept.
+        /// </summary>
+        public const string Notice = "notice";
     }
 }
