@@ -62,7 +62,10 @@ namespace ZalvoMex.Models {
 
         public bool IsResumable => _updateCenterItemType == UpdateCenterItemType.Working && _context.DownloadDeltaBytes <= 0;
 
-        private static bool IsWorking(GameServiceStatus status) =>
+        /// <summary>
+        /// A build in one of these statuses has its job at work.
+        /// </summary>
+        internal static bool IsWorking(GameServiceStatus status) =>
             status == GameServiceStatus.Installing || status == GameServiceStatus.Updating || status == GameServiceStatus.CheckingFiles;
     }
 }

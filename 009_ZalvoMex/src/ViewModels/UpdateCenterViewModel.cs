@@ -354,7 +354,7 @@ namespace ZalvoMex.ViewModels
             using (_updateCenterContextSupplier.SuspendNotifications())
             {
                 _updateCenterContextSupplier.ResetUpdateRequiredContextList();
-                foreach (var context in _progressContextManager.GetAll().Where(x => IsWorking(x.GameServiceStatus)
+                foreach (var context in _progressContextManager.GetAll().Where(x => UpdateCenterItem.IsWorking(x.GameServiceStatus)
                              && _updateCenterContextSupplier.GetUpdateContext(x.GameInfo.BuildId)?.ServiceStatus != x.GameServiceStatus))
                 {
                     _updateCenterContextSupplier.AddUpdateContext(new GameJobState(null, context.GameInfo, context.UpdateMode, UpdateRequestType.Normal, context.GameServiceStatus));
@@ -406,9 +406,6 @@ namespace ZalvoMex.ViewModels
                 ResetPendingItems();
             }
         }
-
-        private static bool IsWorking(GameServiceStatus status) =>
-            status == GameServiceStatus.Installing || status == GameServiceStatus.Updating || status == GameServiceStatus.CheckingFiles;
 
         private static T FindParent<T>(DependencyObject child) where T : DependencyObject
         {
