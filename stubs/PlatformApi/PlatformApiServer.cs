@@ -117,11 +117,15 @@ namespace PlatformApi
         }
 
         /// <summary>
-        /// A game of the catalogue; services lists the launcher services it supports, joined by '#'.
+        /// A game of the catalogue; services lists the launcher services it supports, joined by '#'. With an app id,
+        /// its one build (the game code) is that app's; without, the catalogue names no build.
         /// </summary>
-        public void AddGame(string gameCode, string appGroupCode, string name, string services = null)
+        public void AddGame(string gameCode, string appGroupCode, string name, string services = null, string appId = null)
         {
-            lock (_lock) _games[gameCode] = new JObject { ["gameCode"] = gameCode, ["appGroupCode"] = appGroupCode, ["name"] = name, ["services"] = services };
+            var game = new JObject { ["gameCode"] = gameCode, ["appGroupCode"] = appGroupCode, ["name"] = name, ["services"] = services };
+            if (appId != null)
+                game["builds"] = new JArray(new JObject { ["buildId"] = gameCode, ["gameId"] = gameCode, ["appId"] = appId });
+            lock (_lock) _games[gameCode] = game;
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace Security.Tests
         {
             var (supported, other) = ("on" + Guid.NewGuid().ToString("N"), "off" + Guid.NewGuid().ToString("N"));
             _platform.AddAccount("user1", "secret", "One");
-            _platform.AddGame(supported, supported, supported, "purple_on");
+            _platform.AddGame(supported, supported, supported, "purple_on", "app-" + supported);
             _platform.AddGame(other, other, other);
             await GameJobsTests.OpenAsync(_platform, "user1", string.Empty, Path.GetTempPath());
             var gameInfoManager = Locator.Current.GetService<IGameInfoManager>();
@@ -55,7 +55,7 @@ namespace Security.Tests
                 purpleOnService.UpdateSupportPurpleOnGames();
                 // The agent is told the app ids of the games it supports.
                 Assert.True(SpinWait.SpinUntil(() => overlay.Received.Any(x => (int)x["id"] == (int)PurpleOnMessageId.SupportGames), TimeSpan.FromSeconds(10)));
-                Assert.Equal(new[] { gameInfoManager.GetGameInfoByGameId(supported).AppId }, overlay.Received.Last(x => (int)x["id"] == (int)PurpleOnMessageId.SupportGames)["data"].Select(x => (string)x));
+                Assert.Equal(new[] { "app-" + supported }, overlay.Received.Last(x => (int)x["id"] == (int)PurpleOnMessageId.SupportGames)["data"].Select(x => (string)x));
                 var presenters = Locator.Current.GetService<IPresenterServiceProvider>();
 
                 foreach (var gameInfo in new[] { other, supported }.Select(gameInfoManager.GetGameInfoByGameId))
