@@ -160,21 +160,24 @@ namespace ZalvoMex.ViewModels
 
             UpdateCenterItemCommand = CommandFactory.Create(param => OnUpdateCenterItemAction(param as UpdateCenterItem));
 
-            // The list follows the center's entries; while the view is shown, a game that ends or a
+            // While the view is shown, the list follows the center's entries, and a game that ends or a
             // changed game list takes the center's games in again.
-            Observable.FromEventPattern<EventArgs>(h => _updateCenterContextSupplier.UpdateContextCollectionChanged += h,
-                                                   h => _updateCenterContextSupplier.UpdateContextCollectionChanged -= h)
-                      .StartWith(default(EventPattern<EventArgs>))
-                      .ObserveOn(ReactiveUI.RxApp.MainThreadScheduler)
-                      .Subscribe(_ => ResetUpdateCenterItems());
             _updateCenterItems.ToObservableChangeSet<IObservableCollection<UpdateCenterItem>, UpdateCenterItem>().AutoRefresh(x => x.UpdateCenterItemType)
                               .ObserveOn(ReactiveUI.RxApp.MainThreadScheduler)
                               .Subscribe(_ => ResetItemStates());
             this.WhenActivated(disposables =>
+            {
+                Observable.FromEventPattern<EventArgs>(h => _updateCenterContextSupplier.UpdateContextCollectionChanged += h,
+                                                       h => _updateCenterContextSupplier.UpdateContextCollectionChanged -= h)
+                          .StartWith(default(EventPattern<EventArgs>))
+                          .ObserveOn(ReactiveUI.RxApp.MainThreadScheduler)
+                          .Subscribe(_ => ResetUpdateCenterItems())
+                          .DisposeWith(disposables);
                 Observable.FromEventPattern<EventArgs>(_gameChecker, nameof(IGameChecker.GameStatusChanged))
                           .Merge(Observable.FromEventPattern<EventArgs>(_myGameService, nameof(IMyGameService.OnUpdated)))
                           .Subscribe(_ => ResetUpdateCenter())
-                          .DisposeWith(disposables));
+                          .DisposeWith(disposables);
+            });
         }
 
         #region NotifyProperty
