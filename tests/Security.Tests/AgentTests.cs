@@ -1,9 +1,5 @@
 using System;
-using System.Collections.Concurrent;
 using System.IO;
-using System.IO.Compression;
-using System.Net;
-using System.Net.Sockets;
 using System.Linq;
 using System.Threading.Tasks;
 using Formula.Infrastructure.ApplicationInsights;
@@ -133,30 +129,15 @@ namespace Security.Tests
         [Fact]
         public async Task QuitExitsTheAgentAndSendsThePageViews()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var endpoint = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-            probe.Stop();
-            var pageViews = new ConcurrentQueue<string>();
-            using (var listener = new HttpListener())
+            using (var listener = new PageViewListener())
             {
-                listener.Prefixes.Add(endpoint);
-                listener.Start();
-                _ = Task.Run(() => {
-                    while (listener.IsListening) {
-                        var context = listener.GetContext();
-                        using (var reader = new StreamReader(new GZipStream(context.Request.InputStream, CompressionMode.Decompress)))
-                            pageViews.Enqueue(reader.ReadToEnd());
-                        context.Response.Close();
-                    }
-                });
-                await SignInAndStartAgentAsync(settings: $", \"AppInsightsConnectionString\": \"InstrumentationKey=00000000-0000-0000-0000-000000000001;IngestionEndpoint={endpoint}\"");
+                await SignInAndStartAgentAsync(settings: $", \"AppInsightsConnectionString\": \"InstrumentationKey=00000000-0000-0000-0000-000000000001;IngestionEndpoint={listener.Endpoint}\"");
                 Locator.Current.GetService<IAppInsights>().TrackPageView("ScreenLockView");
                 Locator.Current.GetService<IAppInsights>().TrackPageView("SettingView");
 
                 await AppManager.Default.ExitAsync();
 
-                Assert.Equal(2, string.Concat(pageViews).Split(new[] { "\"baseType\":\"PageViewData\"" }, StringSplitOptions.None).Length - 1);
+                Assert.Equal(2, string.Concat(listener.PageViews).Split(new[] { "\"baseType\":\"PageViewData\"" }, StringSplitOptions.None).Length - 1);
             }
 
             Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Stopped)));
