@@ -2,10 +2,12 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using Formula.Services.Log.Handlers;
+using Formula.View.Core;
 using NSubstitute;
 using Splat;
 using Xunit;
 using ZalvoMex.Handlers;
+using ZalvoMex.Models;
 using ZalvoMex.Managers;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
@@ -26,27 +28,39 @@ namespace Security.Tests
         public void Dispose() => _game.Dispose();
 
         /// <summary>
-        /// The install button installs the game into the folder its update info names.
+        /// The install button shows the install options over the main shell; once the update server tells the game's
+        /// size, confirming closes them and installs the game into the folder the user chose.
         /// </summary>
         [Fact]
-        public async Task ProgressInstallCommandInstallsTheGame()
+        public async Task ProgressInstallCommandInstallsIntoTheFolderChosenInTheOptions()
         {
             await _game.SignInAsync(allowed: true);
+            Locator.CurrentMutable.RegisterConstant<Action<Action>>(change => change());
             var gameInfo = _game._gameInfo;
             var installer = _game.ServedPath("installer");
             Directory.CreateDirectory(installer);
             File.WriteAllText(Path.Combine(installer, "setup.exe"), "0123456789");
-            var playManager = Locator.Current.GetService<IGamePlayManager>();
             var viewModel = new GameProgressViewModel(null, Get<IGameCharacterManager>(), Get<IGameChecker>(), Get<IGameContentsController>(), Get<IGameContext>(),
-                Get<IGameInfoManager>(), null, playManager, Get<IGameRequestService>(), Get<IGameServiceStatusProvider>(), Get<IGameUserCharacterHandler>(),
+                Get<IGameInfoManager>(), null, Get<IGamePlayManager>(), Get<IGameRequestService>(), Get<IGameServiceStatusProvider>(), Get<IGameUserCharacterHandler>(),
                 Get<IGameUserContext>(), null, null, Get<ILogDHandler>(), Substitute.For<ILogHandler>(), Get<IMyGameService>(), Get<IProgressContextManager>(),
-                Get<IReservedInstallationService>(), Get<SelfUpdateContext>(), Get<IUpdateCenterTaskHandler>(), Get<IUserSettingContext>(), null);
+                Get<IReservedInstallationService>(), Get<SelfUpdateContext>(), Get<IUpdateCenterTaskHandler>(), Get<IUserSettingContext>(), null,
+                Get<INavigateService>(), Get<GameInstallationOptionsViewModel>);
             viewModel.GameInfo = gameInfo;
+            var host = Get<AdornerContentHostViewModel>();
 
             viewModel.InstallCommand.Execute(null);
 
-            await GameJobsTests.Until(() => File.Exists(_game.PathOf("data/a.pak")) && Get<IGameChecker>().CheckInstallation(gameInfo));
-            Assert.Equal("a 1", File.ReadAllText(_game.PathOf("data/a.pak")));
+            var options = Assert.IsType<GameInstallationOptionsViewModel>(host.ContentViewModel);
+            await GameJobsTests.Until(() => options.UpdateServerConnectStatus == UpdateServerConnectStatus.Success);
+            Assert.Equal(10, options.InstalledFullSize);
+            var folder = _game.ServedPath("chosen");
+            options.InstallPath = folder;
+            options.ConfirmCommand.Execute(null);
+
+            await GameJobsTests.Until(() => host.ContentViewModel == null);
+            var pak = Path.Combine(folder, "data", "a.pak");
+            await GameJobsTests.Until(() => File.Exists(pak) && Get<IGameChecker>().CheckInstallation(gameInfo));
+            Assert.Equal("a 1", File.ReadAllText(pak));
         }
 
         private static T Get<T>() => Locator.Current.GetService<T>();

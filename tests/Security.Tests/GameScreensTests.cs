@@ -1,17 +1,16 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
-using Formula.Data.GameServices;
 using Formula.Services.Log.Handlers;
 using NSubstitute;
 using Splat;
 using Xunit;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
+using ZalvoMex.Models.GameCard;
 using ZalvoMex.Models.GameUsers;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
-using ZalvoMex.Services.Install;
 using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.ViewModels;
 
@@ -28,43 +27,20 @@ namespace Security.Tests
         public void Dispose() => _game.Dispose();
 
         /// <summary>
-        /// Once the update server tells the game's size, confirming installs the game into the folder the user chose.
+        /// An ended game's card shows the EOS uninstall screen over the main shell; its removal removes the game and
+        /// closes the screen.
         /// </summary>
         [Fact]
-        public async Task InstallOptionsConfirmInstallsIntoTheChosenFolder()
-        {
-            await _game.SignInAsync(allowed: true);
-            var gameInfo = _game._gameInfo;
-            Directory.CreateDirectory(_game.ServedPath("installer"));
-            File.WriteAllText(_game.ServedPath("installer/setup.exe"), "0123456789");
-            var playManager = Locator.Current.GetService<IGamePlayManager>();
-            var viewModel = new GameInstallationOptionsViewModel(null, Locator.Current.GetService<IGameInstallService>());
-            viewModel.Initialize(gameInfo, options => playManager.StartInstallAsync(gameInfo, UpdateRequestType.Normal, options));
-            await GameJobsTests.Until(() => viewModel.UpdateServerConnectStatus == UpdateServerConnectStatus.Success);
-            Assert.Equal(10, viewModel.InstalledFullSize);
-            var folder = _game.ServedPath("chosen");
-
-            viewModel.InstallPath = folder;
-            viewModel.ConfirmCommand.Execute(null);
-
-            var pak = Path.Combine(folder, "data", "a.pak");
-            await GameJobsTests.Until(() => File.Exists(pak) && Locator.Current.GetService<IGameChecker>().CheckInstallation(gameInfo));
-            Assert.Equal("a 1", File.ReadAllText(pak));
-        }
-
-        /// <summary>
-        /// The retired game is removed, and the host that shows the screen closes once it is.
-        /// </summary>
-        [Fact]
-        public async Task EosUninstallRemovesTheGameAndClosesTheHost()
+        public async Task EndedGameCardRemovesTheGameOnTheEosUninstallScreen()
         {
             await _game.SignInAsync(allowed: true);
             await _game.UpdateAsync();
-            var playManager = Locator.Current.GetService<IGamePlayManager>();
-            var host = new AdornerContentHostViewModel(null);
-            var viewModel = new EosGameUninstallViewModel(null, playManager, host, Substitute.For<ILogHandler>(), new[] { _game._gameInfo });
-            host.ContentViewModel = viewModel;
+            Locator.CurrentMutable.RegisterConstant<Action<Action>>(change => change());
+            var host = Locator.Current.GetService<AdornerContentHostViewModel>();
+            var group = Locator.Current.GetService<IGameInfoManager>().GetGameGroupInfo(_game._gameInfo.GroupId);
 
+            Locator.Current.GetService<InstalledGameViewModel>().Command.Execute(new GameCardItem(group));
+            var viewModel = Assert.IsType<EosGameUninstallViewModel>(host.ContentViewModel);
             viewModel.UninstallCommand.Execute(null);
 
             Assert.True(await viewModel.Completion);

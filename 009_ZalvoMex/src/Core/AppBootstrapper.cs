@@ -320,7 +320,7 @@ namespace ZalvoMex.Core
                 LazyOf<IDialogMessageService>(), LazyOf<IDimmingNativeService>(), LazyOf<IGameDataService>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(),
                 LazyOf<IMenuController>(), LazyOf<INavigationViewContext>(), LazyOf<INotificationService>(), LazyOf<UpdateServiceStarter>(),
                 LazyOf<IWebContentsController>(), LazyOf<IWindowsNotificationService>(), LazyOf<IFrontViewController>(), Locator.Current.GetService<TutorialViewModel>(),
-                LazyOf<AppSetting>(), LazyOf<IGamePadService>()));
+                LazyOf<AppSetting>(), LazyOf<IGamePadService>(), Locator.Current.GetService<AdornerContentHostViewModel>()));
             // The tutorial, made for each main shell; the kept flag in the file storage shows it once.
             locator.Register(() => new TutorialViewModel(logHandler, Locator.Current.GetService<INavigationViewContext>(), fileStorageService));
             locator.RegisterLazySingleton(() => new IntegratedShellViewModel(() => Locator.Current.GetService<SplashShellViewModel>(),
@@ -336,7 +336,12 @@ namespace ZalvoMex.Core
             locator.Register(() => new InstalledGameViewModel(LazyOf<IGameUninstallController>()));
             locator.Register(() => new NotificationWebViewModel(MenuIds.Notice));
             // The navigation between the shell's phases, shown where the view side's window follows them.
-            locator.RegisterLazySingleton<INavigateService>(() => new NavigateService(LazyOf<IntegratedShellViewModel>(), LazyOf<Action<Action>>()));
+            locator.RegisterLazySingleton<INavigateService>(() => new NavigateService(LazyOf<IntegratedShellViewModel>(), LazyOf<Action<Action>>(), LazyOf<IAdornerContentHostViewModel>()));
+            // The install options the game progress's install button opens there.
+            locator.Register(() => new GameInstallationOptionsViewModel(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IGameInstallService>()));
+            // The adorner host over the main shell, which shows the screens the navigation opens there.
+            locator.RegisterLazySingleton(() => new AdornerContentHostViewModel(Locator.Current.GetService<INavigateService>()));
+            locator.Register<IAdornerContentHostViewModel>(() => Locator.Current.GetService<AdornerContentHostViewModel>());
             // The navigation view's menu click handlers.
             locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
             // Game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
@@ -492,7 +497,9 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<IGameUserContext>()));
             locator.RegisterLazySingleton<IGameUninstallController>(() => new GameUninstallController(Locator.Current.GetService<IGameChecker>(), progressContextManager,
                 Locator.Current.GetService<ZalvoMex.Services.Dialog.IDialogMessageService>(), Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IMyGameService>(),
-                Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameRequestService>()));
+                Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameRequestService>(),
+                gameInfos => new EosGameUninstallViewModel(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IGamePlayManager>(),
+                    Locator.Current.GetService<IAdornerContentHostViewModel>(), logHandler, gameInfos)));
 
             // The update center, the launcher's self-update, UpdateServiceStarter. The game play manager and the
             // progress contexts come from the games area, resolved at first use. Each presenter averages its own speeds.
@@ -815,7 +822,7 @@ namespace ZalvoMex.Core
                 Service<IGameServiceStatusProvider>(), Service<IGameUserCharacterHandler>(), Service<IGameUserContext>(), Service<IIdentificationService>(),
                 Service<LanguageChangedHandler>(), Service<ILogDHandler>(), Service<ILogHandler>(), Service<IMyGameService>(), Service<IProgressContextManager>(),
                 Service<IReservedInstallationService>(), Service<SelfUpdateContext>(), Service<ZalvoMex.Services.UpdateCenter.IUpdateCenterTaskHandler>(),
-                Service<IUserSettingContext>(), Service<IWebContentsController>()));
+                Service<IUserSettingContext>(), Service<IWebContentsController>(), Service<INavigateService>(), Service<GameInstallationOptionsViewModel>));
             locator.Register(() => new GameSettingViewModel(Service<IGameChecker>(), Service<IGameContentsController>(), Service<IGamePlayManager>(),
                 Service<IProgressContextManager>(), Service<SelfUpdateContext>()));
             locator.Register(() => new MultiPlayViewModel(Service<IGameCharacterManager>(), Service<IGameInfoManager>(), Service<IGamePlayManager>(),

@@ -14,11 +14,13 @@ namespace ZalvoMex.Services
     {
         private readonly Lazy<IntegratedShellViewModel> _integratedShell;
         private readonly Lazy<Action<Action>> _showInShell;
+        private readonly Lazy<IAdornerContentHostViewModel> _adornerContentHost;
 
-        public NavigateService(Lazy<IntegratedShellViewModel> integratedShell, Lazy<Action<Action>> showInShell)
+        public NavigateService(Lazy<IntegratedShellViewModel> integratedShell, Lazy<Action<Action>> showInShell, Lazy<IAdornerContentHostViewModel> adornerContentHost)
         {
             _integratedShell = integratedShell;
             _showInShell = showInShell;
+            _adornerContentHost = adornerContentHost;
         }
 
         /// <summary>
@@ -26,5 +28,18 @@ namespace ZalvoMex.Services
         /// sign-in follows.
         /// </summary>
         public void NavigateToSplash(ServiceRegionType region) => _showInShell.Value(() => _ = _integratedShell.Value.EnterPhaseAsync(AppShellPhase.Splash));
+
+        /// <summary>
+        /// The main shell's adorner host shows the content in place of what it showed, which is closed.
+        /// </summary>
+        public void ShowAdorner(CALVENIXViewModelBase contentViewModel, bool showClose) => _showInShell.Value(() =>
+        {
+            var host = _adornerContentHost.Value;
+            host.ClosedCommand.Execute(null);
+            host.ShowClose = showClose;
+            host.ContentViewModel = contentViewModel;
+        });
+
+        public void CloseAdorner() => _showInShell.Value(() => _adornerContentHost.Value.ClosedCommand.Execute(null));
     }
 }

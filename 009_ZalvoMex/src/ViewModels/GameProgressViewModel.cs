@@ -175,14 +175,24 @@ namespace ZalvoMex.ViewModels
 
         private GroupId groupId;
 
+        private readonly INavigateService _navigateService;
+
+        /// <summary>
+        /// Makes the install options the install button shows.
+        /// </summary>
+        private readonly Func<GameInstallationOptionsViewModel> _gameInstallationOptions;
+
         public GameProgressViewModel(ICloudFileSyncController cloudFileSyncController, IGameCharacterManager gameCharacterManager, IGameChecker gameChecker,
             IGameContentsController gameContentsController, IGameContext gameContext, IGameInfoManager gameInfoManager, GameMaintenanceMonitor gameMaintenanceMonitor,
             IGamePlayManager gamePlayManager, IGameRequestService gameRequestService, IGameServiceStatusProvider gameServiceStatusProvider,
             IGameUserCharacterHandler gameUserCharacterHandler, IGameUserContext gameUserContext, IIdentificationService identificationService,
             LanguageChangedHandler languageChangedHandler, ILogDHandler logDHandler, ILogHandler logHandler, IMyGameService myGameService,
             IProgressContextManager progressContextManager, IReservedInstallationService reservedInstallationService, SelfUpdateContext selfUpdateContext,
-            IUpdateCenterTaskHandler updateCenterTaskHandler, IUserSettingContext userSettingContext, IWebContentsController webContentsController)
+            IUpdateCenterTaskHandler updateCenterTaskHandler, IUserSettingContext userSettingContext, IWebContentsController webContentsController,
+            INavigateService navigateService, Func<GameInstallationOptionsViewModel> gameInstallationOptions)
         {
+            _navigateService = navigateService;
+            _gameInstallationOptions = gameInstallationOptions;
             _cloudFileSyncController = cloudFileSyncController;
             _gameCharacterManager = gameCharacterManager;
             _gameChecker = gameChecker;
@@ -206,7 +216,7 @@ namespace ZalvoMex.ViewModels
             _updateCenterTaskHandler = updateCenterTaskHandler;
             _userSettingContext = userSettingContext;
             _webContentsController = webContentsController;
-            InstallCommand = CommandFactory.Create(ct => _gamePlayManager.StartInstallAsync(_gameInfo, UpdateRequestType.Normal));
+            InstallCommand = CommandFactory.Create(ShowInstallationOptions);
             UpdateCommand = CommandFactory.Create(ct => _gamePlayManager.StartUpdateAsync(_mainGameUser?.UserId, _gameInfo, UpdateRequestType.Normal));
             CheckFilesCommand = CommandFactory.Create(ct => _gamePlayManager.StartCheckFilesAsync(_mainGameUser?.UserId, _gameInfo, UpdateRequestType.Normal));
             PauseCommand = CommandFactory.Create(ct => _updateCenterTaskHandler.PauseAsync(_gameInfo));
@@ -285,5 +295,20 @@ namespace ZalvoMex.ViewModels
         /// Removes the game, then installs it again.
         /// </summary>
         public ICommand ReinstallCommand { get; }
+
+        /// <summary>
+        /// The user chooses where the game installs; confirmed, the options close and the game installs with them.
+        /// </summary>
+        private void ShowInstallationOptions()
+        {
+            var gameInfo = _gameInfo;
+            var options = _gameInstallationOptions();
+            options.Initialize(gameInfo, x =>
+            {
+                _navigateService.CloseAdorner();
+                _ = _gamePlayManager.StartInstallAsync(gameInfo, UpdateRequestType.Normal, x);
+            });
+            _navigateService.ShowAdorner(options, true);
+        }
     }
 }

@@ -116,8 +116,10 @@ namespace ZalvoMex.ViewModels
                                   Lazy<INotificationService> notificationService, Lazy<UpdateServiceStarter> updateServiceStarter,
                                   Lazy<IWebContentsController> webContentsController, Lazy<IWindowsNotificationService> windowsNotificationService,
                                   Lazy<IFrontViewController> frontViewController, TutorialViewModel tutorial,
-                                  Lazy<AppSetting> appSetting, Lazy<IGamePadService> gamePadService)
+                                  Lazy<AppSetting> appSetting, Lazy<IGamePadService> gamePadService, AdornerContentHostViewModel adornerContentHost)
         {
+            AdornerContentHost = adornerContentHost;
+            adornerContentHost.WhenAnyValue(x => x.ContentViewModel).Subscribe(x => IsAdornerVisible = x != null);
             _frontViewController = frontViewController;
             Tutorial = tutorial;
             _appManager = appManager;
@@ -143,6 +145,16 @@ namespace ZalvoMex.ViewModels
         /// The front view over the main shell, shown by the front view controller while it needs showing.
         /// </summary>
         public TutorialViewModel Tutorial { get; }
+
+        /// <summary>
+        /// The adorner over the shell, which shows the screens opened in it (INavigateService.ShowAdorner).
+        /// </summary>
+        public AdornerContentHostViewModel AdornerContentHost { get; }
+
+        /// <summary>
+        /// Whether the adorner shows a screen.
+        /// </summary>
+        public bool IsAdornerVisible { get => _isAdornerVisible; private set => this.RaiseAndSetIfChanged(ref _isAdornerVisible, value); }
 
         public bool IsLoggingOut
         {

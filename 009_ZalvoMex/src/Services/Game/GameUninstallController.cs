@@ -7,6 +7,9 @@ using ZalvoMex.Exceptions;
 using ZalvoMex.Models;
 using System.Windows;
 using ZalvoMex.Services.Dialog;
+using ZalvoMex.ViewModels;
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -26,6 +29,10 @@ namespace ZalvoMex.Services.Game
         private readonly IGamePlayManager _gamePlayManager;
         private readonly IGameRequestService _gameRequestService;
         /// <summary>
+        /// Makes the screen that removes the given retired games.
+        /// </summary>
+        private readonly Func<IEnumerable<GameInfo>, EosGameUninstallViewModel> _eosGameUninstall;
+        /// <summary>
         /// Placeholder token replaced by the game's build in uninstall messages.
         /// </summary>
         private const string GameBuild = "{GameBuild}";
@@ -34,8 +41,10 @@ namespace ZalvoMex.Services.Game
         /// One dialog service serves both of the fields that hold it.
         /// </summary>
         public GameUninstallController(IGameChecker gameChecker, IProgressContextManager progressContextManager, IDialogMessageService dialogMessageService,
-            INavigateService navigateService, IMyGameService myGameService, IGamePlayManager gamePlayManager, IGameRequestService gameRequestService)
+            INavigateService navigateService, IMyGameService myGameService, IGamePlayManager gamePlayManager, IGameRequestService gameRequestService,
+            Func<IEnumerable<GameInfo>, EosGameUninstallViewModel> eosGameUninstall)
         {
+            _eosGameUninstall = eosGameUninstall;
             _gameChecker = gameChecker;
             _progressContextManager = progressContextManager;
             _dialogMessage = dialogMessageService;
@@ -47,13 +56,17 @@ namespace ZalvoMex.Services.Game
         }
 
         /// <summary>
-        /// Each installed build of the group whose service has ended is offered for removal.
+        /// The installed builds of the group whose service has ended are offered for removal on the
+        /// EOS uninstall screen over the main shell; done once it closes.
         /// </summary>
         public async Task UninstallEosGameAsync(GameGroupInfo gameGroupInfo)
         {
-            foreach (var gameInfo in gameGroupInfo.GameInfos.Where(_gameChecker.CheckInstallation))
+            var installed = gameGroupInfo.GameInfos.Where(_gameChecker.CheckInstallation).ToArray();
+            if (installed.Any())
             {
-                await UninstallEosGameAsync(gameInfo).ConfigureAwait(false);
+                var viewModel = _eosGameUninstall(installed);
+                _navigateService.ShowAdorner(viewModel, true);
+                await viewModel.Completion.ConfigureAwait(false);
             }
         }
 
