@@ -94,6 +94,11 @@ namespace ZalvoMex.ViewModels
 
         private readonly IDisposable _messageBoxSubscription;
 
+        /// <summary>
+        /// Follows whether the adorner host, which outlives the shell, shows a screen.
+        /// </summary>
+        private readonly IDisposable _adornerSubscription;
+
         private ICommand policyDetailCommand;
 
         private ICommand cookiePolicyCommand;
@@ -119,7 +124,7 @@ namespace ZalvoMex.ViewModels
                                   Lazy<AppSetting> appSetting, Lazy<IGamePadService> gamePadService, AdornerContentHostViewModel adornerContentHost)
         {
             AdornerContentHost = adornerContentHost;
-            adornerContentHost.WhenAnyValue(x => x.ContentViewModel).Subscribe(x => IsAdornerVisible = x != null);
+            _adornerSubscription = adornerContentHost.WhenAnyValue(x => x.ContentViewModel).Subscribe(x => IsAdornerVisible = x != null);
             _frontViewController = frontViewController;
             Tutorial = tutorial;
             _appManager = appManager;
@@ -214,6 +219,7 @@ namespace ZalvoMex.ViewModels
             }
 
             _messageBoxSubscription.Dispose();
+            _adornerSubscription.Dispose();
             _changeAccountSubscription?.Dispose();
             _gameRequestService.Value.Stop();
         }
