@@ -337,11 +337,11 @@ namespace ZalvoMex.Core
             locator.Register(() => new NotificationWebViewModel(MenuIds.Notice));
             // The navigation between the shell's phases, shown where the view side's window follows them.
             locator.RegisterLazySingleton<INavigateService>(() => new NavigateService(LazyOf<IntegratedShellViewModel>(), LazyOf<Action<Action>>(), LazyOf<IAdornerContentHostViewModel>()));
-            // The install options the game progress's install button opens there.
-            locator.Register(() => new GameInstallationOptionsViewModel(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IGameInstallService>()));
-            // The adorner host over the main shell, which shows the screens the navigation opens there.
+            // The adorner host over the main shell, which shows the screens the navigation opens over it, and the
+            // install options that the game progress's install button opens there.
             locator.RegisterLazySingleton(() => new AdornerContentHostViewModel(Locator.Current.GetService<INavigateService>()));
             locator.Register<IAdornerContentHostViewModel>(() => Locator.Current.GetService<AdornerContentHostViewModel>());
+            locator.Register(() => new GameInstallationOptionsViewModel(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IGameInstallService>()));
             // The navigation view's menu click handlers.
             locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
             // Game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
