@@ -13,9 +13,9 @@ namespace Formula.View.Core
         void NavigateToSplash(ServiceRegionType region);
 
         /// <summary>
-        /// Shows the content view model in the adorner over the main shell, with or without the adorner's close button.
+        /// Shows the content view model in the adorner over the main shell, which its close button closes.
         /// </summary>
-        void ShowAdorner(CALVENIXViewModelBase contentViewModel, bool showClose);
+        void ShowAdorner(CALVENIXViewModelBase contentViewModel);
 
         /// <summary>
         /// Closes the content the adorner shows.

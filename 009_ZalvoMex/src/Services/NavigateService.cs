@@ -32,11 +32,11 @@ namespace ZalvoMex.Services
         /// <summary>
         /// The main shell's adorner host shows the content in place of what it showed, which is closed.
         /// </summary>
-        public void ShowAdorner(CALVENIXViewModelBase contentViewModel, bool showClose) => _showInShell.Value(() =>
+        public void ShowAdorner(CALVENIXViewModelBase contentViewModel) => _showInShell.Value(() =>
         {
             var host = _adornerContentHost.Value;
             host.ClosedCommand.Execute(null);
-            host.ShowClose = showClose;
+            host.ShowClose = true;
             host.ContentViewModel = contentViewModel;
         });
 

@@ -308,7 +308,7 @@ namespace ZalvoMex.ViewModels
                 _navigateService.CloseAdorner();
                 _ = _gamePlayManager.StartInstallAsync(gameInfo, UpdateRequestType.Normal, x);
             });
-            _navigateService.ShowAdorner(options, true);
+            _navigateService.ShowAdorner(options);
         }
     }
 }

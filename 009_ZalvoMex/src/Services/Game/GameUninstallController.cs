@@ -65,7 +65,7 @@ namespace ZalvoMex.Services.Game
             if (installed.Any())
             {
                 var viewModel = _eosGameUninstall(installed);
-                _navigateService.ShowAdorner(viewModel, true);
+                _navigateService.ShowAdorner(viewModel);
                 await viewModel.Completion.ConfigureAwait(false);
             }
         }
