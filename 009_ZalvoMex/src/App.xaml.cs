@@ -67,6 +67,8 @@ namespace ZalvoMex
             ipcService.StartIpcServer();
             if (!ipcService.IsStarted && !executingOptions.AllowMultiLauncher)
             {
+                // The overlay agent learns from the shared memory that the launcher already runs.
+                Locator.Current.GetService<Services.PurpleOn.IPurpleOnService>().WriteAlready();
                 var activate = new IpcCommand(IpcCommandType.Activate, string.Join(" ", e.Args), executingOptions.PushCommand);
                 _mLogHandler.Debug($"Earlier instance activated: {IpcServer.Send(null, activate, WaitForPreviousInstanceTimeoutMilliseconds)}");
                 Shutdown();
@@ -78,6 +80,7 @@ namespace ZalvoMex
             var shellWindow = new IntegratedShellWindow(shellViewModel);
             MainWindow = shellWindow;
             shellWindow.Show();
+            Locator.Current.GetService<Handlers.AppActivationHandler>().Initialize();
             _ = shellViewModel.EnterPhaseAsync(AppShellPhase.Splash);
         }
 

@@ -41,6 +41,7 @@ namespace ZalvoMex
         private readonly Lazy<Services.Agent.IPurpleZoneAgentService> _purpleZoneAgentService = new Lazy<Services.Agent.IPurpleZoneAgentService>(() => Locator.Current.GetService<Services.Agent.IPurpleZoneAgentService>());
         private readonly Lazy<ILogHandler> _logHandler = new Lazy<ILogHandler>(() => Locator.Current.GetService<ILogHandler>());
         private readonly Lazy<IAppInsights> _appInsights = new Lazy<IAppInsights>(() => Locator.Current.GetService<IAppInsights>());
+
         /// <summary>
         ///     CorePropertyHandlerService 프로퍼티 스값을 변경할 시 발생
         /// </summary>
@@ -50,6 +51,11 @@ namespace ZalvoMex
         /// The program's manager, made on first use; AppBootstrapper registers it.
         /// </summary>
         public static AppManager Default { get; } = new AppManager();
+
+        /// <summary>
+        /// Whether the program's exit has begun.
+        /// </summary>
+        public static bool IsExiting => _isExiting != 0;
 
         // The quit path's exit of the modules and the agent.
         /// <summary>
@@ -87,12 +93,12 @@ namespace ZalvoMex
         }
 
         /// <summary>
-        /// Ends the program after the agent.
+        /// Ends the program after the agent, on the window's thread (the view side's, RegisterViews).
         /// </summary>
         public async Task ShutdownAsync()
         {
             await ExitAsync();
-            Application.Current.Shutdown();
+            Locator.Current.GetService<Action<Action>>()?.Invoke(() => Application.Current.Shutdown());
         }
     }
 }

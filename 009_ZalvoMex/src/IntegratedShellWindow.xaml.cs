@@ -55,6 +55,19 @@ namespace ZalvoMex
             this.WhenAnyValue(x => x.ViewModel.CurrentPhase).Subscribe(ShowPhase);
             MinimizeButton.Click += (sender, e) => WindowState = WindowState.Minimized;
             MaximizeButton.Click += (sender, e) => WindowState = WindowState == WindowState.Maximized ? WindowState.Normal : WindowState.Maximized;
+            Closing += OnClosing;
+        }
+
+        /// <summary>
+        /// The close button goes through AppSettingProcessor, which follows the general setting (the tray, or the
+        /// exit); once the program exits (there, or from the tray), its end of the application closes the window.
+        /// </summary>
+        private async void OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (AppManager.IsExiting)
+                return;
+            e.Cancel = true;
+            await _appSettingProcessor.Value.CloseAsync();
         }
 
         public IScreen SplashShell => ViewModel.SplashShell;

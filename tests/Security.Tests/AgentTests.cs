@@ -123,25 +123,42 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The quit exits the agent and sends the page views still buffered (to a listener here); the quit
-        /// runs once a process, so both are seen in this one test.
+        /// The window's close button, where the user's general setting says exit, quits: it exits the agent and sends
+        /// the page views still buffered (to a listener here); the quit runs once a process, so all are seen in this one test.
         /// </summary>
         [Fact]
-        public async Task QuitExitsTheAgentAndSendsThePageViews()
+        public async Task CloseButtonsExitQuitsTheAgentAndSendsThePageViews()
         {
+            var applicationEnd = new TaskCompletionSource<Action>();
             using (var listener = new PageViewListener())
             {
                 await SignInAndStartAgentAsync(settings: $", \"AppInsightsConnectionString\": \"InstrumentationKey=00000000-0000-0000-0000-000000000001;IngestionEndpoint={listener.Endpoint}\"");
                 Locator.Current.GetService<IAppInsights>().TrackPageView("ScreenLockView");
                 Locator.Current.GetService<IAppInsights>().TrackPageView("SettingView");
 
-                await AppManager.Default.ExitAsync();
+                var appSettingService = Locator.Current.GetService<AppSettingService>();
+                var generalSetting = appSettingService.GetSetting<GeneralSetting>();
+                generalSetting.CloseButtonAppBehavior = Formula.Domain.CloseButtonAppBehavior.Exit;
+                appSettingService.SaveSetting(generalSetting);
+
+                Locator.CurrentMutable.RegisterConstant<Action<Action>>(action => applicationEnd.SetResult(action));
+                try
+                {
+                    await Locator.Current.GetService<AppSettingProcessor>().CloseAsync();
+                }
+                finally
+                {
+                    // The played window's thread is this test's only.
+                    Locator.CurrentMutable.UnregisterCurrent<Action<Action>>();
+                }
 
                 Assert.Equal(2, string.Concat(listener.PageViews).Split(new[] { "\"baseType\":\"PageViewData\"" }, StringSplitOptions.None).Length - 1);
             }
 
             Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Stopped)));
             Assert.False(_agentService.IsConnected);
+            // Then the application ends on the window's thread (played: WPF's end is not run here).
+            Assert.True(applicationEnd.Task.IsCompleted);
             // The modules are exited first, through the agent (the box's executor closes the boxes).
             Assert.Equal(new[] { "closeAllPurpleBox", "stopAgent" }, _agent.Received.Select(x => (string)x["cmd"]).Where(x => x == "closeAllPurpleBox" || x == "stopAgent"));
         }

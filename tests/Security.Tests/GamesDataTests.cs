@@ -96,23 +96,19 @@ namespace Security.Tests
             Assert.Equal(GameDataStatus.Loaded, viewModel.GameDataStatus);
         }
 
+        /// <summary>
+        /// Once the main shell's open has loaded the games, the start's game id selects its game through the game
+        /// requests, as a later start's does (its menu, the default menu without one, are the view side's: menu items
+        /// hold WPF types).
+        /// </summary>
         [Fact]
-        public async Task GameIdOfTheCommandLineIsSelectedThroughTheGameRequests()
+        public async Task GameIdOfTheCommandLineIsSelectedOnceTheMainShellHasLoadedTheGames()
         {
             await SignInAsync("--game-id", "BNS");
-            var options = Locator.Current.GetService<IExecutingOptions>();
+
             await OpenAsync();
-            await GameJobsTests.Until(() => Locator.Current.GetService<IGameDataService>().DataStatus == GameDataStatus.Loaded);
-            var gameContext = Locator.Current.GetService<IGameContext>();
-            var selected = new TaskCompletionSource<GameInfo>();
-            gameContext.CurrentSelectedGameInfoChanged += (sender, gameInfo) => selected.TrySetResult(gameInfo);
-            var requested = Locator.Current.GetService<IGameInfoManager>().GetGameInfoByGameId(options.GameId);
-            var gameRequestService = Locator.Current.GetService<IGameRequestService>();
 
-            gameRequestService.Request(new GameIdCheckRequest(requested.GroupId, requested));
-
-            Assert.Same(selected.Task, await Task.WhenAny(selected.Task, Task.Delay(TimeSpan.FromSeconds(10))));
-            Assert.Equal("BNS", gameContext.SelectedGameInfo.GameId);
+            await GameJobsTests.Until(() => Locator.Current.GetService<IGameContext>().SelectedGameInfo?.GameId == "BNS");
         }
 
         /// <summary>

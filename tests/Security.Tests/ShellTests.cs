@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.IO.MemoryMappedFiles;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -9,6 +11,9 @@ using Formula.Data.GameServices;
 using Formula.Domain;
 using Formula.Infrastructure.Logis;
 using Formula.Services.Log.Handlers;
+using Formula.Agents.PurpleOn.Models;
+using Formula.Data.Game;
+using Formula.Services.Platform.Exceptions;
 using NSubstitute;
 using PlatformApi;
 using Splat;
@@ -61,6 +66,7 @@ namespace Security.Tests
                 await shell.EnterPhaseAsync(AppShellPhase.Splash);
 
                 Assert.Equal(AppShellPhase.SignIn, shell.CurrentPhase);
+                Assert.Equal(PurpleRunStatus.NotSignedIn, ReadRunStatus());
                 Assert.True(await shell.SignInShell.SignInAsync());
 
                 Start(server);
@@ -68,8 +74,67 @@ namespace Security.Tests
                 await shell.EnterPhaseAsync(AppShellPhase.Splash);
 
                 Assert.Equal(AppShellPhase.Main, shell.CurrentPhase);
+                Assert.Equal(PurpleRunStatus.SignedIn, ReadRunStatus());
                 Assert.NotNull(shell.MainShell);
                 Assert.Equal("user1", UserContext.MainUser.Info.UserId);
+            }
+        }
+
+        /// <summary>
+        /// The run state in the overlay's shared memory, read as the overlay agent reads it.
+        /// </summary>
+        private static PurpleRunStatus ReadRunStatus()
+        {
+            using (var memory = MemoryMappedFile.OpenExisting(PurpleOnSharedMemoryHandler.Name))
+            using (var view = memory.CreateViewAccessor(0, sizeof(int)))
+                return (PurpleRunStatus)view.ReadInt32(0);
+        }
+
+        /// <summary>
+        /// A kick from the platform, seen at the next platform call, is told to the user, and the shell goes through
+        /// its logout to the sign-in.
+        /// </summary>
+        [Fact]
+        public async Task KickFromThePlatformEndsInTheSignIn()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                var shell = await OpenMainShellAsync(server);
+                var messages = new ConcurrentQueue<string>();
+                Locator.CurrentMutable.RegisterConstant<Func<MessageBoxViewModel, Task>>(box =>
+                {
+                    messages.Enqueue(box.Message);
+                    return Task.CompletedTask;
+                });
+                server.Kick("user1", "Admin");
+
+                await Assert.ThrowsAsync<GateException>(() => UserContext.MainUser.GetUserProfileAsync());
+
+                await GameJobsTests.Until(() => shell.CurrentPhase == AppShellPhase.SignIn);
+                Assert.Null(UserContext.MainUser);
+                Assert.Contains(messages, x => x.Contains("Admin"));
+            }
+        }
+
+        /// <summary>
+        /// The build the user chooses for a game is kept with the user's settings and read back at a new start's sign-in.
+        /// </summary>
+        [Fact]
+        public async Task ChosenBuildIsReadBackAfterANewSignIn()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddGame("TL", "tl", "Throne");
+                await OpenMainShellAsync(server);
+                GameInfo gameInfo = null;
+                await GameJobsTests.Until(() => (gameInfo = Locator.Current.GetService<IGameInfoManager>().GetGameInfoByGameId("TL")) != null);
+
+                Locator.Current.GetService<ZalvoMex.Services.Game.IGameRequestService>().Request(new ZalvoMex.Models.GameBuildChangeRequest(gameInfo.GroupId, gameInfo));
+                await GameJobsTests.Until(() => Locator.Current.GetService<IUserSettingContext>().GetCurrentUserGameGroupSetting(gameInfo.GroupId)?.SelectedGameBuildId != null);
+
+                Start(server);
+                Assert.True(await SignInAsync(Locator.Current.GetService<IntegratedShellViewModel>()));
+                Assert.Equal(gameInfo.BuildId.Value, Locator.Current.GetService<IUserSettingContext>().GetCurrentUserGameGroupSetting(gameInfo.GroupId).SelectedGameBuildId);
             }
         }
 

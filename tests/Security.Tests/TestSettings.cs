@@ -5,7 +5,7 @@ using System.Linq;
 namespace Security.Tests
 {
     /// <summary>
-    /// What a test's starts of 009 change outside the test, put back on Dispose: the settings files beside the
+    /// What a test's starts of 009 change outside the test, put back on Dispose: the view side's navigation, the settings files beside the
     /// program (a start keeps its user key in PurpleDome.config; tests write their hosts into LauncherAppConfig.json
     /// and ModuleConfig.json), and the data folder, one of the test's own (Mono takes it from XDG_DATA_HOME).
     /// </summary>
@@ -36,6 +36,8 @@ namespace Security.Tests
 
         public void Dispose()
         {
+            // The view side's navigation, which a test may play, is not registered by a start: it goes with the test.
+            Splat.Locator.CurrentMutable.UnregisterAll(typeof(ZalvoMex.Services.INavigationViewContext));
             for (var i = 0; i < Files.Length; i++)
                 File.WriteAllText(PathOf(Files[i]), _shipped[i]);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);

@@ -230,7 +230,8 @@ namespace ZalvoMex.Core
                 Locator.Current.GetService<INavigationViewContext>(), new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>())));
             locator.RegisterLazySingleton<IGameRequestService>(() => new GameRequestService(Locator.Current.GetService<GameAutoService>(),
                 Locator.Current.GetService<IGamePlayManager>(), Locator.Current.GetService<IGameContext>(), Locator.Current.GetService<IIdentificationService>(),
-                logHandler, gameInfoManager, Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<ISubUserController>()));
+                logHandler, gameInfoManager, Locator.Current.GetService<IGameDataService>(), Locator.Current.GetService<ISubUserController>(),
+                Locator.Current.GetService<IUserSettingContext>()));
             locator.RegisterLazySingleton<IMenuStorageService>(() => new MenuStorageService(fileStorageService, logHandler));
             locator.RegisterConstant<ILogPropsBuildHandler>(new LogPropsBuildHandler(gameInfoManager));
             locator.RegisterLazySingleton<ISpecialTooltipService>(() => new SpecialTooltipService(logHandler, fileStorageService));
@@ -303,12 +304,22 @@ namespace ZalvoMex.Core
                 new Lazy<IGameContext>(() => Locator.Current.GetService<IGameContext>()), Locator.Current.GetService<IGameInfoManager>(),
                 new Lazy<IPurpleZoneAgentService>(() => Locator.Current.GetService<IPurpleZoneAgentService>()),
                 new Lazy<ISubUserInfoService>(() => Locator.Current.GetService<ISubUserInfoService>()), logHandler, mapper));
-            UserContext.Initialize(appServiceContainer, Locator.Current.GetService<ISubUserController>());
+            UserContext.Initialize(appServiceContainer, Locator.Current.GetService<ISubUserController>(), Locator.Current.GetService<IUserSettingContext>());
             // The activation path (a later start's arguments over the pipe) and the shells' view models.
             Lazy<T> LazyOf<T>() => new Lazy<T>(() => Locator.Current.GetService<T>());
             locator.RegisterLazySingleton(() => new AppActivationHandler(LazyOf<IAppConfigurationService>(), LazyOf<IAppLanguageController>(), LazyOf<IFileStorageService>(),
                 LazyOf<IFreeApiService>(), LazyOf<IRoleOptionProvider>(), LazyOf<IIpcService>(), LazyOf<ILogHandler>(), LazyOf<ISystemTrayService>(), LazyOf<AppManager>(),
                 LazyOf<IEntryFlowNavigator>(), LazyOf<IGameInfoManager>(), LazyOf<IGameRequestService>(), LazyOf<INavigationViewContext>(), LazyOf<IPurpleOnService>()));
+            // The settings' work on the app: the close button, a game's start and close (the tray is the view side's).
+            locator.RegisterLazySingleton(() => new AppSettingProcessor(AppManager.Default, appSetting, Locator.Current.GetService<IDialogMessageService>(), logHandler,
+                Locator.Current.GetService<ISystemTrayService>(), Locator.Current.GetService<IGameUserContext>(), Locator.Current.GetService<IGamePlayMonitor>(), gameInfoManager));
+            // The menu after the sign-in: the start's entry, else the default menu, over the navigation of the view side.
+            locator.RegisterLazySingleton<IEntryFlowNavigator>(() => new EntryFlowNavigator(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameContext>(),
+                gameInfoManager, Locator.Current.GetService<IMyGameService>(), Locator.Current.GetService<INavigationViewContext>()));
+            locator.RegisterLazySingleton<IEntryMenuHandler>(() => new EntryMenuHandler(Locator.Current.GetService<IEntryFlowNavigator>(), gameInfoManager,
+                Locator.Current.GetService<INavigationViewContext>(), Locator.Current.GetService<IGameRequestService>()));
+            locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), gameInfoManager,
+                Locator.Current.GetService<IMyGameService>(), Locator.Current.GetService<INavigationViewContext>()));
             // Each phase of the shell gets a new shell view model. AppSettingProcessor, the sign-in page's preload
             // (with the browser services), UpdateServiceStarter, the menus and navigation come
             // from the locator at first use.
@@ -320,7 +331,8 @@ namespace ZalvoMex.Core
                 LazyOf<IDialogMessageService>(), LazyOf<IDimmingNativeService>(), LazyOf<IGameDataService>(), LazyOf<IGameRequestService>(), LazyOf<ILogHandler>(),
                 LazyOf<IMenuController>(), LazyOf<INavigationViewContext>(), LazyOf<INotificationService>(), LazyOf<UpdateServiceStarter>(),
                 LazyOf<IWebContentsController>(), LazyOf<IWindowsNotificationService>(), LazyOf<IFrontViewController>(), Locator.Current.GetService<TutorialViewModel>(),
-                LazyOf<AppSetting>(), LazyOf<IGamePadService>(), Locator.Current.GetService<AdornerContentHostViewModel>()));
+                LazyOf<AppSetting>(), LazyOf<IGamePadService>(), Locator.Current.GetService<AdornerContentHostViewModel>(), LazyOf<IEntryMenuHandler>(),
+                LazyOf<IDefaultMenuHandler>()));
             // The tutorial, made for each main shell; the kept flag in the file storage shows it once.
             locator.Register(() => new TutorialViewModel(logHandler, Locator.Current.GetService<INavigationViewContext>(), fileStorageService));
             locator.RegisterLazySingleton(() => new IntegratedShellViewModel(() => Locator.Current.GetService<SplashShellViewModel>(),
@@ -721,13 +733,6 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<IMenuController>(() => new MenuController(new Lazy<IAppServiceContainer>(() => Locator.Current.GetService<IAppServiceContainer>()),
                                                                                      new Lazy<IPurpleOnService>(() => Locator.Current.GetService<IPurpleOnService>()),
                                                                                      navigationViewContext, Locator.Current.GetService<ISpecialTooltipService>()));
-            locator.RegisterLazySingleton<IEntryFlowNavigator>(() => new EntryFlowNavigator(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameContext>(),
-                                                                                             Locator.Current.GetService<IGameInfoManager>(), Locator.Current.GetService<IMyGameService>(),
-                                                                                             navigationViewContext));
-            locator.RegisterLazySingleton<IEntryMenuHandler>(() => new EntryMenuHandler(Locator.Current.GetService<IEntryFlowNavigator>(), Locator.Current.GetService<IGameInfoManager>(),
-                                                                                         navigationViewContext));
-            locator.RegisterLazySingleton<IDefaultMenuHandler>(() => new DefaultMenuHandler(Locator.Current.GetService<IGameChecker>(), Locator.Current.GetService<IGameInfoManager>(),
-                                                                                             Locator.Current.GetService<IMyGameService>(), navigationViewContext));
 
             // The content views for their view models, which the view locator finds for the hosts.
             locator.Register<ReactiveUI.IViewFor<AccountListViewModel>>(() => new Views.AccountListView());

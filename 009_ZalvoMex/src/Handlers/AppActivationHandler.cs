@@ -55,19 +55,26 @@ namespace ZalvoMex.Handlers
         }
 
         /// <summary>
-        /// An activation of the launcher (a later start's arguments over the pipe): the tray icon is
-        /// made on the first one, then each hands its arguments on.
+        /// An activation of the launcher (a later start's arguments over the pipe): the activation's work runs if the
+        /// start has not run it, then each hands its arguments on.
         /// </summary>
         public void Activate(IExecutingOptions options)
         {
-            if (!_activated)
-            {
-                _activated = true;
-                _systemTrayService.Value?.Create();
-            }
-
+            Initialize();
             _logHandler.Value.Debug($"Activated: app group '{options.AppGroupCode}', game '{options.GameId}', uninstall '{options.UninstallGameId}', push '{options.PushCommand}'");
             HandleArguments(options);
+        }
+
+        /// <summary>
+        /// The activation's work, once: the tray icon. The first start runs it as its window opens; its own arguments
+        /// wait for the games, and lead from the main shell's open (IEntryMenuHandler).
+        /// </summary>
+        public void Initialize()
+        {
+            if (_activated)
+                return;
+            _activated = true;
+            _systemTrayService.Value?.Create();
         }
     }
 }

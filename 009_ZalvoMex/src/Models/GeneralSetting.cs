@@ -32,5 +32,17 @@ namespace ZalvoMex.Models {
 
         [DataMember]
         public string GameInstallPath { get => _gameInstallPath; set => this.RaiseAndSetIfChanged(ref _gameInstallPath, value); }
+
+        /// <summary>
+        /// What the window's close button does: to the tray, or the program's exit.
+        /// </summary>
+        [DataMember]
+        public CloseButtonAppBehavior CloseButtonAppBehavior { get => _closeButtonAppBehavior; set => this.RaiseAndSetIfChanged(ref _closeButtonAppBehavior, value); }
+
+        /// <summary>
+        /// What the launcher does when a game starts; a launcher sent to the tray comes back when the games close.
+        /// </summary>
+        [DataMember]
+        public StartGameAppBehavior StartGameAppBehavior { get => _startGameAppBehavior; set => this.RaiseAndSetIfChanged(ref _startGameAppBehavior, value); }
     }
 }

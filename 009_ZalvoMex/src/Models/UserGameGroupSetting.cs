@@ -13,6 +13,7 @@ namespace ZalvoMex.Models {
         /// <summary>
         /// The build the user chose for the group; null until one is chosen.
         /// </summary>
+        [System.Runtime.Serialization.DataMember]
         public string SelectedGameBuildId { get => _selectedGameBuildId; set => this.RaiseAndSetIfChanged(ref _selectedGameBuildId, value); }
     }
 }

@@ -1,8 +1,10 @@
 namespace ZalvoMex.Services
 {
     using System;
+    using System.Threading.Tasks;
 
     using Formula.Data.Game;
+    using Formula.Domain;
     using Formula.Services.Log.Handlers;
 
     using ZalvoMex.Models;
@@ -54,6 +56,53 @@ namespace ZalvoMex.Services
             _gameUserContext = gameUserContext;
             _gamePlayMonitor = gamePlayMonitor;
             _gameInfoManager = gameInfoManager;
+            _gameClosedHandler = OnGameClosed;
+            _gamePlayMonitor.GameUserMonitoringStopped += (sender, e) => _gameClosedHandler(sender, e);
+        }
+
+        /// <summary>
+        /// The window's close button follows the general setting: the launcher goes to the tray, or the program ends
+        /// through its exit (the modules, the agent, the buffered page views).
+        /// </summary>
+        public Task CloseAsync()
+        {
+            if (_appSetting.GeneralSetting.CloseButtonAppBehavior == CloseButtonAppBehavior.Exit)
+                return _appManager.ShutdownAsync();
+            _systemTrayService.Minimize();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// A game started: the launcher goes to the tray where the general setting says so.
+        /// </summary>
+        public void ProcessGameStarted()
+        {
+            if (_appSetting.GeneralSetting.StartGameAppBehavior == StartGameAppBehavior.MinimizeToTray)
+                _systemTrayService.Minimize();
+        }
+
+        /// <summary>
+        /// A game closed: once no game plays, a launcher that went to the tray at the start comes back.
+        /// </summary>
+        private void OnGameClosed(object sender, EventArgs e)
+        {
+            lock (_lock)
+            {
+                if (_isProcessingGameClosed)
+                    return;
+                _isProcessingGameClosed = true;
+            }
+
+            try
+            {
+                _logHandler.Debug($"[AppSettingProcessor] a game closed; still playing: {_gamePlayMonitor.IsAnyPlayingGame}");
+                if (!_gamePlayMonitor.IsAnyPlayingGame && _appSetting.GeneralSetting.StartGameAppBehavior == StartGameAppBehavior.MinimizeToTray)
+                    _systemTrayService.Normalize();
+            }
+            finally
+            {
+                _isProcessingGameClosed = false;
+            }
         }
     }
 }

@@ -17,6 +17,8 @@ namespace ZalvoMex.Services
         /// <summary>
         /// Settings for one game group of the current user.
         /// </summary>
+        void SetSelectedGameBuild(GameInfo gameInfo);
+
         UserGameGroupSetting GetCurrentUserGameGroupSetting(GroupId groupId);
     }
 }

@@ -116,15 +116,16 @@ namespace ZalvoMex.Services
         }
 
         /// <summary>
-        /// Hides the main window; the tray icon brings it back.
+        /// Hides the main window; the tray icon brings it back. Both run on the window's thread, whichever
+        /// thread asks (a game's start or close, the close button).
         /// </summary>
-        public void Minimize()
+        public void Minimize() => Application.Current.Dispatcher.Invoke(() =>
         {
             Create();
             Application.Current.MainWindow?.Hide();
-        }
+        });
 
-        public void Normalize()
+        public void Normalize() => Application.Current.Dispatcher.Invoke(() =>
         {
             var window = Application.Current.MainWindow;
             if (window != null)
@@ -135,7 +136,7 @@ namespace ZalvoMex.Services
             }
 
             Normalized?.Invoke(this, EventArgs.Empty);
-        }
+        });
 
         public void RemoveSystemTray()
         {

@@ -69,13 +69,14 @@ namespace ZalvoMex.Services
         private static EventHandler<MainUserUpdatedEventArgs> updated;
 
         /// <summary>
-        /// The user's services follow the signed-in main user; the sub-users' controller ends their
-        /// game events at sign-out.
+        /// The user's services follow the signed-in main user, as do the user's own settings; the sub-users'
+        /// controller ends their game events at sign-out.
         /// </summary>
-        public static void Initialize(IAppServiceContainer appServiceContainer, ISubUserController subUserController)
+        public static void Initialize(IAppServiceContainer appServiceContainer, ISubUserController subUserController, IUserSettingContext userSettingContext)
         {
             _appServiceContainer = appServiceContainer;
             _subUserController = subUserController;
+            _userSettingContext = userSettingContext;
         }
 
         private static IPurpleZoneAgentService PurpleZoneAgentService => Locator.Current.GetService<IPurpleZoneAgentService>();
@@ -96,6 +97,7 @@ namespace ZalvoMex.Services
             {
                 mainUser = user;
                 _appServiceContainer.Update(apiGate, user.Info.UserId);
+                _userSettingContext.InitializeUserSetting(user.Info.UserId);
                 // The agent starts for the signed-in user, without holding up the sign-in.
                 _ = PurpleZoneAgentService.StartAgentAsync(user);
             }
@@ -143,6 +145,7 @@ namespace ZalvoMex.Services
                 _subUserController.Clear();
                 mainUser = null;
                 _appServiceContainer.Cleanup();
+                _userSettingContext.Clear();
                 // The user's game users go with it; the next user's are added as the main shell opens.
                 Locator.Current.GetService<ZalvoMex.Services.Game.IGameUserContext>().Clear();
                 // The agent's session ends with the user's.

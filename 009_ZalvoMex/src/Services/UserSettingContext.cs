@@ -63,6 +63,21 @@ namespace ZalvoMex.Services
             }
         }
 
+        /// <summary>
+        /// The build the user chose for its group is kept with the user's settings.
+        /// </summary>
+        public void SetSelectedGameBuild(GameInfo gameInfo)
+        {
+            lock (_lock)
+            {
+                var setting = GetCurrentUserGameGroupSetting(gameInfo.GroupId);
+                if (setting == null)
+                    return;
+                setting.SelectedGameBuildId = gameInfo.BuildId.Value;
+                _appSettingService.SaveSetting(setting, $"{nameof(UserGameGroupSetting)}_{_currentUserId}_{gameInfo.GroupId.Value}");
+            }
+        }
+
         public UserGameGroupSetting GetCurrentUserGameGroupSetting(GroupId groupId)
         {
             lock (_lock)

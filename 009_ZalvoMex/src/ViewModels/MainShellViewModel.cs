@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Formula.Core;
 using Formula.Core.IoC;
 using Formula.Services.Log.Handlers;
+using Formula.Services.Platform.Sts.Data;
 using ZalvoMex.Core.Enums;
 using ZalvoMex.Handlers;
 using ZalvoMex.Messages;
@@ -45,6 +46,8 @@ namespace ZalvoMex.ViewModels
         private readonly Lazy<ZalvoMex.Cef.ChromiumWebBrowserManager> _chromiumWebBrowserManager;
         private readonly Lazy<IDialogMessageService> _dialogMessageService;
         private readonly Lazy<IDimmingNativeService> _dimmingNativeService;
+        private readonly Lazy<IDefaultMenuHandler> _defaultMenuHandler;
+        private readonly Lazy<IEntryMenuHandler> _entryMenuHandler;
         private readonly Lazy<IFrontViewController> _frontViewController;
         private readonly Lazy<IGameDataService> _gameDataService;
         private readonly Lazy<IGamePadService> _gamePadService;
@@ -63,6 +66,11 @@ namespace ZalvoMex.ViewModels
         /// The account changes heard while the shell is open.
         /// </summary>
         private IDisposable _changeAccountSubscription;
+
+        /// <summary>
+        /// The signed-in main user, whose kick and ended session are heard while the shell is open.
+        /// </summary>
+        private ZalvoMex.Services.SignIn.MainUser _mainUser;
 
         private bool _isAdornerVisible;
 
@@ -121,8 +129,11 @@ namespace ZalvoMex.ViewModels
                                   Lazy<INotificationService> notificationService, Lazy<UpdateServiceStarter> updateServiceStarter,
                                   Lazy<IWebContentsController> webContentsController, Lazy<IWindowsNotificationService> windowsNotificationService,
                                   Lazy<IFrontViewController> frontViewController, TutorialViewModel tutorial,
-                                  Lazy<AppSetting> appSetting, Lazy<IGamePadService> gamePadService, AdornerContentHostViewModel adornerContentHost)
+                                  Lazy<AppSetting> appSetting, Lazy<IGamePadService> gamePadService, AdornerContentHostViewModel adornerContentHost,
+                                  Lazy<IEntryMenuHandler> entryMenuHandler, Lazy<IDefaultMenuHandler> defaultMenuHandler)
         {
+            _entryMenuHandler = entryMenuHandler;
+            _defaultMenuHandler = defaultMenuHandler;
             AdornerContentHost = adornerContentHost;
             _adornerSubscription = adornerContentHost.WhenAnyValue(x => x.ContentViewModel).Subscribe(x => IsAdornerVisible = x != null);
             _frontViewController = frontViewController;
@@ -170,12 +181,19 @@ namespace ZalvoMex.ViewModels
         /// <summary>
         /// The main shell is shown: the game requests run, the home browser loads with the page's bound
         /// objects, the front views show, the account changes (the account list's sign-in, my page's logout)
-        /// go to the account change handler, the game pads are followed and the platform is asked whether the
-        /// launcher runs in an internet cafe; the signed-in user's games load, then the update services start.
+        /// go to the account change handler, as a kick or an ended session of the main user does, told to the user; the game
+        /// pads are followed and the platform is asked whether the launcher runs in an internet cafe; the signed-in user's
+        /// games load, a menu is made current, then the update services start.
         /// </summary>
         public override async void OnOpened()
         {
             _changeAccountSubscription = MessageBus.Current.Listen<ChangeAccountMessage>().Subscribe(x => _changeAccountHandler.Value.ChangeAccountAsync(x.UserInfo));
+            _mainUser = UserContext.MainUser;
+            if (_mainUser != null)
+            {
+                _mainUser.Kicked += OnKicked;
+                _mainUser.SessionExpired += OnSessionExpired;
+            }
             _gameRequestService.Value.Start();
             _webContentsController.Value?.InitializeAllBrowser();
             _frontViewController.Value.Register(Tutorial);
@@ -183,7 +201,58 @@ namespace ZalvoMex.ViewModels
             _gamePadService.Value.Start();
             _ = _appSetting.Value.UpdateInternetCafeAsync();
             await LoadGamesAsync();
+            ShowEntryMenu();
             _updateServiceStarter.Value?.StartServicesAsync();
+        }
+
+        /// <summary>
+        /// The menu after the sign-in: the entry of the start's command line (taken at the first sign-in, as a later
+        /// start's arguments lead), else the default menu. The menus are the view side's: without it there are none.
+        /// </summary>
+        private void ShowEntryMenu()
+        {
+            var entryMenuHandler = _entryMenuHandler.Value;
+            entryMenuHandler.SetEntryMenu();
+            if (_navigationViewContext.Value == null)
+                return;
+            if (entryMenuHandler.GetEntryMenu() == null)
+            {
+                var defaultMenuHandler = _defaultMenuHandler.Value;
+                defaultMenuHandler.SetDefaultMenu();
+                _navigationViewContext.Value.SetCurrentMenu(defaultMenuHandler.GetDefaultMenu()?.LastMenuItem, true);
+            }
+
+            entryMenuHandler.ApplyEntryMenu();
+            entryMenuHandler.Clear();
+        }
+
+        /// <summary>
+        /// The platform ended the main user's session (a kick, or an expired session): the user is told, and the shell
+        /// goes through its logout to the sign-in.
+        /// </summary>
+        private void OnKicked(object sender, KickReason reason) => EndSession($"You were signed out by the platform ({reason}). Please sign in again.");
+
+        private void OnSessionExpired(object sender, EventArgs e) => EndSession("Your session has expired. Please sign in again.");
+
+        private void EndSession(string message)
+        {
+            if (!StopHearingMainUser())
+                return;
+            _dialogMessageService.Value.ShowAlertMessage(message);
+            _changeAccountHandler.Value.ChangeAccountAsync(null);
+        }
+
+        /// <summary>
+        /// Once: the main user's session is no longer heard (its logout's failure is no second end).
+        /// </summary>
+        private bool StopHearingMainUser()
+        {
+            var mainUser = System.Threading.Interlocked.Exchange(ref _mainUser, null);
+            if (mainUser == null)
+                return false;
+            mainUser.Kicked -= OnKicked;
+            mainUser.SessionExpired -= OnSessionExpired;
+            return true;
         }
 
         /// <summary>
@@ -221,6 +290,7 @@ namespace ZalvoMex.ViewModels
             _messageBoxSubscription.Dispose();
             _adornerSubscription.Dispose();
             _changeAccountSubscription?.Dispose();
+            StopHearingMainUser();
             _gameRequestService.Value.Stop();
         }
 

@@ -5,5 +5,7 @@ namespace Formula.Domain
     /// </summary>
     public enum StartGameAppBehavior
     {
+        KeepOpen,
+        MinimizeToTray
     }
 }

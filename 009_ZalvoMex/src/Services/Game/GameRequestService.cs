@@ -28,6 +28,7 @@ namespace ZalvoMex.Services.Game
         private readonly IGameInfoManager _gameInfoManager;
         private readonly IGameDataService _gameDataService;
         private readonly ISubUserController _subUserController;
+        private readonly IUserSettingContext _userSettingContext;
         /// <summary>
         /// Bumped on Stop; work started under an older session can compare and drop its result.
         /// </summary>
@@ -38,8 +39,10 @@ namespace ZalvoMex.Services.Game
         private bool _isStarted;
 
         public GameRequestService(GameAutoService gameAutoService, IGamePlayManager gamePlayManager, IGameContext gameContext, IIdentificationService identificationService,
-                                  ILogHandler logHandler, IGameInfoManager gameInfoManager, IGameDataService gameDataService, ISubUserController subUserController)
+                                  ILogHandler logHandler, IGameInfoManager gameInfoManager, IGameDataService gameDataService, ISubUserController subUserController,
+                                  IUserSettingContext userSettingContext)
         {
+            _userSettingContext = userSettingContext;
             _lock = new object();
             _requestQueue = new Queue<IGameRequest>();
             _groupChains = new Dictionary<string, Task>();
@@ -132,6 +135,8 @@ namespace ZalvoMex.Services.Game
                         _gameContext.SetCurrentSelectedGameInfo(gameIdCheckRequest.GameInfo);
                         break;
                     case GameBuildChangeRequest gameBuildChangeRequest:
+                        // The user's choice of a build, kept for the user's next sign-in.
+                        _userSettingContext.SetSelectedGameBuild(gameBuildChangeRequest.GameInfo);
                         _gameContext.SetGameGroupSelectedGameInfo(gameBuildChangeRequest.GameInfo);
                         break;
                     case GroupIdCheckRequest _:

@@ -149,6 +149,7 @@ namespace ZalvoMex.Services.Game
                     await _gameStatusManager.SetErrorStateAsync(result).ConfigureAwait(false);
                 });
             await _gamePlayController.RunAsync(gameInfo, gameUser, gameExeFileInfo, handler, null, UpdateProcessModuleAsync).ConfigureAwait(false);
+            _appSettingProcessor.ProcessGameStarted();
             return true;
         }
 

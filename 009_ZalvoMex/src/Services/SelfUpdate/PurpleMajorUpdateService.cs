@@ -134,7 +134,7 @@ namespace ZalvoMex.Services.SelfUpdate
             OnCurrentStatusChanged(new SelfUpdateEventArgs(SelfUpdateType.Major, status, false));
             if (status == SelfUpdateStatus.Finished)
             {
-                _ = _appManager.ExitAsync();
+                _ = _appManager.ShutdownAsync();
             }
         }
     }

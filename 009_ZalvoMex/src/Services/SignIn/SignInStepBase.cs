@@ -10,6 +10,7 @@ using ZalvoMex.Services.SelfUpdate;
 using ZalvoMex.ViewModels;
 using ZalvoMex.ViewModels.Bases;
 using Formula.Services.Log.Handlers;
+using Formula.Agents.PurpleOn.Models;
 
 namespace ZalvoMex.Services.SignIn
 {
@@ -34,12 +35,13 @@ namespace ZalvoMex.Services.SignIn
         protected MainSignInService MainSignInService => _mainSignInService;
 
         /// <summary>
-        /// Runs the step's login and logs how it ended.
+        /// Runs the step's login, logs how it ended and tells the overlay agent through the shared memory.
         /// </summary>
         public async Task<SignInResult> ExecuteAsync()
         {
             var result = await SignInProcessAsync().ConfigureAwait(false);
             _logHandler.Debug($"[{GetType().Name}] {(result.IsSuccess ? "signed in" : "not signed in: " + result.Message)}");
+            _purpleOnService.WriteSignInResult(result.IsSuccess ? PurpleRunStatus.SignedIn : PurpleRunStatus.NotSignedIn);
             return result;
         }
 

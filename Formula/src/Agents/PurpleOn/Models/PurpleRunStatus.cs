@@ -6,6 +6,8 @@ namespace Formula.Agents.PurpleOn.Models
     public enum PurpleRunStatus
     {
         None,
-        Already
+        Already,
+        SignedIn,
+        NotSignedIn
     }
 }
