@@ -78,7 +78,7 @@ namespace ZalvoMex.ViewModels
 
       /// <summary>
       /// The game the home shows; its progress and multi-play panels follow it. Its page's browser
-      /// is its menu's, named by the app group code as the game menus are.
+      /// is its menu's, named by the app group code as the game menus are, and its page the build's lobby.
       /// </summary>
       public GameInfo GameInfo
       {
@@ -87,6 +87,7 @@ namespace ZalvoMex.ViewModels
          {
             _gameProgressViewModel.GameInfo = value;
             _multiPlayViewModel.GameInfo = value;
+            SetHomeUri(value?.LobbyUri, false);
             this.RaisePropertyChanged();
          }
       }

@@ -146,7 +146,8 @@ namespace ZalvoMex.Views
 
         /// <summary>
         /// Shows the menu's content: the view model of the type the menu leads to, made once and kept, else the menu's
-        /// address in the home web content, which the web menus share. The content showing already is not shown again.
+        /// address in the home web content, which the web menus share; a web content of its own gets the menu's address
+        /// as its page. The content showing already is not shown again.
         /// </summary>
         private void ShowContent(NavigationBarMenu menu)
         {
@@ -158,6 +159,8 @@ namespace ZalvoMex.Views
                 var viewModel = menuItem.Type == null ? _homeWebContentViewModel : Locator.Current.GetService(menuItem.Type);
                 return Tuple.Create(ViewLocator.Current.ResolveView(viewModel), viewModel);
             });
+            if (menuItem.Type != null && menuItem.Uri != null && content.Item2 is IWebContentMenuViewModel webContent)
+                webContent.SetHomeUri(menuItem.DisplayUri ?? menuItem.Uri, false);
             CurrentContentMenuItem = menuItem;
             if (Equals(_currentContentViewModel, content.Item2))
                 return;
