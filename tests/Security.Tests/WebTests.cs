@@ -61,6 +61,23 @@ namespace Security.Tests
             }
         }
 
+        /// <summary>
+        /// The pages open with the main user's web sign-in: the index the home loads first carries the page's authn token.
+        /// </summary>
+        [Fact]
+        public async Task IndexAfterAWebSignInCarriesThePagesAuthnToken()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                StartWithPageEndingOn(server, $"purple://signin?login_token={server.IssueToken("user1", "secret")}&authn_token=a%2Bb");
+
+                Assert.True((await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+
+                Assert.Equal("https://web.test/index?authnToken=a%2Bb", Locator.Current.GetService<WebContentsProvider>().GetUri(null));
+            }
+        }
+
         [Fact]
         public async Task SignInPageErrorReachesTheSignInResult()
         {
@@ -93,7 +110,7 @@ namespace Security.Tests
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var webContentsProvider = Locator.Current.GetService<WebContentsProvider>();
 
-            Assert.Equal("https://web.test/main", webContentsProvider.GetUri(null));
+            Assert.Equal("https://web.test/index", webContentsProvider.GetUri(null));
             Assert.Equal("https://web.test/cart", webContentsProvider.GetUri(WebContentsProvider.Cart));
             Assert.Equal("purple://signup", webContentsProvider.GetUri("purple://signup"));
             Assert.Equal("https://web.test/index?authnToken=a%2Bb%3D", webContentsProvider.GetIndexUri("a+b="));

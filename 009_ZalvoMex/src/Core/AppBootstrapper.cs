@@ -196,7 +196,7 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton(() => new MainSignInService(gateFactory, Locator.Current.GetService<ISignInWebViewController>(), signInWorkflowFactory,
                                                                       Locator.Current.GetService<ISignUpService>(), Locator.Current.GetService<IMainUserInfoService>(),
                                                                       userInfoFactory, logHandler, new MainSignInValidator(logHandler, Locator.Current.GetService<INavigateService>()),
-                                                                      Locator.Current.GetService<INcClientFactory>()));
+                                                                      Locator.Current.GetService<INcClientFactory>(), Locator.Current.GetService<WebContentsProvider>()));
             locator.RegisterLazySingleton(() => new SubSignInService(gateFactory, Locator.Current.GetService<ISignInWebViewController>(), signInWorkflowFactory,
                                                                      Locator.Current.GetService<ISignUpService>(), Locator.Current.GetService<ISubUserInfoService>(),
                                                                      userInfoFactory, logHandler, Locator.Current.GetService<IGameContext>(),
@@ -283,7 +283,7 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<ISignUpService>(() => new SignUpService(logHandler, Locator.Current.GetService<SignUpWebViewController>()));
             locator.RegisterLazySingleton(() => new IdentificationWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>()));
             locator.RegisterLazySingleton(() => new SchemeHandlerFactory(
-                (loginToken, authnToken, errorCode, ignoreError) => Locator.Current.GetService<SignInWebViewController>().Complete(new SignInResultMessage(loginToken, errorCode, ignoreError)),
+                (loginToken, authnToken, errorCode, ignoreError) => Locator.Current.GetService<SignInWebViewController>().Complete(new SignInResultMessage(loginToken, authnToken, errorCode, ignoreError)),
                 () => Locator.Current.GetService<SignUpWebViewController>().Complete(new AuthResultMessageBase()),
                 () => Locator.Current.GetService<IdentificationWebViewController>().Complete(new IdentificationResultMessage())));
 

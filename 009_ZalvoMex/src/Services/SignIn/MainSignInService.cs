@@ -10,6 +10,7 @@ using Formula.Services.Log.Handlers;
 using Formula.Services.Platform.Data.Login;
 using Formula.Services.Platform.Services;
 using Formula.View.Core;
+using ZalvoMex.Services.WebService;
 
 namespace ZalvoMex.Services.SignIn
 {
@@ -22,20 +23,23 @@ namespace ZalvoMex.Services.SignIn
         private readonly MainSignInValidator _mainSignInValidator;
         private readonly IMainUserInfoService _mainUserInfoService;
         private readonly INcClientFactory _ncClientFactory;
+        private readonly WebContentsProvider _webContentsProvider;
 
         public MainSignInService(IGateFactory gateFactory, ISignInWebViewController signInWebViewController, ISignInWorkflowFactory signInWorkflowFactory,
                                  ISignUpService signUpService, IMainUserInfoService mainUserInfoService, IUserInfoFactory userInfoFactory, ILogHandler logHandler,
-                                 MainSignInValidator mainSignInValidator, INcClientFactory ncClientFactory)
+                                 MainSignInValidator mainSignInValidator, INcClientFactory ncClientFactory, WebContentsProvider webContentsProvider)
             : base(gateFactory, signInWebViewController, signInWorkflowFactory, signUpService, mainUserInfoService, userInfoFactory, logHandler)
         {
             _mainSignInValidator = mainSignInValidator;
             _mainUserInfoService = mainUserInfoService;
             _ncClientFactory = ncClientFactory;
+            _webContentsProvider = webContentsProvider;
         }
 
         /// <summary>
         /// A validated sign-in makes the main user over a client of both gates, keeps the user in the
-        /// saved accounts (with the session when the user stays signed in) and in the user context.
+        /// saved accounts (with the session when the user stays signed in) and in the user context; the
+        /// pages sign in with its web session (the web sign-in's authn token, none for the others).
         /// </summary>
         protected override async Task<SignInResult> ProcessSignInResultAsync(SignInResult signInResult)
         {
@@ -61,6 +65,7 @@ namespace ZalvoMex.Services.SignIn
             var userInfo = UserInfoFactory.Create(signInResult.LoginResult, null, IsStaySignedIn);
             await _mainUserInfoService.AddOrUpdateAsync(userInfo, IsStaySignedIn ? ncClient.GetApiGateUserSession() : null).ConfigureAwait(false);
             await UserContext.SetMainUserAsync(new MainUser(ncClient, userInfo, _mainUserInfoService, IsStaySignedIn), ApiGate).ConfigureAwait(false);
+            _webContentsProvider.SetAuthnToken(AuthnToken);
             LogHandler.Debug($"[MainSignInService] signed in: {userInfo.UserId}");
             return signInResult;
         }

@@ -40,6 +40,10 @@ namespace ZalvoMex.Services.SignIn
         private SignInType _signInType;
         private readonly ILogHandler _logHandler;
         private string _signInSession;
+        /// <summary>
+        /// The web session's authn token that the sign-in page gave with the session; none for the other sign-ins.
+        /// </summary>
+        private string _authnToken;
 
         protected SignInServiceBase(IGateFactory gateFactory, ISignInWebViewController signInWebViewController, ISignInWorkflowFactory signInWorkflowFactory,
                                     ISignUpService signUpService, IUserInfoService userInfoService, IUserInfoFactory userInfoFactory, ILogHandler logHandler)
@@ -63,6 +67,8 @@ namespace ZalvoMex.Services.SignIn
         protected IUserInfoFactory UserInfoFactory => _userInfoFactory;
 
         protected bool IsStaySignedIn => _isStaySignedIn;
+
+        protected string AuthnToken => _authnToken;
 
         protected ILogHandler LogHandler => _logHandler;
 
@@ -100,6 +106,7 @@ namespace ZalvoMex.Services.SignIn
             }
 
             _signInSession = webResult.Session;
+            _authnToken = webResult.AuthnToken;
             return await ProcessSignInResultAsync(await SignInWithCliGateTokenAsync(_signInSession).ConfigureAwait(false)).ConfigureAwait(false);
         }
 
@@ -122,6 +129,7 @@ namespace ZalvoMex.Services.SignIn
             _accountType = accountType;
             _isStaySignedIn = isStaySignedIn;
             _signInType = signInType;
+            _authnToken = null;
             _apiGate = _gateFactory.CreateApiGate();
             _cliGate = _gateFactory.CreateCliGate();
             _signInProvider = new SignInProvider(_apiGate, _cliGate, _logHandler);

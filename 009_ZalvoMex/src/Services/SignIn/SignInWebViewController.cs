@@ -46,14 +46,14 @@ namespace ZalvoMex.Services.SignIn
         }
 
         /// <summary>
-        /// The page's login token is the session; an error code it asks to ignore ends the sign-in
-        /// with no message.
+        /// The page's login token is the session, with the authn token of the web session; an error code it asks to
+        /// ignore ends the sign-in with no message.
         /// </summary>
         public override void Complete(SignInResultMessage resultMsg)
         {
             int.TryParse(resultMsg.Error, out var errorCode);
             SetResult(resultMsg.IsSuccess
-                ? new LoginWebSignInResult(resultMsg.LoginToken, 0, null)
+                ? new LoginWebSignInResult(resultMsg.LoginToken, 0, null, resultMsg.AuthnToken)
                 : new LoginWebSignInResult(null, errorCode, resultMsg.IgnoreError ? null : resultMsg.Error));
         }
 

@@ -24,6 +24,10 @@ namespace ZalvoMex.Services.WebService
         public const string Cart = "/cart";
         private readonly Formula.Services.Log.Handlers.ILogHandler _logHandler;
         private readonly string _webHost;
+        /// <summary>
+        /// The authn token of the main user's web sign-in, which the next index takes (once).
+        /// </summary>
+        private string _authnToken;
 
         /// <summary>
         /// The web host (scheme and host) comes from the settings.
@@ -36,14 +40,19 @@ namespace ZalvoMex.Services.WebService
 
         /// <summary>
         /// The address of a page: a path is taken on the web host, a full address as it is; with
-        /// none, the main page.
+        /// none, the index, which the first time after a web sign-in signs the pages in with its authn token.
         /// </summary>
         public string GetUri(string uri)
         {
             if (string.IsNullOrEmpty(uri))
-                uri = Main;
+                return GetIndexUri(System.Threading.Interlocked.Exchange(ref _authnToken, null));
             return Uri.IsWellFormedUriString(uri, UriKind.Absolute) ? uri : _webHost + uri;
         }
+
+        /// <summary>
+        /// Keeps the authn token of the main user's sign-in (none for a sign-in without the web page).
+        /// </summary>
+        public void SetAuthnToken(string authnToken) => _authnToken = authnToken;
 
         /// <summary>
         /// The index page; with an authn token, the index that signs the web session in with it.
