@@ -14,9 +14,9 @@ namespace PlatformApi
 {
     /// <summary>
     /// An HTTP listener on 127.0.0.1 with a free port that answers the gates from its own state: accounts with
-    /// their password, one-time sign-in tokens and sessions (which a test can expire or kick), profiles, roles, the
-    /// game catalogue, each user's purchases, packages, reservations, terms consents, push tokens and coins, and
-    /// the launcher content. Billing, purchase and policy answers are false until the test sets them.
+    /// their password, one-time sign-in tokens and sessions (which a test can expire or kick), profiles (their state and
+    /// image), roles, the game catalogue, each user's purchases, packages, reservations, terms consents, push tokens,
+    /// coins, play time and unread chat count, and the launcher content. Billing, purchase and policy answers are false until the test sets them.
     /// Errors are answered as <c>{"code": ..., "message": ..., "kickReason": ...}</c> with an HTTP error status.
     /// </summary>
     public sealed class PlatformApiServer : IDisposable
@@ -136,6 +136,29 @@ namespace PlatformApi
 
         public void AddPackage(string userId, string appGroupCode, string packageId) => With(userId, a => a.Packages[appGroupCode] = packageId);
 
+        /// <summary>
+        /// The user's coin balance; 0 until set.
+        /// </summary>
+        public void SetCoins(string userId, long balance) => With(userId, a => a.Coins = balance);
+
+        /// <summary>
+        /// The minutes the user played the app group; 0 until set.
+        /// </summary>
+        public void SetPlayMinutes(string userId, string appGroupCode, int minutes) => With(userId, a => a.PlayMinutes[appGroupCode] = minutes);
+
+        /// <summary>
+        /// The user's unread chat messages; none until set.
+        /// </summary>
+        public void SetChatUnreadCount(string userId, int count) => With(userId, a => a.ChatUnreadCount = count);
+
+        /// <summary>
+        /// The state of the user's profile ("NotCreated" until set) and its image (none until set).
+        /// </summary>
+        public void SetProfile(string userId, string state, string imageUrl = null) => With(userId, a => {
+            a.ProfileState = state;
+            a.ProfileImageUrl = imageUrl;
+        });
+
         public void SetContent(string contentId, string json)
         {
             lock (_lock) _contents[contentId] = json;
@@ -239,7 +262,7 @@ namespace PlatformApi
                 case "GET /api/v1/profile":
                     return Ok(new JObject { ["userId"] = account.UserId, ["nickname"] = account.Nickname });
                 case "GET /api/v1/profile/state":
-                    return Value("Created");
+                    return Value(account.ProfileState);
                 case "GET /api/v1/presences":
                     return Ok(new JArray(account.Presences.Select(x => new JObject { ["serviceCode"] = x.Key, ["lastPresenceTime"] = x.Value })));
                 case "GET /api/v1/push-token":
@@ -250,15 +273,15 @@ namespace PlatformApi
                 case "GET /api/v1/play/status":
                     return Ok(new JObject { ["appGroupCode"] = code, ["isPlaying"] = account.Playing.Contains(code) });
                 case "GET /api/v1/play/time":
-                    return Ok(new JObject { ["appGroupCode"] = code, ["playMinutes"] = 0 });
+                    return Ok(new JObject { ["appGroupCode"] = code, ["playMinutes"] = account.PlayMinutes.TryGetValue(code ?? string.Empty, out var minutes) ? minutes : 0 });
                 case "GET /api/v1/purple-profile":
-                    return Ok(new JObject { ["nickname"] = account.Nickname });
+                    return Ok(new JObject { ["nickname"] = account.Nickname, ["profileImageUrl"] = account.ProfileImageUrl });
                 case "GET /api/v1/chat/unread-count":
-                    return Ok(new JObject { ["count"] = 0 });
+                    return Ok(new JObject { ["count"] = account.ChatUnreadCount });
                 case "GET /api/v1/packages":
                     return Ok(new JArray(account.Packages.Select(x => new JObject { ["appGroupCode"] = x.Key, ["packageId"] = x.Value })));
                 case "GET /api/v1/coins":
-                    return Ok(new JObject { ["currencyGroupId"] = int.Parse(query["currencyGroupId"]), ["balance"] = 0 });
+                    return Ok(new JObject { ["currencyGroupId"] = int.Parse(query["currencyGroupId"]), ["balance"] = account.Coins });
                 case "GET /api/v1/characters/last":
                     return Error(404, "not_found", "no character");
                 case "GET /api/v1/billing/playable":
@@ -390,8 +413,10 @@ namespace PlatformApi
 
         private sealed class Account
         {
-            public string UserId, Password, Nickname, Country;
-            public int Age;
+            public string UserId, Password, Nickname, Country, ProfileImageUrl, ProfileState = "NotCreated";
+            public int Age, ChatUnreadCount;
+            public long Coins;
+            public readonly Dictionary<string, int> PlayMinutes = new Dictionary<string, int>();
             public bool MultiCharge;
             public JObject PurpleOnAccounts;
             public readonly Dictionary<string, string[]> Roles = new Dictionary<string, string[]>();

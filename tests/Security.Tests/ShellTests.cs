@@ -160,6 +160,25 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// My page shows, as it opens, the signed-in user's coin balance from the platform. The page holds WPF
+        /// images, so the test asks what it calls: the main user's balance.
+        /// </summary>
+        [Fact]
+        public async Task MyPageBalanceIsThePlatformsBalanceOfTheSignedInUser()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                server.SetCoins("user1", 1200);
+                Start(server);
+
+                Assert.True(await SignInAsync(Locator.Current.GetService<IntegratedShellViewModel>()));
+
+                Assert.Equal(1200, (await UserContext.MainUser.GetCoinBalanceAsync()).Balance);
+            }
+        }
+
+        /// <summary>
         /// A later start's arguments and push reach the entry flows and the menus.
         /// </summary>
         [Fact]

@@ -22,9 +22,13 @@ namespace ZalvoMex.Views
     /// </summary>
     public partial class MyPageView : MyPageViewBase, IViewMouseEvent
     {
+        /// <summary>
+        /// Each showing of the page opens its view model.
+        /// </summary>
         public MyPageView()
         {
             InitializeComponent();
+            Loaded += (sender, e) => ViewModel?.OnOpened();
         }
 
         /// <summary>
