@@ -137,6 +137,31 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// The account signed in already, chosen in the account list, stays signed in in the main shell.
+        /// </summary>
+        [Fact]
+        public async Task SignedInAccountChosenInTheAccountListStaysSignedIn()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                Start(server);
+                var shell = Locator.Current.GetService<IntegratedShellViewModel>();
+                Assert.True(await SignInAsync(shell));
+                await shell.EnterPhaseAsync(AppShellPhase.Main);
+                var mainShell = shell.MainShell;
+                var accountList = Locator.Current.GetService<AccountListViewModel>();
+                accountList.OnOpened();
+                await GameJobsTests.Until(() => accountList.Accounts.Count == 1);
+
+                accountList.SignInCommand.Execute(accountList.Accounts.Single());
+
+                Assert.Equal((AppShellPhase.Main, mainShell), (shell.CurrentPhase, shell.MainShell));
+                Assert.True(UserContext.MainUser.IsLogged);
+            }
+        }
+
+        /// <summary>
         /// My page's logout (its command sends the account change without an account; the page holds
         /// WPF types) signs the user out through the logout to the sign-in.
         /// </summary>

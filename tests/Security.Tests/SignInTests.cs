@@ -278,6 +278,32 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// A sub-user's sign-in for another game keeps the games registered to it before.
+        /// </summary>
+        [Fact]
+        public async Task SubUserKeepsItsRegisteredGamesAcrossItsSignIns()
+        {
+            using (var server = NewServer())
+            {
+                server.AddAccount("sub1", "secret", "Sub");
+                server.AddGame("AI", "ai", "Aion");
+                Start(server);
+                await SignInAndOpenAsync();
+                var gameContext = Locator.Current.GetService<IGameContext>();
+                var gameInfoManager = Locator.Current.GetService<IGameInfoManager>();
+                _webSignInUserId = "sub1";
+                gameContext.SetCurrentSelectedGameInfo(gameInfoManager.GetGameInfoByGameId("TL"));
+                Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+                gameContext.SetCurrentSelectedGameInfo(gameInfoManager.GetGameInfoByGameId("AI"));
+
+                Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+
+                var saved = await Locator.Current.GetService<ISubUserInfoService>().GetOneAsync(x => x.UserId == "sub1");
+                Assert.Equal(new[] { "TL", "AI" }, saved.RegisteredGameList.Select(x => x.Id));
+            }
+        }
+
+        /// <summary>
         /// A sub-user who signs in to the chosen game is added to the agent as an account of that game.
         /// </summary>
         [Fact]

@@ -151,11 +151,11 @@ namespace ZalvoMex.ViewModels
 
         /// <summary>
         /// The main user logs out of the main shell to the sign-in; a saved account given then signs in with its
-        /// saved session and the main shell opens for it.
+        /// saved session and the main shell opens for it. The account signed in already stays signed in.
         /// </summary>
         public async Task ChangeAccountAsync(UserInfo userInfo)
         {
-            if (CurrentPhase != AppShellPhase.Main)
+            if (CurrentPhase != AppShellPhase.Main || userInfo != null && userInfo.Equals(UserContext.MainUser?.Info))
                 return;
             await EnterPhaseAsync(AppShellPhase.Logout);
             if (userInfo != null && (await _mainSignInService.Value.SignInAsync(userInfo)).IsSuccess)

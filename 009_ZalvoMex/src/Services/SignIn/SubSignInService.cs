@@ -45,7 +45,7 @@ namespace ZalvoMex.Services.SignIn
 
         /// <summary>
         /// A validated sign-in makes the sub-user beside the main user (its parent) and keeps it with
-        /// its session; the selected game lists it among its users.
+        /// its session and the games registered to it; the selected game lists it among its users.
         /// </summary>
         protected override async Task<SignInResult> ProcessSignInResultAsync(SignInResult signInResult)
         {
@@ -69,6 +69,9 @@ namespace ZalvoMex.Services.SignIn
 
             var ncClient = _ncClientFactory.CreateNcClient(ApiGate, CliGate);
             var userInfo = UserInfoFactory.Create(signInResult.LoginResult, UserContext.MainUser?.Info.UserId, true);
+            var savedUserInfo = await _subUserInfoService.GetOneAsync(x => x.Equals(userInfo)).ConfigureAwait(false);
+            foreach (var registeredGame in savedUserInfo?.RegisteredGameList ?? new RegisteredGameInfo[0])
+                userInfo.RegisteredGameList.Add(registeredGame);
             await _subUserInfoService.AddOrUpdateAsync(userInfo, ncClient.GetApiGateUserSession()).ConfigureAwait(false);
             _subUser = new SubUser(ncClient, userInfo, this, _subUserInfoService);
             await UserContext.AddSubUserAsync(_subUser).ConfigureAwait(false);
