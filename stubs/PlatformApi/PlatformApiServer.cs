@@ -164,6 +164,27 @@ namespace PlatformApi
             lock (_lock) _contents[contentId] = json;
         }
 
+        // The terms documents, by file name under /terms/.
+        private readonly Dictionary<string, byte[]> _termsDocuments = new Dictionary<string, byte[]>();
+
+        /// <summary>
+        /// PC package game terms (type 0) in the terms content ("terms"), with the package code, the address of the
+        /// document, served at /terms/{id}.rtf without a session, and its SHA-256 hash.
+        /// </summary>
+        public void AddTerms(long id, string packageCode, string document)
+        {
+            var bytes = Encoding.UTF8.GetBytes(document);
+            string hash;
+            using (var sha256 = System.Security.Cryptography.SHA256.Create())
+                hash = string.Concat(sha256.ComputeHash(bytes).Select(x => x.ToString("x2")));
+            lock (_lock) {
+                _termsDocuments[id + ".rtf"] = bytes;
+                var terms = _contents.TryGetValue("terms", out var json) ? JArray.Parse(json) : new JArray();
+                terms.Add(new JObject { ["id"] = id, ["termsType"] = 0, ["packageCode"] = packageCode, ["documentUrl"] = $"{Host}/terms/{id}.rtf", ["hash"] = hash });
+                _contents["terms"] = terms.ToString();
+            }
+        }
+
         public void Dispose() => _listener.Close();
 
         private void Serve()
@@ -190,10 +211,12 @@ namespace PlatformApi
                     (status, answer) = Error(500, "server_error", e.Message);
                 }
 
-                var bytes = Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
+                // A file (a terms document) is answered as its bytes, the rest as JSON.
+                var isFile = answer.Type == JTokenType.Bytes;
+                var bytes = isFile ? (byte[])answer : Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
                 try {
                     context.Response.StatusCode = status;
-                    context.Response.ContentType = "application/json";
+                    context.Response.ContentType = isFile ? "application/octet-stream" : "application/json";
                     context.Response.ContentLength64 = bytes.Length;
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                     context.Response.Close();
@@ -223,6 +246,8 @@ namespace PlatformApi
                 return _contents.TryGetValue(path.Substring(path.LastIndexOf('/') + 1), out var content)
                            ? (200, JToken.Parse(content))
                            : Error(404, "not_found", "no such content");
+            if (route.StartsWith("GET /terms/"))
+                return _termsDocuments.TryGetValue(path.Substring(7), out var document) ? (200, new JValue(document)) : Error(404, "not_found", "no such document");
             if (route == "GET /api/v1/internet-cafe")
                 return Ok(new JObject { ["isInternetCafe"] = InternetCafe });
             if (route == "GET /api/v1/compass/features")

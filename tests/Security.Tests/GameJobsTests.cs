@@ -45,7 +45,7 @@ namespace Security.Tests
         private static readonly byte[] _game = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MadeUpGame.exe"));
         private readonly string _gameId = "game" + Guid.NewGuid().ToString("N").Substring(0, 8);
         private readonly PatchFileServer _server = new PatchFileServer();
-        private readonly PlatformApiServer _platform = new PlatformApiServer();
+        internal readonly PlatformApiServer _platform = new PlatformApiServer();
         private readonly string _userId = Guid.NewGuid().ToString("N");
         /// <summary>
         /// The message boxes shown, each answered as the user would: true presses the positive button, false the

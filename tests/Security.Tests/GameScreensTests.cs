@@ -50,6 +50,38 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// A game whose terms the user has not agreed to shows the terms screen over the main shell as it is run:
+        /// closed without agreeing, the game does not run; agreed to, the consent goes to the platform and the game runs.
+        /// </summary>
+        [Fact]
+        public async Task GameNeedingTermsRunsOnlyOnceTheTermsScreenIsAgreedTo()
+        {
+            _game._platform.AddTerms(7, "Game terms", @"{\rtf1 The terms.}");
+            var gameUser = await _game.SignInAsync(allowed: true);
+            await _game.UpdateAsync();
+            Locator.CurrentMutable.RegisterConstant<Action<Action>>(change => change());
+            var host = Locator.Current.GetService<AdornerContentHostViewModel>();
+            var playManager = Locator.Current.GetService<IGamePlayManager>();
+
+            var cancelled = playManager.RunGameAsync(gameUser.UserId, _game._gameInfo);
+            await GameJobsTests.Until(() => host.ContentViewModel is GameEulaViewModel);
+            ((GameEulaViewModel)host.ContentViewModel).DontAgreeCommand.Execute(null);
+            Assert.False(await cancelled);
+
+            var agreed = playManager.RunGameAsync(gameUser.UserId, _game._gameInfo);
+            GameEulaViewModel terms = null;
+            await GameJobsTests.Until(() => (terms = host.ContentViewModel as GameEulaViewModel)?.EulaStatus == EulaStatus.Loaded);
+            terms.TermsChecked = true;
+            terms.AgreeCommand.Execute(null);
+
+            Assert.True(await agreed);
+            Assert.Null(host.ContentViewModel);
+            await GameJobsTests.Until(() => gameUser.IsRunningProcess);
+            File.WriteAllText(_game.PathOf("end"), string.Empty);
+            await GameJobsTests.Until(() => !gameUser.IsRunningProcess);
+        }
+
+        /// <summary>
         /// The checked user of the game's users plays it; the others stay as they are.
         /// </summary>
         [Fact]

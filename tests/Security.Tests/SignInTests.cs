@@ -329,8 +329,7 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// Terms the signed-in user has not consented to are asked for; the consent goes to the
-        /// platform, and then they are not asked for again.
+        /// Terms the signed-in user consented to go to the platform, and then they are not asked for again.
         /// </summary>
         [Fact]
         public async Task TermsConsentGoesToThePlatform()
@@ -341,9 +340,6 @@ namespace Security.Tests
                 Start(server);
                 await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
                 var mainUser = UserContext.MainUser;
-                var asked = false;
-                await mainUser.TermsConsentService.ShowTermsIfNeedAsync(mainUser, TermsType.PcPackageGame, "pps", cancelHandler: () => asked = true);
-                Assert.True(asked);
 
                 Assert.True(await mainUser.TermsConsentService.UpdateConsentAsync("pps", new[] { "7" }));
 

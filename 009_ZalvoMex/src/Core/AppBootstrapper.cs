@@ -161,7 +161,8 @@ namespace ZalvoMex.Core
             var ncIdOAuthService = new NcIdOAuthService(gateFactory.CreateApiGate());
             locator.RegisterConstant<INcIdOAuthService>(ncIdOAuthService);
             locator.RegisterLazySingleton<INcClientFactory>(() => new NcClientFactory(fileStorageService, logHandler, Locator.Current.GetService<IGameInfoManager>(),
-                                                                                      Locator.Current.GetService<IGameDataService>(), ncIdOAuthService, termsConfigManager));
+                                                                                      Locator.Current.GetService<IGameDataService>(), ncIdOAuthService, termsConfigManager,
+                                                                                      Locator.Current.GetService<INavigateService>(), () => Locator.Current.GetService<GameEulaViewModel>()));
 
             // Web contents and the browser; the game folder's install and uninstall scripts.
             locator.RegisterLazySingleton<IPurpleScriptService>(() => new PurpleScriptService(Locator.Current.GetService<IUpdateInfoChecker>(), logHandler));
@@ -342,6 +343,9 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton(() => new AdornerContentHostViewModel(Locator.Current.GetService<INavigateService>()));
             locator.Register<IAdornerContentHostViewModel>(() => Locator.Current.GetService<AdornerContentHostViewModel>());
             locator.Register(() => new GameInstallationOptionsViewModel(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IGameInstallService>()));
+            // The game terms screen, which a user's terms consent shows there, with the documents of the platform's terms configuration.
+            locator.RegisterLazySingleton<ITermsFileManager>(() => new TermsFileManager(logHandler, Locator.Current.GetService<IDownloadService>(), termsConfigManager));
+            locator.Register(() => new GameEulaViewModel(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<ITermsFileManager>(), logHandler));
             // The navigation view's menu click handlers.
             locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
             // Game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes

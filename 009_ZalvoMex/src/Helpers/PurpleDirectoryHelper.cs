@@ -37,5 +37,10 @@ namespace ZalvoMex.Helpers
         /// The folder the installers of the packages games need are downloaded to.
         /// </summary>
         public static string RequirementPackagesPath => Path.Combine(RootPath, RequirementPackages);
+
+        /// <summary>
+        /// The folder the terms documents are downloaded to.
+        /// </summary>
+        public static string EulaCachePath => Path.Combine(RootPath, EulaCacheFolderName);
     }
 }

@@ -1,4 +1,6 @@
+using System;
 using Formula.Services.Log.Handlers;
+using Formula.View.Core;
 using Formula.Services.Platform.Data;
 using Formula.Services.Platform.Services;
 using Formula.Storage;
@@ -6,6 +8,7 @@ using ZalvoMex.Managers;
 using ZalvoMex.PolicyValidator;
 using ZalvoMex.Services;
 using ZalvoMex.Services.SignIn;
+using ZalvoMex.ViewModels;
 
 namespace ZalvoMex.Infrastructure
 {
@@ -17,9 +20,15 @@ namespace ZalvoMex.Infrastructure
         private readonly IGameDataService _gameDataService = null;
         private readonly INcIdOAuthService _ncIdOAuthService = null;
         private readonly ITermsConfigManager _termsConfigManager = null;
+        /// <summary>
+        /// The terms screen of the user's terms consent, shown over the main shell.
+        /// </summary>
+        private readonly INavigateService _navigateService;
+        private readonly Func<GameEulaViewModel> _gameEulaViewModel;
 
         public NcClientFactory(IFileStorageService fileStorageService, ILogHandler logHandler, IGameInfoManager gameInfoManager, IGameDataService gameDataService,
-                               INcIdOAuthService ncIdOAuthService, ITermsConfigManager termsConfigManager)
+                               INcIdOAuthService ncIdOAuthService, ITermsConfigManager termsConfigManager, INavigateService navigateService,
+                               Func<GameEulaViewModel> gameEulaViewModel)
         {
             _fileStorageService = fileStorageService;
             _logHandler = logHandler;
@@ -27,6 +36,8 @@ namespace ZalvoMex.Infrastructure
             _gameDataService = gameDataService;
             _ncIdOAuthService = ncIdOAuthService;
             _termsConfigManager = termsConfigManager;
+            _navigateService = navigateService;
+            _gameEulaViewModel = gameEulaViewModel;
         }
 
         /// <summary>
@@ -34,7 +45,7 @@ namespace ZalvoMex.Infrastructure
         /// </summary>
         public INcClient CreateNcClient(ApiGate apiGate, CliGate cliGate) =>
             new NcClient(apiGate, cliGate, _logHandler, _fileStorageService, _ncIdOAuthService,
-                         new GameCharacterDataService(apiGate), new CloudUserService(apiGate), new TermsConsentService(apiGate, _termsConfigManager),
+                         new GameCharacterDataService(apiGate), new CloudUserService(apiGate), new TermsConsentService(apiGate, _termsConfigManager, _navigateService, _gameEulaViewModel),
                          new AuthenticateService(apiGate, cliGate), new PurpleConsoleApiService(apiGate),
                          new PolicyValidationService(apiGate, _logHandler, _gameInfoManager, _gameDataService, _termsConfigManager),
                          new BillingService(apiGate), new BuildPermissionApiService(apiGate), new RoleService(apiGate, _logHandler));

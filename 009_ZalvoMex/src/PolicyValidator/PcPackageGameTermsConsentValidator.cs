@@ -12,7 +12,7 @@ namespace ZalvoMex.PolicyValidator
     /// </summary>
     internal class PcPackageGameTermsConsentValidator : IPolicyValidator
     {
-        private const string PcPackageGameTermsAppGroupCode = "pps";
+        internal const string PcPackageGameTermsAppGroupCode = "pps";
 
         public bool CanValidate(PolicyValidationContext context) => true;
 

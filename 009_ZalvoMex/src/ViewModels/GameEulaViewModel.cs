@@ -69,6 +69,11 @@ namespace ZalvoMex.ViewModels
 
         private readonly ICommand _agreeCommand;
 
+        /// <summary>
+        /// True once the user agreed, false when the screen closed before.
+        /// </summary>
+        private readonly TaskCompletionSource<bool> _completion = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+
         public GameEulaViewModel(INavigateService navigateService, ITermsFileManager termsFileManager, ILogHandler logHandler)
         {
             _navigateService = navigateService;
@@ -76,6 +81,7 @@ namespace ZalvoMex.ViewModels
             _logHandler = logHandler;
             retryAllCommand = CommandFactory.Create(ct => LoadAsync());
             _agreeCommand = CommandFactory.Create(ct => AgreeAsync());
+            dontAgreeCommand = CommandFactory.Create(() => _navigateService.CloseAdorner());
         }
 
         public EulaStatus EulaStatus { get => _eulaStatus; private set => this.RaiseAndSetIfChanged(ref _eulaStatus, value); }
@@ -100,6 +106,18 @@ namespace ZalvoMex.ViewModels
         /// Records the user's consent once every shown document is checked; the agree action runs after it.
         /// </summary>
         public ICommand AgreeCommand => _agreeCommand;
+
+        /// <summary>
+        /// Closes the screen without agreeing.
+        /// </summary>
+        public ICommand DontAgreeCommand => dontAgreeCommand;
+
+        /// <summary>
+        /// True once the user agreed (after the agree action), false when the screen closed before.
+        /// </summary>
+        public Task<bool> Completion => _completion.Task;
+
+        public override void OnClosed() => _completion.TrySetResult(false);
 
         /// <summary>
         /// The user's terms of the type, for the app group; the documents load at once.
@@ -152,6 +170,8 @@ namespace ZalvoMex.ViewModels
             }
 
             _onAgreeAction?.Invoke();
+            _completion.TrySetResult(true);
+            _navigateService.CloseAdorner();
         }
     }
 }

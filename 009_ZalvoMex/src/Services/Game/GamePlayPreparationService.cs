@@ -3,6 +3,7 @@ using Formula.Agents.PurpleOn.Models;
 using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
 using Formula.Services.Platform;
+using Formula.Services.Platform.Data;
 using Formula.Updaters.Data;
 using ZalvoMex.Handlers;
 using ZalvoMex.Models;
@@ -114,12 +115,21 @@ namespace ZalvoMex.Services.Game
         /// <summary>
         /// The platform's policies for the user and build (ban, play time, age, opening, terms),
         /// then whether the user may play it (purchase, subscription): the first that fails is told
-        /// to the user and stops the play.
+        /// to the user and stops the play. Terms not agreed to show on the terms screen: agreed, the
+        /// policies are asked again; else the play stops.
         /// </summary>
         public async Task<bool> VerifyGamePolicyAsync(GameInfo gameInfo, GameUser gameUser, IEnumerable<Type> excludeTypes = null)
         {
             var purpleUser = gameUser.PurpleUser;
             var deficientPolicy = (await purpleUser.GetDeficientPolicyAsync(gameInfo.BuildId, excludeTypes).ConfigureAwait(false)).DeficientPolicy;
+            if (deficientPolicy == DeficientPolicy.NeedPcPackageGameTermsConsent)
+            {
+                var agreed = false;
+                await purpleUser.TermsConsentService.ShowTermsIfNeedAsync(purpleUser, TermsType.PcPackageGame, PcPackageGameTermsConsentValidator.PcPackageGameTermsAppGroupCode,
+                    () => agreed = true, passHandler: () => agreed = true).ConfigureAwait(false);
+                return agreed && await VerifyGamePolicyAsync(gameInfo, gameUser, excludeTypes).ConfigureAwait(false);
+            }
+
             if (deficientPolicy == DeficientPolicy.None && !await purpleUser.BillingService.IsPlayableAsync(gameInfo).ConfigureAwait(false))
             {
                 deficientPolicy = DeficientPolicy.NeedPurchase;
