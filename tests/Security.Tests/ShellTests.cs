@@ -202,6 +202,31 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// The account signed in already, chosen in the account list, stays signed in in the main shell.
+        /// </summary>
+        [Fact]
+        public async Task SignedInAccountChosenInTheAccountListStaysSignedIn()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                Start(server);
+                var shell = Locator.Current.GetService<IntegratedShellViewModel>();
+                Assert.True(await SignInAsync(shell));
+                await shell.EnterPhaseAsync(AppShellPhase.Main);
+                var mainShell = shell.MainShell;
+                var accountList = Locator.Current.GetService<AccountListViewModel>();
+                accountList.OnOpened();
+                await GameJobsTests.Until(() => accountList.Accounts.Count == 1);
+
+                accountList.SignInCommand.Execute(accountList.Accounts.Single());
+
+                Assert.Equal((AppShellPhase.Main, mainShell), (shell.CurrentPhase, shell.MainShell));
+                Assert.True(UserContext.MainUser.IsLogged);
+            }
+        }
+
+        /// <summary>
         /// My page's logout (its command sends the account change without an account; the page holds
         /// WPF types) signs the user out through the logout to the sign-in.
         /// </summary>
@@ -221,6 +246,25 @@ namespace Security.Tests
                 await GameJobsTests.Until(() => shell.CurrentPhase == AppShellPhase.SignIn);
                 Assert.Null(UserContext.MainUser);
                 Assert.Null(shell.MainShell);
+            }
+        }
+
+        /// <summary>
+        /// My page shows, as it opens, the signed-in user's coin balance from the platform. The page holds WPF
+        /// images, so the test asks what it calls: the main user's balance.
+        /// </summary>
+        [Fact]
+        public async Task MyPageBalanceIsThePlatformsBalanceOfTheSignedInUser()
+        {
+            using (var server = new PlatformApiServer())
+            {
+                server.AddAccount("user1", "secret", "One");
+                server.SetCoins("user1", 1200);
+                Start(server);
+
+                Assert.True(await SignInAsync(Locator.Current.GetService<IntegratedShellViewModel>()));
+
+                Assert.Equal(1200, (await UserContext.MainUser.GetCoinBalanceAsync()).Balance);
             }
         }
 

@@ -278,6 +278,32 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// A sub-user's sign-in for another game keeps the games registered to it before.
+        /// </summary>
+        [Fact]
+        public async Task SubUserKeepsItsRegisteredGamesAcrossItsSignIns()
+        {
+            using (var server = NewServer())
+            {
+                server.AddAccount("sub1", "secret", "Sub");
+                server.AddGame("AI", "ai", "Aion");
+                Start(server);
+                await SignInAndOpenAsync();
+                var gameContext = Locator.Current.GetService<IGameContext>();
+                var gameInfoManager = Locator.Current.GetService<IGameInfoManager>();
+                _webSignInUserId = "sub1";
+                gameContext.SetCurrentSelectedGameInfo(gameInfoManager.GetGameInfoByGameId("TL"));
+                Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+                gameContext.SetCurrentSelectedGameInfo(gameInfoManager.GetGameInfoByGameId("AI"));
+
+                Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+
+                var saved = await Locator.Current.GetService<ISubUserInfoService>().GetOneAsync(x => x.UserId == "sub1");
+                Assert.Equal(new[] { "TL", "AI" }, saved.RegisteredGameList.Select(x => x.Id));
+            }
+        }
+
+        /// <summary>
         /// A sub-user who signs in to the chosen game is added to the agent as an account of that game.
         /// </summary>
         [Fact]
@@ -303,8 +329,7 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// Terms the signed-in user has not consented to are asked for; the consent goes to the
-        /// platform, and then they are not asked for again.
+        /// Terms the signed-in user consented to go to the platform, and then they are not asked for again.
         /// </summary>
         [Fact]
         public async Task TermsConsentGoesToThePlatform()
@@ -315,9 +340,6 @@ namespace Security.Tests
                 Start(server);
                 await Locator.Current.GetService<MainSignInService>().SignInAsync(default(AccountType), false);
                 var mainUser = UserContext.MainUser;
-                var asked = false;
-                await mainUser.TermsConsentService.ShowTermsIfNeedAsync(mainUser, TermsType.PcPackageGame, "pps", cancelHandler: () => asked = true);
-                Assert.True(asked);
 
                 Assert.True(await mainUser.TermsConsentService.UpdateConsentAsync("pps", new[] { "7" }));
 

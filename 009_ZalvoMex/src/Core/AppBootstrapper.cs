@@ -161,7 +161,8 @@ namespace ZalvoMex.Core
             var ncIdOAuthService = new NcIdOAuthService(gateFactory.CreateApiGate());
             locator.RegisterConstant<INcIdOAuthService>(ncIdOAuthService);
             locator.RegisterLazySingleton<INcClientFactory>(() => new NcClientFactory(fileStorageService, logHandler, Locator.Current.GetService<IGameInfoManager>(),
-                                                                                      Locator.Current.GetService<IGameDataService>(), ncIdOAuthService, termsConfigManager));
+                                                                                      Locator.Current.GetService<IGameDataService>(), ncIdOAuthService, termsConfigManager,
+                                                                                      Locator.Current.GetService<INavigateService>(), () => Locator.Current.GetService<GameEulaViewModel>()));
 
             // Web contents and the browser; the game folder's install and uninstall scripts.
             locator.RegisterLazySingleton<IPurpleScriptService>(() => new PurpleScriptService(Locator.Current.GetService<IUpdateInfoChecker>(), logHandler));
@@ -196,7 +197,7 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton(() => new MainSignInService(gateFactory, Locator.Current.GetService<ISignInWebViewController>(), signInWorkflowFactory,
                                                                       Locator.Current.GetService<ISignUpService>(), Locator.Current.GetService<IMainUserInfoService>(),
                                                                       userInfoFactory, logHandler, new MainSignInValidator(logHandler, Locator.Current.GetService<INavigateService>()),
-                                                                      Locator.Current.GetService<INcClientFactory>()));
+                                                                      Locator.Current.GetService<INcClientFactory>(), Locator.Current.GetService<WebContentsProvider>()));
             locator.RegisterLazySingleton(() => new SubSignInService(gateFactory, Locator.Current.GetService<ISignInWebViewController>(), signInWorkflowFactory,
                                                                      Locator.Current.GetService<ISignUpService>(), Locator.Current.GetService<ISubUserInfoService>(),
                                                                      userInfoFactory, logHandler, Locator.Current.GetService<IGameContext>(),
@@ -284,7 +285,7 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton<ISignUpService>(() => new SignUpService(logHandler, Locator.Current.GetService<SignUpWebViewController>()));
             locator.RegisterLazySingleton(() => new IdentificationWebViewController(logHandler, Locator.Current.GetService<IWebformPresenter>()));
             locator.RegisterLazySingleton(() => new SchemeHandlerFactory(
-                (loginToken, authnToken, errorCode, ignoreError) => Locator.Current.GetService<SignInWebViewController>().Complete(new SignInResultMessage(loginToken, errorCode, ignoreError)),
+                (loginToken, authnToken, errorCode, ignoreError) => Locator.Current.GetService<SignInWebViewController>().Complete(new SignInResultMessage(loginToken, authnToken, errorCode, ignoreError)),
                 () => Locator.Current.GetService<SignUpWebViewController>().Complete(new AuthResultMessageBase()),
                 () => Locator.Current.GetService<IdentificationWebViewController>().Complete(new IdentificationResultMessage())));
 
@@ -354,6 +355,9 @@ namespace ZalvoMex.Core
             locator.RegisterLazySingleton(() => new AdornerContentHostViewModel(Locator.Current.GetService<INavigateService>()));
             locator.Register<IAdornerContentHostViewModel>(() => Locator.Current.GetService<AdornerContentHostViewModel>());
             locator.Register(() => new GameInstallationOptionsViewModel(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<IGameInstallService>()));
+            // The game terms screen, which a user's terms consent shows there, with the documents of the platform's terms configuration.
+            locator.RegisterLazySingleton<ITermsFileManager>(() => new TermsFileManager(logHandler, Locator.Current.GetService<IDownloadService>(), termsConfigManager));
+            locator.Register(() => new GameEulaViewModel(Locator.Current.GetService<INavigateService>(), Locator.Current.GetService<ITermsFileManager>(), logHandler));
             // The navigation view's menu click handlers.
             locator.Register<IMenuClickHandler>(() => new PurpleHomeSubMenuClickHandler(gameInfoManager, logDHandler));
             // Game jobs. The pipeline runs each channel's jobs one at a time, per build; the builder factory makes
