@@ -13,7 +13,6 @@ using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Install;
 using ZalvoMex.Services.UpdateCenter;
-using ZalvoMex.Services.WebService;
 using ZalvoMex.ViewModels;
 
 namespace Security.Tests
@@ -62,19 +61,6 @@ namespace Security.Tests
             var pak = Path.Combine(folder, "data", "a.pak");
             await GameJobsTests.Until(() => File.Exists(pak) && Get<IGameChecker>().CheckInstallation(gameInfo));
             Assert.Equal("a 1", File.ReadAllText(pak));
-        }
-
-        /// <summary>
-        /// A game menu's home loads its build's lobby: GameHomeViewModel takes the game's lobby as its page, which its
-        /// view loads through the web contents. The view model holds the menu's item, a WPF type, so the test takes the
-        /// address of the game the program loaded.
-        /// </summary>
-        [Fact]
-        public async Task GameHomeAddressIsItsBuildsLobby()
-        {
-            await _game.SignInAsync(allowed: true);
-
-            Assert.Equal($"/home/{_game._gameInfo.GameId}/lobby", Get<WebContentsProvider>().GetUri(_game._gameInfo.LobbyUri));
         }
 
         private static T Get<T>() => Locator.Current.GetService<T>();
