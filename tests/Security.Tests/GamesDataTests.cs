@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Formula.Data.Game;
 using Formula.Services.Log.Handlers;
+using NSubstitute;
 using PlatformApi;
 using Splat;
 using Xunit;
@@ -94,6 +95,27 @@ namespace Security.Tests
             Assert.Equal(new[] { "Blade", "Throne" }, played.CategoryItems.Select(x => x.Title));
             Assert.Equal(new[] { "Aion" }, viewModel.MyGameCategories.Single(x => x.GameCategory == MyGameCategory.TestingGames).CategoryItems.Select(x => x.Title));
             Assert.Equal(GameDataStatus.Loaded, viewModel.GameDataStatus);
+        }
+
+        /// <summary>
+        /// A game the user bought and has not installed shows among all games; its card leads to its game menu (the
+        /// navigation, which the view side registers, is played).
+        /// </summary>
+        [Fact]
+        public async Task CardOfABoughtUninstalledGameLeadsToItsGameMenu()
+        {
+            var userId = await SignInAsync();
+            _server.Allow(userId, "purchased", "TL");
+            await OpenAsync();
+            await GameJobsTests.Until(() => Locator.Current.GetService<IGameDataService>().DataStatus == GameDataStatus.Loaded);
+            var navigationViewContext = Substitute.For<INavigationViewContext>();
+            Locator.CurrentMutable.RegisterConstant(navigationViewContext);
+            var viewModel = Locator.Current.GetService<AllGameViewModel>();
+
+            viewModel.OnOpened();
+            viewModel.SelectCardItemCommand.Execute(viewModel.CardItems.Single(x => x.Title == "Throne"));
+
+            navigationViewContext.Received().SetCurrentMenu("tl");
         }
 
         [Fact]

@@ -130,16 +130,19 @@ namespace ZalvoMex.Services
             _currentMenuChanged?.Invoke(this, new MenuChangedEventArgs(menu));
         }
 
+        /// <summary>
+        /// A setting menu names a tab of the settings page: it becomes the current setting, and with openSetting the
+        /// settings page shows again, on that tab.
+        /// </summary>
         public void SetCurrentSettingMenu(string menuId, bool openSetting)
         {
+            CurrentSettingMenu = GetMenu(menuId);
             if (openSetting)
-                SetCurrentMenu(menuId, true);
-            else
-                CurrentSettingMenu = GetMenu(menuId);
+                SetCurrentMenu(MenuIds.Setting, true);
         }
 
         /// <summary>
-        /// The change-language view is the setting menu of that id, opened.
+        /// The change-language view is the settings page on the tab of the setting menu of that id.
         /// </summary>
         public void OpenChangeLanguageView() => SetCurrentSettingMenu(MenuIds.ChangeLanguage, true);
 

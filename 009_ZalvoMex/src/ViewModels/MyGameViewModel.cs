@@ -10,6 +10,7 @@ using ReactiveUI;
 using ZalvoMex.Events;
 using ZalvoMex.Managers;
 using ZalvoMex.Models;
+using ZalvoMex.Models.GameCard;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.WebService;
@@ -76,7 +77,13 @@ namespace ZalvoMex.ViewModels
             _languageChangedHandler = languageChangedHandler;
             _gameUninstallController = gameUninstallController;
             _myGameCategories = _myGameCategoryItems.Values.ToList();
+            SelectCardItemCommand = CommandFactory.Create(x => _navigationViewContext.Value.SetCurrentMenu(((GameCardItem)x).GameGroupInfo.GroupId.Value));
         }
+
+        /// <summary>
+        /// A game's card leads to its game menu (the game home), whose id is the game's group.
+        /// </summary>
+        public ICommand SelectCardItemCommand { get; }
 
         public IReadOnlyList<MyGameCategoryItem> MyGameCategories => _myGameCategories;
 

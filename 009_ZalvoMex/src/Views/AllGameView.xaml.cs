@@ -12,7 +12,7 @@ namespace ZalvoMex.Views
     /// All games view; the background image margin and height change with window width steps of
     /// 2762, 2122, 1642 and 1462.
     /// </summary>
-    public class AllGameView : AllGameViewBase
+    public partial class AllGameView : AllGameViewBase
     {
         //: window창 사이즈에 따라 게임카드가 보이는 화면의 width가 MaxOrOverWindowWidth사이즈로 보일 때 이미지의 여백
         private const int MaxOrOverWindowWidth = 2762;
@@ -59,6 +59,7 @@ namespace ZalvoMex.Views
 
         public AllGameView()
         {
+            InitializeComponent();
             // The cards, the banner and the recommended games are fetched each time the view shows.
             Loaded += (sender, e) => ViewModel?.OnOpened();
         }

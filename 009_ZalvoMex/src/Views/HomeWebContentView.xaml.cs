@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using ReactiveUI;
 using ZalvoMex.Views.Bases;
 
 namespace ZalvoMex.Views
@@ -14,8 +15,9 @@ namespace ZalvoMex.Views
         public HomeWebContentView()
         {
             InitializeComponent();
-            // The home browser goes into the view's host when it loads.
-            Loaded += (sender, e) => ViewModel?.Attach(BrowserHost);
+            // The home browser goes into the view's host when it shows; the view model, activated with the view, follows
+            // the home page's state and the window's return from the tray meanwhile.
+            this.WhenActivated(d => ViewModel?.Attach(BrowserHost));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Windows;
+using ReactiveUI;
 using ZalvoMex.ViewModels;
 using ZalvoMex.Views.Bases;
 
@@ -7,12 +8,13 @@ namespace ZalvoMex.Views
     /// <summary>
     /// View for installed games.
     /// </summary>
-    public class InstalledGameView : InstalledGameViewBase
+    public partial class InstalledGameView : InstalledGameViewBase
     {
         public InstalledGameView()
         {
-            // The cards are made each time the list shows.
-            Loaded += (sender, e) => ViewModel?.OnOpened();
+            InitializeComponent();
+            // The cards are made each time the list shows; the view model, activated with the view, follows the user's games meanwhile.
+            this.WhenActivated(d => ViewModel?.OnOpened());
         }
     }
 }

@@ -26,6 +26,7 @@ namespace ZalvoMex.Views
 
         public MyGameView()
         {
+            InitializeComponent();
             // The categories follow the user's games while the view shows.
             Loaded += (sender, e) => ViewModel?.OnOpened();
             Unloaded += (sender, e) => ViewModel?.OnClosed();

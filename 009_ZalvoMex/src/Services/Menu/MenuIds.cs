@@ -11,6 +11,15 @@ namespace Purple.Services.Menu.Constants
 
         public const string ChangeLanguage = "changeLanguage";
 
+        /// <summary>
+        /// The settings page, and the setting menus of its alarm and game order tabs.
+        /// </summary>
+        public const string Setting = "setting";
+
+        public const string Alarm = "alarm";
+
+        public const string GameOrder = "gameOrder";
+
         public const string UpdateCenter = "updateCenter";
 
         /// <summary>

@@ -23,6 +23,7 @@ using ReactiveUI;
 using Splat;
 using ZalvoMex.Services.Dialog;
 using ZalvoMex.Services.WebService;
+using Purple.Services.Menu.Constants;
 
 namespace ZalvoMex.ViewModels.Bases
 {
@@ -71,9 +72,21 @@ namespace ZalvoMex.ViewModels.Bases
             _myGameService = new Lazy<IMyGameService>(() => Locator.Current.GetService<IMyGameService>());
             _gameInfoManager = new Lazy<IGameInfoManager>(() => Locator.Current.GetService<IGameInfoManager>());
             _cardItems = new ObservableCollection<CardItem>();
+            _orderSettingCommand = CommandFactory.Create(() => _navigationViewContext.Value.SetCurrentSettingMenu(MenuIds.GameOrder, true));
+            SelectCardItemCommand = CommandFactory.Create(x => _navigationViewContext.Value.SetCurrentMenu(((GameCardItem)x).GameGroupInfo.GroupId.Value));
         }
 
         public ObservableCollection<CardItem> CardItems => _cardItems;
+
+        /// <summary>
+        /// Opens the settings page on its game order tab.
+        /// </summary>
+        public ICommand OrderSettingCommand => _orderSettingCommand;
+
+        /// <summary>
+        /// A game's card leads to its game menu (the game home), whose id is the game's group.
+        /// </summary>
+        public ICommand SelectCardItemCommand { get; }
 
         public bool IsCardUpdating { get => _isCardUpdating; set => this.RaiseAndSetIfChanged(ref _isCardUpdating, value); }
 
