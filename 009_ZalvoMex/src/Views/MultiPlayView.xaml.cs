@@ -54,6 +54,11 @@ namespace ZalvoMex.Views
                 typeof(MultiPlayView),
                 new PropertyMetadata(false));
 
+        public MultiPlayView()
+        {
+            InitializeComponent();
+        }
+
         public ICommand RunGameCommand
         {
             get => (ICommand)GetValue(RunGameCommandProperty);

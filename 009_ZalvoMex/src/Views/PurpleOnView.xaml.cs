@@ -18,6 +18,7 @@ namespace ZalvoMex.Views
 
         public PurpleOnView()
         {
+            InitializeComponent();
             _logHandler = LogHandler;
         }
 
