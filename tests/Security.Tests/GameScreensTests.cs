@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Formula.Services.Log.Handlers;
 using NSubstitute;
@@ -47,6 +48,27 @@ namespace Security.Tests
             Assert.Null(host.ContentViewModel);
             await GameJobsTests.Until(() => !Directory.Exists(_game._gameInfo.UpdateInfo.TargetDirectory));
             Assert.False(Locator.Current.GetService<IGameChecker>().CheckInstallation(_game._gameInfo));
+        }
+
+        /// <summary>
+        /// A game installed during the session joins the user's installed games and the installed games' list while it
+        /// shows (the view's activation played), without a new sign-in. The navigation's game menus follow the same
+        /// change through MenuController, which the view side registers with the menus (WPF types): no test reaches them.
+        /// </summary>
+        [Fact]
+        public async Task GameInstalledDuringTheSessionIsAmongTheInstalledGames()
+        {
+            await _game.SignInAsync(allowed: true);
+            var groupId = _game._gameInfo.GroupId;
+            var installedGames = Locator.Current.GetService<InstalledGameViewModel>();
+            installedGames.Activator.Activate();
+            installedGames.OnOpened();
+            Assert.Empty(installedGames.CardItems);
+
+            await Locator.Current.GetService<IGamePlayManager>().StartInstallAsync(_game._gameInfo, UpdateRequestType.Normal);
+
+            await GameJobsTests.Until(() => installedGames.CardItems.OfType<GameCardItem>().Any(x => Equals(x.GameGroupInfo.GroupId, groupId)));
+            Assert.Contains(Locator.Current.GetService<IMyGameService>().AllInstalledGames, x => Equals(x.GroupId, groupId));
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Formula.Core;
@@ -63,6 +64,11 @@ namespace ZalvoMex.ViewModels
         /// The account changes heard while the shell is open.
         /// </summary>
         private IDisposable _changeAccountSubscription;
+
+        /// <summary>
+        /// The user's games' changes heard while the shell is open.
+        /// </summary>
+        private IDisposable _myGamesSubscription;
 
         private bool _isAdornerVisible;
 
@@ -171,11 +177,15 @@ namespace ZalvoMex.ViewModels
         /// The main shell is shown: the game requests run, the home browser loads with the page's bound
         /// objects, the front views show, the account changes (the account list's sign-in, my page's logout)
         /// go to the account change handler, the game pads are followed and the platform is asked whether the
-        /// launcher runs in an internet cafe; the signed-in user's games load, then the update services start.
+        /// launcher runs in an internet cafe; the signed-in user's games load, then the update services start. The
+        /// navigation's game menus follow the user's games as they change (a game installed or removed) on the UI thread.
         /// </summary>
         public override async void OnOpened()
         {
             _changeAccountSubscription = MessageBus.Current.Listen<ChangeAccountMessage>().Subscribe(x => _changeAccountHandler.Value.ChangeAccountAsync(x.UserInfo));
+            _myGamesSubscription = Observable.FromEventPattern<EventArgs>(IoC.Resolve<IMyGameService>(), nameof(IMyGameService.OnUpdated))
+                                             .ObserveOn(RxApp.MainThreadScheduler)
+                                             .Subscribe(_ => _menuController.Value?.UpdateMyGameMenus());
             _gameRequestService.Value.Start();
             _webContentsController.Value?.InitializeAllBrowser();
             _frontViewController.Value.Register(Tutorial);
@@ -221,6 +231,7 @@ namespace ZalvoMex.ViewModels
             _messageBoxSubscription.Dispose();
             _adornerSubscription.Dispose();
             _changeAccountSubscription?.Dispose();
+            _myGamesSubscription?.Dispose();
             _gameRequestService.Value.Stop();
         }
 

@@ -205,8 +205,8 @@ namespace ZalvoMex.Services.Game
         public Task StopAsync() => _gamePlayController.StopAsync();
 
         /// <summary>
-        /// Refused, with the user told, while a job works on the game or it runs; with reinstall
-        /// the install follows the removal.
+        /// Refused, with the user told, while a job works on the game or it runs; the user's installed games follow
+        /// the removal, and with reinstall the install follows it.
         /// </summary>
         public async Task<bool> UninstallGameAsync(GameInfo gameInfo, bool reinstall = false)
         {
@@ -220,6 +220,7 @@ namespace ZalvoMex.Services.Game
                 async result =>
                 {
                     await _gameStatusManager.SetUpdateCompletedStateAsync(result).ConfigureAwait(false);
+                    await _myGameService.UpdateMyGamesAsync(false, MyGameCategory.InstalledGames).ConfigureAwait(false);
                     if (reinstall && result.GameStateResult.IsSuccess)
                     {
                         await StartInstallAsync(gameInfo, UpdateRequestType.Normal).ConfigureAwait(false);
@@ -228,11 +229,15 @@ namespace ZalvoMex.Services.Game
             return true;
         }
 
+        /// <summary>
+        /// The user's installed games follow an update's end (an install's download is its update).
+        /// </summary>
         private GameUpdateJobHandler CreateUpdateJobHandler(string userId, GameInfo gameInfo, UpdateRequestType updateRequestType, bool autoRun, bool ignoreWorkingStatus = false)
         {
             return new GameUpdateJobHandler(gameInfo, updateRequestType, _gameStatusManager.SetProgressAsync, OnChangedAsync, async result =>
             {
                 await _gameStatusManager.SetUpdateCompletedStateAsync(result).ConfigureAwait(false);
+                await _myGameService.UpdateMyGamesAsync(false, MyGameCategory.InstalledGames).ConfigureAwait(false);
                 if (autoRun && result.GameStateResult.IsSuccess)
                 {
                     await RunGameAsync(userId, gameInfo).ConfigureAwait(false);

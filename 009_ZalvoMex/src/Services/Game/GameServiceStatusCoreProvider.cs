@@ -36,8 +36,8 @@ namespace ZalvoMex.Services.Game
         }
 
         /// <summary>
-        /// An uninstall under way wins over the install; an installed game's install info is read
-        /// again; a game not installed may be closed before its install.
+        /// An uninstall under way wins over the install; the game's install info is read again (a
+        /// game removed since is no longer installed); a game not installed may be closed before its install.
         /// </summary>
         public Task<GameServiceStatus> GetAsync(GameInfo gameInfo)
         {
@@ -46,12 +46,12 @@ namespace ZalvoMex.Services.Game
                 return Task.FromResult(GameServiceStatus.Uninstalling);
             }
 
-            if (!_gameChecker.CheckInstallation(gameInfo))
+            _gameInfoService.SetGameInstallInfo(gameInfo);
+            if (!gameInfo.EmConfigInfo.IsInstalled)
             {
                 return Task.FromResult(GetPreInstallationClosedStatus(gameInfo) ?? GameServiceStatus.NotInstalled);
             }
 
-            _gameInfoService.SetGameInstallInfo(gameInfo);
             return Task.FromResult(GameServiceStatus.Installed);
         }
 
