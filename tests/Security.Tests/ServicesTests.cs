@@ -62,6 +62,27 @@ namespace Security.Tests
             Assert.False(Locator.Current.GetService<AppSettingService>().GetSetting<AlarmSetting>().UseAlarm);
         }
 
+        /// <summary>
+        /// A toast's Settings button opens the settings on their alarm tab (the navigation, which the view side
+        /// registers, is played).
+        /// </summary>
+        [Fact]
+        public void ToastSettingsButtonOpensTheSettingsMenu()
+        {
+            Start();
+            var navigationViewContext = Substitute.For<INavigationViewContext>();
+            Locator.CurrentMutable.RegisterConstant(navigationViewContext);
+            var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
+            Locator.Current.GetService<ISystemPushMessageService>().NotifyGameUpdateCompleted(new GameInfo { GameId = "TL" });
+            Assert.True(notificationService.TryDequeue(out var toast));
+            var toastViewModel = new ToastNotificationViewModel(notificationService) { ToastMessage = toast };
+
+            Assert.True(toastViewModel.IsSettingVisible);
+            toastViewModel.CommnadSettingButton.Execute(null);
+
+            navigationViewContext.Received().SetCurrentSettingMenu("alarm", true);
+        }
+
         [Fact]
         public async Task PushMessageOfTheSignedInUserBecomesAToast()
         {

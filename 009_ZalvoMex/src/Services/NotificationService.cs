@@ -14,6 +14,7 @@ using System.Diagnostics;
 using Formula.Domain;
 using ZalvoMex.Events;
 using ZalvoMex.Models;
+using Purple.Services.Menu.Constants;
 
 namespace ZalvoMex.Services
 {
@@ -111,7 +112,9 @@ namespace ZalvoMex.Services
                 ToastMessageImageType = e is GameSystemPushMessageEventArgs ? ToastMessageImageType.Game : ToastMessageImageType.None,
                 Title = e.Title,
                 Message = e.Message,
-                ClickAction = string.IsNullOrEmpty(url) ? (Action)null : () => Process.Start(url)
+                ClickAction = string.IsNullOrEmpty(url) ? (Action)null : () => Process.Start(url),
+                // The toast's Settings button opens the settings page on its alarm tab, where the toasts are set.
+                SettingAction = () => _navigationViewContext.SetCurrentSettingMenu(MenuIds.Alarm, true)
             });
         }
 
