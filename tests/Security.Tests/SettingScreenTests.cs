@@ -32,23 +32,24 @@ namespace Security.Tests
         public void Dispose() => _settings.Dispose();
 
         /// <summary>
-        /// The general tab's save writes the language with the rest of its setting, which the next start reads.
+        /// A language chosen on the general tab (other than the default) and saved with the rest of its setting is the
+        /// app's language at the next start.
         /// </summary>
         [Fact]
-        public void GeneralSettingSavesTheLanguage()
+        public void LanguageChosenAndSavedIsTheAppsLanguageAtTheNextStart()
         {
             var viewModel = new GeneralSettingViewModel(Locator.Current.GetService<AppSettingService>(), Locator.Current.GetService<AppManager>(), null,
                                                         Locator.Current.GetService<IAppLanguageController>(), Locator.Current.GetService<ILogDHandler>(),
                                                         null, Locator.Current.GetService<IPurpleZoneAgentService>(),
                                                         Locator.Current.GetService<SelfUpdateContext>());
-            viewModel.Setting.AppLanguage = AppLanguage.English;
+            viewModel.Setting.AppLanguage = AppLanguage.Korean;
             viewModel.Setting.GameInstallPath = "/games";
             viewModel.GeneralSettingSaveCommand.Execute(null);
 
             AppBootstrapper.RegisterServices(Substitute.For<ILogHandler>(), new AppCommandLine().Parse(new string[0]));
             var readBack = Locator.Current.GetService<AppSettingService>().GetSetting<GeneralSetting>();
             Assert.NotSame(viewModel.Setting, readBack);
-            Assert.Equal(AppLanguage.English, readBack.AppLanguage);
+            Assert.Equal(AppLanguage.Korean, readBack.AppLanguage);
             Assert.Equal("/games", readBack.GameInstallPath);
         }
 

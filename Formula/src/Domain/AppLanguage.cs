@@ -6,5 +6,6 @@ namespace Formula.Domain
     public enum AppLanguage
     {
         English,
+        Korean,
     }
 }
