@@ -7,7 +7,8 @@ namespace Security.Tests
     /// <summary>
     /// What a test's starts of 009 change outside the test, put back on Dispose: the settings files beside the
     /// program (a start keeps its user key in PurpleDome.config; tests write their hosts into LauncherAppConfig.json
-    /// and ModuleConfig.json), and the data folder, one of the test's own (Mono takes it from XDG_DATA_HOME).
+    /// and ModuleConfig.json), the data folder, one of the test's own (Mono takes it from XDG_DATA_HOME), and the
+    /// navigation a test played (the view side registers it), so that no later test's services take it.
     /// </summary>
     internal sealed class TestSettings : IDisposable
     {
@@ -15,6 +16,13 @@ namespace Security.Tests
         private readonly string[] _shipped = Files.Select(x => File.ReadAllText(PathOf(x))).ToArray();
         private readonly string _dataHome = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
         private readonly string _previousDataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+
+        /// <summary>
+        /// A substitute of the navigation makes Mono look into the menu items' WPF-bearing types, which then stay
+        /// unloadable in the process; the entry flow, which holds a menu and which the activation tests' navigator
+        /// returns, is loaded before any test makes one.
+        /// </summary>
+        static TestSettings() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ZalvoMex.Models.EntryFlow).TypeHandle);
 
         public TestSettings()
         {
@@ -41,6 +49,7 @@ namespace Security.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _previousDataHome);
             if (Directory.Exists(_dataHome))
                 Directory.Delete(_dataHome, true);
+            Splat.Locator.CurrentMutable.UnregisterAll(typeof(ZalvoMex.Services.INavigationViewContext));
         }
     }
 }
