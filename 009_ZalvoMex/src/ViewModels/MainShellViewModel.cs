@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Formula.Core;
@@ -71,6 +72,11 @@ namespace ZalvoMex.ViewModels
         /// The signed-in main user, whose kick and ended session are heard while the shell is open.
         /// </summary>
         private ZalvoMex.Services.SignIn.MainUser _mainUser;
+
+        /// <summary>
+        /// The user's games' changes heard while the shell is open.
+        /// </summary>
+        private IDisposable _myGamesSubscription;
 
         private bool _isAdornerVisible;
 
@@ -183,7 +189,7 @@ namespace ZalvoMex.ViewModels
         /// objects, the front views show, the account changes (the account list's sign-in, my page's logout)
         /// go to the account change handler, as a kick or an ended session of the main user does, told to the user; the game
         /// pads are followed and the platform is asked whether the launcher runs in an internet cafe; the signed-in user's
-        /// games load, a menu is made current, then the update services start.
+        /// games load, a menu is made current, then the update services start. The navigation's game menus follow the user's games as they change (a game installed or removed) on the UI thread.
         /// </summary>
         public override async void OnOpened()
         {
@@ -194,6 +200,9 @@ namespace ZalvoMex.ViewModels
                 _mainUser.Kicked += OnKicked;
                 _mainUser.SessionExpired += OnSessionExpired;
             }
+            _myGamesSubscription = Observable.FromEventPattern<EventArgs>(IoC.Resolve<IMyGameService>(), nameof(IMyGameService.OnUpdated))
+                                             .ObserveOn(RxApp.MainThreadScheduler)
+                                             .Subscribe(_ => _menuController.Value?.UpdateMyGameMenus());
             _gameRequestService.Value.Start();
             _webContentsController.Value?.InitializeAllBrowser();
             _frontViewController.Value.Register(Tutorial);
@@ -291,6 +300,7 @@ namespace ZalvoMex.ViewModels
             _adornerSubscription.Dispose();
             _changeAccountSubscription?.Dispose();
             StopHearingMainUser();
+            _myGamesSubscription?.Dispose();
             _gameRequestService.Value.Stop();
         }
 
