@@ -209,11 +209,7 @@ namespace Security.Tests
         {
             using (var server = new PlatformApiServer())
             {
-                server.AddAccount("user1", "secret", "One");
-                Start(server);
-                var shell = Locator.Current.GetService<IntegratedShellViewModel>();
-                Assert.True(await SignInAsync(shell));
-                await shell.EnterPhaseAsync(AppShellPhase.Main);
+                var shell = await OpenMainShellAsync(server);
                 var mainShell = shell.MainShell;
                 var accountList = Locator.Current.GetService<AccountListViewModel>();
                 accountList.OnOpened();
