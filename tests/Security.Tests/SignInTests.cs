@@ -321,7 +321,8 @@ namespace Security.Tests
                                                 && Locator.Current.GetService<ZalvoMex.Services.Agent.IPurpleZoneAgentService>().IsConnected);
                 _webSignInUserId = "sub1";
 
-                Assert.True((await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false)).IsSuccess);
+                var result = await Locator.Current.GetService<SubSignInService>().SignInAsync(default(AccountType), false);
+                Assert.True(result.IsSuccess, result.Message);
 
                 await GameJobsTests.Until(() => agent.Instances.Count == 1);
                 Assert.Equal(new KeyValuePair<string, string>("TL", "sub1"), agent.Instances.Single().Value);

@@ -8,7 +8,8 @@ namespace Security.Tests
     /// What a test's starts of 009 change outside the test, put back on Dispose: the settings files beside the
     /// program (a start keeps its user key in PurpleDome.config; tests write their hosts into LauncherAppConfig.json
     /// and ModuleConfig.json), the data folder, one of the test's own (Mono takes it from XDG_DATA_HOME), and the
-    /// navigation a test played (the view side registers it), so that no later test's services take it.
+    /// navigation a test played (the view side registers it), so that no later test's services take it, and the signed-in
+    /// sub-users, which a later test's game users would otherwise list.
     /// </summary>
     internal sealed class TestSettings : IDisposable
     {
@@ -50,6 +51,7 @@ namespace Security.Tests
             if (Directory.Exists(_dataHome))
                 Directory.Delete(_dataHome, true);
             Splat.Locator.CurrentMutable.UnregisterAll(typeof(ZalvoMex.Services.INavigationViewContext));
+            ZalvoMex.Services.UserContext.SubUsers.Clear();
         }
     }
 }
