@@ -215,6 +215,9 @@ namespace PlatformApi
                 var isFile = answer.Type == JTokenType.Bytes;
                 var bytes = isFile ? (byte[])answer : Encoding.UTF8.GetBytes(answer.ToString(Formatting.None));
                 try {
+                    // Each answer closes its connection: a kept one is closed by the listener after 15 idle seconds,
+                    // and a client that reuses it then has its request reset.
+                    context.Response.KeepAlive = false;
                     context.Response.StatusCode = status;
                     context.Response.ContentType = isFile ? "application/octet-stream" : "application/json";
                     context.Response.ContentLength64 = bytes.Length;

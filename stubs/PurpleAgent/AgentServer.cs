@@ -48,13 +48,15 @@ namespace PurpleAgent
         /// handshakes and pings (five seconds) wait on others. Past its first few, Mono starts a
         /// pool thread only every half second whatever the floor says, and keeps them up to the
         /// floor; so before the first server, whichever test starts it, the pool is grown to the floor.
+        /// The floor leaves room for the agent starts of the tests before, which finish by connecting
+        /// to whichever server is up then.
         /// </summary>
         static AgentServer()
         {
-            ThreadPool.SetMinThreads(32, 32);
-            var started = new CountdownEvent(32);
+            ThreadPool.SetMinThreads(64, 64);
+            var started = new CountdownEvent(64);
             var release = new ManualResetEventSlim();
-            for (var i = 0; i < 32; i++)
+            for (var i = 0; i < 64; i++)
                 ThreadPool.QueueUserWorkItem(_ => { started.Signal(); release.Wait(); });
             started.Wait();
             release.Set();

@@ -21,9 +21,15 @@ namespace Security.Tests
         /// <summary>
         /// A substitute of the navigation makes Mono look into the menu items' WPF-bearing types, which then stay
         /// unloadable in the process; the entry flow, which holds a menu and which the activation tests' navigator
-        /// returns, is loaded before any test makes one.
+        /// returns, is loaded before any test makes one. The agent stand-in grows the thread pool, which holds every
+        /// pool thread for seconds: grown before the first test's start, it leaves no earlier test's work to run late
+        /// into a later test's services.
         /// </summary>
-        static TestSettings() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ZalvoMex.Models.EntryFlow).TypeHandle);
+        static TestSettings()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(ZalvoMex.Models.EntryFlow).TypeHandle);
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(PurpleAgent.AgentServer).TypeHandle);
+        }
 
         public TestSettings()
         {
