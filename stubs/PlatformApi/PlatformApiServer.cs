@@ -129,6 +129,18 @@ namespace PlatformApi
         }
 
         /// <summary>
+        /// Another build of a catalogue game, with its own build and game id, after the game's own.
+        /// </summary>
+        public void AddBuild(string gameCode, string buildId)
+        {
+            lock (_lock) {
+                var game = _games[gameCode];
+                var builds = (JArray)(game["builds"] ?? (game["builds"] = new JArray(new JObject { ["buildId"] = gameCode, ["gameId"] = gameCode, ["appId"] = game["appGroupCode"] })));
+                builds.Add(new JObject { ["buildId"] = buildId, ["gameId"] = buildId, ["appId"] = game["appGroupCode"] });
+            }
+        }
+
+        /// <summary>
         /// Sets one billing, purchase or policy answer of the user: "playable", "subscribed", "grade:{gradeKey}",
         /// "allowed" (policy) per app group, "purchased" per game id. Unset ones answer false.
         /// </summary>

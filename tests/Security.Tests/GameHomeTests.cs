@@ -40,11 +40,7 @@ namespace Security.Tests
             var installer = _game.ServedPath("installer");
             Directory.CreateDirectory(installer);
             File.WriteAllText(Path.Combine(installer, "setup.exe"), "0123456789");
-            var viewModel = new GameProgressViewModel(null, Get<IGameCharacterManager>(), Get<IGameChecker>(), Get<IGameContentsController>(), Get<IGameContext>(),
-                Get<IGameInfoManager>(), null, Get<IGamePlayManager>(), Get<IGameRequestService>(), Get<IGameServiceStatusProvider>(), Get<IGameUserCharacterHandler>(),
-                Get<IGameUserContext>(), null, null, Get<ILogDHandler>(), Substitute.For<ILogHandler>(), Get<IMyGameService>(), Get<IProgressContextManager>(),
-                Get<IReservedInstallationService>(), Get<SelfUpdateContext>(), Get<IUpdateCenterTaskHandler>(), Get<IUserSettingContext>(), null,
-                Get<INavigateService>(), Get<GameInstallationOptionsViewModel>);
+            var viewModel = Progress();
             viewModel.GameInfo = gameInfo;
             var host = Get<AdornerContentHostViewModel>();
 
@@ -62,6 +58,60 @@ namespace Security.Tests
             await GameJobsTests.Until(() => File.Exists(pak) && Get<IGameChecker>().CheckInstallation(gameInfo));
             Assert.Equal("a 1", File.ReadAllText(pak));
         }
+
+        /// <summary>
+        /// A group's change (its game menu made current) selects the build the user chose for the group before, and the
+        /// group's progress, made before, follows it with its build list.
+        /// </summary>
+        [Fact]
+        public async Task AGroupsChangeSelectsTheUsersSavedBuildWhichTheProgressFollows()
+        {
+            _game._platform.AddBuild(_game._gameId, _game._gameId + "qa");
+            await _game.SignInAsync(allowed: true);
+            var saved = Get<IGameInfoManager>().GetGameGroupInfo(_game._gameInfo.GroupId).GameInfos[1];
+            Get<IUserSettingContext>().SetSelectedGameBuild(saved);
+            var progress = Progress();
+            progress.GroupId = saved.GroupId;
+            Assert.Equal(_game._gameInfo, progress.GameInfo);
+
+            Get<IGameRequestService>().Request(new GameGroupChangeRequest(saved.GroupId, true));
+
+            await GameJobsTests.Until(() => progress.GameInfo == saved);
+            Assert.Equal(saved, Get<IGameContext>().SelectedGameInfo);
+            Assert.True(progress.ShowGameBuildList);
+            Assert.Equal(saved, progress.SelectedGameBuild.Value);
+        }
+
+        /// <summary>
+        /// A build chosen in the progress's build list is the group's selected game, and the next start's, at its group's change.
+        /// </summary>
+        [Fact]
+        public async Task ABuildChosenInTheProgressIsTheSelectedGameAndTheNextStartsToo()
+        {
+            _game._platform.AddBuild(_game._gameId, _game._gameId + "qa");
+            await _game.SignInAsync(allowed: true);
+            var progress = Progress();
+            progress.GroupId = _game._gameInfo.GroupId;
+            Assert.Equal(2, progress.GameBuild.Count);
+
+            var chosen = progress.GameBuild[1].Value;
+
+            progress.SelectedGameBuild = progress.GameBuild[1];
+
+            await GameJobsTests.Until(() => Get<IGameContext>().SelectedGameInfo == chosen && progress.GameInfo == chosen);
+            await _game.SignInAsync(allowed: true);
+            Get<IGameRequestService>().Request(new GameGroupChangeRequest(chosen.GroupId, true));
+            await GameJobsTests.Until(() => Equals(Get<IGameContext>().SelectedGameInfo?.BuildId, chosen.BuildId));
+        }
+
+        /// <summary>
+        /// The progress as the view side makes it for a game home, over the registered services.
+        /// </summary>
+        private static GameProgressViewModel Progress() => new GameProgressViewModel(null, Get<IGameCharacterManager>(), Get<IGameChecker>(), Get<IGameContentsController>(),
+            Get<IGameContext>(), Get<IGameInfoManager>(), null, Get<IGamePlayManager>(), Get<IGameRequestService>(), Get<IGameServiceStatusProvider>(),
+            Get<IGameUserCharacterHandler>(), Get<IGameUserContext>(), null, null, Get<ILogDHandler>(), Substitute.For<ILogHandler>(), Get<IMyGameService>(),
+            Get<IProgressContextManager>(), Get<IReservedInstallationService>(), Get<SelfUpdateContext>(), Get<IUpdateCenterTaskHandler>(), Get<IUserSettingContext>(),
+            null, Get<INavigateService>(), Get<GameInstallationOptionsViewModel>);
 
         private static T Get<T>() => Locator.Current.GetService<T>();
     }

@@ -43,7 +43,7 @@ namespace Security.Tests
     {
         private readonly TestSettings _settings = new TestSettings();
         private static readonly byte[] _game = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MadeUpGame.exe"));
-        private readonly string _gameId = "game" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        internal readonly string _gameId = "game" + Guid.NewGuid().ToString("N").Substring(0, 8);
         private readonly PatchFileServer _server = new PatchFileServer();
         internal readonly PlatformApiServer _platform = new PlatformApiServer();
         private readonly string _userId = Guid.NewGuid().ToString("N");
@@ -252,6 +252,31 @@ namespace Security.Tests
             File.WriteAllText(PathOf("end"), string.Empty);
             await Until(() => gameUser.PlayingStatus == GamePlayingStatus.None);
             Assert.False(gameUser.IsRunningProcess);
+        }
+
+        /// <summary>
+        /// A game started where the general setting sends the launcher to the tray: the launcher (the tray, played) goes
+        /// there, and comes back once the agent no longer sees the game run, as the play monitor started at the sign-in asks it.
+        /// </summary>
+        [Fact]
+        public async Task Run_WithMinimizeToTrayBringsTheLauncherBackOnceTheAgentNoLongerSeesTheGameRun()
+        {
+            var tray = Substitute.For<ISystemTrayService>();
+            _afterStart = () => Locator.CurrentMutable.RegisterConstant(tray);
+            var gameUser = await SignInAsync(allowed: true);
+            var appSettingService = Locator.Current.GetService<AppSettingService>();
+            appSettingService.GetSetting<GeneralSetting>().StartGameAppBehavior = Formula.Domain.StartGameAppBehavior.MinimizeToTray;
+            var running = true;
+            Locator.Current.GetService<IPurpleZoneAgentService>().CheckRunGameAsync(Arg.Any<string>(), Arg.Any<string>()).Returns(_ => running);
+            await UpdateAsync();
+
+            await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, _gameInfo);
+
+            await Until(() => gameUser.IsRunningProcess && tray.ReceivedCalls().Any(x => x.GetMethodInfo().Name == nameof(ISystemTrayService.Minimize)));
+            running = false;
+            await Until(() => tray.ReceivedCalls().Any(x => x.GetMethodInfo().Name == nameof(ISystemTrayService.Normalize)));
+            File.WriteAllText(PathOf("end"), string.Empty);
+            await Until(() => !gameUser.IsRunningProcess);
         }
 
         /// <summary>

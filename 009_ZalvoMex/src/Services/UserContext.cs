@@ -81,6 +81,8 @@ namespace ZalvoMex.Services
 
         private static IPurpleZoneAgentService PurpleZoneAgentService => Locator.Current.GetService<IPurpleZoneAgentService>();
 
+        private static ZalvoMex.Models.GameUsers.IGamePlayMonitor GamePlayMonitor => Locator.Current.GetService<ZalvoMex.Models.GameUsers.IGamePlayMonitor>();
+
         /// <summary>
         /// The signed-in main user; null before a sign-in and after a sign-out.
         /// </summary>
@@ -98,8 +100,10 @@ namespace ZalvoMex.Services
                 mainUser = user;
                 _appServiceContainer.Update(apiGate, user.Info.UserId);
                 _userSettingContext.InitializeUserSetting(user.Info.UserId);
-                // The agent starts for the signed-in user, without holding up the sign-in.
+                // The agent starts for the signed-in user, without holding up the sign-in, and the play monitor asks it
+                // which of the user's games still run.
                 _ = PurpleZoneAgentService.StartAgentAsync(user);
+                await GamePlayMonitor.StartAsync(ZalvoMex.Models.GameUsers.GamePlayMonitor.GracePeriodSecond, ZalvoMex.Models.GameUsers.GamePlayMonitor.InternalSecond);
             }
 
             foreach (var userInfo in await _subUserController.PopulateAsync())
@@ -148,7 +152,8 @@ namespace ZalvoMex.Services
                 _userSettingContext.Clear();
                 // The user's game users go with it; the next user's are added as the main shell opens.
                 Locator.Current.GetService<ZalvoMex.Services.Game.IGameUserContext>().Clear();
-                // The agent's session ends with the user's.
+                // The agent's session ends with the user's, and the play monitor with it.
+                await GamePlayMonitor.StopAsync();
                 await PurpleZoneAgentService.StopAgentAsync();
                 PurpleZoneAgentService.Cleanup();
                 foreach (var subUser in signedInSubUsers)

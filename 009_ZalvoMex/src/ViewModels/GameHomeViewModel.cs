@@ -1,3 +1,4 @@
+using System;
 using System.Reactive;
 using System.Windows.Controls;
 using ReactiveUI;
@@ -64,8 +65,13 @@ namespace ZalvoMex.ViewModels
          _multiPlayViewModel = multiPlayViewModel;
          // The navigation makes a menu's content as the menu becomes the current one: the home shows the game menu's group.
          _gameProgressViewModel.GroupId = ((PurpleHomeMenuItem)_navigationViewContext.CurrentGameMenu.LastMenuItem).GroupId;
-         if (_gameProgressViewModel.GameInfo != null)
-            GameInfo = _gameProgressViewModel.GameInfo;
+         // The multi-play panel and the page follow the progress's game, the game selected in the group.
+         _gameProgressViewModel.WhenAnyValue(x => x.GameInfo).Where(x => x != null).Subscribe(x =>
+         {
+            _multiPlayViewModel.GameInfo = x;
+            SetHomeUri(x.LobbyUri, false);
+            this.RaisePropertyChanged(nameof(GameInfo));
+         });
       }
 
       public GamePods GamePod { get => _currentPods; set => this.RaiseAndSetIfChanged(ref _currentPods, value); }
@@ -77,19 +83,13 @@ namespace ZalvoMex.ViewModels
       public MultiPlayViewModel MultiPlayViewModel => _multiPlayViewModel;
 
       /// <summary>
-      /// The game the home shows; its progress and multi-play panels follow it. Its page's browser
+      /// The game the home shows, its progress's; the multi-play panel and the page follow it. Its page's browser
       /// is its menu's, named by the app group code as the game menus are, and its page the build's lobby.
       /// </summary>
       public GameInfo GameInfo
       {
          get => _gameProgressViewModel.GameInfo;
-         set
-         {
-            _gameProgressViewModel.GameInfo = value;
-            _multiPlayViewModel.GameInfo = value;
-            SetHomeUri(value?.LobbyUri, false);
-            this.RaisePropertyChanged();
-         }
+         set => _gameProgressViewModel.GameInfo = value;
       }
 
       public string BrowserContextName => GameInfo?.AppGroupCode;

@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
+using System.Reactive.Concurrency;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using DynamicData.Binding;
@@ -225,11 +227,13 @@ namespace ZalvoMex.ViewModels
             ReserveInstallationCommand = CommandFactory.Create(ct => _reservedInstallationService.ReserveAsync(_gameInfo));
             UninstallCommand = CommandFactory.Create(ct => _gamePlayManager.StartUninstallAsync(_gameInfo));
             ReinstallCommand = CommandFactory.Create(ct => _gamePlayManager.StartReinstallAsync(_gameInfo));
+            _gameBuild = new ObservableCollectionExtended<SelectableItem<GameInfo>>();
+            _gameContext.CurrentSelectedGameInfoChanged += OnCurrentSelectedGameInfoChanged;
         }
 
         /// <summary>
         /// The game whose progress is shown: its build's status and progress, and the main user of
-        /// the build, for whom it is updated, checked and played.
+        /// the build, for whom it is updated, checked and played; its group's builds are the build list, with it selected.
         /// </summary>
         public GameInfo GameInfo
         {
@@ -239,8 +243,38 @@ namespace ZalvoMex.ViewModels
                 this.RaiseAndSetIfChanged(ref _gameInfo, value);
                 UpdateStatusContext = _progressContextManager.Get(value.BuildId);
                 _mainGameUser = _gameUserContext.GetMainGameUser(value.BuildId);
+                _isSelectedGameBuildChanging = true;
+                _gameBuild.Load((_gameInfoManager.GetGameGroupInfo(value.GroupId)?.GameInfos ?? new[] { value })
+                                .Select(x => new SelectableItem<GameInfo>(x, Equals(x.BuildId, value.BuildId))));
+                SelectedGameBuild = _gameBuild.FirstOrDefault(x => x.IsSelected);
+                _isSelectedGameBuildChanging = false;
+                ShowGameBuildList = _gameBuild.Count > 1;
             }
         }
+
+        /// <summary>
+        /// The builds of the game's group, for the build list.
+        /// </summary>
+        public IObservableCollection<SelectableItem<GameInfo>> GameBuild => _gameBuild;
+
+        /// <summary>
+        /// The build chosen in the build list becomes the group's selected game (kept for the user's next sign-in).
+        /// </summary>
+        public SelectableItem<GameInfo> SelectedGameBuild
+        {
+            get => _selectedGameBuild;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _selectedGameBuild, value);
+                if (!_isSelectedGameBuildChanging && value != null && !Equals(value.Value.BuildId, _gameInfo?.BuildId))
+                    _gameRequestService.Request(new GameBuildChangeRequest(value.Value.GroupId, value.Value));
+            }
+        }
+
+        /// <summary>
+        /// The build list shows where the group has more than one build.
+        /// </summary>
+        public bool ShowGameBuildList { get => _showGameBuildList; private set => this.RaiseAndSetIfChanged(ref _showGameBuildList, value); }
 
         /// <summary>
         /// The group whose game is shown: the game selected in it, else the group's own; while the group's games are
@@ -295,6 +329,21 @@ namespace ZalvoMex.ViewModels
         /// Removes the game, then installs it again.
         /// </summary>
         public ICommand ReinstallCommand { get; }
+
+        protected override void DisposeManagedResource()
+        {
+            _gameContext.CurrentSelectedGameInfoChanged -= OnCurrentSelectedGameInfoChanged;
+            base.DisposeManagedResource();
+        }
+
+        /// <summary>
+        /// The game selected in the group (a group's change, a build chosen) becomes the progress's game, on the UI thread.
+        /// </summary>
+        private void OnCurrentSelectedGameInfoChanged(object sender, GameInfo gameInfo)
+        {
+            if (gameInfo != null && Equals(gameInfo.GroupId, groupId))
+                RxApp.MainThreadScheduler.Schedule(() => GameInfo = gameInfo);
+        }
 
         /// <summary>
         /// The user chooses where the game installs; confirmed, the options close and the game installs with them.

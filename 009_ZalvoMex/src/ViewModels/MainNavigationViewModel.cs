@@ -104,6 +104,9 @@ namespace ZalvoMex.ViewModels
             {
                 var context = _navigationViewContext.Value;
                 context.WhenAnyValue(x => x.CurrentGameMenu).Subscribe(x => CurrentGameMenu = x).DisposeWith(disposables);
+                // A game menu made current makes its group the game context's: the group's selected game, the user's saved build where there is one.
+                context.WhenAnyValue(x => x.CurrentGameMenu).Select(x => (x?.LastMenuItem as PurpleHomeMenuItem)?.GroupId).Where(x => x != null)
+                       .Subscribe(x => _gameRequestService.Value.Request(new GameGroupChangeRequest(x, true))).DisposeWith(disposables);
                 // The panel's selection follows the current menu, whoever chose it.
                 Observable.FromEventPattern<Events.MenuChangedEventArgs>(h => context.CurrentMenuChanged += h, h => context.CurrentMenuChanged -= h)
                           .Subscribe(x => OnCurrentMenuChanged(x.EventArgs.Menu.LastMenuItem)).DisposeWith(disposables);
