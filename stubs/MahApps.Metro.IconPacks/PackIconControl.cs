@@ -8,7 +8,7 @@ namespace MahApps.Metro.IconPacks
 {
     /// <summary>
     /// An icon control: Data is the entry of the factory's dictionary for Kind, or null when the
-    /// dictionary has none (the default kind).
+    /// dictionary has none (the default kind). It draws no icon: it is a blank placeholder of the icon's size (16).
     /// </summary>
     public class PackIconControl<TKind> : Control
     {
@@ -28,6 +28,7 @@ namespace MahApps.Metro.IconPacks
         {
             if (dataIndexFactory == null) throw new ArgumentNullException(nameof(dataIndexFactory));
             _dataIndex = new Lazy<IDictionary<TKind, string>>(dataIndexFactory);
+            Width = Height = 16;
         }
 
         public TKind Kind

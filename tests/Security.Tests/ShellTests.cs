@@ -92,10 +92,10 @@ namespace Security.Tests
 
         /// <summary>
         /// A kick from the platform, seen at the next platform call, is told to the user, and the shell goes through
-        /// its logout to the sign-in.
+        /// its logout to the sign-in on the window's thread (played here: the test runs what is sent to it).
         /// </summary>
         [Fact]
-        public async Task KickFromThePlatformEndsInTheSignIn()
+        public async Task KickFromThePlatformEndsInTheSignInOnTheWindowsThread()
         {
             using (var server = new PlatformApiServer())
             {
@@ -106,9 +106,22 @@ namespace Security.Tests
                     messages.Enqueue(box.Message);
                     return Task.CompletedTask;
                 });
+                var windowsThread = new BlockingCollection<Action>();
+                Locator.CurrentMutable.RegisterConstant<Action<Action>>(windowsThread.Add);
                 server.Kick("user1", "Admin");
 
-                await Assert.ThrowsAsync<GateException>(() => UserContext.MainUser.GetUserProfileAsync());
+                try
+                {
+                    await Assert.ThrowsAsync<GateException>(() => UserContext.MainUser.GetUserProfileAsync());
+                    Assert.True(windowsThread.TryTake(out var logout, TimeSpan.FromSeconds(10)));
+                    Assert.Equal(AppShellPhase.Main, shell.CurrentPhase);
+                    logout();
+                }
+                finally
+                {
+                    // The played window's thread is this test's only.
+                    Locator.CurrentMutable.UnregisterCurrent<Action<Action>>();
+                }
 
                 await GameJobsTests.Until(() => shell.CurrentPhase == AppShellPhase.SignIn);
                 Assert.Null(UserContext.MainUser);

@@ -237,7 +237,8 @@ namespace ZalvoMex.ViewModels
 
         /// <summary>
         /// The platform ended the main user's session (a kick, or an expired session): the user is told, and the shell
-        /// goes through its logout to the sign-in.
+        /// goes through its logout to the sign-in on the window's thread (the view side's <see cref="Action{Action}"/>,
+        /// as the navigation's phase changes), since the platform tells it on a pool thread.
         /// </summary>
         private void OnKicked(object sender, KickReason reason) => EndSession($"You were signed out by the platform ({reason}). Please sign in again.");
 
@@ -248,7 +249,7 @@ namespace ZalvoMex.ViewModels
             if (!StopHearingMainUser())
                 return;
             _dialogMessageService.Value.ShowAlertMessage(message);
-            _changeAccountHandler.Value.ChangeAccountAsync(null);
+            IoC.Resolve<Action<Action>>()(() => _changeAccountHandler.Value.ChangeAccountAsync(null));
         }
 
         /// <summary>

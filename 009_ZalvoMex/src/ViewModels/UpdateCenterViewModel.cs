@@ -107,7 +107,8 @@ namespace ZalvoMex.ViewModels
                         Observable.FromEventPattern<EventArgs>(_gameChecker, nameof(IGameChecker.GameStatusChanged)).StartWith(default(EventPattern<EventArgs>)),
                         Observable.FromEventPattern<EventArgs>(_myGameService, nameof(IMyGameService.OnUpdated)).StartWith(default(EventPattern<EventArgs>)),
                         (o, _, __) => o)
-                    .Where(propertyName => propertyName != nameof(IsEnabledStartCommand)),
+                    .Where(propertyName => propertyName != nameof(IsEnabledStartCommand))
+                    .ObserveOn(ReactiveUI.RxApp.MainThreadScheduler),
                 new CallerInfo(nameof(UpdateCenterViewModel)));
 
             ClearingItemCommand = CommandFactory.Create(param => OnClearingItemAction(param as UpdateCenterItem));

@@ -20,15 +20,15 @@ namespace ZalvoMex.Views
     public partial class GameEulaView : GameEulaViewBase
     {
         /// <summary>
-        /// Each terms document is shown from its file (RTF) once the view model has it.
+        /// Each terms document is shown from its file (RTF) once the view model has it, on the window's thread.
         /// </summary>
         public GameEulaView()
         {
             InitializeComponent();
             this.WhenActivated(d =>
             {
-                this.WhenAnyValue(x => x.ViewModel.TermsInfo).Subscribe(x => ShowDocument(EulaRichTextBox, x)).DisposeWith(d);
-                this.WhenAnyValue(x => x.ViewModel.SecondTermsInfo).Subscribe(x => ShowDocument(SecondEulaRichTextBox, x)).DisposeWith(d);
+                this.WhenAnyValue(x => x.ViewModel.TermsInfo).Subscribe(x => Dispatcher.Invoke(() => ShowDocument(EulaRichTextBox, x))).DisposeWith(d);
+                this.WhenAnyValue(x => x.ViewModel.SecondTermsInfo).Subscribe(x => Dispatcher.Invoke(() => ShowDocument(SecondEulaRichTextBox, x))).DisposeWith(d);
             });
         }
 
