@@ -215,10 +215,11 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The module service has the agent update the module from the patch stand-in to its end, then runs it through its executor.
+        /// The start's module update (the main shell's UpdateServiceStarter) has the agent update the overlay agent from the patch
+        /// stand-in to its end, then runs it on its own: the overlay stand-in sees the launcher connect, with the user's accounts.
         /// </summary>
         [Fact]
-        public async Task ModuleUpdatesThroughTheAgentToFinished_ThenRunsThroughItsExecutor()
+        public async Task TheStartsModuleUpdateUpdatesTheOverlayAgent_ThenRunsIt()
         {
             using (var patch = new PatchFileServer())
             {
@@ -228,13 +229,14 @@ namespace Security.Tests
                 File.WriteAllText(TestSettings.PathOf("ModuleConfig.json"), new JObject { ["Live"] = new JObject { ["0"] = new JArray(new JObject {
                     ["ModulePod"] = "PurpleOn", ["GameId"] = "purple-on", ["CompanyId"] = 1, ["Address"] = patch.Host, ["Directory"] = installed }) } }.ToString());
                 await SignInAndStartAgentAsync();
-                using (new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
+                using (var overlay = new PurpleOnServer(Locator.Current.GetService<IPurpleOnProxyManager>().GetAvailablePort()))
                 {
-                    Assert.True(await Locator.Current.GetService<IModuleService>().CheckUpdateAndExecuteAsync(ModulePods.PurpleOn));
+                    Assert.True(await Locator.Current.GetService<UpdateServiceStarter>().StartServicesAsync());
 
+                    Assert.True(await WaitForAsync(() => Task.FromResult(overlay.Received.Any(x => (int)x["id"] == (int)PurpleOnMessageId.MultiAccounts))));
                     Assert.Equal(ModuleServiceStatus.CompletedUpdate, Locator.Current.GetService<IModuleServiceContextManager>().Get(ModulePods.PurpleOn).ServiceStatus);
                     Assert.Equal("module 1", File.ReadAllText(Path.Combine(installed, "PurpleOn.exe")));
-                    Assert.True(await WaitForAsync(() => Locator.Current.GetService<IModuleChecker>().CheckRunAsync(ModulePods.PurpleOn)));
+                    await Locator.Current.GetService<UpdateServiceStarter>().StopServicesAsync();
                 }
             }
         }

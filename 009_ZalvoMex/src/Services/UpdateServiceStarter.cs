@@ -4,6 +4,7 @@ using System.Reactive.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading;
 using System.Threading.Tasks;
+using Formula.Data.Modules;
 using Formula.Services.Log.Handlers;
 using JetBrains.Annotations;
 using ZalvoMex.Services.Game;
@@ -181,8 +182,7 @@ namespace ZalvoMex.Services
                 _selfUpdateContext.WhenAnyValue(x => x.MinorSelfUpdateStatus, x => x.PurpleMajorUpdateContext.SelfUpdateStatus,
                                        (minor, major) => (purpleUpdateService?.SelfUpdateType != SelfUpdateType.Minor || minor >= SelfUpdateStatus.Error) && major != SelfUpdateStatus.Updating)
                                   .Where(ended => ended).Take(1)
-                                  .Subscribe(_ => _moduleService.StartUpdateAllAsync(completeHandler: result => _moduleStateHandler.AutoUpdateCompleted(result.Pod), cancellationToken: cancellationToken),
-                                             cancellationToken);
+                                  .Subscribe(_ => StartModulesAutoUpdate(cancellationToken), cancellationToken);
 
                 await _gameAutoService.InstallReservedGamesAsync().ConfigureAwait(false);
                 cancellationToken.ThrowIfCancellationRequested();
@@ -199,6 +199,27 @@ namespace ZalvoMex.Services
                 _logHandler.WriteError($"[UpdateServiceStarter] start: {e.Message}");
                 _startTaskCompletionSource.TrySetResult(false);
             }
+        }
+
+        /// <summary>
+        /// The modules' automatic update; the overlay agent runs on its own once its update has succeeded, with
+        /// the context's auto-run option (in the background), and its proxy connects to it.
+        /// </summary>
+        private void StartModulesAutoUpdate(CancellationToken cancellationToken)
+        {
+            foreach (var modulePod in ModuleService.AllModulePods)
+            {
+                _moduleStateHandler.AutoUpdateStarted(modulePod, modulePod == ModulePods.PurpleOn);
+            }
+
+            _moduleService.StartUpdateAllAsync(completeHandler: result =>
+            {
+                _moduleStateHandler.AutoUpdateCompleted(result.Pod);
+                if (result.IsSucceeded && result.Pod == ModulePods.PurpleOn)
+                {
+                    _ = _moduleService.ExecuteAsync(result.Pod, new ModuleExecuteContext(_moduleService.GetModuleServiceContext(result.Pod).AutoRunOption, true));
+                }
+            }, cancellationToken: cancellationToken);
         }
 
         private async Task StopAsync()

@@ -94,7 +94,8 @@ namespace ZalvoMex.ViewModels
         }
 
         /// <summary>
-        /// The game whose users are shown; setting it follows that build's users and status.
+        /// The game whose users are shown; setting it follows that build's users and status. As they change, the
+        /// accounts of the game users go to the platform and the overlay agent.
         /// </summary>
         public GameInfo GameInfo
         {
@@ -116,6 +117,7 @@ namespace ZalvoMex.ViewModels
                     HasGameUser = _multiPlayUsers.Any();
                     HasMultiAccount = _multiPlayUsers.Count > 1;
                     ShowButton = HasGameUser && HasMultiAccount;
+                    _purpleOnAccountSyncService.UpdateGameUserInfo();
                 });
             }
         }

@@ -18,7 +18,8 @@ namespace ZalvoMex.Services.Modules
 
         /// <summary>
         /// An automatic update of a module that runs on its own afterwards runs it in the
-        /// background.
+        /// background. Its status is the updater's to tell (an Updating set before the start
+        /// would keep the update from starting).
         /// </summary>
         public void AutoUpdateStarted(ModulePods modulePod, bool autoRun)
         {
@@ -28,7 +29,6 @@ namespace ZalvoMex.Services.Modules
             context.UpdateMode = UpdateMode.Update;
             if (autoRun)
                 context.AutoRunOption = ModuleExecuteOption.Background;
-            context.ServiceStatus = ModuleServiceStatus.Updating;
         }
 
         public void AutoUpdateCompleted(ModulePods modulePod)

@@ -97,11 +97,13 @@ namespace ZalvoMex.ViewModels.Settings
         }
 
         /// <summary>
-        /// Writes the setting (the language with it), then tells the agent the language and, when it changed, the overlay choice.
+        /// Writes the setting (the language with it), then tells the agent and the overlay agent the language and, when it
+        /// changed, the agent the overlay choice.
         /// </summary>
         private async Task OnGeneralSettingSaveAction()
         {
             OnCommandSettingAction();
+            IoC.Resolve<Services.PurpleOn.IPurpleOnService>().SendPurpleLanguage(Setting.AppLanguage.ToString());
             await _purpleZoneAgentService.SendPurpleLanguageAsync(Setting.AppLanguage.ToString());
             if (_useInGameOverlay != _purpleZoneAgentService.UseInGameOverlay)
                 await _purpleZoneAgentService.SetUseInGameOverlayAsync(_useInGameOverlay, false);
