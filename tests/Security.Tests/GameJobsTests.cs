@@ -275,6 +275,30 @@ namespace Security.Tests
         }
 
         /// <summary>
+        /// An update the play manager starts queues the toasts of its start and of its end (the alarms are on by default).
+        /// </summary>
+        [Fact]
+        public async Task Update_QueuesTheToastsOfItsStartAndEnd()
+        {
+            await SignInAsync(allowed: true);
+            await UpdateAsync();
+            Publish(2, "a 2");
+            var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
+            var toasts = new ConcurrentQueue<string>();
+
+            Assert.True(await Locator.Current.GetService<IGamePlayManager>().StartUpdateAsync(null, _gameInfo, UpdateRequestType.Normal));
+
+            await Until(() =>
+            {
+                if (notificationService.TryDequeue(out var toast))
+                    toasts.Enqueue(toast.Message);
+                return toasts.Contains("The update is complete.");
+            });
+            Assert.Equal("a 2", File.ReadAllText(PathOf("data/a.pak")));
+            Assert.Equal(new[] { "The update has started.", "The update is complete." }, toasts);
+        }
+
+        /// <summary>
         /// A game the user has not bought stops at the check before play: the user is told in a message
         /// box, and its "OK" leaves the game unstarted.
         /// </summary>

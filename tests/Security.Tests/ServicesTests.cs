@@ -63,8 +63,8 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A toast's Settings button opens the settings on their alarm tab (the navigation, which the view side
-        /// registers, is played).
+        /// A toast's Settings button brings the window back from the tray and opens the settings on their alarm tab (the
+        /// navigation and the tray, which the view side registers, are played).
         /// </summary>
         [Fact]
         public void ToastSettingsButtonOpensTheSettingsMenu()
@@ -72,6 +72,8 @@ namespace Security.Tests
             Start();
             var navigationViewContext = Substitute.For<INavigationViewContext>();
             Locator.CurrentMutable.RegisterConstant(navigationViewContext);
+            var systemTrayService = Substitute.For<ISystemTrayService>();
+            Locator.CurrentMutable.RegisterConstant(systemTrayService);
             var notificationService = (NotificationService)Locator.Current.GetService<INotificationService>();
             Locator.Current.GetService<ISystemPushMessageService>().NotifyGameUpdateCompleted(new GameInfo { GameId = "TL" });
             Assert.True(notificationService.TryDequeue(out var toast));
@@ -80,7 +82,11 @@ namespace Security.Tests
             Assert.True(toastViewModel.IsSettingVisible);
             toastViewModel.CommnadSettingButton.Execute(null);
 
-            navigationViewContext.Received().SetCurrentSettingMenu("alarm", true);
+            Received.InOrder(() =>
+            {
+                systemTrayService.Normalize();
+                navigationViewContext.SetCurrentSettingMenu("alarm", true);
+            });
         }
 
         [Fact]

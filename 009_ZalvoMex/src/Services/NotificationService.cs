@@ -113,8 +113,13 @@ namespace ZalvoMex.Services
                 Title = e.Title,
                 Message = e.Message,
                 ClickAction = string.IsNullOrEmpty(url) ? (Action)null : () => Process.Start(url),
-                // The toast's Settings button opens the settings page on its alarm tab, where the toasts are set.
-                SettingAction = () => _navigationViewContext.SetCurrentSettingMenu(MenuIds.Alarm, true)
+                // The toast's Settings button brings the window back (from the tray too) and opens the settings page on its
+                // alarm tab, where the toasts are set.
+                SettingAction = () =>
+                {
+                    _systemTrayService?.Normalize();
+                    _navigationViewContext.SetCurrentSettingMenu(MenuIds.Alarm, true);
+                }
             });
         }
 

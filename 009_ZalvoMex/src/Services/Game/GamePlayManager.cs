@@ -82,8 +82,12 @@ namespace ZalvoMex.Services.Game
                 return;
             }
 
-            await _gamePlayController.CheckFilesAsync(gameInfo, new GameCheckFilesJobHandler(gameInfo, _gameStatusManager.SetProgressAsync, OnChangedAsync,
-                async result => await _gameStatusManager.SetUpdateCompletedStateAsync(result).ConfigureAwait(false), OnErrorAsync)).ConfigureAwait(false);
+            await _gamePlayController.CheckFilesAsync(gameInfo, new GameCheckFilesJobHandler(gameInfo, OnUpdateProgressAsync, OnChangedAsync,
+                async result =>
+                {
+                    await _gameStatusManager.SetUpdateCompletedStateAsync(result).ConfigureAwait(false);
+                    _systemPushMessageService.NotifyGameUpdateCompleted(gameInfo);
+                }, OnErrorAsync)).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -230,13 +234,14 @@ namespace ZalvoMex.Services.Game
         }
 
         /// <summary>
-        /// The user's installed games follow an update's end (an install's download is its update).
+        /// The user's installed games follow an update's end (an install's download is its update), which queues its toast.
         /// </summary>
         private GameUpdateJobHandler CreateUpdateJobHandler(string userId, GameInfo gameInfo, UpdateRequestType updateRequestType, bool autoRun, bool ignoreWorkingStatus = false)
         {
-            return new GameUpdateJobHandler(gameInfo, updateRequestType, _gameStatusManager.SetProgressAsync, OnChangedAsync, async result =>
+            return new GameUpdateJobHandler(gameInfo, updateRequestType, OnUpdateProgressAsync, OnChangedAsync, async result =>
             {
                 await _gameStatusManager.SetUpdateCompletedStateAsync(result).ConfigureAwait(false);
+                _systemPushMessageService.NotifyGameUpdateCompleted(gameInfo);
                 await _myGameService.UpdateMyGamesAsync(false, MyGameCategory.InstalledGames).ConfigureAwait(false);
                 if (autoRun && result.GameStateResult.IsSuccess)
                 {
@@ -245,12 +250,46 @@ namespace ZalvoMex.Services.Game
             }, OnErrorAsync, ignoreWorkingStatus: ignoreWorkingStatus);
         }
 
+        /// <summary>
+        /// An update's or a file check's start (an install's download is its update) queues its toast.
+        /// </summary>
+        private Task OnUpdateProgressAsync(GameJobProgress progress)
+        {
+            if (progress.InnerProgress.GameProgressStatus == GameProgressStatus.Start)
+            {
+                _systemPushMessageService.NotifyGameUpdateStarted(progress.GameInfo);
+            }
+
+            return _gameStatusManager.SetProgressAsync(progress);
+        }
+
         private async Task OnChangedAsync(GameJobState state) => await _gameStatusManager.SetChangedStateAsync(state).ConfigureAwait(false);
 
+        /// <summary>
+        /// A failed job (not a cancelled one) queues its toast: a file check's, an install's (its download's too), an update's;
+        /// an uninstall has none.
+        /// </summary>
         private async Task OnErrorAsync(GameJobResult result)
         {
             _gameLogger.WriteLog($"[GamePlayManager] {result.GameInfo.GameId}: {result.UpdateMode} failed: {result.GameStateResult?.GameServiceError}");
             await _gameStatusManager.SetErrorStateAsync(result).ConfigureAwait(false);
+            if (result.GameStateResult?.IsCanceled == true || result.UpdateMode == UpdateMode.None)
+            {
+                return;
+            }
+
+            if (result.UpdateMode == UpdateMode.CheckFiles)
+            {
+                _systemPushMessageService.NotifyGameFileCheckError(result.GameInfo);
+            }
+            else if (result.UpdateRequestType == UpdateRequestType.InstallUpdate)
+            {
+                _systemPushMessageService.NotifyGameDownloadError(result.GameInfo);
+            }
+            else
+            {
+                _systemPushMessageService.NotifyGameUpdateError(result.GameInfo);
+            }
         }
     }
 }
