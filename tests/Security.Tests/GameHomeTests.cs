@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Formula.Services.Log.Handlers;
 using Formula.View.Core;
@@ -29,7 +30,8 @@ namespace Security.Tests
 
         /// <summary>
         /// The install button shows the install options over the main shell; once the update server tells the game's
-        /// size, confirming closes them and installs the game into the folder the user chose.
+        /// size, confirming closes them and installs the game into the folder the user chose. The install is in the
+        /// update center's list while it runs, with no update center opened.
         /// </summary>
         [Fact]
         public async Task ProgressInstallCommandInstallsIntoTheFolderChosenInTheOptions()
@@ -47,6 +49,9 @@ namespace Security.Tests
                 Get<INavigateService>(), Get<GameInstallationOptionsViewModel>);
             viewModel.GameInfo = gameInfo;
             var host = Get<AdornerContentHostViewModel>();
+            var updateCenter = Get<IUpdateCenterContextSupplier>();
+            var listed = false;
+            updateCenter.UpdateContextCollectionChanged += (sender, e) => listed |= updateCenter.UpdateContextList.Any(x => Equals(x.GameInfo.BuildId, gameInfo.BuildId));
 
             viewModel.InstallCommand.Execute(null);
 
@@ -61,6 +66,7 @@ namespace Security.Tests
             var pak = Path.Combine(folder, "data", "a.pak");
             await GameJobsTests.Until(() => File.Exists(pak) && Get<IGameChecker>().CheckInstallation(gameInfo));
             Assert.Equal("a 1", File.ReadAllText(pak));
+            Assert.True(listed);
         }
 
         private static T Get<T>() => Locator.Current.GetService<T>();

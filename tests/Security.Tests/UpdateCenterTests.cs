@@ -196,9 +196,7 @@ namespace Security.Tests
 
         /// <summary>
         /// Two installed games with version 2 waiting are put in the update center and updated
-        /// there; the second is paused before its first byte and resumed. The center's items
-        /// (UpdateCenterContext) are not made here: the class holds a WPF BitmapImage, which
-        /// Mono cannot load.
+        /// there; the second is paused before its first byte and resumed.
         /// </summary>
         [Fact]
         public async Task TwoGamesAreUpdatedInTheCenterOnePausedAndResumed()
@@ -223,29 +221,30 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The update center's pause all (its view model's PauseAllCommand, through the game checker):
-        /// the update in progress stops before its first file is in, and goes on when resumed.
+        /// The update center's pause all (its view model's PauseAllCommand, through the game checker) and resume all: the
+        /// update in progress stops before its first file is in, the other entry's waits behind it, and resume all takes both
+        /// to their end.
         /// </summary>
         [Fact]
-        public async Task PauseAllPausesTheUpdateInProgress()
+        public async Task PauseAllPausesTheUpdateInProgress_AndResumeAllResumesIt()
         {
-            var game = (await InstalledGamesAsync("one")).Single();
+            var games = await InstalledGamesAsync("one", "two");
             var handler = Locator.Current.GetService<IUpdateCenterTaskHandler>();
-            Func<bool> completed = () => Locator.Current.GetService<IProgressContextManager>().Get(game.BuildId).ProgressContext.IsDownloadCompleted;
+            var center = Locator.Current.GetService<UpdateCenterViewModel>();
+            Func<GameInfo, bool> completed = game => Locator.Current.GetService<IProgressContextManager>().Get(game.BuildId).ProgressContext.IsDownloadCompleted;
 
-            var held = _server.Hold(game.GameId);
-            await handler.StartUpdateAsync(UpdateRequestType.Normal, game);
+            var held = _server.Hold(games[0].GameId);
+            await handler.StartUpdateAsync(UpdateRequestType.Normal, games);
             Assert.True(held.Wait(TimeSpan.FromMinutes(1)));
-            Locator.Current.GetService<UpdateCenterViewModel>().PauseAllCommand.Execute(null);
+            center.PauseAllCommand.Execute(null);
             _server.Release();
             // The center's requests run in turn, so this one ends after the pause.
             await handler.StartUpdateAsync(UpdateRequestType.Normal);
-            Assert.Equal("a 1", File.ReadAllText(Path.Combine(game.UpdateInfo.TargetDirectory, "data", "a.pak")));
+            Assert.All(games, x => Assert.Equal("a 1", File.ReadAllText(Path.Combine(x.UpdateInfo.TargetDirectory, "data", "a.pak"))));
 
-            // Only a paused update resumes.
-            Assert.True(await Locator.Current.GetService<IGameJobPipeline>().GetUpdateChannel().ResumeAsync(game.BuildId));
-            await GameJobsTests.Until(completed);
-            Assert.Equal("a 2", File.ReadAllText(Path.Combine(game.UpdateInfo.TargetDirectory, "data", "a.pak")));
+            center.ResumeAllCommand.Execute(null);
+            await GameJobsTests.Until(() => games.All(completed));
+            Assert.All(games, x => Assert.Equal("a 2", File.ReadAllText(Path.Combine(x.UpdateInfo.TargetDirectory, "data", "a.pak"))));
         }
 
         /// <summary>

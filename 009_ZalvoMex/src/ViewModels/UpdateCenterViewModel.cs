@@ -114,6 +114,11 @@ namespace ZalvoMex.ViewModels
 
             PauseAllCommand = CommandFactory.Create(() => _gameChecker.StopAllDownload());
 
+            // Resume all resumes the center's entries through the update center's requests, in its order; only a paused
+            // one's job resumes.
+            _resumeAllCommand = CommandFactory.Create(
+                () => _updateCenterContextSupplier.UpdateContextList.ToList().ForEach(x => _updateCenterTaskHandler.ResumeAsync(x.GameInfo)));
+
             // The argument is read as WPF's type only when the command runs.
             ToolTipOpenedCommand = CommandFactory.Create(
                 param =>
@@ -431,6 +436,8 @@ namespace ZalvoMex.ViewModels
         public ICommand PauseAllCommand { get; }
 
         private readonly ICommand _resumeAllCommand;
+
+        public ICommand ResumeAllCommand => _resumeAllCommand;
 
         public ICommand ToolTipOpenedCommand { get; }
 

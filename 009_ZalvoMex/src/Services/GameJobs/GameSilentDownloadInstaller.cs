@@ -61,12 +61,15 @@ namespace ZalvoMex.Services.GameJobs
         }
 
         /// <summary>
-        /// Installs the packages the game needs, counting them as progress, then lists the game
+        /// The game joins the update center as its install starts, wherever it was started; the install
+        /// installs the packages the game needs, counting them as progress, then lists the game
         /// among the system's installed programs. The game's files come with the update job that
         /// follows the install.
         /// </summary>
         protected override async Task StartInstallAsync()
         {
+            _updateCenterContextSupplier.AddUpdateContext(new GameJobState(null, GameInfo, Context.UpdateMode, Context.UpdateRequestType,
+                Formula.Data.GameServices.GameServiceStatus.Installing));
             CancellationToken cancellationToken;
             lock (_ctsLock)
             {

@@ -88,8 +88,12 @@ namespace ZalvoMex.Services.GameJobs
         protected virtual (LogisLogKeys Started, LogisLogKeys Completed, LogisLogKeys Error) LogKeys =>
             (LogisLogKeys.UpdateGameStarted, LogisLogKeys.UpdateGameCompleted, LogisLogKeys.UpdateGameErrorOccurred);
 
+        /// <summary>
+        /// The job's build joins the update center as the job starts, wherever it was started (a file check's too).
+        /// </summary>
         protected override bool StartUpdater(IUpdater updater, GameUpdateContext context)
         {
+            _updateCenterContextSupplier.Value.AddUpdateContext(new GameJobState(null, context.GameInfo, context.UpdateMode, context.UpdateRequestType, WorkingStatus));
             _completedLevel = context.CompletedLevel;
             _isLevelUpdateMode = false;
             _raiseLevelUpdateEvent = false;

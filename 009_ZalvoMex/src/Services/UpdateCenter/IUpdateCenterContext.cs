@@ -37,7 +37,11 @@ namespace ZalvoMex.Services.UpdateCenter
 
         string GameLogo { get; set; }
 
-        BitmapImage GameLogoImage { get; set; }
+        /// <summary>
+        /// The logo's image (a WPF image where the view shows one), held as an object so that the entries load where WPF
+        /// does not (Mono, for the tests).
+        /// </summary>
+        object GameLogoImage { get; set; }
 
         PublisherType PublisherType { get; set; }
 

@@ -32,7 +32,7 @@ namespace ZalvoMex.Services.UpdateCenter
         private IProgressContext _progressContext;
         private PublisherType _publisherType;
         private string _gameBuildTitle;
-        private BitmapImage _gameLogoImage;
+        private object _gameLogoImage;
         private GameInfo _gameInfo;
         private UpdateRequestType _updateRequestType;
         private IUpdateErrorHandler _lastErrorHandler;
@@ -95,7 +95,7 @@ namespace ZalvoMex.Services.UpdateCenter
             set => this.RaiseAndSetIfChanged(ref _gameLogo, value);
         }
 
-        public BitmapImage GameLogoImage
+        public object GameLogoImage
         {
             get => _gameLogoImage;
             set => this.RaiseAndSetIfChanged(ref _gameLogoImage, value);
