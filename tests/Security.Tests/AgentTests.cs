@@ -27,6 +27,8 @@ using Formula.Data.Modules;
 using ZalvoMex.Services.PurpleOn;
 using ZalvoMex.Services.SignIn;
 using ZalvoMex.Services.Menu;
+using ZalvoMex.Core.Enums;
+using ZalvoMex.ViewModels;
 
 namespace Security.Tests
 {
@@ -187,15 +189,13 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// The chat module (a client of the box, played here) gets its token and answers with its
-        /// alarm count, which reaches the menu badges (played: their menu items are WPF types).
+        /// The main shell's open gives the chat module (a client of the box, played here) its token, which it answers with its
+        /// alarm count; the count reaches the menu badges (played: their menu items are WPF types, which Mono cannot load).
         /// </summary>
         [Fact]
-        public async Task ChatModuleGetsItsToken_AndItsAlarmCountReachesTheMenuBadge()
+        public async Task MainShellsOpenGivesTheChatModuleItsToken_AndItsAlarmCountReachesTheMenuBadge()
         {
             await SignInAndStartAgentAsync(PurpleBoxModuleConfig);
-            var menuBadgeService = Substitute.For<IMenuBadgeService>();
-            Locator.CurrentMutable.RegisterConstant(menuBadgeService);
             using (var box = new Remote { GameId = "PurpleBox" })
             {
                 var message = new TaskCompletionSource<JObject>();
@@ -203,11 +203,13 @@ namespace Security.Tests
                 Assert.True(box.Connect());
                 Assert.True(await WaitForAsync(() => Task.FromResult(_agent.Received.Any(x => (string)x["cmd"] == "setClientInfo" && (string)x["gameId"] == "PurpleBox"))));
 
-                await Locator.Current.GetService<IPurpleBoxService>().SendPurpleTalkTokenAsync();
+                await Locator.Current.GetService<IntegratedShellViewModel>().EnterPhaseAsync(AppShellPhase.Main);
 
                 Assert.Same(message.Task, await Task.WhenAny(message.Task, Task.Delay(Timeout)));
                 Assert.Equal("SetToken", (string)(await message.Task)["Function"]);
                 Assert.Equal(32, ((string)(await message.Task)["Arg"]).Length);
+                var menuBadgeService = Substitute.For<IMenuBadgeService>();
+                Locator.CurrentMutable.RegisterConstant(menuBadgeService);
                 box.Request(new PurpleAgentRemote.protocol.Common.Request("Purple", "talk", "{\"Function\":\"SetChattingAlarmCount\",\"Arg\":\"5\"}", "PurpleBox"));
                 Assert.True(await WaitForAsync(() => Task.FromResult(menuBadgeService.ReceivedCalls().Any())));
                 menuBadgeService.Received().SetTalkMenuBadge(5);

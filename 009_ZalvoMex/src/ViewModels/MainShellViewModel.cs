@@ -189,7 +189,8 @@ namespace ZalvoMex.ViewModels
         /// objects, the front views show, the account changes (the account list's sign-in, my page's logout)
         /// go to the account change handler, as a kick or an ended session of the main user does, told to the user; the game
         /// pads are followed and the platform is asked whether the launcher runs in an internet cafe; the signed-in user's
-        /// games load, a menu is made current, then the update services start. The navigation's game menus follow the user's games as they change (a game installed or removed) on the UI thread.
+        /// games load with the menus' badges (the talk menu's count is asked of the chat module), a menu is made current,
+        /// then the update services start. The navigation's game menus follow the user's games as they change (a game installed or removed) on the UI thread.
         /// </summary>
         public override async void OnOpened()
         {
@@ -210,6 +211,7 @@ namespace ZalvoMex.ViewModels
             _gamePadService.Value.Start();
             _ = _appSetting.Value.UpdateInternetCafeAsync();
             await LoadGamesAsync();
+            _ = IoC.Resolve<IMenuBadgeService>().LoadTalkMenuBadgeAsync();
             ShowEntryMenu();
             _updateServiceStarter.Value?.StartServicesAsync();
         }
