@@ -264,7 +264,7 @@ namespace Security.Tests
 
                     overlay.Send(PurpleOnServer.GameControlRequest, new { requestId = "r1", type = "Start", userId = gameUser.UserId, appId = game._gameInfo.AppId });
                     JObject answer = null;
-                    Assert.True(await WaitForAsync(() => Task.FromResult((answer = overlay.Received.FirstOrDefault(x => (int)x["id"] == PurpleOnServer.GameControlResponse)) != null)));
+                    Assert.True(await WaitForAsync(() => Task.FromResult((answer = ThisLaunchersAnswer(overlay)) != null)));
                     Assert.Equal("r1", (string)answer["data"]["requestId"]);
                     Assert.Equal(nameof(PurpleOnResponseCode.Success), (string)answer["data"]["code"]);
                     Assert.True(await WaitForAsync(() => Task.FromResult(gameUser.IsRunningProcess && File.Exists(game.PathOf("arguments.txt")))));
@@ -295,7 +295,7 @@ namespace Security.Tests
 
                     overlay.Send(PurpleOnServer.GameControlRequest, new { requestId = "r1", type = "Start", userId = gameUser.UserId, appId = game._gameInfo.AppId });
                     JObject answer = null;
-                    Assert.True(await WaitForAsync(() => Task.FromResult((answer = overlay.Received.FirstOrDefault(x => (int)x["id"] == PurpleOnServer.GameControlResponse)) != null)));
+                    Assert.True(await WaitForAsync(() => Task.FromResult((answer = ThisLaunchersAnswer(overlay)) != null)));
                     Assert.Equal(nameof(PurpleOnResponseCode.Fail), (string)answer["data"]["code"]);
                     Assert.False(File.Exists(game.PathOf("arguments.txt")));
                 }
@@ -303,6 +303,13 @@ namespace Security.Tests
                 await UserContext.SignOutAsync();
             }
         }
+
+        /// <summary>
+        /// The game control answer of this test's launcher: an earlier test's launcher may still be connected to the port,
+        /// which it keeps reconnecting to for a while, and answers NotFound for a game its catalogue doesn't hold.
+        /// </summary>
+        private static JObject ThisLaunchersAnswer(PurpleOnServer overlay) => overlay.Received.FirstOrDefault(x =>
+            (int)x["id"] == PurpleOnServer.GameControlResponse && (string)x["data"]["code"] != nameof(PurpleOnResponseCode.NotFound));
 
         /// <summary>
         /// Signs in as the sign-in does: the gates, the main user, and UserContext, which starts
