@@ -363,9 +363,13 @@ namespace PlatformApi
             }
             if (route.StartsWith("GET /api/v1/games/"))
                 return _games.TryGetValue(last, out var game) ? Ok(game) : Error(404, "not_found", "no such game");
-            // A build's state and tooltip: a catalogue game's build (its build id is its game code) has them, with no keys set.
-            if (route.StartsWith("GET /api/v1/builds/"))
-                return _games.ContainsKey(path.Split('/')[4]) ? Ok(new JObject()) : Error(404, "not_found", "no such build");
+            // A build's state and tooltip: a catalogue game's build (its build id is its game code, or one AddBuild added) has them,
+            // with no keys set.
+            if (route.StartsWith("GET /api/v1/builds/")) {
+                var buildId = path.Split('/')[4];
+                return _games.ContainsKey(buildId) || _games.Values.Any(x => x["builds"]?.Any(b => (string)b["buildId"] == buildId) == true)
+                    ? Ok(new JObject()) : Error(404, "not_found", "no such build");
+            }
             if (route.StartsWith("GET /api/v1/reservations/"))
                 return account.Reservations.TryGetValue(last, out var completed) ? Ok(new JObject { ["appGroupCode"] = last, ["isCompleted"] = completed }) : Error(404, "not_found", "not reserved");
             if (route.StartsWith("POST /api/v1/reservations/") && path.EndsWith("/completed")) {

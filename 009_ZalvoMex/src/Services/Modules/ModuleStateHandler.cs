@@ -18,8 +18,7 @@ namespace ZalvoMex.Services.Modules
 
         /// <summary>
         /// An automatic update of a module that runs on its own afterwards runs it in the
-        /// background. Its status is the updater's to tell (an Updating set before the start
-        /// would keep the update from starting).
+        /// background. Its status is the updater's to tell.
         /// </summary>
         public void AutoUpdateStarted(ModulePods modulePod, bool autoRun)
         {
