@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Formula.Services.Log.Handlers;
 using Formula.View.Core;
@@ -8,11 +9,13 @@ using NSubstitute;
 using Splat;
 using Xunit;
 using ZalvoMex.Handlers;
+using ZalvoMex.Infrastructure.IPC;
 using ZalvoMex.Models;
 using ZalvoMex.Managers;
 using ZalvoMex.Services;
 using ZalvoMex.Services.Game;
 using ZalvoMex.Services.Install;
+using ZalvoMex.Services.Menu;
 using ZalvoMex.Services.UpdateCenter;
 using ZalvoMex.ViewModels;
 
@@ -108,6 +111,27 @@ namespace Security.Tests
             await _game.SignInAsync(allowed: true);
             Get<IGameRequestService>().Request(new GameGroupChangeRequest(chosen.GroupId, true));
             await GameJobsTests.Until(() => Equals(Get<IGameContext>().SelectedGameInfo?.BuildId, chosen.BuildId));
+        }
+
+        /// <summary>
+        /// A later start's game id of the group's second build stays the selected game through the group's change that its
+        /// menu then sends, though the group's default is the first.
+        /// </summary>
+        [Fact]
+        public async Task ALaterStartsGameIdOfTheSecondBuildStaysSelectedThroughItsMenusGroupChange()
+        {
+            _game._platform.AddBuild(_game._gameId, _game._gameId + "qa");
+            await _game.SignInAsync(allowed: true);
+            Locator.CurrentMutable.RegisterConstant(Substitute.For<IEntryFlowNavigator>());
+            var context = Get<IGameContext>();
+            var groupChanged = false;
+            context.GameGroupSelectedGameInfoChanged += (sender, e) => groupChanged = true;
+
+            await Get<IIpcCommandHandler>().HandleAsync(new IpcCommand(IpcCommandType.Activate, "--game-id " + _game._gameId + "qa", null), CancellationToken.None);
+            Get<IGameRequestService>().Request(new GameGroupChangeRequest(_game._gameInfo.GroupId, true));
+
+            await GameJobsTests.Until(() => groupChanged);
+            Assert.Equal(_game._gameId + "qa", context.SelectedGameInfo.GameId);
         }
 
         /// <summary>

@@ -256,10 +256,10 @@ namespace Security.Tests
 
         /// <summary>
         /// A game started where the general setting sends the launcher to the tray: the launcher (the tray, played) goes
-        /// there, and comes back once the agent no longer sees the game run, as the play monitor started at the sign-in asks it.
+        /// there, and comes back once the game quits, through the play monitor started at the sign-in.
         /// </summary>
         [Fact]
-        public async Task Run_WithMinimizeToTrayBringsTheLauncherBackOnceTheAgentNoLongerSeesTheGameRun()
+        public async Task Run_WithMinimizeToTrayBringsTheLauncherBackOnceTheGameQuits()
         {
             var tray = Substitute.For<ISystemTrayService>();
             _afterStart = () => Locator.CurrentMutable.RegisterConstant(tray);
@@ -273,10 +273,10 @@ namespace Security.Tests
             await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, _gameInfo);
 
             await Until(() => gameUser.IsRunningProcess && tray.ReceivedCalls().Any(x => x.GetMethodInfo().Name == nameof(ISystemTrayService.Minimize)));
-            running = false;
-            await Until(() => tray.ReceivedCalls().Any(x => x.GetMethodInfo().Name == nameof(ISystemTrayService.Normalize)));
             File.WriteAllText(PathOf("end"), string.Empty);
             await Until(() => !gameUser.IsRunningProcess);
+            running = false;
+            await Until(() => tray.ReceivedCalls().Any(x => x.GetMethodInfo().Name == nameof(ISystemTrayService.Normalize)));
         }
 
         /// <summary>

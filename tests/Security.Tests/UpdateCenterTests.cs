@@ -144,7 +144,7 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// Once the controller is started, a game that begins playing shows as playing in its
+        /// Once the user is signed in, a game that begins playing shows as playing in its
         /// build's progress context, and no longer once it ends.
         /// </summary>
         [Fact]
@@ -155,7 +155,6 @@ namespace Security.Tests
                 var gameUser = await jobs.SignInAsync(allowed: true);
                 await jobs.UpdateAsync();
                 var context = Locator.Current.GetService<IProgressContextManager>().Get(jobs._gameInfo.BuildId);
-                Locator.Current.GetService<IGameContentsController>().Start();
 
                 await Locator.Current.GetService<IGamePlayManager>().RunGameAsync(gameUser.UserId, jobs._gameInfo);
                 await GameJobsTests.Until(() => context.GamePlayingStatus == GamePlayingStatus.Playing);

@@ -83,6 +83,8 @@ namespace ZalvoMex.Services
 
         private static ZalvoMex.Models.GameUsers.IGamePlayMonitor GamePlayMonitor => Locator.Current.GetService<ZalvoMex.Models.GameUsers.IGamePlayMonitor>();
 
+        private static ZalvoMex.Services.Game.IGameContentsController GameContentsController => Locator.Current.GetService<ZalvoMex.Services.Game.IGameContentsController>();
+
         /// <summary>
         /// The signed-in main user; null before a sign-in and after a sign-out.
         /// </summary>
@@ -104,6 +106,8 @@ namespace ZalvoMex.Services
                 // which of the user's games still run.
                 _ = PurpleZoneAgentService.StartAgentAsync(user);
                 await GamePlayMonitor.StartAsync(ZalvoMex.Models.GameUsers.GamePlayMonitor.GracePeriodSecond, ZalvoMex.Models.GameUsers.GamePlayMonitor.InternalSecond);
+                // The games' progress follows the user's play, and the launcher's self-update, with it.
+                GameContentsController.Start();
             }
 
             foreach (var userInfo in await _subUserController.PopulateAsync())
@@ -150,6 +154,8 @@ namespace ZalvoMex.Services
                 mainUser = null;
                 _appServiceContainer.Cleanup();
                 _userSettingContext.Clear();
+                // The games' progress stops following the user's play before the user's game users go.
+                GameContentsController.Stop();
                 // The user's game users go with it; the next user's are added as the main shell opens.
                 Locator.Current.GetService<ZalvoMex.Services.Game.IGameUserContext>().Clear();
                 // The agent's session ends with the user's, and the play monitor with it.

@@ -107,6 +107,8 @@ namespace ZalvoMex.Models.GameUsers {
                     .Filter(user => user.PlayingStatus == GamePlayingStatus.Playing)
                     .Transform(user => new PlayingGameUser(user))
                     .Bind(out _gameUsers)
+                    // A game whose process exit is seen before the agent's answer leaves the list still playing: its monitoring stops there.
+                    .OnItemRemoved(StopMonitoring, false)
                     .Subscribe());
                 _disposable.Add(Observable.Timer(TimeSpan.FromSeconds(_gracePeriodSecond), TimeSpan.FromSeconds(_intervalSecond))
                     .Select(_ => Observable.FromAsync(CheckPlayingUsersAsync))
@@ -141,14 +143,24 @@ namespace ZalvoMex.Models.GameUsers {
                 foreach (var playingUser in _gameUsers.Where(user => user.IsPlaying).ToList()) {
                     var gameUser = playingUser.GameUser;
                     if (!await _purpleZoneAgentService.CheckRunGameAsync(gameUser.GameId, gameUser.UserId)) {
-                        playingUser.IsPlaying = false;
-                        _logHandler.Debug($"Game {gameUser.GameId} of user {gameUser.UserId} is no longer running.");
-                        _gameUserEventHandler?.Invoke(this, new GameUserEventArgs(gameUser));
+                        StopMonitoring(playingUser);
                     }
                 }
             } catch (Exception ex) {
                 _logHandler.WriteError($"Checking the running games failed: {ex}");
             }
+        }
+
+        /// <summary>
+        /// A playing user's game no longer runs: its monitoring stops, once.
+        /// </summary>
+        private void StopMonitoring(PlayingGameUser playingUser) {
+            if (!playingUser.IsPlaying) {
+                return;
+            }
+            playingUser.IsPlaying = false;
+            _logHandler.Debug($"Game {playingUser.GameUser.GameId} of user {playingUser.GameUser.UserId} is no longer running.");
+            _gameUserEventHandler?.Invoke(this, new GameUserEventArgs(playingUser.GameUser));
         }
     }
 }

@@ -22,6 +22,10 @@ namespace ZalvoMex.Services.Game
         /// </summary>
         private string _latestGroupChangeKey;
         private GameInfo _selectedGameInfo;
+        /// <summary>
+        /// The game a game id or an entry selected: the change of its group that follows keeps it.
+        /// </summary>
+        private GameInfo _entryGameInfo;
         private EventHandler<GameInfo> _currentSelectedGameInfoChanged;
         private EventHandler<GameGroupInfo> _gameGroupSelectedGameInfoChanged;
         private EventHandler<GameGroupNavigatedEventArgs> _gameGroupNavigated;
@@ -77,6 +81,7 @@ namespace ZalvoMex.Services.Game
                 return;
             }
 
+            _entryGameInfo = gameInfo;
             if (Select(gameInfo))
             {
                 _currentSelectedGameInfoChanged?.Invoke(this, gameInfo);
@@ -95,11 +100,17 @@ namespace ZalvoMex.Services.Game
         }
 
         /// <summary>
-        /// Selects the group's default game and tells that the group's selection changed.
+        /// Selects the group's game that a game id or an entry selected before, else its default, and tells that
+        /// the group's selection changed.
         /// </summary>
         public void UpdateGameGroupSelectedGameInfo(GameGroupInfo gameGroupInfo)
         {
-            SetGameGroupSelectedGameInfo(_defaultGameInfoSelector.GetDefaultGameInfo(gameGroupInfo));
+            var gameInfo = _entryGameInfo;
+            if (Equals(gameInfo?.GroupId, gameGroupInfo.GroupId))
+                _entryGameInfo = null;
+            else
+                gameInfo = _defaultGameInfoSelector.GetDefaultGameInfo(gameGroupInfo);
+            SetGameGroupSelectedGameInfo(gameInfo);
             _gameGroupSelectedGameInfoChanged?.Invoke(this, gameGroupInfo);
         }
 
