@@ -113,13 +113,13 @@ namespace ZalvoMex.Services.GameJobs
         }
 
         /// <summary>
-        /// The user plays no more.
+        /// The user plays no more: the process is gone before the playing status's change is heard.
         /// </summary>
         protected override void OnProcessExited(GameExecuteContext context, Process process)
         {
-            _gameUser.PlayingStatus = GamePlayingStatus.None;
             _gameUser.ProcessId = null;
             _gameUserContext.SetIsRunningProcessByGameId(_gameUser, false);
+            _gameUser.PlayingStatus = GamePlayingStatus.None;
         }
     }
 }
