@@ -100,10 +100,10 @@ namespace PurpleAgentRemote.NetStandard
             if (success.ToLower() != "true")
             {
                 string exceptionText = $"Failed to cmd : {Command} reason : {reason} exception : {exception}";
-                // ushort.Parse throws when code is missing or not a number from 0 to 65535. In
-                // that case no subscriber is called and a FormatException or OverflowException
-                // escapes instead of ErrorArgs.
-                errorHandler_?.Invoke(new ErrorArgs(exceptionText) { ErrorNum = ushort.Parse(err), Command = Command, Reason = reason, InstanceName = instanceName, GameId = gameId });
+                // When code is missing or not a number from 0 to 65535, ErrorNum is 0 and the
+                // subscribers are still called.
+                ushort.TryParse(err, out ushort errNum);
+                errorHandler_?.Invoke(new ErrorArgs(exceptionText) { ErrorNum = errNum, Command = Command, Reason = reason, InstanceName = instanceName, GameId = gameId });
                 // The error is reported to the handler first and then thrown, so the caller
                 // building the response never gets a usable object on failure.
                 throw new ErrorArgs(exceptionText);
