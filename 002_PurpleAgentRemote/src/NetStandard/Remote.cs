@@ -131,7 +131,14 @@ namespace PurpleAgentRemote.NetStandard
             //起動中でなければ接続を試みる
             if (!IsAlive())
             {
-                isAlive = Connect();
+                try
+                {
+                    isAlive = Connect();
+                }
+                catch (Exception)
+                {
+                    isAlive = false;
+                }
             }
 
             if (isAlive)
@@ -206,6 +213,10 @@ namespace PurpleAgentRemote.NetStandard
                     using (var stream = mmf.CreateViewAccessor(0, 2))
                     {
                         stream.Read(0, out port);
+                    }
+                    if (port == 0 && tryCount < MaxRetryCount)
+                    {
+                        Thread.Sleep(WaitTime * tryCount);
                     }
                 }
                 catch (Exception)
