@@ -207,6 +207,7 @@ namespace PurpleAgentRemote {
       IsMain = info.IsMain;
       Return = info.Return;
       ServiceNetwork = info.ServiceNetwork;
+      Address = info.Address;
       TargetDirectory = info.TargetDirectory;
       PurpleBoxCode = info.PurpleBoxCode;
       Tag = info.Tag;
