@@ -152,7 +152,16 @@ namespace PurpleAgentRemote
 		{
 			bool connect = true;
 			if (!IsAlive())
-				connect = Connect();
+			{
+				try
+				{
+					connect = Connect();
+				}
+				catch (Exception)
+				{
+					connect = false;
+				}
+			}
 
 			if (connect)
 				Request(new protocol.StopAgent.Request());
