@@ -81,9 +81,9 @@ public partial class ArithmeticEvaluator
 			case TypeCode.UInt64:
 				if (isUnsigned)
 				{
-					return (uint)this.intValue;
+					return (ulong)(uint)this.intValue;
 				}
-				return checked((uint)this.intValue);
+				return checked((ulong)this.intValue);
 			case TypeCode.Double:
 				if (isUnsigned)
 				{
