@@ -77,6 +77,18 @@ namespace PurpleStyles.Animations
             return new ControllableDoubleAnimation();
         }
 
+        protected override void CloneCore(Freezable sourceFreezable)
+        {
+            base.CloneCore(sourceFreezable);
+            OriginalDuration = ((ControllableDoubleAnimation)sourceFreezable).OriginalDuration;
+        }
+
+        protected override void CloneCurrentValueCore(Freezable sourceFreezable)
+        {
+            base.CloneCurrentValueCore(sourceFreezable);
+            OriginalDuration = ((ControllableDoubleAnimation)sourceFreezable).OriginalDuration;
+        }
+
         private void Initialize()
         {
             // Must be captured before UpdateDurationFromGlobal, which may overwrite base.Duration
