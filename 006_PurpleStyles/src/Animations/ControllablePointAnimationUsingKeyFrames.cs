@@ -45,8 +45,8 @@ namespace PurpleStyles.Animations
             }
             else
             {
-                // Automatic or Forever durations are not restored once zeroed.
-                if (OriginalDuration.HasTimeSpan)
+                // Automatic and Forever durations are restored as well.
+                if (base.Duration != OriginalDuration)
                 {
                     base.Duration = OriginalDuration;
                 }
