@@ -387,7 +387,22 @@ namespace PurpleStyles.Controls
             var popup = menuItem.Template?.FindName(SubmenuPopupPartName, menuItem) as Popup;
             // The popup child's margin is added as an outset so the pointer over the margin around
             // the submenu still counts as inside.
-            return popup?.Child is FrameworkElement popupChild && IsMouseInside(popupChild, popupChild.Margin);
+            if (popup?.Child is FrameworkElement popupChild && IsMouseInside(popupChild, popupChild.Margin))
+            {
+                return true;
+            }
+
+            // Open nested submenus count as part of this item's menu area.
+            foreach (object item in menuItem.Items)
+            {
+                if (menuItem.ItemContainerGenerator.ContainerFromItem(item) is MenuItem childItem &&
+                    childItem.IsSubmenuOpen && IsMouseInsideMenuArea(childItem))
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
 
         static bool IsMouseInside(FrameworkElement element, Thickness outset)
