@@ -50,9 +50,9 @@ namespace CalteVik.Stomp
                     break;
                 }
 
-                // Split on every colon keeps only the second part, so "a:b:c" stores "b" for key
+                // Split on the first colon only, so "a:b:c" stores "b:c" for key
                 // "a".
-                var splitHeader = input.Split(':');
+                var splitHeader = input.Split(new[] { ':' }, 2);
                 if (splitHeader.Length >= 2)
                 {
                     frame.Headers[splitHeader[0]] = splitHeader[1];
