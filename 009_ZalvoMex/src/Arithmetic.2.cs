@@ -338,19 +338,19 @@ public partial class Arithmetic {
         /// 0x34 as a byte.
         /// </summary>
         public override byte ToByte() {
-            return (byte)(((System.UIntPtr)pointerValue).ToUInt32());
+            return (byte)(((System.UIntPtr)pointerValue).ToUInt64());
         }
         public override uint ToUInt322() {
-            return (uint)(((System.UIntPtr)pointerValue).ToUInt32());
+            return (uint)(((System.UIntPtr)pointerValue).ToUInt64());
         }
         public override object GetValue() {
             return pointerValue;
         }
         public override sbyte ToSByte() {
-            return (sbyte)(((System.UIntPtr)pointerValue).ToUInt32());
+            return (sbyte)(((System.UIntPtr)pointerValue).ToUInt64());
         }
         public override int AsInt32() {
-            return (int)(((System.UIntPtr)pointerValue).ToUInt32());
+            return (int)(((System.UIntPtr)pointerValue).ToUInt64());
         }
         /// <summary>
         /// Any non-zero address counts as true, zero as false.
@@ -362,7 +362,7 @@ public partial class Arithmetic {
             return new Arithmetic.PointerValue(pointerValue);
         }
         public override short ToInt16() {
-            return (short)(((System.UIntPtr)pointerValue).ToUInt32());
+            return (short)(((System.UIntPtr)pointerValue).ToUInt64());
         }
         /// <summary>
         /// Goes through ulong, so large addresses convert as unsigned magnitudes and may lose low
@@ -394,7 +394,7 @@ public partial class Arithmetic {
             pointerValue = (nuint)value;
         }
         public override ushort ToUInt16() {
-            return (ushort)(((System.UIntPtr)pointerValue).ToUInt32());
+            return (ushort)(((System.UIntPtr)pointerValue).ToUInt64());
         }
         #endregion
         #region Fields
