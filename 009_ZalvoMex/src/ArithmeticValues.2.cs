@@ -12,9 +12,9 @@ public partial class ArithmeticValues
         /// </summary>
         public void SetAt2(int index, T value)
         {
-            // index may equal the current length of the backing array, which appends; anything
+            // index may equal the current item count, which appends; anything
             // larger is rejected before any item moves.
-            if (index > items.Length)
+            if (index > count)
             {
                 throw new IndexOutOfRangeException();
             }
