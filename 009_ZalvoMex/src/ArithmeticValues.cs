@@ -10,7 +10,7 @@ public partial class ArithmeticValues { private sealed partial class ElementWrap
                 a = wrapper.ResolveWrapper(targetType).GetValue();
             }
 
-            if (targetType.IsValueType) {
+            if (targetType.IsValueType && !(targetType.IsPrimitive && Type.GetTypeCode(targetType) != TypeCode.Object)) {
                 // fDeleteOld is false, so whatever the target memory held before is overwritten
                 // without being freed first.
                 Marshal.StructureToPtr(a, address, false);
@@ -19,6 +19,9 @@ public partial class ArithmeticValues { private sealed partial class ElementWrap
 
             System.TypeCode typeCode = Type.GetTypeCode(targetType);
             switch (typeCode) {
+                case TypeCode.Boolean:
+                    *(bool*)(void*)address = Convert.ToBoolean(a);
+                    return;
                 case TypeCode.Byte:
                     *(byte*)(void*)address = Convert.ToByte(a);
                     return;
