@@ -17,7 +17,7 @@ public partial class DynamicValues
 
         public override unsafe object GetValue()
         {
-            if (type.IsValueType)
+            if (type.IsValueType && type != typeof(char) && type != typeof(bool))
             {
                 return Marshal.PtrToStructure(address, type);
             }
@@ -28,6 +28,8 @@ public partial class DynamicValues
                 // comes back unchanged.
                 case TypeCode.Char:
                     return (char)*(ushort*)(void*)address;
+                case TypeCode.Boolean:
+                    return *(bool*)(void*)address;
                 case TypeCode.SByte:
                     return *(sbyte*)(void*)address;
                 case TypeCode.Byte:
@@ -50,7 +52,7 @@ public partial class DynamicValues
                     return *(float*)(void*)address;
                 case TypeCode.Double:
                     return *(double*)(void*)address;
-                // Types outside the listed numeric codes, for example Boolean, Decimal or String,
+                // Types outside the listed codes, for example Decimal or String,
                 // are rejected.
                 default:
                     throw new ArgumentException();
@@ -110,7 +112,7 @@ public partial class DynamicValues
                 value = operand.ConvertTo(type).GetValue();
             }
 
-            if (type.IsValueType)
+            if (type.IsValueType && type != typeof(char) && type != typeof(bool))
             {
                 // With false, the old contents at the address are not released before the new
                 // value is copied in.
@@ -122,6 +124,9 @@ public partial class DynamicValues
             {
                 case TypeCode.Char:
                     *(char*)(void*)address = Convert.ToChar(value);
+                    return;
+                case TypeCode.Boolean:
+                    *(bool*)(void*)address = Convert.ToBoolean(value);
                     return;
                 case TypeCode.SByte:
                     *(sbyte*)(void*)address = Convert.ToSByte(value);
