@@ -108,7 +108,7 @@ public partial class Interpreter
       if (type.IsEnum)
       {
         object obj = this.GetValue();
-        if (!(obj is Enum))
+        if (!(obj is Enum) || obj.GetType() != type)
           obj = Enum.ToObject(type, obj);
         // Same enum handling as ConvertValue: the current value is re-boxed as the target enum.
         return (StackValue) new ObjectValue2(obj);
