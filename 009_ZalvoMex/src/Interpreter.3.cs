@@ -77,14 +77,16 @@ public partial class Interpreter
 
 		public override unsafe object GetValue()
 		{
-			// Structs are marshalled as a whole before the type-code switch, so primitive value
-			// types such as int also take this path rather than the direct pointer reads below.
-			if (targetType.IsValueType)
+			// Structs are marshalled as a whole before the type-code switch, while primitive value
+			// types such as int use the direct pointer reads below.
+			if (targetType.IsValueType && !(targetType.IsPrimitive && Type.GetTypeCode(targetType) != TypeCode.Object))
 			{
 				return Marshal.PtrToStructure(pointer, targetType);
 			}
 			switch (Type.GetTypeCode(targetType))
 			{
+				case TypeCode.Boolean:
+					return *(bool*)pointer.ToPointer();
 				case TypeCode.Char:
 					return (char)*(ushort*)pointer.ToPointer();
 				case TypeCode.SByte:
@@ -120,7 +122,7 @@ public partial class Interpreter
 			{
 				value = stackValue.ForType(targetType).GetValue();
 			}
-			if (targetType.IsValueType)
+			if (targetType.IsValueType && !(targetType.IsPrimitive && Type.GetTypeCode(targetType) != TypeCode.Object))
 			{
 				// The final false means any previous content at the pointer is overwritten without
 				// being freed first.
@@ -129,6 +131,9 @@ public partial class Interpreter
 			}
 			switch (Type.GetTypeCode(targetType))
 			{
+				case TypeCode.Boolean:
+					*(bool*)pointer.ToPointer() = Convert.ToBoolean(value);
+					return;
 				case TypeCode.Char:
 					*(char*)pointer.ToPointer() = Convert.ToChar(value);
 					return;
