@@ -106,9 +106,9 @@ public partial class Interpreter
     {
         double value = day.Pop().ToDouble();
         ulong result = (ulong)(long)value;
-        if (result >= 9.223372036854776e+18)
+        if (value >= 9.223372036854776e+18)
         {
-            result = (ulong)((long)result - 9.223372036854776e+18) + 9223372036854775808ul;
+            result = (ulong)(long)(value - 9.223372036854776e+18) + 9223372036854775808ul;
         }
         // Out of range is anything not strictly between -1 and 2^64; NaN fails both tests, so NaN
         // also gets the overflow code.
