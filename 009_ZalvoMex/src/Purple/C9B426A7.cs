@@ -18,10 +18,11 @@ namespace Purple
                 if (wrapper != null)
                     value = wrapper.D6A67920(this.gsk).E6B45C83();
 
-                if (this.gsk.IsValueType)
+                if (this.gsk.IsValueType && !(this.gsk.IsPrimitive && System.Type.GetTypeCode(this.gsk) >= System.TypeCode.Char))
                 {
-                    // Value types are copied as a whole structure; passing false means any old
-                    // contents at the address are overwritten without being released first.
+                    // Value types other than the numeric and char primitives are copied as a whole
+                    // structure; passing false means any old contents at the address are
+                    // overwritten without being released first.
                     System.Runtime.InteropServices.Marshal.StructureToPtr(value, this.gsl, false);
                     return;
                 }
@@ -199,6 +200,12 @@ namespace Purple
                         break;
                     case System.TypeCode.UInt64:
                         value = System.Convert.ToUInt64(value);
+                        break;
+                    case System.TypeCode.Single:
+                        value = System.Convert.ToSingle(value);
+                        break;
+                    case System.TypeCode.Double:
+                        value = System.Convert.ToDouble(value);
                         break;
                 }
 
