@@ -125,9 +125,9 @@ public partial class agv {
             case TypeCode.Single: {
                 float l = (isUnsigned ? left.__ne85dfc5a2092f592a0915b5b() : left).FFCC5C55();
                 float r = (isUnsigned ? right.__ne85dfc5a2092f592a0915b5b() : right).FFCC5C55();
-                // The float product is passed to ahi, the same type the Double branch returns.
+                // The float product is passed to ahh, the same type the other Single branches return.
                 float product = l * r;
-                return new ahi(product);
+                return new ahh(product);
             }
             case TypeCode.Double: {
                 double l = (isUnsigned ? left.__ne85dfc5a2092f592a0915b5b() : left).C659F331();
