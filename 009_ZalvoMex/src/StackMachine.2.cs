@@ -66,9 +66,8 @@ public partial class StackMachine
 		/// <param name="item">The item.</param>
 		public void Insert(int index, T item)
 		{
-			// Checked against capacity rather than count, so an index past count but within the
-			// array is accepted and leaves a gap.
-			if(index > items.Length)
+			// Checked against count, so an index equal to count appends and no gap can be left.
+			if(index > count)
 			{
 				throw new IndexOutOfRangeException();
 			}
