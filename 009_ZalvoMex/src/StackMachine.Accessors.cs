@@ -21,9 +21,9 @@ public partial class StackMachine
                 value = stackValue.WrapAs(targetType).GetValue();
             }
 
-            // Value types are copied in through Marshal.StructureToPtr. Primitives also count as
-            // value types, so the typed switch below is never reached for them.
-            if (targetType.IsValueType)
+            // Value types are copied in through Marshal.StructureToPtr, except char and bool,
+            // which are written through the typed switch below to keep their managed layout.
+            if (targetType.IsValueType && targetType != typeof(char) && targetType != typeof(bool))
             {
                 // Passing false means the old contents at the address are not destroyed before the
                 // new bytes are written over them.
@@ -34,6 +34,9 @@ public partial class StackMachine
             void* pointer = address.ToPointer();
             switch (Type.GetTypeCode(targetType))
             {
+                case TypeCode.Boolean:
+                    *(bool*)pointer = Convert.ToBoolean(value);
+                    break;
                 case TypeCode.Char:
                     *(char*)pointer = Convert.ToChar(value);
                     break;
