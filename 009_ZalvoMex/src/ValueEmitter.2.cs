@@ -23,7 +23,7 @@ public partial class ValueEmitter
 
         public override unsafe object GetValue()
         {
-            if (targetType.IsValueType)
+            if (targetType.IsValueType && !(targetType.IsPrimitive && Type.GetTypeCode(targetType) >= System.TypeCode.Char))
             {
                 return Marshal.PtrToStructure(address, targetType);
             }
@@ -173,7 +173,7 @@ public partial class ValueEmitter
                 value = operand.ConvertTo(targetType).GetValue();
             }
 
-            if (targetType.IsValueType)
+            if (targetType.IsValueType && !(targetType.IsPrimitive && Type.GetTypeCode(targetType) >= System.TypeCode.Char))
             {
                 Marshal.StructureToPtr(value,address,false);
                 return;
