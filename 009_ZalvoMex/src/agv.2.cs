@@ -179,9 +179,8 @@ public partial class agv
 			}
 			case TypeCode.UInt64:
 			{
-				// The UInt64 request returns a boxed uint, not a ulong, so a caller unboxing the
-				// result as ulong gets an InvalidCastException.
-				uint result;
+				// The UInt64 request returns a boxed ulong.
+				ulong result;
 				if (!c)
 				{
 					int num13 = gtc;
@@ -745,7 +744,18 @@ public partial class agv
 				byte value13 = checked((byte)num8);
 				return value13;
 			}
-			// Int64, Double and Single targets are not handled and throw ArgumentException.
+			case TypeCode.Int64:
+			{
+				float num9 = gte;
+				long value14 = checked((long)num9);
+				return value14;
+			}
+			case TypeCode.Double:
+			{
+				double value15 = gte;
+				return value15;
+			}
+			// Single targets are not handled and throw ArgumentException.
 			default:
 				throw new ArgumentException();
 			}
