@@ -70,9 +70,11 @@ namespace PurpleAgentRemote {
       if (success.ToLower() != "true") {
         var error_info = "Failed to cmd : " + Command + " reason : " + reason + " exception : " + exception;
         // The handler runs before the throw and is the only place that receives the error number,
-        // command, instance and game fields. The thrown ErrorArgs carries only the message.
+        // command, instance and game fields. The thrown ErrorArgs carries only the message. A code
+        // that is not a number from 0 to 65535 gives ErrorNum 0.
+        ushort.TryParse(code, out ushort errorNum);
         errorHandler_?.Invoke(new ErrorArgs(error_info) {
-          ErrorNum = ushort.Parse(code),
+          ErrorNum = errorNum,
           Command = Command,
           Reason = reason,
           InstanceName = instance_name,
