@@ -119,8 +119,7 @@ namespace PurpleAgentRemote.NetStandard
         /// <param name="info"></param>
         public void CopyFrom(InstanceInfo info)
         {
-            // This is a shallow field-by-field copy. Address is not copied and keeps its current
-            // value in the target. A null info throws NullReferenceException.
+            // This is a shallow field-by-field copy. A null info throws NullReferenceException.
             this.Account = info.Account;
             this.Name = info.Name;
             this.GameId = info.GameId;
@@ -136,6 +135,7 @@ namespace PurpleAgentRemote.NetStandard
             this.IsMain = info.IsMain;
             this.Return = info.Return;
             this.ServiceNetwork = info.ServiceNetwork;
+            this.Address = info.Address;
             this.TargetDirectory = info.TargetDirectory;
             this.PurpleBoxCode = info.PurpleBoxCode;
             this.Tag = info.Tag;
