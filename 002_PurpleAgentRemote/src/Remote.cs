@@ -213,6 +213,8 @@ namespace PurpleAgentRemote
 								accessor.Read(0, out port);
 							}
 						}
+						if (port == 0 && count < 3)
+							System.Threading.Thread.Sleep(intervalms * count);
 					}
 					catch (Exception)
 					{
