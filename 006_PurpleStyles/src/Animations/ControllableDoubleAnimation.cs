@@ -61,9 +61,8 @@ namespace PurpleStyles.Animations
             }
             else
             {
-                // Automatic and Forever have no TimeSpan and are not restored, leaving
-                // base.Duration at zero.
-                if (OriginalDuration.HasTimeSpan)
+                // Automatic and Forever durations are restored as well.
+                if (base.Duration != OriginalDuration)
                 {
                     base.Duration = OriginalDuration;
                 }

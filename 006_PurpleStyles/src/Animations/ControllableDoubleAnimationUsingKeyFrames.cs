@@ -46,9 +46,8 @@ namespace PurpleStyles.Animations
             }
             else
             {
-                // A default Automatic duration has no TimeSpan, so enabling animations again does
-                // not restore it from zero.
-                if (OriginalDuration.HasTimeSpan)
+                // Automatic and Forever durations are restored as well.
+                if (base.Duration != OriginalDuration)
                 {
                     base.Duration = OriginalDuration;
                 }
@@ -58,6 +57,18 @@ namespace PurpleStyles.Animations
         protected override Freezable CreateInstanceCore()
         {
             return new ControllableDoubleAnimationUsingKeyFrames();
+        }
+
+        protected override void CloneCore(Freezable sourceFreezable)
+        {
+            base.CloneCore(sourceFreezable);
+            OriginalDuration = ((ControllableDoubleAnimationUsingKeyFrames)sourceFreezable).OriginalDuration;
+        }
+
+        protected override void CloneCurrentValueCore(Freezable sourceFreezable)
+        {
+            base.CloneCurrentValueCore(sourceFreezable);
+            OriginalDuration = ((ControllableDoubleAnimationUsingKeyFrames)sourceFreezable).OriginalDuration;
         }
 
         private void Initialize()

@@ -58,6 +58,18 @@ namespace PurpleStyles.Animations
             return new ControllablePointAnimationUsingKeyFrames();
         }
 
+        protected override void CloneCore(Freezable sourceFreezable)
+        {
+            base.CloneCore(sourceFreezable);
+            OriginalDuration = ((ControllablePointAnimationUsingKeyFrames)sourceFreezable).OriginalDuration;
+        }
+
+        protected override void CloneCurrentValueCore(Freezable sourceFreezable)
+        {
+            base.CloneCurrentValueCore(sourceFreezable);
+            OriginalDuration = ((ControllablePointAnimationUsingKeyFrames)sourceFreezable).OriginalDuration;
+        }
+
         private void Initialize()
         {
             // Capture first; UpdateDurationFromGlobal may set base.Duration to zero.
