@@ -239,9 +239,8 @@ public partial class CodeEmitter
         public void Insert(int index, T item)
         {
 
-            // The bound is the array length, not count, so an index past count but within capacity
-            // is accepted and leaves default gaps between count and index.
-            if (index > items.Length)
+            // index may equal count, which appends; anything larger is rejected, so no gap is left.
+            if (index > count)
             {
 
                 throw new IndexOutOfRangeException();

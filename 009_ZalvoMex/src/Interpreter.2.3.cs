@@ -174,7 +174,7 @@ public partial class Interpreter
 
         public void Insert(int index, T value)
         {
-            if (index > items.Length)
+            if (index > count)
             {
                 throw new IndexOutOfRangeException();
             }

@@ -332,9 +332,8 @@ public partial class StackMachine
 
 		public void Insert(int index, T value)
 		{
-			// Bounds against capacity, not length, so an index past length but within capacity is
-			// not rejected here.
-			if (index > elements.Length)
+			// Bounds against length, so an index equal to length appends and no gap is left.
+			if (index > length)
 			{
 				throw new IndexOutOfRangeException();
 			}

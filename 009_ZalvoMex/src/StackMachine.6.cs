@@ -352,10 +352,8 @@ public partial class StackMachine
 
         public void Insert(int index, T item)
         {
-            // The bound is the array length, not the count, so an index past the count but within
-            // capacity is accepted and leaves a gap; valid positions for the list are 0 through
-            // the count.
-            if (index > items.Length)
+            // Valid positions for the list are 0 through the count.
+            if (index > count)
             {
                 throw new IndexOutOfRangeException();
             }

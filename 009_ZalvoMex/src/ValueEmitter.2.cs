@@ -268,9 +268,8 @@ public partial class ValueEmitter
 
         public void Insert(int index,T item)
         {
-            // index may equal items.Length as well as count. Only indexes above the capacity are
-            // rejected here.
-            if (index > items.Length)
+            // index may equal count, which appends; anything larger is rejected.
+            if (index > count)
             {
                 throw new IndexOutOfRangeException();
             }
