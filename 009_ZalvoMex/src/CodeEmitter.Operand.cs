@@ -26,7 +26,7 @@ public partial class CodeEmitter
         object value = this.GetRawValue();
         // Enum.ToObject accepts an integral raw value of the enum's underlying range; a
         // non-integral one throws.
-        if (!(value is Enum))
+        if (!(value is Enum) || value.GetType() != type)
           value = Enum.ToObject(type, value);
         return new EnumValue(value);
       }

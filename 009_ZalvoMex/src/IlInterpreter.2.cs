@@ -41,7 +41,7 @@ public partial class IlInterpreter
                 object value = GetValue();
                 // A value that is not already an Enum is converted to the target enum type so the
                 // wrapper holds the right type.
-                if (!(value is Enum))
+                if (!(value is Enum) || value.GetType() != type)
                 {
                     value = Enum.ToObject(type, value);
                 }

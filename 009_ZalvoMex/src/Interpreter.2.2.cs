@@ -139,7 +139,7 @@ public partial class Interpreter
 			if (type.IsEnum)
 			{
 				object value = GetValue();
-				if (!(value is Enum))
+				if (!(value is Enum) || value.GetType() != type)
 				{
 					value = Enum.ToObject(type, value);
 				}

@@ -21,9 +21,9 @@ public partial class OperandEmitter
             if (type.IsEnum)
             {
                 object value = GetValue();
-                // Enum.ToObject accepts the underlying integral value. A value already of some
-                // Enum type is passed through without being converted to the requested enum.
-                if (!(value is Enum))
+                // Enum.ToObject accepts the underlying integral value. A value already of the
+                // requested enum type is passed through.
+                if (!(value is Enum) || value.GetType() != type)
                 {
                     value = Enum.ToObject(type, value);
                 }

@@ -19,9 +19,8 @@ public partial class StackMachine
             if (type.IsEnum)
             {
                 object value = GetValue();
-                // A value already of an enum type is kept as is, even if it belongs to a different
-                // enum than the one requested.
-                if (!(value is Enum))
+                // A value already of the requested enum type is kept as is.
+                if (!(value is Enum) || value.GetType() != type)
                 {
                     // Enum.ToObject accepts any integral value, including ones with no named
                     // member, e.g. 7 for an enum with members 1 and 2.

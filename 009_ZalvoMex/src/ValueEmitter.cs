@@ -133,7 +133,7 @@ public partial class ValueEmitter
             if (type.IsEnum)
             {
                 object value = __n39e50f7dec8ce4b45e45c9ec();
-                if (!(value is Enum))
+                if (!(value is Enum) || value.GetType() != type)
                 {
                     value = Enum.ToObject(type, value);
                 }

@@ -484,12 +484,12 @@ public partial class ValueMarshaller
 
             // Enums are handled before the TypeCode switch because an enum reports its underlying
             // integral TypeCode and would otherwise become a plain integer box. A value that is
-            // already an Enum is kept as is; anything else goes through Enum.ToObject, which
-            // throws if the value is not an integral type.
+            // already of the requested enum is kept as is; anything else goes through
+            // Enum.ToObject, which throws if the value is not an integral type or an enum.
             if (targetType.IsEnum)
             {
                 object value = GetValue();
-                if (!(value is Enum))
+                if (!(value is Enum) || value.GetType() != targetType)
                 {
                     value = Enum.ToObject(targetType, value);
                 }
