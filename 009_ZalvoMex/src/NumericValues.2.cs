@@ -22,15 +22,16 @@ public unsafe partial class NumericValues
 
 		public override unsafe object GetRawValue()
 		{
-			// Value types go through Marshal, so every primitive is a value type and takes this
-			// branch; the typed reads below are reached only for non-value element types, which
-			// fail the TypeCode match and throw.
-			if (elementType.IsValueType)
+			// Value types other than char and bool go through Marshal; char and bool take the
+			// typed reads below, which keep their managed layout.
+			if (elementType.IsValueType && elementType != typeof(char) && elementType != typeof(bool))
 			{
 				return Marshal.PtrToStructure(address, elementType);
 			}
 			switch (Type.GetTypeCode(elementType))
 			{
+			case TypeCode.Boolean:
+				return *(bool*)address;
 			case TypeCode.SByte:
 				return *(sbyte*)address;
 			case TypeCode.Byte:
@@ -117,7 +118,7 @@ public unsafe partial class NumericValues
 				// raw value of that type rather than the holder.
 				value = stackValue.WrapForType(elementType).GetRawValue();
 			}
-			if (elementType.IsValueType)
+			if (elementType.IsValueType && elementType != typeof(char) && elementType != typeof(bool))
 			{
 				// The false argument skips destroying whatever structure was at the address
 				// before; overwriting a structure that owns unmanaged memory leaks it.
@@ -126,6 +127,9 @@ public unsafe partial class NumericValues
 			}
 			switch (Type.GetTypeCode(elementType))
 			{
+			case TypeCode.Boolean:
+				*(bool*)address = Convert.ToBoolean(value);
+				return;
 			case TypeCode.SByte:
 				*(sbyte*)address = Convert.ToSByte(value);
 				return;

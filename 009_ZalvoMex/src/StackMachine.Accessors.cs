@@ -115,7 +115,8 @@ public partial class StackMachine
 
         public override unsafe object GetValue()
         {
-            if (targetType.IsValueType)
+            // Char and bool are read through the typed switch below, as SetValue writes them.
+            if (targetType.IsValueType && targetType != typeof(char) && targetType != typeof(bool))
             {
                 // A struct is read back as a new boxed copy, so changing the returned object does
                 // not change the memory.
@@ -125,6 +126,8 @@ public partial class StackMachine
             void* pointer = address.ToPointer();
             switch (Type.GetTypeCode(targetType))
             {
+                case TypeCode.Boolean:
+                    return *(bool*)pointer;
                 case TypeCode.Char:
                     return (char)*(ushort*)pointer;
                 case TypeCode.SByte:
