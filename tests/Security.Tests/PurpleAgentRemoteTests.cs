@@ -56,5 +56,16 @@ namespace Security.Tests
                 Assert.Equal("gameId is empty", args.Reason);
             }
         }
+
+        [Fact]
+        public void Stop_WithNoAgentRunning_OnlyCloses()
+        {
+            using (var remote = new Remote())
+            {
+                remote.Stop();
+
+                Assert.False(remote.IsAlive());
+            }
+        }
     }
 }
