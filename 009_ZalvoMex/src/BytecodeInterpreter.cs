@@ -725,28 +725,28 @@ public partial class BytecodeInterpreter
 
     private sealed partial class Int128Pair
     {
-        public ulong LowResult;
         public ulong HighResult;
+        public ulong LowResult;
 
         /// <summary>
-        /// Two's-complement negation of the 128-bit pair, with HighResult negated as the less
-        /// significant word. LowResult is complemented, and it gets the +1 carry only when
-        /// HighResult was zero. For example, (HighResult 1, LowResult 0) becomes all ones in both
+        /// Two's-complement negation of the 128-bit pair, with LowResult negated as the less
+        /// significant word. HighResult is complemented, and it gets the +1 carry only when
+        /// LowResult was zero. For example, (LowResult 1, HighResult 0) becomes all ones in both
         /// words, which is -1.
         /// </summary>
         public void Negate()
         {
-            ulong previous = HighResult;
-            HighResult = (ulong)(-(long)HighResult);
+            ulong previous = LowResult;
+            LowResult = (ulong)(-(long)LowResult);
             // The test must use the value from before the negation. Only a zero word carries into
             // the other, because -0 is 0.
             if (previous == 0UL)
             {
                 // Complementing (x - 1) gives -x, which is the same as ~x + 1. This applies the
                 // carry before the complement that follows.
-                LowResult -= 1UL;
+                HighResult -= 1UL;
             }
-            LowResult = ~LowResult;
+            HighResult = ~HighResult;
         }
 
         /// <summary>

@@ -81,7 +81,7 @@ public partial class CodeEmitter
 
     public virtual short AsInt16() => Convert.ToInt16(this.GetRawValue());
 
-    public virtual bool IsNullValue() => false;
+    public virtual bool IsNumeric() => false;
 
     public virtual int AsInt32() => Convert.ToInt32(this.GetRawValue());
 

@@ -114,7 +114,7 @@ public partial class CodeEmitter
         }
 
 
-        public override bool IsNullValue()
+        public override bool IsNumeric()
         {
 
             return true;

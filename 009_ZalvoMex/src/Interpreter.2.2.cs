@@ -120,7 +120,7 @@ public partial class Interpreter
 			return Convert.ToUInt16(GetValue());
 		}
 
-		public virtual bool IsEmpty()
+		public virtual bool IsNumeric()
 		{
 			return false;
 		}

@@ -295,8 +295,8 @@ public partial class Interpreter
 
     private sealed partial class Accumulator
     {
-        public ulong ResultLow;
         public ulong ResultHigh;
+        public ulong ResultLow;
 
         /// <summary>
         /// Splits each operand into 32-bit halves and forms the four partial products. Each product
@@ -328,10 +328,10 @@ public partial class Interpreter
                     }
                 }
             }
-            // Words 0 and 1 form ResultHigh, and words 2 and 3 form ResultLow. The fifth word is
+            // Words 0 and 1 form ResultLow, and words 2 and 3 form ResultHigh. The fifth word is
             // never read.
-            ResultHigh = result[0] + ((ulong)result[1] << 32);
-            ResultLow = result[2] + ((ulong)result[3] << 32);
+            ResultLow = result[0] + ((ulong)result[1] << 32);
+            ResultHigh = result[2] + ((ulong)result[3] << 32);
         }
     }
 }

@@ -389,7 +389,7 @@ public partial class Interpreter {
         protected NumericBase() {
         }
 
-        public override bool IsEmpty() {
+        public override bool IsNumeric() {
             return true;
         }
     }

@@ -3,19 +3,19 @@ public partial class Interpreter
     private sealed partial class Int64Accumulator
     {
         /// <summary>
-        /// Two's complement negation of the 128-bit value held in First (low half) and Low (high
+        /// Two's complement negation of the 128-bit value held in Low (low half) and High (high
         /// half).
         /// </summary>
         public void Negate()
         {
-            ulong first = First;
-            First = (ulong)(-(long)First);
+            ulong first = Low;
+            Low = (ulong)(-(long)Low);
             // The high half takes a borrow only when the low half is zero, for example negating 1
-            // gives First all ones and Low all ones.
+            // gives Low all ones and High all ones.
             if (first != 0)
-                Low = ~Low;
+                High = ~High;
             else
-                Low = ~(Low - 1);
+                High = ~(High - 1);
         }
 
         public void MultiplySigned(long a, long b)
@@ -65,8 +65,8 @@ public partial class Interpreter
                 }
             }
 
-            First = result[0] + ((ulong)result[1] << 32);
-            Low = result[2] + ((ulong)result[3] << 32);
+            Low = result[0] + ((ulong)result[1] << 32);
+            High = result[2] + ((ulong)result[3] << 32);
         }
 
         public Int64Accumulator()

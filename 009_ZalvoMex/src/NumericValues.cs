@@ -484,8 +484,8 @@ public partial class NumericValues
 
     private sealed partial class Accumulator
     {
-        public ulong Low;
         public ulong High;
+        public ulong Low;
 
         /// <summary>
         /// Multiplies the magnitudes unsigned, then restores the sign. Negating long.MinValue
@@ -513,13 +513,13 @@ public partial class NumericValues
 
         public void Negate()
         {
-            ulong oldHigh = High;
-            High = (ulong)(-(long)High);
-            if (oldHigh == 0)
+            ulong oldLow = Low;
+            Low = (ulong)(-(long)Low);
+            if (oldLow == 0)
             {
-                Low -= 1;
+                High -= 1;
             }
-            Low = ~Low;
+            High = ~High;
         }
 
         /// <summary>
