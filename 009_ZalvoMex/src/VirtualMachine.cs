@@ -1,34 +1,34 @@
 using System.Collections.Generic;
 using System.Reflection.Emit;
 
-public partial class agv
+public partial class VirtualMachine
 {
-    private void gpa()
+    private void Box()
     {
         // The token is popped before the operand, so it must sit above the operand on the stack.
-        int token = glf().A733938C();
-        System.Type type = gme(token);
-        agv.ahd operand = glf();
-        agv.ahd converted = gmc(operand, type);
-        object value = converted.__n83e13aedb06130dd2e8234ae();
-        gle(new agv.ahs(value));
+        int token = Pop().AsInt32();
+        System.Type type = ResolveType(token);
+        VirtualMachine.StackValue operand = Pop();
+        VirtualMachine.StackValue converted = Wrap(operand, type);
+        object value = converted.GetValue();
+        Push(new VirtualMachine.ObjectValue(value));
     }
 
-    private void gpb()
+    private void UnboxAny()
     {
-        // Same pop order as gpa, but gmc gets the raw value here instead of the wrapper.
-        agv.ahd tokenOperand = glf();
-        System.Type type = gme(tokenOperand.A733938C());
-        agv.ahd operand = glf();
-        object value = operand.__n83e13aedb06130dd2e8234ae();
-        gle(gmc(value, type));
+        // Same pop order as Box, but Wrap gets the raw value here instead of the wrapper.
+        VirtualMachine.StackValue tokenOperand = Pop();
+        System.Type type = ResolveType(tokenOperand.AsInt32());
+        VirtualMachine.StackValue operand = Pop();
+        object value = operand.GetValue();
+        Push(Wrap(value, type));
     }
 
-    private void gpc()
+    private void Unbox()
     {
-        System.Type type = gme(glf().A733938C());
-        agv.ahd operand = glf();
-        object value = operand.__n83e13aedb06130dd2e8234ae();
+        System.Type type = ResolveType(Pop().AsInt32());
+        VirtualMachine.StackValue operand = Pop();
+        object value = operand.GetValue();
         if (value == null)
         {
             throw new System.NullReferenceException();
@@ -41,7 +41,7 @@ public partial class agv
             {
                 throw new System.InvalidCastException();
             }
-            gle(operand);
+            Push(operand);
             return;
         }
         // Reference and interface targets fall through here: the runtime type code of the target
@@ -50,60 +50,60 @@ public partial class agv
         switch (System.Type.GetTypeCode(type))
         {
             case System.TypeCode.Boolean:
-                gle(new agv.ahm((bool)value));
+                Push(new VirtualMachine.BoolValue((bool)value));
                 return;
             case System.TypeCode.Char:
-                gle(new agv.ahn((char)value));
+                Push(new VirtualMachine.CharValue((char)value));
                 return;
             case System.TypeCode.SByte:
-                gle(new agv.ahp((sbyte)value));
+                Push(new VirtualMachine.SByteValue((sbyte)value));
                 return;
             case System.TypeCode.Byte:
-                gle(new agv.aho((byte)value));
+                Push(new VirtualMachine.ByteValue((byte)value));
                 return;
             case System.TypeCode.Int16:
-                gle(new agv.ahk((short)value));
+                Push(new VirtualMachine.Int16Value((short)value));
                 return;
             case System.TypeCode.UInt16:
-                gle(new agv.ahl((ushort)value));
+                Push(new VirtualMachine.UInt16Value((ushort)value));
                 return;
             case System.TypeCode.Int32:
-                gle(new agv.ahf((int)value));
+                Push(new VirtualMachine.Int32Value((int)value));
                 return;
             case System.TypeCode.UInt32:
-                gle(new agv.ahq((uint)value));
+                Push(new VirtualMachine.UInt32Value((uint)value));
                 return;
             case System.TypeCode.Int64:
-                gle(new agv.ahg((long)value));
+                Push(new VirtualMachine.LongValue((long)value));
                 return;
             case System.TypeCode.UInt64:
-                gle(new agv.ahr((ulong)value));
+                Push(new VirtualMachine.UInt64Value((ulong)value));
                 return;
             case System.TypeCode.Single:
-                gle(new agv.ahh((float)value));
+                Push(new VirtualMachine.FloatValue((float)value));
                 return;
             case System.TypeCode.Double:
-                gle(new agv.ahi((double)value));
+                Push(new VirtualMachine.DoubleValue((double)value));
                 return;
         }
         // Any target not covered above is rejected.
         throw new System.InvalidCastException();
     }
 
-    private void gpd()
+    private void ReadInt32AtOffset()
     {
         // The offset is unsigned, so the address is never below the base, e.g. base 0x1000 plus
         // offset 8 reads four bytes at 0x1008.
-        long baseAddress = gkr;
-        uint offset = glf().__n6595ede006626714fefe10b6();
+        long baseAddress = memoryBase;
+        uint offset = Pop().AsUInt32();
         long address = baseAddress + offset;
         int value = System.Runtime.InteropServices.Marshal.ReadInt32(new System.IntPtr(address));
-        gle(new agv.ahf(value));
+        Push(new VirtualMachine.Int32Value(value));
     }
 
-    private void gpe()
+    private void LoadToken()
     {
-        int token = glf().A733938C();
+        int token = Pop().AsInt32();
         // The top byte of a metadata token is its table number, e.g. 0x0A000012 gives table 0x0A;
         // the low three bytes are the row.
         int table = token >> 24;
@@ -112,25 +112,25 @@ public partial class agv
             case 0x01:
             case 0x02:
             case 0x1B:
-                gle(new agv.ahu(gkq.ModuleHandle.ResolveTypeHandle(token)));
+                Push(new VirtualMachine.ahu(module.ModuleHandle.ResolveTypeHandle(token)));
                 return;
             case 0x04:
-                gle(new agv.ahu(gkq.ModuleHandle.ResolveFieldHandle(token)));
+                Push(new VirtualMachine.ahu(module.ModuleHandle.ResolveFieldHandle(token)));
                 return;
             case 0x06:
             case 0x2B:
-                gle(new agv.ahu(gkq.ModuleHandle.ResolveMethodHandle(token)));
+                Push(new VirtualMachine.ahu(module.ModuleHandle.ResolveMethodHandle(token)));
                 return;
             // Table 0x0A can name either a field or a method, so resolving as a field is tried
             // first and a method is the fallback when that throws.
             case 0x0A:
                 try
                 {
-                    gle(new agv.ahu(gkq.ModuleHandle.ResolveFieldHandle(token)));
+                    Push(new VirtualMachine.ahu(module.ModuleHandle.ResolveFieldHandle(token)));
                 }
                 catch
                 {
-                    gle(new agv.ahu(gkq.ModuleHandle.ResolveMethodHandle(token)));
+                    Push(new VirtualMachine.ahu(module.ModuleHandle.ResolveMethodHandle(token)));
                 }
                 return;
             // Any other table has no handle form this handler can push.
@@ -139,9 +139,9 @@ public partial class agv
         }
     }
 
-    private void gpf()
+    private void Throw()
     {
-        object obj = glf().__n83e13aedb06130dd2e8234ae();
+        object obj = Pop().GetValue();
         System.Exception ex = obj as System.Exception;
         if (ex == null)
         {
@@ -152,91 +152,91 @@ public partial class agv
         throw ex;
     }
 
-    private void gpg()
+    private void Rethrow()
     {
-        // glb must already hold an exception for a rethrow; with none stored this fails.
-        if (glb == null)
+        // currentException must already hold an exception for a rethrow; with none stored this fails.
+        if (currentException == null)
         {
             throw new System.InvalidOperationException();
         }
-        throw glb;
+        throw currentException;
     }
 
-    private void gph()
+    private void CastClass()
     {
-        System.Type type = gme(glf().A733938C());
-        agv.ahd operand = glf();
-        object value = operand.__n83e13aedb06130dd2e8234ae();
+        System.Type type = ResolveType(Pop().AsInt32());
+        VirtualMachine.StackValue operand = Pop();
+        object value = operand.GetValue();
         // On success the original operand is pushed back, so the value keeps its wrapper and
         // identity.
-        if (!gml(value, type))
+        if (!IsInstanceOf(value, type))
         {
             throw new System.InvalidCastException();
         }
-        gle(operand);
+        Push(operand);
     }
 
-    private void gpi()
+    private void IsInstance()
     {
-        System.Type type = gme(glf().A733938C());
-        agv.ahd operand = glf();
-        object value = operand.__n83e13aedb06130dd2e8234ae();
-        if (!gml(value, type))
+        System.Type type = ResolveType(Pop().AsInt32());
+        VirtualMachine.StackValue operand = Pop();
+        object value = operand.GetValue();
+        if (!IsInstanceOf(value, type))
         {
-            // A failed check pushes a null wrapper instead of throwing, unlike gph.
-            operand = new agv.ahs(null);
+            // A failed check pushes a null wrapper instead of throwing, unlike CastClass.
+            operand = new VirtualMachine.ObjectValue(null);
         }
-        gle(operand);
+        Push(operand);
     }
 
-    private void gpj()
+    private void CheckFinite()
     {
-        agv.ahd operand = glf();
-        object value = operand.__n83e13aedb06130dd2e8234ae();
+        VirtualMachine.StackValue operand = Pop();
+        object value = operand.GetValue();
         // A value that cannot convert to double becomes NaN instead of throwing, while a
         // convertible value that is NaN or infinite throws.
         if (!(value is System.IConvertible))
         {
-            operand = new agv.ahi(double.NaN);
+            operand = new VirtualMachine.DoubleValue(double.NaN);
         }
         else
         {
-            double d = operand.C659F331();
+            double d = operand.AsDouble();
             if (double.IsNaN(d) || double.IsInfinity(d))
             {
                 throw new System.OverflowException();
             }
         }
-        gle(operand);
+        Push(operand);
     }
 
-    private unsafe void gpk()
+    private unsafe void LocalAlloc()
     {
-        agv.ahd operand = glf();
-        nint size = operand.FDD14AC6();
+        VirtualMachine.StackValue operand = Pop();
+        nint size = operand.AsIntPtr();
         System.IntPtr intPtr = System.Runtime.InteropServices.Marshal.AllocHGlobal(size);
-        // Recorded so gpl frees it when gpm ends; the block is handed out as a boxed void* and is
+        // Recorded so FreeAllocations frees it when Execute ends; the block is handed out as a boxed void* and is
         // not freed anywhere else here.
-        gld.Add(intPtr);
+        allocations.Add(intPtr);
         object value = System.Reflection.Pointer.Box(intPtr.ToPointer(), typeof(void*));
-        gle(new agv.ahs(value));
+        Push(new VirtualMachine.ObjectValue(value));
     }
 
-    private void gpl()
+    private void FreeAllocations()
     {
-        foreach (nint pointer in gld)
+        foreach (nint pointer in allocations)
         {
             System.Runtime.InteropServices.Marshal.FreeHGlobal(pointer);
         }
     }
 
-    public object gpm(object[] args, int executeTryBlocks)
+    public object Execute(object[] args, int executeTryBlocks)
     {
         // Must be set before the loop, because the loop reads it after every handler to decide
         // whether to stop.
         gks = executeTryBlocks;
         // The arguments go in as a single wrapper on the stack before the first instruction runs.
-        gle(new agv.ahv(args));
+        Push(new VirtualMachine.ahv(args));
         object result;
         try
         {
@@ -244,10 +244,10 @@ public partial class agv
             {
                 try
                 {
-                    // Exceptions from a handler go to gmm and the loop keeps running, so one
+                    // Exceptions from a handler go to HandleException and the loop keeps running, so one
                     // failing instruction does not end the run; the loop stops only once a handler
                     // leaves gks at zero.
-                    aii handler = gkp[(uint)glh()];
+                    OpcodeHandler handler = handlers[(uint)ReadOpcode()];
                     handler.Invoke();
                     if (gks == 0)
                     {
@@ -256,25 +256,25 @@ public partial class agv
                 }
                 catch (System.Exception exception)
                 {
-                    gmm(exception);
+                    HandleException(exception);
                 }
             }
             // The value left on top of the stack when the loop ends is the result.
-            result = glf().__n83e13aedb06130dd2e8234ae();
+            result = Pop().GetValue();
         }
         finally
         {
             // This runs on normal exit and when an exception leaves the loop, so every block that
-            // gpk allocated during this call is freed either way.
-            gpl();
+            // LocalAlloc allocated during this call is freed either way.
+            FreeAllocations();
         }
         return result;
     }
 
-    static agv()
+    static VirtualMachine()
     {
         gkv = new Dictionary<int, object>();
-        gkw = new Dictionary<System.Reflection.MethodBase, DynamicMethod>();
+        dynamicMethodCache = new Dictionary<System.Reflection.MethodBase, DynamicMethod>();
     }
 
     /// <summary>
@@ -282,112 +282,112 @@ public partial class agv
     /// a wrapper whose value cannot convert throws from Convert; subclasses override with direct
     /// casts.
     /// </summary>
-    private abstract class ahd
+    private abstract class StackValue
     {
-        public abstract agv.ahd __n3c0292d413be475d020510b6();
+        public abstract VirtualMachine.StackValue Clone();
 
-        public abstract object __n83e13aedb06130dd2e8234ae();
+        public abstract object GetValue();
 
-        public abstract void __n04ad9cdd502daabe14a28e67(object b);
+        public abstract void SetValue(object value);
 
         public virtual bool __n7f49685708a155fa59e5f666()
         {
             return false;
         }
 
-        public virtual agv.ahe __n252401951640e0027cd33ff4()
+        public virtual VirtualMachine.NumericValue AsNumeric()
         {
             throw new System.InvalidOperationException();
         }
 
-        public virtual agv.ahd __ne85dfc5a2092f592a0915b5b()
+        public virtual VirtualMachine.StackValue ToUnsigned()
         {
             return this;
         }
 
-        public virtual System.Type __n62153f3e5a55a5f567790190()
+        public virtual System.Type GetValueType()
         {
             throw new System.InvalidOperationException();
         }
 
-        public virtual System.TypeCode __ncfe60f189bcf3fa6f28c9ff5()
+        public virtual System.TypeCode GetTypeCode()
         {
             throw new System.InvalidOperationException();
         }
 
-        public virtual bool D9535AF6()
+        public virtual bool AsBoolean()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             return System.Convert.ToBoolean(value);
         }
 
-        public virtual sbyte __nf35f052e962ed1ab8c62b554()
+        public virtual sbyte AsSByte()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             return System.Convert.ToSByte(value);
         }
 
-        public virtual short A38887A5()
+        public virtual short AsInt16()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             return System.Convert.ToInt16(value);
         }
 
-        public virtual int A733938C()
+        public virtual int AsInt32()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             return System.Convert.ToInt32(value);
         }
 
-        public virtual long __nd4febdde7b056ee63933b8c8()
+        public virtual long AsInt64()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             return System.Convert.ToInt64(value);
         }
 
-        public virtual char B957F402()
+        public virtual char AsChar()
         {
-            return System.Convert.ToChar(__n83e13aedb06130dd2e8234ae());
+            return System.Convert.ToChar(GetValue());
         }
 
-        public virtual byte __nc1547cc15b46d4bd0a886f08()
+        public virtual byte AsByte()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             return System.Convert.ToByte(value);
         }
 
-        public virtual ushort __n477c1173eceee1d537f6e84d()
+        public virtual ushort AsUInt16()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             return System.Convert.ToUInt16(value);
         }
 
-        public virtual uint __n6595ede006626714fefe10b6()
+        public virtual uint AsUInt32()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             return System.Convert.ToUInt32(value);
         }
 
-        public virtual ulong __ncfcd162724a2cbf82ba37faa()
+        public virtual ulong AsUInt64()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             return System.Convert.ToUInt64(value);
         }
 
-        public virtual float FFCC5C55()
+        public virtual float AsSingle()
         {
-            return System.Convert.ToSingle(__n83e13aedb06130dd2e8234ae());
+            return System.Convert.ToSingle(GetValue());
         }
 
-        public virtual double C659F331()
+        public virtual double AsDouble()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             return System.Convert.ToDouble(value);
         }
 
         public override string ToString()
         {
-            object value = __n83e13aedb06130dd2e8234ae();
+            object value = GetValue();
             // A null value gives a null string instead of the empty string.
             if (value == null)
             {
@@ -399,22 +399,22 @@ public partial class agv
         /// <summary>
         /// Only wrappers that override this give a native-sized integer; the base always throws.
         /// </summary>
-        public virtual nint FDD14AC6()
+        public virtual nint AsIntPtr()
         {
             throw new System.InvalidOperationException();
         }
 
-        public virtual nuint __n5241cd6e728500497b7f9a62()
+        public virtual nuint AsUIntPtr()
         {
             throw new System.InvalidOperationException();
         }
 
-        public virtual object __n09d60e60b886350cf90f1d9c(System.Type b, bool c)
+        public virtual object ConvertChecked(System.Type targetType, bool isUnsigned)
         {
             throw new System.InvalidOperationException();
         }
 
-        protected ahd()
+        protected StackValue()
         {
         }
     }
@@ -422,38 +422,38 @@ public partial class agv
     /// <summary>
     /// The TypeCode defaults to Empty here; concrete subclasses report their own code.
     /// </summary>
-    private abstract class ahe : agv.ahd
+    private abstract class NumericValue : VirtualMachine.StackValue
     {
-        public override agv.ahe __n252401951640e0027cd33ff4()
+        public override VirtualMachine.NumericValue AsNumeric()
         {
             return this;
         }
 
-        public override System.TypeCode __ncfe60f189bcf3fa6f28c9ff5()
+        public override System.TypeCode GetTypeCode()
         {
             return System.TypeCode.Empty;
         }
 
-        protected ahe()
+        protected NumericValue()
         {
         }
     }
 
-    private sealed partial class ahf : agv.ahe
+    private sealed partial class Int32Value : VirtualMachine.NumericValue
     {
-        private int gtc;
+        private int intValue;
 
-        public ahf(int b)
+        public Int32Value(int value)
         {
-            gtc = b;
+            intValue = value;
         }
 
-        public override System.Type __n62153f3e5a55a5f567790190()
+        public override System.Type GetValueType()
         {
             return typeof(int);
         }
 
-        public override System.TypeCode __ncfe60f189bcf3fa6f28c9ff5()
+        public override System.TypeCode GetTypeCode()
         {
             return System.TypeCode.Int32;
         }
@@ -461,108 +461,108 @@ public partial class agv
         /// <summary>
         /// Returns a new wrapper, so later changes to the copy do not touch this one.
         /// </summary>
-        public override agv.ahd __n3c0292d413be475d020510b6()
+        public override VirtualMachine.StackValue Clone()
         {
-            return new agv.ahf(gtc);
+            return new VirtualMachine.Int32Value(intValue);
         }
 
-        public override object __n83e13aedb06130dd2e8234ae()
+        public override object GetValue()
         {
-            return gtc;
+            return intValue;
         }
 
         /// <summary>
         /// The input goes through Convert.ToInt32, which rounds and checks range, so an
         /// out-of-range value throws instead of wrapping.
         /// </summary>
-        public override void __n04ad9cdd502daabe14a28e67(object b)
+        public override void SetValue(object value)
         {
-            gtc = System.Convert.ToInt32(b);
+            intValue = System.Convert.ToInt32(value);
         }
 
-        public override bool D9535AF6()
+        public override bool AsBoolean()
         {
-            return gtc != 0;
+            return intValue != 0;
         }
 
-        public override sbyte __nf35f052e962ed1ab8c62b554()
+        public override sbyte AsSByte()
         {
-            return (sbyte)gtc;
+            return (sbyte)intValue;
         }
 
-        public override short A38887A5()
+        public override short AsInt16()
         {
-            return (short)gtc;
+            return (short)intValue;
         }
 
-        public override int A733938C()
+        public override int AsInt32()
         {
-            return gtc;
+            return intValue;
         }
 
-        public override long __nd4febdde7b056ee63933b8c8()
+        public override long AsInt64()
         {
-            return gtc;
+            return intValue;
         }
 
-        public override char B957F402()
+        public override char AsChar()
         {
-            return (char)gtc;
+            return (char)intValue;
         }
 
-        public override byte __nc1547cc15b46d4bd0a886f08()
+        public override byte AsByte()
         {
-            return (byte)gtc;
+            return (byte)intValue;
         }
 
-        public override ushort __n477c1173eceee1d537f6e84d()
+        public override ushort AsUInt16()
         {
-            return (ushort)gtc;
+            return (ushort)intValue;
         }
 
-        public override uint __n6595ede006626714fefe10b6()
+        public override uint AsUInt32()
         {
-            return (uint)gtc;
+            return (uint)intValue;
         }
 
         /// <summary>
         /// Goes through uint, so the value is zero-extended rather than sign-extended: -1 gives
         /// 4294967295, not ulong.MaxValue.
         /// </summary>
-        public override ulong __ncfcd162724a2cbf82ba37faa()
+        public override ulong AsUInt64()
         {
-            return (uint)gtc;
+            return (uint)intValue;
         }
 
-        public override float FFCC5C55()
+        public override float AsSingle()
         {
-            return gtc;
+            return intValue;
         }
 
-        public override double C659F331()
+        public override double AsDouble()
         {
-            return gtc;
+            return intValue;
         }
 
-        public override nint FDD14AC6()
+        public override nint AsIntPtr()
         {
-            return new System.IntPtr(gtc);
+            return new System.IntPtr(intValue);
         }
 
         /// <summary>
         /// Also zero-extended through uint, e.g. -1 gives 0xFFFFFFFF.
         /// </summary>
-        public override nuint __n5241cd6e728500497b7f9a62()
+        public override nuint AsUIntPtr()
         {
-            return new System.UIntPtr((uint)gtc);
+            return new System.UIntPtr((uint)intValue);
         }
 
         /// <summary>
         /// Reinterprets the same bits as an unsigned wrapper, e.g. -1 becomes 4294967295.
         /// </summary>
-        public override agv.ahd __ne85dfc5a2092f592a0915b5b()
+        public override VirtualMachine.StackValue ToUnsigned()
         {
-            return new agv.ahq((uint)gtc);
+            return new VirtualMachine.UInt32Value((uint)intValue);
         }
     }
 }
