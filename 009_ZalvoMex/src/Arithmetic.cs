@@ -15,7 +15,7 @@ public partial class Arithmetic
 
     private void SendIdentifier()
     {
-        int a = valueSource.gid();
+        int a = valueSource.ReadInt32();
         valueStack.Push(new IntValue(a));
     }
 
@@ -34,7 +34,7 @@ public partial class Arithmetic
 
     private void SendByteRecord()
     {
-        byte b = valueSource.BB124B8F();
+        byte b = valueSource.ReadByte();
         valueStack.Push(new ByteValue(b));
     }
 

@@ -30,7 +30,7 @@ public partial class BytecodeEmitter
     private void PushLoadedOperand()
     {
         short index = source.ReadShortChecked();
-        Operand operand = emitter.E5BA80A6(index);
+        Operand operand = emitter.Fetch(index);
         emitter.Push(operand.Box());
     }
 
@@ -109,7 +109,7 @@ public partial class BytecodeEmitter
     private void PushConvertedOperand()
     {
         short index = source.ReadShortLoop();
-        Operand operand = emitter.E5BA80A6(index);
+        Operand operand = emitter.Fetch(index);
         emitter.Push(operand.Box());
     }
 

@@ -61,7 +61,7 @@ public partial class Interpreter
 
 		public unsafe override void WriteToPointer(void* target, Type type)
 		{
-			this.slot.__n1d3b8c25936798dfab6540eb(target);
+			this.slot.ReadInto(target);
 		}
 
 		public override void Assign(object obj)
@@ -144,9 +144,9 @@ public partial class Interpreter
 
 		private FieldStore fieldStore;
 
-		public override void __n1337faad6e70f0f4b59f1324(FieldInfo field, object value)
+		public override void SetFieldValue(FieldInfo field, object value)
 		{
-			this.fieldStore.fiy(field, value);
+			this.fieldStore.SetFieldValue(field, value);
 		}
 
 		public override void Assign(object obj)
@@ -154,10 +154,10 @@ public partial class Interpreter
 			StackValue value = obj as StackValue;
 			if (value != null)
 			{
-				obj = value.CreateAccessor(this.fieldStore.fix()).GetValue();
+				obj = value.CreateAccessor(this.fieldStore.GetValueType()).GetValue();
 			}
 
-			this.fieldStore.E0A0E402(obj);
+			this.fieldStore.SetValue(obj);
 		}
 
 		public override StackValue Duplicate()
@@ -169,17 +169,17 @@ public partial class Interpreter
 
 		public override object ReadField(FieldInfo field)
 		{
-			return this.fieldStore.fiw(field);
+			return this.fieldStore.ReadField(field);
 		}
 
 		public unsafe override void WriteToPointer(void* target, Type type)
 		{
-			this.fieldStore.fja(target);
+			this.fieldStore.WriteToPointer(target);
 		}
 
 		public override object GetValue()
 		{
-			return this.fieldStore.fiv();
+			return this.fieldStore.GetValue();
 		}
 	}
 
@@ -265,7 +265,7 @@ public partial class Interpreter
 			StackValue value = obj as StackValue;
 			if (value != null)
 			{
-				this.uintValue = value.__n38c81fd5490e1b21bfaba908();
+				this.uintValue = value.ToUInt322();
 				return;
 			}
 			// Convert.ToUInt32 throws OverflowException for negative or too-large input.
@@ -324,7 +324,7 @@ public partial class Interpreter
 			return this.uintValue;
 		}
 
-		public override uint __n38c81fd5490e1b21bfaba908()
+		public override uint ToUInt322()
 		{
 			return this.uintValue;
 		}
@@ -536,7 +536,7 @@ public partial class Interpreter
 			return (byte)this.charValue;
 		}
 
-		public override uint __n38c81fd5490e1b21bfaba908()
+		public override uint ToUInt322()
 		{
 			return (uint)this.charValue;
 		}
@@ -557,7 +557,7 @@ public partial class Interpreter
 
 	private interface IBoxedValue
 	{
-		unsafe void __n1d3b8c25936798dfab6540eb(void* p0);
+		unsafe void ReadInto(void* p0);
 
 		IBoxedValue Clone();
 

@@ -74,7 +74,7 @@ public partial class Interpreter
             return array.GetValue(index);
         }
 
-        public override StackValue __n4ed643528eaad3593c08ca1c()
+        public override StackValue GetElement()
         {
             // Wraps the current element using the declared element type rather than the runtime
             // type of the boxed value.

@@ -25,7 +25,7 @@ public partial class Interpreter
             var convertible = obj as StackValue;
             if (convertible != null)
             {
-                value = convertible.__n4dba22abdfe4911ffbfefe1e();
+                value = convertible.ToBoolean();
                 return;
             }
 

@@ -28,7 +28,7 @@ public partial class Interpreter
         /// Types, methods and fields become their runtime handles and arrays become their length;
         /// anything else throws.
         /// </summary>
-        public override StackValue __n4ed643528eaad3593c08ca1c()
+        public override StackValue GetElement()
         {
             var type = target as Type;
             if (type != null)

@@ -80,7 +80,7 @@ public partial class StackMachine {
         public override short AsInt16() {
             return value;
         }
-        public override uint __nf57b4caee05bb95943350b5e() {
+        public override uint AsUInt32() {
             return (uint)value;
         }
         public override sbyte AsSByte() {

@@ -15,7 +15,7 @@ public partial class StackMachine
 			{
 				// A stack operand is first coerced to the element type through its own conversion,
 				// then unwrapped to a plain object before the Convert step below.
-				a = stackValue.__n52acceab4aa59f2756301b93(elementType).GetValue();
+				a = stackValue.WrapAs(elementType).GetValue();
 			}
 			// Only integral and char element types are narrowed here; other types pass through
 			// unchanged and Array.SetValue decides whether the value fits. Convert throws
@@ -89,7 +89,7 @@ public partial class StackMachine
 			return (int)floatValue;
 		}
 
-		public override double __n57320b3e433feace1cbecc4e()
+		public override double ReadDouble()
 		{
 			return floatValue;
 		}
@@ -172,7 +172,7 @@ public partial class StackMachine
 			if (index < 0)
 			{
 				// A negative index counts back from the top, so -1 with five items reads index 4.
-				index += items.kzq();
+				index += items.GetCount();
 			}
 			return items.GetAt(index);
 		}
@@ -184,7 +184,7 @@ public partial class StackMachine
 
 		public StackValue PopItem()
 		{
-			return items.BD8B0CBC();
+			return items.Pop();
 		}
 
 		public void SetItem(int index, StackValue value)
@@ -202,9 +202,9 @@ public partial class StackMachine
 			}
 			else
 			{
-				index += items.kzq();
+				index += items.GetCount();
 			}
-			items.kzs(index, value);
+			items.SetAt(index, value);
 		}
 
 		public StackValue PeekItem()
@@ -240,28 +240,28 @@ public partial class StackMachine
 			}
 			while (size != 0)
 			{
-				items.BD8B0CBC();
+				items.Pop();
 				size++;
 			}
 		}
 
 		public void Push(StackValue a)
 		{
-			items.kzp(a);
+			items.Add(a);
 		}
 
 		public void Shrink()
 		{
 			// Drops everything above the reserved frame slots, leaving exactly count items.
-			while (items.kzq() > count)
+			while (items.GetCount() > count)
 			{
-				items.BD8B0CBC();
+				items.Pop();
 			}
 		}
 
 		public int GetCount()
 		{
-			return items.kzq();
+			return items.GetCount();
 		}
 	}
 
@@ -286,7 +286,7 @@ public partial class StackMachine
 
 		public override unsafe void WritePointer(void* a, Type type)
 		{
-			holder.EB0D6701(a);
+			holder.ReadInto(a);
 		}
 
 		public override object GetValue()

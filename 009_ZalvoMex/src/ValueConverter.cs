@@ -5,24 +5,24 @@ public partial class ValueConverter
 	private abstract partial class Operand
 	{
 		/// <summary>
-		/// Each As method passes the value from __n4dfd1929ffae3f44e1a93bb7 to System.Convert, so a
+		/// Each As method passes the value from GetValue to System.Convert, so a
 		/// null value gives zero, false or '\0', and an out-of-range number throws
 		/// OverflowException.
 		/// </summary>
 		public virtual uint AsUInt32()
 		{
-			return System.Convert.ToUInt32(__n4dfd1929ffae3f44e1a93bb7());
+			return System.Convert.ToUInt32(GetValue());
 		}
 
 		public virtual byte AsByte()
 		{
 			// Anything outside 0 to 255 throws rather than wrapping around.
-			return System.Convert.ToByte(__n4dfd1929ffae3f44e1a93bb7());
+			return System.Convert.ToByte(GetValue());
 		}
 
 		public virtual float AsSingle()
 		{
-			return System.Convert.ToSingle(__n4dfd1929ffae3f44e1a93bb7());
+			return System.Convert.ToSingle(GetValue());
 		}
 
 		public virtual bool IsActive()
@@ -35,22 +35,22 @@ public partial class ValueConverter
 		{
 			// System.Convert refuses to turn bool, float, double or decimal into a char and throws
 			// InvalidCastException.
-			return System.Convert.ToChar(__n4dfd1929ffae3f44e1a93bb7());
+			return System.Convert.ToChar(GetValue());
 		}
 
 		public virtual short AsInt16()
 		{
-			return System.Convert.ToInt16(__n4dfd1929ffae3f44e1a93bb7());
+			return System.Convert.ToInt16(GetValue());
 		}
 
 		public virtual sbyte AsSByte()
 		{
-			return System.Convert.ToSByte(__n4dfd1929ffae3f44e1a93bb7());
+			return System.Convert.ToSByte(GetValue());
 		}
 
 		public virtual bool AsBoolean()
 		{
-			return System.Convert.ToBoolean(__n4dfd1929ffae3f44e1a93bb7());
+			return System.Convert.ToBoolean(GetValue());
 		}
 
 		public virtual void Release()
@@ -59,12 +59,12 @@ public partial class ValueConverter
 
 		public virtual double AsDouble()
 		{
-			return System.Convert.ToDouble(__n4dfd1929ffae3f44e1a93bb7());
+			return System.Convert.ToDouble(GetValue());
 		}
 
 		public virtual int AsInt32()
 		{
-			return System.Convert.ToInt32(__n4dfd1929ffae3f44e1a93bb7());
+			return System.Convert.ToInt32(GetValue());
 		}
 
 		public virtual ValueConverter.Operand CreateUnsupported()

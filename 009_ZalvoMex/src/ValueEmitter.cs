@@ -95,27 +95,27 @@ public partial class ValueEmitter
 
         public virtual double AsDouble()
         {
-            return Convert.ToDouble(__n39e50f7dec8ce4b45e45c9ec());
+            return Convert.ToDouble(GetValue());
         }
 
         public virtual bool AsBoolean()
         {
-            return Convert.ToBoolean(__n39e50f7dec8ce4b45e45c9ec());
+            return Convert.ToBoolean(GetValue());
         }
 
         public virtual long AsInt64()
         {
-            return Convert.ToInt64(__n39e50f7dec8ce4b45e45c9ec());
+            return Convert.ToInt64(GetValue());
         }
 
         public virtual ushort AsUInt16()
         {
-            return Convert.ToUInt16(__n39e50f7dec8ce4b45e45c9ec());
+            return Convert.ToUInt16(GetValue());
         }
 
         public virtual sbyte AsSByte()
         {
-            return Convert.ToSByte(__n39e50f7dec8ce4b45e45c9ec());
+            return Convert.ToSByte(GetValue());
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ public partial class ValueEmitter
 
             if (type.IsEnum)
             {
-                object value = __n39e50f7dec8ce4b45e45c9ec();
+                object value = GetValue();
                 if (!(value is Enum) || value.GetType() != type)
                 {
                     value = Enum.ToObject(type, value);
@@ -185,18 +185,18 @@ public partial class ValueEmitter
             }
             if (type.IsValueType)
             {
-                return new EnumValue(type, __n39e50f7dec8ce4b45e45c9ec());
+                return new EnumValue(type, GetValue());
             }
             if (type.IsPointer)
             {
                 return new BinaryOps(GetNativePointer());
             }
-            return new ObjectValue(__n39e50f7dec8ce4b45e45c9ec());
+            return new ObjectValue(GetValue());
         }
 
         public virtual void SetField(FieldInfo field, object fieldValue)
         {
-            object target = __n39e50f7dec8ce4b45e45c9ec();
+            object target = GetValue();
             // A field of a value type reached through a primitive, such as an address, cannot be
             // set in place, so the structure is copied out of native memory, changed and written
             // back; setting it on the boxed primitive would change only a copy.
@@ -215,7 +215,7 @@ public partial class ValueEmitter
 
         public virtual char AsChar()
         {
-            return Convert.ToChar(__n39e50f7dec8ce4b45e45c9ec());
+            return Convert.ToChar(GetValue());
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ public partial class ValueEmitter
 
         public virtual int AsInt32()
         {
-            return Convert.ToInt32(__n39e50f7dec8ce4b45e45c9ec());
+            return Convert.ToInt32(GetValue());
         }
     }
 }
