@@ -41,7 +41,7 @@ namespace PurpleAgentRemote.protocol
                     // A repeated account key keeps only the first list.
                     if (instanceInfos_.ContainsKey(account))
                         continue;
-                    List<InstanceInfo> instances = (List<InstanceInfo>)(instanceInfos_[account] = new List<InstanceInfo>());
+                    List<InstanceInfo> instances = instanceInfos_[account] = new List<InstanceInfo>();
                     foreach (JProperty instanceObject in game.Value)
                     {
                         // Assumes each instance value is an object; otherwise the field reads

@@ -48,7 +48,7 @@ namespace Formula.Logging.Handlers
             {
                 Logger.Write($"[{LogKeys.LatencyError}][{nameof(MeasureStop)}][{_latencyType}][{methodName}] LatencyId: {latencyId} stopWatch is empty",
                              LogLevel.Warn);
-                AppInsights.TrackPageView(LogKeys.LatencyError, (object)appInsightsProps);
+                AppInsights.TrackPageView(LogKeys.LatencyError, appInsightsProps);
                 return;
             }
 

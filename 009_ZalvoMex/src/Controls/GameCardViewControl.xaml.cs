@@ -132,7 +132,7 @@ namespace ZalvoMex.Controls
 
         public object ItemsSource
         {
-            get => (object)GetValue(ItemsSourceProperty);
+            get => GetValue(ItemsSourceProperty);
             set => SetValue(ItemsSourceProperty, value);
         }
 
