@@ -73,10 +73,6 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             var mainBoard = payload?.MainBoard;
             var vga = payload?.Vga;
             var osVersion = payload?.OsVersion;
-            var totalMemory = totalMemoryMegaBytes;
-            var directXVersionResult = directXVersion;
-            var visualCppRedistFileCheckSystemX64Result = visualCppRedistFileCheckSystemX64;
-            var visualCppRedistFileCheckSystemX86Result = visualCppRedistFileCheckSystemX86;
             var renderTier = payload?.RenderTier;
             var securityProtocol = payload?.SecurityProtocol;
             var primaryMonitorResolution = payload?.PrimaryMonitorResolution;
@@ -89,8 +85,8 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             SetLogisLogData(ref log,
                 cpuSpeedMHz, memoryUsageSizeMegaBytes, numberOfLogicalProcessors, numberOfPhysicalProcessors,
                 visualCppRedistX64, visualCppRedistX86, cpuName, mainBoard, vga, osVersion,
-                totalMemory,
-                null, directXVersionResult, visualCppRedistFileCheckSystemX64Result, visualCppRedistFileCheckSystemX86Result, renderTier, securityProtocol, primaryMonitorResolution, null,
+                totalMemoryMegaBytes,
+                null, directXVersion, visualCppRedistFileCheckSystemX64, visualCppRedistFileCheckSystemX86, renderTier, securityProtocol, primaryMonitorResolution, null,
                 useDisableAcceleration, null, null);
         }
 
@@ -124,12 +120,8 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             var multiAccountSignInMaxCount = (long?)payload?.MultiAccountMaxCount;
             var validMultiAccountSignInCount = (long?)payload?.ValidCount;
 
-            var savedMultiAccountSignInCountResult = savedMultiAccountSignInCount;
-            var multiAccountSignInMaxCountResult = multiAccountSignInMaxCount;
-            var validMultiAccountSignInCountResult = validMultiAccountSignInCount;
-
             SetLogisLogData(ref log,
-                savedMultiAccountSignInCountResult, multiAccountSignInMaxCountResult, validMultiAccountSignInCountResult, null,
+                savedMultiAccountSignInCount, multiAccountSignInMaxCount, validMultiAccountSignInCount, null,
                 null, null, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
@@ -144,10 +136,8 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         {
             var subUserCount = (long?)payload?.SubUserCount;
 
-            var subUserCountResult = subUserCount;
-
             SetLogisLogData(ref log,
-                subUserCountResult, null, null, null,
+                subUserCount, null, null, null,
                 null, null, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
@@ -172,14 +162,11 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             // Both secrets are masked before they are stored, while the session values and the
             // user id are written as they arrive.
             var newSecretResult = MaskSecret(newSecret);
-            var newSessionResult = newSession;
-            var errorCodeResult = errorCode;
             var oldSecretResult = MaskSecret(oldSecret);
-            var oldSessionResult = oldSession;
 
             SetLogisLogData(ref log,
                 null, null, null, null,
-                newSecretResult, newSessionResult, errorCodeResult, oldSecretResult, oldSessionResult, null,
+                newSecretResult, newSession, errorCode, oldSecretResult, oldSession, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, userId);
@@ -207,11 +194,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         {
             var retryError = payload?.RetryError;
 
-            var retryErrorResult = retryError;
-
             SetLogisLogData(ref log,
                 null, null, null, null,
-                null, null, retryErrorResult, null, null, null,
+                null, null, retryError, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -225,11 +210,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         {
             var deletedUserId = payload?.DeletedUserId;
 
-            var deletedUserIdResult = deletedUserId;
-
             SetLogisLogData(ref log,
                 null, null, null, null,
-                deletedUserIdResult, null, null, null, null, null,
+                deletedUserId, null, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -239,11 +222,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         {
             var deletedUserId = payload?.DeletedUserId;
 
-            var deletedUserIdResult = deletedUserId;
-
             SetLogisLogData(ref log,
                 null, null, null, null,
-                deletedUserIdResult, null, null, null, null, null,
+                deletedUserId, null, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -257,11 +238,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         {
             var errorCode = payload?.Error?.ToString();
 
-            var errorCodeResult = errorCode;
-
             SetLogisLogData(ref log,
                 null, null, null, null,
-                errorCodeResult, null, null, null, null, null,
+                errorCode, null, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -272,12 +251,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             var errorCode = payload?.Error?.ToString();
             var errorMessage = payload?.ErrorMessage;
 
-            var errorCodeResult = errorCode;
-            var errorMessageResult = errorMessage;
-
             SetLogisLogData(ref log,
                 null, null, null, null,
-                errorCodeResult, errorMessageResult, null, null, null, null,
+                errorCode, errorMessage, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -288,12 +264,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             var errorCode = payload?.Error?.ToString();
             var errorMessage = payload?.ErrorMessage;
 
-            var errorCodeResult = errorCode;
-            var errorMessageResult = errorMessage;
-
             SetLogisLogData(ref log,
                 null, null, null, null,
-                errorCodeResult, errorMessageResult, null, null, null, null,
+                errorCode, errorMessage, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -313,17 +286,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             var multiAccountMaxCount = payload?.MultiAccountMaxCount.ToString();
             var errorMessage = payload?.ErrorMessage;
 
-            var canRegisterResult = canRegister;
-            var isRegisteredResult = isRegistered;
-            var isStaySignedInResult = isStaySignedIn;
-            var currentCountResult = currentCount;
-            var gameUserCountResult = gameUserCount;
-            var multiAccountMaxCountResult = multiAccountMaxCount;
-            var errorMessageResult = errorMessage;
-
             SetLogisLogData(ref log,
-                canRegisterResult, isRegisteredResult, isStaySignedInResult, null,
-                currentCountResult, gameUserCountResult, multiAccountMaxCountResult, errorMessageResult, null, null,
+                canRegister, isRegistered, isStaySignedIn, null,
+                currentCount, gameUserCount, multiAccountMaxCount, errorMessage, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -333,11 +298,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         {
             var errorCode = payload?.Error?.ToString();
 
-            var errorCodeResult = errorCode;
-
             SetLogisLogData(ref log,
                 null, null, null, null,
-                errorCodeResult, null, null, null, null, null,
+                errorCode, null, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -359,19 +322,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             var isConnected = payload?.IsConnected.ToString();
             var isConnectedToInternet = payload?.IsConnectedToInternet.ToString();
 
-            var connectionCountResult = connectionCount;
-            var enableActiveProbingResult = enableActiveProbing;
-            var isRegistrySuccessAndEqualsResult = isRegistrySuccessAndEquals;
-            var httpProbeResponseResult = httpProbeResponse;
-            var activeProbeHostResult = activeProbeHost;
-            var webApiResultResult = webApiResult;
-            var typeResult = type;
-            var isConnectedResult = isConnected;
-            var isConnectedToInternetResult = isConnectedToInternet;
-
             SetLogisLogData(ref log,
-                connectionCountResult, enableActiveProbingResult, isRegistrySuccessAndEqualsResult, null,
-                httpProbeResponseResult, activeProbeHostResult, webApiResultResult, typeResult, isConnectedResult, isConnectedToInternetResult,
+                connectionCount, enableActiveProbing, isRegistrySuccessAndEquals, null,
+                httpProbeResponse, activeProbeHost, webApiResult, type, isConnected, isConnectedToInternet,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -388,14 +341,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             var trackingBrowser = payload?.TrackingBrowsers;
             var browserPosition = payload?.BrowserPosition;
 
-            var isOpenResult = isOpen;
-            var browserKindResult = browserKind;
-            var trackingBrowserResult = trackingBrowser;
-            var browserPositionResult = browserPosition;
-
             SetLogisLogData(ref log,
-                isOpenResult, null, null, null,
-                browserKindResult, trackingBrowserResult, browserPositionResult, null, null, null,
+                isOpen, null, null, null,
+                browserKind, trackingBrowser, browserPosition, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -406,12 +354,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             var errorCode = payload?.Error?.ToString();
             var errorMessage = payload?.ErrorMessage;
 
-            var errorCodeResult = errorCode;
-            var errorMessageResult = errorMessage;
-
             SetLogisLogData(ref log,
                 null, null, null, null,
-                errorCodeResult, errorMessageResult, null, null, null, null,
+                errorCode, errorMessage, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -422,12 +367,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             var errorCode = payload?.Error?.ToString();
             var errorMessage = payload?.ErrorMessage;
 
-            var errorCodeResult = errorCode;
-            var errorMessageResult = errorMessage;
-
             SetLogisLogData(ref log,
                 null, null, null, null,
-                errorCodeResult, errorMessageResult, null, null, null, null,
+                errorCode, errorMessage, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
                 null, null, null);
@@ -491,10 +433,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         private void OverlayBillingAbTestResult(LoginPayload payload, LogisLogBase log, LogisContext context)
         {
             var isOverlayBillingTarget = (long?)payload?.IsOverlayBillingTarget.ToInt();
-            var isOverlayBillingTargetResult = isOverlayBillingTarget;
 
             SetLogisLogData(ref log,
-                isOverlayBillingTargetResult, null, null, null,
+                isOverlayBillingTarget, null, null, null,
                 null, null, null, null, null, null,
                 null,
                 null, null, null, null, null, null, null, null,
@@ -520,20 +461,11 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             var signInType = (long?)payload?.SignInType;
             var age = (long?)payload?.UserAge;
 
-            var keepLoginResult = keepLogin;
-            var successResult = success;
-            var signInTypeResult = signInType;
-            var ageResult = age;
-            var errorCodeResult = errorCode;
-            var userIdResult = userId;
-            var accountTypeResult = accountType;
-            var userProfileTypeResult = userProfileType;
-
             SetLogisLogData(ref log,
-                keepLoginResult, successResult, signInTypeResult, ageResult,
+                keepLogin, success, signInType, age,
                 payload?.AccountMarketType, payload?.UserCredentialCode, null, null, null, null,
-                errorCodeResult,
-                userIdResult, accountTypeResult, userProfileTypeResult, null, null, null, null, null,
+                errorCode,
+                userId, accountType, userProfileType, null, null, null, null, null,
                 null, null, null);
         }
     }
