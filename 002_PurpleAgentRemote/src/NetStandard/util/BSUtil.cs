@@ -57,8 +57,7 @@ namespace PurpleAgentRemote.NetStandard.util {
                 regkey = regkey.OpenSubKey(@"SOFTWARE\BlueStacks_priravio");
                 // Returns null when the Version value is absent; "" only when the key itself
                 // cannot be opened.
-                var value = regkey.GetValue("Version")?.ToString();
-                return value;
+                return regkey.GetValue("Version")?.ToString();
             } catch (Exception) {
                 return "";
             }
@@ -74,8 +73,7 @@ namespace PurpleAgentRemote.NetStandard.util {
                 regkey = regkey.OpenSubKey(@"SOFTWARE\BlueStacks_priravio");
                 // Installed means HD-Agent.exe exists under InstallDir; a missing key or value
                 // throws and yields false.
-                var result = File.Exists(Path.Combine(regkey.GetValue("InstallDir").ToString(), "HD-Agent.exe"));
-                return result;
+                return File.Exists(Path.Combine(regkey.GetValue("InstallDir").ToString(), "HD-Agent.exe"));
             } catch (Exception) {
                 return false;
             }
