@@ -77,7 +77,7 @@ namespace ZalvoMex.Core
             locator.RegisterConstant<IIpcService>(new IpcService(ipcCommandHandler, logHandler));
             locator.RegisterConstant(AppManager.Default);
 
-            // Groundwork: reload handler, scheduling, L10N, region settings, dimming, AppsFlyer, Purple data.
+            // The reload handler, scheduling, L10N, region settings, dimming, AppsFlyer, Purple data.
             // The code names no timer intervals; these are the launcher's own choice.
             var managerReloadHandler = new ManagerReloadHandler();
             locator.RegisterConstant<IManagerReloadHandler>(managerReloadHandler);
