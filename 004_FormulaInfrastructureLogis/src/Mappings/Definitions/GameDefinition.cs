@@ -47,20 +47,19 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
             // Every handler reads through payload?. so a null payload still produces a record
             // whose mapped columns are all null instead of throwing.
             long? enumerationValue = payload?.BinaryType;
-            string text1 = payload?.GameId;
-            string text2 = payload?.ActionUserId;
-            string text3 = payload?.AppGroupCode;
-            long? number1 = payload?.PlayCount;
-            long? number2 = payload?.UserAge;
-            string text4 = payload?.OsVersion;
-            string text5 = payload?.OsName;
-            string text6 = payload?.UserCountryCode;
-            string text7 = payload?.UserProfileState;
+            string gameId = payload?.GameId;
+            string actionUserId = payload?.ActionUserId;
+            string appGroupCode = payload?.AppGroupCode;
+            long? playCount = payload?.PlayCount;
+            long? userAge = payload?.UserAge;
+            string osVersion = payload?.OsVersion;
+            string osName = payload?.OsName;
+            string userCountryCode = payload?.UserCountryCode;
+            string userProfileState = payload?.UserProfileState;
 
-            // Local names do not match column names: UserCountryCode (text6) goes to column text5,
-            // GameId (text1) to column text6, OsVersion to column text1 and UserProfileState to
-            // column text15. When editing, go by the named argument, not the local's number.
-            SetLogisLogData(ref log, text5: text6, enumV1: enumerationValue, text6: text1, text7: text2, text8: text3, number1: number1, number2: number2, text1: text4, text2: text5, text15: text7);
+            // UserCountryCode goes to column text5, GameId to text6, OsVersion to text1 and
+            // UserProfileState to text15.
+            SetLogisLogData(ref log, text5: userCountryCode, enumV1: enumerationValue, text6: gameId, text7: actionUserId, text8: appGroupCode, number1: playCount, number2: userAge, text1: osVersion, text2: osName, text15: userProfileState);
         }
 
 
@@ -72,13 +71,13 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void RunGameStopped(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.ActionUserId;
-            string text3 = payload?.AppGroupCode;
+            string gameId = payload?.GameId;
+            string actionUserId = payload?.ActionUserId;
+            string appGroupCode = payload?.AppGroupCode;
 
             // Only the identity columns are filled for a stop event. Number and enum columns are
             // left to whatever SetLogisLogData does with omitted arguments.
-            SetLogisLogData(ref log, text6: text1, text7: text2, text8: text3);
+            SetLogisLogData(ref log, text6: gameId, text7: actionUserId, text8: appGroupCode);
         }
 
 
@@ -90,16 +89,16 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void PurpleZoneLoaded(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.ActionUserId;
+            string gameId = payload?.GameId;
+            string actionUserId = payload?.ActionUserId;
             // ToInt is applied to the member value, and ?. short-circuits the whole chain, so a
             // null payload yields a null column rather than calling ToInt on a default value.
-            long? number1 = payload?.HasAccount.ToInt();
-            long? number2 = payload?.IsConnected.ToInt();
-            long? number3 = payload?.IsRunningAgent.ToInt();
-            string text3 = payload?.Port;
+            long? hasAccount = payload?.HasAccount.ToInt();
+            long? isConnected = payload?.IsConnected.ToInt();
+            long? isRunningAgent = payload?.IsRunningAgent.ToInt();
+            string port = payload?.Port;
 
-            SetLogisLogData(ref log, text6: text1, text7: text2, number1: number1, number2: number2, number3: number3, text9: text3);
+            SetLogisLogData(ref log, text6: gameId, text7: actionUserId, number1: hasAccount, number2: isConnected, number3: isRunningAgent, text9: port);
         }
 
 
@@ -113,9 +112,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         {
             // Sub-user events record the affected UserId in text7, the same column the game events
             // use for ActionUserId.
-            string text1 = payload?.UserId;
+            string userId = payload?.UserId;
 
-            SetLogisLogData(ref log, text7: text1);
+            SetLogisLogData(ref log, text7: userId);
         }
 
 
@@ -127,9 +126,9 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void RemoveSubUser(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.UserId;
+            string userId = payload?.UserId;
 
-            SetLogisLogData(ref log, text7: text1);
+            SetLogisLogData(ref log, text7: userId);
         }
 
 
@@ -141,12 +140,12 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void BrowseDuplicatedAuthToken(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.UserId;
-            string text2 = payload?.Uri;
+            string userId = payload?.UserId;
+            string uri = payload?.Uri;
 
             // Uri goes to text3 and the user to text7. The argument order in the call does not
             // matter because it uses named arguments.
-            SetLogisLogData(ref log, text3: text2, text7: text1);
+            SetLogisLogData(ref log, text3: uri, text7: userId);
         }
 
 
@@ -158,14 +157,14 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void CloudSaveFileUploadFailed(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.UserId;
-            string text2 = payload?.FileSize;
-            string text3 = payload?.Error;
-            string text4 = payload?.FilePath;
+            string userId = payload?.UserId;
+            string fileSize = payload?.FileSize;
+            string error = payload?.Error;
+            string filePath = payload?.FilePath;
 
             // FileSize is already a string in the payload, so it is stored as text in text1 rather
             // than in a number column.
-            SetLogisLogData(ref log, text1: text2, text2: text3, text3: text4, text7: text1);
+            SetLogisLogData(ref log, text1: fileSize, text2: error, text3: filePath, text7: userId);
         }
 
 
@@ -177,15 +176,15 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void GameMonitored(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.UserId;
-            long? number1 = payload?.PlayCount;
-            string text3 = payload?.FileSize;
-            string text4 = payload?.FilePath;
+            string gameId = payload?.GameId;
+            string userId = payload?.UserId;
+            long? playCount = payload?.PlayCount;
+            string fileSize = payload?.FileSize;
+            string filePath = payload?.FilePath;
 
             // GameMonitored uses UserId, not ActionUserId, for text7. FileSize and FilePath go to
             // text1 and text3, the same columns as in CloudSaveFileUploadFailed.
-            SetLogisLogData(ref log, text1: text3, text3: text4, text6: text1, text7: text2, number1: number1);
+            SetLogisLogData(ref log, text1: fileSize, text3: filePath, text6: gameId, text7: userId, number1: playCount);
         }
 
 
@@ -197,16 +196,16 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void Identification(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.ActionUserId;
-            long? number1 = payload?.IsMain.ToInt();
-            long? number2 = payload?.IsComplete.ToInt();
-            string text3 = payload?.PreviousDeficientPolicy;
-            string text4 = payload?.LaterDeficientPolicy;
+            string gameId = payload?.GameId;
+            string actionUserId = payload?.ActionUserId;
+            long? isMain = payload?.IsMain.ToInt();
+            long? isComplete = payload?.IsComplete.ToInt();
+            string previousDeficientPolicy = payload?.PreviousDeficientPolicy;
+            string laterDeficientPolicy = payload?.LaterDeficientPolicy;
 
             // The deficient-policy values before and after go to text1 and text2. The IsMain and
             // IsComplete flags go to number1 and number2.
-            SetLogisLogData(ref log, text1: text3, text2: text4, text6: text1, text7: text2, number1: number1, number2: number2);
+            SetLogisLogData(ref log, text1: previousDeficientPolicy, text2: laterDeficientPolicy, text6: gameId, text7: actionUserId, number1: isMain, number2: isComplete);
         }
 
 
@@ -218,18 +217,18 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void InvalidUserProfile(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.ActionUserId;
-            long? number1 = payload?.IsKorean.ToInt();
-            long? number2 = payload?.IsValidUserProfile.ToInt();
-            string text3 = payload?.GamePolicyType;
-            string text4 = payload?.UserProfileApiResult;
-            string text5 = payload?.UserProfileState;
-            string text6 = payload?.UserCountryCode;
+            string gameId = payload?.GameId;
+            string actionUserId = payload?.ActionUserId;
+            long? isKorean = payload?.IsKorean.ToInt();
+            long? isValidUserProfile = payload?.IsValidUserProfile.ToInt();
+            string gamePolicyType = payload?.GamePolicyType;
+            string userProfileApiResult = payload?.UserProfileApiResult;
+            string userProfileState = payload?.UserProfileState;
+            string userCountryCode = payload?.UserCountryCode;
 
             // Column text5 holds the country code, matching the RunGameStarted layout.
             // UserProfileState goes to text3 here but to text15 in RunGameStarted.
-            SetLogisLogData(ref log, text1: text3, text2: text4, text3: text5, text5: text6, text6: text1, text7: text2, number1: number1, number2: number2);
+            SetLogisLogData(ref log, text1: gamePolicyType, text2: userProfileApiResult, text3: userProfileState, text5: userCountryCode, text6: gameId, text7: actionUserId, number1: isKorean, number2: isValidUserProfile);
         }
 
 
@@ -241,17 +240,17 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void NotifyPlayEnded(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.AppGroupCode;
-            long? number1 = payload?.IsShow.ToInt();
-            string text3 = payload?.Occurred;
-            string text4 = payload?.PlayId;
-            string text5 = payload?.PlayData;
-            string text6 = payload?.NewPlayData;
+            string gameId = payload?.GameId;
+            string appGroupCode = payload?.AppGroupCode;
+            long? isShow = payload?.IsShow.ToInt();
+            string occurred = payload?.Occurred;
+            string playId = payload?.PlayId;
+            string playData = payload?.PlayData;
+            string newPlayData = payload?.NewPlayData;
 
             // This handler has no user column: text7 is not set. AppGroupCode stays in text8, as
             // in the RunGame handlers.
-            SetLogisLogData(ref log, text1: text3, text2: text4, text3: text5, text4: text6, text6: text1, text8: text2, number1: number1);
+            SetLogisLogData(ref log, text1: occurred, text2: playId, text3: playData, text4: newPlayData, text6: gameId, text8: appGroupCode, number1: isShow);
         }
 
 
@@ -263,14 +262,14 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void RedistInstallationResult(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.ExecutionStatus;
+            string gameId = payload?.GameId;
+            string executionStatus = payload?.ExecutionStatus;
             // With a null payload the ?. chain makes text3 null instead of the string of a default
             // exit code. The exit code reaches the log only as text, in column text2.
-            string text3 = payload?.ExitCode.ToString();
-            string text4 = payload?.ExecutorPath;
+            string exitCode = payload?.ExitCode.ToString();
+            string executorPath = payload?.ExecutorPath;
 
-            SetLogisLogData(ref log, text1: text2, text2: text3, text3: text4, text6: text1);
+            SetLogisLogData(ref log, text1: executionStatus, text2: exitCode, text3: executorPath, text6: gameId);
         }
 
 
@@ -282,13 +281,13 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void RedistInstallationFailure(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.RequireBinaryType;
-            string text3 = payload?.RequireVersion;
+            string gameId = payload?.GameId;
+            string requireBinaryType = payload?.RequireBinaryType;
+            string requireVersion = payload?.RequireVersion;
 
             // RequireBinaryType is stored as text here, whereas RunGameStarted stores BinaryType
             // in the enum column enumV1.
-            SetLogisLogData(ref log, text1: text2, text2: text3, text6: text1);
+            SetLogisLogData(ref log, text1: requireBinaryType, text2: requireVersion, text6: gameId);
         }
 
 
@@ -300,17 +299,17 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void ResumeProcessError(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.ActionUserId;
-            long? number1 = payload?.UseInGameOverlay.ToInt();
-            long? number2 = payload?.UsePurpleZone.ToInt();
-            string text3 = payload?.AgentCommandLine;
-            string text4 = payload?.OverlayPath;
-            string text5 = payload?.ProcessArguments;
+            string gameId = payload?.GameId;
+            string actionUserId = payload?.ActionUserId;
+            long? useInGameOverlay = payload?.UseInGameOverlay.ToInt();
+            long? usePurpleZone = payload?.UsePurpleZone.ToInt();
+            string agentCommandLine = payload?.AgentCommandLine;
+            string overlayPath = payload?.OverlayPath;
+            string processArguments = payload?.ProcessArguments;
 
             // ResumeProcessError and ResumeProcessStarted use an identical mapping. A change to
             // one must be mirrored in the other to keep their columns aligned.
-            SetLogisLogData(ref log, text1: text3, text2: text4, text3: text5, text6: text1, text7: text2, number1: number1, number2: number2);
+            SetLogisLogData(ref log, text1: agentCommandLine, text2: overlayPath, text3: processArguments, text6: gameId, text7: actionUserId, number1: useInGameOverlay, number2: usePurpleZone);
         }
 
 
@@ -322,15 +321,15 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void ResumeProcessStarted(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.ActionUserId;
-            long? number1 = payload?.UseInGameOverlay.ToInt();
-            long? number2 = payload?.UsePurpleZone.ToInt();
-            string text3 = payload?.AgentCommandLine;
-            string text4 = payload?.OverlayPath;
-            string text5 = payload?.ProcessArguments;
+            string gameId = payload?.GameId;
+            string actionUserId = payload?.ActionUserId;
+            long? useInGameOverlay = payload?.UseInGameOverlay.ToInt();
+            long? usePurpleZone = payload?.UsePurpleZone.ToInt();
+            string agentCommandLine = payload?.AgentCommandLine;
+            string overlayPath = payload?.OverlayPath;
+            string processArguments = payload?.ProcessArguments;
 
-            SetLogisLogData(ref log, text1: text3, text2: text4, text3: text5, text6: text1, text7: text2, number1: number1, number2: number2);
+            SetLogisLogData(ref log, text1: agentCommandLine, text2: overlayPath, text3: processArguments, text6: gameId, text7: actionUserId, number1: useInGameOverlay, number2: usePurpleZone);
         }
 
 
@@ -342,15 +341,15 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void RunProcessStarted(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.ActionUserId;
-            long? number1 = payload?.UseInGameOverlay.ToInt();
-            long? number2 = payload?.UsePurpleZone.ToInt();
-            string text3 = payload?.ProcessArguments;
+            string gameId = payload?.GameId;
+            string actionUserId = payload?.ActionUserId;
+            long? useInGameOverlay = payload?.UseInGameOverlay.ToInt();
+            long? usePurpleZone = payload?.UsePurpleZone.ToInt();
+            string processArguments = payload?.ProcessArguments;
 
             // ProcessArguments is placed in text3 to match the Resume handlers. Columns text1 and
             // text2 stay unset because this event has no agent or overlay path.
-            SetLogisLogData(ref log, text3: text3, text6: text1, text7: text2, number1: number1, number2: number2);
+            SetLogisLogData(ref log, text3: processArguments, text6: gameId, text7: actionUserId, number1: useInGameOverlay, number2: usePurpleZone);
         }
 
 
@@ -362,10 +361,10 @@ namespace Formula.Infrastructure.Logis.Mappings.Definitions
         /// <param name="context">로지스 컨텍스트</param>
         private void RunProcessCompleted(GamePayload payload, LogisLogBase log, LogisContext context)
         {
-            string text1 = payload?.GameId;
-            string text2 = payload?.ActionUserId;
+            string gameId = payload?.GameId;
+            string actionUserId = payload?.ActionUserId;
 
-            SetLogisLogData(ref log, text6: text1, text7: text2);
+            SetLogisLogData(ref log, text6: gameId, text7: actionUserId);
         }
 
         /// <summary>
