@@ -27,17 +27,14 @@ public partial class VirtualMachine
 						// Converting a negative intValue to uint throws OverflowException under
 						// checked, so unsigned mode rejects negative sources here and not by
 						// wrapping.
-						uint value2 = checked((uint)intValue);
-						value = checked((int)value2);
+						value = checked((int)(uint)intValue);
 					}
 					return new IntPtr(value);
 				}
 				long value3;
 				if (!isUnsigned)
 				{
-					Int32Value obj = this;
-					int num2 = obj.intValue;
-					value3 = num2;
+					value3 = intValue;
 				}
 				else
 				{
@@ -52,10 +49,9 @@ public partial class VirtualMachine
 				uint value4;
 				if (!isUnsigned)
 				{
-					int num3 = intValue;
 					// In signed mode a negative value throws, because UIntPtr has no negative
 					// range.
-					value4 = checked((uint)num3);
+					value4 = checked((uint)intValue);
 				}
 				else
 				{
@@ -72,14 +68,11 @@ public partial class VirtualMachine
 				sbyte result;
 				if (!isUnsigned)
 				{
-					Int32Value obj2 = this;
-					int num4 = obj2.intValue;
-					result = checked((sbyte)num4);
+					result = checked((sbyte)intValue);
 				}
 				else
 				{
-					uint num5 = checked((uint)intValue);
-					result = checked((sbyte)num5);
+					result = checked((sbyte)(uint)intValue);
 				}
 				return result;
 			}
@@ -88,13 +81,11 @@ public partial class VirtualMachine
 				short result;
 				if (!isUnsigned)
 				{
-					Int32Value obj3 = this;
-					result = checked((short)obj3.intValue);
+					result = checked((short)intValue);
 				}
 				else
 				{
-					uint num6 = checked((uint)intValue);
-					result = checked((short)num6);
+					result = checked((short)(uint)intValue);
 				}
 				return result;
 			}
@@ -103,8 +94,7 @@ public partial class VirtualMachine
 				int result;
 				if (!isUnsigned)
 				{
-					Int32Value obj4 = this;
-					result = obj4.intValue;
+					result = intValue;
 				}
 				else
 				{
@@ -122,9 +112,7 @@ public partial class VirtualMachine
 				}
 				else
 				{
-					Int32Value obj5 = this;
-					int num7 = obj5.intValue;
-					result = (uint)num7;
+					result = (uint)intValue;
 				}
 				return result;
 			}
@@ -133,14 +121,11 @@ public partial class VirtualMachine
 				byte result;
 				if (!isUnsigned)
 				{
-					int num8 = intValue;
-					result = checked((byte)num8);
+					result = checked((byte)intValue);
 				}
 				else
 				{
-					Int32Value obj6 = this;
-					uint num9 = checked((uint)obj6.intValue);
-					result = checked((byte)num9);
+					result = checked((byte)(uint)intValue);
 				}
 				return result;
 			}
@@ -149,15 +134,11 @@ public partial class VirtualMachine
 				ushort result;
 				if (!isUnsigned)
 				{
-					Int32Value obj7 = this;
-					int num10 = obj7.intValue;
-					result = checked((ushort)num10);
+					result = checked((ushort)intValue);
 				}
 				else
 				{
-					Int32Value obj8 = this;
-					uint num11 = checked((uint)obj8.intValue);
-					result = checked((ushort)num11);
+					result = checked((ushort)(uint)intValue);
 				}
 				return result;
 			}
@@ -166,14 +147,11 @@ public partial class VirtualMachine
 				uint result;
 				if (!isUnsigned)
 				{
-					Int32Value obj9 = this;
-					int num12 = obj9.intValue;
-					result = checked((uint)num12);
+					result = checked((uint)intValue);
 				}
 				else
 				{
-					Int32Value obj10 = this;
-					result = (uint)obj10.intValue;
+					result = (uint)intValue;
 				}
 				return result;
 			}
@@ -183,13 +161,11 @@ public partial class VirtualMachine
 				ulong result;
 				if (!isUnsigned)
 				{
-					int num13 = intValue;
-					result = checked((uint)num13);
+					result = checked((uint)intValue);
 				}
 				else
 				{
-					Int32Value obj11 = this;
-					result = (uint)obj11.intValue;
+					result = (uint)intValue;
 				}
 				return result;
 			}
@@ -198,15 +174,13 @@ public partial class VirtualMachine
 				double result;
 				if (!isUnsigned)
 				{
-					int num14 = intValue;
-					result = num14;
+					result = intValue;
 				}
 				else
 				{
-					int num15 = intValue;
 					// Unsigned mode reads the bits as uint before widening, so -1 gives
 					// 4294967295.0.
-					result = (uint)num15;
+					result = (uint)intValue;
 				}
 				return result;
 			}
@@ -228,66 +202,48 @@ public partial class VirtualMachine
 		}
 		public override StackValue ToUnsigned()
 		{
-			LongValue obj = this;
 			// The bits are reinterpreted, not range-checked, so -1 becomes ulong.MaxValue.
-			return new UInt64Value((ulong)obj.longValue);
+			return new UInt64Value((ulong)longValue);
 		}
 		public override StackValue Clone()
 		{
-			LongValue obj = this;
-			long value = obj.longValue;
-			return new LongValue(value);
+			return new LongValue(longValue);
 		}
 		public override object GetValue()
 		{
-			LongValue obj = this;
-			long value = obj.longValue;
-			return value;
+			return longValue;
 		}
 		public override void SetValue(object value)
 		{
-			LongValue obj = this;
 			// Convert.ToInt64 rounds floating-point input to the nearest value, with halves going
 			// to even, and throws on values out of range or on input that is not convertible.
-			long num = Convert.ToInt64(value);
-			obj.longValue = num;
+			longValue = Convert.ToInt64(value);
 		}
 		public override bool AsBoolean()
 		{
-			long num = longValue;
-			long value = 0;
 			// This is an unsigned compare against zero, so it is the same as longValue != 0; every
 			// negative value counts as true.
-			return (ulong)num > (ulong)value;
+			return (ulong)longValue > 0;
 		}
 		public override char AsChar()
 		{
-			LongValue obj = this;
-			long value = obj.longValue;
-			return (char)value;
+			return (char)longValue;
 		}
 		public override byte AsByte()
 		{
-			LongValue obj = this;
-			long value = obj.longValue;
-			return (byte)value;
+			return (byte)longValue;
 		}
 		public override sbyte AsSByte()
 		{
-			LongValue obj = this;
-			long value = obj.longValue;
-			return (sbyte)value;
+			return (sbyte)longValue;
 		}
 		public override short AsInt16()
 		{
-			LongValue obj = this;
-			long value = obj.longValue;
-			return (short)value;
+			return (short)longValue;
 		}
 		public override int AsInt32()
 		{
-			long num = longValue;
-			return (int)num;
+			return (int)longValue;
 		}
 		public override long AsInt64()
 		{
@@ -295,14 +251,11 @@ public partial class VirtualMachine
 		}
 		public override ushort AsUInt16()
 		{
-			LongValue obj = this;
-			long value = obj.longValue;
-			return (ushort)value;
+			return (ushort)longValue;
 		}
 		public override uint AsUInt32()
 		{
-			long num = longValue;
-			return (uint)num;
+			return (uint)longValue;
 		}
 		public override ulong AsUInt64()
 		{
@@ -310,25 +263,20 @@ public partial class VirtualMachine
 		}
 		public override float AsSingle()
 		{
-			long value = longValue;
-			return value;
+			return longValue;
 		}
 		public override double AsDouble()
 		{
-			LongValue obj = this;
-			long value = obj.longValue;
-			return value;
+			return longValue;
 		}
 		public override IntPtr AsIntPtr()
 		{
 			long value;
 			if (IntPtr.Size == 4)
 			{
-				long num = longValue;
 				// On a 4-byte platform the value is truncated to its low 32 bits and then
 				// sign-extended, so 0x1_0000_0001 becomes 1.
-				int num2 = (int)num;
-				value = num2;
+				value = (int)longValue;
 			}
 			else
 			{
@@ -341,11 +289,9 @@ public partial class VirtualMachine
 			long value;
 			if (UIntPtr.Size == 4)
 			{
-				LongValue obj = this;
-				long num = obj.longValue;
 				// On a 4-byte platform only the low 32 bits are kept, so UIntPtr(ulong) does not
 				// overflow there.
-				value = (uint)num;
+				value = (uint)longValue;
 			}
 			else
 			{
@@ -360,15 +306,13 @@ public partial class VirtualMachine
 				long value;
 				if (!isUnsigned)
 				{
-					LongValue obj = this;
-					value = obj.longValue;
+					value = longValue;
 				}
 				else
 				{
-					LongValue obj1 = this;
 					// The checked ulong-to-long step throws for any negative longValue, so unsigned mode
 					// accepts only 0 through long.MaxValue.
-					value = checked((long)(ulong)obj1.longValue);
+					value = checked((long)(ulong)longValue);
 				}
 				return new IntPtr(value);
 			}
@@ -377,9 +321,8 @@ public partial class VirtualMachine
 				ulong value2;
 				if (!isUnsigned)
 				{
-					long num3 = longValue;
 					// In signed mode a negative value throws, while unsigned mode reinterprets it.
-					value2 = checked((ulong)num3);
+					value2 = checked((ulong)longValue);
 				}
 				else
 				{
@@ -394,9 +337,7 @@ public partial class VirtualMachine
 				sbyte result;
 				if (!isUnsigned)
 				{
-					LongValue obj2 = this;
-					long num16 = obj2.longValue;
-					result = checked((sbyte)num16);
+					result = checked((sbyte)longValue);
 				}
 				else
 				{
@@ -409,15 +350,11 @@ public partial class VirtualMachine
 				short result;
 				if (!isUnsigned)
 				{
-					long num12 = longValue;
-					result = checked((short)num12);
+					result = checked((short)longValue);
 				}
 				else
 				{
-					LongValue obj3 = this;
-					long num13 = obj3.longValue;
-					ulong num14 = checked((ulong)num13);
-					result = checked((short)num14);
+					result = checked((short)(ulong)longValue);
 				}
 				return result;
 			}
@@ -426,15 +363,11 @@ public partial class VirtualMachine
 				int result;
 				if (!isUnsigned)
 				{
-					LongValue obj4 = this;
-					long num17 = obj4.longValue;
-					result = checked((int)num17);
+					result = checked((int)longValue);
 				}
 				else
 				{
-					long num18 = longValue;
-					ulong num19 = checked((ulong)num18);
-					result = checked((int)num19);
+					result = checked((int)(ulong)longValue);
 				}
 				return result;
 			}
@@ -447,10 +380,7 @@ public partial class VirtualMachine
 				}
 				else
 				{
-					LongValue obj5 = this;
-					long num29 = obj5.longValue;
-					ulong num30 = checked((ulong)num29);
-					result = checked((long)num30);
+					result = checked((long)(ulong)longValue);
 				}
 				return result;
 			}
@@ -459,13 +389,11 @@ public partial class VirtualMachine
 				byte result;
 				if (!isUnsigned)
 				{
-					long num28 = longValue;
-					result = checked((byte)num28);
+					result = checked((byte)longValue);
 				}
 				else
 				{
-					long num25 = longValue;
-					result = checked((byte)(ulong)num25);
+					result = checked((byte)(ulong)longValue);
 				}
 				return result;
 			}
@@ -474,16 +402,13 @@ public partial class VirtualMachine
 				ushort result;
 				if (!isUnsigned)
 				{
-					LongValue obj6 = this;
-					result = checked((ushort)obj6.longValue);
+					result = checked((ushort)longValue);
 				}
 				else
 				{
-					LongValue obj7 = this;
-					long num23 = obj7.longValue;
 					// In unsigned mode the uint cast is unchecked, so only the low 32 bits are
 					// tested: 0x1_0000_0005 gives 5 instead of throwing.
-					result = checked((ushort)(uint)num23);
+					result = checked((ushort)(uint)longValue);
 				}
 				return result;
 			}
@@ -492,8 +417,7 @@ public partial class VirtualMachine
 				uint result;
 				if (!isUnsigned)
 				{
-					long arg3 = longValue;
-					result = checked((uint)arg3);
+					result = checked((uint)longValue);
 				}
 				else
 				{
@@ -519,16 +443,12 @@ public partial class VirtualMachine
 				double result;
 				if (!isUnsigned)
 				{
-					long value5 = longValue;
-					result = value5;
+					result = longValue;
 				}
 				else
 				{
-					LongValue obj8 = this;
-					long num22 = obj8.longValue;
 					// Unsigned mode reads the bits as ulong first, so -1 becomes about 1.8e19.
-					double num24 = (ulong)num22;
-					result = num24;
+					result = (ulong)longValue;
 				}
 				return result;
 			}
@@ -550,109 +470,78 @@ public partial class VirtualMachine
 		}
 		public override StackValue Clone()
 		{
-			FloatValue obj = this;
-			float value = obj.floatValue;
-			return new FloatValue(value);
+			return new FloatValue(floatValue);
 		}
 		public override object GetValue()
 		{
-			FloatValue obj = this;
-			float value = obj.floatValue;
-			return value;
+			return floatValue;
 		}
 		public override void SetValue(object value)
 		{
-			FloatValue obj = this;
 			// Convert.ToSingle accepts any IConvertible and may lose precision, for example with
 			// large longs.
-			float num = Convert.ToSingle(value);
-			obj.floatValue = num;
+			floatValue = Convert.ToSingle(value);
 		}
 		public override bool AsBoolean()
 		{
-			FloatValue obj = this;
-			float value = obj.floatValue;
 			// Only 0 and -0 give false; NaN gives true.
-			return Convert.ToBoolean(value);
+			return Convert.ToBoolean(floatValue);
 		}
 		public override sbyte AsSByte()
 		{
-			FloatValue obj = this;
-			float value = obj.floatValue;
-			return (sbyte)value;
+			return (sbyte)floatValue;
 		}
 		public override short AsInt16()
 		{
-			FloatValue obj = this;
-			float value = obj.floatValue;
-			return (short)value;
+			return (short)floatValue;
 		}
 		public override int AsInt32()
 		{
-			FloatValue obj = this;
-			return (int)obj.floatValue;
+			return (int)floatValue;
 		}
 		public override long AsInt64()
 		{
-			FloatValue obj = this;
-			return (long)obj.floatValue;
+			return (long)floatValue;
 		}
 		public override char AsChar()
 		{
-			FloatValue obj = this;
-			float num = obj.floatValue;
 			// The value goes through ushort, so the char takes the truncated integer part.
-			return (char)(ushort)num;
+			return (char)(ushort)floatValue;
 		}
 		public override byte AsByte()
 		{
-			FloatValue obj = this;
-			float value = obj.floatValue;
-			return (byte)value;
+			return (byte)floatValue;
 		}
 		public override ushort AsUInt16()
 		{
-			FloatValue obj = this;
-			float value = obj.floatValue;
-			return (ushort)value;
+			return (ushort)floatValue;
 		}
 		public override uint AsUInt32()
 		{
-			FloatValue obj = this;
-			return (uint)obj.floatValue;
+			return (uint)floatValue;
 		}
 		public override ulong AsUInt64()
 		{
-			FloatValue obj = this;
-			float num = obj.floatValue;
-			return (ulong)num;
+			return (ulong)floatValue;
 		}
 		public override float AsSingle()
 		{
-			FloatValue obj = this;
-			return obj.floatValue;
+			return floatValue;
 		}
 		public override double AsDouble()
 		{
-			FloatValue obj = this;
-			float value = obj.floatValue;
-			return value;
+			return floatValue;
 		}
 		public override IntPtr AsIntPtr()
 		{
 			long value;
 			if (IntPtr.Size != 4)
 			{
-				FloatValue obj = this;
-				float num = obj.floatValue;
-				value = (long)num;
+				value = (long)floatValue;
 			}
 			else
 			{
-				FloatValue obj2 = this;
-				float value2 = obj2.floatValue;
-				int num2 = (int)value2;
-				value = num2;
+				value = (int)floatValue;
 			}
 			return new IntPtr(value);
 		}
@@ -669,91 +558,59 @@ public partial class VirtualMachine
 			// is truncated toward zero, and NaN or an out-of-range value throws.
 			if (targetType == typeof(IntPtr))
 			{
-				long num10 = checked((long)floatValue);
-				IntPtr value16 = new IntPtr(num10);
-				return value16;
+				return new IntPtr(checked((long)floatValue));
 			}
 			if (targetType == typeof(UIntPtr))
 			{
-				FloatValue obj10 = this;
-				float num11 = obj10.floatValue;
-				ulong num12 = checked((ulong)num11);
-				UIntPtr result = new UIntPtr(num12);
-				return result;
+				return new UIntPtr(checked((ulong)floatValue));
 			}
 			switch (Type.GetTypeCode(targetType))
 			{
 			case TypeCode.Int32:
 			{
-				FloatValue obj3 = this;
-				float num3 = obj3.floatValue;
-				int value5 = checked((int)num3);
-				return value5;
+				return checked((int)floatValue);
 			}
 			case TypeCode.Int16:
 			{
-				bool flag6 = isUnsigned;
-				if (!flag6)
+				if (!isUnsigned)
 				{
-					FloatValue obj6 = this;
-					float num6 = obj6.floatValue;
-					short value6 = checked((short)num6);
-					return value6;
+					return checked((short)floatValue);
 				}
 				// In unsigned mode the uint cast is unchecked, so a negative float does not throw
 				// at that step and its result is unspecified; only the short step is checked.
-				short value7 = checked((short)(uint)floatValue);
-				return value7;
+				return checked((short)(uint)floatValue);
 			}
 			case TypeCode.SByte:
 			{
-				bool flag5 = isUnsigned;
-				if (!flag5)
+				if (!isUnsigned)
 				{
-					FloatValue obj5 = this;
-					float num5 = obj5.floatValue;
-					sbyte value8 = checked((sbyte)num5);
-					return value8;
+					return checked((sbyte)floatValue);
 				}
-				sbyte value9 = checked((sbyte)(uint)floatValue);
-				return value9;
+				return checked((sbyte)(uint)floatValue);
 			}
 			case TypeCode.UInt64:
 			{
-				FloatValue obj = this;
-				float num = obj.floatValue;
-				ulong value = checked((ulong)num);
-				return value;
+				return checked((ulong)floatValue);
 			}
 			case TypeCode.UInt32:
 			{
-				float num4 = floatValue;
-				uint value11 = checked((uint)num4);
-				return value11;
+				return checked((uint)floatValue);
 			}
 			case TypeCode.UInt16:
 			{
-				FloatValue obj7 = this;
-				float num7 = obj7.floatValue;
-				return checked((ushort)num7);
+				return checked((ushort)floatValue);
 			}
 			case TypeCode.Byte:
 			{
-				FloatValue obj8 = this;
-				float num8 = obj8.floatValue;
-				byte value13 = checked((byte)num8);
-				return value13;
+				return checked((byte)floatValue);
 			}
 			case TypeCode.Int64:
 			{
-				float num9 = floatValue;
-				long value14 = checked((long)num9);
-				return value14;
+				return checked((long)floatValue);
 			}
 			case TypeCode.Double:
 			{
-				double value15 = floatValue;
-				return value15;
+				return (double)floatValue;
 			}
 			// Single targets are not handled and throw ArgumentException.
 			default:
@@ -774,22 +631,17 @@ public partial class VirtualMachine
 		}
 		public override StackValue Clone()
 		{
-			DoubleValue obj = this;
-			double value = obj.doubleValue;
-			return new DoubleValue(value);
+			return new DoubleValue(doubleValue);
 		}
 		public override object GetValue()
 		{
-			double num = doubleValue;
-			return num;
+			return doubleValue;
 		}
 		public override void SetValue(object value)
 		{
-			DoubleValue obj = this;
 			// This is an unbox, not a conversion, so value must be a boxed double exactly; a boxed int
 			// or float throws InvalidCastException.
-			double num = (double)value;
-			obj.doubleValue = num;
+			doubleValue = (double)value;
 		}
 		public override bool AsBoolean()
 		{
@@ -798,25 +650,19 @@ public partial class VirtualMachine
 		}
 		public override sbyte AsSByte()
 		{
-			DoubleValue obj = this;
-			double value = obj.doubleValue;
-			return (sbyte)value;
+			return (sbyte)doubleValue;
 		}
 		public override short AsInt16()
 		{
-			DoubleValue obj = this;
-			double value = obj.doubleValue;
-			return (short)value;
+			return (short)doubleValue;
 		}
 		public override int AsInt32()
 		{
-			DoubleValue obj = this;
-			return (int)obj.doubleValue;
+			return (int)doubleValue;
 		}
 		public override long AsInt64()
 		{
-			double num = doubleValue;
-			return (long)num;
+			return (long)doubleValue;
 		}
 		public override char AsChar()
 		{
@@ -824,9 +670,7 @@ public partial class VirtualMachine
 		}
 		public override byte AsByte()
 		{
-			DoubleValue obj = this;
-			double value = obj.doubleValue;
-			return (byte)value;
+			return (byte)doubleValue;
 		}
 		public override ushort AsUInt16()
 		{
@@ -834,14 +678,11 @@ public partial class VirtualMachine
 		}
 		public override uint AsUInt32()
 		{
-			DoubleValue obj = this;
-			double value = obj.doubleValue;
-			return (uint)value;
+			return (uint)doubleValue;
 		}
 		public override ulong AsUInt64()
 		{
-			double num = doubleValue;
-			return (ulong)num;
+			return (ulong)doubleValue;
 		}
 		public override float AsSingle()
 		{
@@ -856,14 +697,11 @@ public partial class VirtualMachine
 			long value;
 			if (IntPtr.Size == 4)
 			{
-				double value2 = doubleValue;
-				int num2 = (int)value2;
-				value = num2;
+				value = (int)doubleValue;
 			}
 			else
 			{
-				double num = doubleValue;
-				value = (long)num;
+				value = (long)doubleValue;
 			}
 			return new IntPtr(value);
 		}
@@ -871,7 +709,7 @@ public partial class VirtualMachine
 		{
 			// Unchecked casts from double give unspecified results for NaN, negative or
 			// out-of-range values.
-			ulong value = ((UIntPtr.Size != 4) ? ((ulong)doubleValue) : ((ulong)((uint)doubleValue)));
+			ulong value = ((UIntPtr.Size != 4) ? ((ulong)doubleValue) : ((uint)doubleValue));
 			return new UIntPtr(value);
 		}
 	}
