@@ -26,57 +26,57 @@ public partial class Interpreter
         // instance.
         if (!(value is Enum))
           value = Enum.ToObject(type, value);
-        return (StackValue) new ObjectValue2(value);
+        return new ObjectValue2(value);
       }
       switch (Type.GetTypeCode(type))
       {
         case TypeCode.Boolean:
-          return (StackValue) new BoolAccessor(Convert.ToBoolean(value));
+          return new BoolAccessor(Convert.ToBoolean(value));
         case TypeCode.Char:
-          return (StackValue) new CharAccessor(Convert.ToChar(value));
+          return new CharAccessor(Convert.ToChar(value));
         case TypeCode.SByte:
-          return (StackValue) new SByteValue(Convert.ToSByte(value));
+          return new SByteValue(Convert.ToSByte(value));
         case TypeCode.Byte:
-          return (StackValue) new ByteValue(Convert.ToByte(value));
+          return new ByteValue(Convert.ToByte(value));
         case TypeCode.Int16:
-          return (StackValue) new ShortValue(Convert.ToInt16(value));
+          return new ShortValue(Convert.ToInt16(value));
         case TypeCode.UInt16:
-          return (StackValue) new UShortValue(Convert.ToUInt16(value));
+          return new UShortValue(Convert.ToUInt16(value));
         case TypeCode.Int32:
-          return (StackValue) new IntValue(Convert.ToInt32(value));
+          return new IntValue(Convert.ToInt32(value));
         case TypeCode.UInt32:
-          return (StackValue) new UInt32Value(Convert.ToUInt32(value));
+          return new UInt32Value(Convert.ToUInt32(value));
         case TypeCode.Int64:
-          return (StackValue) new LongValue(Convert.ToInt64(value));
+          return new LongValue(Convert.ToInt64(value));
         case TypeCode.UInt64:
-          return (StackValue) new ULongValue(Convert.ToUInt64(value));
+          return new ULongValue(Convert.ToUInt64(value));
         case TypeCode.Single:
-          return (StackValue) new FloatValue(Convert.ToSingle(value));
+          return new FloatValue(Convert.ToSingle(value));
         case TypeCode.Double:
-          return (StackValue) new DoubleValue(Convert.ToDouble(value));
+          return new DoubleValue(Convert.ToDouble(value));
         // Native-sized integers, structs, pointers and the wrapper kinds have no TypeCode of their
         // own. The order matters: nint and nuint are value types and must be matched before the
         // general IsValueType case.
         default:
           if (type == typeof (nint))
-            return (StackValue) new IntPtrValue((nint) value);
+            return new IntPtrValue((nint) value);
           if (type == typeof (nuint))
-            return (StackValue) new UIntPtrValue((nuint) value);
+            return new UIntPtrValue((nuint) value);
           if (type.IsValueType)
-            return (StackValue) new TypedValue(type, value);
+            return new TypedValue(type, value);
           // A pointer type arrives boxed as System.Reflection.Pointer, so it is unboxed to its raw
           // address.
           if (type.IsPointer)
-            return (StackValue) new IntPtrValue(new IntPtr(Pointer.Unbox(value)));
+            return new IntPtrValue(new IntPtr(Pointer.Unbox(value)));
           if (type == typeof (NativeBuffer))
-            return (StackValue) new NativeBuffer((nint) value);
+            return new NativeBuffer((nint) value);
           if (type == typeof (NativePointerValue))
-            return (StackValue) new NativePointerValue((nint) value);
+            return new NativePointerValue((nint) value);
           if (type == typeof (PinnedObjectWrapper))
-            return (StackValue) new PinnedObjectWrapper(value);
+            return new PinnedObjectWrapper(value);
           if (type == typeof (AccessorWrapper))
-            return (StackValue) new AccessorWrapper(value);
-          return (StackValue) new ObjectValue(value);
+            return new AccessorWrapper(value);
+          return new ObjectValue(value);
       }
     }
 
@@ -103,7 +103,7 @@ public partial class Interpreter
       if (type.IsByRef)
       {
         type = type.GetElementType();
-        return (StackValue) new NativePointerAccessor(type, this.ToIntPtr());
+        return new NativePointerAccessor(type, this.ToIntPtr());
       }
       if (type.IsEnum)
       {
@@ -111,53 +111,52 @@ public partial class Interpreter
         if (!(obj is Enum) || obj.GetType() != type)
           obj = Enum.ToObject(type, obj);
         // Same enum handling as ConvertValue: the current value is re-boxed as the target enum.
-        return (StackValue) new ObjectValue2(obj);
+        return new ObjectValue2(obj);
       }
       switch (Type.GetTypeCode(type))
       {
         case TypeCode.Boolean:
-          return (StackValue) new BoolAccessor(this.ToBoolean());
+          return new BoolAccessor(this.ToBoolean());
         case TypeCode.Char:
-          return (StackValue) new CharAccessor(this.ToChar());
+          return new CharAccessor(this.ToChar());
         case TypeCode.SByte:
-          return (StackValue) new SByteValue(this.ToSByte());
+          return new SByteValue(this.ToSByte());
         case TypeCode.Byte:
-          return (StackValue) new ByteValue(this.ToByte());
+          return new ByteValue(this.ToByte());
         case TypeCode.Int16:
-          return (StackValue) new ShortValue(this.ToInt16());
+          return new ShortValue(this.ToInt16());
         case TypeCode.UInt16:
-          return (StackValue) new UShortValue(this.ToUInt16());
+          return new UShortValue(this.ToUInt16());
         case TypeCode.Int32:
-          return (StackValue) new IntValue(this.ToInt322());
+          return new IntValue(this.ToInt322());
         case TypeCode.UInt32:
-          return (StackValue) new UInt32Value(this.ToUInt322());
+          return new UInt32Value(this.ToUInt322());
         case TypeCode.Int64:
-          return (StackValue) new LongValue(this.ToInt642());
+          return new LongValue(this.ToInt642());
         case TypeCode.UInt64:
-          return (StackValue) new ULongValue(this.ToUInt64());
+          return new ULongValue(this.ToUInt64());
         case TypeCode.Single:
-          return (StackValue) new FloatValue(this.ToSingle());
+          return new FloatValue(this.ToSingle());
         case TypeCode.Double:
-          return (StackValue) new DoubleValue(this.ToDouble());
+          return new DoubleValue(this.ToDouble());
         default:
           if (type == typeof (nint))
-            return (StackValue) new IntPtrValue(this.ToIntPtr());
+            return new IntPtrValue(this.ToIntPtr());
           if (type == typeof (nuint))
           {
             // The signed address is reinterpreted bit for bit as unsigned through a void pointer,
             // so no range check or sign conversion happens.
-            IntPtr num = this.ToIntPtr();
-            return (StackValue) new UIntPtrValue((UIntPtr) num.ToPointer());
+            return new UIntPtrValue((UIntPtr) this.ToIntPtr().ToPointer());
           }
           // Checked before IsValueType so this type gets its own wrapper instead of a generic
           // TypedValue.
           if (type == typeof (FencedValue))
-            return (StackValue) new FencedValue(this);
+            return new FencedValue(this);
           if (type.IsValueType)
-            return (StackValue) new TypedValue(type, this.GetValue());
+            return new TypedValue(type, this.GetValue());
           if (type.IsPointer)
-            return (StackValue) new IntPtrValue(this.ToIntPtr());
-          return (StackValue) new ObjectValue(this.GetValue());
+            return new IntPtrValue(this.ToIntPtr());
+          return new ObjectValue(this.GetValue());
       }
     }
 
@@ -262,7 +261,7 @@ public partial class Interpreter
     /// </summary>
     public override StackValue Clone()
     {
-      return (StackValue) this;
+      return this;
     }
 
     public WrappedValue(StackValue inner)
@@ -277,7 +276,7 @@ public partial class Interpreter
 
     public override double ToDouble()
     {
-      return (double) this.floatValue;
+      return this.floatValue;
     }
 
     /// <summary>
@@ -302,7 +301,7 @@ public partial class Interpreter
 
     public override object GetValue()
     {
-      return (object) this.floatValue;
+      return this.floatValue;
     }
 
     public override ulong ToUInt64()
