@@ -188,12 +188,12 @@ public partial class ArithmeticEvaluator
 
 		public override float ToSingle()
 		{
-			return (float)this.longValue;
+			return this.longValue;
 		}
 
 		public override double ToDouble()
 		{
-			return (double)this.longValue;
+			return this.longValue;
 		}
 
 		/// <summary>
@@ -209,7 +209,7 @@ public partial class ArithmeticEvaluator
 			}
 			else
 			{
-				value = (long)(int)this.longValue;
+				value = (int)this.longValue;
 			}
 			return new IntPtr(value);
 		}
@@ -224,7 +224,7 @@ public partial class ArithmeticEvaluator
 			else
 			{
 				// Keeps only the low 32 bits on a 32-bit process, so -1 becomes 4294967295.
-				value = (long)(uint)this.longValue;
+				value = (uint)this.longValue;
 			}
 			return new UIntPtr((ulong)value);
 		}
@@ -397,7 +397,7 @@ public partial class ArithmeticEvaluator
 
 		public override double ToDouble()
 		{
-			return (double)this.floatValue;
+			return this.floatValue;
 		}
 
 		public override IntPtr ToIntPtr()
@@ -407,7 +407,7 @@ public partial class ArithmeticEvaluator
 			{
 				// The int step on a 32-bit process keeps the value within what IntPtr can hold
 				// there.
-				value = (long)(int)this.floatValue;
+				value = (int)this.floatValue;
 			}
 			else
 			{
@@ -425,7 +425,7 @@ public partial class ArithmeticEvaluator
 			}
 			else
 			{
-				value = (ulong)(uint)this.floatValue;
+				value = (uint)this.floatValue;
 			}
 			return new UIntPtr(value);
 		}
@@ -585,7 +585,7 @@ public partial class ArithmeticEvaluator
 			else
 			{
 				// Truncating to int keeps the value within the 32-bit IntPtr range.
-				value = (long)(int)this.doubleValue;
+				value = (int)this.doubleValue;
 			}
 			return new IntPtr(value);
 		}
@@ -599,7 +599,7 @@ public partial class ArithmeticEvaluator
 			}
 			else
 			{
-				value = (ulong)(uint)this.doubleValue;
+				value = (uint)this.doubleValue;
 			}
 			return new UIntPtr(value);
 		}
