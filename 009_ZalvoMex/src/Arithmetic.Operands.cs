@@ -369,16 +369,16 @@ public partial class Arithmetic {
         /// bits in double or float precision.
         /// </summary>
         public override double ToDouble() {
-            return (ulong)(((System.UIntPtr)pointerValue).ToUInt64());
+            return ((System.UIntPtr)pointerValue).ToUInt64();
         }
         public override long ToInt642() {
             return (long)(((System.UIntPtr)pointerValue).ToUInt64());
         }
         public override ulong ToUInt642() {
-            return (ulong)(((System.UIntPtr)pointerValue).ToUInt64());
+            return ((System.UIntPtr)pointerValue).ToUInt64();
         }
         public override float ToSingle() {
-            return (ulong)(((System.UIntPtr)pointerValue).ToUInt64());
+            return ((System.UIntPtr)pointerValue).ToUInt64();
         }
         /// <summary>
         /// Operands give their native pointer, reinterpreted as unsigned; any other object must be
