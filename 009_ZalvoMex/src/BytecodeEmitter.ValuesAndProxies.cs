@@ -331,7 +331,7 @@ public partial class BytecodeEmitter
 
         public override float AsSingle()
         {
-            return (float) ((System.UIntPtr) handle).ToUInt64();
+            return ((System.UIntPtr) handle).ToUInt64();
         }
 
         public override sbyte AsSByte()
