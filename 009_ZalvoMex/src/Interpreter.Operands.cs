@@ -401,11 +401,11 @@ public partial class Interpreter {
 
         public override long ToInt642() {
             // Zero-extends, so 65535 stays 65535.
-            return (long)((ulong)this.storedValue);
+            return this.storedValue;
         }
 
         public override ulong ToUInt642() {
-            return (ulong)this.storedValue;
+            return this.storedValue;
         }
 
         public override ushort AsUInt16() {
@@ -413,7 +413,7 @@ public partial class Interpreter {
         }
 
         public override int ToInt322() {
-            return (int)this.storedValue;
+            return this.storedValue;
         }
 
         public override void SetValue(object value) {
@@ -445,7 +445,7 @@ public partial class Interpreter {
         }
 
         public override uint ToUInt322() {
-            return (uint)this.storedValue;
+            return this.storedValue;
         }
 
         public override object GetValue() {
@@ -477,7 +477,7 @@ public partial class Interpreter {
         }
 
         public override ulong ToUInt642() {
-            return (ulong)storedValue;
+            return storedValue;
         }
 
         public override sbyte ToSByte() {
@@ -489,7 +489,7 @@ public partial class Interpreter {
         }
 
         public override long ToInt642() {
-            return (long)((ulong)storedValue);
+            return storedValue;
         }
 
         public override ushort AsUInt16() {

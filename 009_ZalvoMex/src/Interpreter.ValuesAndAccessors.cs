@@ -307,7 +307,7 @@ public partial class Interpreter
 		/// </summary>
 		public override long ToInt642()
 		{
-			return (long)((ulong)this.uintValue);
+			return this.uintValue;
 		}
 
 		/// <summary>
@@ -507,7 +507,7 @@ public partial class Interpreter
 
 		public override int ToInt322()
 		{
-			return (int)this.charValue;
+			return this.charValue;
 		}
 
 		public override void Assign(object obj)
@@ -538,7 +538,7 @@ public partial class Interpreter
 
 		public override uint ToUInt322()
 		{
-			return (uint)this.charValue;
+			return this.charValue;
 		}
 
 		/// <summary>
