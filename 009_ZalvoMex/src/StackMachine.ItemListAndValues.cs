@@ -188,8 +188,7 @@ public partial class StackMachine
 
         public override short AsInt16()
         {
-            var value = (short)unsignedValue;
-            return value;
+            return (short)unsignedValue;
         }
 
         public override ulong AsUInt64()
@@ -411,7 +410,7 @@ public partial class StackMachine
 
         public override float ToSingle()
         {
-            return (float)pointerValue.ToUInt64();
+            return pointerValue.ToUInt64();
         }
 
         public override long AsInt64()
