@@ -15,7 +15,7 @@ public partial class BytecodeEmitter
         MethodBase method;
         if (!methodCache.TryGetValue(key, out method))
         {
-            DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, typeof(int), (Type[])null, typeof(BytecodeEmitter).Module, true);
+            DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, typeof(int), null, typeof(BytecodeEmitter).Module, true);
             ILGenerator generator = dynamicMethod.GetILGenerator();
             generator.Emit(OpCodes.Sizeof, (Type)type);
             generator.Emit(OpCodes.Ret);
@@ -24,7 +24,7 @@ public partial class BytecodeEmitter
             // call still uses its own method.
             methodCache.TryAdd(key, method);
         }
-        emitter.Push(new Int32Value((int)method.Invoke((object)null, (object[])null)));
+        emitter.Push(new Int32Value((int)method.Invoke(null, null)));
     }
 
     private void PushLoadedOperand()
@@ -48,12 +48,12 @@ public partial class BytecodeEmitter
         Type declaringType = method.DeclaringType;
         // Walks from the runtime type up toward the declaring type; if neither an override nor the
         // declaring type is found, the loop ends on null and the original method is pushed.
-        while (type != (Type)null && type != declaringType)
+        while (type != null && type != declaringType)
         {
-            MethodInfo candidate = type.GetMethod(method.Name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.GetProperty | BindingFlags.SetProperty | BindingFlags.ExactBinding, (Binder)null, parameterTypes, (ParameterModifier[])null);
+            MethodInfo candidate = type.GetMethod(method.Name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.GetProperty | BindingFlags.SetProperty | BindingFlags.ExactBinding, null, parameterTypes, null);
             // GetBaseDefinition ties the candidate to this exact virtual slot, so a same-signature
             // method that hides rather than overrides is skipped.
-            if (candidate != (MethodInfo)null && (MethodBase)candidate.GetBaseDefinition() == method)
+            if (candidate != null && candidate.GetBaseDefinition() == method)
             {
                 method = candidate;
                 break;
