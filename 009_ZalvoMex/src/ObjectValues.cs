@@ -20,12 +20,12 @@ public partial class ObjectValues
                 return new ObjectValue(type.TypeHandle);
             }
             MethodBase methodBase = target as MethodBase;
-            if (methodBase != (MethodBase)null)
+            if (methodBase != null)
             {
                 return new ObjectValue(methodBase.MethodHandle);
             }
             FieldInfo fieldInfo = target as FieldInfo;
-            if (fieldInfo != (FieldInfo)null)
+            if (fieldInfo != null)
             {
                 return new ObjectValue(fieldInfo.FieldHandle);
             }
@@ -54,24 +54,21 @@ public partial class ObjectValues
             MethodBase methodBase;
             // A method converted to nint becomes its native entry point; every other pairing goes
             // through the shared Wrap conversion.
-            if (type == typeof(nint) && (methodBase = target as MethodBase) != (MethodBase)null)
+            if (type == typeof(nint) && (methodBase = target as MethodBase) != null)
             {
-                RuntimeMethodHandle methodHandle = methodBase.MethodHandle;
-                return new IntPtrValue(methodHandle.GetFunctionPointer());
+                return new IntPtrValue(methodBase.MethodHandle.GetFunctionPointer());
             }
             return StackValue.Wrap(target, type);
         }
 
         public override nint AsIntPtr()
         {
-            RuntimeMethodHandle methodHandle;
             MethodBase methodBase = target as MethodBase;
-            if (methodBase != (MethodBase)null)
+            if (methodBase != null)
             {
-                methodHandle = methodBase.MethodHandle;
                 // GetFunctionPointer gives the method's native entry address; any non-method value
                 // throws instead.
-                return methodHandle.GetFunctionPointer();
+                return methodBase.MethodHandle.GetFunctionPointer();
             }
             throw new InvalidOperationException();
         }
