@@ -499,8 +499,7 @@ public partial class StackMachine
             {
                 throw new InvalidOperationException();
             }
-            RuntimeMethodHandle methodHandle = methodBase.MethodHandle;
-            return methodHandle.GetFunctionPointer();
+            return methodBase.MethodHandle.GetFunctionPointer();
         }
 
         private static ConcurrentDictionary<Type, PointerAction> handleCache = new ConcurrentDictionary<Type, PointerAction>();
@@ -514,8 +513,7 @@ public partial class StackMachine
                 MethodBase methodBase = target as MethodBase;
                 if (methodBase != null)
                 {
-                    RuntimeMethodHandle methodHandle = methodBase.MethodHandle;
-                    return new BinaryOps(methodHandle.GetFunctionPointer());
+                    return new BinaryOps(methodBase.MethodHandle.GetFunctionPointer());
                 }
             }
             return StackValue.CreateWrapper(target, type);
