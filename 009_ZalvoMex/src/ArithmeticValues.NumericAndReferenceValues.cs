@@ -680,8 +680,7 @@ public partial class ArithmeticValues
                 MethodBase method = target as MethodBase;
                 if (method != null)
                 {
-                    RuntimeMethodHandle handle = method.MethodHandle;
-                    return new BinaryOperation(handle.GetFunctionPointer());
+                    return new BinaryOperation(method.MethodHandle.GetFunctionPointer());
                 }
             }
             return StackValue.CreateFromValue(target, type);
@@ -695,8 +694,7 @@ public partial class ArithmeticValues
             {
                 throw new InvalidOperationException();
             }
-            RuntimeMethodHandle handle = method.MethodHandle;
-            return handle.GetFunctionPointer();
+            return method.MethodHandle.GetFunctionPointer();
         }
 
         public ObjectValue(object target)
