@@ -302,9 +302,8 @@ public unsafe partial class NumericValues
 			MethodBase method = reference as MethodBase;
 			if (method != null)
 			{
-				RuntimeMethodHandle handle = method.MethodHandle;
 				// Only a method reference yields a native pointer; any other referent throws.
-				return handle.GetFunctionPointer();
+				return method.MethodHandle.GetFunctionPointer();
 			}
 			throw new InvalidOperationException();
 		}
@@ -367,8 +366,7 @@ public unsafe partial class NumericValues
 				MethodBase method = reference as MethodBase;
 				if (method != null)
 				{
-					RuntimeMethodHandle handle = method.MethodHandle;
-					return new IntPtrValue(handle.GetFunctionPointer());
+					return new IntPtrValue(method.MethodHandle.GetFunctionPointer());
 				}
 			}
 			return StackValue.Wrap(reference, type);
