@@ -317,32 +317,27 @@ public partial class VirtualMachine
 
         public virtual bool AsBoolean()
         {
-            object value = GetValue();
-            return System.Convert.ToBoolean(value);
+            return System.Convert.ToBoolean(GetValue());
         }
 
         public virtual sbyte AsSByte()
         {
-            object value = GetValue();
-            return System.Convert.ToSByte(value);
+            return System.Convert.ToSByte(GetValue());
         }
 
         public virtual short AsInt16()
         {
-            object value = GetValue();
-            return System.Convert.ToInt16(value);
+            return System.Convert.ToInt16(GetValue());
         }
 
         public virtual int AsInt32()
         {
-            object value = GetValue();
-            return System.Convert.ToInt32(value);
+            return System.Convert.ToInt32(GetValue());
         }
 
         public virtual long AsInt64()
         {
-            object value = GetValue();
-            return System.Convert.ToInt64(value);
+            return System.Convert.ToInt64(GetValue());
         }
 
         public virtual char AsChar()
@@ -352,26 +347,22 @@ public partial class VirtualMachine
 
         public virtual byte AsByte()
         {
-            object value = GetValue();
-            return System.Convert.ToByte(value);
+            return System.Convert.ToByte(GetValue());
         }
 
         public virtual ushort AsUInt16()
         {
-            object value = GetValue();
-            return System.Convert.ToUInt16(value);
+            return System.Convert.ToUInt16(GetValue());
         }
 
         public virtual uint AsUInt32()
         {
-            object value = GetValue();
-            return System.Convert.ToUInt32(value);
+            return System.Convert.ToUInt32(GetValue());
         }
 
         public virtual ulong AsUInt64()
         {
-            object value = GetValue();
-            return System.Convert.ToUInt64(value);
+            return System.Convert.ToUInt64(GetValue());
         }
 
         public virtual float AsSingle()
@@ -381,8 +372,7 @@ public partial class VirtualMachine
 
         public virtual double AsDouble()
         {
-            object value = GetValue();
-            return System.Convert.ToDouble(value);
+            return System.Convert.ToDouble(GetValue());
         }
 
         public override string ToString()
