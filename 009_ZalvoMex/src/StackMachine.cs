@@ -17,8 +17,7 @@ public partial class StackMachine
 
     private void SendCountedArray()
     {
-        var a = reader.DecodeIntBlock();
-        stack.Push(new ObjectValue2(ResolveToken(a)));
+        stack.Push(new ObjectValue2(ResolveToken(reader.DecodeIntBlock())));
     }
 
     private void SendMergedValues()
@@ -51,18 +50,15 @@ public partial class StackMachine
 
     private void SendValueMessages()
     {
-        var c = reader.ReadInt16Shifted();
-        var a = stack.LoadValue(c);
-        stack.Push(new HandleOperation(a));
+        stack.Push(new HandleOperation(stack.LoadValue(reader.ReadInt16Shifted())));
     }
 
     private void SendDoubleAsLong()
     {
         var b = stack.Peek().AsDouble();
-        ulong c = (ulong)(long)b;
         // The flag is nonzero for values outside the signed 64-bit range and for NaN, because NaN
         // makes both comparisons false.
-        stack.Push(new ConditionalValue(new LongValue((long)c), !(b > -9.223372036854778E+18) || !(b < 9.223372036854776E+18) ? 750231596 : 0));
+        stack.Push(new ConditionalValue(new LongValue((long)b), !(b > -9.223372036854778E+18) || !(b < 9.223372036854776E+18) ? 750231596 : 0));
     }
 
     private void SendUIntComparison()
@@ -163,8 +159,7 @@ public partial class StackMachine
 
     private void SendShortValue()
     {
-        var a = stack.LoadValue(reader.ReadUInt16Backward());
-        stack.Push(a.ToTypedValue());
+        stack.Push(stack.LoadValue(reader.ReadUInt16Backward()).ToTypedValue());
     }
 
     private void SendIntMatch()
@@ -208,7 +203,6 @@ public partial class StackMachine
 
     private void SendLongMessage()
     {
-        var a = reader.ReadInt64Reverse();
-        stack.Push(new LongValue(a));
+        stack.Push(new LongValue(reader.ReadInt64Reverse()));
     }
 }
