@@ -141,8 +141,7 @@ public partial class VirtualMachine
 
     private void Throw()
     {
-        object obj = Pop().GetValue();
-        System.Exception ex = obj as System.Exception;
+        System.Exception ex = Pop().GetValue() as System.Exception;
         if (ex == null)
         {
             throw new System.ArgumentException();
