@@ -28,9 +28,7 @@ public partial class ValueCodec {
         }
 
         public byte ReadByte() {
-            int num = accumulator;
-            accumulator = num + 1;
-            return buffer[num];
+            return buffer[accumulator++];
         }
     }
 }
