@@ -78,13 +78,10 @@ public partial class IlInterpreter
 
 		public byte ReadByte()
 		{
-			byte[] array = data;
-			int num = position;
-			position = num + 1;
 			// Post-increment read: returns the byte at the current position, then advances one.
 			// For example, at position 3 it returns data[3] and leaves position at 4. Past the
 			// end, indexing the array throws IndexOutOfRangeException.
-			return array[num];
+			return data[position++];
 		}
 	}
 }
