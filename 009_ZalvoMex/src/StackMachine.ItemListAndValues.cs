@@ -188,8 +188,7 @@ public partial class StackMachine
 
         public override short AsInt16()
         {
-            var value = (short)unsignedValue;
-            return value;
+            return (short)unsignedValue;
         }
 
         public override ulong AsUInt64()
@@ -411,7 +410,7 @@ public partial class StackMachine
 
         public override float ToSingle()
         {
-            return (float)pointerValue.ToUInt64();
+            return pointerValue.ToUInt64();
         }
 
         public override long AsInt64()
@@ -500,8 +499,7 @@ public partial class StackMachine
             {
                 throw new InvalidOperationException();
             }
-            RuntimeMethodHandle methodHandle = methodBase.MethodHandle;
-            return methodHandle.GetFunctionPointer();
+            return methodBase.MethodHandle.GetFunctionPointer();
         }
 
         private static ConcurrentDictionary<Type, PointerAction> handleCache = new ConcurrentDictionary<Type, PointerAction>();
@@ -515,8 +513,7 @@ public partial class StackMachine
                 MethodBase methodBase = target as MethodBase;
                 if (methodBase != null)
                 {
-                    RuntimeMethodHandle methodHandle = methodBase.MethodHandle;
-                    return new BinaryOps(methodHandle.GetFunctionPointer());
+                    return new BinaryOps(methodBase.MethodHandle.GetFunctionPointer());
                 }
             }
             return StackValue.CreateWrapper(target, type);
