@@ -406,8 +406,8 @@ public partial class VirtualMachine
 				}
 				else
 				{
-					// In unsigned mode the uint cast is unchecked, so only the low 32 bits are
-					// tested: 0x1_0000_0005 gives 5 instead of throwing.
+					// In unsigned mode the value goes through uint first; both casts are checked,
+					// so 0x1_0000_0005 throws.
 					result = checked((ushort)(uint)longValue);
 				}
 				return result;
@@ -576,8 +576,8 @@ public partial class VirtualMachine
 				{
 					return checked((short)floatValue);
 				}
-				// In unsigned mode the uint cast is unchecked, so a negative float does not throw
-				// at that step and its result is unspecified; only the short step is checked.
+				// In unsigned mode the value goes through uint first; both casts are checked, so a
+				// float at or below -1 throws.
 				return checked((short)(uint)floatValue);
 			}
 			case TypeCode.SByte:
