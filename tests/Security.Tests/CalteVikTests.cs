@@ -29,7 +29,8 @@ namespace Security.Tests
                 connection.MessageReceived += (s, e) => { message = e.Message; received.Set(); };
                 connection.Disconnected += (s, e) => disconnected.Set();
 
-                var connect = connection.ConnectAsync(new LimeStompConfig(WebStomp, "guest", "guest", "", topic, "client-1"));
+                var config = new LimeStompConfig(WebStomp, "guest", "guest", "", topic, "client-1");
+                var connect = connection.ConnectAsync(config);
                 Assert.Same(connect, await Task.WhenAny(connect, Task.Delay(Timeout)));
                 Assert.True(await connect);
 
@@ -46,6 +47,13 @@ namespace Security.Tests
                 }
 
                 Assert.Equal("hello lime", message);
+
+                // Reconnecting before the old socket's close arrives keeps the new connection.
+                await connection.DisconnectAsync();
+                Assert.True(await connection.ConnectAsync(config));
+                Assert.True(disconnected.Wait(Timeout));
+                Assert.True(connection.IsConnected);
+                disconnected.Reset();
 
                 await connection.DisconnectAsync();
                 Assert.True(disconnected.Wait(Timeout));

@@ -92,9 +92,17 @@ namespace CalteVik.Stomp
             // When the socket is not alive this returns without touching it, so a dead socket is
             // left for Clear to dispose.
             if (!IsConnected) return Task.CompletedTask;
-            // The close is not awaited; the returned task completes before OnClose fires.
-            _webSocket?.CloseAsync();
+            // The close is not awaited; the returned task completes before OnClose fires. The
+            // socket is let go at once and its close only raises Disconnected, so it cannot fail
+            // or clear a socket that a later ConnectAsync opens.
+            var webSocket = _webSocket;
             _webSocket = null;
+            webSocket.OnError -= WebSocketOnError;
+            webSocket.OnMessage -= WebSocketOnOnMessage;
+            webSocket.OnClose -= WebSocketOnOnClose;
+            webSocket.OnOpen -= WebSocketOnOnOpen;
+            webSocket.OnClose += (sender, e) => RaiseDisconnectedEvent();
+            webSocket.CloseAsync();
             return Task.CompletedTask;
         }
 
@@ -334,8 +342,7 @@ namespace CalteVik.Stomp
         {
             SetConnectResult(false);
             RaiseErrorRecievedEvent(new StompException("WebSocket ERROR", e.Exception));
-            // Closing the socket here triggers OnClose, which clears state and raises
-            // Disconnected.
+            // Closing the socket here lets it go, and its close then raises Disconnected.
             DisconnectAsync();
         }
 
