@@ -55,7 +55,9 @@ namespace PurpleAgentRemote.protocol
 
 		public class Request : BaseRequest
 		{
-			public Request() {}
+			public Request() {
+				Command = "characterInfo";
+			}
 		}
 
 		public class Response : BaseResponse

@@ -8,10 +8,8 @@ namespace PurpleAgentRemote.NetStandard.protocol {
     public class CharacterInfo {
         public class Request : BaseRequest {
 
-            /// <summary>
-            /// No Command is set here, unlike the other requests.
-            /// </summary>
             public Request() {
+                Command = "characterInfo";
             }
         }
         public class Response : BaseResponse {
