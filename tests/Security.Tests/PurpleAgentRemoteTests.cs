@@ -1,4 +1,7 @@
 using System;
+using System.IO.MemoryMappedFiles;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using PurpleAgent;
 using PurpleAgentRemote;
@@ -18,7 +21,7 @@ namespace Security.Tests
         [Fact]
         public async Task Connect_SendsClientInfoAndBosskey_AndRequestRaisesTypedResponse()
         {
-            using (new AgentServer())
+            using (var agent = new AgentServer())
             using (var remote = new Remote { GameId = "game-7" })
             {
                 var bosskey = new TaskCompletionSource<bool>();
@@ -30,10 +33,13 @@ namespace Security.Tests
                 Assert.Same(bosskey.Task, await Task.WhenAny(bosskey.Task, Task.Delay(Timeout)));
                 Assert.True(await bosskey.Task);
 
-                // The agent knows the game only from the SetClientInfo sent on open.
+                // The agent knows the game only from the SetClientInfo sent on open. It takes the
+                // requests in order, so the character info request has arrived by the reply.
+                remote.Request(new CharacterInfo.Request());
                 remote.Request(new CheckRunGameId.Request("game-7"));
                 Assert.Same(running.Task, await Task.WhenAny(running.Task, Task.Delay(Timeout)));
                 Assert.True(await running.Task);
+                Assert.Contains(agent.Received, x => (string)x["cmd"] == "characterInfo");
             }
         }
 
@@ -54,6 +60,25 @@ namespace Security.Tests
                 Assert.Equal("checkRunGameId", args.Command);
                 Assert.Equal(1, args.ErrorNum);
                 Assert.Equal("gameId is empty", args.Reason);
+            }
+        }
+
+        [Fact]
+        public void NetStandardConnect_WithNoAgentListeningOnThePublishedPort_Fails()
+        {
+            var listener = new TcpListener(IPAddress.IPv6Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            using (var portFile = MemoryMappedFile.CreateNew("ngpmmf", 2))
+            using (var remote = new PurpleAgentRemote.NetStandard.Remote())
+            {
+                using (var accessor = portFile.CreateViewAccessor(0, 2))
+                {
+                    accessor.Write(0, (ushort)port);
+                }
+
+                Assert.False(remote.Connect());
             }
         }
 

@@ -416,9 +416,12 @@ namespace PurpleAgentRemote.NetStandard
                 }
             };
 
-            // The calls below only send if the socket reports it is alive. If the connection
-            // failed, both requests are silently dropped, yet Connect still returns true.
+            // A failed handshake leaves the socket not alive, and Connect reports it.
             webSocket_.Connect();
+            if (!webSocket_.IsAlive)
+            {
+                return false;
+            }
 
             //サーバーにクライアント情報の送信
             var req = new protocol.SetClientInfo.Request();
