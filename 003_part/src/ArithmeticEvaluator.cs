@@ -444,8 +444,7 @@ public partial class ArithmeticEvaluator
 			{
 				return new UIntPtr(checked((ulong)this.floatValue));
 			}
-			// Int64, Single and Double have no case here, so they reach the ArgumentException
-			// below.
+			// Single has no case here, so it reaches the ArgumentException below.
 			switch (Type.GetTypeCode(targetType))
 			{
 			case TypeCode.SByte:
@@ -470,8 +469,12 @@ public partial class ArithmeticEvaluator
 				return checked((int)this.floatValue);
 			case TypeCode.UInt32:
 				return checked((uint)this.floatValue);
+			case TypeCode.Int64:
+				return checked((long)this.floatValue);
 			case TypeCode.UInt64:
 				return checked((ulong)this.floatValue);
+			case TypeCode.Double:
+				return (double)this.floatValue;
 			default:
 				throw new ArgumentException();
 			}
