@@ -63,7 +63,7 @@ public partial class Interpreter
           if (type == typeof (nuint))
             return new UIntPtrValue((nuint) value);
           if (type.IsValueType)
-            return new TypedValue(type, value);
+            return new BoxedValue(type, value);
           // A pointer type arrives boxed as System.Reflection.Pointer, so it is unboxed to its raw
           // address.
           if (type.IsPointer)
@@ -149,11 +149,11 @@ public partial class Interpreter
             return new UIntPtrValue((UIntPtr) this.ToIntPtr().ToPointer());
           }
           // Checked before IsValueType so this type gets its own wrapper instead of a generic
-          // TypedValue.
+          // BoxedValue.
           if (type == typeof (FencedValue))
             return new FencedValue(this);
           if (type.IsValueType)
-            return new TypedValue(type, this.GetValue());
+            return new BoxedValue(type, this.GetValue());
           if (type.IsPointer)
             return new IntPtrValue(this.ToIntPtr());
           return new ObjectValue(this.GetValue());

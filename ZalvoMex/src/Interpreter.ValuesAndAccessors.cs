@@ -36,7 +36,7 @@ public partial class Interpreter
 		}
 	}
 
-	private class ObjectValue : StackValue
+	private class BoxedValue : StackValue
 	{
 		private IBoxedValue slot;
 
@@ -49,14 +49,14 @@ public partial class Interpreter
 			return this.slot.GetValue();
 		}
 
-		public ObjectValue(IBoxedValue value)
+		public BoxedValue(IBoxedValue value)
 		{
 			this.slot = value;
 		}
 
 		public override StackValue Duplicate()
 		{
-			return new ObjectValue(this.slot.Clone());
+			return new BoxedValue(this.slot.Clone());
 		}
 
 		public unsafe override void WriteToPointer(void* target, Type type)
@@ -80,7 +80,7 @@ public partial class Interpreter
 		/// Builds ValueBox&lt;T&gt; for the runtime type given. The value passed must suit that
 		/// type's constructor.
 		/// </summary>
-		public ObjectValue(Type valueType, object value)
+		public BoxedValue(Type valueType, object value)
 		{
 			this.slot = (IBoxedValue) Activator.CreateInstance(typeof(ValueBox<>).MakeGenericType(new Type[]
 			{
