@@ -108,6 +108,10 @@ public partial class Interpreter {
     /// before writing. Keep that order when adding overrides.
     /// </summary>
     private sealed class BarrierValueNode : Operand {
+        public BarrierValueNode(Operand value) {
+            this.inner = value;
+        }
+
         public override byte AsByte() {
             byte result = this.inner.AsByte();
             Thread.MemoryBarrier();

@@ -339,6 +339,11 @@ public partial class ValueMarshaller
     {
         private Operand wrappedNode;
 
+        public ThreadSafeValue(Operand value)
+        {
+            wrappedNode = value;
+        }
+
         public override sbyte AsSByte()
         {
             sbyte result = wrappedNode.AsSByte();
