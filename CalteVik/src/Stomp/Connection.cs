@@ -95,8 +95,8 @@ namespace CalteVik.Stomp
             // The close is not awaited; the returned task completes before OnClose fires. The
             // socket is let go at once and its close only raises Disconnected, so it cannot fail
             // or clear a socket that a later ConnectAsync opens.
-            var webSocket = _webSocket;
-            _webSocket = null;
+            var webSocket = System.Threading.Interlocked.Exchange(ref _webSocket, null);
+            if (webSocket == null) return Task.CompletedTask;
             webSocket.OnError -= WebSocketOnError;
             webSocket.OnMessage -= WebSocketOnOnMessage;
             webSocket.OnClose -= WebSocketOnOnClose;
